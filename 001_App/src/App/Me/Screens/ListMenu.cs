@@ -1,0 +1,285 @@
+using System;
+using App.Widgets.Animation;
+using java.util;
+using tellarex.me.Callbacks;
+using tellarex.me.core;
+using tellarex.me.Ui;
+
+namespace App.Me.Screens
+{
+    public sealed class ListMenu : Container, IDataCallback
+    {
+        public static void EnsureStaticInit()
+        {
+        }
+
+        public Widget Detail;
+
+        private RichText labelRenderer;
+
+        private RichText altRenderer;
+
+        private int itemHeight;
+
+        private Vector items;
+
+        private int selectedIndex;
+
+        public bool selectionChanged;
+
+        public ListMenu()
+        {
+            labelRenderer = Fonts.TextRenderer;
+            altRenderer = Fonts.TextRenderer;
+            itemHeight = Math.Max(labelRenderer.GetHeight(), altRenderer.GetHeight()) + 2 * Theme.IconPadding;
+            selectedIndex = 0;
+            selectionChanged = false;
+            Margin = 1;
+            Padding = 3;
+            MenuCommand.StaticInit();
+            RightCommand = new MenuCommand(0, ImageItem.GetLocalizedText(0), this);
+            MenuCommand.StaticInit();
+            SelectCommand = new MenuCommand(2, ImageItem.GetLocalizedText(7), this);
+            Navigating = true;
+            VerticallyScrollable = true;
+        }
+
+        public void SetItems(Vector v, int i)
+        {
+            selectedIndex = 0;
+            Armed = false;
+            if (items != null && items != v)
+            {
+                selectionChanged = true;
+            }
+            items = v;
+            int num = v.size();
+            itemHeight = Math.Max(labelRenderer.GetHeight(), altRenderer.GetHeight()) + 2 * Theme.IconPadding;
+            N.b = num * itemHeight;
+            Height = ((((Padding + Margin) << 1) + N.b > BaseCanvas.k) ? BaseCanvas.k : (((Padding + Margin) << 1) + N.b));
+            for (;;)
+            {
+                num--;
+                if (num < 0)
+                {
+                    break;
+                }
+                int labelWidth = labelRenderer.MeasureWidth(((MenuCommand)v.elementAt(num)).Label);
+                N.aav = (N.aav > labelWidth) ? N.aav : labelWidth;
+            }
+            if (N.aav < BaseCanvas.f)
+            {
+                N.aav = BaseCanvas.f;
+            }
+            Width = N.aav + 2 * (Margin + Padding);
+            TargetY = BaseCanvas.e - Theme.RowHeight - Height - 1;
+            Y2 = BaseCanvas.e - Theme.RowHeight;
+            switch (i)
+            {
+                case 0:
+                    X2 = 1;
+                    TargetX = 1;
+                    break;
+                case 1:
+                    X2 = BaseCanvas.wc - Width;
+                    TargetX = X2;
+                    break;
+                default:
+                    X2 = BaseCanvas.f - (Width >> 1);
+                    TargetX = X2;
+                    break;
+            }
+        }
+
+        public static void RefreshCanvas()
+        {
+            ((GameScreen)BaseCanvas.a()).CloseOptions();
+        }
+
+        private int FindItemAt(int aa, int ab)
+        {
+            if (items != null && !items.isEmpty())
+            {
+                int count = items.size();
+                int i = 0;
+                while (i < count)
+                {
+                    int localX = aa - X2 - Margin + OffsetX;
+                    int localY = ab - Y2 - Margin + OffsetY;
+                    if (localX > 0 && localX < Width && localY > i * itemHeight && localY < i * itemHeight + itemHeight)
+                    {
+                        return i;
+                    }
+                    i++;
+                }
+                return -1;
+            }
+            return -1;
+        }
+
+        private void ActivateSelected()
+        {
+            if (items != null && selectedIndex >= 0 && selectedIndex < items.size())
+            {
+                if (!selectionChanged)
+                {
+                    ((GameScreen)BaseCanvas.a()).CloseOptions();
+                }
+                else
+                {
+                    selectionChanged = false;
+                }
+                ((MenuCommand)items.elementAt(selectedIndex)).Dispatch(new MenuCommand[]
+                {
+                    (MenuCommand)items.elementAt(selectedIndex)
+                });
+            }
+        }
+
+        public override void PaintContent()
+        {
+            BaseCanvas.o.translate(-OffsetX, -OffsetY);
+            if (items != null && !items.isEmpty())
+            {
+                int num = items.size();
+                for (int i = 0; i < num; i++)
+                {
+                    if (selectedIndex == i)
+                    {
+                        CachedDrawing.DrawCachedShape(BaseCanvas.o, (!Armed) ? Theme.AltPanelColor : Theme.AccentDarkColor, (!Armed) ? Theme.PanelColor : Theme.AccentColor, 0, i * itemHeight, Width - ((Margin + Padding) << 1) - 1, itemHeight - 1, false);
+                    }
+                    labelRenderer.Draw(BaseCanvas.o, ((MenuCommand)items.elementAt(i)).Label, Theme.IconPadding, i * itemHeight + Theme.IconPadding, 20);
+                    if (selectedIndex == i)
+                    {
+                        BaseCanvas.o.setColor(Theme.SelectionColor);
+                        BaseCanvas.o.drawRect(0, i * itemHeight, Width - ((Margin + Padding) << 1) - 1, itemHeight - 1);
+                    }
+                    if (((MenuCommand)items.elementAt(i)).Icon != null)
+                    {
+                        int iconX = Width - ((Margin + Padding) << 1) - 1;
+                        BaseCanvas.o.drawImage(((MenuCommand)items.elementAt(i)).Icon, iconX, i * itemHeight + Theme.IconPadding, 24);
+                    }
+                }
+            }
+            BaseCanvas.o.translate(OffsetX, OffsetY);
+        }
+
+        public override bool HandlePointerPressed(int i1, int i2)
+        {
+            int index;
+            selectedIndex = ((index = FindItemAt(i1, i2)) < 0) ? selectedIndex : index;
+            Armed = index >= 0;
+            return base.HandlePointerPressed(i1, i2);
+        }
+
+        public override bool HandlePointerDragged(int i1, int i2)
+        {
+            if (base.HandlePointerDragged(i1, i2))
+            {
+                Armed = false;
+                return true;
+            }
+            return false;
+        }
+
+        public override bool HandlePointerReleased(int i1, int i2)
+        {
+            int index = FindItemAt(i1, i2);
+            if (selectedIndex == index)
+            {
+                selectedIndex = index;
+                if (Armed && !Pressed)
+                {
+                    ActivateSelected();
+                    return true;
+                }
+                Armed = false;
+            }
+            return base.HandlePointerReleased(i1, i2);
+        }
+
+        public override bool HandleKey(int i1, int i2)
+        {
+            if (i2 != -3 && i2 != -4)
+            {
+                if (i2 != -5)
+                {
+                    bool moved = false;
+                    if (i2 == -2 && i1 == 0)
+                    {
+                        if (items != null && !items.isEmpty())
+                        {
+                            if (selectedIndex < items.size() - 1)
+                            {
+                                selectedIndex++;
+                            }
+                            else
+                            {
+                                selectedIndex = 0;
+                            }
+                            moved = true;
+                        }
+                    }
+                    else if (i2 == -1 && i1 == 0 && items != null && !items.isEmpty())
+                    {
+                        if (selectedIndex > 0)
+                        {
+                            selectedIndex--;
+                        }
+                        else
+                        {
+                            selectedIndex = items.size() - 1;
+                        }
+                        moved = true;
+                    }
+                    if (moved)
+                    {
+                        ScrollIntoView(0, selectedIndex * itemHeight, Width - ((Padding + Margin) << 1), itemHeight);
+                    }
+                    return moved;
+                }
+                if (i1 == 1)
+                {
+                    ActivateSelected();
+                    Armed = false;
+                }
+                else
+                {
+                    Armed = true;
+                }
+            }
+            return true;
+        }
+
+        protected internal override void PaintOverlay()
+        {
+            base.PaintOverlay();
+            Theme.DrawFrameBorder(this);
+        }
+
+        public override void PaintBackground()
+        {
+            Theme.FillFrame(this);
+        }
+
+        public void HandleMessage(object obj)
+        {
+            switch (((MenuCommand)((object[])obj)[0]).Code)
+            {
+                default:
+                    return;
+                case 0:
+                    ((GameScreen)BaseCanvas.a()).CloseOptions();
+                    return;
+                case 2:
+                    ActivateSelected();
+                    return;
+            }
+        }
+
+        static ListMenu()
+        {
+            Container.EnsureInitialized2();
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Runtime.CompilerServices;
+
+using App.Client;
+using App.Me.Screens;
+using vn.me.Callbacks;
+
+namespace App.Hotline
+{
+	internal sealed class ErrorSmsHandler : java.lang.Object, IDataCallback
+	{
+		private HotlineManager owner;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal ErrorSmsHandler(HotlineManager owner)
+		{
+			this.owner = owner;
+		}
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void Execute(object data)
+        {
+            AlertBox.ShowChoice(GameClient.LookupText(291), true);
+        }
+	}
+}

@@ -1,0 +1,11 @@
+using IKVM.Attributes;
+
+#pragma warning disable CS0109
+
+namespace game.platform {
+	[SourceFile(null)]
+	public interface IDisplayable {
+		int getHeight();
+		int getWidth();
+	}
+}

@@ -1,0 +1,11 @@
+using java.io;
+using IKVM.Attributes;
+
+#pragma warning disable CS0109
+
+namespace game.platform {
+	[SourceFile(null)]
+	public interface IFileAssets {
+		InputStream open(string path);
+	}
+}

@@ -1,0 +1,11 @@
+using IKVM.Attributes;
+
+#pragma warning disable CS0109
+
+namespace game.platform {
+	[SourceFile(null)]
+	public interface IFont {
+		int stringWidth(string text);
+		int getHeight();
+	}
+}

@@ -1,0 +1,10 @@
+using IKVM.Attributes;
+
+#pragma warning disable CS0109
+
+namespace game.platform {
+	[SourceFile(null)]
+	public interface IProperties {
+		string getAppProperty(string key);
+	}
+}

@@ -1,0 +1,13 @@
+using java.io;
+using IKVM.Attributes;
+
+#pragma warning disable CS0109
+
+namespace game.platform {
+	[SourceFile(null)]
+	public interface ISocket {
+		void close();
+		DataInputStream openDataInputStream();
+		DataOutputStream openDataOutputStream();
+	}
+}

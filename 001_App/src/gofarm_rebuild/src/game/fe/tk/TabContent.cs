@@ -1,0 +1,108 @@
+#define TRACE
+using System;
+
+using System.Runtime.CompilerServices;
+
+using App.Dialogs;
+using App.Dispatch;
+using App.Me.Screens;
+using App.Widgets.Animation;
+using vn.me.core;
+
+namespace App.Game.Sprites
+{
+	public sealed class ChatList : ListMenu2
+	{
+		private MainScreen owner;
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[SpecialName]
+		public static void InitStatics()
+		{
+		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public ChatList(MainScreen owner)
+		{
+			this.owner = owner;
+		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void SetMessages(java.util.Vector v)
+		{
+			if (v != null)
+			{
+				font = Assets.oh;
+				if (v.size() > MainScreen.GetMaxVisible(this.owner))
+				{
+					int removeCount = MainScreen.GetMaxVisible(this.owner) / 3;
+					for (int k = 0; k < removeCount; k++)
+					{
+						v.removeElementAt(0);
+					}
+				}
+				this.Entries = v;
+				int count = this.Entries.size();
+				Metrics.b = 0;
+				for (int i = count - 1; i >= 0; i--)
+				{
+					Metrics.b += Fonts.TextRenderer.a();
+					Metrics.b += ((ChatMessage)this.Entries.elementAt(i)).Lines.Length * Assets.ol.GetHeight();
+					if (i < count - 1)
+					{
+						Metrics.b += this.itemSpacing;
+					}
+				}
+				if (VerticallyScrollable)
+				{
+					int visibleHeight = this.Height - (this.Margin << 1);
+					this.ScrollTargetY = this.Metrics.b - visibleHeight;
+					if (this.ScrollTargetY < 0)
+					{
+						this.ScrollTargetY = 0;
+					}
+				}
+				this.MaxScroll = Metrics.b - this.Height;
+			}
+		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public sealed override void PaintBackground()
+		{
+			BaseCanvas.o.translate(-OffsetX, -OffsetY);
+			int count = this.Entries.size();
+			int y = 0;
+			int totalLines = 0;
+			for (int k = 0; k < count; k++)
+			{
+				totalLines += ((ChatMessage)this.Entries.elementAt(k)).Lines.Length;
+			}
+			int visibleLines = BaseCanvas.e / (Assets.MetricsProvider.a() + this.itemSpacing);
+			if (totalLines >= visibleLines - 2)
+			{
+				y = -4;
+			}
+			for (int k = 0; k < count; k++)
+			{
+				ChatMessage message = (ChatMessage)this.Entries.elementAt(k);
+				if (java.lang.String.instancehelper_equals(GameState.CurrentPlayer.c, message.Sender))
+				{
+					Assets.ok.a(BaseCanvas.o, string.Concat(message.Sender, ": "), 0, y, 20);
+				}
+				else
+				{
+					Assets.MetricsProvider.a(BaseCanvas.o, string.Concat(message.Sender, ": "), 0, y, 20);
+				}
+				y += Assets.ol.GetHeight();
+				RichText textFont = Assets.ol;
+				for (int line = 0; line < message.Lines.Length; line++)
+				{
+					textFont.a(BaseCanvas.o, message.Lines[line], 0, y, 20);
+					y += textFont.GetHeight();
+				}
+				y += this.itemSpacing;
+			}
+			BaseCanvas.o.translate(OffsetX, OffsetY);
+		}
+		static ChatList()
+		{
+			ListMenu2.InitializeClass();
+		}
+	}
+}

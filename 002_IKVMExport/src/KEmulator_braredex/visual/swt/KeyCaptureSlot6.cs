@@ -1,0 +1,22 @@
+namespace emulator.ui.swt
+{
+    internal sealed class KeyCaptureSlot6 : org.eclipse.swt.events.KeyAdapter
+    {
+        private readonly OptionsDialog ThisKey;
+
+        internal KeyCaptureSlot6(OptionsDialog optionsDialog)
+        {
+            this.ThisKey = optionsDialog;
+        }
+
+        public sealed override void keyPressed(org.eclipse.swt.events.KeyEvent keyEvent)
+        {
+            keyEvent.keyCode &= -16777217;
+            if (OptionsDialog.GetControllerCombo(this.ThisKey).getSelectionIndex() == 0 && KeyCodeTable.GetKeyText(java.lang.String.valueOf(keyEvent.keyCode)) != null)
+            {
+                OptionsDialog.GetNum6KeyText(this.ThisKey).setText(KeyCodeTable.GetKeyText(java.lang.String.valueOf(keyEvent.keyCode)));
+                OptionsDialog.GetKeyBindings()[6] = java.lang.String.instancehelper_trim(OptionsDialog.GetNum6KeyText(this.ThisKey).getText());
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using Guid = System.Guid;
+using Double = System.Double;
+using Number = System.Double;
+using RegExp = System.Text.RegularExpressions.Regex;
+
+namespace emulator.graphics3D.micro3d
+{
+  [global::IKVM.Attributes.SourceFile(null)]
+  public sealed class Graphics3DStatus : global::java.lang.Object
+  {
+    [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public Graphics3DStatus()
+    {
+    }
+
+    public static int GetPrimaryValue() { return 0; }
+    public static int GetSecondaryValue() { return 0; }
+  }
+}
