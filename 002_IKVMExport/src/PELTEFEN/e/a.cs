@@ -1,4 +1,3 @@
-using java = global::java;
 using org.lwjgl;
 using IKVM.Runtime;
 

@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using IKVM.Attributes;
 using IKVM.Runtime;
 using vn.me.Callbacks;
-using java = global::java;
 
 namespace App.Screens
 {

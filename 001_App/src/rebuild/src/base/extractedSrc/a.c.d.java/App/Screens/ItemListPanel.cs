@@ -15,7 +15,6 @@ using App.Widgets.Animation;
 using Net.Connection;
 using vn.me.Callbacks;
 using vn.me.Ui;
-using java = global::java;
 
 namespace App.Screens
 {

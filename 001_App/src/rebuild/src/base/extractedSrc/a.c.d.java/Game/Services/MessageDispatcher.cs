@@ -13,7 +13,6 @@ using App.Me.Messaging;
 using App.Me.Screens;
 using App.Screens;
 using vn.me.Callbacks;
-using java = global::java;
 
 namespace Game.Services
 {

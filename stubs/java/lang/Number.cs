@@ -1,0 +1,24 @@
+// Replaces java.lang.Number (Java class library as IKVM exposes it): base of the boxed number classes.
+namespace java.lang
+{
+	public abstract class Number : Object
+	{
+		public abstract int intValue();
+
+		public abstract long longValue();
+
+		public abstract float floatValue();
+
+		public abstract double doubleValue();
+
+		public virtual byte byteValue()
+		{
+			return (byte)intValue();
+		}
+
+		public virtual short shortValue()
+		{
+			return (short)intValue();
+		}
+	}
+}

@@ -1,0 +1,61 @@
+// Replaces java.nio.IntBuffer (Java class library as IKVM exposes it), heap-backed.
+namespace java.nio
+{
+	public class IntBuffer : Buffer
+	{
+		private readonly int[] hb;
+
+		internal IntBuffer(int capacity)
+			: base(capacity)
+		{
+			hb = new int[capacity];
+		}
+
+		public static IntBuffer allocate(int capacity)
+		{
+			if (capacity < 0)
+			{
+				throw new java.lang.IllegalArgumentException("capacity < 0: (" + capacity + " < 0)");
+			}
+			return new IntBuffer(capacity);
+		}
+
+		// The backing array (heap buffers always have one).
+		public int[] array()
+		{
+			return hb;
+		}
+
+		public new IntBuffer position(int newPosition)
+		{
+			base.position(newPosition);
+			return this;
+		}
+
+		public IntBuffer put(int x)
+		{
+			hb[NextPutIndex(1)] = x;
+			return this;
+		}
+
+		public IntBuffer put(int[] src)
+		{
+			return put(src, 0, src.Length);
+		}
+
+		public IntBuffer put(int[] src, int offset, int length)
+		{
+			global::System.Array.Copy(src, offset, hb, NextPutIndex(length), length);
+			return this;
+		}
+
+		public int get(int index)
+		{
+			if (index < 0 || index >= limit())
+			{
+				throw new java.lang.IndexOutOfBoundsException();
+			}
+			return hb[index];
+		}
+	}
+}
