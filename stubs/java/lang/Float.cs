@@ -26,7 +26,8 @@ namespace java.lang
 			for (int p = 1; p <= 9; p++)
 			{
 				string e = f.ToString("E" + (p - 1), CultureInfo.InvariantCulture);
-				if (float.Parse(e, CultureInfo.InvariantCulture) == f)
+				double parsed;
+				if (double.TryParse(e, NumberStyles.Float, CultureInfo.InvariantCulture, out parsed) && (float)parsed == f)
 				{
 					return Double.FormatJava(e, global::System.Math.Abs(f));
 				}
@@ -134,7 +135,8 @@ namespace java.lang
 			for (int p = 1; p <= 17; p++)
 			{
 				string e = d.ToString("E" + (p - 1), CultureInfo.InvariantCulture);
-				if (double.Parse(e, CultureInfo.InvariantCulture) == d)
+				double parsed;
+				if (double.TryParse(e, NumberStyles.Float, CultureInfo.InvariantCulture, out parsed) && parsed == d)
 				{
 					return FormatJava(e, global::System.Math.Abs(d));
 				}

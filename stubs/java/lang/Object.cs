@@ -73,11 +73,6 @@ namespace java.lang
 			return String.valueOf(obj);
 		}
 
-		public static bool instancehelper_equals(object obj, object other)
-		{
-			return obj.Equals(other);
-		}
-
 		public static void instancehelper_wait(object obj)
 		{
 			instancehelper_wait(obj, 0L);

@@ -217,6 +217,10 @@ namespace java.lang
 			{
 				return valueOf(d);
 			}
+			if (obj is global::System.Exception ex)
+			{
+				return Throwable.instancehelper_toString(ex);
+			}
 			if (obj is global::System.IFormattable fmt)
 			{
 				return fmt.ToString(null, global::System.Globalization.CultureInfo.InvariantCulture);

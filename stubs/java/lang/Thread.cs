@@ -85,7 +85,7 @@ namespace java.lang
 			}
 			catch (global::System.Exception ex)
 			{
-				System.err.println("Exception in thread \"" + name + "\" ");
+				System.err.print("Exception in thread \"" + name + "\" ");
 				Throwable.instancehelper_printStackTrace(ex);
 			}
 		}

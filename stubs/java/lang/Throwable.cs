@@ -54,10 +54,25 @@ namespace java.lang
 			get { return detailMessage; }
 		}
 
+		public virtual string getMessage()
+		{
+			return detailMessage;
+		}
+
+		public virtual void printStackTrace()
+		{
+			instancehelper_printStackTrace(this);
+		}
+
+		public virtual string toString()
+		{
+			return instancehelper_toString(this);
+		}
+
 		public static string instancehelper_getMessage(global::System.Exception ex)
 		{
 			Throwable t = ex as Throwable;
-			return t != null ? t.detailMessage : ex.Message;
+			return t != null ? t.getMessage() : ex.Message;
 		}
 
 		public static string instancehelper_toString(global::System.Exception ex)
