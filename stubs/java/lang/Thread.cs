@@ -41,11 +41,6 @@ namespace java.lang
 			return current;
 		}
 
-		// IKVM's __<clinit> (class-initialization trigger) under the name the decompiler gave it; .NET runs static constructors itself.
-		public static void __n3f1040d18b54b1c2cd1e4b5e()
-		{
-		}
-
 		public static void sleep(long millis)
 		{
 			if (millis < 0)
