@@ -1,0 +1,413 @@
+// Replaces SWT's org.eclipse.swt.custom (CLabel, StyledText, StyleRange, CTabFolder, CTabItem, TreeEditor), on Windows Forms.
+using System.Collections.Generic;
+using org.eclipse.swt.events;
+using org.eclipse.swt.graphics;
+using org.eclipse.swt.widgets;
+using SD = System.Drawing;
+using WF = System.Windows.Forms;
+
+namespace org.eclipse.swt.custom
+{
+	public class CLabel : Canvas
+	{
+		private Image image;
+
+		public CLabel(Composite parent, int style)
+			: base(parent, style, new WF.Label
+			{
+				AutoSize = false,
+				Padding = new WF.Padding(3),
+				TextAlign = (style & SWT.CENTER) != 0 ? SD.ContentAlignment.MiddleCenter : (style & SWT.RIGHT) != 0 ? SD.ContentAlignment.MiddleRight : SD.ContentAlignment.MiddleLeft,
+				BorderStyle = (style & SWT.BORDER) != 0 ? WF.BorderStyle.Fixed3D : WF.BorderStyle.None
+			})
+		{
+		}
+
+		public void setText(string text)
+		{
+			handle.Text = text;
+		}
+
+		public string getText()
+		{
+			return handle.Text;
+		}
+
+		public void setImage(Image image)
+		{
+			this.image = image;
+			WF.Label label = (WF.Label)handle;
+			label.Image = image == null ? null : image.handle;
+			label.ImageAlign = SD.ContentAlignment.MiddleLeft;
+		}
+
+		public Image getImage()
+		{
+			return image;
+		}
+
+		public void setAlignment(int align)
+		{
+			((WF.Label)handle).TextAlign = align == SWT.CENTER ? SD.ContentAlignment.MiddleCenter : align == SWT.RIGHT ? SD.ContentAlignment.MiddleRight : SD.ContentAlignment.MiddleLeft;
+		}
+
+		public override Point computeSize(int wHint, int hHint, bool changed)
+		{
+			SD.Size text = Measure(handle.Text, handle.Font);
+			int width = text.Width + 8;
+			int height = text.Height + 6;
+			if (image != null)
+			{
+				width += image.handle.Width + 5;
+				height = System.Math.Max(height, image.handle.Height + 6);
+			}
+			return new Point(wHint != SWT.DEFAULT ? wHint : width, hHint != SWT.DEFAULT ? hHint : height);
+		}
+	}
+
+	public class StyleRange : java.lang.Object
+	{
+		public int start;
+
+		public int length;
+
+		public Color foreground;
+
+		public Color background;
+
+		public int fontStyle;
+
+		public StyleRange(int start, int length, Color foreground, Color background)
+		{
+			this.start = start;
+			this.length = length;
+			this.foreground = foreground;
+			this.background = background;
+		}
+	}
+
+	public class StyledText : Canvas
+	{
+		private int indent;
+
+		public StyledText(Composite parent, int style)
+			: base(parent, style, new WF.RichTextBox
+			{
+				Multiline = (style & SWT.MULTI) != 0,
+				WordWrap = (style & SWT.WRAP) != 0,
+				ReadOnly = (style & SWT.READ_ONLY) != 0,
+				ScrollBars = (style & SWT.V_SCROLL) != 0 ? ((style & SWT.H_SCROLL) != 0 ? WF.RichTextBoxScrollBars.Both : WF.RichTextBoxScrollBars.Vertical) : (style & SWT.H_SCROLL) != 0 ? WF.RichTextBoxScrollBars.Horizontal : WF.RichTextBoxScrollBars.None,
+				BorderStyle = (style & SWT.BORDER) != 0 ? WF.BorderStyle.Fixed3D : WF.BorderStyle.None
+			})
+		{
+			handle.TextChanged += delegate { Send(SWT.Modify); };
+		}
+
+		private WF.RichTextBox Box
+		{
+			get { return (WF.RichTextBox)handle; }
+		}
+
+		public void setText(string text)
+		{
+			Box.Text = text;
+		}
+
+		public string getText()
+		{
+			return Box.Text;
+		}
+
+		public void append(string text)
+		{
+			int start = Box.TextLength;
+			Box.AppendText(text);
+			if (indent > 0)
+			{
+				Box.Select(start, Box.TextLength - start);
+				Box.SelectionIndent = indent;
+				Box.Select(Box.TextLength, 0);
+			}
+		}
+
+		public int getCharCount()
+		{
+			return Box.TextLength;
+		}
+
+		public void setEditable(bool editable)
+		{
+			Box.ReadOnly = !editable;
+		}
+
+		public void setIndent(int indent)
+		{
+			this.indent = indent;
+		}
+
+		public void setStyleRange(StyleRange range)
+		{
+			int selectionStart = Box.SelectionStart;
+			int selectionLength = Box.SelectionLength;
+			Box.Select(range.start, range.length);
+			Box.SelectionColor = range.foreground == null ? Box.ForeColor : range.foreground.handle;
+			if (range.background != null)
+			{
+				Box.SelectionBackColor = range.background.handle;
+			}
+			Box.Select(selectionStart, selectionLength);
+		}
+
+		public void addModifyListener(ModifyListener listener)
+		{
+			AddTyped(listener, SWT.Modify);
+		}
+
+		public override Point computeSize(int wHint, int hHint, bool changed)
+		{
+			return new Point(wHint != SWT.DEFAULT ? wHint : 64, hHint != SWT.DEFAULT ? hHint : 64);
+		}
+	}
+
+	public class CTabFolder : Composite
+	{
+		internal readonly List<CTabItem> items = new List<CTabItem>();
+
+		private bool simple = true;
+
+		private bool mruVisible;
+
+		private bool unselectedCloseVisible = true;
+
+		private bool unselectedImageVisible = true;
+
+		private Color selectionBackground;
+
+		public CTabFolder(Composite parent, int style)
+			: base(parent, style, new WF.TabControl())
+		{
+			Tabs.SelectedIndexChanged += delegate
+			{
+				Event e = new Event();
+				e.item = Tabs.SelectedIndex < 0 ? null : items[Tabs.SelectedIndex];
+				notifyListeners(SWT.Selection, e);
+			};
+		}
+
+		internal WF.TabControl Tabs
+		{
+			get { return (WF.TabControl)handle; }
+		}
+
+		// Children wait outside the tab control until a CTabItem shows them (a TabControl holds only pages).
+		internal override void AddChildHandle(Control child)
+		{
+		}
+
+		public void setSimple(bool simple)
+		{
+			this.simple = simple;
+		}
+
+		public void setMRUVisible(bool show)
+		{
+			mruVisible = show;
+		}
+
+		public void setUnselectedCloseVisible(bool visible)
+		{
+			unselectedCloseVisible = visible;
+		}
+
+		public void setUnselectedImageVisible(bool visible)
+		{
+			unselectedImageVisible = visible;
+		}
+
+		public void setSelectionBackground(Color color)
+		{
+			selectionBackground = color;
+		}
+
+		public CTabItem[] getItems()
+		{
+			return items.ToArray();
+		}
+
+		public int getItemCount()
+		{
+			return items.Count;
+		}
+
+		public CTabItem getItem(int index)
+		{
+			return items[index];
+		}
+
+		public int getSelectionIndex()
+		{
+			return Tabs.SelectedIndex;
+		}
+
+		public CTabItem getSelection()
+		{
+			return Tabs.SelectedIndex < 0 ? null : items[Tabs.SelectedIndex];
+		}
+
+		public void setSelection(int index)
+		{
+			Tabs.SelectedIndex = index;
+		}
+
+		public void setSelection(CTabItem item)
+		{
+			Tabs.SelectedIndex = items.IndexOf(item);
+		}
+
+		public void addSelectionListener(SelectionListener listener)
+		{
+			AddTyped(listener, SWT.Selection, SWT.DefaultSelection);
+		}
+
+		public override Point computeSize(int wHint, int hHint, bool changed)
+		{
+			int width = 64;
+			int height = 64;
+			foreach (CTabItem item in items)
+			{
+				if (item.control != null)
+				{
+					Point size = item.control.computeSize(SWT.DEFAULT, SWT.DEFAULT, changed);
+					width = System.Math.Max(width, size.x);
+					height = System.Math.Max(height, size.y);
+				}
+			}
+			return new Point((wHint != SWT.DEFAULT ? wHint : width) + trim.Width, (hHint != SWT.DEFAULT ? hHint : height) + trim.Height);
+		}
+	}
+
+	public class CTabItem : Item
+	{
+		internal readonly WF.TabPage handle;
+
+		private readonly CTabFolder parent;
+
+		internal Control control;
+
+		public CTabItem(CTabFolder parent, int style)
+			: base(parent, style)
+		{
+			this.parent = parent;
+			handle = new WF.TabPage();
+			handle.UseVisualStyleBackColor = true;
+			parent.items.Add(this);
+			parent.Tabs.TabPages.Add(handle);
+		}
+
+		public override void setText(string text)
+		{
+			base.setText(text);
+			handle.Text = this.text;
+		}
+
+		public void setControl(Control control)
+		{
+			if (this.control != null)
+			{
+				handle.Controls.Remove(this.control.handle);
+			}
+			this.control = control;
+			if (control != null)
+			{
+				control.handle.Dock = WF.DockStyle.Fill;
+				handle.Controls.Add(control.handle);
+			}
+		}
+
+		public Control getControl()
+		{
+			return control;
+		}
+
+		internal override void Release()
+		{
+			parent.items.Remove(this);
+			parent.Tabs.TabPages.Remove(handle);
+			handle.Dispose();
+		}
+	}
+
+	// Places an editor control over a tree cell.
+	public class TreeEditor : java.lang.Object
+	{
+		private readonly Tree tree;
+
+		private Control editor;
+
+		private TreeItem item;
+
+		private int column;
+
+		public int horizontalAlignment = SWT.CENTER;
+
+		public bool grabHorizontal;
+
+		public int minimumWidth;
+
+		public TreeEditor(Tree tree)
+		{
+			this.tree = tree;
+		}
+
+		public void setEditor(Control editor, TreeItem item, int column)
+		{
+			this.editor = editor;
+			this.item = item;
+			this.column = column;
+			if (editor == null || item == null)
+			{
+				return;
+			}
+			Rectangle cell = item.getBounds();
+			TreeColumn[] columns = tree.columns.ToArray();
+			int x = cell.x;
+			int width = tree.handle.ClientSize.Width - cell.x;
+			if (column > 0 && column < columns.Length)
+			{
+				x = 0;
+				for (int i = 0; i < column; i++)
+				{
+					x += columns[i].width;
+				}
+				width = columns[column].width;
+			}
+			if (!grabHorizontal)
+			{
+				width = System.Math.Min(width, System.Math.Max(minimumWidth, editor.computeSize(SWT.DEFAULT, SWT.DEFAULT).x));
+			}
+			editor.setBounds(x, cell.y, System.Math.Max(minimumWidth, width), cell.height);
+			editor.handle.BringToFront();
+		}
+
+		public Control getEditor()
+		{
+			return editor;
+		}
+
+		public TreeItem getItem()
+		{
+			return item;
+		}
+
+		public int getColumn()
+		{
+			return column;
+		}
+
+		public void dispose()
+		{
+			editor = null;
+			item = null;
+		}
+	}
+}

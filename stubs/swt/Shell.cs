@@ -1,0 +1,703 @@
+// Replaces SWT's org.eclipse.swt.widgets Shell, Item, Menu, MenuItem and the dialogs (Dialog, MessageBox, FileDialog, DirectoryDialog), on Windows Forms.
+using System.Collections.Generic;
+using org.eclipse.swt.events;
+using org.eclipse.swt.graphics;
+using SD = System.Drawing;
+using WF = System.Windows.Forms;
+
+namespace org.eclipse.swt.widgets
+{
+	public class Shell : Decorations
+	{
+		internal Shell parentShell;
+
+		private bool releasing;
+
+		private WF.ToolTip toolTip;
+
+		public Shell()
+			: this((Display)null, null, SWT.SHELL_TRIM)
+		{
+		}
+
+		public Shell(int style)
+			: this((Display)null, null, style)
+		{
+		}
+
+		public Shell(Display display)
+			: this(display, null, SWT.SHELL_TRIM)
+		{
+		}
+
+		public Shell(Display display, int style)
+			: this(display, null, style)
+		{
+		}
+
+		public Shell(Shell parent)
+			: this(parent, SWT.DIALOG_TRIM)
+		{
+		}
+
+		public Shell(Shell parent, int style)
+			: this(parent == null ? null : parent.display, parent, style)
+		{
+		}
+
+		private Shell(Display display, Shell parent, int style)
+			: base(style, NewForm(style, parent))
+		{
+			if (display != null)
+			{
+				this.display = display;
+			}
+			parentShell = parent;
+			this.display.shells.Add(this);
+			WF.Form form = (WF.Form)handle;
+			if (parent != null)
+			{
+				form.Owner = (WF.Form)parent.handle;
+			}
+			form.FormClosing += delegate(object s, WF.FormClosingEventArgs a)
+			{
+				if (!releasing && !Send(SWT.Close).doit)
+				{
+					a.Cancel = true;
+				}
+			};
+			form.FormClosed += delegate { dispose(); };
+			form.Activated += delegate { Send(SWT.Activate); };
+			form.Deactivate += delegate { Send(SWT.Deactivate); };
+		}
+
+		private static WF.Form NewForm(int style, Shell parent)
+		{
+			WF.Form form = new WF.Form();
+			form.StartPosition = WF.FormStartPosition.Manual;
+			bool tool = (style & SWT.TOOL) != 0;
+			if ((style & SWT.NO_TRIM) != 0)
+			{
+				form.FormBorderStyle = WF.FormBorderStyle.None;
+			}
+			else if ((style & SWT.RESIZE) != 0)
+			{
+				form.FormBorderStyle = tool ? WF.FormBorderStyle.SizableToolWindow : WF.FormBorderStyle.Sizable;
+			}
+			else if ((style & SWT.MAX) == 0 && (style & SWT.MIN) == 0 && (style & SWT.TITLE) != 0)
+			{
+				form.FormBorderStyle = tool ? WF.FormBorderStyle.FixedToolWindow : WF.FormBorderStyle.FixedDialog;
+			}
+			else
+			{
+				form.FormBorderStyle = tool ? WF.FormBorderStyle.FixedToolWindow : WF.FormBorderStyle.FixedSingle;
+			}
+			form.ControlBox = (style & (SWT.CLOSE | SWT.MIN | SWT.MAX)) != 0;
+			form.MinimizeBox = (style & SWT.MIN) != 0;
+			form.MaximizeBox = (style & SWT.MAX) != 0;
+			form.TopMost = (style & SWT.ON_TOP) != 0;
+			form.ShowInTaskbar = parent == null;
+			return form;
+		}
+
+		internal WF.ToolTip ToolTip
+		{
+			get { return toolTip ?? (toolTip = new WF.ToolTip()); }
+		}
+
+		public override Shell getShell()
+		{
+			return this;
+		}
+
+		internal override SD.Size Trim
+		{
+			get
+			{
+				WF.Form form = (WF.Form)handle;
+				return new SD.Size(form.Width - form.ClientSize.Width, form.Height - form.ClientSize.Height);
+			}
+		}
+
+		public void addShellListener(ShellListener listener)
+		{
+			AddTyped(listener, SWT.Activate, SWT.Deactivate, SWT.Close, SWT.Iconify, SWT.Deiconify);
+		}
+
+		public void open()
+		{
+			layout(true);
+			handle.Show();
+			((WF.Form)handle).Activate();
+		}
+
+		public void close()
+		{
+			if (Send(SWT.Close).doit)
+			{
+				dispose();
+			}
+		}
+
+		public void setActive()
+		{
+			((WF.Form)handle).Activate();
+		}
+
+		public void forceActive()
+		{
+			((WF.Form)handle).Activate();
+		}
+
+		public override void setVisible(bool visible)
+		{
+			if (visible)
+			{
+				layout(true);
+			}
+			base.setVisible(visible);
+		}
+
+		public void setMaximized(bool maximized)
+		{
+			((WF.Form)handle).WindowState = maximized ? WF.FormWindowState.Maximized : WF.FormWindowState.Normal;
+		}
+
+		public void setMinimized(bool minimized)
+		{
+			((WF.Form)handle).WindowState = minimized ? WF.FormWindowState.Minimized : WF.FormWindowState.Normal;
+		}
+
+		public Shell[] getShells()
+		{
+			List<Shell> list = new List<Shell>();
+			foreach (Shell shell in display.shells)
+			{
+				if (shell.parentShell == this)
+				{
+					list.Add(shell);
+				}
+			}
+			return list.ToArray();
+		}
+
+		internal override void Release()
+		{
+			releasing = true;
+			foreach (Shell shell in getShells())
+			{
+				shell.dispose();
+			}
+			display.shells.Remove(this);
+			base.Release();
+		}
+	}
+
+	public abstract class Item : Widget
+	{
+		internal string text = "";
+
+		internal Image image;
+
+		internal Item(Widget parent, int style)
+			: base(parent, style)
+		{
+		}
+
+		public virtual void setText(string text)
+		{
+			this.text = text ?? "";
+		}
+
+		public string getText()
+		{
+			return text;
+		}
+
+		public virtual void setImage(Image image)
+		{
+			this.image = image;
+		}
+
+		public Image getImage()
+		{
+			return image;
+		}
+	}
+
+	public class Menu : Widget
+	{
+		// MainMenu for a bar, ContextMenu for a pop-up (and for a drop-down until a cascade item takes it).
+		internal WF.Menu holder;
+
+		internal Decorations parentShell;
+
+		internal MenuItem cascade;
+
+		internal readonly List<MenuItem> items = new List<MenuItem>();
+
+		public Menu(Decorations parent, int style)
+			: base(parent, style)
+		{
+			parentShell = parent;
+			holder = (style & SWT.BAR) != 0 ? (WF.Menu)new WF.MainMenu() : new WF.ContextMenu();
+		}
+
+		public Menu(Control parent)
+			: this(parent.getShell(), SWT.POP_UP)
+		{
+		}
+
+		public Menu(Menu parentMenu)
+			: this(parentMenu.parentShell, SWT.DROP_DOWN)
+		{
+		}
+
+		internal WF.Menu.MenuItemCollection Owner
+		{
+			get { return cascade != null ? cascade.handle.MenuItems : holder.MenuItems; }
+		}
+
+		public MenuItem[] getItems()
+		{
+			return items.ToArray();
+		}
+
+		public int getItemCount()
+		{
+			return items.Count;
+		}
+
+		public MenuItem getItem(int index)
+		{
+			return items[index];
+		}
+
+		public void setVisible(bool visible)
+		{
+			WF.ContextMenu context = holder as WF.ContextMenu;
+			if (visible && context != null)
+			{
+				WF.Control owner = parentShell.handle;
+				context.Show(owner, owner.PointToClient(WF.Cursor.Position));
+			}
+		}
+
+		internal override void Release()
+		{
+			foreach (MenuItem item in items.ToArray())
+			{
+				item.dispose();
+			}
+			holder.Dispose();
+		}
+	}
+
+	public class MenuItem : Item
+	{
+		internal WF.MenuItem handle;
+
+		internal Menu parent;
+
+		private Menu menu;
+
+		private int accelerator;
+
+		public MenuItem(Menu parent, int style)
+			: base(parent, style)
+		{
+			this.parent = parent;
+			handle = new WF.MenuItem();
+			if ((style & SWT.SEPARATOR) != 0)
+			{
+				handle.Text = "-";
+			}
+			handle.RadioCheck = (style & SWT.RADIO) != 0;
+			parent.items.Add(this);
+			parent.Owner.Add(handle);
+			handle.Click += delegate
+			{
+				if ((style & SWT.CHECK) != 0)
+				{
+					handle.Checked = !handle.Checked;
+				}
+				else if ((style & SWT.RADIO) != 0)
+				{
+					foreach (MenuItem item in parent.items)
+					{
+						if ((item.style & SWT.RADIO) != 0)
+						{
+							item.handle.Checked = item == this;
+						}
+					}
+				}
+				Send(SWT.Selection);
+			};
+		}
+
+		public Menu getParent()
+		{
+			return parent;
+		}
+
+		public override void setText(string text)
+		{
+			base.setText(text);
+			if ((style & SWT.SEPARATOR) == 0)
+			{
+				handle.Text = this.text;
+			}
+		}
+
+		public void setAccelerator(int accelerator)
+		{
+			this.accelerator = accelerator;
+			int key = accelerator & ~SWT.MODIFIER_MASK;
+			WF.Keys keys;
+			if (key >= 'a' && key <= 'z')
+			{
+				keys = WF.Keys.A + (key - 'a');
+			}
+			else if (key >= 'A' && key <= 'Z' || key >= '0' && key <= '9')
+			{
+				keys = (WF.Keys)key;
+			}
+			else if (key >= SWT.F1 && key <= SWT.F12)
+			{
+				keys = WF.Keys.F1 + (key - SWT.F1);
+			}
+			else if (key == SWT.DEL)
+			{
+				keys = WF.Keys.Delete;
+			}
+			else
+			{
+				handle.Shortcut = WF.Shortcut.None;
+				return;
+			}
+			if ((accelerator & SWT.CTRL) != 0)
+			{
+				keys |= WF.Keys.Control;
+			}
+			if ((accelerator & SWT.SHIFT) != 0)
+			{
+				keys |= WF.Keys.Shift;
+			}
+			if ((accelerator & SWT.ALT) != 0)
+			{
+				keys |= WF.Keys.Alt;
+			}
+			handle.Shortcut = (WF.Shortcut)(int)keys;
+			handle.ShowShortcut = text.IndexOf('\t') < 0;
+		}
+
+		public int getAccelerator()
+		{
+			return accelerator;
+		}
+
+		public void setMenu(Menu menu)
+		{
+			this.menu = menu;
+			if (menu == null)
+			{
+				return;
+			}
+			menu.cascade = this;
+			foreach (MenuItem item in menu.items)
+			{
+				menu.holder.MenuItems.Remove(item.handle);
+				handle.MenuItems.Add(item.handle);
+			}
+		}
+
+		public Menu getMenu()
+		{
+			return menu;
+		}
+
+		public void setSelection(bool selected)
+		{
+			handle.Checked = selected;
+		}
+
+		public bool getSelection()
+		{
+			return handle.Checked;
+		}
+
+		public void setEnabled(bool enabled)
+		{
+			handle.Enabled = enabled;
+		}
+
+		public bool getEnabled()
+		{
+			return handle.Enabled;
+		}
+
+		public void addSelectionListener(SelectionListener listener)
+		{
+			AddTyped(listener, SWT.Selection, SWT.DefaultSelection);
+		}
+
+		internal override void Release()
+		{
+			parent.items.Remove(this);
+			if (handle.Parent != null)
+			{
+				handle.Parent.MenuItems.Remove(handle);
+			}
+			handle.Dispose();
+		}
+	}
+
+	public abstract class Dialog : java.lang.Object
+	{
+		private readonly Shell parentShell;
+
+		private readonly int dialogStyle;
+
+		private string title = "";
+
+		public Dialog(Shell parent)
+			: this(parent, SWT.PRIMARY_MODAL)
+		{
+		}
+
+		public Dialog(Shell parent, int style)
+		{
+			parentShell = parent;
+			dialogStyle = style;
+		}
+
+		public Shell getParent()
+		{
+			return parentShell;
+		}
+
+		public int getStyle()
+		{
+			return dialogStyle;
+		}
+
+		public string getText()
+		{
+			return title;
+		}
+
+		public void setText(string text)
+		{
+			title = text ?? "";
+		}
+
+		internal WF.IWin32Window Owner
+		{
+			get { return parentShell == null ? null : parentShell.handle; }
+		}
+	}
+
+	public class MessageBox : Dialog
+	{
+		private string message = "";
+
+		public MessageBox(Shell parent)
+			: this(parent, SWT.OK | SWT.ICON_INFORMATION | SWT.APPLICATION_MODAL)
+		{
+		}
+
+		public MessageBox(Shell parent, int style)
+			: base(parent, style)
+		{
+		}
+
+		public void setMessage(string message)
+		{
+			this.message = message ?? "";
+		}
+
+		public string getMessage()
+		{
+			return message;
+		}
+
+		public int open()
+		{
+			int style = getStyle();
+			WF.MessageBoxButtons buttons = WF.MessageBoxButtons.OK;
+			if ((style & (SWT.YES | SWT.NO | SWT.CANCEL)) == (SWT.YES | SWT.NO | SWT.CANCEL))
+			{
+				buttons = WF.MessageBoxButtons.YesNoCancel;
+			}
+			else if ((style & (SWT.YES | SWT.NO)) == (SWT.YES | SWT.NO))
+			{
+				buttons = WF.MessageBoxButtons.YesNo;
+			}
+			else if ((style & (SWT.ABORT | SWT.RETRY | SWT.IGNORE)) == (SWT.ABORT | SWT.RETRY | SWT.IGNORE))
+			{
+				buttons = WF.MessageBoxButtons.AbortRetryIgnore;
+			}
+			else if ((style & (SWT.RETRY | SWT.CANCEL)) == (SWT.RETRY | SWT.CANCEL))
+			{
+				buttons = WF.MessageBoxButtons.RetryCancel;
+			}
+			else if ((style & (SWT.OK | SWT.CANCEL)) == (SWT.OK | SWT.CANCEL))
+			{
+				buttons = WF.MessageBoxButtons.OKCancel;
+			}
+			WF.MessageBoxIcon icon = WF.MessageBoxIcon.None;
+			if ((style & SWT.ICON_ERROR) != 0)
+			{
+				icon = WF.MessageBoxIcon.Error;
+			}
+			else if ((style & SWT.ICON_WARNING) != 0)
+			{
+				icon = WF.MessageBoxIcon.Warning;
+			}
+			else if ((style & SWT.ICON_QUESTION) != 0)
+			{
+				icon = WF.MessageBoxIcon.Question;
+			}
+			else if ((style & SWT.ICON_INFORMATION) != 0)
+			{
+				icon = WF.MessageBoxIcon.Information;
+			}
+			switch (WF.MessageBox.Show(Owner, message, getText(), buttons, icon))
+			{
+			case WF.DialogResult.Yes: return SWT.YES;
+			case WF.DialogResult.No: return SWT.NO;
+			case WF.DialogResult.Cancel: return SWT.CANCEL;
+			case WF.DialogResult.Abort: return SWT.ABORT;
+			case WF.DialogResult.Retry: return SWT.RETRY;
+			case WF.DialogResult.Ignore: return SWT.IGNORE;
+			default: return SWT.OK;
+			}
+		}
+	}
+
+	public class FileDialog : Dialog
+	{
+		private string[] filterExtensions;
+
+		private string[] filterNames;
+
+		private string filterPath = "";
+
+		private string fileName = "";
+
+		public FileDialog(Shell parent)
+			: this(parent, SWT.APPLICATION_MODAL)
+		{
+		}
+
+		public FileDialog(Shell parent, int style)
+			: base(parent, style)
+		{
+		}
+
+		public void setFilterExtensions(string[] extensions)
+		{
+			filterExtensions = extensions;
+		}
+
+		public void setFilterNames(string[] names)
+		{
+			filterNames = names;
+		}
+
+		public void setFilterPath(string path)
+		{
+			filterPath = path ?? "";
+		}
+
+		public string getFilterPath()
+		{
+			return filterPath;
+		}
+
+		public void setFileName(string name)
+		{
+			fileName = name ?? "";
+		}
+
+		public string getFileName()
+		{
+			return fileName;
+		}
+
+		public string open()
+		{
+			WF.FileDialog dialog = (getStyle() & SWT.SAVE) != 0 ? (WF.FileDialog)new WF.SaveFileDialog() : new WF.OpenFileDialog();
+			using (dialog)
+			{
+				dialog.Title = getText();
+				dialog.InitialDirectory = filterPath;
+				dialog.FileName = fileName;
+				if (filterExtensions != null)
+				{
+					List<string> parts = new List<string>();
+					for (int i = 0; i < filterExtensions.Length; i++)
+					{
+						string name = filterNames != null && i < filterNames.Length ? filterNames[i] : filterExtensions[i];
+						parts.Add(name + "|" + filterExtensions[i]);
+					}
+					dialog.Filter = string.Join("|", parts.ToArray());
+				}
+				if (dialog.ShowDialog(Owner) != WF.DialogResult.OK)
+				{
+					return null;
+				}
+				filterPath = System.IO.Path.GetDirectoryName(dialog.FileName);
+				fileName = System.IO.Path.GetFileName(dialog.FileName);
+				return dialog.FileName;
+			}
+		}
+	}
+
+	public class DirectoryDialog : Dialog
+	{
+		private string message = "";
+
+		private string filterPath = "";
+
+		public DirectoryDialog(Shell parent)
+			: this(parent, SWT.APPLICATION_MODAL)
+		{
+		}
+
+		public DirectoryDialog(Shell parent, int style)
+			: base(parent, style)
+		{
+		}
+
+		public void setMessage(string message)
+		{
+			this.message = message ?? "";
+		}
+
+		public void setFilterPath(string path)
+		{
+			filterPath = path ?? "";
+		}
+
+		public string getFilterPath()
+		{
+			return filterPath;
+		}
+
+		public string open()
+		{
+			using (WF.FolderBrowserDialog dialog = new WF.FolderBrowserDialog())
+			{
+				dialog.Description = message.Length > 0 ? message : getText();
+				dialog.SelectedPath = filterPath;
+				if (dialog.ShowDialog(Owner) != WF.DialogResult.OK)
+				{
+					return null;
+				}
+				filterPath = dialog.SelectedPath;
+				return filterPath;
+			}
+		}
+	}
+}
