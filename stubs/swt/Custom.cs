@@ -100,6 +100,8 @@ namespace org.eclipse.swt.custom
 				BorderStyle = (style & SWT.BORDER) != 0 ? WF.BorderStyle.Fixed3D : WF.BorderStyle.None
 			})
 		{
+			// Mono drops text formatting applied before the handle exists.
+			System.IntPtr created = handle.Handle;
 			handle.TextChanged += delegate { Send(SWT.Modify); };
 		}
 
@@ -273,8 +275,10 @@ namespace org.eclipse.swt.custom
 		{
 			int width = 64;
 			int height = 64;
+			int tabs = 0;
 			foreach (CTabItem item in items)
 			{
+				tabs += Measure(item.getText(), handle.Font).Width + 16;
 				if (item.control != null)
 				{
 					Point size = item.control.computeSize(SWT.DEFAULT, SWT.DEFAULT, changed);
@@ -282,6 +286,7 @@ namespace org.eclipse.swt.custom
 					height = System.Math.Max(height, size.y);
 				}
 			}
+			width = System.Math.Max(width, tabs);
 			return new Point((wHint != SWT.DEFAULT ? wHint : width) + trim.Width, (hHint != SWT.DEFAULT ? hHint : height) + trim.Height);
 		}
 	}
