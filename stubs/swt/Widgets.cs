@@ -1,4 +1,4 @@
-// Replaces SWT's org.eclipse.swt.widgets core (Display, Widget, Control, Composite, Canvas, Decorations, Shell, Layout, Event, Listener, Item, Menu, MenuItem), on Windows Forms and System.Drawing.
+// Replaces SWT's org.eclipse.swt.widgets core (Display, Widget, Control, Composite, Canvas, Caret, Decorations, Layout, Event, Listener), on Windows Forms and System.Drawing.
 using System.Collections.Generic;
 using System.Threading;
 using org.eclipse.swt.events;
@@ -1224,6 +1224,66 @@ namespace org.eclipse.swt.widgets
 		internal Canvas(Composite parent, int style, WF.Control handle)
 			: base(parent, style, handle)
 		{
+		}
+	}
+
+	// A blinking bar drawn as a small child control over its canvas.
+	public class Caret : Widget
+	{
+		private readonly WF.Control bar = new WF.Control();
+
+		private readonly WF.Timer blink = new WF.Timer();
+
+		private bool visible;
+
+		public Caret(Canvas parent, int style)
+			: base(parent, style)
+		{
+			bar.BackColor = SD.Color.Black;
+			bar.Visible = false;
+			bar.Enabled = false;
+			parent.handle.Controls.Add(bar);
+			blink.Interval = 500;
+			blink.Tick += delegate { bar.Visible = visible && !bar.Visible; };
+		}
+
+		public void setBounds(int x, int y, int width, int height)
+		{
+			bar.SetBounds(x, y, System.Math.Max(1, width), System.Math.Max(1, height));
+		}
+
+		public void setLocation(int x, int y)
+		{
+			bar.Location = new SD.Point(x, y);
+		}
+
+		public void setSize(int width, int height)
+		{
+			bar.Size = new SD.Size(System.Math.Max(1, width), System.Math.Max(1, height));
+		}
+
+		public void setVisible(bool visible)
+		{
+			this.visible = visible;
+			bar.Visible = visible;
+			bar.BringToFront();
+			blink.Enabled = visible;
+		}
+
+		public bool getVisible()
+		{
+			return visible;
+		}
+
+		public bool isVisible()
+		{
+			return visible && bar.Parent != null && bar.Parent.Visible;
+		}
+
+		internal override void Release()
+		{
+			blink.Dispose();
+			bar.Dispose();
 		}
 	}
 
