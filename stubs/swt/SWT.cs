@@ -1,4 +1,4 @@
-// Replaces org.eclipse.swt.SWT (style, event and key constants, real SWT values) and org.eclipse.swt.internal.SWTEventListener, for the WinForms/System.Drawing SWT replacement.
+// Replaces org.eclipse.swt.SWT (style, event and key constants, real SWT values), SWTException and org.eclipse.swt.internal.SWTEventListener, for the WinForms/System.Drawing SWT replacement.
 namespace org.eclipse.swt
 {
 	public class SWT : java.lang.Object
@@ -46,6 +46,17 @@ namespace org.eclipse.swt
 			COLOR_CYAN = 13, COLOR_DARK_CYAN = 14, COLOR_GRAY = 15, COLOR_DARK_GRAY = 16, COLOR_WIDGET_FOREGROUND = 21,
 			COLOR_WIDGET_BACKGROUND = 22, COLOR_LIST_FOREGROUND = 24, COLOR_LIST_BACKGROUND = 25, COLOR_INFO_FOREGROUND = 28,
 			COLOR_INFO_BACKGROUND = 29;
+	}
+}
+
+namespace org.eclipse.swt
+{
+	public class SWTException : java.lang.RuntimeException
+	{
+		public SWTException(string message)
+			: base(message)
+		{
+		}
 	}
 }
 

@@ -274,12 +274,16 @@ namespace org.eclipse.swt.widgets
 			bool post;
 			lock (queue)
 			{
+				if (disposed)
+				{
+					throw new SWTException("Device is disposed");
+				}
 				queue.Enqueue(item);
 				post = !drainPosted;
 				drainPosted = true;
 			}
 			wakeEvent.Set();
-			if (post && !disposed)
+			if (post)
 			{
 				try
 				{
@@ -388,7 +392,19 @@ namespace org.eclipse.swt.widgets
 				timer.Dispose();
 			}
 			timers.Clear();
-			disposed = true;
+			lock (queue)
+			{
+				disposed = true;
+				foreach (RunnableItem item in queue)
+				{
+					if (item.done != null)
+					{
+						item.error = new SWTException("Device is disposed");
+						item.done.Set();
+					}
+				}
+				queue.Clear();
+			}
 			invoker.Dispose();
 			if (current == this)
 			{
