@@ -943,6 +943,23 @@ namespace org.eclipse.swt.widgets
 				e.item = (Widget)a.Node.Tag;
 				notifyListeners(SWT.Selection, e);
 			};
+			View.DrawNode += delegate(object s, WF.DrawTreeNodeEventArgs a)
+			{
+				TreeItem item = (TreeItem)a.Node.Tag;
+				bool selected = (a.State & WF.TreeNodeStates.Selected) != 0;
+				SD.Rectangle first = new SD.Rectangle(a.Bounds.X, a.Bounds.Y, WF.TextRenderer.MeasureText(item.getText(0), View.Font).Width + 4, a.Bounds.Height);
+				using (SD.SolidBrush back = new SD.SolidBrush(selected ? SD.SystemColors.Highlight : View.BackColor))
+				{
+					a.Graphics.FillRectangle(back, first);
+				}
+				WF.TextRenderer.DrawText(a.Graphics, item.getText(0), View.Font, first, selected ? SD.SystemColors.HighlightText : View.ForeColor, WF.TextFormatFlags.VerticalCenter);
+				int x = 0;
+				for (int i = 1; i < columns.Count; i++)
+				{
+					x += columns[i - 1].width;
+					WF.TextRenderer.DrawText(a.Graphics, item.getText(i), View.Font, new SD.Rectangle(x, a.Bounds.Y, columns[i].width, a.Bounds.Height), View.ForeColor, WF.TextFormatFlags.VerticalCenter | WF.TextFormatFlags.EndEllipsis);
+				}
+			};
 			View.NodeMouseDoubleClick += delegate(object s, WF.TreeNodeMouseClickEventArgs a)
 			{
 				Event e = new Event();
@@ -1007,6 +1024,7 @@ namespace org.eclipse.swt.widgets
 			: base(parent, style)
 		{
 			parent.columns.Add(this);
+			parent.View.DrawMode = parent.columns.Count > 1 ? WF.TreeViewDrawMode.OwnerDrawText : WF.TreeViewDrawMode.Normal;
 		}
 
 		public void setWidth(int width)
@@ -1020,7 +1038,7 @@ namespace org.eclipse.swt.widgets
 		}
 	}
 
-	// A tree row; with columns its node shows the column texts side by side.
+	// A tree row; the texts of columns after the first are drawn at their column offsets.
 	public class TreeItem : Item
 	{
 		internal WF.TreeNode handle;
@@ -1080,15 +1098,14 @@ namespace org.eclipse.swt.widgets
 				texts.Add("");
 			}
 			texts[index] = text ?? "";
-			System.Text.StringBuilder shown = new System.Text.StringBuilder(texts[0]);
-			for (int i = 1; i < texts.Count; i++)
+			if (index == 0)
 			{
-				if (texts[i].Length > 0)
-				{
-					shown.Append("    ").Append(texts[i]);
-				}
+				handle.Text = texts[0];
 			}
-			handle.Text = shown.ToString();
+			else
+			{
+				tree.View.Invalidate();
+			}
 		}
 
 		public string getText(int index)
