@@ -16,7 +16,7 @@ namespace emulator.ui.swt
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public sealed override void widgetSelected(SelectionEvent e)
 		{
-			LogConsole.b(console).setText("");
+			LogConsole.GetLogText(console).setText("");
 		}
 	}
 }

@@ -16,7 +16,7 @@ namespace emulator.ui.swt
         {
             if (ValueDialog.GetMode(this.thiseventoption_event) == 0)
             {
-                this.thiseventoption_event.fovy = java.lang.Float.parseFloat(ValueDialog.GetFovyText(this.thiseventoption_event).getText());
+                this.thiseventoption_event.value = java.lang.Float.parseFloat(ValueDialog.GetFovyText(this.thiseventoption_event).getText());
             }
             else
             {

@@ -12,9 +12,9 @@ namespace emulator.ui.swt
         public sealed override void keyPressed(org.eclipse.swt.events.KeyEvent keyEvent)
         {
             keyEvent.keyCode &= -16777217;
-            if (OptionsDialog.GetControllerCombo(this.ThisKey).getSelectionIndex() == 0 && KeyCodeTable.GetKeyText(java.lang.String.valueOf(keyEvent.keyCode)) != null)
+            if (OptionsDialog.GetControllerCombo(this.ThisKey).getSelectionIndex() == 0 && KeyCodeTable.a(java.lang.String.valueOf(keyEvent.keyCode)) != null)
             {
-                OptionsDialog.GetNum4KeyText(this.ThisKey).setText(KeyCodeTable.GetKeyText(java.lang.String.valueOf(keyEvent.keyCode)));
+                OptionsDialog.GetNum4KeyText(this.ThisKey).setText(KeyCodeTable.a(java.lang.String.valueOf(keyEvent.keyCode)));
                 OptionsDialog.GetKeyBindings()[4] = java.lang.String.instancehelper_trim(OptionsDialog.GetNum4KeyText(this.ThisKey).getText());
             }
         }

@@ -2,26 +2,26 @@ namespace emulator.ui.swt
 {
     internal sealed class LogAppender : java.lang.Object, java.lang.Runnable
     {
-        private readonly ConsoleOutput ThisClass;
+        private readonly LogConsole ThisClass;
 
-        internal LogAppender(ConsoleOutput consoleOutput, ConsoleOutputAccessor accessor) : this(consoleOutput)
+        internal LogAppender(LogConsole consoleOutput, ConsoleOutputAccessor accessor) : this(consoleOutput)
         {
         }
 
-        private LogAppender(ConsoleOutput consoleOutput)
+        private LogAppender(LogConsole consoleOutput)
         {
             this.ThisClass = consoleOutput;
         }
 
         public void run()
         {
-            if (ConsoleOutput.GetOutputText(this.ThisClass).isDisposed())
+            if (LogConsole.GetLogText(this.ThisClass).isDisposed())
             {
                 return;
             }
 
-            ConsoleOutput.GetOutputText(this.ThisClass).append(ConsoleOutput.PendingText);
-            ConsoleOutput.GetOutputText(this.ThisClass).setTopIndex(ConsoleOutput.GetOutputText(this.ThisClass).getLineCount());
+            LogConsole.GetLogText(this.ThisClass).append(LogConsole.pendingText);
+            LogConsole.GetLogText(this.ThisClass).setTopIndex(LogConsole.GetLogText(this.ThisClass).getLineCount());
         }
     }
 }

@@ -18,7 +18,7 @@ namespace emulator.ui.swt
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void widgetSelected(SelectionEvent e)
 		{
-			RunnableDispatcher.Post(SettingsDialog.GetRunnable(dialog));
+			RunnableDispatcher.b(SettingsDialog.GetRunnable(dialog));
 		}
 	}
 }

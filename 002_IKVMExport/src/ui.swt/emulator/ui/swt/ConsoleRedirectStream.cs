@@ -8,10 +8,10 @@ namespace emulator.ui.swt
 	{
 		internal java.io.PrintStream originalOut;
 
-		private ConsoleOutput owner;
+		private LogConsole owner;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal ConsoleRedirectStream(ConsoleOutput owner)
+		internal ConsoleRedirectStream(LogConsole owner)
 			: base((java.io.OutputStream)java.lang.System.@out, true)
 		{
 			this.owner = owner;

@@ -33,7 +33,6 @@ namespace emulator.ui.swt
 		}
 		public void Open()
 		{
-			global::org.eclipse.swt.widgets.Shell.dos();
 			global::org.eclipse.swt.widgets.Shell shell = new global::org.eclipse.swt.widgets.Shell(this.getParent(), this.getStyle());
 			shell.setText(this.getText());
 			this.InitUI(shell);

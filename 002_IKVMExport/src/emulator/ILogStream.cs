@@ -1,0 +1,7 @@
+namespace emulator
+{
+	public interface ILogStream
+	{
+		void println(string str);
+	}
+}

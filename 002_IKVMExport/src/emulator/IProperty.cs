@@ -1,0 +1,7 @@
+namespace emulator
+{
+	public interface IProperty
+	{
+		bool updateController();
+	}
+}

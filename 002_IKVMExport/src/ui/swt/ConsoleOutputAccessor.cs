@@ -1,0 +1,9 @@
+namespace emulator.ui.swt
+{
+    internal sealed class ConsoleOutputAccessor : java.lang.Object
+    {
+        private ConsoleOutputAccessor()
+        {
+        }
+    }
+}

@@ -1,0 +1,543 @@
+using emulator.graphics2D;
+using org.eclipse.swt.custom;
+using org.eclipse.swt.events;
+using org.eclipse.swt.graphics;
+using org.eclipse.swt.layout;
+using org.eclipse.swt.widgets;
+
+namespace emulator.ui.swt
+{
+	public sealed class EmulatorScreen : java.lang.Object, IScreen, java.lang.Runnable, SelectionListener, KeyListener, MouseListener, MouseMoveListener, PaintListener, ControlListener, DisposeListener
+	{
+		public static int ejj = -1;
+
+		public static int ejk = -1;
+
+		private static bool suspended;
+
+		private Display display;
+
+		private Shell shell;
+
+		private Canvas canvas;
+
+		private GridData canvasData;
+
+		private CLabel statusLabel;
+
+		private string statusText;
+
+		private MenuItem pauseItem;
+
+		private MenuItem restartItem;
+
+		private MenuItem exitItem;
+
+		private MenuItem optionsItem;
+
+		private MenuItem keypadItem;
+
+		private MenuItem logItem;
+
+		private MenuItem infoItem;
+
+		private MenuItem aboutItem;
+
+		private LogConsole log;
+
+		private KeypadDialog keypad;
+
+		private PositionInfoWindow infoWindow;
+
+		private ad caret;
+
+		private IImage screenImg;
+
+		private int screenWidth;
+
+		private int screenHeight;
+
+		private int screenMode;
+
+		private bool[] keysHeld;
+
+		private bool keyEnabled;
+
+		private bool redrawPending;
+
+		private long vibraStart;
+
+		private long vibraDuration;
+
+		private RandomJitterRunnable jitter;
+
+		private bool mouseHeld;
+
+		private int mouseDownX;
+
+		private int mouseDownY;
+
+		public EmulatorScreen(Display display, LogConsole log)
+		{
+			this.display = display;
+			this.log = log;
+			this.keypad = new KeypadDialog();
+			this.infoWindow = new PositionInfoWindow();
+			this.keysHeld = new bool[19];
+			this.keyEnabled = true;
+			this.statusText = Localization.GetLocalizedString("STATUS_NO_MIDLET", "No MIDlet");
+			this.CreateContents();
+		}
+
+		internal static int a(EmulatorScreen screen)
+		{
+			return screen.screenMode;
+		}
+
+		internal static Shell ivw(EmulatorScreen screen)
+		{
+			return screen.shell;
+		}
+
+		internal static bool[] ivu(EmulatorScreen screen)
+		{
+			return screen.keysHeld;
+		}
+
+		internal static CLabel GetStatusLabel(EmulatorScreen screen)
+		{
+			return screen.statusLabel;
+		}
+
+		internal static string GetStatusText(EmulatorScreen screen)
+		{
+			return screen.statusText;
+		}
+
+		internal static long ivv(EmulatorScreen screen)
+		{
+			return screen.vibraStart;
+		}
+
+		internal static long ivy(EmulatorScreen screen)
+		{
+			return screen.vibraDuration;
+		}
+
+		internal static void a(EmulatorScreen screen, long time)
+		{
+			screen.vibraStart = time;
+		}
+
+		internal static void a(EmulatorScreen screen, RandomJitterRunnable jitter)
+		{
+			screen.jitter = jitter;
+		}
+
+		public static void a()
+		{
+			EmulatorScreen.suspended = true;
+		}
+
+		public void b()
+		{
+			EmulatorScreen.suspended = false;
+			this.canvas.redraw();
+		}
+
+		public void b(bool enabled)
+		{
+			this.keyEnabled = enabled;
+		}
+
+		public void b(int index)
+		{
+			this.keysHeld[index] = false;
+			this.KeyReleased(java.lang.Integer.parseInt(KeyCodeTable.KeyMap[index]));
+		}
+
+		public void KeyPressed(int keyCode)
+		{
+			if (EmulatorScreen.suspended)
+			{
+				return;
+			}
+			Emulator.getEventQueue().sendKeyEvent(67108864, keyCode);
+		}
+
+		public void KeyReleased(int keyCode)
+		{
+			if (EmulatorScreen.suspended)
+			{
+				return;
+			}
+			Emulator.getEventQueue().sendKeyEvent(134217728, keyCode);
+		}
+
+		public void Run()
+		{
+			this.shell.pack();
+			if (EmulatorScreen.ejj != -1 && EmulatorScreen.ejk != -1)
+			{
+				this.shell.setLocation(EmulatorScreen.ejj, EmulatorScreen.ejk);
+			}
+			this.shell.open();
+			this.canvas.setFocus();
+			if (Emulator.midletJar != null)
+			{
+				string name = Emulator.getEmulator().getAppProperty("MIDlet-Name");
+				this.shell.setText(new java.lang.StringBuffer().append("KEmulator - ").append(name != null ? name : new java.io.File(Emulator.midletJar).getName()).toString());
+				MIDletLauncher.start(Emulator.midletJar);
+				this.SetMode(1);
+			}
+			while (!this.shell.isDisposed())
+			{
+				if (!this.display.readAndDispatch())
+				{
+					this.display.sleep();
+				}
+			}
+			if (this.screenMode != 0)
+			{
+				MIDletLauncher.destroy();
+			}
+			((OptionsDialog)Emulator.getEmulator().getProperty()).saveProperties();
+		}
+
+		public int getWidth()
+		{
+			return this.screenWidth;
+		}
+
+		public int getHeight()
+		{
+			return this.screenHeight;
+		}
+
+		public IImage getScreenImg()
+		{
+			return this.screenImg;
+		}
+
+		public void repaint()
+		{
+			if (this.redrawPending)
+			{
+				return;
+			}
+			this.redrawPending = true;
+			RunnableDispatcher.b(this);
+		}
+
+		public void run()
+		{
+			this.redrawPending = false;
+			if (!this.canvas.isDisposed())
+			{
+				this.canvas.redraw();
+			}
+		}
+
+		public void startVibra(long duration)
+		{
+			if (!EmulatorState.edq)
+			{
+				return;
+			}
+			this.vibraDuration = duration;
+			if (this.jitter == null)
+			{
+				this.jitter = new RandomJitterRunnable(this);
+				new java.lang.Thread(this.jitter).start();
+			}
+			else
+			{
+				this.vibraStart = java.lang.System.currentTimeMillis();
+			}
+		}
+
+		public void stopVibra()
+		{
+			RandomJitterRunnable current = this.jitter;
+			if (current != null)
+			{
+				current.stopRequested = true;
+			}
+		}
+
+		private void SetMode(int mode)
+		{
+			this.screenMode = mode;
+			this.pauseItem.setText(mode == 2 ? Localization.GetLocalizedString("MENU_MIDLET_RESUME", "Resume") : Localization.GetLocalizedString("MENU_MIDLET_PAUSE", "Pause"));
+			this.pauseItem.setEnabled(mode != 0);
+			this.restartItem.setEnabled(mode != 0);
+			this.statusText = mode == 2 ? Localization.GetLocalizedString("STATUS_PAUSED", "Paused") : Localization.GetLocalizedString("STATUS_RUNNING", "Running");
+			new LabelUpdater(this).run();
+		}
+
+		private void SetScreenSize()
+		{
+			DeviceProfiles.a();
+			if (this.screenImg != null && this.screenWidth == DeviceProfiles.screenWidth && this.screenHeight == DeviceProfiles.screenHeight)
+			{
+				return;
+			}
+			this.screenWidth = DeviceProfiles.screenWidth;
+			this.screenHeight = DeviceProfiles.screenHeight;
+			this.screenImg = Emulator.getEmulator().newImage(this.screenWidth, this.screenHeight, false, 0xFFFFFF);
+			this.canvasData.widthHint = this.screenWidth;
+			this.canvasData.heightHint = this.screenHeight;
+		}
+
+		private void CreateContents()
+		{
+			GridLayout gridLayout = new GridLayout();
+			gridLayout.numColumns = 1;
+			gridLayout.marginWidth = 0;
+			gridLayout.marginHeight = 0;
+			gridLayout.verticalSpacing = 0;
+			this.shell = new Shell(224);
+			this.shell.setText("KEmulator");
+			this.shell.setImage(new Image(this.display, java.lang.Object.instancehelper_getClass(this).getResourceAsStream("/res/icon")));
+			this.shell.setLayout(gridLayout);
+			this.shell.addShellListener(new ShellDeactivatedAdapter(this));
+			this.shell.addControlListener(this);
+			this.shell.addDisposeListener(this);
+			this.CreateMenu();
+			this.canvasData = new GridData();
+			this.canvas = new Canvas(this.shell, 262144);
+			this.canvas.setLayoutData(this.canvasData);
+			this.canvas.addPaintListener(this);
+			this.canvas.addKeyListener(this);
+			this.canvas.addMouseListener(this);
+			this.canvas.addMouseListener(new ThreadStarterMouseListener(this));
+			this.canvas.addMouseMoveListener(this);
+			this.caret = new ad(this.canvas);
+			this.statusLabel = new CLabel(this.shell, 0);
+			this.statusLabel.setLayoutData(new GridData(768));
+			this.statusLabel.setText(this.statusText);
+			this.SetScreenSize();
+		}
+
+		private void CreateMenu()
+		{
+			Menu menuBar = new Menu(this.shell, 2);
+			Menu midletMenu = this.CreateSubMenu(menuBar, Localization.GetLocalizedString("MENU_MIDLET", "Midlet"));
+			this.pauseItem = this.CreateItem(midletMenu, Localization.GetLocalizedString("MENU_MIDLET_PAUSE", "Pause"));
+			this.pauseItem.setEnabled(false);
+			this.restartItem = this.CreateItem(midletMenu, Localization.GetLocalizedString("MENU_MIDLET_RESTART", "Restart"));
+			this.restartItem.setEnabled(false);
+			new MenuItem(midletMenu, 2);
+			this.exitItem = this.CreateItem(midletMenu, Localization.GetLocalizedString("MENU_MIDLET_EXIT", "Exit"));
+			Menu toolMenu = this.CreateSubMenu(menuBar, Localization.GetLocalizedString("MENU_TOOL", "Tool"));
+			this.optionsItem = this.CreateItem(toolMenu, Localization.GetLocalizedString("MENU_TOOL_OPTIONS", "Options..."));
+			new MenuItem(toolMenu, 2);
+			this.keypadItem = this.CreateItem(toolMenu, Localization.GetLocalizedString("MENU_TOOL_KEYPAD", "Keypad"));
+			this.logItem = this.CreateItem(toolMenu, Localization.GetLocalizedString("MENU_TOOL_LOG", "Log"));
+			this.infoItem = this.CreateItem(toolMenu, Localization.GetLocalizedString("MENU_TOOL_INFO", "Info"));
+			Menu helpMenu = this.CreateSubMenu(menuBar, Localization.GetLocalizedString("MENU_HELP", "Help"));
+			this.aboutItem = this.CreateItem(helpMenu, Localization.GetLocalizedString("MENU_HELP_ABOUT", "About"));
+			this.shell.setMenuBar(menuBar);
+		}
+
+		private Menu CreateSubMenu(Menu menuBar, string text)
+		{
+			MenuItem menuItem = new MenuItem(menuBar, 64);
+			menuItem.setText(text);
+			Menu menu = new Menu(this.shell, 4);
+			menuItem.setMenu(menu);
+			return menu;
+		}
+
+		private MenuItem CreateItem(Menu menu, string text)
+		{
+			MenuItem menuItem = new MenuItem(menu, 8);
+			menuItem.setText(text);
+			menuItem.addSelectionListener(this);
+			return menuItem;
+		}
+
+		public void widgetSelected(SelectionEvent e)
+		{
+			if (e.widget == this.exitItem)
+			{
+				this.shell.close();
+			}
+			else if (e.widget == this.pauseItem)
+			{
+				if (this.screenMode == 1)
+				{
+					MIDletLauncher.pause();
+					this.SetMode(2);
+				}
+				else if (this.screenMode == 2)
+				{
+					MIDletLauncher.resume();
+					this.SetMode(1);
+				}
+			}
+			else if (e.widget == this.restartItem)
+			{
+				MIDletLauncher.restart();
+				this.SetMode(1);
+			}
+			else if (e.widget == this.optionsItem)
+			{
+				((OptionsDialog)Emulator.getEmulator().getProperty()).ShowDialog(this.shell);
+				this.SetScreenSize();
+				this.shell.pack();
+			}
+			else if (e.widget == this.keypadItem)
+			{
+				if (this.keypad.IsOpened())
+				{
+					this.keypad.Hide();
+				}
+				else
+				{
+					this.keypad.Show(this.shell);
+				}
+			}
+			else if (e.widget == this.logItem)
+			{
+				if (this.log.IsOpened())
+				{
+					this.log.Hide();
+				}
+				else
+				{
+					this.log.Show(this.shell);
+				}
+			}
+			else if (e.widget == this.infoItem)
+			{
+				if (this.infoWindow.IsOpened())
+				{
+					this.infoWindow.Close();
+				}
+				else
+				{
+					this.infoWindow.Show(this.shell);
+				}
+			}
+			else if (e.widget == this.aboutItem)
+			{
+				new AboutDialog().ShowAndWait(this.shell);
+			}
+		}
+
+		public void widgetDefaultSelected(SelectionEvent e)
+		{
+		}
+
+		public void keyPressed(KeyEvent e)
+		{
+			int index = KeyCodeTable.c(e.keyCode & -16777217);
+			if (index < 0 || !this.keyEnabled || this.keysHeld[index])
+			{
+				return;
+			}
+			this.keysHeld[index] = true;
+			this.KeyPressed(java.lang.Integer.parseInt(KeyCodeTable.KeyMap[index]));
+		}
+
+		public void keyReleased(KeyEvent e)
+		{
+			int index = KeyCodeTable.c(e.keyCode & -16777217);
+			if (index < 0 || !this.keysHeld[index])
+			{
+				return;
+			}
+			this.b(index);
+		}
+
+		public void mouseDown(MouseEvent e)
+		{
+			if (e.button != 1)
+			{
+				return;
+			}
+			this.mouseHeld = true;
+			this.mouseDownX = e.x;
+			this.mouseDownY = e.y;
+			this.canvas.setFocus();
+			if (!EmulatorScreen.suspended && this.screenMode == 1)
+			{
+				Emulator.getEventQueue().sendPointerEvent(0, e.x, e.y);
+			}
+			this.SetInfo(e.x, e.y);
+		}
+
+		public void mouseUp(MouseEvent e)
+		{
+			if (e.button != 1 || !this.mouseHeld)
+			{
+				return;
+			}
+			this.mouseHeld = false;
+			if (!EmulatorScreen.suspended && this.screenMode == 1)
+			{
+				Emulator.getEventQueue().sendPointerEvent(1, e.x, e.y);
+			}
+		}
+
+		public void mouseDoubleClick(MouseEvent e)
+		{
+		}
+
+		public void mouseMove(MouseEvent e)
+		{
+			if (this.mouseHeld && !EmulatorScreen.suspended && this.screenMode == 1)
+			{
+				Emulator.getEventQueue().sendPointerEvent(2, e.x, e.y);
+			}
+			this.SetInfo(e.x, e.y);
+		}
+
+		private void SetInfo(int x, int y)
+		{
+			if (!this.infoWindow.IsOpened() || x < 0 || y < 0 || x >= this.screenWidth || y >= this.screenHeight)
+			{
+				return;
+			}
+			int color = this.screenImg.getData()[y * this.screenWidth + x] & 0xFFFFFF;
+			int rectX = this.mouseHeld ? java.lang.Math.min(this.mouseDownX, x) : 0;
+			int rectY = this.mouseHeld ? java.lang.Math.min(this.mouseDownY, y) : 0;
+			int rectW = this.mouseHeld ? java.lang.Math.abs(x - this.mouseDownX) : 0;
+			int rectH = this.mouseHeld ? java.lang.Math.abs(y - this.mouseDownY) : 0;
+			this.infoWindow.SetInfo(new java.lang.StringBuffer().append("Pos(").append(x).append(",").append(y).append(")\nColr(").append(EmulatorState.h ? new java.lang.StringBuffer().append("0x").append(java.lang.Integer.toHexString(color)).toString() : java.lang.String.valueOf(color)).append(")\nRect(").append(rectX).append(",").append(rectY).append(",").append(rectW).append(",").append(rectH).append(")").toString());
+		}
+
+		public void paintControl(PaintEvent e)
+		{
+			lock (this.screenImg)
+			{
+				if (EmulatorState.a == 1)
+				{
+					((emulator.graphics2D.awt.AwtRenderer)this.screenImg).Paint(e.gc, 0, 0);
+				}
+				else
+				{
+					((emulator.graphics2D.swt.SwtRenderer)this.screenImg).Paint(e.gc, 0, 0);
+				}
+			}
+		}
+
+		public void controlMoved(ControlEvent e)
+		{
+			EmulatorScreen.ejj = this.shell.getLocation().x;
+			EmulatorScreen.ejk = this.shell.getLocation().y;
+		}
+
+		public void controlResized(ControlEvent e)
+		{
+		}
+
+		public void widgetDisposed(DisposeEvent e)
+		{
+			this.keypad.Hide();
+			this.infoWindow.Close();
+			this.log.Hide();
+		}
+	}
+}

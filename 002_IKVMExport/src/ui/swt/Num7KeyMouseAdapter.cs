@@ -1,0 +1,22 @@
+namespace emulator.ui.swt
+{
+    internal sealed class Num7KeyMouseAdapter : org.eclipse.swt.events.MouseAdapter
+    {
+        private readonly KeypadDialog ThisMouse;
+
+        internal Num7KeyMouseAdapter(KeypadDialog keypadDialog)
+        {
+            this.ThisMouse = keypadDialog;
+        }
+
+        public sealed override void mouseUp(org.eclipse.swt.events.MouseEvent mouseEvent)
+        {
+            KeypadDialog.ReleaseKeyForward(this.ThisMouse, 7);
+        }
+
+        public sealed override void mouseDown(org.eclipse.swt.events.MouseEvent mouseEvent)
+        {
+            KeypadDialog.PressKeyForward(this.ThisMouse, 7);
+        }
+    }
+}
