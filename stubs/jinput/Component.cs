@@ -1,11 +1,11 @@
 // Replaces net.java.games.input.Component (JInput, the game controller library): a controller part and its identifiers.
 namespace net.java.games.input
 {
-	public abstract class Component : java.lang.Object
+	public abstract class Component : global::java.lang.Object
 	{
 		public abstract Component.Identifier getIdentifier();
 
-		public class Identifier : java.lang.Object
+		public class Identifier : global::java.lang.Object
 		{
 			private readonly string name;
 

@@ -1,7 +1,7 @@
 // Replaces net.java.games.input.Controller (JInput, the game controller library): a game pad, keyboard or mouse.
 namespace net.java.games.input
 {
-	public abstract class Controller : java.lang.Object
+	public abstract class Controller : global::java.lang.Object
 	{
 		public abstract Controller[] getControllers();
 
@@ -13,7 +13,7 @@ namespace net.java.games.input
 
 		public abstract bool poll();
 
-		public class Type : java.lang.Object
+		public class Type : global::java.lang.Object
 		{
 			public static readonly Type MOUSE = new Type("Mouse");
 

@@ -1,7 +1,7 @@
 // Replaces net.java.games.input.ControllerEnvironment (JInput): this machine has no native controller plug-in, so it reports no controllers.
 namespace net.java.games.input
 {
-	public class ControllerEnvironment : java.lang.Object
+	public class ControllerEnvironment : global::java.lang.Object
 	{
 		private static readonly ControllerEnvironment defaultEnvironment = new ControllerEnvironment();
 

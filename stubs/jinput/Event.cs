@@ -1,7 +1,7 @@
 // Replaces net.java.games.input.Event (JInput): one change of a controller component.
 namespace net.java.games.input
 {
-	public sealed class Event : java.lang.Object
+	public sealed class Event : global::java.lang.Object
 	{
 		private Component component;
 

@@ -2,7 +2,7 @@ using emulator.ui.swt;
 
 namespace emulator
 {
-	public sealed class Emulator : java.lang.Object
+	public sealed partial class Emulator : java.lang.Object
 	{
 		public static string deviceName = "SonyEricssonK800";
 
@@ -20,16 +20,21 @@ namespace emulator
 			{
 				Emulator.midletJar = new java.io.File(args[0]).getAbsolutePath();
 			}
-			OptionsDialog options = new OptionsDialog();
+			IProperty property = null;
+			Emulator.CreateOptions(ref property);
 			DeviceProfiles.dui = DeviceProfiles.isp(Emulator.deviceName);
-			options.setCustomProperties();
+			Emulator.ApplyOptions(property);
 			KeyCodeTable.a();
-			Emulator.emulator = new RunnableDispatcher(options);
+			Emulator.emulator = new RunnableDispatcher(property);
 			GamepadInput.SetEnabled(true);
 			Emulator.eventQueue = new EventQueue();
 			Emulator.emulator.GetScreen().Run();
 			java.lang.System.exit(0);
 		}
+
+		static partial void CreateOptions(ref IProperty property);
+
+		static partial void ApplyOptions(IProperty property);
 
 		public static IEmulator getEmulator()
 		{

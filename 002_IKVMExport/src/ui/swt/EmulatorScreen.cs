@@ -7,7 +7,7 @@ using org.eclipse.swt.widgets;
 
 namespace emulator.ui.swt
 {
-	public sealed class EmulatorScreen : java.lang.Object, IScreen, java.lang.Runnable, SelectionListener, KeyListener, MouseListener, MouseMoveListener, PaintListener, ControlListener, DisposeListener
+	public sealed partial class EmulatorScreen : java.lang.Object, IScreen, java.lang.Runnable, SelectionListener, KeyListener, MouseListener, MouseMoveListener, PaintListener, ControlListener, DisposeListener
 	{
 		public static int ejj = -1;
 
@@ -201,8 +201,14 @@ namespace emulator.ui.swt
 			{
 				MIDletLauncher.destroy();
 			}
-			((OptionsDialog)Emulator.getEmulator().getProperty()).saveProperties();
+			this.SaveOptions();
 		}
+
+		partial void OpenOptions();
+
+		partial void OpenAbout();
+
+		partial void SaveOptions();
 
 		public int getWidth()
 		{
@@ -383,7 +389,7 @@ namespace emulator.ui.swt
 			}
 			else if (e.widget == this.optionsItem)
 			{
-				((OptionsDialog)Emulator.getEmulator().getProperty()).ShowDialog(this.shell);
+				this.OpenOptions();
 				this.SetScreenSize();
 				this.shell.pack();
 			}
@@ -422,7 +428,7 @@ namespace emulator.ui.swt
 			}
 			else if (e.widget == this.aboutItem)
 			{
-				new AboutDialog().ShowAndWait(this.shell);
+				this.OpenAbout();
 			}
 		}
 
