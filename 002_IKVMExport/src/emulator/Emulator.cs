@@ -29,7 +29,7 @@ namespace emulator
 			GamepadInput.SetEnabled(true);
 			Emulator.eventQueue = new EventQueue();
 			Emulator.emulator.GetScreen().Run();
-			java.lang.System.exit(0);
+			System.Environment.Exit(0);
 		}
 
 		static partial void CreateOptions(ref IProperty property);

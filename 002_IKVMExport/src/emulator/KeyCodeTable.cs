@@ -12,6 +12,8 @@ namespace emulator
 
 		private static java.util.Hashtable swtKeyNames = new java.util.Hashtable();
 
+		private static java.util.Hashtable keyNameSet = new java.util.Hashtable();
+
 		public static string a(string swtKeyCode)
 		{
 			return (string)KeyCodeTable.swtKeyNames.get(swtKeyCode);
@@ -23,12 +25,7 @@ namespace emulator
 			{
 				return null;
 			}
-			keyName = java.lang.String.instancehelper_toUpperCase(java.lang.String.instancehelper_trim(keyName));
-			if (!KeyCodeTable.swtKeyNames.contains(keyName))
-			{
-				return null;
-			}
-			return keyName;
+			return (string)KeyCodeTable.keyNameSet.get(keyName.Trim().ToUpperInvariant());
 		}
 
 		public static void a(int index, string keyName)
@@ -133,7 +130,7 @@ namespace emulator
 			}
 			try
 			{
-				return new java.io.FileInputStream(new java.io.File(new java.io.File(Emulator.midletJar).getAbsoluteFile().getParentFile(), name));
+				return new java.io.FileInputStream(new java.io.File(System.IO.Path.GetDirectoryName(Emulator.midletJar), name));
 			}
 			catch (java.io.IOException)
 			{
@@ -169,6 +166,12 @@ namespace emulator
 			KeyCodeTable.swtKeyNames.put("45", "-");
 			KeyCodeTable.swtKeyNames.put("46", ".");
 			KeyCodeTable.swtKeyNames.put("47", "/");
+			java.util.Enumeration names = KeyCodeTable.swtKeyNames.elements();
+			while (names.hasMoreElements())
+			{
+				string keyName = (string)names.nextElement();
+				KeyCodeTable.keyNameSet.put(keyName, keyName);
+			}
 			KeyCodeTable.a();
 		}
 	}

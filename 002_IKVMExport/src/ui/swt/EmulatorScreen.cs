@@ -77,10 +77,13 @@ namespace emulator.ui.swt
 
 		private int mouseDownY;
 
-		public EmulatorScreen(Display display, LogConsole log)
+		private RunnableDispatcher emulator;
+
+		public EmulatorScreen(Display display, RunnableDispatcher emulator)
 		{
 			this.display = display;
-			this.log = log;
+			this.emulator = emulator;
+			this.log = (LogConsole)emulator.getLogStream();
 			this.keypad = new KeypadDialog();
 			this.infoWindow = new PositionInfoWindow();
 			this.keysHeld = new bool[19];
@@ -290,7 +293,7 @@ namespace emulator.ui.swt
 			}
 			this.screenWidth = DeviceProfiles.screenWidth;
 			this.screenHeight = DeviceProfiles.screenHeight;
-			this.screenImg = Emulator.getEmulator().newImage(this.screenWidth, this.screenHeight, false, 0xFFFFFF);
+			this.screenImg = this.emulator.newImage(this.screenWidth, this.screenHeight, false, 0xFFFFFF);
 			this.canvasData.widthHint = this.screenWidth;
 			this.canvasData.heightHint = this.screenHeight;
 		}

@@ -20,7 +20,7 @@ namespace emulator.ui.swt
 			RunnableDispatcher.display = new Display();
 			this.property = property;
 			this.log = new LogConsole();
-			this.screen = new EmulatorScreen(RunnableDispatcher.display, this.log);
+			this.screen = new EmulatorScreen(RunnableDispatcher.display, this);
 		}
 
 		public static void a(java.lang.Runnable runnable)
