@@ -368,11 +368,16 @@ namespace emulator.ui.swt
 
 		public void widgetSelected(SelectionEvent e)
 		{
-			if (e.widget == this.exitItem)
+			RunnableDispatcher.b(new MenuSelectionRunnable(this, e.widget));
+		}
+
+		internal void a(Widget widget)
+		{
+			if (widget == this.exitItem)
 			{
 				this.shell.close();
 			}
-			else if (e.widget == this.pauseItem)
+			else if (widget == this.pauseItem)
 			{
 				if (this.screenMode == 1)
 				{
@@ -385,18 +390,18 @@ namespace emulator.ui.swt
 					this.SetMode(1);
 				}
 			}
-			else if (e.widget == this.restartItem)
+			else if (widget == this.restartItem)
 			{
 				MIDletLauncher.restart();
 				this.SetMode(1);
 			}
-			else if (e.widget == this.optionsItem)
+			else if (widget == this.optionsItem)
 			{
 				this.OpenOptions();
 				this.SetScreenSize();
 				this.shell.pack();
 			}
-			else if (e.widget == this.keypadItem)
+			else if (widget == this.keypadItem)
 			{
 				if (this.keypad.IsOpened())
 				{
@@ -407,7 +412,7 @@ namespace emulator.ui.swt
 					this.keypad.Show(this.shell);
 				}
 			}
-			else if (e.widget == this.logItem)
+			else if (widget == this.logItem)
 			{
 				if (this.log.IsOpened())
 				{
@@ -418,7 +423,7 @@ namespace emulator.ui.swt
 					this.log.Show(this.shell);
 				}
 			}
-			else if (e.widget == this.infoItem)
+			else if (widget == this.infoItem)
 			{
 				if (this.infoWindow.IsOpened())
 				{
@@ -429,7 +434,7 @@ namespace emulator.ui.swt
 					this.infoWindow.Show(this.shell);
 				}
 			}
-			else if (e.widget == this.aboutItem)
+			else if (widget == this.aboutItem)
 			{
 				this.OpenAbout();
 			}
