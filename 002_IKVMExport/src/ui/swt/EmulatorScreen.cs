@@ -519,7 +519,7 @@ namespace emulator.ui.swt
 			int rectY = this.mouseHeld ? java.lang.Math.min(this.mouseDownY, y) : 0;
 			int rectW = this.mouseHeld ? java.lang.Math.abs(x - this.mouseDownX) : 0;
 			int rectH = this.mouseHeld ? java.lang.Math.abs(y - this.mouseDownY) : 0;
-			this.infoWindow.SetInfo(new java.lang.StringBuffer().append("Pos(").append(x).append(",").append(y).append(")\nColr(").append(EmulatorState.h ? new java.lang.StringBuffer().append("0x").append(java.lang.Integer.toHexString(color)).toString() : java.lang.String.valueOf(color)).append(")\nRect(").append(rectX).append(",").append(rectY).append(",").append(rectW).append(",").append(rectH).append(")").toString());
+			this.infoWindow.SetInfo(new java.lang.StringBuffer().append("Pos(").append(x).append(",").append(y).append(")\nColr(").append(EmulatorState.h ? new java.lang.StringBuffer().append(color >> 16).append(",").append(color >> 8 & 0xFF).append(",").append(color & 0xFF).toString() : new java.lang.StringBuffer().append("0x").append(java.lang.Integer.toHexString(color)).toString()).append(")\nRect(").append(rectX).append(",").append(rectY).append(",").append(rectW).append(",").append(rectH).append(")").toString());
 		}
 
 		public void paintControl(PaintEvent e)
