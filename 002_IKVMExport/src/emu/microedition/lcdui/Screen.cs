@@ -59,7 +59,7 @@ namespace javax.microedition.lcdui
             graphics.drawString(text, num5, 1, 0);
         }
 
-        public virtual void invokeKeyPressed(int keyCode)
+        public override void invokeKeyPressed(int keyCode)
         {
             long currentTimeMillis = java.lang.System.currentTimeMillis();
             if (currentTimeMillis - this.t0 < 100L)
@@ -172,11 +172,11 @@ namespace javax.microedition.lcdui
             }
         }
 
-        public virtual void invokeKeyReleased(int keyCode)
+        public override void invokeKeyReleased(int keyCode)
         {
         }
 
-        public virtual void invokePointerPressed(int x, int y)
+        public override void invokePointerPressed(int x, int y)
         {
             if (menuinit)
             {
@@ -247,15 +247,15 @@ namespace javax.microedition.lcdui
             }
         }
 
-        public virtual void invokePointerReleased(int x, int y)
+        public override void invokePointerReleased(int x, int y)
         {
         }
 
-        public virtual void invokePointerDragged(int x, int y)
+        public override void invokePointerDragged(int x, int y)
         {
         }
 
-        public virtual void invokePaint(Graphics graphics)
+        public override void invokePaint(Graphics graphics)
         {
             Displayable.resetXRayGraphics();
             int color = graphics.getColor();

@@ -1,0 +1,7 @@
+namespace javax.microedition.lcdui
+{
+	public interface CommandListener
+	{
+		void commandAction(Command c, Displayable d);
+	}
+}

@@ -1,0 +1,7 @@
+namespace javax.microedition.lcdui
+{
+	public interface ItemStateListener
+	{
+		void itemStateChanged(Item item);
+	}
+}

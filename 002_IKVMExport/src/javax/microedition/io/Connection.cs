@@ -1,0 +1,7 @@
+namespace javax.microedition.io
+{
+	public interface Connection
+	{
+		void close();
+	}
+}

@@ -1,0 +1,13 @@
+namespace javax.microedition.io
+{
+	public class ConnectionNotFoundException : java.io.IOException
+	{
+		public ConnectionNotFoundException()
+		{
+		}
+
+		public ConnectionNotFoundException(string message) : base(message)
+		{
+		}
+	}
+}

@@ -1,0 +1,179 @@
+using java.io;
+
+namespace javax.microedition.io
+{
+	// http:// over HttpWebRequest: the request goes out when the response is first asked for.
+	internal sealed class HttpConnectionImpl : java.lang.Object, HttpConnection
+	{
+		private readonly string url;
+
+		private readonly System.Net.HttpWebRequest request;
+
+		private System.Net.HttpWebResponse response;
+
+		private ByteArrayOutputStream body;
+
+		internal HttpConnectionImpl(string url)
+		{
+			this.url = url;
+			try
+			{
+				this.request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(url);
+			}
+			catch (System.UriFormatException ex)
+			{
+				throw new java.lang.IllegalArgumentException(ex.Message);
+			}
+			this.request.Method = HttpConnection.GET;
+			this.request.AllowAutoRedirect = true;
+		}
+
+		public string getURL()
+		{
+			return this.url;
+		}
+
+		public string getRequestMethod()
+		{
+			return this.request.Method;
+		}
+
+		public void setRequestMethod(string method)
+		{
+			if (this.response != null)
+			{
+				throw new IOException("Already connected");
+			}
+			this.request.Method = method;
+		}
+
+		public string getRequestProperty(string key)
+		{
+			return this.request.Headers[key];
+		}
+
+		public void setRequestProperty(string key, string value)
+		{
+			if (this.response != null)
+			{
+				throw new IOException("Already connected");
+			}
+			switch (key.ToLowerInvariant())
+			{
+			case "connection":
+				this.request.KeepAlive = !"close".Equals(value, System.StringComparison.OrdinalIgnoreCase);
+				break;
+			case "user-agent":
+				this.request.UserAgent = value;
+				break;
+			case "content-type":
+				this.request.ContentType = value;
+				break;
+			case "accept":
+				this.request.Accept = value;
+				break;
+			case "content-length":
+				break;
+			default:
+				this.request.Headers[key] = value;
+				break;
+			}
+		}
+
+		private System.Net.HttpWebResponse connect()
+		{
+			if (this.response != null)
+			{
+				return this.response;
+			}
+			try
+			{
+				if (this.body != null)
+				{
+					byte[] data = this.body.toByteArray();
+					this.request.ContentLength = data.Length;
+					using (System.IO.Stream stream = this.request.GetRequestStream())
+					{
+						stream.Write(data, 0, data.Length);
+					}
+				}
+				this.response = (System.Net.HttpWebResponse)this.request.GetResponse();
+			}
+			catch (System.Net.WebException ex)
+			{
+				this.response = ex.Response as System.Net.HttpWebResponse;
+				if (this.response == null)
+				{
+					throw new IOException(ex.Message);
+				}
+			}
+			return this.response;
+		}
+
+		public int getResponseCode()
+		{
+			return (int)this.connect().StatusCode;
+		}
+
+		public string getResponseMessage()
+		{
+			return this.connect().StatusDescription;
+		}
+
+		public string getHeaderField(string name)
+		{
+			return this.connect().Headers[name];
+		}
+
+		public string getType()
+		{
+			return this.connect().ContentType;
+		}
+
+		public string getEncoding()
+		{
+			return this.connect().ContentEncoding;
+		}
+
+		public long getLength()
+		{
+			return this.connect().ContentLength;
+		}
+
+		public InputStream openInputStream()
+		{
+			return new NetInputStream(this.connect().GetResponseStream());
+		}
+
+		public DataInputStream openDataInputStream()
+		{
+			return new DataInputStream(this.openInputStream());
+		}
+
+		public OutputStream openOutputStream()
+		{
+			if (this.response != null)
+			{
+				throw new IOException("Already connected");
+			}
+			if (this.body == null)
+			{
+				this.body = new ByteArrayOutputStream();
+			}
+			return this.body;
+		}
+
+		public DataOutputStream openDataOutputStream()
+		{
+			return new DataOutputStream(this.openOutputStream());
+		}
+
+		public void close()
+		{
+			if (this.response != null)
+			{
+				this.response.Close();
+			}
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using java.io;
+
+namespace javax.microedition.io
+{
+	public interface InputConnection : Connection
+	{
+		InputStream openInputStream();
+
+		DataInputStream openDataInputStream();
+	}
+}

@@ -1,0 +1,11 @@
+using java.io;
+
+namespace javax.microedition.io
+{
+	public interface OutputConnection : Connection
+	{
+		OutputStream openOutputStream();
+
+		DataOutputStream openDataOutputStream();
+	}
+}

@@ -1,0 +1,9 @@
+namespace javax.microedition.io
+{
+	public interface SocketConnection : StreamConnection
+	{
+		string getAddress();
+
+		int getPort();
+	}
+}

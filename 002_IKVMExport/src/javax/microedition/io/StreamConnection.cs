@@ -1,0 +1,6 @@
+namespace javax.microedition.io
+{
+	public interface StreamConnection : InputConnection, OutputConnection
+	{
+	}
+}

@@ -1,0 +1,60 @@
+using emulator;
+using java.lang;
+
+namespace javax.microedition.midlet
+{
+	// The application the emulator runs: MIDletLauncher calls its life-cycle methods on the event thread.
+	public abstract class MIDlet : Object
+	{
+		protected MIDlet()
+		{
+		}
+
+		protected abstract void startApp();
+
+		protected abstract void pauseApp();
+
+		protected abstract void destroyApp(bool unconditional);
+
+		internal void invokeStartApp()
+		{
+			this.startApp();
+		}
+
+		internal void invokePauseApp()
+		{
+			this.pauseApp();
+		}
+
+		internal void invokeDestroyApp(bool unconditional)
+		{
+			this.destroyApp(unconditional);
+		}
+
+		public string getAppProperty(string key)
+		{
+			return Emulator.getEmulator().getAppProperty(key);
+		}
+
+		// The emulator has no browser or phone: the request is written to the log.
+		public bool platformRequest(string URL)
+		{
+			Emulator.getEmulator().getLogStream().println(new StringBuilder().append("platformRequest: ").append(URL).toString());
+			return false;
+		}
+
+		public void notifyDestroyed()
+		{
+			Emulator.getEmulator().getLogStream().println("MIDlet destroyed");
+			java.lang.System.exit(0);
+		}
+
+		public void notifyPaused()
+		{
+		}
+
+		public void resumeRequest()
+		{
+		}
+	}
+}

@@ -1,0 +1,13 @@
+namespace javax.microedition.rms
+{
+	public class RecordStoreNotFoundException : RecordStoreException
+	{
+		public RecordStoreNotFoundException()
+		{
+		}
+
+		public RecordStoreNotFoundException(string message) : base(message)
+		{
+		}
+	}
+}

@@ -1,0 +1,13 @@
+namespace javax.microedition.rms
+{
+	public class RecordStoreNotOpenException : RecordStoreException
+	{
+		public RecordStoreNotOpenException()
+		{
+		}
+
+		public RecordStoreNotOpenException(string message) : base(message)
+		{
+		}
+	}
+}

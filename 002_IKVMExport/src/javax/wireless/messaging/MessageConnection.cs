@@ -1,0 +1,15 @@
+namespace javax.wireless.messaging
+{
+	public interface MessageConnection : javax.microedition.io.Connection
+	{
+		public const string TEXT_MESSAGE = "text";
+
+		public const string BINARY_MESSAGE = "binary";
+
+		Message newMessage(string type);
+
+		Message newMessage(string type, string address);
+
+		void send(Message msg);
+	}
+}

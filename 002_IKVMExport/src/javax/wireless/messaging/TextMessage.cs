@@ -1,0 +1,9 @@
+namespace javax.wireless.messaging
+{
+	public interface TextMessage : Message
+	{
+		string getPayloadText();
+
+		void setPayloadText(string data);
+	}
+}
