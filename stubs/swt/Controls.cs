@@ -993,6 +993,11 @@ namespace org.eclipse.swt.widgets
 			return View.SelectedNode == null ? new TreeItem[0] : new TreeItem[] { (TreeItem)View.SelectedNode.Tag };
 		}
 
+		public void setSelection(TreeItem item)
+		{
+			View.SelectedNode = item.handle;
+		}
+
 		public void removeAll()
 		{
 			foreach (TreeItem item in items.ToArray())

@@ -21,7 +21,7 @@ namespace emulator.ui.swt
 		{
 			ControlHost.c(host, 0);
 			ControlHost.ixc(host).setEnabled(true);
-			ControlHost.c(host);
+			ControlHost.Redraw(host);
 		}
 	}
 }

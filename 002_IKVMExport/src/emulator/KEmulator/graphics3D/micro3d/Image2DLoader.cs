@@ -15,10 +15,10 @@ namespace emulator.graphics3D.micro3d
     }
 
     [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    public void LoadImage2D(byte[] barr)
+    public global::javax.microedition.m3g.Image2D LoadImage2D(byte[] barr)
     {
       global::javax.microedition.lcdui.Image image = global::javax.microedition.lcdui.Image.createImage(barr, 0, barr.Length);
-      new global::javax.microedition.m3g.Image2D(100, (object) image);
+      return new global::javax.microedition.m3g.Image2D(100, (object) image);
     }
   }
 }

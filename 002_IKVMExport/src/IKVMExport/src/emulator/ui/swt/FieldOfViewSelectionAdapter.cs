@@ -11,11 +11,11 @@ namespace emulator.ui.swt
 		{
 			global::emulator.ui.swt.ValueDialog dialog = new global::emulator.ui.swt.ValueDialog(global::emulator.ui.swt.ControlHost.a(this.host), 0);
 			dialog.setText(global::emulator.Localization.GetLocalizedString("M3G_VIEW_CAMEAR_FIELD_OF_VIEW", "Field of View"));
-			dialog.SetValue(global::emulator.ui.swt.ControlHost.ixf(this.host));
+			dialog.SetValue(global::emulator.ui.swt.ControlHost.GetFieldOfView(this.host));
 			dialog.Open();
 			if (dialog.value > 0f)
 			{
-				if (global::emulator.ui.swt.ControlHost.ixb(this.host) == 0)
+				if (global::emulator.ui.swt.ControlHost.GetProjectionType(this.host) == 0)
 				{
 					if (dialog.value < 180f)
 					{
@@ -26,7 +26,7 @@ namespace emulator.ui.swt
 				{
 					global::emulator.ui.swt.ControlHost.c(this.host, dialog.value);
 				}
-				global::emulator.ui.swt.ControlHost.c(this.host);
+				global::emulator.ui.swt.ControlHost.Redraw(this.host);
 			}
 		}
 	}

@@ -1,0 +1,12 @@
+namespace emulator.graphics3D.egl;
+
+/// <summary>
+/// An EGL surface an EglContextImpl draws to or reads from (GetDrawSurface/GetReadSurface).
+/// </summary>
+public sealed class i : javax.microedition.khronos.egl.EGLSurface
+{
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public i()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace javax.microedition.khronos.opengles
+{
+	/// <summary>
+	/// JSR-239: the OpenGL ES interface of an EGLContext.
+	/// </summary>
+	public interface GL
+	{
+	}
+}
