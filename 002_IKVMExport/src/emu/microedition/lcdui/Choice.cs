@@ -2,19 +2,17 @@ namespace javax.microedition.lcdui
 {
 	public interface Choice
 	{
-		public const int EXCLUSIVE = 1;
-
-		public const int MULTIPLE = 2;
-
-		public const int IMPLICIT = 3;
-
-		public const int POPUP = 4;
-
-		public const int TEXT_WRAP_DEFAULT = 0;
-
-		public const int TEXT_WRAP_ON = 1;
-
-		public const int TEXT_WRAP_OFF = 2;
+		// The interface's constants, as IKVM exposes them.
+		public static class __Fields
+		{
+			public const int EXCLUSIVE = 1;
+			public const int MULTIPLE = 2;
+			public const int IMPLICIT = 3;
+			public const int POPUP = 4;
+			public const int TEXT_WRAP_DEFAULT = 0;
+			public const int TEXT_WRAP_ON = 1;
+			public const int TEXT_WRAP_OFF = 2;
+		}
 
 		int append(string stringPart, Image imagePart);
 

@@ -38,7 +38,7 @@ namespace javax.microedition.lcdui
 
 		internal ChoiceGroup(string label, int choiceType, string[] stringElements, Image[] imageElements, bool listMode) : base(label)
 		{
-			if (choiceType < Choice.EXCLUSIVE || choiceType > Choice.POPUP || (choiceType == Choice.IMPLICIT && !listMode))
+			if (choiceType < Choice.__Fields.EXCLUSIVE || choiceType > Choice.__Fields.POPUP || (choiceType == Choice.__Fields.IMPLICIT && !listMode))
 			{
 				throw new IllegalArgumentException();
 			}
@@ -83,7 +83,7 @@ namespace javax.microedition.lcdui
 			this.strings.insertElementAt(stringPart, elementNum);
 			this.images.insertElementAt(imagePart, elementNum);
 			this.fonts.insertElementAt(null, elementNum);
-			bool first = this.choiceType != Choice.MULTIPLE && this.getSelectedIndex() == -1;
+			bool first = this.choiceType != Choice.__Fields.MULTIPLE && this.getSelectedIndex() == -1;
 			this.selected.insertElementAt(new java.lang.Boolean(first), elementNum);
 			this.changed();
 		}
@@ -96,7 +96,7 @@ namespace javax.microedition.lcdui
 			this.images.removeElementAt(elementNum);
 			this.fonts.removeElementAt(elementNum);
 			this.selected.removeElementAt(elementNum);
-			if (wasSelected && this.choiceType != Choice.MULTIPLE && this.size() > 0)
+			if (wasSelected && this.choiceType != Choice.__Fields.MULTIPLE && this.size() > 0)
 			{
 				this.selected.setElementAt(new java.lang.Boolean(true), System.Math.Min(elementNum, this.size() - 1));
 			}
@@ -171,7 +171,7 @@ namespace javax.microedition.lcdui
 
 		public virtual void setFitPolicy(int fitPolicy)
 		{
-			if (fitPolicy < Choice.TEXT_WRAP_DEFAULT || fitPolicy > Choice.TEXT_WRAP_OFF)
+			if (fitPolicy < Choice.__Fields.TEXT_WRAP_DEFAULT || fitPolicy > Choice.__Fields.TEXT_WRAP_OFF)
 			{
 				throw new IllegalArgumentException();
 			}
@@ -186,7 +186,7 @@ namespace javax.microedition.lcdui
 
 		public virtual int getSelectedIndex()
 		{
-			if (this.choiceType == Choice.MULTIPLE)
+			if (this.choiceType == Choice.__Fields.MULTIPLE)
 			{
 				return -1;
 			}
@@ -224,7 +224,7 @@ namespace javax.microedition.lcdui
 			{
 				throw new IllegalArgumentException();
 			}
-			if (this.choiceType != Choice.MULTIPLE)
+			if (this.choiceType != Choice.__Fields.MULTIPLE)
 			{
 				for (int i = 0; i < this.size(); i++)
 				{
@@ -250,7 +250,7 @@ namespace javax.microedition.lcdui
 		public virtual void setSelectedIndex(int elementNum, bool selected)
 		{
 			this.checkIndex(elementNum);
-			if (this.choiceType == Choice.MULTIPLE)
+			if (this.choiceType == Choice.__Fields.MULTIPLE)
 			{
 				this.selected.setElementAt(new java.lang.Boolean(selected), elementNum);
 			}
@@ -324,7 +324,7 @@ namespace javax.microedition.lcdui
 				g.setColor(0);
 				int tx = x;
 				int fontHeight = this.getFont(i).getHeight();
-				if (this.choiceType == Choice.MULTIPLE)
+				if (this.choiceType == Choice.__Fields.MULTIPLE)
 				{
 					g.drawRect(tx, y + (h - fontHeight) / 2 + 2, fontHeight - 5, fontHeight - 5);
 					if (this.isSelected(i))
@@ -333,7 +333,7 @@ namespace javax.microedition.lcdui
 					}
 					tx += fontHeight;
 				}
-				else if (this.choiceType != Choice.IMPLICIT)
+				else if (this.choiceType != Choice.__Fields.IMPLICIT)
 				{
 					g.drawArc(tx, y + (h - fontHeight) / 2 + 2, fontHeight - 5, fontHeight - 5, 0, 360);
 					if (this.isSelected(i))
@@ -407,7 +407,7 @@ namespace javax.microedition.lcdui
 				base.itemApplyCommand();
 				return;
 			}
-			if (this.choiceType == Choice.MULTIPLE)
+			if (this.choiceType == Choice.__Fields.MULTIPLE)
 			{
 				this.setSelectedIndex(this.highlighted, !this.isSelected(this.highlighted));
 			}
@@ -419,7 +419,7 @@ namespace javax.microedition.lcdui
 			{
 				((Form)this.owner).itemStateListener.itemStateChanged(this);
 			}
-			if (this.listMode && this.choiceType == Choice.IMPLICIT && this.preferSelectCommand != null)
+			if (this.listMode && this.choiceType == Choice.__Fields.IMPLICIT && this.preferSelectCommand != null)
 			{
 				this.owner.fireCommand(this.preferSelectCommand);
 				return;

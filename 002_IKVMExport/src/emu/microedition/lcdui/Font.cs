@@ -2,7 +2,6 @@ using emulator;
 using emulator.graphics2D;
 using emulator.graphics2D.awt;
 using emulator.graphics2D.swt;
-using emulator.ui.swt;
 using java.lang;
 
 namespace javax.microedition.lcdui
@@ -49,7 +48,7 @@ namespace javax.microedition.lcdui
 			this.face = face;
 			this.style = style;
 			this.size = size;
-			OptionsDialog options = (OptionsDialog)Emulator.getEmulator().getProperty();
+			IProperty options = Emulator.getEmulator().getProperty();
 			int pixels = (size == SIZE_SMALL) ? options.getFontSmallSize() : ((size == SIZE_LARGE) ? options.getFontLargeSize() : options.getFontMediumSize());
 			if (EmulatorState.a == 1)
 			{

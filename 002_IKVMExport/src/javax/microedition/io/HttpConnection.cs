@@ -2,15 +2,15 @@ namespace javax.microedition.io
 {
 	public interface HttpConnection : ContentConnection
 	{
-		public const string GET = "GET";
-
-		public const string POST = "POST";
-
-		public const string HEAD = "HEAD";
-
-		public const int HTTP_OK = 200;
-
-		public const int HTTP_NOT_FOUND = 404;
+		// The interface's constants, as IKVM exposes them.
+		public static class __Fields
+		{
+			public const string GET = "GET";
+			public const string POST = "POST";
+			public const string HEAD = "HEAD";
+			public const int HTTP_OK = 200;
+			public const int HTTP_NOT_FOUND = 404;
+		}
 
 		string getURL();
 

@@ -24,7 +24,7 @@ namespace javax.microedition.io
 			{
 				throw new java.lang.IllegalArgumentException(ex.Message);
 			}
-			this.request.Method = HttpConnection.GET;
+			this.request.Method = HttpConnection.__Fields.GET;
 			this.request.AllowAutoRedirect = true;
 		}
 

@@ -46,7 +46,7 @@ namespace javax.microedition.midlet
 		public void notifyDestroyed()
 		{
 			Emulator.getEmulator().getLogStream().println("MIDlet destroyed");
-			java.lang.System.exit(0);
+			global::System.Environment.Exit(0);
 		}
 
 		public void notifyPaused()

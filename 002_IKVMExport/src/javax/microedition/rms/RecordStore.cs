@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using emulator;
-using emulator.ui.swt;
 using java.io;
 using java.lang;
 
@@ -37,7 +36,7 @@ namespace javax.microedition.rms
 
 		private static string folder()
 		{
-			return ((OptionsDialog)Emulator.getEmulator().getProperty()).getRmsFolderPath();
+			return Emulator.getEmulator().getProperty().getRmsFolderPath();
 		}
 
 		private static File fileOf(string name)

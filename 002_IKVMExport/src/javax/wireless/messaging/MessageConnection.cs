@@ -2,9 +2,12 @@ namespace javax.wireless.messaging
 {
 	public interface MessageConnection : javax.microedition.io.Connection
 	{
-		public const string TEXT_MESSAGE = "text";
-
-		public const string BINARY_MESSAGE = "binary";
+		// The interface's constants, as IKVM exposes them.
+		public static class __Fields
+		{
+			public const string TEXT_MESSAGE = "text";
+			public const string BINARY_MESSAGE = "binary";
+		}
 
 		Message newMessage(string type);
 

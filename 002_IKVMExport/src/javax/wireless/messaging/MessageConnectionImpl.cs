@@ -21,7 +21,7 @@ namespace javax.wireless.messaging
 
 		public Message newMessage(string type, string address)
 		{
-			if (!MessageConnection.TEXT_MESSAGE.Equals(type))
+			if (!MessageConnection.__Fields.TEXT_MESSAGE.Equals(type))
 			{
 				throw new java.lang.IllegalArgumentException(type);
 			}
