@@ -1,0 +1,15 @@
+namespace emulator.ui.swt
+{
+	internal sealed class CancelSelectionListener : global::org.eclipse.swt.events.SelectionAdapter
+	{
+		private global::emulator.ui.swt.OptionsDialog dialog;
+		internal CancelSelectionListener(global::emulator.ui.swt.OptionsDialog dialog)
+		{
+			this.dialog = dialog;
+		}
+		public sealed override void widgetSelected(global::org.eclipse.swt.events.SelectionEvent e)
+		{
+			global::emulator.ui.swt.OptionsDialog.GetOptionsShell(this.dialog).dispose();
+		}
+	}
+}

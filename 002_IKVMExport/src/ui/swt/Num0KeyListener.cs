@@ -1,0 +1,22 @@
+namespace emulator.ui.swt
+{
+    internal sealed class Num0KeyListener : org.eclipse.swt.events.KeyAdapter
+    {
+        private readonly OptionsDialog ThisKey;
+
+        internal Num0KeyListener(OptionsDialog optionsDialog)
+        {
+            this.ThisKey = optionsDialog;
+        }
+
+        public sealed override void keyPressed(org.eclipse.swt.events.KeyEvent keyEvent)
+        {
+            keyEvent.keyCode &= -16777217;
+            if (OptionsDialog.GetControllerCombo(this.ThisKey).getSelectionIndex() == 0 && KeyCodeTable.a(java.lang.String.valueOf(keyEvent.keyCode)) != null)
+            {
+                OptionsDialog.GetNum0KeyText(this.ThisKey).setText(KeyCodeTable.a(java.lang.String.valueOf(keyEvent.keyCode)));
+                OptionsDialog.GetKeyBindings()[0] = java.lang.String.instancehelper_trim(OptionsDialog.GetNum0KeyText(this.ThisKey).getText());
+            }
+        }
+    }
+}

@@ -1,0 +1,22 @@
+namespace emulator.ui.swt
+{
+    internal sealed class RskKeyListener : org.eclipse.swt.events.KeyAdapter
+    {
+        private readonly OptionsDialog ThisKey;
+
+        internal RskKeyListener(OptionsDialog optionsDialog)
+        {
+            this.ThisKey = optionsDialog;
+        }
+
+        public sealed override void keyPressed(org.eclipse.swt.events.KeyEvent keyEvent)
+        {
+            keyEvent.keyCode &= -16777217;
+            if (OptionsDialog.GetControllerCombo(this.ThisKey).getSelectionIndex() == 0 && KeyCodeTable.a(java.lang.String.valueOf(keyEvent.keyCode)) != null)
+            {
+                OptionsDialog.GetKeyMapRskText(this.ThisKey).setText(KeyCodeTable.a(java.lang.String.valueOf(keyEvent.keyCode)));
+                OptionsDialog.GetKeyBindings()[18] = java.lang.String.instancehelper_trim(OptionsDialog.GetKeyMapRskText(this.ThisKey).getText());
+            }
+        }
+    }
+}

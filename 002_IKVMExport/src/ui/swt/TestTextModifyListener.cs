@@ -1,0 +1,15 @@
+namespace emulator.ui.swt
+{
+	internal sealed class TestTextModifyListener : global::java.lang.Object, global::org.eclipse.swt.events.ModifyListener
+	{
+		private global::emulator.ui.swt.OptionsDialog dialog;
+		internal TestTextModifyListener(global::emulator.ui.swt.OptionsDialog dialog)
+		{
+			this.dialog = dialog;
+		}
+		public void modifyText(global::org.eclipse.swt.events.ModifyEvent e)
+		{
+			global::emulator.ui.swt.OptionsDialog.InvokeUpdatePreviews(this.dialog, 7);
+		}
+	}
+}
