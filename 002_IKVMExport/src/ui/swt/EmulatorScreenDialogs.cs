@@ -7,6 +7,11 @@ namespace emulator.ui.swt
 			((OptionsDialog)Emulator.getEmulator().getProperty()).ShowDialog(this.shell);
 		}
 
+		partial void OpenAbout()
+		{
+			new AboutDialog().ShowAndWait(this.shell);
+		}
+
 		partial void SaveOptions()
 		{
 			((OptionsDialog)Emulator.getEmulator().getProperty()).saveProperties();
