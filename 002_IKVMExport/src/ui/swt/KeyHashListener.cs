@@ -1,0 +1,27 @@
+using System.Runtime.CompilerServices;
+using org.eclipse.swt.events;
+
+namespace emulator.ui.swt
+{
+	internal sealed class KeyHashListener : KeyAdapter
+	{
+		private OptionsDialog dialog;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal KeyHashListener(OptionsDialog dialog)
+		{
+			this.dialog = dialog;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public sealed override void keyPressed(KeyEvent e)
+		{
+			e.keyCode &= -16777217;
+			if (OptionsDialog.GetControllerCombo(dialog).getSelectionIndex() == 0 && KeyCodeTable.GetKeyText(java.lang.String.valueOf(e.keyCode)) != null)
+			{
+				OptionsDialog.GetKeyHashText(dialog).setText(KeyCodeTable.GetKeyText(java.lang.String.valueOf(e.keyCode)));
+				OptionsDialog.GetKeyBindings()[11] = java.lang.String.instancehelper_trim(OptionsDialog.GetKeyHashText(dialog).getText());
+			}
+		}
+	}
+}

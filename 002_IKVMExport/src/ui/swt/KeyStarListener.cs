@@ -1,0 +1,27 @@
+using System.Runtime.CompilerServices;
+using org.eclipse.swt.events;
+
+namespace emulator.ui.swt
+{
+	internal sealed class KeyStarListener : KeyAdapter
+	{
+		private OptionsDialog dialog;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal KeyStarListener(OptionsDialog dialog)
+		{
+			this.dialog = dialog;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public sealed override void keyPressed(KeyEvent e)
+		{
+			e.keyCode &= -16777217;
+			if (OptionsDialog.GetControllerCombo(dialog).getSelectionIndex() == 0 && KeyCodeTable.GetKeyText(java.lang.String.valueOf(e.keyCode)) != null)
+			{
+				OptionsDialog.GetKeyStarText(dialog).setText(KeyCodeTable.GetKeyText(java.lang.String.valueOf(e.keyCode)));
+				OptionsDialog.GetKeyBindings()[10] = java.lang.String.instancehelper_trim(OptionsDialog.GetKeyStarText(dialog).getText());
+			}
+		}
+	}
+}

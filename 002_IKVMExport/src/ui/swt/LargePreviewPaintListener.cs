@@ -1,0 +1,36 @@
+using System.Runtime.CompilerServices;
+using emulator.graphics2D.awt;
+using emulator.graphics2D.swt;
+using org.eclipse.swt.events;
+
+namespace emulator.ui.swt
+{
+	internal sealed class LargePreviewPaintListener : java.lang.Object, PaintListener
+	{
+		private OptionsDialog dialog;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal LargePreviewPaintListener(OptionsDialog dialog)
+		{
+			this.dialog = dialog;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void paintControl(PaintEvent e)
+		{
+			if (OptionsDialog.GetLargePreviewImage(dialog) == null)
+			{
+				OptionsDialog.InvokeUpdatePreviews(dialog, 1);
+			}
+			if (EmulatorState.a == 0)
+			{
+				((SwtRenderer)OptionsDialog.GetLargePreviewImage(dialog)).Paint(e.gc, 0, 0);
+				return;
+			}
+			if (EmulatorState.a == 1)
+			{
+				((AwtRenderer)OptionsDialog.GetLargePreviewImage(dialog)).Paint(e.gc, 0, 0);
+			}
+		}
+	}
+}

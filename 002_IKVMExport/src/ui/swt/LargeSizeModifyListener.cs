@@ -1,0 +1,22 @@
+using System.Runtime.CompilerServices;
+using org.eclipse.swt.events;
+
+namespace emulator.ui.swt
+{
+	internal sealed class LargeSizeModifyListener : java.lang.Object, ModifyListener
+	{
+		private OptionsDialog dialog;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal LargeSizeModifyListener(OptionsDialog dialog)
+		{
+			this.dialog = dialog;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void modifyText(ModifyEvent e)
+		{
+			OptionsDialog.InvokeUpdatePreviews(dialog, 1);
+		}
+	}
+}

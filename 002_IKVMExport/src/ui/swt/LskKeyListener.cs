@@ -1,0 +1,27 @@
+using System.Runtime.CompilerServices;
+using org.eclipse.swt.events;
+
+namespace emulator.ui.swt
+{
+	internal sealed class LskKeyListener : KeyAdapter
+	{
+		private OptionsDialog dialog;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal LskKeyListener(OptionsDialog dialog)
+		{
+			this.dialog = dialog;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public sealed override void keyPressed(KeyEvent e)
+		{
+			e.keyCode &= -16777217;
+			if (OptionsDialog.GetControllerCombo(dialog).getSelectionIndex() == 0 && KeyCodeTable.a(java.lang.String.valueOf(e.keyCode)) != null)
+			{
+				OptionsDialog.GetKeyMapLskText(dialog).setText(KeyCodeTable.a(java.lang.String.valueOf(e.keyCode)));
+				OptionsDialog.GetKeyBindings()[17] = java.lang.String.instancehelper_trim(OptionsDialog.GetKeyMapLskText(dialog).getText());
+			}
+		}
+	}
+}

@@ -1,0 +1,24 @@
+using System.Runtime.CompilerServices;
+using java.io;
+
+namespace emulator.ui.swt
+{
+	internal sealed class RecordFileFilter : java.lang.Object, FileFilter
+	{
+		internal const string PREFIX = "#";
+
+		private OptionsDialog dialog;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal RecordFileFilter(OptionsDialog dialog)
+		{
+			this.dialog = dialog;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool accept(File file)
+		{
+			return file.isFile() && file.getName().StartsWith(PREFIX, System.StringComparison.Ordinal);
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using System.Runtime.CompilerServices;
+using org.eclipse.swt.events;
+
+namespace emulator.ui.swt
+{
+	// "Suggestions" link. The code names no address: a reserved .example address stands in.
+	internal sealed class bJ : SelectionAdapter
+	{
+		private AboutDialog dialog;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		internal bJ(AboutDialog dialog)
+		{
+			this.dialog = dialog;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public sealed override void widgetSelected(SelectionEvent e)
+		{
+			BrowserLauncher.Open("http://kemulator.example/suggestions");
+		}
+	}
+}
