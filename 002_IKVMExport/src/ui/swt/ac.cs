@@ -17,7 +17,7 @@ namespace emulator.ui.swt
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public sealed override void widgetSelected(SelectionEvent e)
 		{
-			BrowserLauncher.Open(new java.io.File(new java.lang.StringBuffer().append(Emulator.getAbsolutePath()).append("/res/help").toString()).toURI().toString());
+			BrowserLauncher.Open(new System.Uri(System.IO.Path.GetFullPath(new java.lang.StringBuffer().append(Emulator.getAbsolutePath()).append("/res/help").toString())).AbsoluteUri);
 		}
 	}
 }
