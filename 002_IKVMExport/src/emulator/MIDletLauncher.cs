@@ -10,6 +10,11 @@ namespace emulator
 
 		private static MIDlet midlet;
 
+		public static MIDlet getMIDlet()
+		{
+			return midlet;
+		}
+
 		public static void start(string jadPath)
 		{
 			java.io.BufferedReader reader = new java.io.BufferedReader(new java.io.InputStreamReader(new java.io.FileInputStream(jadPath), "UTF-8"));

@@ -17,9 +17,9 @@ namespace emulator.ui.swt
 		public sealed override void keyPressed(KeyEvent e)
 		{
 			e.keyCode &= -16777217;
-			if (OptionsDialog.GetControllerCombo(dialog).getSelectionIndex() == 0 && KeyCodeTable.GetKeyText(java.lang.String.valueOf(e.keyCode)) != null)
+			if (OptionsDialog.GetControllerCombo(dialog).getSelectionIndex() == 0 && KeyCodeTable.a(java.lang.String.valueOf(e.keyCode)) != null)
 			{
-				OptionsDialog.GetKeyHashText(dialog).setText(KeyCodeTable.GetKeyText(java.lang.String.valueOf(e.keyCode)));
+				OptionsDialog.GetKeyHashText(dialog).setText(KeyCodeTable.a(java.lang.String.valueOf(e.keyCode)));
 				OptionsDialog.GetKeyBindings()[11] = java.lang.String.instancehelper_trim(OptionsDialog.GetKeyHashText(dialog).getText());
 			}
 		}

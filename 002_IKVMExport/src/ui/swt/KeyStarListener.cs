@@ -17,9 +17,9 @@ namespace emulator.ui.swt
 		public sealed override void keyPressed(KeyEvent e)
 		{
 			e.keyCode &= -16777217;
-			if (OptionsDialog.GetControllerCombo(dialog).getSelectionIndex() == 0 && KeyCodeTable.GetKeyText(java.lang.String.valueOf(e.keyCode)) != null)
+			if (OptionsDialog.GetControllerCombo(dialog).getSelectionIndex() == 0 && KeyCodeTable.a(java.lang.String.valueOf(e.keyCode)) != null)
 			{
-				OptionsDialog.GetKeyStarText(dialog).setText(KeyCodeTable.GetKeyText(java.lang.String.valueOf(e.keyCode)));
+				OptionsDialog.GetKeyStarText(dialog).setText(KeyCodeTable.a(java.lang.String.valueOf(e.keyCode)));
 				OptionsDialog.GetKeyBindings()[10] = java.lang.String.instancehelper_trim(OptionsDialog.GetKeyStarText(dialog).getText());
 			}
 		}
