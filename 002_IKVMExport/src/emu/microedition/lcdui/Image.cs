@@ -108,7 +108,7 @@ namespace javax.microedition.lcdui
 			{
 				using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppArgb))
 				{
-					BitmapGraphics2D.WritePixels(bitmap, rgb, 0, width, 0, 0, width, height, true);
+					BitmapGraphics2D.FillPixels(bitmap, rgb, 0, width, width, height, true);
 					bitmap.RotateFlip(BitmapGraphics2D.RotateFlipOf(transform));
 					w = bitmap.Width;
 					h = bitmap.Height;
