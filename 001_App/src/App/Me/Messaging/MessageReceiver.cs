@@ -5,15 +5,15 @@ using java.io;
 #pragma warning disable CS0109
 
 namespace App.Me.Messaging {
-	// Reader thread of a GameClient. Frame: int32 length (flag byte + body), int8 encrypted flag, body;
+	// Reader thread of a NetworkClient. Frame: int32 length (flag byte + body), int8 encrypted flag, body;
 	// body = int8 command + payload, XTEA-wrapped when encrypted (as MessageSender writes it).
 	// Each message goes to the client's listener; at the end of the stream the listener is closed.
 	[SourceFile(null)]
 	public sealed class MessageReceiver : java.lang.Object, java.lang.Runnable {
-		private GameClient client;
+		private NetworkClient client;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public MessageReceiver(GameClient client) {
+		public MessageReceiver(NetworkClient client) {
 			this.client = client;
 		}
 

@@ -10,7 +10,7 @@ namespace vn.me.core {
 	public sealed class GameApp : java.lang.Object {
 		public javax.microedition.midlet.MIDlet m;
 
-		public App.Me.Messaging.GameClient p;
+		public App.Me.Messaging.NetworkClient p;
 
 		public int q;
 

@@ -6,11 +6,11 @@ using java.io;
 #pragma warning disable CS0109
 
 namespace App.Me.Messaging {
-	// The game socket client. a(host, port) connects on its own thread through DriverManager.socketConnector,
+	// The game socket client (the callers' network GameClient). a(host, port) connects on its own thread through DriverManager.socketConnector,
 	// then tells the listener wk (Refresh on success, Show on failure) and starts the reader and the sender;
 	// a(message) queues a message on the sender; a() closes.
 	[SourceFile(null)]
-	public sealed class GameClient : java.lang.Object, java.lang.Runnable {
+	public sealed class NetworkClient : java.lang.Object, java.lang.Runnable {
 		public IScreenListener wk;
 
 		public XteaCipher Cipher;
@@ -38,7 +38,7 @@ namespace App.Me.Messaging {
 		private MessageSender sender;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public GameClient() {
+		public NetworkClient() {
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
