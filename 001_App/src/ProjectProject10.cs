@@ -19,7 +19,7 @@ namespace App.Client
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public void OnImageLoaded(object f)
+		public void Receive(object f)
 		{
 			object[] array = (object[])f;
 			if (array.Length == 2 && global::java.lang.String.instancehelper_equals((string)array[0], this.imageKey))
@@ -197,7 +197,7 @@ namespace App.Client
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public game.platform.IImage GetOverlayImage()
+		public game.platform.IImage GetThumbnail()
 		{
 			if (this.ImageId > 0 && this.r > global::App.Dialogs.GameState.CurrentPlayer.hr)
 			{

@@ -15,7 +15,7 @@ namespace App.Game.Farm.Messages
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public void Execute(object d)
+		public void Receive(object d)
 		{
 			global::App.Client.GameClient.SendFlagRequest(this.pageId, true);
 			((global::App.Me.Screens.GameScreen)global::vn.me.core.BaseCanvas.l).RemovePopup(global::App.Me.Screens.GameScreen.ActivePopup);
@@ -35,7 +35,7 @@ namespace App.Game.Farm.Messages
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public void Execute(object d)
+		public void Receive(object d)
 		{
 			global::App.Client.GameClient.SendFlagRequest(this.pageId, false);
 			((global::App.Me.Screens.GameScreen)global::vn.me.core.BaseCanvas.l).RemovePopup(global::App.Me.Screens.GameScreen.ActivePopup);

@@ -545,7 +545,7 @@ namespace App.Game.Sprites
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void HandleCommand(object obj)
+		public void Receive(object obj)
 		{
 			switch (((MenuCommand)((object[])obj)[0]).Code)
 			{

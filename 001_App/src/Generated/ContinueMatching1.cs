@@ -842,7 +842,7 @@ namespace App.Client
 				}
 				if (MenuHandler.Instance.Listener != null)
 				{
-					MenuHandler.Instance.Listener.a(new object[2]
+					MenuHandler.Instance.Listener.Receive(new object[2]
 					{
 						global::java.lang.Integer.valueOf(num),
 						vector
@@ -2773,7 +2773,7 @@ namespace App.Client
 						{
 							if (MessageDispatcher.SharedListener != null)
 							{
-								MessageDispatcher.SharedListener.a(entries);
+								MessageDispatcher.SharedListener.Receive(entries);
 								MessageDispatcher.SharedListener = null;
 								break;
 							}
@@ -2822,7 +2822,7 @@ namespace App.Client
 						}
 						if (MessageDispatcher.SharedListener != null)
 						{
-							MessageDispatcher.SharedListener.a(buddies);
+							MessageDispatcher.SharedListener.Receive(buddies);
 						}
 						return;
 					}

@@ -274,7 +274,7 @@ public sealed class ChatScreen : Container, IDataCallback
         }
     }
 
-    public void OnMenuCommand(object obj)
+    public void Receive(object obj)
     {
         MenuCommand command = (MenuCommand)((object[])obj)[0];
         switch (command.Code)

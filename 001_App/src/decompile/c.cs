@@ -7,6 +7,7 @@ using App.Widgets.Animation;
 using vn.me.Callbacks;
 using vn.me.Ui;
 using vn.me.core;
+using ImageItem = App.Widgets.Animation.ImageItem;
 
 namespace App.Me.Screens
 {
@@ -159,7 +160,7 @@ namespace App.Me.Screens
 			}
 		}
 
-		public void HandleEvent(object data)
+		public void Receive(object data)
 		{
 			if (this.Kind == 1)
 			{

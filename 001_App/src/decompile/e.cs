@@ -8,6 +8,7 @@ using App.Widgets.Animation;
 using vn.me.Callbacks;
 using vn.me.Ui;
 using vn.me.core;
+using ImageItem = App.Widgets.Animation.ImageItem;
 
 namespace App.Me.Screens
 {

@@ -1,6 +1,6 @@
 using App.Widgets.Animation;
 using java.util;
-using tellarex.me.core;
+using vn.me.core;
 
 namespace App.Me.Screens
 {

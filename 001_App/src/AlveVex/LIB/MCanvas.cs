@@ -2,10 +2,10 @@ using App.Widgets.Animation;
 using game.platform;
 using IKVM.Runtime;
 using java.util;
-using tellarex.me.Callbacks;
-using tellarex.me.core;
-using tellarex.me.Input;
-using tellarex.me.Ui;
+using vn.me.Callbacks;
+using vn.me.core;
+using vn.me.Input;
+using vn.me.Ui;
 
 namespace App.Me.Screens
 {
@@ -754,7 +754,7 @@ namespace App.Me.Screens
 			this.InputBox.Listener = this;
 		}
 
-		public virtual void HandleCommand(object obj)
+		public virtual void Receive(object obj)
 		{
 			int code = ((MenuCommand)((object[])obj)[0]).Code;
 			switch (code)

@@ -419,7 +419,7 @@ namespace App.Battle
 			BaseCanvas.o.translate(-FarmScene.CameraX, -FarmScene.CameraY);
 		}
 
-		void IDataCallback.a(object data)
+		void IDataCallback.Receive(object data)
 		{
 			this.HandleMenuAction(data);
 		}

@@ -24,7 +24,7 @@ namespace App.Battle
 			return null;
 		}
 
-		public IImage GetSelectedIcon()
+		public IImage GetThumbnail()
 		{
 			return null;
 		}

@@ -405,7 +405,7 @@ namespace App.Callbacks {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public sealed override void HandleCommand(object obj) {
+        public sealed override void Receive(object obj) {
             MenuCommand command = (MenuCommand) ((object[]) obj)[0];
             switch (command.Code + 6) {
                 case 0:
@@ -574,7 +574,7 @@ namespace App.Callbacks {
                     return;
                 }
                 default:
-                    base.HandleCommand(obj);
+                    base.Receive(obj);
                     break;
             }
         }

@@ -10,7 +10,7 @@ namespace App.Callbacks2
         
         private ConnectTask owner;
         
-        public void OnRefresh(object data)
+        public void Receive(object data)
         {
             vn.me.Input.IGameScreen screen;
             if ((screen = vn.me.core.BaseCanvas.a()) is App.Login.LoginScreen)

@@ -616,7 +616,7 @@ namespace App.Client
             this.cursorY.Target = bb;
         }
 
-        public override void HandleCommand(object obj)
+        public override void Receive(object obj)
         {
             switch (((MenuCommand)((object[])obj)[0]).Code)
             {

@@ -7,7 +7,7 @@ namespace App.Client
     [SourceFile(null)]
     internal sealed class MenuCallback : java.lang.Object, IDataCallback
     {
-        public void Handle(object b)
+        public void Receive(object b)
         {
             new ProfileDialog().Activate(true);
         }

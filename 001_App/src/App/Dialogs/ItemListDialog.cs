@@ -209,7 +209,7 @@ namespace App.Dialogs
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void HandleAction(object args)
+		public void Receive(object args)
 		{
 			ItemDefinition item;
 			switch (((MenuCommand)((object[])args)[0]).Code)

@@ -82,7 +82,7 @@ namespace App.Dialogs
 			GameState.CurrentPlayer = null;
 			if (PendingCallback != null)
 			{
-				PendingCallback.a(null);
+				PendingCallback.Receive(null);
 			}
 		}
 
@@ -134,7 +134,7 @@ namespace App.Dialogs
 			}
 		}
 
-		public void DispatchCommand(object obj)
+		public void Receive(object obj)
 		{
 			MenuCommand ew = (MenuCommand)((object[])obj)[0];
 			switch (ew.Code)

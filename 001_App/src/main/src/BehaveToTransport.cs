@@ -23,7 +23,7 @@ namespace App.Callbacks
             this.Slot = slot;
         }
 
-        public void Run(object @object)
+        public void Receive(object @object)
         {
             MenuCommand.StaticInit();
 
@@ -44,7 +44,7 @@ namespace App.Callbacks
             this.itemId = id;
         }
 
-        public void Run(object @object)
+        public void Receive(object @object)
         {
             MapScreen.LastStateCode = itemId;
             AlertBox.ShowNotice();
@@ -76,7 +76,7 @@ namespace App.Callbacks
             this.parent = handler;
         }
 
-        public void Run(object @object)
+        public void Receive(object @object)
         {
             AlertBox.ShowNotice();
 

@@ -439,7 +439,7 @@ namespace App.Dispatch
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Handle(object value)
+        public void Receive(object value)
         {
             Assets.a(value);
         }

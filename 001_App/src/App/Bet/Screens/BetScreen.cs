@@ -435,7 +435,7 @@ namespace App.Bet.Screens
             }
         }
 
-        public sealed override void HandleCommand(object obj)
+        public sealed override void Receive(object obj)
         {
             if (this.mode == 0)
             {

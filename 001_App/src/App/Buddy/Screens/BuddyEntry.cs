@@ -42,7 +42,7 @@ namespace App.Buddy.Screens
 			return MessageListScreen.background;
 		}
 
-		public game.platform.IImage GetBadge()
+		public game.platform.IImage GetThumbnail()
 		{
 			return null;
 		}

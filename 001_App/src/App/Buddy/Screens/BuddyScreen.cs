@@ -240,7 +240,7 @@ namespace App.Buddy.Screens
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public sealed override void HandleCommand(object obj)
+        public sealed override void Receive(object obj)
         {
             switch (((MenuCommand)((object[])obj)[0]).Code)
             {

@@ -125,7 +125,7 @@ namespace App.Buddy.Screens
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override void HandleCommand(object args)
+        public override void Receive(object args)
         {
             string result;
             MenuCommand command;

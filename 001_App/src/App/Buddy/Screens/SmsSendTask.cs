@@ -48,11 +48,11 @@ namespace App.Buddy.Screens
                 textMessage.setPayloadText(new StringBuilder().append(text).append(" ").append(BaseCanvas.n.m.getAppProperty("ProviderId")).append(" ").append(BaseCanvas.n.m.getAppProperty("RefCode"))
                     .toString());
                 connection.send(textMessage);
-                successListener.a(new object[2] { null, "smsOK" });
+                successListener.Receive(new object[2] { null, "smsOK" });
             }
             catch (Exception)
             {
-                failureListener.a(new object[2] { null, "smsFail" });
+                failureListener.Receive(new object[2] { null, "smsFail" });
             }
             finally
             {

@@ -22,7 +22,7 @@ public sealed class ListEntry : object, vn.me.Callbacks.IListItem
 		return this.Image;
 	}
 
-	public game.platform.IImage GetOverlay()
+	public game.platform.IImage GetThumbnail()
 	{
 		return null;
 	}

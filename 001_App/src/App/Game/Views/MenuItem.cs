@@ -30,7 +30,7 @@ public sealed class MenuItem : object, vn.me.Callbacks.IListItem
 		return DefaultImage;
 	}
 
-	public game.platform.IImage GetOverlay()
+	public game.platform.IImage GetThumbnail()
 	{
 		return null;
 	}

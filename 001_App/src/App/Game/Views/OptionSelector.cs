@@ -107,7 +107,7 @@ public sealed class OptionSelector : object, vn.me.Callbacks.IListItem
 		return null;
 	}
 
-	public game.platform.IImage GetOverlay()
+	public game.platform.IImage GetThumbnail()
 	{
 		return null;
 	}

@@ -70,7 +70,7 @@ public sealed class RemoteImage : object, vn.me.Callbacks.IDataCallback, vn.me.C
 		return global::App.Dispatch.Assets.Images.oy;
 	}
 
-	public game.platform.IImage GetOverlay()
+	public game.platform.IImage GetThumbnail()
 	{
 		return null;
 	}
@@ -95,7 +95,7 @@ public sealed class RemoteImage : object, vn.me.Callbacks.IDataCallback, vn.me.C
 		return null;
 	}
 
-	void vn.me.Callbacks.IDataCallback.a(object data)
+	void vn.me.Callbacks.IDataCallback.Receive(object data)
 	{
 		OnDataReceived(data);
 	}

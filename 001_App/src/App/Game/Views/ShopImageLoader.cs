@@ -10,7 +10,7 @@ internal sealed class ShopImageLoader : object, vn.me.Callbacks.IDataCallback
 		this.item = item;
 	}
 
-	void vn.me.Callbacks.IDataCallback.a(object data)
+	void vn.me.Callbacks.IDataCallback.Receive(object data)
 	{
 		OnImageLoaded(data);
 	}

@@ -207,7 +207,7 @@ public sealed class ShopItem : global::App.Game.Sprites.IsoTile, vn.me.Callbacks
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-	public game.platform.IImage GetOverlay()
+	public game.platform.IImage GetThumbnail()
 	{
 		return ShowOverlay ? global::App.Buddy.Screens.ShopScreen.commonImage : null;
 	}

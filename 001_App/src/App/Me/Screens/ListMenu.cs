@@ -1,9 +1,9 @@
 using System;
 using App.Widgets.Animation;
 using java.util;
-using tellarex.me.Callbacks;
-using tellarex.me.core;
-using tellarex.me.Ui;
+using vn.me.Callbacks;
+using vn.me.core;
+using vn.me.Ui;
 
 namespace App.Me.Screens
 {
@@ -262,7 +262,7 @@ namespace App.Me.Screens
             Theme.FillFrame(this);
         }
 
-        public void HandleMessage(object obj)
+        public void Receive(object obj)
         {
             switch (((MenuCommand)((object[])obj)[0]).Code)
             {

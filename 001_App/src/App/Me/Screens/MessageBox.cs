@@ -1,6 +1,6 @@
 using App.Widgets.Animation;
-using tellarex.me.core;
-using tellarex.me.Ui;
+using vn.me.core;
+using vn.me.Ui;
 
 namespace App.Me.Screens
 {

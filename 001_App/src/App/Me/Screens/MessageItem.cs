@@ -1,7 +1,7 @@
 using App.Widgets.Animation;
 using game.platform;
-using tellarex.me.Callbacks;
-using tellarex.me.core;
+using vn.me.Callbacks;
+using vn.me.core;
 
 namespace App.Me.Screens
 {
@@ -202,7 +202,7 @@ namespace App.Me.Screens
             ClearChildren();
         }
 
-        public void HandleMessage(object obj)
+        public void Receive(object obj)
         {
         }
 

@@ -4,8 +4,9 @@ using java.lang;
 using javax.microedition.io;
 using javax.microedition.lcdui;
 using javax.wireless.messaging;
-using tellarex.me.Callbacks;
-using tellarex.me.Ui;
+using vn.me.Callbacks;
+using vn.me.Ui;
+using ImageItem = App.Widgets.Animation.ImageItem;
 
 namespace App.Me.Screens
 {
@@ -15,9 +16,9 @@ namespace App.Me.Screens
         {
         }
 
-        private TextField numberField;
+        private javax.microedition.lcdui.TextField numberField;
 
-        private TextField messageField;
+        private javax.microedition.lcdui.TextField messageField;
 
         private Command sendCommand;
 
@@ -30,10 +31,8 @@ namespace App.Me.Screens
         public SmsComposeForm(string str1, string str2, HotlineManager h, Display d)
             : base(str1)
         {
-            TextField.__n3f1040d18b54b1c2cd1e4b5e();
-            numberField = new TextField(new StringBuilder().append(ImageItem.GetLocalizedText(14)).append(":").toString(), "", 15, 3);
-            TextField.__n3f1040d18b54b1c2cd1e4b5e();
-            messageField = new TextField(new StringBuilder().append(ImageItem.GetLocalizedText(10)).append(":").toString(), str2, 600, 0);
+            numberField = new javax.microedition.lcdui.TextField(new StringBuilder().append(ImageItem.GetLocalizedText(14)).append(":").toString(), "", 15, 3);
+            messageField = new javax.microedition.lcdui.TextField(new StringBuilder().append(ImageItem.GetLocalizedText(10)).append(":").toString(), str2, 600, 0);
             sendCommand = new Command(ImageItem.GetLocalizedText(9), 4, 0);
             backCommand = new Command(ImageItem.GetLocalizedText(8), 7, 1);
             listener = h;
@@ -50,7 +49,7 @@ namespace App.Me.Screens
             if (c == backCommand)
             {
                 MenuCommand.StaticInit();
-                listener.HandleMessage(new object[]
+                listener.Receive(new object[]
                 {
                     new MenuCommand(-1, "", listener),
                     this
@@ -63,7 +62,6 @@ namespace App.Me.Screens
                 string text = messageField.getString();
                 if (number.Equals(""))
                 {
-                    Alert.__n3f1040d18b54b1c2cd1e4b5e();
                     Alert alert;
                     (alert = new Alert(ImageItem.GetLocalizedText(12))).setString(ImageItem.GetLocalizedText(15));
                     alert.setTimeout(2000);
@@ -93,9 +91,8 @@ namespace App.Me.Screens
                 }
                 catch (java.lang.Exception)
                 {
-                    Alert.__n3f1040d18b54b1c2cd1e4b5e();
                     Alert alert;
-                    (alert = new Alert(ImageItem.GetLocalizedText(12), "", null, AlertType.__na69be8bcafe47a38a31c528e)).setTimeout(-2);
+                    (alert = new Alert(ImageItem.GetLocalizedText(12), "", null, AlertType.ERROR)).setTimeout(-2);
                     alert.setString(ImageItem.GetLocalizedText(13));
                     display.setCurrent(alert);
                 }
@@ -104,7 +101,6 @@ namespace App.Me.Screens
 
         static SmsComposeForm()
         {
-            Form.__n3f1040d18b54b1c2cd1e4b5e();
         }
     }
 }

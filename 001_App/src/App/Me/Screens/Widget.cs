@@ -503,7 +503,7 @@ namespace App.Me.Screens
 		{
 			if (this.listener != null)
 			{
-				this.listener.a(new object[]
+				this.listener.Receive(new object[]
 				{
 					null,
 					this

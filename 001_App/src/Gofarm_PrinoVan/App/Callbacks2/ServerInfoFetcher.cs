@@ -47,7 +47,7 @@ namespace App.Callbacks2
 					java.lang.System.@out.println(String.instancehelper_concat(" Server ", String.valueOf((object)text)));
 					if (this.onLoaded != null)
 					{
-						this.onLoaded.Invoke(ClientNetwork.ServerList);
+						this.onLoaded.Receive(ClientNetwork.ServerList);
 					}
 					return;
 				}
@@ -58,7 +58,7 @@ namespace App.Callbacks2
 			AlertBox.ShowCommandDefault(global::App.Client.GameClient.LookupText(553));
 			if (this.onFailure != null)
 			{
-				this.onFailure.Invoke(null);
+				this.onFailure.Receive(null);
 			}
 		}
 	}

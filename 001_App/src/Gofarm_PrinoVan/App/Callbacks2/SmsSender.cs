@@ -41,7 +41,7 @@ namespace App.Callbacks2
 				textMessage.setAddress(this.address);
 				textMessage.setPayloadText(new StringBuilder().append(this.text).append(" ").append(ClientNetwork.ProviderId).append(" ").append(DriverManager.appProperties.getAppProperty("RefCode")).toString());
 				this.connection.send(textMessage);
-				this.onSuccess.Invoke(new object[2]
+				this.onSuccess.Receive(new object[2]
 				{
 					null,
 					"smsOK"
@@ -49,7 +49,7 @@ namespace App.Callbacks2
 			}
 			catch (Exception)
 			{
-				this.onFailure.Invoke(new object[2]
+				this.onFailure.Receive(new object[2]
 				{
 					null,
 					"smsFail"

@@ -18,7 +18,7 @@ namespace App.Hotline
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Execute(object data)
+        public void Receive(object data)
         {
             ((GameScreen)BaseCanvas.a()).RemovePopup(GameScreen.ActivePopup);
             AlertBox.Show(GameClient.LookupText(46));

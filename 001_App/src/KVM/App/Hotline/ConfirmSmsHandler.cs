@@ -17,7 +17,7 @@ namespace App.Hotline
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Execute(object data)
+        public void Receive(object data)
         {
             AlertBox.ShowChoice(GameClient.LookupText(350), true);
         }

@@ -15,7 +15,7 @@ namespace App.Hotline
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Execute(object data)
+        public void Receive(object data)
         {
             HotlineManager.DialHotline((string)null);
         }

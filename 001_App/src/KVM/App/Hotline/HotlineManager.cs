@@ -134,7 +134,7 @@ namespace App.Hotline
 			return DriverManager.appProperties.getAppProperty("MIDlet-Version");
 		}
 
-		void IDataCallback.Execute(object obj)
+		void IDataCallback.Receive(object obj)
 		{
 			HandleCommand(obj);
 		}
@@ -214,7 +214,7 @@ namespace App.Hotline
 												ClientNetwork.PendingCallback = new ShowInfoHandler(this);
 												if (ClientNetwork.IsConnectedToServer())
 												{
-													ClientNetwork.PendingCallback.Execute(null);
+													ClientNetwork.PendingCallback.Receive(null);
 													ClientNetwork.PendingCallback = null;
 												}
 												else
@@ -275,7 +275,7 @@ namespace App.Hotline
 							}
 							else
 							{
-								ClientNetwork.PendingCallback.Execute(null);
+								ClientNetwork.PendingCallback.Receive(null);
 							}
 						}
 					}

@@ -18,7 +18,7 @@ namespace App.Hotline
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Execute(object data)
+        public void Receive(object data)
         {
             AlertBox.ShowSimple(GameClient.LookupText(363));
             java.lang.System.@out.println("GlobalService.getInfo(1); ");

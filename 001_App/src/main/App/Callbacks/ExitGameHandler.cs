@@ -13,7 +13,7 @@ internal sealed class ExitGameHandler : global::java.lang.Object, IDataCallback
     {
     }
 
-    public void Run(object @object)
+    public void Receive(object @object)
     {
         GameClient.SendSelectRequest(-5);
         AlertBox.ShowNotice();
@@ -26,7 +26,7 @@ internal sealed class ResetSettingsHandler : global::java.lang.Object, IDataCall
     {
     }
 
-    public void Run(object @object)
+    public void Receive(object @object)
     {
         AlertBox.ShowNotice();
         GameState.State = 32;
@@ -40,7 +40,7 @@ internal sealed class PlayClickHandler : global::java.lang.Object, IDataCallback
     {
     }
 
-    public void Run(object @object)
+    public void Receive(object @object)
     {
         AlertBox.ShowNotice();
         GameMessageHub.SendSmallAction(4);
@@ -53,7 +53,7 @@ internal sealed class ShowDialogHandler : global::java.lang.Object, IDataCallbac
     {
     }
 
-    public void Run(object @object)
+    public void Receive(object @object)
     {
         ShopScreen screen = new ShopScreen(28, 1, 2);
         screen.PushScreen(1, true);

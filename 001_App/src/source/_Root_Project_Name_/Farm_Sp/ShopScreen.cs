@@ -1548,7 +1548,7 @@ namespace App.Buddy.Screens
 
                     return;
                 default:
-                    base.HandleCommand(data);
+                    base.Receive(data);
                     return;
             }
         }
@@ -2027,7 +2027,7 @@ namespace App.Buddy.Screens
             }
         }
 
-        public sealed override void HandleCommand(object obj)
+        public sealed override void Receive(object obj)
         {
             MenuCommand command;
             Vector options;

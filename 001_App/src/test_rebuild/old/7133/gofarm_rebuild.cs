@@ -48,7 +48,7 @@ namespace App.Client
 			return global::App.Dispatch.Assets.Images.oy;
 		}
 
-		public global::game.platform.IImage GetPlaceholder()
+		public global::game.platform.IImage GetThumbnail()
 		{
 			return null;
 		}
@@ -73,7 +73,7 @@ namespace App.Client
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public void SetImageData(object data)
+		public void Receive(object data)
 		{
 			object[] array = (object[])data;
 
@@ -142,7 +142,7 @@ namespace App.Client
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public void Complete(object data)
+		public void Receive(object data)
 		{
 			global::App.Client.FarmScreen.ScheduleAction(this.screen, this.index, this.character.CreatedAt);
 			this.screen.p();

@@ -32,7 +32,7 @@ namespace App.Game.Farm.Messages
 			return null;
 		}
 		
-	public IImage GetSelectedIcon()
+	public IImage GetThumbnail()
 	{
 			if (this.Variant == (byte)0)
 				return Assets.Images.pb;

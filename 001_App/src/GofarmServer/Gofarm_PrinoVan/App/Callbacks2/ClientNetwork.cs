@@ -274,7 +274,7 @@ namespace App.Login
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void Invoke(object i)
+		public void Receive(object i)
 		{
 			ClientNetwork.Logout();
 		}
@@ -292,7 +292,7 @@ namespace App.Login
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void Invoke(object i)
+		public void Receive(object i)
 		{
 			AlertBox.ShowTimed(global::App.Client.GameClient.LookupText(386), true);
 			if (java.lang.System.currentTimeMillis() - this.screen.timestamp > 2000L)
@@ -312,7 +312,7 @@ namespace App.Login
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void Invoke(object i)
+		public void Receive(object i)
 		{
 			AlertBox.ShowTimed(global::App.Client.GameClient.LookupText(265), true);
 			java.lang.System.@out.println("************************************************");
@@ -334,7 +334,7 @@ namespace App.Login
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void Invoke(object i)
+		public void Receive(object i)
 		{
 			ClientNetwork.RequestSmsSyntax();
 		}
@@ -352,7 +352,7 @@ namespace App.Login
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void Invoke(object i)
+		public void Receive(object i)
 		{
 			AlertBox.ShowTimed(global::App.Client.GameClient.LookupText(552), true);
 			global::App.Client.GameClient.SendRefreshRequest();
@@ -372,7 +372,7 @@ namespace App.Login
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void Invoke(object i)
+		public void Receive(object i)
 		{
 			AlertBox.ShowTimed(global::App.Client.GameClient.LookupText(552), true);
 			ClientNetwork.SendDisconnect();
@@ -392,7 +392,7 @@ namespace App.Login
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void Invoke(object i)
+		public void Receive(object i)
 		{
 			this.screen.BuildServerList();
 		}

@@ -96,7 +96,7 @@ namespace App.Me.Screens
 				
 			}
 		}
-		void IDataCallback.a(object message)
+		void IDataCallback.Receive(object message)
 		{
 			this.OnItemMessage(message);
 		}

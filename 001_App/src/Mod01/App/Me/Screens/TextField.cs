@@ -262,7 +262,7 @@ namespace App.Me.Screens
 			}
 			if (this.Listener != null)
 			{
-				this.Listener.a(new object[]{new MenuCommand(- 6, null, null), this});
+				this.Listener.Receive(new object[]{new MenuCommand(- 6, null, null), this});
 			}
 		}
 		[MethodImplAttribute(MethodImplOptions.NoInlining)]
@@ -678,7 +678,7 @@ namespace App.Me.Screens
 				this.Backspace();
 			}
 		}
-		void IDataCallback.a(object message)
+		void IDataCallback.Receive(object message)
 		{
 			this.OnMessage(message);
 		}

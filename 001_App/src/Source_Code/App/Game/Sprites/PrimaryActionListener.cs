@@ -7,7 +7,7 @@ namespace App.Game.Sprites
 {
 	internal sealed class PrimaryActionListener : global::java.lang.Object, IDataCallback
 	{
-		public void ApplyPrimaryState(object state)
+		public void Receive(object state)
 		{
 			GameMenu.CommandSlots[0].SetLabel(GameMenu.StoreHouseCommand);
 			GameMenu.CommandSlots[3].SetLabel(GameMenu.ShootBowCommand);

@@ -6,7 +6,7 @@ namespace App.Game.Sprites
 {
 	internal sealed class SecondaryActionListener : global::java.lang.Object, IDataCallback
 	{
-		public void ApplySecondaryState(object state)
+		public void Receive(object state)
 		{
 			GameMenu.CommandSlots[3].SetLabel(GameMenu.ShootBowCommand);
 			GameMenu.CommandSlots[2].SetLabel(GameMenu.FishingCommand);

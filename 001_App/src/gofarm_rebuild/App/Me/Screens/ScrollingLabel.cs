@@ -2,10 +2,10 @@ using System.Runtime.CompilerServices;
 using game.platform;
 using IKVM.Attributes;
 using App.Widgets.Animation;
-using tellarex.me.Geometry;
-using tellarex.me.Ui;
-using tellarex.me.Input;
-using tellarex.me.core;
+using vn.me.Geometry;
+using vn.me.Ui;
+using vn.me.Input;
+using vn.me.core;
 
 namespace App.Me.Screens
 {

@@ -1,8 +1,8 @@
 using System.Runtime.CompilerServices;
 using IKVM.Attributes;
 using App.Widgets.Animation;
-using tellarex.me.Ui;
-using tellarex.me.core;
+using vn.me.Ui;
+using vn.me.core;
 
 namespace App.Me.Screens
 {

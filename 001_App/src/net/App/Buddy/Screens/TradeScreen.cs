@@ -453,7 +453,7 @@ namespace App.Buddy.Screens
 			BaseCanvas.o.setClip(clipX, clipY, clipWidth, clipHeight);
 		}
 
-		public void HandleCommand(object obj)
+		public void Receive(object obj)
 		{
 			if (this.closing)
 			{

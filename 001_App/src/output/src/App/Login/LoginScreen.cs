@@ -153,7 +153,7 @@ namespace App.Login
       if (ClientNetwork.IsConnectedToServer())
       {
         java.lang.System.@out.println("Have Connected. Now just login");
-        ClientNetwork.PendingCallback.a(null);
+        ClientNetwork.PendingCallback.Receive(null);
         return;
       }
       App.Me.Screens.AlertBox.ShowTimed(GameClient.LookupText(83), true);
@@ -487,7 +487,7 @@ namespace App.Login
       }
     }
 
-    public override void HandleCommand(object obj)
+    public override void Receive(object obj)
     {
       MenuCommand command = (MenuCommand) ((object[]) obj)[0];
       java.lang.System.@out.println(new StringBuilder("actionPerformed crm ID = ").append(command.Code).toString());
@@ -572,7 +572,7 @@ namespace App.Login
           ClientNetwork.PendingCallback = new SmsSyntaxCallback(this);
           if (ClientNetwork.IsConnectedToServer())
           {
-            ClientNetwork.PendingCallback.a(null);
+            ClientNetwork.PendingCallback.Receive(null);
             break;
           }
           App.Me.Screens.AlertBox.ShowTimed(GameClient.LookupText(83), true);
@@ -622,7 +622,7 @@ namespace App.Login
           ClientNetwork.PendingCallback = new RetryLoginCallback(this);
           if (ClientNetwork.IsConnectedToServer())
           {
-            ClientNetwork.PendingCallback.a(null);
+            ClientNetwork.PendingCallback.Receive(null);
             break;
           }
           App.Me.Screens.AlertBox.ShowTimed(GameClient.LookupText(83), true);
@@ -635,7 +635,7 @@ namespace App.Login
           ClientNetwork.PendingCallback = new ExitCallback(this);
           if (ClientNetwork.IsConnectedToServer())
           {
-            ClientNetwork.PendingCallback.a(null);
+            ClientNetwork.PendingCallback.Receive(null);
             break;
           }
           App.Me.Screens.AlertBox.ShowTimed(GameClient.LookupText(83), true);
@@ -645,7 +645,7 @@ namespace App.Login
           ClientNetwork.PendingCallback = new RegisterCallback(this);
           if (ClientNetwork.IsConnectedToServer())
           {
-            ClientNetwork.PendingCallback.a(null);
+            ClientNetwork.PendingCallback.Receive(null);
             break;
           }
           App.Me.Screens.AlertBox.ShowTimed(GameClient.LookupText(83), true);
@@ -655,7 +655,7 @@ namespace App.Login
           ClientNetwork.FetchServerInfo(new CloseCallback(this), null);
           break;
         default:
-          base.HandleCommand(obj);
+          base.Receive(obj);
           break;
       }
     }

@@ -25,7 +25,7 @@ namespace App.Dialogs
 			this.owner = owner;
 		}
 
-		public void HandleResult(object data)
+		public void Receive(object data)
 		{
 			java.util.Vector list = (java.util.Vector)data;
 			BuddyScreen screen = new BuddyScreen();
@@ -193,7 +193,7 @@ namespace App.Dialogs
 			this.requestId = requestId;
 		}
 
-		public void HandleResult(object data)
+		public void Receive(object data)
 		{
 			object[] values = (object[])data;
 			if (values.Length == 2 && ((java.lang.Integer)values[0]).intValue() == requestId)
@@ -217,7 +217,7 @@ namespace App.Dialogs
 			this.imageName = imageName;
 		}
 
-		public void HandleImageLoaded(object data)
+		public void Receive(object data)
 		{
 			object[] values = (object[])data;
 			string name = (string)values[0];
@@ -581,7 +581,7 @@ namespace App.Dialogs
 			return base.HandleKey(action, keyCode);
 		}
 
-		public void HandleSelection(object data)
+		public void Receive(object data)
 		{
 			MenuCommand command = (MenuCommand)((object[])data)[0];
 			if (command.Code != 0)

@@ -115,7 +115,7 @@ namespace Net.Connection
 							IDataCallback handler;
 							if ((handler = (IDataCallback)handlers.remove(key)) != null)
 							{
-								handler.a(new object[]
+								handler.Receive(new object[]
 								{
 									key,
 									data

@@ -82,13 +82,13 @@ namespace App.Game.Sprites
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public sealed override void HandleCommand(object obj)
+		public sealed override void Receive(object obj)
 		{
 			MenuCommand command = (MenuCommand)((object[])obj)[0];
 			switch (command.Code)
 			{
 				default:
-					base.HandleCommand(obj);
+					base.Receive(obj);
 					return;
 				case -6:
 				case -5:

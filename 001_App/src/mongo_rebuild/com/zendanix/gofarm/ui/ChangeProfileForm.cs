@@ -73,7 +73,7 @@ namespace App.Screens
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void HandleMessage(object obj)
+		public void Receive(object obj)
 		{
 			MenuCommand command;
 			switch ((command = (MenuCommand)((object[])obj)[0]).Code)

@@ -15,7 +15,7 @@ namespace App.Buddy.Screens
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void HandleResult(object result)
+		public void Receive(object result)
 		{
 			((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
 			Vector buddies = (Vector)result;

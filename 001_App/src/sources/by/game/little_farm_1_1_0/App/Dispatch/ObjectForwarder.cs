@@ -14,7 +14,7 @@ namespace App.Dispatch
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void Forward(object i)
+		public void Receive(object i)
 		{
 			FarmScene.OnImageLoaded(i);
 		}

@@ -3,7 +3,6 @@ using IKVM.Attributes;
 using IKVM.Runtime;
 using App.Me.Screens;
 using App.Widgets.Animation;
-using java = global::java;
 
 namespace App.Screens
 {

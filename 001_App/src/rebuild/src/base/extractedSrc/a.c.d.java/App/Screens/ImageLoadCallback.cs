@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using IKVM.Attributes;
 using IKVM.Runtime;
 using vn.me.Callbacks;
-using java = global::java;
 
 namespace App.Screens
 {
@@ -24,7 +23,7 @@ namespace App.Screens
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void OnImageLoaded(object data)
+		public void Receive(object data)
 		{
 			object[] parts = (object[])data;
 			string receivedKey = (string)parts[0];

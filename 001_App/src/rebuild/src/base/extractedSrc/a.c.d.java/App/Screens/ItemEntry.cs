@@ -4,7 +4,6 @@ using IKVM.Runtime;
 using App.Dispatch;
 using App.Game.Views;
 using App.Me.Screens;
-using java = global::java;
 
 namespace App.Screens
 {

@@ -15,7 +15,6 @@ using App.Widgets.Animation;
 using Net.Connection;
 using vn.me.Callbacks;
 using vn.me.Ui;
-using java = global::java;
 
 namespace App.Screens
 {
@@ -330,7 +329,7 @@ namespace App.Screens
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void HandleCommand(object obj)
+		public void Receive(object obj)
 		{
 			Widget focused;
 			if ((focused = this.c(true)) is ItemEntry)

@@ -13,7 +13,6 @@ using App.Me.Messaging;
 using App.Me.Screens;
 using App.Screens;
 using vn.me.Callbacks;
-using java = global::java;
 
 namespace Game.Services
 {
@@ -34,7 +33,7 @@ namespace Game.Services
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void DispatchMessage(MessageWriter e)
+		public void DispatchIncoming(MessageWriter e)
 		{
 			try
 			{

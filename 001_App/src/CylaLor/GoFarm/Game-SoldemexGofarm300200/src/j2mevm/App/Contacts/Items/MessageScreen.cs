@@ -723,7 +723,7 @@ namespace App.Contacts.Items {
             vn.me.core.BaseCanvas.o.fillRect(0, 0, vn.me.core.BaseCanvas.wc, vn.me.core.BaseCanvas.e);
         }
         
-        public sealed override void HandleCommand(object obj) {
+        public sealed override void Receive(object obj) {
             int code = ((MenuCommand)((object[])obj)[0]).Code;
             SelectionPanel panel;
             string text;
@@ -764,7 +764,7 @@ namespace App.Contacts.Items {
                     App.Client.GameClient.Outbox.DispatchPacket(message);
                     message.d();
                     if (this.list.GetChildCount() == 0 && this.onLastPage) {
-                        this.HandleCommand(new object[] { new MenuCommand(52, "", this) });
+                        this.Receive(new object[] { new MenuCommand(52, "", this) });
                         return;
                     }
                     category = this.CurrentCategory();
