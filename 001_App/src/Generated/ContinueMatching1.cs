@@ -44,7 +44,7 @@ namespace App.Client
 
 		public bool Active;
 
-		public static App.Me.Messaging.GameClient Outbox;
+		public static App.Me.Messaging.NetworkClient Outbox;
 
 		// Returns the built-in text for a message id.
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -5,12 +5,12 @@ namespace App.Me.Messaging
 	[global::IKVM.Attributes.SourceFile(null)]
 	public sealed class MessageSender : global::java.lang.Object, global::java.lang.Runnable
 	{
-		private GameClient client;
+		private NetworkClient client;
 
 		private global::java.util.Vector queue = new global::java.util.Vector();
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public MessageSender(GameClient client)
+		public MessageSender(NetworkClient client)
 		{
 			this.client = client;
 		}

@@ -228,13 +228,13 @@ namespace App.Me.Screens
 
 		public virtual bool HandleKey(int i1, int i2)
 		{
-			if (AlertBox != null && AlertBox.SelectCommand != null && i2 == ((java.lang.Integer)AlertBox.SelectCommand.Data).intValue())
+			if (StatusLabel != null && StatusLabel.SelectCommand != null && i2 == ((java.lang.Integer)StatusLabel.SelectCommand.Data).intValue())
 			{
 				if (i1 == 1)
 				{
-					AlertBox.SelectCommand.Dispatch(new MenuCommand[]
+					StatusLabel.SelectCommand.Dispatch(new MenuCommand[]
 					{
-						AlertBox.SelectCommand
+						StatusLabel.SelectCommand
 					});
 				}
 				return true;
@@ -537,9 +537,9 @@ namespace App.Me.Screens
 				{
 					Theme.DrawTitleBar(this.StatusText);
 				}
-				if (AlertBox != null)
+				if (StatusLabel != null)
 				{
-					AlertBox.Paint();
+					StatusLabel.Paint();
 				}
 				if (this.hasSoftKeys)
 				{
@@ -575,9 +575,9 @@ namespace App.Me.Screens
 			{
 				ActivePopup.Animate();
 			}
-			if (AlertBox != null)
+			if (StatusLabel != null)
 			{
-				AlertBox.Animate();
+				StatusLabel.Animate();
 			}
 			int num = 0;
 			while (num < Animations.size())
@@ -727,19 +727,19 @@ namespace App.Me.Screens
 		{
 			if ((sbyte)Theme.StyleVariant == 0)
 			{
-				AlertBox = new ScrollingLabel(str);
+				StatusLabel = new ScrollingLabel(str);
 			}
 			else
 			{
 				ScrollingLabel.InitializeStatics();
-				AlertBox = new ScrollingLabel(str, Fonts.TextRenderer);
+				StatusLabel = new ScrollingLabel(str, Fonts.TextRenderer);
 			}
-			AlertBox.Margin = Theme.IconPadding;
-			AlertBox.BackgroundStyle = 1;
-			AlertBox.ScrollShift = 1;
-			AlertBox.SetBounds(0, 0, BaseCanvas.wc, Theme.TitleBarHeight);
-			AlertBox.Y2 = -AlertBox.Height;
-			AlertBox.UpdateTextLength();
+			StatusLabel.Margin = Theme.IconPadding;
+			StatusLabel.BackgroundStyle = 1;
+			StatusLabel.ScrollShift = 1;
+			StatusLabel.SetBounds(0, 0, BaseCanvas.wc, Theme.TitleBarHeight);
+			StatusLabel.Y2 = -StatusLabel.Height;
+			StatusLabel.UpdateTextLength();
 		}
 
 		public void CreateInputBox()
@@ -861,7 +861,7 @@ namespace App.Me.Screens
 
 		private static Vector popups;
 
-		public static ScrollingLabel AlertBox;
+		public static ScrollingLabel StatusLabel;
 
 		public static Vector Animations;
 

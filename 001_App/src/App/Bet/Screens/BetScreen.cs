@@ -509,7 +509,7 @@ namespace App.Bet.Screens
                                 catch (global::System.Exception)
                                 {
                                 }
-                                global::a.a.b.PageCache.GameClient.Outbox.a(message);
+                                global::App.Client.GameClient.Outbox.a(message);
                                 message.d();
                             }
                         }

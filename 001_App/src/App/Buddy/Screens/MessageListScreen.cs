@@ -47,7 +47,7 @@ namespace App.Buddy.Screens
         public static void SendHeartbeat()
         {
             MessageWriter writer;
-            GameClient.PacketSender.a(writer = new MessageWriter(44));
+            GameClient.Outbox.a(writer = new MessageWriter(44));
             writer.d();
         }
 
@@ -63,7 +63,7 @@ namespace App.Buddy.Screens
                 writer.a(optionalRefCode);
             }
             writer.a(BaseCanvas.n.m.getAppProperty("RefCode"));
-            GameClient.PacketSender.a(writer);
+            GameClient.Outbox.a(writer);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -72,7 +72,7 @@ namespace App.Buddy.Screens
             MessageWriter writer;
             (writer = new MessageWriter(79)).b(mode);
             writer.b(amount);
-            GameClient.PacketSender.a(writer);
+            GameClient.Outbox.a(writer);
             writer.d();
         }
 
@@ -140,7 +140,7 @@ namespace App.Buddy.Screens
                     string region = selectedEntry.Region;
                     (writer = new MessageWriter(57)).a(text);
                     writer.a(region);
-                    GameClient.PacketSender.a(writer);
+                    GameClient.Outbox.a(writer);
                     AlertBox.ShowChoice(GameMessageHub.GetText(210), true);
                 }
                 else if ("smsFail".Equals(result))

@@ -16,6 +16,7 @@ using java.util;
 using vn.me.core;
 using vn.me.Geometry;
 using vn.me.Ui;
+using vn.me.Callbacks;
 using Alerts = App.Me.Screens.AlertBox;
 using ListRow = App.Me.Screens.MessageItem;
 

@@ -11,12 +11,13 @@ using java.lang;
 using java.util;
 using vn.me.Callbacks;
 using vn.me.core;
+using Net.Connection;
 
 namespace App.Callbacks2
 {
 	public sealed class ClientNetwork : Object
 	{
-		public static GameClient ActiveClient;
+		public static NetworkClient ActiveClient;
 
 		private static string sessionToken;
 
@@ -88,10 +89,10 @@ namespace App.Callbacks2
 		public static void Connect()
 		{
 			ClientNetwork.Disconnect();
-			BaseCanvas.n.p = new GameClient();
+			BaseCanvas.n.p = new NetworkClient();
 			ClientNetwork.ActiveClient = BaseCanvas.n.p;
 			ClientNetwork.ActiveClient.wk = ServerConnection.GetInstance();
-			ClientNetwork.ActiveClient.a(new global::App.Me.Messaging.e(ClientNetwork.ActiveClient));
+			ClientNetwork.ActiveClient.a(new global::App.Me.Messaging.MessageReceiver(ClientNetwork.ActiveClient));
 			ClientNetwork.ActiveClient.a(new MessageSender(ClientNetwork.ActiveClient));
 			ClientNetwork.ActiveClient.a(ClientNetwork.ConfiguredHost, ClientNetwork.ConfiguredPort);
 			global::App.Client.GameClient.Outbox = ClientNetwork.ActiveClient;

@@ -328,7 +328,7 @@ namespace App.Me.Screens
 			}
 			if (Y2 <= -Height)
 			{
-				GameScreen.AlertBox = null;
+				GameScreen.StatusLabel = null;
 			}
 			if (BaseCanvas.wb % 3 == 0 && Image != null && Animated && ImageMode != 1 && ImageMode != 4)
 			{

@@ -9,7 +9,7 @@ namespace Net.Connection
 
 		public static int ServerPort;
 
-		public static GameClient Client;
+		public static NetworkClient Client;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
@@ -40,7 +40,7 @@ namespace Net.Connection
 		{
 			if (ConnectionManager.Client == null)
 			{
-				ConnectionManager.Client = new GameClient();
+				ConnectionManager.Client = new NetworkClient();
 				ConnectionManager.Client.wk = ServerConnection.GetInstance();
 				ConnectionManager.Client.a(new MessageReceiver(ConnectionManager.Client));
 				ConnectionManager.Client.a(new MessageSender(ConnectionManager.Client));
