@@ -353,7 +353,7 @@ namespace App.Game.Sprites
 			}
 			else
 			{
-				message = new ChatMessage(title, Assets.om.a(text, BaseCanvas.wc));
+				message = new ChatMessage(title, Assets.om.WrapText(text, BaseCanvas.wc));
 				GameMenu.MessageHistory.addElement(message);
 			}
 		}
@@ -498,7 +498,7 @@ namespace App.Game.Sprites
 						}
 						else
 						{
-							num5 = Assets.ok.a(sprite.label) + 18;
+							num5 = Assets.ok.MeasureWidth(sprite.label) + 18;
 							SpeechBubble.DrawBox(16777215, sprite.drawX - (num5 >> 1), sprite.drawY - 2 - 10 + num6, num5, 18);
 							((!sprite.isSelected) ? Assets.ok : Assets.oj).a(BaseCanvas.o, sprite.label, sprite.drawX, sprite.drawY - 10 + num6, 17);
 						}

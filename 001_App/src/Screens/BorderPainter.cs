@@ -84,12 +84,12 @@ public sealed class BorderPainter : Object
 			}
 			DrawProgressBar(16744192, 3, 3, barWidth, 6, Actor.Player.Hp, Actor.Player.MaxHp);
 			DrawProgressBar(3398399, 3, 13, barWidth, 6, Actor.Player.Mp, Actor.Player.MaxMp);
-			Assets.TextPainter.DrawString(BaseCanvas.Graphics, new StringBuilder().append(Actor.Player.Hp).append("/").append(Actor.Player.MaxHp).toString(), barWidth + 3 + 5, -1, 0);
-			Assets.TextPainter.DrawString(BaseCanvas.Graphics, new StringBuilder().append(Actor.Player.Mp).append("/").append(Actor.Player.MaxMp).toString(), barWidth + 3 + 5, 11, 0);
-			Assets.TextPainter.DrawString(BaseCanvas.Graphics, Actor.Player.Name, 3, 21, 0);
+			Assets.TextPainter.Draw(BaseCanvas.Graphics, new StringBuilder().append(Actor.Player.Hp).append("/").append(Actor.Player.MaxHp).toString(), barWidth + 3 + 5, -1, 0);
+			Assets.TextPainter.Draw(BaseCanvas.Graphics, new StringBuilder().append(Actor.Player.Mp).append("/").append(Actor.Player.MaxMp).toString(), barWidth + 3 + 5, 11, 0);
+			Assets.TextPainter.Draw(BaseCanvas.Graphics, Actor.Player.Name, 3, 21, 0);
 			if (Actor.Player != null && Actor.Player.HasMark && !BattleController.IsSelectingUnit)
 			{
-				BaseCanvas.Graphics.drawImage(Actor.MarkImage, 3 + Assets.TextPainter.GetWidth(Actor.Player.Name) + 2, 21, 0);
+				BaseCanvas.Graphics.drawImage(Actor.MarkImage, 3 + Assets.TextPainter.MeasureWidth(Actor.Player.Name) + 2, 21, 0);
 			}
 			long money;
 			if (animating)
@@ -104,9 +104,9 @@ public sealed class BorderPainter : Object
 			if (money >= 0)
 			{
 				string text = Util.FormatGrouped(money);
-				int textWidth = Assets.TextPainter.GetWidth(text);
+				int textWidth = Assets.TextPainter.MeasureWidth(text);
 				BaseCanvas.Graphics.drawImage(Assets.Images.CoinIcon, BaseCanvas.Width - textWidth - 13, 4, 17);
-				Assets.TextPainter.DrawString(BaseCanvas.Graphics, text, BaseCanvas.Width - textWidth - 3, 4);
+				Assets.TextPainter.Draw(BaseCanvas.Graphics, text, BaseCanvas.Width - textWidth - 3, 4);
 			}
 		}
 		else
@@ -121,7 +121,7 @@ public sealed class BorderPainter : Object
 			{
 				label = new StringBuilder().append(player.Key).append(label).toString();
 			}
-			Assets.TextPainter.DrawString(BaseCanvas.Graphics, label, 3, 1, 0);
+			Assets.TextPainter.Draw(BaseCanvas.Graphics, label, 3, 1, 0);
 			if (!isOther)
 			{
 				if (showBar)
@@ -141,19 +141,19 @@ public sealed class BorderPainter : Object
 				if (money >= 0)
 				{
 					string moneyText = Util.FormatGrouped(money);
-					int textWidth = Assets.TextPainter.GetWidth(moneyText);
+					int textWidth = Assets.TextPainter.MeasureWidth(moneyText);
 					BaseCanvas.Graphics.drawImage(Assets.Images.CoinIcon, BaseCanvas.Width - textWidth - 13, 1, 17);
-					Assets.TextPainter.DrawString(BaseCanvas.Graphics, moneyText, BaseCanvas.Width - textWidth - 3, 1);
+					Assets.TextPainter.Draw(BaseCanvas.Graphics, moneyText, BaseCanvas.Width - textWidth - 3, 1);
 				}
 				if (player.Length >= 0)
 				{
 					string gemText = Util.FormatGrouped(player.Length);
-					int textWidth = Assets.TextPainter.GetWidth(gemText);
+					int textWidth = Assets.TextPainter.MeasureWidth(gemText);
 					IGraphics graphics = BaseCanvas.Graphics;
 					int iconX = BaseCanvas.Width - textWidth - 13;
 					IImage frames = Assets.Images.GemFrames;
 					graphics.drawRegion(frames, 14 * ((BaseCanvas.FrameCount % 10) >> 1), 0, 14, 14, 0, iconX, 18, 17);
-					Assets.TextPainter.DrawString(BaseCanvas.Graphics, gemText, BaseCanvas.Width - textWidth - 3, 18);
+					Assets.TextPainter.Draw(BaseCanvas.Graphics, gemText, BaseCanvas.Width - textWidth - 3, 18);
 				}
 			}
 		}

@@ -31,6 +31,6 @@ public sealed class ChatEntry : Object
         {
             wrappedLines[0] = wrappedLines[0].Substring(this.sender.Length);
         }
-        height = wrappedLines.Length * Fonts.TextRenderer2.GetLineHeight() - 1;
+        height = wrappedLines.Length * Fonts.TextRenderer2.GetHeight() - 1;
     }
 }

@@ -47,7 +47,7 @@ public sealed class ChatScreen : Container, IDataCallback
 
     public ChatScreen()
     {
-        minVisibleY = -Assets.MetricsProvider.GetLineHeight();
+        minVisibleY = -Assets.MetricsProvider.GetHeight();
         selectedIndex = 0;
         scroll = new ShiftCounter();
         int panelHeight = ((BaseCanvas.Height <= 180) ? (BaseCanvas.Height - Theme.TitleBarHeight) : BaseCanvas.PanelHeight);
@@ -218,15 +218,15 @@ public sealed class ChatScreen : Container, IDataCallback
                 int offsetX = Theme.IconPadding;
                 int offsetY = entryY;
                 BaseCanvas.Graphics.translate(offsetX, offsetY);
-                Assets.TextPainter.DrawString(BaseCanvas.Graphics, entry.sender, 20, Theme.IconPadding, 20);
-                int textX = Assets.TextPainter.GetWidth(entry.sender) + Theme.IconPadding;
-                Fonts.TextRenderer2.DrawString(BaseCanvas.Graphics, entry.wrappedLines[0], textX + 20, Theme.IconPadding, 20);
-                int lineY = Fonts.TextRenderer2.GetLineHeight() + 1;
+                Assets.TextPainter.Draw(BaseCanvas.Graphics, entry.sender, 20, Theme.IconPadding, 20);
+                int textX = Assets.TextPainter.MeasureWidth(entry.sender) + Theme.IconPadding;
+                Fonts.TextRenderer2.Draw(BaseCanvas.Graphics, entry.wrappedLines[0], textX + 20, Theme.IconPadding, 20);
+                int lineY = Fonts.TextRenderer2.GetHeight() + 1;
                 int line = 1;
                 while (line < entry.wrappedLines.Length)
                 {
-                    Fonts.TextRenderer2.DrawString(BaseCanvas.Graphics, entry.wrappedLines[line], 20, lineY, 20);
-                    lineY += Fonts.TextRenderer2.GetLineHeight() + 1;
+                    Fonts.TextRenderer2.Draw(BaseCanvas.Graphics, entry.wrappedLines[line], 20, lineY, 20);
+                    lineY += Fonts.TextRenderer2.GetHeight() + 1;
                     line++;
                 }
                 if (selected)
@@ -248,7 +248,7 @@ public sealed class ChatScreen : Container, IDataCallback
         {
             long now = java.lang.System.currentTimeMillis();
             int secondsLeft = (int)(5 - (now - lastSendTime) / 1000L);
-            Assets.OverlayTextPainter.DrawString(BaseCanvas.Graphics, "Xin chờ..." + secondsLeft, BaseCanvas.CenterX,
+            Assets.OverlayTextPainter.Draw(BaseCanvas.Graphics, "Xin chờ..." + secondsLeft, BaseCanvas.CenterX,
                 input.Y2 + Theme.IconPadding, 17);
         }
     }

@@ -35,19 +35,19 @@ public sealed class ScrollingMessage : AnimationTimer
         lines = Fonts.TextRenderer2.WrapText(text, BaseCanvas.Width >> 1);
         if (lines.Length > 0)
         {
-            width = Fonts.TextRenderer2.GetWidth(lines[0]) + 10;
+            width = Fonts.TextRenderer2.MeasureWidth(lines[0]) + 10;
             int n = 1;
             while (n < lines.Length)
             {
                 int lineWidth;
-                if ((lineWidth = Fonts.TextRenderer2.GetWidth(lines[n]) + 4) > width)
+                if ((lineWidth = Fonts.TextRenderer2.MeasureWidth(lines[n]) + 4) > width)
                 {
                     width = lineWidth;
                 }
                 n++;
             }
             x = BaseCanvas.Width - width - 1;
-            height = Fonts.TextRenderer2.GetLineHeight() * lines.Length + 7;
+            height = Fonts.TextRenderer2.GetHeight() * lines.Length + 7;
         }
     }
 
@@ -69,7 +69,7 @@ public sealed class ScrollingMessage : AnimationTimer
         int line = 0;
         while (line < lines.Length)
         {
-            Fonts.TextRenderer2.DrawString(BaseCanvas.Graphics, lines[line], x + 3, y + 2 + line * Fonts.TextRenderer2.GetLineHeight(), 0);
+            Fonts.TextRenderer2.Draw(BaseCanvas.Graphics, lines[line], x + 3, y + 2 + line * Fonts.TextRenderer2.GetHeight(), 0);
             line++;
         }
     }

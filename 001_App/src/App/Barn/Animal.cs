@@ -1335,7 +1335,7 @@ namespace App.Barn
 			if (Record.Hint != null && global::java.lang.String.instancehelper_length(Record.Hint) > 0)
 			{
 				bubble = null;
-				int width = Assets.MetricsProvider.a(Record.Hint) + (Theme.IconPadding << 1);
+				int width = Assets.MetricsProvider.MeasureWidth(Record.Hint) + (Theme.IconPadding << 1);
 				int labelY = Y + 10;
 				int clipX = BaseCanvas.o.getClipX();
 				int clipY = BaseCanvas.o.getClipY();
@@ -1347,7 +1347,7 @@ namespace App.Barn
 				BorderPainter.DrawFrameBorder(X - (width >> 1), labelY - 10, width, 20, BaseCanvas.o);
 				BaseCanvas.o.setColor(16777215);
 				BorderPainter.DrawFrameBorder(X - (width >> 1) + 1, labelY - 9, width - 2, 18, BaseCanvas.o);
-				Assets.MetricsProvider.a(BaseCanvas.o, Record.Hint, X, labelY - (Assets.MetricsProvider.a() >> 1), 17);
+				Assets.MetricsProvider.Draw(BaseCanvas.o, Record.Hint, X, labelY - (Assets.MetricsProvider.GetHeight() >> 1), 17);
 				BaseCanvas.o.setClip(clipX, clipY, clipWidth, clipHeight);
 			}
 		}

@@ -710,16 +710,16 @@ namespace App.Callbacks {
                     java.lang.StringBuilder builder = new java.lang.StringBuilder("Kv.");
                     int number = -(GameState.SelectedId % 10000) + 1;
                     string msg = builder.append(number).ToString();
-                    int width = Assets.TextPainter.a(msg) + (Theme.IconPadding * 2);
-                    SpeechBubble.DrawBox(255, BaseCanvas.wc - width, 19, width, Assets.TextPainter.a() + 2);
-                    Assets.TextPainter.a(BaseCanvas.o, msg, BaseCanvas.wc - Theme.IconPadding, 19, 24);
+                    int width = Assets.TextPainter.MeasureWidth(msg) + (Theme.IconPadding * 2);
+                    SpeechBubble.DrawBox(255, BaseCanvas.wc - width, 19, width, Assets.TextPainter.GetHeight() + 2);
+                    Assets.TextPainter.Draw(BaseCanvas.o, msg, BaseCanvas.wc - Theme.IconPadding, 19, 24);
                     if (BattleController.PendingCount >= 0 && !BattleController.IsSelectingUnit) {
                         msg = new java.lang.StringBuilder("C: ").append(BattleController.PendingCount).append("$").ToString();
-                        width = Assets.TextPainter.a(msg) + (Theme.IconPadding * 2);
-                        int top = BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.a() - 4;
+                        width = Assets.TextPainter.MeasureWidth(msg) + (Theme.IconPadding * 2);
+                        int top = BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.GetHeight() - 4;
 
-                        SpeechBubble.DrawBox(255, BaseCanvas.f - (width >> 1), top, width, Assets.TextPainter.a() + 2);
-                        Assets.TextPainter.a(BaseCanvas.o, msg, BaseCanvas.f, top, 17);
+                        SpeechBubble.DrawBox(255, BaseCanvas.f - (width >> 1), top, width, Assets.TextPainter.GetHeight() + 2);
+                        Assets.TextPainter.Draw(BaseCanvas.o, msg, BaseCanvas.f, top, 17);
                     }
 
                     BattleController.Draw();

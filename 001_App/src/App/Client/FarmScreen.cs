@@ -946,12 +946,12 @@ namespace App.Client
                             if ((sbyte)plot.Luck > 0)
                             {
                                 BaseCanvas.o.drawImage(this.luckBadgeImage, x, y + height, 36);
-                                font.a(BaseCanvas.o, java.lang.Integer.toString((int)(sbyte)plot.Luck), x + this.luckBadgeImage.getWidth(), y + height - font.GetHeight(), 20);
+                                font.Draw(BaseCanvas.o, java.lang.Integer.toString((int)(sbyte)plot.Luck), x + this.luckBadgeImage.getWidth(), y + height - font.GetHeight(), 20);
                             }
                             if ((sbyte)plot.Stamina > 0)
                             {
                                 BaseCanvas.o.drawImage(this.staminaBadgeImage, x + width - 6 - this.staminaBadgeImage.getWidth(), y + height, 36);
-                                font.a(BaseCanvas.o, java.lang.Integer.toString((int)(sbyte)plot.Stamina), x + width - 6, y + height - font.GetHeight(), 20);
+                                font.Draw(BaseCanvas.o, java.lang.Integer.toString((int)(sbyte)plot.Stamina), x + width - 6, y + height - font.GetHeight(), 20);
                             }
                         }
                         else
@@ -1057,16 +1057,16 @@ namespace App.Client
                                     boxWidth -= 32;
                                     boxX += 32;
                                     int textY = boxY + 3;
-                                    font.a(g, new java.lang.StringBuilder().append(GameMessageHub.GetText(4)).append(": ").append(info.Reward).toString(), boxX + (boxWidth >> 1), textY, 17);
+                                    font.Draw(g, new java.lang.StringBuilder().append(GameMessageHub.GetText(4)).append(": ").append(info.Reward).toString(), boxX + (boxWidth >> 1), textY, 17);
                                     textY += font.GetHeight() + 3;
                                     if ((sbyte)info.Defense > 0)
                                     {
-                                        font.a(g, new java.lang.StringBuilder().append(GameMessageHub.GetText(119)).append(" ").append((int)(sbyte)info.Defense).toString(), boxX + (boxWidth >> 1), textY, 17);
+                                        font.Draw(g, new java.lang.StringBuilder().append(GameMessageHub.GetText(119)).append(" ").append((int)(sbyte)info.Defense).toString(), boxX + (boxWidth >> 1), textY, 17);
                                         textY += font.GetHeight() + 3;
                                     }
                                     if ((sbyte)info.Speed > 0)
                                     {
-                                        font.a(g, new java.lang.StringBuilder().append(GameMessageHub.GetText(122)).append(" ").append((int)(sbyte)info.Speed).toString(), boxX + (boxWidth >> 1), textY, 17);
+                                        font.Draw(g, new java.lang.StringBuilder().append(GameMessageHub.GetText(122)).append(" ").append((int)(sbyte)info.Speed).toString(), boxX + (boxWidth >> 1), textY, 17);
                                     }
                                 }
                             }
@@ -1148,9 +1148,9 @@ namespace App.Client
                                 g.setColor(6275294);
                                 g.fillRect(boxX + 1, boxY + 1, barFill, (lineHeight >> 1) - 2);
                                 boxY += (lineHeight >> 1) + 3;
-                                font.a(g, stageText, boxX, boxY, 20);
+                                font.Draw(g, stageText, boxX, boxY, 20);
                                 boxY += lineHeight + 3;
-                                font.a(g, priceText, boxX, boxY, 20);
+                                font.Draw(g, priceText, boxX, boxY, 20);
                             }
                         }
                     }
@@ -1179,7 +1179,7 @@ namespace App.Client
                     BorderPainter.DrawSpeechBubble(graphics, x + (width >> 1), y, maxWidth, bubbleHeight);
                     for (int j = 0; j < lines.Length; j++)
                     {
-                        Assets.ol.a(graphics, lines[j], x + (width >> 1), y - 10 - bubbleHeight + lineHeight * j, 17);
+                        Assets.ol.Draw(graphics, lines[j], x + (width >> 1), y - 10 - bubbleHeight + lineHeight * j, 17);
                     }
                     if (java.lang.System.currentTimeMillis() - FarmScreen.messageTimes[i] >= 4000L)
                     {

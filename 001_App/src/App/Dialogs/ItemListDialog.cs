@@ -57,11 +57,11 @@ namespace App.Dialogs
 					for (int i = 0; i < items.size(); i++)
 					{
 						int itemWidth;
-						if ((itemWidth = Assets.MetricsProvider.a(((ItemDefinition)items.elementAt(i)).Description) + 80) > textWidth)
+						if ((itemWidth = Assets.MetricsProvider.MeasureWidth(((ItemDefinition)items.elementAt(i)).Description) + 80) > textWidth)
 						{
 							textWidth = itemWidth;
 						}
-						if ((itemWidth = Assets.MetricsProvider.a(((ItemDefinition)items.elementAt(i)).Caption) + 80) > textWidth)
+						if ((itemWidth = Assets.MetricsProvider.MeasureWidth(((ItemDefinition)items.elementAt(i)).Caption) + 80) > textWidth)
 						{
 							textWidth = itemWidth;
 						}
@@ -74,7 +74,7 @@ namespace App.Dialogs
 				}
 				if (items != null)
 				{
-					height = 70 + (Theme.IconPadding << 1) + (items.size() + 1) * (Assets.MetricsProvider.a() + Theme.IconPadding);
+					height = 70 + (Theme.IconPadding << 1) + (items.size() + 1) * (Assets.MetricsProvider.GetHeight() + Theme.IconPadding);
 				}
 				height = height <= BaseCanvas.j ? height : BaseCanvas.j;
 				width = width <= BaseCanvas.wc ? width : BaseCanvas.wc - (Theme.IconPadding << 1);

@@ -75,7 +75,7 @@ public sealed class Tooltip : global::App.Widgets.Animation.AnimationTimer
 			num = this.strip.FrameWidth;
 			mode = 3;
 		}
-		width = global::App.Dispatch.Assets.TextPainter.a(this.text) + num;
+		width = global::App.Dispatch.Assets.TextPainter.MeasureWidth(this.text) + num;
 		this.x = x - (width >> 1);
 		this.y = y - ((global::App.Me.Screens.GameScreen.Animations.size() + 1) << 3);
 	}
@@ -107,18 +107,18 @@ public sealed class Tooltip : global::App.Widgets.Animation.AnimationTimer
 		switch (mode)
 		{
 		case 0:
-			global::App.Dispatch.Assets.TextPainter.a(vn.me.core.BaseCanvas.o, text, x + (width >> 1), y, 17);
+			global::App.Dispatch.Assets.TextPainter.Draw(vn.me.core.BaseCanvas.o, text, x + (width >> 1), y, 17);
 			break;
 		case 1:
-			global::App.Dispatch.Assets.TextPainter.a(vn.me.core.BaseCanvas.o, text, x, y, 20);
-			vn.me.core.BaseCanvas.o.drawImage(icon, x + width, y - (icon.getHeight() - global::App.Dispatch.Assets.TextPainter.a() >> 1), 24);
+			global::App.Dispatch.Assets.TextPainter.Draw(vn.me.core.BaseCanvas.o, text, x, y, 20);
+			vn.me.core.BaseCanvas.o.drawImage(icon, x + width, y - (icon.getHeight() - global::App.Dispatch.Assets.TextPainter.GetHeight() >> 1), 24);
 			break;
 		case 2:
 			vn.me.core.BaseCanvas.o.drawImage(icon, x, y, 0);
 			break;
 		case 3:
-			global::App.Dispatch.Assets.TextPainter.a(vn.me.core.BaseCanvas.o, text, x, y, 20);
-			strip.Draw(vn.me.core.BaseCanvas.o, frame, x + width, y - (strip.FrameHeight - global::App.Dispatch.Assets.TextPainter.a() >> 1), 24);
+			global::App.Dispatch.Assets.TextPainter.Draw(vn.me.core.BaseCanvas.o, text, x, y, 20);
+			strip.Draw(vn.me.core.BaseCanvas.o, frame, x + width, y - (strip.FrameHeight - global::App.Dispatch.Assets.TextPainter.GetHeight() >> 1), 24);
 			break;
 		}
 	}

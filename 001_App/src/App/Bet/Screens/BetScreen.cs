@@ -244,7 +244,7 @@ namespace App.Bet.Screens
                     vn.me.core.BaseCanvas.o.fillRect(vn.me.core.BaseCanvas.f - 48, y - 13, 96, 26);
                     vn.me.core.BaseCanvas.o.setColor(10792103);
                     App.Screens.BorderPainter.DrawFrameBorder(vn.me.core.BaseCanvas.f - 50, y - 15, 100, 30, vn.me.core.BaseCanvas.o);
-                    App.Dispatch.Assets.TextPainter.a(vn.me.core.BaseCanvas.o, this.resultMessage, vn.me.core.BaseCanvas.f, y - (App.Dispatch.Assets.MetricsProvider.a() >> 1), 17);
+                    App.Dispatch.Assets.TextPainter.Draw(vn.me.core.BaseCanvas.o, this.resultMessage, vn.me.core.BaseCanvas.f, y - (App.Dispatch.Assets.MetricsProvider.GetHeight() >> 1), 17);
                 }
             }
         }
@@ -559,52 +559,52 @@ namespace App.Bet.Screens
             if (this.mode == 0)
             {
                 int top = vn.me.core.BaseCanvas.g - (this.cellHeight >> 1);
-                App.Dispatch.Assets.MetricsProvider.a(vn.me.core.BaseCanvas.o, App.Game.Farm.Messages.GameMessageHub.GetText(526), vn.me.core.BaseCanvas.f, top - App.Dispatch.Assets.MetricsProvider.a() - (App.Widgets.Animation.Theme.IconPadding << 1), 17);
+                App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Game.Farm.Messages.GameMessageHub.GetText(526), vn.me.core.BaseCanvas.f, top - App.Dispatch.Assets.MetricsProvider.GetHeight() - (App.Widgets.Animation.Theme.IconPadding << 1), 17);
                 if (this.bet > 0)
                 {
-                    App.Dispatch.Assets.MetricsProvider.a(vn.me.core.BaseCanvas.o, new java.lang.StringBuilder().append(App.Game.Farm.Messages.GameMessageHub.GetText(524)).append(": ").append(this.bet).append(" ").append(App.Game.Farm.Messages.GameMessageHub.GetText(84)).toString(), vn.me.core.BaseCanvas.f, top + this.cellHeight + (App.Widgets.Animation.Theme.IconPadding << 1), 17);
+                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, new java.lang.StringBuilder().append(App.Game.Farm.Messages.GameMessageHub.GetText(524)).append(": ").append(this.bet).append(" ").append(App.Game.Farm.Messages.GameMessageHub.GetText(84)).toString(), vn.me.core.BaseCanvas.f, top + this.cellHeight + (App.Widgets.Animation.Theme.IconPadding << 1), 17);
                 }
                 else
                 {
-                    App.Dispatch.Assets.MetricsProvider.a(vn.me.core.BaseCanvas.o, App.Game.Farm.Messages.GameMessageHub.GetText(527), vn.me.core.BaseCanvas.f, top + this.cellHeight + (App.Widgets.Animation.Theme.IconPadding << 1), 17);
+                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Game.Farm.Messages.GameMessageHub.GetText(527), vn.me.core.BaseCanvas.f, top + this.cellHeight + (App.Widgets.Animation.Theme.IconPadding << 1), 17);
                 }
                 this.DrawReels(top, 0);
                 App.Screens.BorderPainter.DrawPlayerInfo(App.Dialogs.GameState.CurrentPlayer, true);
-                this.DrawResultMessage(vn.me.core.BaseCanvas.g + this.cellHeight + App.Dispatch.Assets.MetricsProvider.a());
+                this.DrawResultMessage(vn.me.core.BaseCanvas.g + this.cellHeight + App.Dispatch.Assets.MetricsProvider.GetHeight());
             }
             else if (this.mode == 1)
             {
-                int top = (!this.compactLayout ? App.Widgets.Animation.Theme.TitleBarHeight + (App.Widgets.Animation.Theme.IconPadding << 2) : App.Widgets.Animation.Theme.IconPadding + App.Dispatch.Assets.TextPainter.a()) + App.Widgets.Animation.Theme.IconPadding;
+                int top = (!this.compactLayout ? App.Widgets.Animation.Theme.TitleBarHeight + (App.Widgets.Animation.Theme.IconPadding << 2) : App.Widgets.Animation.Theme.IconPadding + App.Dispatch.Assets.TextPainter.GetHeight()) + App.Widgets.Animation.Theme.IconPadding;
                 if (this.bet > 0)
                 {
-                    App.Dispatch.Assets.MetricsProvider.a(vn.me.core.BaseCanvas.o, new java.lang.StringBuilder().append(App.Game.Farm.Messages.GameMessageHub.GetText(524)).append(": ").append(this.bet).append(" ").append(App.Game.Farm.Messages.GameMessageHub.GetText(84)).toString(), vn.me.core.BaseCanvas.wc - App.Widgets.Animation.Theme.IconPadding, top, 24);
+                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, new java.lang.StringBuilder().append(App.Game.Farm.Messages.GameMessageHub.GetText(524)).append(": ").append(this.bet).append(" ").append(App.Game.Farm.Messages.GameMessageHub.GetText(84)).toString(), vn.me.core.BaseCanvas.wc - App.Widgets.Animation.Theme.IconPadding, top, 24);
                 }
                 else
                 {
-                    App.Dispatch.Assets.MetricsProvider.a(vn.me.core.BaseCanvas.o, App.Game.Farm.Messages.GameMessageHub.GetText(527), vn.me.core.BaseCanvas.wc - App.Widgets.Animation.Theme.IconPadding, top, 24);
+                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Game.Farm.Messages.GameMessageHub.GetText(527), vn.me.core.BaseCanvas.wc - App.Widgets.Animation.Theme.IconPadding, top, 24);
                 }
                 game.platform.IImage image = App.Dialogs.GameState.CurrentPlayer.a();
                 if (this.compactLayout)
                 {
-                    App.Dispatch.Assets.MetricsProvider.a(vn.me.core.BaseCanvas.o, App.Dialogs.GameState.CurrentPlayer.c, App.Widgets.Animation.Theme.IconPadding, top, 20);
+                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Dialogs.GameState.CurrentPlayer.c, App.Widgets.Animation.Theme.IconPadding, top, 20);
                 }
                 else
                 {
                     vn.me.core.BaseCanvas.o.drawImage(image, App.Widgets.Animation.Theme.IconPadding, top, 0);
-                    App.Dispatch.Assets.MetricsProvider.a(vn.me.core.BaseCanvas.o, App.Dialogs.GameState.CurrentPlayer.c, App.Widgets.Animation.Theme.IconPadding + image.getWidth(), top, 20);
+                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Dialogs.GameState.CurrentPlayer.c, App.Widgets.Animation.Theme.IconPadding + image.getWidth(), top, 20);
                 }
                 if (this.compactLayout)
                 {
-                    App.Dispatch.Assets.MetricsProvider.a(vn.me.core.BaseCanvas.o, App.Game.Farm.Messages.GameMessageHub.GetText(532), vn.me.core.BaseCanvas.wc - App.Widgets.Animation.Theme.IconPadding, vn.me.core.BaseCanvas.e - App.Widgets.Animation.Theme.FooterHeight - App.Widgets.Animation.Theme.IconPadding - App.Dispatch.Assets.MetricsProvider.a(), 24);
+                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Game.Farm.Messages.GameMessageHub.GetText(532), vn.me.core.BaseCanvas.wc - App.Widgets.Animation.Theme.IconPadding, vn.me.core.BaseCanvas.e - App.Widgets.Animation.Theme.FooterHeight - App.Widgets.Animation.Theme.IconPadding - App.Dispatch.Assets.MetricsProvider.GetHeight(), 24);
                     string str = App.Dispatch.Util.FormatGrouped(App.Dialogs.GameState.CurrentPlayer.i);
-                    int width = App.Dispatch.Assets.TextPainter.a(str);
+                    int width = App.Dispatch.Assets.TextPainter.MeasureWidth(str);
                     vn.me.core.BaseCanvas.o.drawImage(App.Dispatch.Assets.Images.pa, vn.me.core.BaseCanvas.wc - width - 13, App.Widgets.Animation.Theme.IconPadding, 17);
-                    App.Dispatch.Assets.TextPainter.a(vn.me.core.BaseCanvas.o, str, vn.me.core.BaseCanvas.wc - width - 3, App.Widgets.Animation.Theme.IconPadding);
+                    App.Dispatch.Assets.TextPainter.Draw(vn.me.core.BaseCanvas.o, str, vn.me.core.BaseCanvas.wc - width - 3, App.Widgets.Animation.Theme.IconPadding);
                 }
                 else
                 {
                     vn.me.core.BaseCanvas.o.drawImage(this.portrait, vn.me.core.BaseCanvas.wc - App.Widgets.Animation.Theme.IconPadding, vn.me.core.BaseCanvas.e - App.Widgets.Animation.Theme.FooterHeight - App.Widgets.Animation.Theme.IconPadding - this.portrait.getHeight(), 24);
-                    App.Dispatch.Assets.MetricsProvider.a(vn.me.core.BaseCanvas.o, App.Game.Farm.Messages.GameMessageHub.GetText(532), vn.me.core.BaseCanvas.wc - App.Widgets.Animation.Theme.IconPadding - this.portrait.getWidth(), vn.me.core.BaseCanvas.e - App.Widgets.Animation.Theme.FooterHeight - App.Widgets.Animation.Theme.IconPadding - App.Dispatch.Assets.MetricsProvider.a(), 24);
+                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Game.Farm.Messages.GameMessageHub.GetText(532), vn.me.core.BaseCanvas.wc - App.Widgets.Animation.Theme.IconPadding - this.portrait.getWidth(), vn.me.core.BaseCanvas.e - App.Widgets.Animation.Theme.FooterHeight - App.Widgets.Animation.Theme.IconPadding - App.Dispatch.Assets.MetricsProvider.GetHeight(), 24);
                     App.Screens.BorderPainter.DrawPlayerInfo(App.Dialogs.GameState.CurrentPlayer, true);
                 }
                 this.DrawReels(vn.me.core.BaseCanvas.g - this.cellHeight, App.Widgets.Animation.Theme.IconPadding << 1);

@@ -74,7 +74,7 @@ namespace App.Buddy.Screens
             }
             if (unreadCount > 1)
             {
-                Assets.oh.a(BaseCanvas.o, unreadText, Width >> 1, Height - Assets.oh.a() - Theme.IconPadding, 17);
+                Assets.oh.Draw(BaseCanvas.o, unreadText, Width >> 1, Height - Assets.oh.GetHeight() - Theme.IconPadding, 17);
             }
         }
 

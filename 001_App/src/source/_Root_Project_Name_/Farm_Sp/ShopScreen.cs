@@ -2020,11 +2020,11 @@ namespace App.Buddy.Screens
                 int y = Theme.TitleBarHeight + Theme.IconPadding;
                 int x = Theme.IconPadding;
                 string label = GameMessageHub.GetText(31) + ": ";
-                Assets.oj.a(BaseCanvas.o, label, x, y, 0);
-                x += Assets.oj.a(label);
+                Assets.oj.Draw(BaseCanvas.o, label, x, y, 0);
+                x += Assets.oj.MeasureWidth(label);
                 BaseCanvas.o.drawImage(Assets.Images.pa, x, y, 0);
                 x += Assets.Images.pa.getWidth();
-                Assets.oj.a(BaseCanvas.o, totalText, x, y, 0);
+                Assets.oj.Draw(BaseCanvas.o, totalText, x, y, 0);
             }
         }
 

@@ -353,7 +353,7 @@ namespace App.Me.Screens
 					BaseCanvas.o.setColor(Theme.MutedColor);
 					BaseCanvas.o.fillRect(Width - this.modeIndicatorWidth - 3, 3, this.modeIndicatorWidth, this.boxHeight - 4);
 					BaseCanvas.o.fillRect(Width - 3, 4, 1, this.boxHeight - 6);
-					this.indicatorFont.a(BaseCanvas.o, caseModeNames[this.caseMode], Width - 4, this.boxHeight - this.indicatorFont.GetHeight() >> 1, 24);
+					this.indicatorFont.Draw(BaseCanvas.o, caseModeNames[this.caseMode], Width - 4, this.boxHeight - this.indicatorFont.GetHeight() >> 1, 24);
 				}
 			}
 			else
@@ -367,7 +367,7 @@ namespace App.Me.Screens
 				{
 					BaseCanvas.o.setColor(8955067);
 					BaseCanvas.o.fillRect(Width - this.modeIndicatorWidth - 3, 3, this.modeIndicatorWidth, this.boxHeight - 5);
-					this.indicatorFont.a(BaseCanvas.o, caseModeNames[this.caseMode], Width - 3, this.boxHeight - this.indicatorFont.GetHeight() >> 1, 24);
+					this.indicatorFont.Draw(BaseCanvas.o, caseModeNames[this.caseMode], Width - 3, this.boxHeight - this.indicatorFont.GetHeight() >> 1, 24);
 				}
 			}
 		}
@@ -392,21 +392,21 @@ namespace App.Me.Screens
 			}
 			if (this.LabelWidth == 0)
 			{
-				font.a(BaseCanvas.o, this.displayText, textX, fieldHeight - fontHeight - this.Margin - this.Padding >> 1, 20);
+				font.Draw(BaseCanvas.o, this.displayText, textX, fieldHeight - fontHeight - this.Margin - this.Padding >> 1, 20);
 			}
 			else
 			{
 				BaseCanvas.o.clipRect(0, this.boxY, this.boxX + this.boxWidth - this.modeIndicatorWidth - 6, this.boxHeight);
 				if (this.Focused)
 				{
-					Fonts.TextRenderer.a(BaseCanvas.o, this.label, - this.labelScroll, Height - this.textFont.GetHeight() >> 1, 20);
+					Fonts.TextRenderer.Draw(BaseCanvas.o, this.label, - this.labelScroll, Height - this.textFont.GetHeight() >> 1, 20);
 				}
 				else
 				{
-					Fonts.TextRenderer.a(BaseCanvas.o, this.label, 0, Height - this.textFont.GetHeight() >> 1, 20);
+					Fonts.TextRenderer.Draw(BaseCanvas.o, this.label, 0, Height - this.textFont.GetHeight() >> 1, 20);
 				}
 				BaseCanvas.o.setClip(this.boxX + 3, this.boxY, this.boxWidth - this.modeIndicatorWidth - 6, this.boxHeight);
-				this.textFont.a(BaseCanvas.o, this.displayText, Theme.IconPadding + this.scrollOffset + this.LabelWidth, this.boxHeight - this.textFont.GetHeight() >> 1, 20);
+				this.textFont.Draw(BaseCanvas.o, this.displayText, Theme.IconPadding + this.scrollOffset + this.LabelWidth, this.boxHeight - this.textFont.GetHeight() >> 1, 20);
 			}
 			if (this.Focused && this.multiTapTimer == 0 && (this.caretHoldTicks > 0 || this.tickCount / 5 % 2 == 0))
 			{

@@ -368,7 +368,7 @@ namespace App.Login
       int radius = Theme.CornerRadius;
       graphics.fillRoundRect(x, y, width, height, radius, radius);
       Theme.DrawRoundedFrame((BaseCanvas.wc - this.fieldWidth - (this.horizontalPadding << 1) >> 1) - 2, this.userNameField.Y2 - 5, this.fieldWidth + (this.horizontalPadding << 1) + 4, this.panelHeight);
-      Assets.TextPainter.a(BaseCanvas.o, this.hotlineText, BaseCanvas.wc - 2, 1, 24);
+      Assets.TextPainter.Draw(BaseCanvas.o, this.hotlineText, BaseCanvas.wc - 2, 1, 24);
     }
 
     private void ResetAnimation()
@@ -455,18 +455,18 @@ namespace App.Login
         this.DrawBanner(BaseCanvas.o, BaseCanvas.f, this.bannerY - 20);
       if (this.versionText != null)
       {
-        int y = BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.a() - 1;
+        int y = BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.GetHeight() - 1;
         if (BaseCanvas.e >= 240)
         {
-          Assets.TextPainter.a(BaseCanvas.o, this.creditPrefix, 1, BaseCanvas.e - Theme.FooterHeight - 2 * Assets.TextPainter.a() - 1, 20);
-          Assets.TextPainter.a(BaseCanvas.o, this.creditName, 1, BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.a() - 1, 20);
+          Assets.TextPainter.Draw(BaseCanvas.o, this.creditPrefix, 1, BaseCanvas.e - Theme.FooterHeight - 2 * Assets.TextPainter.GetHeight() - 1, 20);
+          Assets.TextPainter.Draw(BaseCanvas.o, this.creditName, 1, BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.GetHeight() - 1, 20);
         }
         else
         {
-          Assets.TextPainter.a(BaseCanvas.o, this.creditPrefix, 1, BaseCanvas.e - Theme.FooterHeight - 2 * Assets.TextPainter.a() + 5, 20);
-          Assets.TextPainter.a(BaseCanvas.o, this.creditName, 1, BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.a() + 1, 20);
+          Assets.TextPainter.Draw(BaseCanvas.o, this.creditPrefix, 1, BaseCanvas.e - Theme.FooterHeight - 2 * Assets.TextPainter.GetHeight() + 5, 20);
+          Assets.TextPainter.Draw(BaseCanvas.o, this.creditName, 1, BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.GetHeight() + 1, 20);
         }
-        Assets.TextPainter.a(BaseCanvas.o, this.versionText, BaseCanvas.wc - 1, y, 24);
+        Assets.TextPainter.Draw(BaseCanvas.o, this.versionText, BaseCanvas.wc - 1, y, 24);
       }
       base.Update2();
     }

@@ -505,7 +505,7 @@ namespace App.Dialogs
 			}
 			if (lines != null && lines.Length > 0)
 			{
-				Assets.MetricsProvider.a(BaseCanvas.o, lines[0], Width >> 1, top + (Theme.IconPadding << 1), 17);
+				Assets.MetricsProvider.Draw(BaseCanvas.o, lines[0], Width >> 1, top + (Theme.IconPadding << 1), 17);
 				dividerY = top + (Theme.IconPadding << 1) + lineHeight;
 				CachedDrawing.DrawCachedShape(BaseCanvas.o, 104906, 6815742, (Width >> 1) - 50, dividerY, 50, 1, true);
 				CachedDrawing.DrawCachedShape(BaseCanvas.o, 6815742, 104906, Width >> 1, dividerY, 50, 1, true);
@@ -521,7 +521,7 @@ namespace App.Dialogs
 					{
 						BaseCanvas.o.drawImage(Assets.Images.J, bulletX, textY + bulletHeight, 0);
 					}
-					font.a(BaseCanvas.o, lines[i], bulletX + bulletWidth, textY, 0);
+					font.Draw(BaseCanvas.o, lines[i], bulletX + bulletWidth, textY, 0);
 					textY += lineHeight;
 				}
 				BaseCanvas.o.setClip(innerClipX, innerClipY, innerClipWidth, innerClipHeight);

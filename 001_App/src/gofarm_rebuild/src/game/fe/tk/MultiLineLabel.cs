@@ -32,7 +32,7 @@ namespace App.Game.Sprites
 				BaseCanvas.o.fillRect(2, 2, this.Width - 4, this.Height - 4);
 				for (int line = 0; line < this.lines.Length; line++)
 				{
-					Assets.ol.a(BaseCanvas.o, this.lines[line], this.Width >> 1, 2 + line * this.lineHeight, 17);
+					Assets.ol.Draw(BaseCanvas.o, this.lines[line], this.Width >> 1, 2 + line * this.lineHeight, 17);
 				}
 				if (showTail)
 				{

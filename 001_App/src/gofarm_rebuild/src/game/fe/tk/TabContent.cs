@@ -43,7 +43,7 @@ namespace App.Game.Sprites
 				Metrics.b = 0;
 				for (int i = count - 1; i >= 0; i--)
 				{
-					Metrics.b += Fonts.TextRenderer.a();
+					Metrics.b += Fonts.TextRenderer.GetHeight();
 					Metrics.b += ((ChatMessage)this.Entries.elementAt(i)).Lines.Length * Assets.ol.GetHeight();
 					if (i < count - 1)
 					{
@@ -73,7 +73,7 @@ namespace App.Game.Sprites
 			{
 				totalLines += ((ChatMessage)this.Entries.elementAt(k)).Lines.Length;
 			}
-			int visibleLines = BaseCanvas.e / (Assets.MetricsProvider.a() + this.itemSpacing);
+			int visibleLines = BaseCanvas.e / (Assets.MetricsProvider.GetHeight() + this.itemSpacing);
 			if (totalLines >= visibleLines - 2)
 			{
 				y = -4;
@@ -83,17 +83,17 @@ namespace App.Game.Sprites
 				ChatMessage message = (ChatMessage)this.Entries.elementAt(k);
 				if (java.lang.String.instancehelper_equals(GameState.CurrentPlayer.c, message.Sender))
 				{
-					Assets.ok.a(BaseCanvas.o, string.Concat(message.Sender, ": "), 0, y, 20);
+					Assets.ok.Draw(BaseCanvas.o, string.Concat(message.Sender, ": "), 0, y, 20);
 				}
 				else
 				{
-					Assets.MetricsProvider.a(BaseCanvas.o, string.Concat(message.Sender, ": "), 0, y, 20);
+					Assets.MetricsProvider.Draw(BaseCanvas.o, string.Concat(message.Sender, ": "), 0, y, 20);
 				}
 				y += Assets.ol.GetHeight();
 				RichText textFont = Assets.ol;
 				for (int line = 0; line < message.Lines.Length; line++)
 				{
-					textFont.a(BaseCanvas.o, message.Lines[line], 0, y, 20);
+					textFont.Draw(BaseCanvas.o, message.Lines[line], 0, y, 20);
 					y += textFont.GetHeight();
 				}
 				y += this.itemSpacing;

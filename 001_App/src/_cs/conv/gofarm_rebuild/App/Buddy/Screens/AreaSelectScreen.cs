@@ -276,9 +276,9 @@ namespace App.Buddy.Screens
 			{
 				if (i == AreaSelectScreen.selectedIndex)
 				{
-					int num = Assets.MetricsProvider.a(this.areaNames[i]) + 24;
+					int num = Assets.MetricsProvider.MeasureWidth(this.areaNames[i]) + 24;
 					SpeechBubble.DrawBox(16777215, this.areaPositions[i][0] - (num >> 1), this.areaPositions[i][1] - 4 - 28, num, 22);
-					Assets.MetricsProvider.a(BaseCanvas.o, this.areaNames[i], this.areaPositions[i][0], this.areaPositions[i][1] - 28, 17);
+					Assets.MetricsProvider.Draw(BaseCanvas.o, this.areaNames[i], this.areaPositions[i][0], this.areaPositions[i][1] - 28, 17);
 					BaseCanvas.o.drawImage(Assets.Images.K, this.areaPositions[i][0], this.areaPositions[i][1] + (BaseCanvas.wb >> 2) % 2, 33);
 				}
 			}
