@@ -758,22 +758,22 @@ namespace App.Game.Sprites
 					}
 					int slot = 1;
 					array[0].SetLabel(new MenuCommand(56, "Thông tin", this));
-					if ((animal.Record.r & 1) != 0)
+					if ((animal.Record.Flags & 1) != 0)
 					{
 						array[slot].SetLabel(new MenuCommand(50, "Cho ăn", this));
 						slot++;
 					}
-					if ((animal.Record.r & 8) != 0)
+					if ((animal.Record.Flags & 8) != 0)
 					{
 						array[slot].SetLabel(new MenuCommand(54, "Chọc phá", this));
 						slot++;
 					}
-					if ((animal.Record.r & 2) != 0)
+					if ((animal.Record.Flags & 2) != 0)
 					{
 						array[slot].SetLabel(new MenuCommand(53, "Bán", this));
 						slot++;
 					}
-					if ((animal.Record.r & 4) != 0)
+					if ((animal.Record.Flags & 4) != 0)
 					{
 						array[slot].SetLabel(new MenuCommand(52, "Tiêm thuốc bổ", this));
 					}
@@ -1072,8 +1072,8 @@ namespace App.Game.Sprites
 				if (FarmScene.HoveredEntity != null && FarmScene.HoveredEntity.Kind == 4)
 				{
 					Animal animal = (Animal)FarmScene.HoveredEntity;
-					int value = animal.Record.aar;
-					string name = animal.Record.c;
+					int value = animal.Record.Priority;
+					string name = animal.Record.Text;
 					MessageWriter message = new MessageWriter(108);
 					try
 					{
@@ -1099,7 +1099,7 @@ namespace App.Game.Sprites
 			{
 				if (FarmScene.HoveredEntity != null && FarmScene.HoveredEntity.Kind == 4)
 				{
-					if (((Animal)FarmScene.HoveredEntity).Record.aaq == 2)
+					if (((Animal)FarmScene.HoveredEntity).Record.Status == 2)
 					{
 						AlertBox.ShowWithActions("Bạn muốn bán thú nuôi?", new MenuCommand(57, GameMessageHub.GetText(59), this), MenuCommand.CancelInstance);
 					}
@@ -1116,8 +1116,8 @@ namespace App.Game.Sprites
 				if (FarmScene.HoveredEntity != null && FarmScene.HoveredEntity.Kind == 4)
 				{
 					Animal animal = (Animal)FarmScene.HoveredEntity;
-					int value = animal.Record.aar;
-					string name = animal.Record.c;
+					int value = animal.Record.Priority;
+					string name = animal.Record.Text;
 					MessageWriter message = new MessageWriter(108);
 					try
 					{
@@ -1151,7 +1151,7 @@ namespace App.Game.Sprites
 				((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
 				if (FarmScene.HoveredEntity != null && FarmScene.HoveredEntity.Kind == 4)
 				{
-					string name = ((Animal)FarmScene.HoveredEntity).Record.c;
+					string name = ((Animal)FarmScene.HoveredEntity).Record.Text;
 					MessageWriter message = new MessageWriter(108);
 					try
 					{

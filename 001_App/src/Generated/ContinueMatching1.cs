@@ -2533,7 +2533,7 @@ namespace App.Client
 						item.Length = message.b().readInt();
 						if (!GameState.IsNotSingleMode() && (sbyte)FarmScene.SceneId == 34)
 						{
-							FarmScene.QueueActor(Animal.a(item));
+							FarmScene.QueueActor(Animal.Create(item));
 						}
 						break;
 					}
@@ -2565,7 +2565,7 @@ namespace App.Client
 							item.Flags = (byte)(sbyte)message.b().readByte();
 							if (visible != 0)
 							{
-								FarmScene.QueueActor(Animal.a(item));
+								FarmScene.QueueActor(Animal.Create(item));
 							}
 						}
 						break;

@@ -54,13 +54,13 @@ namespace App.Me.Screens
 
 		public sealed override bool HandleKey(int i1, int i2)
 		{
-			if (i2 == -2 && this.Metrics.ContentHeight > this.Height - 2 * this.Margin && this.ScrollTargetY < this.MaxScroll)
+			if (i2 == -2 && this.Metrics.Y > this.Height - 2 * this.Margin && this.ScrollTargetY < this.MaxScroll)
 			{
 				this.ScrollIntoView(this.X2 + this.Margin, this.ScrollTargetY + this.Height - 2 * this.Margin, this.Width - 2 * this.Margin, this.font.GetHeight());
 			}
 			else
 			{
-				if (i2 != -1 || this.Metrics.ContentHeight <= this.Height - 2 * this.Margin || this.ScrollTargetY <= 0)
+				if (i2 != -1 || this.Metrics.Y <= this.Height - 2 * this.Margin || this.ScrollTargetY <= 0)
 				{
 					return false;
 				}

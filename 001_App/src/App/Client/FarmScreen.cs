@@ -963,8 +963,8 @@ namespace App.Client
                     }
                     if (this.plotBusy[i])
                     {
-                        int frameHeight = Fonts.FontStyle.b;
-                        Fonts.FontStyle.a(BaseCanvas.o, this.busyFrame, x + (width >> 1), y - (frameHeight >> 1), 17);
+                        int frameHeight = Fonts.FontStyle.FrameHeight;
+                        Fonts.FontStyle.Draw(BaseCanvas.o, this.busyFrame, x + (width >> 1), y - (frameHeight >> 1), 17);
                     }
                 }
             }

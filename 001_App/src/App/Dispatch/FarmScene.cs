@@ -87,7 +87,7 @@ namespace App.Dispatch
 			{
 				return;
 			}
-			if (animal.Record.aaq != 0 || animal.GetKind() != 1 || (sbyte)animal.Record.aau < 0)
+			if (animal.Record.Status != 0 || animal.GetKind() != 1 || (sbyte)animal.Record.Kind < 0)
 			{
 				ActorList.addElement(animal);
 				return;
@@ -103,7 +103,7 @@ namespace App.Dispatch
 				for (int i = ActorList.size() - 1; i >= 0; i--)
 				{
 					Animal animal = (Animal)ActorList.elementAt(i);
-					if (animal.Record.c == name)
+					if (animal.Record.Text == name)
 					{
 						return animal;
 					}
@@ -117,7 +117,7 @@ namespace App.Dispatch
 				{
 					for (int i = shelf.items.size() - 1; i >= 0; i--)
 					{
-						if (((Animal)shelf.items.elementAt(i)).Record.c == name)
+						if (((Animal)shelf.items.elementAt(i)).Record.Text == name)
 						{
 							match = (Animal)shelf.items.elementAt(i);
 							break;
@@ -539,10 +539,10 @@ namespace App.Dispatch
 				{
 					for (int i = ActorList.size() - 1; i >= 0; i--)
 					{
-						if (((Animal)ActorList.elementAt(i)).Record.c == animal.Record.c)
+						if (((Animal)ActorList.elementAt(i)).Record.Text == animal.Record.Text)
 						{
 							ActorList.setElementAt(animal, i);
-							Animal.ApplyCare(animal.GetKind(), (byte)(animal.Record.aaq - 1), (byte)animal.Record.aau);
+							Animal.ApplyCare(animal.GetKind(), (byte)(animal.Record.Status - 1), (byte)animal.Record.Kind);
 							break;
 						}
 					}
@@ -558,10 +558,10 @@ namespace App.Dispatch
 				for (int i = ActorList.size() - 1; i >= 0; i--)
 				{
 					Animal animal = (Animal)ActorList.elementAt(i);
-					if (animal.Record.c == name)
+					if (animal.Record.Text == name)
 					{
 						ActorList.removeElementAt(i);
-						Animal.ApplyCare(animal.GetKind(), (byte)animal.Record.aaq, (byte)animal.Record.aau);
+						Animal.ApplyCare(animal.GetKind(), (byte)animal.Record.Status, (byte)animal.Record.Kind);
 						return;
 					}
 				}

@@ -55,8 +55,8 @@ namespace App.Me.Screens
             items = v;
             int num = v.size();
             itemHeight = Math.Max(labelRenderer.GetHeight(), altRenderer.GetHeight()) + 2 * Theme.IconPadding;
-            N.b = num * itemHeight;
-            Height = ((((Padding + Margin) << 1) + N.b > BaseCanvas.k) ? BaseCanvas.k : (((Padding + Margin) << 1) + N.b));
+            Metrics.Y = num * itemHeight;
+            Height = ((((Padding + Margin) << 1) + Metrics.Y > BaseCanvas.k) ? BaseCanvas.k : (((Padding + Margin) << 1) + Metrics.Y));
             for (;;)
             {
                 num--;
@@ -65,13 +65,13 @@ namespace App.Me.Screens
                     break;
                 }
                 int labelWidth = labelRenderer.MeasureWidth(((MenuCommand)v.elementAt(num)).Label);
-                N.aav = (N.aav > labelWidth) ? N.aav : labelWidth;
+                Metrics.X = (Metrics.X > labelWidth) ? Metrics.X : labelWidth;
             }
-            if (N.aav < BaseCanvas.f)
+            if (Metrics.X < BaseCanvas.f)
             {
-                N.aav = BaseCanvas.f;
+                Metrics.X = BaseCanvas.f;
             }
-            Width = N.aav + 2 * (Margin + Padding);
+            Width = Metrics.X + 2 * (Margin + Padding);
             TargetY = BaseCanvas.e - Theme.RowHeight - Height - 1;
             Y2 = BaseCanvas.e - Theme.RowHeight;
             switch (i)

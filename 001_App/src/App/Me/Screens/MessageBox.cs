@@ -33,15 +33,15 @@ namespace App.Me.Screens
             Mode = i;
             if (i == 2)
             {
-                iconWidth = Fonts.FontStyle.abc >> 2;
-                iconHeight = Fonts.FontStyle.b;
+                iconWidth = Fonts.FontStyle.FrameWidth >> 2;
+                iconHeight = Fonts.FontStyle.FrameHeight;
             }
             else if (i == 1)
             {
                 showing = true;
             }
             Width = BaseCanvas.wc - (Theme.IconPadding << 1);
-            N.aav = Width - 2 * Margin;
+            Metrics.X = Width - 2 * Margin;
             lines = Fonts.TextRenderer.WrapText(str, Width - ((i != 2) ? (2 * (Margin + Padding)) : (iconWidth + Margin + Padding)));
             Height = Fonts.TextRenderer.GetHeight() * lines.Length + ((Margin + Padding) << 1);
             if (Height < 60)
@@ -70,7 +70,7 @@ namespace App.Me.Screens
             base.PaintContent();
             if (Mode == 2)
             {
-                Fonts.FontStyle.a(BaseCanvas.o, frame, Margin, (Height >> 1) - (iconHeight >> 1) - Margin, 0);
+                Fonts.FontStyle.Draw(BaseCanvas.o, frame, Margin, (Height >> 1) - (iconHeight >> 1) - Margin, 0);
             }
             int num = 0;
             int y = textTop;
@@ -91,7 +91,7 @@ namespace App.Me.Screens
                 if (tick % 2 == 0)
                 {
                     frame = (byte)(frame + 1);
-                    if (frame == Fonts.FontStyle.abd)
+                    if (frame == Fonts.FontStyle.FrameCount)
                     {
                         frame = 0;
                     }

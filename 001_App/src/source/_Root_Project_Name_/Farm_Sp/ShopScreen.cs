@@ -819,7 +819,7 @@ namespace App.Buddy.Screens
             if (item is ImagePanel panel && (sbyte)panel.v > 0)
             {
                 ((Widget)row).Height = height + 6;
-                row.SetAnimation(Assets.Images.oz, Assets.Images.oz.abd);
+                row.SetAnimation(Assets.Images.oz, Assets.Images.oz.FrameCount);
             }
 
             row.ResetPhase();

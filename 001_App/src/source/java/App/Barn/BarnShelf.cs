@@ -25,10 +25,10 @@ namespace App.Barn
 				for (int index = items.size() - 1; index >= 0; index--)
 				{
 					Animal animal = (Animal)items.elementAt(index);
-					if (java.lang.String.instancehelper_equals(animal.Record.c, name))
+					if (java.lang.String.instancehelper_equals(animal.Record.Text, name))
 					{
 						items.removeElementAt(index);
-						Animal.ApplyCare(animal.GetKind(), (byte)animal.Record.aaq, (byte)animal.Record.aau);
+						Animal.ApplyCare(animal.GetKind(), (byte)animal.Record.Status, (byte)animal.Record.Kind);
 						break;
 					}
 				}

@@ -40,26 +40,26 @@ namespace App.Game.Sprites
 				}
 				this.Entries = v;
 				int count = this.Entries.size();
-				Metrics.b = 0;
+				Metrics.Y = 0;
 				for (int i = count - 1; i >= 0; i--)
 				{
-					Metrics.b += Fonts.TextRenderer.GetHeight();
-					Metrics.b += ((ChatMessage)this.Entries.elementAt(i)).Lines.Length * Assets.ol.GetHeight();
+					Metrics.Y += Fonts.TextRenderer.GetHeight();
+					Metrics.Y += ((ChatMessage)this.Entries.elementAt(i)).Lines.Length * Assets.ol.GetHeight();
 					if (i < count - 1)
 					{
-						Metrics.b += this.itemSpacing;
+						Metrics.Y += this.itemSpacing;
 					}
 				}
 				if (VerticallyScrollable)
 				{
 					int visibleHeight = this.Height - (this.Margin << 1);
-					this.ScrollTargetY = this.Metrics.b - visibleHeight;
+					this.ScrollTargetY = this.Metrics.Y - visibleHeight;
 					if (this.ScrollTargetY < 0)
 					{
 						this.ScrollTargetY = 0;
 					}
 				}
-				this.MaxScroll = Metrics.b - this.Height;
+				this.MaxScroll = Metrics.Y - this.Height;
 			}
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -18,10 +18,10 @@ namespace App.Screens
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public BorderDecorator()
 		{
-			Metrics.b = 4;
-			Metrics.aav = 30;
-			Height = Metrics.b;
-			Width = Metrics.aav;
+			Metrics.Y = 4;
+			Metrics.X = 30;
+			Height = Metrics.Y;
+			Width = Metrics.X;
 			Focusable = false;
 		}
 
