@@ -199,7 +199,7 @@ namespace App.Client
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public game.platform.IImage GetThumbnail()
 		{
-			if (this.ImageId > 0 && this.r > global::App.Dialogs.GameState.CurrentPlayer.hr)
+			if (this.ImageId > 0 && this.r > global::App.Dialogs.GameState.CurrentPlayer.Index)
 			{
 				return global::App.Dispatch.Assets.Images.pb;
 			}

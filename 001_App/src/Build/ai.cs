@@ -154,8 +154,8 @@ namespace App.Game.Sprites
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void SetPendingSelection(int a)
 		{
-			GameState.CurrentPlayer.n = a;
-			GameState.CurrentPlayer.m = true;
+			GameState.CurrentPlayer.Depth = a;
+			GameState.CurrentPlayer.IsVisible = true;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -237,8 +237,8 @@ namespace App.Game.Sprites
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void ResetTarget()
 		{
-			GameState.CurrentPlayer.m = false;
-			GameState.CurrentPlayer.n = -1;
+			GameState.CurrentPlayer.IsVisible = false;
+			GameState.CurrentPlayer.Depth = -1;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -655,7 +655,7 @@ namespace App.Game.Sprites
 				return;
 			}
 			case 16:
-				GameMessageHub.SendTargetId(GameState.CurrentPlayer.ho);
+				GameMessageHub.SendTargetId(GameState.CurrentPlayer.Id);
 				GameMenu.SetMenuOpen(false);
 				return;
 			case 17:
@@ -875,11 +875,11 @@ namespace App.Game.Sprites
 			case 33:
 			{
 				GameMenu.CommandSlots[0].isActive = false;
-				if (GameState.CurrentPlayer.ho == GameState.PendingCount)
+				if (GameState.CurrentPlayer.Id == GameState.PendingCount)
 				{
 					GameMenu.CommandSlots[0].SetLabel(GameMenu.ownTargetCommand);
 				}
-				else if (!GameState.CurrentPlayer.m)
+				else if (!GameState.CurrentPlayer.IsVisible)
 				{
 					GameMenu.CommandSlots[0].SetLabel(GameMenu.thirdTargetCommand);
 				}
@@ -953,7 +953,7 @@ namespace App.Game.Sprites
 				return;
 			}
 			case 40:
-				if (GameState.CurrentPlayer.m)
+				if (GameState.CurrentPlayer.IsVisible)
 				{
 					GameMenu.CommandSlots[2].SetLabel(new MenuCommand("Khác", new PrimaryActionListener(this)));
 				}

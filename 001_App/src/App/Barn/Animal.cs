@@ -1262,7 +1262,7 @@ namespace App.Barn
 				for (int index = actors.size(); --index >= 0;)
 				{
 					Animal animal;
-					if ((animal = (Animal)actors.elementAt(index)).Record.Priority == GameState.CurrentPlayer.ho && animal.GetKind() == kind)
+					if ((animal = (Animal)actors.elementAt(index)).Record.Priority == GameState.CurrentPlayer.Id && animal.GetKind() == kind)
 					{
 						animal.MoveTo(Actor.y.X + Util.NextIndex(120) - 60, Actor.y.Y + Util.NextIndex(60) - 30, (byte)1);
 					}

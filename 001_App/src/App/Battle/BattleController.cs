@@ -62,7 +62,7 @@ namespace App.Battle
 		public static void SetActiveActor(int actorId)
 		{
 			BattleController.TargetId = actorId;
-			BattleController.IsLocalTurn = (GameState.CurrentPlayer.ho == actorId);
+			BattleController.IsLocalTurn = (GameState.CurrentPlayer.Id == actorId);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -140,7 +140,7 @@ namespace App.Battle
 		public static void StartTurn(int tgtId)
 		{
 			BattleController.TurnStartTime = java.lang.System.currentTimeMillis();
-			BattleController.IsPlayerTurn = (GameState.CurrentPlayer.ho == tgtId);
+			BattleController.IsPlayerTurn = (GameState.CurrentPlayer.Id == tgtId);
 			BattleController.RefreshSelectCommand();
 			if (!BattleController.IsPlayerTurn)
 			{
@@ -190,7 +190,7 @@ namespace App.Battle
 		{
 			BattleController.TurnStartTime = java.lang.System.currentTimeMillis();
 			BattleController.IsSelectingUnit = true;
-			BattleController.IsPlayerTurn = (BattleController.ActorId == GameState.CurrentPlayer.ho);
+			BattleController.IsPlayerTurn = (BattleController.ActorId == GameState.CurrentPlayer.Id);
 			BattleController.effectPlaying = false;
 			BattleController.RefreshSelectCommand();
 			MapScreen.focusedActor = BattleController.cameraFocus;
@@ -442,7 +442,7 @@ namespace App.Battle
 				{
 					AlertBox.ShowCommandDefault("Số tiền cược không được âm");
 				}
-				else if (amount > GameState.CurrentPlayer.i)
+				else if (amount > GameState.CurrentPlayer.Position)
 				{
 					AlertBox.ShowCommandDefault("Bạn không đủ tiền để cược");
 				}
@@ -513,14 +513,14 @@ namespace App.Battle
 			case 5:
 			{
 				java.util.Vector options = new java.util.Vector();
-				if (BattleController.TargetId == GameState.CurrentPlayer.ho)
+				if (BattleController.TargetId == GameState.CurrentPlayer.Id)
 				{
 					MenuCommand.StaticInit();
 					options.addElement(new MenuCommand(6, "Đuổi", BattleController.instance));
 				}
 				MenuCommand.StaticInit();
 				options.addElement(new MenuCommand(7, "Túi đồ", BattleController.instance));
-				if (BattleController.TargetId == GameState.CurrentPlayer.ho)
+				if (BattleController.TargetId == GameState.CurrentPlayer.Id)
 				{
 					MenuCommand.StaticInit();
 					options.addElement(new MenuCommand(0, GameMessageHub.GetText(524), BattleController.instance));

@@ -452,7 +452,7 @@ namespace App.Callbacks {
 
                     BattleController.EffectsEnabled = false;
                     Assets.G();
-                    GameClient.SendSetState(GameState.SelectedId, GameState.CurrentPlayer.ho);
+                    GameClient.SendSetState(GameState.SelectedId, GameState.CurrentPlayer.Id);
                     GameState.State = 0;
                     StripeBackdrop backdrop = new StripeBackdrop();
                     backdrop.Stop();
@@ -527,7 +527,7 @@ namespace App.Callbacks {
 
                     GameClient.SendRemoveRequest(0);
                     GameState.SetMode(0);
-                    GameClient.SendItemRequest(GameState.CurrentPlayer.ho);
+                    GameClient.SendItemRequest(GameState.CurrentPlayer.Id);
                     return;
                 case 12:
                     ((GameScreen) BaseCanvas.l).RemovePopup(ActivePopup);

@@ -417,7 +417,7 @@ namespace App.Dispatch
 			}
 			Entities.addElement(actor);
 			actor.s = true;
-			if (actor.n == GameState.CurrentPlayer.ho)
+			if (actor.n == GameState.CurrentPlayer.Id)
 			{
 				Actor.a(actor);
 				GameMenu.SetMenuOpen(false);
@@ -627,7 +627,7 @@ namespace App.Dispatch
 			for (int i = Entities.size() - 1; i >= 0; i--)
 			{
 				IsoTile entity = (IsoTile)Entities.elementAt(i);
-				if (entity.Kind == 1 && ((Actor)entity).n != GameState.CurrentPlayer.ho)
+				if (entity.Kind == 1 && ((Actor)entity).n != GameState.CurrentPlayer.Id)
 				{
 					return (Actor)entity;
 				}
@@ -858,7 +858,7 @@ namespace App.Dispatch
 
 		public static void DrawHarvestIndicator()
 		{
-			if (GameState.SelectedId == GameState.CurrentPlayer.ho && MenuHandler.Instance.IsHidden)
+			if (GameState.SelectedId == GameState.CurrentPlayer.Id && MenuHandler.Instance.IsHidden)
 			{
 				int phase = (BaseCanvas.wb >> 1) % 15;
 				if (phase > 5)
@@ -1059,7 +1059,7 @@ namespace App.Dispatch
 		{
 			ConnectionManager.Connect();
 			ServerConnection.GetInstance().RegisterHandler(key, (IDataCallback)new ObjectForwarder());
-			ServerConnection.GetInstance().SendMessage(GameState.CurrentPlayer.ho, key);
+			ServerConnection.GetInstance().SendMessage(GameState.CurrentPlayer.Id, key);
 		}
 
 		private static string TrimKey(string key)
@@ -1179,7 +1179,7 @@ namespace App.Dispatch
 			ClearEntities();
 			Actor.lc();
 			Actor actor;
-			(actor = new Actor(GameState.CurrentPlayer.ho, 0)).p = (byte)GameState.CurrentPlayer.hq;
+			(actor = new Actor(GameState.CurrentPlayer.Id, 0)).p = (byte)GameState.CurrentPlayer.Flags;
 			actor.Y = 125 + Util.NextIndex(90);
 			if (Util.NextIndex(100) > 35)
 			{
@@ -1197,7 +1197,7 @@ namespace App.Dispatch
 			actor.w = actor.X;
 			actor.x = actor.Y;
 			AddFarmEntity(actor, true);
-			GameMessageHub.SendCropAction(GameState.CurrentPlayer.ho);
+			GameMessageHub.SendCropAction(GameState.CurrentPlayer.Id);
 		}
 
 		static FarmScene()

@@ -87,7 +87,7 @@ namespace App.Callbacks
                 message.c().writeByte(9);
                 message.c().writeByte(24);
                 message.c().writeInt(GameState.SelectedId);
-                message.c().writeInt(GameState.CurrentPlayer.ho);
+                message.c().writeInt(GameState.CurrentPlayer.Id);
                 message.c().writeInt(parent.Slot);
             }
             catch (Exception)

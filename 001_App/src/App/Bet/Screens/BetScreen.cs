@@ -583,20 +583,20 @@ namespace App.Bet.Screens
                 {
                     App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Game.Farm.Messages.GameMessageHub.GetText(527), vn.me.core.BaseCanvas.wc - App.Widgets.Animation.Theme.IconPadding, top, 24);
                 }
-                game.platform.IImage image = App.Dialogs.GameState.CurrentPlayer.a();
+                game.platform.IImage image = App.Dialogs.GameState.CurrentPlayer.GetImage();
                 if (this.compactLayout)
                 {
-                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Dialogs.GameState.CurrentPlayer.c, App.Widgets.Animation.Theme.IconPadding, top, 20);
+                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Dialogs.GameState.CurrentPlayer.Key, App.Widgets.Animation.Theme.IconPadding, top, 20);
                 }
                 else
                 {
                     vn.me.core.BaseCanvas.o.drawImage(image, App.Widgets.Animation.Theme.IconPadding, top, 0);
-                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Dialogs.GameState.CurrentPlayer.c, App.Widgets.Animation.Theme.IconPadding + image.getWidth(), top, 20);
+                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Dialogs.GameState.CurrentPlayer.Key, App.Widgets.Animation.Theme.IconPadding + image.getWidth(), top, 20);
                 }
                 if (this.compactLayout)
                 {
                     App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Game.Farm.Messages.GameMessageHub.GetText(532), vn.me.core.BaseCanvas.wc - App.Widgets.Animation.Theme.IconPadding, vn.me.core.BaseCanvas.e - App.Widgets.Animation.Theme.FooterHeight - App.Widgets.Animation.Theme.IconPadding - App.Dispatch.Assets.MetricsProvider.GetHeight(), 24);
-                    string str = App.Dispatch.Util.FormatGrouped(App.Dialogs.GameState.CurrentPlayer.i);
+                    string str = App.Dispatch.Util.FormatGrouped(App.Dialogs.GameState.CurrentPlayer.Position);
                     int width = App.Dispatch.Assets.TextPainter.MeasureWidth(str);
                     vn.me.core.BaseCanvas.o.drawImage(App.Dispatch.Assets.Images.pa, vn.me.core.BaseCanvas.wc - width - 13, App.Widgets.Animation.Theme.IconPadding, 17);
                     App.Dispatch.Assets.TextPainter.Draw(vn.me.core.BaseCanvas.o, str, vn.me.core.BaseCanvas.wc - width - 3, App.Widgets.Animation.Theme.IconPadding);
@@ -699,7 +699,7 @@ namespace App.Bet.Screens
                             App.Effects.Tooltip tooltip;
                             (tooltip = new App.Effects.Tooltip(vn.me.core.BaseCanvas.f, vn.me.core.BaseCanvas.g, (this.reward <= 0) ? java.lang.Long.toString((long)this.reward) : new java.lang.StringBuilder().append(App.Game.Farm.Messages.GameMessageHub.GetText(80)).append(this.reward).toString(), App.Dispatch.Assets.Images.pa, (vn.me.Ui.SpriteStrip)null)).Stop();
                             App.Me.Screens.GameScreen.Animations.addElement(tooltip);
-                            App.Dialogs.GameState.CurrentPlayer.i += this.reward;
+                            App.Dialogs.GameState.CurrentPlayer.Position += this.reward;
                         }
                     }
                 }

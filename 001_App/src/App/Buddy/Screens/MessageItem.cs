@@ -68,7 +68,7 @@ namespace App.Buddy.Screens
             {
                 BaseCanvas.o.drawImage(Assets.Images.ox, Width - badgeWidth - (Theme.IconPadding << 1), Theme.IconPadding << 1, 0);
             }
-            else if (item.rb != GameState.CurrentPlayer.hq && item.rb != -1)
+            else if (item.rb != GameState.CurrentPlayer.Flags && item.rb != -1)
             {
                 BaseCanvas.o.drawImage(Assets.Images.pb, Width - markerWidth - (Theme.IconPadding << 1), Theme.IconPadding << 1, 0);
             }

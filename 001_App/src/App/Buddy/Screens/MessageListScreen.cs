@@ -136,7 +136,7 @@ namespace App.Buddy.Screens
                 result = (string)((object[])args)[1];
                 if ("smsOK".Equals(result))
                 {
-                    string text = new StringBuilder().append(selectedEntry.Provider).append(GameState.CurrentPlayer.c).toString();
+                    string text = new StringBuilder().append(selectedEntry.Provider).append(GameState.CurrentPlayer.Key).toString();
                     string region = selectedEntry.Region;
                     (writer = new MessageWriter(57)).a(text);
                     writer.a(region);
@@ -162,7 +162,7 @@ namespace App.Buddy.Screens
                         MenuCommand confirmCommand = new MenuCommand(-100, "Đồng ý", this);
                         confirmCommand.Data = new string[2]
                         {
-                            new StringBuilder().append(selectedEntry.Provider).append(GameState.CurrentPlayer.c).toString(),
+                            new StringBuilder().append(selectedEntry.Provider).append(GameState.CurrentPlayer.Key).toString(),
                             new StringBuilder().append("sms://").append(selectedEntry.Region).toString()
                         };
                         AlertBox.ShowWithActions(selectedEntry.Summary, confirmCommand, MenuCommand.CancelInstance);

@@ -185,7 +185,7 @@ public sealed class ShopItem : global::App.Game.Sprites.IsoTile, vn.me.Callbacks
 				imageRequested = true;
 				global::Net.Connection.ConnectionManager.Connect();
 				global::Net.Connection.ServerConnection.GetInstance().RegisterHandler(url, new ShopImageLoader(this));
-				global::Net.Connection.ServerConnection.GetInstance().SendMessage(global::App.Dialogs.GameState.CurrentPlayer.ho, url);
+				global::Net.Connection.ServerConnection.GetInstance().SendMessage(global::App.Dialogs.GameState.CurrentPlayer.Id, url);
 			}
 		}
 		return Image;

@@ -392,7 +392,7 @@ namespace App.Dialogs
 			{
 				ConnectionManager.Connect();
 				ServerConnection.GetInstance().RegisterHandler(imageName, new ImageLoadCallback(this, imageName));
-				ServerConnection.GetInstance().SendMessage(GameState.CurrentPlayer.ho, imageName);
+				ServerConnection.GetInstance().SendMessage(GameState.CurrentPlayer.Id, imageName);
 			}
 		}
 

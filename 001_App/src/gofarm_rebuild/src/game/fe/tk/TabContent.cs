@@ -81,7 +81,7 @@ namespace App.Game.Sprites
 			for (int k = 0; k < count; k++)
 			{
 				ChatMessage message = (ChatMessage)this.Entries.elementAt(k);
-				if (java.lang.String.instancehelper_equals(GameState.CurrentPlayer.c, message.Sender))
+				if (java.lang.String.instancehelper_equals(GameState.CurrentPlayer.Key, message.Sender))
 				{
 					Assets.ok.Draw(BaseCanvas.o, string.Concat(message.Sender, ": "), 0, y, 20);
 				}

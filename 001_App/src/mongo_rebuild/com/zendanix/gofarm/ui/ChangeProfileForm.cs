@@ -103,7 +103,7 @@ namespace App.Screens
 				}
 				GameClient.Outbox.Send(message);
 				message.Cleanup();
-				GameState.CurrentPlayer.Gender = (byte)(sbyte)this.gender;
+				GameState.CurrentPlayer.Flags = (byte)(sbyte)this.gender;
 				break;
 			case 4:
 				MenuHandler.ClearSelection();

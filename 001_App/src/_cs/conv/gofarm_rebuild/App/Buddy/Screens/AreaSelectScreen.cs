@@ -125,7 +125,7 @@ namespace App.Buddy.Screens
 					GameState.State = 29;
 					GameClient.SendRemoveRequest(0);
 					GameState.SetMode(0);
-					GameClient.SendItemRequest(GameState.CurrentPlayer.ho);
+					GameClient.SendItemRequest(GameState.CurrentPlayer.Id);
 					break;
 				}
 				case 1:
@@ -153,7 +153,7 @@ namespace App.Buddy.Screens
 					GameState.State = 28;
 					GameClient.SendRemoveRequest(1);
 					GameState.SetMode(1);
-					GameClient.SendItemRequest(GameState.CurrentPlayer.ho);
+					GameClient.SendItemRequest(GameState.CurrentPlayer.Id);
 					break;
 				}
 				case 3:

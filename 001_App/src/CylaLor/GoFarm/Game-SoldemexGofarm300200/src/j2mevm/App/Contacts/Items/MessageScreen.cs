@@ -567,7 +567,7 @@ namespace App.Contacts.Items {
             optionFourRow.DisplayNameOverride = GameMessageHub.GetText(307);
             ChatListItem playerRow = new ChatListItem();
             playerRow.CustomIcon = ImageLoader.a("/profile.dat", 16);
-            playerRow.DisplayNameOverride = App.Dialogs.GameState.CurrentPlayer.c;
+            playerRow.DisplayNameOverride = App.Dialogs.GameState.CurrentPlayer.Key;
             ChatListItem backRow = new ChatListItem();
             backRow.CustomIcon = ImageLoader.a("/common.dat", 8);
             backRow.DisplayNameOverride = GameMessageHub.GetText(229);
@@ -831,7 +831,7 @@ namespace App.Contacts.Items {
                                     App.Me.Screens.AlertBox.ShowChoice(GameMessageHub.GetText(355), true);
                                     return;
                                 case 5:
-                                    GameMessageHub.SendTargetId(App.Dialogs.GameState.CurrentPlayer.ho);
+                                    GameMessageHub.SendTargetId(App.Dialogs.GameState.CurrentPlayer.Id);
                                     App.Me.Screens.AlertBox.ShowNotice();
                                     return;
                                 case 6:
@@ -864,7 +864,7 @@ namespace App.Contacts.Items {
                                     return;
                                 case 3:
                                     App.Buddy.Screens.BuddyScreen.ResetSession();
-                                    GameMessageHub.SendQuantityRequest(App.Dialogs.GameState.CurrentPlayer.ho, 0);
+                                    GameMessageHub.SendQuantityRequest(App.Dialogs.GameState.CurrentPlayer.Id, 0);
                                     App.Me.Screens.AlertBox.ShowNotice();
                                     return;
                             }
