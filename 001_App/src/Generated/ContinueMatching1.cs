@@ -44,7 +44,7 @@ namespace App.Client
 
 		public bool Active;
 
-		public static App.Me.Messaging.GameClient Outbox;
+		public static App.Me.Messaging.NetworkClient Outbox;
 
 		// Returns the built-in text for a message id.
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -842,7 +842,7 @@ namespace App.Client
 				}
 				if (MenuHandler.Instance.Listener != null)
 				{
-					MenuHandler.Instance.Listener.a(new object[2]
+					MenuHandler.Instance.Listener.Receive(new object[2]
 					{
 						global::java.lang.Integer.valueOf(num),
 						vector
@@ -2533,7 +2533,7 @@ namespace App.Client
 						item.Length = message.b().readInt();
 						if (!GameState.IsNotSingleMode() && (sbyte)FarmScene.SceneId == 34)
 						{
-							FarmScene.QueueActor(Animal.a(item));
+							FarmScene.QueueActor(Animal.Create(item));
 						}
 						break;
 					}
@@ -2565,7 +2565,7 @@ namespace App.Client
 							item.Flags = (byte)(sbyte)message.b().readByte();
 							if (visible != 0)
 							{
-								FarmScene.QueueActor(Animal.a(item));
+								FarmScene.QueueActor(Animal.Create(item));
 							}
 						}
 						break;
@@ -2773,7 +2773,7 @@ namespace App.Client
 						{
 							if (MessageDispatcher.SharedListener != null)
 							{
-								MessageDispatcher.SharedListener.a(entries);
+								MessageDispatcher.SharedListener.Receive(entries);
 								MessageDispatcher.SharedListener = null;
 								break;
 							}
@@ -2822,7 +2822,7 @@ namespace App.Client
 						}
 						if (MessageDispatcher.SharedListener != null)
 						{
-							MessageDispatcher.SharedListener.a(buddies);
+							MessageDispatcher.SharedListener.Receive(buddies);
 						}
 						return;
 					}

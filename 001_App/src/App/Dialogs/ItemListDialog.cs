@@ -57,11 +57,11 @@ namespace App.Dialogs
 					for (int i = 0; i < items.size(); i++)
 					{
 						int itemWidth;
-						if ((itemWidth = Assets.MetricsProvider.a(((ItemDefinition)items.elementAt(i)).Description) + 80) > textWidth)
+						if ((itemWidth = Assets.MetricsProvider.MeasureWidth(((ItemDefinition)items.elementAt(i)).Description) + 80) > textWidth)
 						{
 							textWidth = itemWidth;
 						}
-						if ((itemWidth = Assets.MetricsProvider.a(((ItemDefinition)items.elementAt(i)).Caption) + 80) > textWidth)
+						if ((itemWidth = Assets.MetricsProvider.MeasureWidth(((ItemDefinition)items.elementAt(i)).Caption) + 80) > textWidth)
 						{
 							textWidth = itemWidth;
 						}
@@ -74,7 +74,7 @@ namespace App.Dialogs
 				}
 				if (items != null)
 				{
-					height = 70 + (Theme.IconPadding << 1) + (items.size() + 1) * (Assets.MetricsProvider.a() + Theme.IconPadding);
+					height = 70 + (Theme.IconPadding << 1) + (items.size() + 1) * (Assets.MetricsProvider.GetHeight() + Theme.IconPadding);
 				}
 				height = height <= BaseCanvas.j ? height : BaseCanvas.j;
 				width = width <= BaseCanvas.wc ? width : BaseCanvas.wc - (Theme.IconPadding << 1);
@@ -137,7 +137,7 @@ namespace App.Dialogs
 			Focus();
 			Region area = new Region(5, 5 + titleLabel.Height, Width - 15, Height - 15 - titleLabel.Height);
 			Container.EnsureInitialized2();
-			Container content = new Container(area.Width, area.Height, area.Offset.aav, area.Offset.b);
+			Container content = new Container(area.Width, area.Height, area.Offset.X, area.Offset.Y);
 			Container result;
 			if (items != null && !items.isEmpty())
 			{
@@ -209,7 +209,7 @@ namespace App.Dialogs
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void HandleAction(object args)
+		public void Receive(object args)
 		{
 			ItemDefinition item;
 			switch (((MenuCommand)((object[])args)[0]).Code)

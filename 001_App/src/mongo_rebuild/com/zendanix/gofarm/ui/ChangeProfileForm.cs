@@ -73,7 +73,7 @@ namespace App.Screens
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void HandleMessage(object obj)
+		public void Receive(object obj)
 		{
 			MenuCommand command;
 			switch ((command = (MenuCommand)((object[])obj)[0]).Code)
@@ -103,7 +103,7 @@ namespace App.Screens
 				}
 				GameClient.Outbox.Send(message);
 				message.Cleanup();
-				GameState.CurrentPlayer.Gender = (byte)(sbyte)this.gender;
+				GameState.CurrentPlayer.Flags = (byte)(sbyte)this.gender;
 				break;
 			case 4:
 				MenuHandler.ClearSelection();
