@@ -1,0 +1,388 @@
+using System.Runtime.CompilerServices;
+using App.Battle;
+using App.Dispatch;
+using App.Game.Views;
+using App.Widgets.Animation;
+using game.platform;
+using IKVM.Attributes;
+using java.util;
+using vn.me.core;
+
+#pragma warning disable CS0109
+
+namespace App.Game.Sprites {
+	// A character on a map (kind 1): the local player (y) or another player. It stands at (L, M), walks towards
+	// its target, faces kz (-1 left, 1 right), wears the items of r, shows a speech text for a while and plays
+	// an action (emote) sent by a menu or the server. X/Y (the tile) follow L/M.
+	[SourceFile(null)]
+	public class Actor : IsoTile {
+		// The local player's actor.
+		public static Actor y;
+
+		// Stats of the player shown by the battle HUD.
+		public static PlayerStats Player;
+
+		public static IImage[] kv;
+
+		public static IImage PageIcon;
+
+		public static IImage[] MarkIcons;
+
+		public static IImage MarkImage;
+
+		// Action frames (g[0]: the frames of the "busy" animation).
+		public static IImage[][] g;
+
+		// Spawn points of a scene and wander points per zone.
+		public static int[][] kq;
+
+		public static int ks;
+
+		public static int[][][] kr;
+
+		public static bool A;
+
+		// Id, name, flags (gender/look) and face of the actor.
+		public int n;
+
+		public string o;
+
+		public byte p;
+
+		public int kz;
+
+		// Position on the map (drawn there) and its resting point.
+		public int L;
+
+		public int M;
+
+		public int w;
+
+		public int x;
+
+		// Items worn.
+		public Vector r;
+
+		public GameScene C;
+
+		public HintPopup D;
+
+		public bool lb;
+
+		public bool la;
+
+		public bool s;
+
+		public bool E;
+
+		public bool B;
+
+		public int z;
+
+		public int q;
+
+		public int ku;
+
+		public int kt;
+
+		public int kw;
+
+		public int F;
+
+		public int G;
+
+		public int H;
+
+		public int I;
+
+		public int J;
+
+		public int u;
+
+		public int v;
+
+		public short[][] t;
+
+		public long ky;
+
+		private int targetX;
+
+		private int targetY;
+
+		private bool engaged;
+
+		private bool walking;
+
+		private int action;
+
+		private int actionTicks;
+
+		private string speech;
+
+		private int speechTicks;
+
+		private string status;
+
+		private int points;
+
+		private int level;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public Actor(int id, int look) : base((byte)1, 0, 0, -15, -60, 30, 60, null) {
+			n = id;
+			p = (byte)look;
+			kz = 1;
+			r = new Vector();
+			q = -1;
+		}
+
+		// The local player.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static void a(Actor actor) {
+			y = actor;
+		}
+
+		// A new scene: no local player yet.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static void lc() {
+			y = null;
+			A = false;
+		}
+
+		// Stops where the tile was put: position and target are the tile's point.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void a() {
+			L = X;
+			M = Y;
+			targetX = X;
+			targetY = Y;
+			Bottom = Y;
+			walking = false;
+		}
+
+		// One step by (dx, dy) if the map lets it; face is the direction (0 keeps it).
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool a(int dx, int dy, int face) {
+			int nx = L + dx;
+			int ny = M + dy;
+			if (Bootstrap.IsBlocked(nx, ny) || FarmScene.IsBlockedAt(nx, ny)) {
+				return false;
+			}
+			L = nx;
+			M = ny;
+			targetX = nx;
+			targetY = ny;
+			if (face != 0) {
+				kz = face;
+			}
+			walking = true;
+			Follow();
+			return true;
+		}
+
+		// Walks to x on its line.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void a(int x) {
+			targetX = x;
+			targetY = M;
+			kz = (x >= L) ? 1 : -1;
+		}
+
+		// Busy in a mini-game (fishing, archery) or free again.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void a(bool busy) {
+			engaged = busy;
+			if (!busy) {
+				C = null;
+			}
+		}
+
+		// Plays an action (emote) for a while.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void a(int id, bool local) {
+			action = id;
+			actionTicks = 40;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void a(int kind, string text) {
+			a(text);
+		}
+
+		// Says something: the text shows above the head for a while.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void a(string text) {
+			speech = text;
+			speechTicks = 80;
+		}
+
+		// Puts on an item (or takes it off when worn).
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void a(ShopItem item) {
+			HomeScreen.AddOrToggleItem(r, item, true);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public bool b(string key) {
+			for (int i = 0; i < r.size(); i++) {
+				if (java.lang.String.instancehelper_equals(((ShopItem)r.elementAt(i)).Key, key)) {
+					return true;
+				}
+			}
+			return false;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void b(int value) {
+			points = value;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void b(Vector items) {
+			r = items;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void c(int value) {
+			level = value;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void c(string text) {
+			status = text;
+		}
+
+		// One step towards the target; moving tells whether the walk animation runs.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void c(bool moving) {
+			walking = moving;
+			d();
+		}
+
+		// Per frame: walk towards the target, count down the speech and the action.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void d() {
+			if (!engaged) {
+				int dx = targetX - L;
+				int dy = targetY - M;
+				if (dx != 0 || dy != 0) {
+					L += (dx > 4) ? 4 : ((dx < -4) ? -4 : dx);
+					M += (dy > 2) ? 2 : ((dy < -2) ? -2 : dy);
+					walking = true;
+				} else {
+					walking = false;
+				}
+			}
+			if (speechTicks > 0 && --speechTicks == 0) {
+				speech = null;
+			}
+			if (actionTicks > 0 && --actionTicks == 0) {
+				action = 0;
+			}
+			Follow();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void Follow() {
+			X = L;
+			Y = M;
+			Bottom = M;
+		}
+
+		// Draws the actor at (L, M): its items, its name, its status and what it says.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void c() {
+			IGraphics gr = BaseCanvas.o;
+			int bob = (walking && (BaseCanvas.wb & 2) != 0) ? 1 : 0;
+			if (r == null || r.size() == 0 || !a(r, p, L, M - bob, 1, kz < 0, action, 0, this)) {
+				gr.setColor((p & 1) != 0 ? 0xE05A8A : 0x3A6FD8);
+				gr.fillRoundRect(L - 8, M - 40 - bob, 16, 26, 6, 6);
+				gr.setColor(0xF2C9A0);
+				gr.fillArc(L - 8, M - 56 - bob, 16, 16, 0, 360);
+				gr.setColor(0x3A2A10);
+				gr.fillRect(L - 6, M - 14, 4, 14 - bob);
+				gr.fillRect(L + 2, M - 14, 4, 14 - bob);
+			}
+			int top = M - 60;
+			if (o != null) {
+				Assets.MetricsProvider.Draw(gr, o, L, top - Assets.MetricsProvider.GetHeight(), 17);
+				top -= Assets.MetricsProvider.GetHeight();
+			}
+			if (status != null && java.lang.String.instancehelper_length(status) > 0) {
+				Assets.MetricsProvider.Draw(gr, status, L, top - Assets.MetricsProvider.GetHeight(), 17);
+				top -= Assets.MetricsProvider.GetHeight();
+			}
+			if (speech != null) {
+				int width = Assets.MetricsProvider.MeasureWidth(speech) + (Theme.IconPadding << 2);
+				int height = Assets.MetricsProvider.GetHeight() + (Theme.IconPadding << 1);
+				gr.setColor(0xFFFFFF);
+				gr.fillRoundRect(L - (width >> 1), top - height - 4, width, height, 8, 8);
+				gr.setColor(0x3A2A10);
+				gr.drawRoundRect(L - (width >> 1), top - height - 4, width, height, 8, 8);
+				Assets.MetricsProvider.Draw(gr, speech, L, top - height - 4 + Theme.IconPadding, 17);
+			}
+			if (actionTicks > 0 && g != null && g.Length > 0 && g[0] != null && g[0].Length > 0) {
+				gr.drawImage(g[0][(BaseCanvas.wb >> 1) % g[0].Length], L, top - 2, 33);
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void DrawImage() {
+			c();
+		}
+
+		// Gets the images of the items ready (the look depends on the player's flags).
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static void a(Vector items, sbyte flags) {
+			for (int i = 0; i < items.size(); i++) {
+				ShopItem item = (ShopItem)items.elementAt(i);
+				Assets.a(item.IconKey, true);
+			}
+		}
+
+		// Lets the images of the items go.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static void b(Vector items) {
+			for (int i = 0; i < items.size(); i++) {
+				((ShopItem)items.elementAt(i)).Preview = null;
+			}
+		}
+
+		// Draws a figure wearing the items, feet at (x, y), mirrored when facing left;
+		// true when every image was there to draw.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static bool a(Vector items, byte flags, int x, int y, int scale, bool mirror, int frame, int extra, Actor owner) {
+			return a(items, x, y, scale, mirror, frame, owner);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static bool a(Vector items, int x, int y, int scale, bool mirror, int frame, Actor owner) {
+			bool complete = true;
+			for (int i = 0; i < items.size(); i++) {
+				ShopItem item = (ShopItem)items.elementAt(i);
+				IImage image = Assets.a(item.IconKey, false);
+				if (image == null || image == Assets.ot) {
+					complete = false;
+				} else {
+					BaseCanvas.o.drawRegion(image, 0, 0, image.getWidth(), image.getHeight(), mirror ? 2 : 0, x, y, 33);
+				}
+			}
+			return complete;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		static Actor() {
+			Player = new PlayerStats();
+			kv = new IImage[] { ImageLoader.a("/profile.dat", 11), ImageLoader.a("/profile.dat", 12) };
+			PageIcon = ImageLoader.a("/profile.dat", 13);
+			MarkIcons = new IImage[] { ImageLoader.a("/profile.dat", 14), ImageLoader.a("/profile.dat", 15) };
+			MarkImage = ImageLoader.a("/profile.dat", 14);
+			g = new IImage[][] { new IImage[] { ImageLoader.a("/profile.dat", 17), ImageLoader.a("/profile.dat", 18), ImageLoader.a("/profile.dat", 19) } };
+			kq = new int[][] { new int[] { 160, 200 }, new int[] { 240, 220 }, new int[] { 320, 190 }, new int[] { 400, 230 } };
+			kr = new int[][][] {
+				new int[][] { new int[] { 140, 180 }, new int[] { 220, 210 }, new int[] { 300, 190 } },
+				new int[][] { new int[] { 420, 200 }, new int[] { 500, 220 }, new int[] { 580, 190 } }
+			};
+		}
+	}
+}

@@ -1,0 +1,186 @@
+using System.Runtime.CompilerServices;
+using App.Dialogs;
+using App.Dispatch;
+using App.Game.Farm.Messages;
+using App.Game.Views;
+using App.Me.Screens;
+using IKVM.Attributes;
+using java.util;
+using vn.me.core;
+using vn.me.Ui;
+
+#pragma warning disable CS0109
+
+namespace App.Game.Sprites {
+	// The player's home (PROFILE_SCREEN, scene 29): the home scene with the people in it, the game menu,
+	// the door lock (visitors in or out) and the wardrobe (OpenPanel). Its static helpers keep the lists of
+	// items chosen in the shop and trade screens.
+	[SourceFile(null)]
+	public sealed class HomeScreen : GameScreen {
+		// The next return to the home keeps what it shows (no new request).
+		public static bool SkipRefresh;
+
+		// The item waiting to be given in the trade screen.
+		public static ShopItem PendingItem;
+
+		// The items worn when the home was opened.
+		private static Vector savedItems;
+
+		// Whether the door is locked.
+		private static bool locked;
+
+		private MenuCommand menuCommand;
+
+		private MenuCommand lockCommand;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public HomeScreen() : base(true) {
+			Title = "PROFILE_SCREEN";
+			FarmScene.ConfigureDisplay(this);
+			FarmScene.LoadScene((byte)29);
+			FarmScene.SetCameraOffset(BaseCanvas.f - 160, BaseCanvas.g - 160);
+			MenuCommand.StaticInit();
+			LeftCommand = menuCommand = new MenuCommand(0, GameMessageHub.GetText(37), this);
+			UpdateLockCommand();
+		}
+
+		// The right soft key locks or unlocks the door, as it stands now.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void UpdateLockCommand() {
+			MenuCommand.StaticInit();
+			lockCommand = new MenuCommand(1, locked ? "Mở cửa" : "Khóa cửa", this);
+			RightCommand = lockCommand;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void Receive(object obj) {
+			MenuCommand command = (MenuCommand)((object[])obj)[0];
+			if (command == menuCommand) {
+				GameMenu.SetMenuOpen(!GameMenu.IsMenuOpen);
+				return;
+			}
+			if (command == lockCommand) {
+				locked = !locked;
+				GameClient.SendFlagRequest(GameState.SelectedId, locked);
+				UpdateLockCommand();
+				return;
+			}
+			if (command.Code == -6 || command.Code == -5) {
+				HandleSubmit(this, command.Code);
+				return;
+			}
+			if (command.Data is ShopItem) {
+				Actor.y.a((ShopItem)command.Data);
+				return;
+			}
+			base.Receive(obj);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override bool HandleKey(int type, int key) {
+			if (base.HandleKey(type, key)) {
+				return true;
+			}
+			GameMenu.SetDirectionState(type, key);
+			return false;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void Show() {
+			base.Show();
+			GameMenu.CurrentScreen = this;
+			GameMenu.DefaultLeftCommand = menuCommand;
+			GameMenu.DefaultRightCommand = lockCommand;
+			FarmScene.UpdateLayoutOffsets();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void Update() {
+			base.Update();
+			if (Actor.y != null) {
+				Actor.y.d();
+			}
+			GameMenu.ProcessDirectionKeys();
+			FarmScene.UpdateEntities();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void PaintBackground() {
+			FarmScene.ClearBackdrop();
+			FarmScene.DrawBackground();
+			FarmScene.DrawEntities();
+			FarmScene.DrawOverlays();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void Render() {
+			if (FarmScene.TilesLoaded) {
+				base.Render();
+			}
+		}
+
+		// The chat line of a map screen: -6 sends what was typed (or closes the empty line), -5 opens the smileys.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static void HandleSubmit(GameScreen screen, int code) {
+			TextField input = screen.InputBox;
+			if (input == null) {
+				return;
+			}
+			if (code == -5) {
+				ChooserScreen.InitSelectionStatics();
+				screen.ShowPopup(new ChooserScreen(input));
+				return;
+			}
+			string text = java.lang.String.instancehelper_trim(input.GetText());
+			if (java.lang.String.instancehelper_length(text) > 0) {
+				GameMenu.SendMessage(text);
+			}
+			input.SetText("");
+			input.Visible = false;
+			screen.RemoveWidget(input);
+		}
+
+		// Adds the item to the list, or takes it out when it is there; one item per category when single.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static void AddOrToggleItem(Vector items, ShopItem item, bool single) {
+			if (items.contains(item)) {
+				items.removeElement(item);
+				return;
+			}
+			if (single) {
+				for (int i = items.size() - 1; i >= 0; i--) {
+					if (((ShopItem)items.elementAt(i)).Category == item.Category) {
+						items.removeElementAt(i);
+					}
+				}
+			}
+			items.addElement(item);
+		}
+
+		// Remembers what the player wears now.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static void RefreshSavedItems() {
+			savedItems = new Vector();
+			if (Actor.y != null && Actor.y.r != null) {
+				for (int i = 0; i < Actor.y.r.size(); i++) {
+					savedItems.addElement(Actor.y.r.elementAt(i));
+				}
+			}
+		}
+
+		// The wardrobe: the items the server listed, one option each; choosing one puts it on.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static void OpenPanel(Vector items) {
+			GameScreen screen = (GameScreen)BaseCanvas.a();
+			Vector options = new Vector();
+			for (int i = 0; i < items.size(); i++) {
+				ShopItem item = (ShopItem)items.elementAt(i);
+				MenuCommand.StaticInit();
+				options.addElement(new MenuCommand(100 + i, item.Name, item, screen));
+			}
+			if (!options.isEmpty()) {
+				screen.ShowOptions(options, 0);
+			}
+		}
+	}
+}
