@@ -63,6 +63,8 @@ namespace App.Dispatch {
 		// Animal images (/barn.dat), one group per kind and stage; a second field of a pair is the mirrored image.
 		public static IImage T;
 
+		public static IImage @as;
+
 		public static IImage U;
 
 		public static IImage R;
@@ -446,7 +448,7 @@ namespace App.Dispatch {
 		// Lets the images of the farm's things go before the farm screen loads its own.
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void pt() {
-			x();
+			FreeAnimals();
 		}
 
 		// Lets what the last screen asked for go: requests not answered are asked again.
@@ -465,12 +467,21 @@ namespace App.Dispatch {
 		// Lets the images of the map go (animals and stall signs are loaded again when needed).
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void G() {
-			x();
+			FreeAnimals();
+		}
+
+		// Loads the image of a hatching egg.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static void x() {
+			if (@as == null) {
+				@as = ImageLoader.a("/barn.dat", 165);
+			}
 		}
 
 		// Lets every animal image go.
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static void x() {
+		private static void FreeAnimals() {
+			@as = null;
 			A();
 			B();
 			D();

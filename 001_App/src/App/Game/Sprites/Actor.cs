@@ -238,11 +238,6 @@ namespace App.Game.Sprites {
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void b(Vector items) {
-			r = items;
-		}
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void c(int value) {
 			level = value;
 		}

@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
+using App.Client;
 using App.Dialogs;
 using App.Dispatch;
 using App.Game.Farm.Messages;

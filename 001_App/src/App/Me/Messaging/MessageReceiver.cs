@@ -1,5 +1,6 @@
 using System.Runtime.CompilerServices;
 using IKVM.Attributes;
+using IKVM.Runtime;
 using java.io;
 
 #pragma warning disable CS0109
@@ -33,7 +34,7 @@ namespace App.Me.Messaging {
 						body = XteaCipher.UnpackBytes(words, 1, words[0]);
 					}
 					byte[] payload = new byte[body.Length - 1];
-					java.lang.System.arraycopy(body, 1, payload, 0, payload.Length);
+					ByteCodeHelper.arraycopy_fast(body, 1, payload, 0, payload.Length);
 					MessageWriter message = new MessageWriter((sbyte)body[0], payload);
 					if (client.wk != null) {
 						client.wk.DispatchIncoming(message);
