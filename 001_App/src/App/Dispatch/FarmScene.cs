@@ -87,7 +87,7 @@ namespace App.Dispatch
 			{
 				return;
 			}
-			if (animal.Record.aaq != 0 || animal.GetKind() != 1 || (sbyte)animal.Record.aau < 0)
+			if (animal.Record.Status != 0 || animal.GetKind() != 1 || (sbyte)animal.Record.Kind < 0)
 			{
 				ActorList.addElement(animal);
 				return;
@@ -103,7 +103,7 @@ namespace App.Dispatch
 				for (int i = ActorList.size() - 1; i >= 0; i--)
 				{
 					Animal animal = (Animal)ActorList.elementAt(i);
-					if (animal.Record.c == name)
+					if (animal.Record.Text == name)
 					{
 						return animal;
 					}
@@ -117,7 +117,7 @@ namespace App.Dispatch
 				{
 					for (int i = shelf.items.size() - 1; i >= 0; i--)
 					{
-						if (((Animal)shelf.items.elementAt(i)).Record.c == name)
+						if (((Animal)shelf.items.elementAt(i)).Record.Text == name)
 						{
 							match = (Animal)shelf.items.elementAt(i);
 							break;
@@ -417,7 +417,7 @@ namespace App.Dispatch
 			}
 			Entities.addElement(actor);
 			actor.s = true;
-			if (actor.n == GameState.CurrentPlayer.ho)
+			if (actor.n == GameState.CurrentPlayer.Id)
 			{
 				Actor.a(actor);
 				GameMenu.SetMenuOpen(false);
@@ -539,10 +539,10 @@ namespace App.Dispatch
 				{
 					for (int i = ActorList.size() - 1; i >= 0; i--)
 					{
-						if (((Animal)ActorList.elementAt(i)).Record.c == animal.Record.c)
+						if (((Animal)ActorList.elementAt(i)).Record.Text == animal.Record.Text)
 						{
 							ActorList.setElementAt(animal, i);
-							Animal.ApplyCare(animal.GetKind(), (byte)(animal.Record.aaq - 1), (byte)animal.Record.aau);
+							Animal.ApplyCare(animal.GetKind(), (byte)(animal.Record.Status - 1), (byte)animal.Record.Kind);
 							break;
 						}
 					}
@@ -558,10 +558,10 @@ namespace App.Dispatch
 				for (int i = ActorList.size() - 1; i >= 0; i--)
 				{
 					Animal animal = (Animal)ActorList.elementAt(i);
-					if (animal.Record.c == name)
+					if (animal.Record.Text == name)
 					{
 						ActorList.removeElementAt(i);
-						Animal.ApplyCare(animal.GetKind(), (byte)animal.Record.aaq, (byte)animal.Record.aau);
+						Animal.ApplyCare(animal.GetKind(), (byte)animal.Record.Status, (byte)animal.Record.Kind);
 						return;
 					}
 				}
@@ -627,7 +627,7 @@ namespace App.Dispatch
 			for (int i = Entities.size() - 1; i >= 0; i--)
 			{
 				IsoTile entity = (IsoTile)Entities.elementAt(i);
-				if (entity.Kind == 1 && ((Actor)entity).n != GameState.CurrentPlayer.ho)
+				if (entity.Kind == 1 && ((Actor)entity).n != GameState.CurrentPlayer.Id)
 				{
 					return (Actor)entity;
 				}
@@ -858,7 +858,7 @@ namespace App.Dispatch
 
 		public static void DrawHarvestIndicator()
 		{
-			if (GameState.SelectedId == GameState.CurrentPlayer.ho && MenuHandler.Instance.IsHidden)
+			if (GameState.SelectedId == GameState.CurrentPlayer.Id && MenuHandler.Instance.IsHidden)
 			{
 				int phase = (BaseCanvas.wb >> 1) % 15;
 				if (phase > 5)
@@ -1059,7 +1059,7 @@ namespace App.Dispatch
 		{
 			ConnectionManager.Connect();
 			ServerConnection.GetInstance().RegisterHandler(key, (IDataCallback)new ObjectForwarder());
-			ServerConnection.GetInstance().SendMessage(GameState.CurrentPlayer.ho, key);
+			ServerConnection.GetInstance().SendMessage(GameState.CurrentPlayer.Id, key);
 		}
 
 		private static string TrimKey(string key)
@@ -1179,7 +1179,7 @@ namespace App.Dispatch
 			ClearEntities();
 			Actor.lc();
 			Actor actor;
-			(actor = new Actor(GameState.CurrentPlayer.ho, 0)).p = (byte)GameState.CurrentPlayer.hq;
+			(actor = new Actor(GameState.CurrentPlayer.Id, 0)).p = (byte)GameState.CurrentPlayer.Flags;
 			actor.Y = 125 + Util.NextIndex(90);
 			if (Util.NextIndex(100) > 35)
 			{
@@ -1197,7 +1197,7 @@ namespace App.Dispatch
 			actor.w = actor.X;
 			actor.x = actor.Y;
 			AddFarmEntity(actor, true);
-			GameMessageHub.SendCropAction(GameState.CurrentPlayer.ho);
+			GameMessageHub.SendCropAction(GameState.CurrentPlayer.Id);
 		}
 
 		static FarmScene()

@@ -185,7 +185,7 @@ public sealed class ShopItem : global::App.Game.Sprites.IsoTile, vn.me.Callbacks
 				imageRequested = true;
 				global::Net.Connection.ConnectionManager.Connect();
 				global::Net.Connection.ServerConnection.GetInstance().RegisterHandler(url, new ShopImageLoader(this));
-				global::Net.Connection.ServerConnection.GetInstance().SendMessage(global::App.Dialogs.GameState.CurrentPlayer.ho, url);
+				global::Net.Connection.ServerConnection.GetInstance().SendMessage(global::App.Dialogs.GameState.CurrentPlayer.Id, url);
 			}
 		}
 		return Image;
@@ -207,7 +207,7 @@ public sealed class ShopItem : global::App.Game.Sprites.IsoTile, vn.me.Callbacks
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-	public game.platform.IImage GetOverlay()
+	public game.platform.IImage GetThumbnail()
 	{
 		return ShowOverlay ? global::App.Buddy.Screens.ShopScreen.commonImage : null;
 	}
