@@ -11,12 +11,13 @@ using java.lang;
 using java.util;
 using vn.me.Callbacks;
 using vn.me.core;
+using Net.Connection;
 
 namespace App.Callbacks2
 {
 	public sealed class ClientNetwork : Object
 	{
-		public static GameClient ActiveClient;
+		public static NetworkClient ActiveClient;
 
 		private static string sessionToken;
 
@@ -88,10 +89,10 @@ namespace App.Callbacks2
 		public static void Connect()
 		{
 			ClientNetwork.Disconnect();
-			BaseCanvas.n.p = new GameClient();
+			BaseCanvas.n.p = new NetworkClient();
 			ClientNetwork.ActiveClient = BaseCanvas.n.p;
 			ClientNetwork.ActiveClient.wk = ServerConnection.GetInstance();
-			ClientNetwork.ActiveClient.a(new global::App.Me.Messaging.e(ClientNetwork.ActiveClient));
+			ClientNetwork.ActiveClient.a(new global::App.Me.Messaging.MessageReceiver(ClientNetwork.ActiveClient));
 			ClientNetwork.ActiveClient.a(new MessageSender(ClientNetwork.ActiveClient));
 			ClientNetwork.ActiveClient.a(ClientNetwork.ConfiguredHost, ClientNetwork.ConfiguredPort);
 			global::App.Client.GameClient.Outbox = ClientNetwork.ActiveClient;
@@ -274,7 +275,7 @@ namespace App.Login
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void Invoke(object i)
+		public void Receive(object i)
 		{
 			ClientNetwork.Logout();
 		}
@@ -292,7 +293,7 @@ namespace App.Login
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void Invoke(object i)
+		public void Receive(object i)
 		{
 			AlertBox.ShowTimed(global::App.Client.GameClient.LookupText(386), true);
 			if (java.lang.System.currentTimeMillis() - this.screen.timestamp > 2000L)
@@ -312,7 +313,7 @@ namespace App.Login
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void Invoke(object i)
+		public void Receive(object i)
 		{
 			AlertBox.ShowTimed(global::App.Client.GameClient.LookupText(265), true);
 			java.lang.System.@out.println("************************************************");
@@ -334,7 +335,7 @@ namespace App.Login
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void Invoke(object i)
+		public void Receive(object i)
 		{
 			ClientNetwork.RequestSmsSyntax();
 		}
@@ -352,7 +353,7 @@ namespace App.Login
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void Invoke(object i)
+		public void Receive(object i)
 		{
 			AlertBox.ShowTimed(global::App.Client.GameClient.LookupText(552), true);
 			global::App.Client.GameClient.SendRefreshRequest();
@@ -372,7 +373,7 @@ namespace App.Login
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void Invoke(object i)
+		public void Receive(object i)
 		{
 			AlertBox.ShowTimed(global::App.Client.GameClient.LookupText(552), true);
 			ClientNetwork.SendDisconnect();
@@ -392,7 +393,7 @@ namespace App.Login
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void Invoke(object i)
+		public void Receive(object i)
 		{
 			this.screen.BuildServerList();
 		}

@@ -153,7 +153,7 @@ namespace App.Login
       if (ClientNetwork.IsConnectedToServer())
       {
         java.lang.System.@out.println("Have Connected. Now just login");
-        ClientNetwork.PendingCallback.a(null);
+        ClientNetwork.PendingCallback.Receive(null);
         return;
       }
       App.Me.Screens.AlertBox.ShowTimed(GameClient.LookupText(83), true);
@@ -368,7 +368,7 @@ namespace App.Login
       int radius = Theme.CornerRadius;
       graphics.fillRoundRect(x, y, width, height, radius, radius);
       Theme.DrawRoundedFrame((BaseCanvas.wc - this.fieldWidth - (this.horizontalPadding << 1) >> 1) - 2, this.userNameField.Y2 - 5, this.fieldWidth + (this.horizontalPadding << 1) + 4, this.panelHeight);
-      Assets.TextPainter.a(BaseCanvas.o, this.hotlineText, BaseCanvas.wc - 2, 1, 24);
+      Assets.TextPainter.Draw(BaseCanvas.o, this.hotlineText, BaseCanvas.wc - 2, 1, 24);
     }
 
     private void ResetAnimation()
@@ -455,18 +455,18 @@ namespace App.Login
         this.DrawBanner(BaseCanvas.o, BaseCanvas.f, this.bannerY - 20);
       if (this.versionText != null)
       {
-        int y = BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.a() - 1;
+        int y = BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.GetHeight() - 1;
         if (BaseCanvas.e >= 240)
         {
-          Assets.TextPainter.a(BaseCanvas.o, this.creditPrefix, 1, BaseCanvas.e - Theme.FooterHeight - 2 * Assets.TextPainter.a() - 1, 20);
-          Assets.TextPainter.a(BaseCanvas.o, this.creditName, 1, BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.a() - 1, 20);
+          Assets.TextPainter.Draw(BaseCanvas.o, this.creditPrefix, 1, BaseCanvas.e - Theme.FooterHeight - 2 * Assets.TextPainter.GetHeight() - 1, 20);
+          Assets.TextPainter.Draw(BaseCanvas.o, this.creditName, 1, BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.GetHeight() - 1, 20);
         }
         else
         {
-          Assets.TextPainter.a(BaseCanvas.o, this.creditPrefix, 1, BaseCanvas.e - Theme.FooterHeight - 2 * Assets.TextPainter.a() + 5, 20);
-          Assets.TextPainter.a(BaseCanvas.o, this.creditName, 1, BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.a() + 1, 20);
+          Assets.TextPainter.Draw(BaseCanvas.o, this.creditPrefix, 1, BaseCanvas.e - Theme.FooterHeight - 2 * Assets.TextPainter.GetHeight() + 5, 20);
+          Assets.TextPainter.Draw(BaseCanvas.o, this.creditName, 1, BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.GetHeight() + 1, 20);
         }
-        Assets.TextPainter.a(BaseCanvas.o, this.versionText, BaseCanvas.wc - 1, y, 24);
+        Assets.TextPainter.Draw(BaseCanvas.o, this.versionText, BaseCanvas.wc - 1, y, 24);
       }
       base.Update2();
     }
@@ -487,7 +487,7 @@ namespace App.Login
       }
     }
 
-    public override void HandleCommand(object obj)
+    public override void Receive(object obj)
     {
       MenuCommand command = (MenuCommand) ((object[]) obj)[0];
       java.lang.System.@out.println(new StringBuilder("actionPerformed crm ID = ").append(command.Code).toString());
@@ -572,7 +572,7 @@ namespace App.Login
           ClientNetwork.PendingCallback = new SmsSyntaxCallback(this);
           if (ClientNetwork.IsConnectedToServer())
           {
-            ClientNetwork.PendingCallback.a(null);
+            ClientNetwork.PendingCallback.Receive(null);
             break;
           }
           App.Me.Screens.AlertBox.ShowTimed(GameClient.LookupText(83), true);
@@ -622,7 +622,7 @@ namespace App.Login
           ClientNetwork.PendingCallback = new RetryLoginCallback(this);
           if (ClientNetwork.IsConnectedToServer())
           {
-            ClientNetwork.PendingCallback.a(null);
+            ClientNetwork.PendingCallback.Receive(null);
             break;
           }
           App.Me.Screens.AlertBox.ShowTimed(GameClient.LookupText(83), true);
@@ -635,7 +635,7 @@ namespace App.Login
           ClientNetwork.PendingCallback = new ExitCallback(this);
           if (ClientNetwork.IsConnectedToServer())
           {
-            ClientNetwork.PendingCallback.a(null);
+            ClientNetwork.PendingCallback.Receive(null);
             break;
           }
           App.Me.Screens.AlertBox.ShowTimed(GameClient.LookupText(83), true);
@@ -645,7 +645,7 @@ namespace App.Login
           ClientNetwork.PendingCallback = new RegisterCallback(this);
           if (ClientNetwork.IsConnectedToServer())
           {
-            ClientNetwork.PendingCallback.a(null);
+            ClientNetwork.PendingCallback.Receive(null);
             break;
           }
           App.Me.Screens.AlertBox.ShowTimed(GameClient.LookupText(83), true);
@@ -655,7 +655,7 @@ namespace App.Login
           ClientNetwork.FetchServerInfo(new CloseCallback(this), null);
           break;
         default:
-          base.HandleCommand(obj);
+          base.Receive(obj);
           break;
       }
     }
