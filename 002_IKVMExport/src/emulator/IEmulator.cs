@@ -10,6 +10,8 @@ namespace emulator
 
 		IProperty getProperty();
 
+		emulator.graphics3D.IGraphics3D getGraphics3D();
+
 		IImage newImage(int width, int height, bool transparent);
 
 		IImage newImage(int width, int height, bool transparent, int color);

@@ -13,6 +13,8 @@ namespace emulator.ui.swt
 
 		private IProperty property;
 
+		private emulator.graphics3D.IGraphics3D graphics3D = new emulator.graphics3D.Graphics3D();
+
 		private java.util.Hashtable appProperties;
 
 		public RunnableDispatcher(IProperty property)
@@ -57,6 +59,11 @@ namespace emulator.ui.swt
 		public IProperty getProperty()
 		{
 			return this.property;
+		}
+
+		public emulator.graphics3D.IGraphics3D getGraphics3D()
+		{
+			return this.graphics3D;
 		}
 
 		public IImage newImage(int width, int height, bool transparent)
