@@ -105,13 +105,17 @@ namespace emulator.graphics3D
 			this.dwb = (float)global::System.Math.Cos(half);
 		}
 
-		/// <summary>this = log(p^-1 q), the rotation from p to q as a pure quaternion.</summary>
+		/// <summary>this = log(p^-1 q), the rotation from p to q (the shorter way) as a pure quaternion.</summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void a(Quaternion p, Quaternion q)
 		{
 			float norm = p.dvy * p.dvy + p.dvz * p.dvz + p.dwa * p.dwa + p.dwb * p.dwb;
 			Quaternion inverse = new Quaternion(-p.dvy / norm, -p.dvz / norm, -p.dwa / norm, p.dwb / norm);
 			inverse.b(q);
+			if (inverse.dwb < 0f)
+			{
+				inverse.a(-1f);
+			}
 			this.a(inverse);
 			this.Log();
 		}

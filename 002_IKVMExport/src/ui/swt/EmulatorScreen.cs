@@ -41,6 +41,8 @@ namespace emulator.ui.swt
 
 		private MenuItem infoItem;
 
+		private MenuItem m3gViewItem;
+
 		private MenuItem aboutItem;
 
 		private LogConsole log;
@@ -344,6 +346,7 @@ namespace emulator.ui.swt
 			this.keypadItem = this.CreateItem(toolMenu, Localization.GetLocalizedString("MENU_TOOL_KEYPAD", "Keypad"));
 			this.logItem = this.CreateItem(toolMenu, Localization.GetLocalizedString("MENU_TOOL_LOG", "Log"));
 			this.infoItem = this.CreateItem(toolMenu, Localization.GetLocalizedString("MENU_TOOL_INFO", "Info"));
+			this.m3gViewItem = this.CreateItem(toolMenu, Localization.GetLocalizedString("MENU_TOOL_M3G_VIEW", "M3G View"));
 			Menu helpMenu = this.CreateSubMenu(menuBar, Localization.GetLocalizedString("MENU_HELP", "Help"));
 			this.aboutItem = this.CreateItem(helpMenu, Localization.GetLocalizedString("MENU_HELP_ABOUT", "About"));
 			this.shell.setMenuBar(menuBar);
@@ -433,6 +436,10 @@ namespace emulator.ui.swt
 				{
 					this.infoWindow.Show(this.shell);
 				}
+			}
+			else if (widget == this.m3gViewItem)
+			{
+				new ControlHost().Open(this.shell);
 			}
 			else if (widget == this.aboutItem)
 			{
