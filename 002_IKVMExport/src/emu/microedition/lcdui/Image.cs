@@ -56,7 +56,7 @@ namespace javax.microedition.lcdui
 
 		public static Image createImage(string name)
 		{
-			InputStream stream = KeyCodeTable.GetResourceAsStream(null, name);
+			InputStream stream = emulator.custom.CustomMethod.getResourceAsStream(null, name);
 			if (stream == null)
 			{
 				throw new IOException(new StringBuilder().append("Resource not found: ").append(name).toString());
