@@ -189,6 +189,7 @@ namespace GameServer
 				if (!plot.Ripe(now)) return "Cây chưa chín";
 				int qty = plot.Yield(now);
 				me.Add(me.Barn, crop.Id, qty);
+				me.TotalHarvest += qty;
 				me.AddXp(crop.Xp);
 				int id = crop.Id;
 				plot.Clear();
@@ -244,6 +245,7 @@ namespace GameServer
 				plot.StolenBy.Add(me.Id);
 				me.Add(me.Barn, crop.Id, n);
 				me.AddXp(1);
+				Deliver(owner, world.AddMail(owner, 4, me.Id, me.DisplayName, me.DisplayName + " đã lấy " + n + " " + crop.Name + " trong nông trại của bạn."));
 				return "+" + n + " " + crop.Name;
 			}
 			}
@@ -410,6 +412,10 @@ namespace GameServer
 				Send108(6, 15, new JavaWriter().Byte(added > 0 ? 1 : 0).Utf(added > 0 ? "Đã thêm " + added + " hàng xóm." : "Không có hàng xóm mới."));
 				break;
 			}
+			case 4:
+			case 5:
+				FriendRequest(sub == 4, r.Int());
+				break;
 			case 16:
 			{
 				int n = r.Int();

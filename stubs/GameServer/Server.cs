@@ -67,6 +67,17 @@ namespace GameServer
 			lock (World.Lock) World.ClockOffsetMs += (long)by.TotalMilliseconds;
 		}
 
+		// Shows a server-driven dialog to every session of a logged-in player: "notice", "ticker", "scroll", "page", "accept",
+		// "question", "form", "vote" or "events" (cmd 45 / 122 messages built from the stand-in's own content).
+		public void Show(string userName, string what)
+		{
+			lock (World.Lock)
+			{
+				foreach (Session s in Sessions())
+					if (s.Player != null && s.Player.UserName == userName.Trim().ToLowerInvariant()) s.Show(what);
+			}
+		}
+
 		// Text of the server list as the client parses it (ClientNetwork.ParseServerList): name|host:port;…
 		public string ServerListText { get { return "Máy chủ 1|127.0.0.1:" + GamePort; } }
 

@@ -69,6 +69,10 @@ namespace GameServer
 			{
 				server.Trace("session ends: " + e.Message);
 			}
+			lock (world.Lock)
+			{
+				if (Player != null) LeaveScene();
+			}
 			Close();
 			server.Remove(this);
 		}
@@ -119,7 +123,8 @@ namespace GameServer
 				{
 				case -36:
 					r.Byte(); r.Int();
-					server.Trace("client info: version " + r.Utf());
+					clientVersion = r.Utf();
+					server.Trace("client info: version " + clientVersion);
 					return true;
 				case 1: Login(m, r); return true;
 				case 35: Register(m, r); return true;
@@ -181,7 +186,13 @@ namespace GameServer
 		{
 			string text = r.Utf();
 			string[] parts = text.Split(' ');
-			Player p = parts.Length >= 3 && parts[0] == "GF" && parts[1] == "DK" ? world.Find(parts[2]) : null;
+			bool register = parts.Length >= 3 && parts[0] == "GF" && parts[1] == "DK";
+			if (!register && Player != null)
+			{
+				TopUpSms(m);
+				return;
+			}
+			Player p = register ? world.Find(parts[2]) : null;
 			if (p == null)
 			{
 				Reply(m, 57, new JavaWriter().Bool(false).Utf("Không tìm thấy tài khoản cần kích hoạt."));

@@ -38,6 +38,10 @@ namespace GameServer
 			new CatalogueItem { Id = 13, Name = "Hoa sen", Tab = 1, PriceGold = 3, Level = 4, GrowSeconds = 10800, Yield = 25, SellPrice = 20, Xp = 8 },
 			new CatalogueItem { Id = 21, Name = "Phân bón thường", Tab = 2, PriceMoney = 30, Level = 1, BoostStages = 1, Description = "Rút ngắn 1 giai đoạn" },
 			new CatalogueItem { Id = 22, Name = "Phân bón hảo hạng", Tab = 2, PriceGold = 1, Level = 3, BoostStages = 2, Description = "Rút ngắn 2 giai đoạn" },
+			// Tab 3: fish, only caught at the riverside (not sold in the shop; sold from the barn).
+			new CatalogueItem { Id = 31, Name = "Cá rô", Tab = 3, SellPrice = 20, Xp = 2, Description = "Cá rô đồng" },
+			new CatalogueItem { Id = 32, Name = "Cá chép", Tab = 3, SellPrice = 30, Xp = 3, Description = "Cá chép vàng" },
+			new CatalogueItem { Id = 33, Name = "Cá trê", Tab = 3, SellPrice = 40, Xp = 4, Description = "Cá trê to" },
 		};
 
 		public static CatalogueItem Get(int id) { return Items.FirstOrDefault(i => i.Id == id); }
@@ -123,6 +127,27 @@ namespace GameServer
 		}
 	}
 
+	// One mailbox entry. Kind: 0 news, 1 friend request, 2 message, 3 gift, 4 notification (MessageScreen's categories).
+	public sealed class Mail
+	{
+		public int Id;
+		public int Kind;
+		public int FromId;
+		public string FromName;
+		public string Text;
+		public bool Read;
+		public long Time;
+	}
+
+	// A place players stand in: a home or barn (id > 0, the owner's id) or a public room (id = area * 10000 - n).
+	public sealed class Scene
+	{
+		public int Id;
+		public int OwnerId;
+		public bool Barn;
+		public readonly List<int> Members = new List<int>();
+	}
+
 	public sealed class Player
 	{
 		public int Id;
@@ -144,6 +169,10 @@ namespace GameServer
 		public readonly List<int> Neighbours = new List<int>();
 		public readonly List<int> Friends = new List<int>();
 		public readonly List<string> Feedback = new List<string>();
+		public readonly List<Mail> Mailbox = new List<Mail>();
+		public bool ChatOn = true;
+		public int SceneMode;
+		public long TotalHarvest;
 
 		public bool HasCharacter { get { return CharacterName.Length > 0; } }
 		public string DisplayName { get { return HasCharacter ? CharacterName : UserName; } }
@@ -171,7 +200,9 @@ namespace GameServer
 		public readonly Dictionary<int, Player> ById = new Dictionary<int, Player>();
 		public readonly Random Rng = new Random(12345);
 		public long ClockOffsetMs;
+		public readonly Dictionary<string, Scene> Scenes = new Dictionary<string, Scene>();
 		private int nextId = 1000;
+		private int nextMail = 1;
 		private long nextCreated;
 
 		public const int InitialPlots = 6;
@@ -202,14 +233,25 @@ namespace GameServer
 			Player p = new Player { Id = id != 0 ? id : nextId++, UserName = userName.Trim().ToLowerInvariant(), Password = password };
 			for (int i = 0; i < InitialPlots; i++) p.Plots.Add(NewPlot());
 			p.SeedBag[1] = 4;
+			AddMail(p, 0, 0, "GoFarm", "Chào mừng bạn đến với nông trại!");
 			ByName[p.UserName] = p;
 			ById[p.Id] = p;
-			foreach (Player s in ById.Values.Where(x => x.Id < 1000 && x != p))
+			// New accounts: the seeded players are neighbours, all but the last are friends, the last one asks to be a friend.
+			List<Player> seeded = id != 0 ? new List<Player>() : ById.Values.Where(x => x.Id < 1000).OrderBy(x => x.Id).ToList();
+			foreach (Player s in seeded)
 			{
 				p.Neighbours.Add(s.Id);
-				p.Friends.Add(s.Id);
+				if (s != seeded.Last()) p.Friends.Add(s.Id);
+				else AddMail(p, 1, s.Id, s.DisplayName, s.DisplayName + " muốn kết bạn với bạn.");
 			}
 			return p;
+		}
+
+		public Mail AddMail(Player to, int kind, int fromId, string fromName, string text)
+		{
+			Mail m = new Mail { Id = nextMail++, Kind = kind, FromId = fromId, FromName = fromName, Text = text, Time = Now };
+			to.Mailbox.Insert(0, m);
+			return m;
 		}
 
 		public Plot NewPlot()
