@@ -18,6 +18,7 @@ namespace GameServer
 			case 1: Farm(sub, r); break;
 			case 2: Batch(sub, r); break;
 			case 3: Shop(sub, r); break;
+			case 4: Animals(sub, r); break;
 			case 6: Buddies(sub, r); break;
 			case 8:
 				if (sub == 5) Send108(8, 5, new JavaWriter().Int(r.Int()));

@@ -42,6 +42,9 @@ namespace GameServer
 			new CatalogueItem { Id = 31, Name = "Cá rô", Tab = 3, SellPrice = 20, Xp = 2, Description = "Cá rô đồng" },
 			new CatalogueItem { Id = 32, Name = "Cá chép", Tab = 3, SellPrice = 30, Xp = 3, Description = "Cá chép vàng" },
 			new CatalogueItem { Id = 33, Name = "Cá trê", Tab = 3, SellPrice = 40, Xp = 4, Description = "Cá trê to" },
+			// Tab 4: animal products (collected in the animal barn; can be moved to the farm barn and sold).
+			new CatalogueItem { Id = 101, Name = "Trứng gà", Tab = 4, SellPrice = 30, Description = "Trứng gà tươi" },
+			new CatalogueItem { Id = 103, Name = "Sữa bò", Tab = 4, SellPrice = 80, Description = "Sữa bò tươi" },
 		};
 
 		public static CatalogueItem Get(int id) { return Items.FirstOrDefault(i => i.Id == id); }
@@ -170,6 +173,8 @@ namespace GameServer
 		public readonly List<int> Friends = new List<int>();
 		public readonly List<string> Feedback = new List<string>();
 		public readonly List<Mail> Mailbox = new List<Mail>();
+		public readonly List<Animal> Animals = new List<Animal>();
+		public readonly Dictionary<int, int> Products = new Dictionary<int, int>();
 		public bool ChatOn = true;
 		public int SceneMode;
 		public long TotalHarvest;
@@ -254,6 +259,15 @@ namespace GameServer
 			return m;
 		}
 
+		private int nextAnimal = 1;
+
+		public Animal NewAnimal(Player owner, Species s, long bornMs)
+		{
+			Animal a = new Animal { Key = s.Name + " " + nextAnimal++, OwnerId = owner.Id, Species = s, Gender = Rng.Next(2), BornMs = bornMs, LastUpdateMs = Now, LastProduceMs = Now };
+			owner.Animals.Add(a);
+			return a;
+		}
+
 		public Plot NewPlot()
 		{
 			long now = Now;
@@ -306,6 +320,8 @@ namespace GameServer
 				Plant(p.Plots[3], 12, now - 600000L);
 				p.Plots[3].WaterUntilMs = now + 4 * 3600000L;
 				foreach (Plot plot in p.Plots) plot.LastUpdateMs = plot.LastPestMs = now;
+				NewAnimal(p, Species.Get(10001), now - 4 * 3600000L);
+				NewAnimal(p, Species.Get(30001), now - 3600000L);
 			}
 			foreach (Player p in ById.Values)
 			{
