@@ -20,10 +20,7 @@ namespace GameServer
 			case 3: Shop(sub, r); break;
 			case 4: Animals(sub, r); break;
 			case 6: Buddies(sub, r); break;
-			case 8:
-				if (sub == 5) Send108(8, 5, new JavaWriter().Int(r.Int()));
-				else Items(sub, r);
-				break;
+			case 8: Items8(sub, r); break;
 			case 15:
 				if (sub == 120) SeedBag();
 				else Catalog15(sub, r);

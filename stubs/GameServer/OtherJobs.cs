@@ -13,6 +13,7 @@ namespace GameServer
 		private static readonly int[] Areas = { -2, -3, -4, -5, -9 };
 
 		private Scene scene;
+		private int team;
 		private string clientVersion = "";
 		private int guidePage;
 
@@ -314,6 +315,31 @@ namespace GameServer
 			case 30:
 				Chat(r.Utf(), r.Utf());
 				break;
+			case 12:
+				HomeAction(r.Int(), r.Byte());
+				break;
+			case 23: case 24: case 25: case 26: case 27: case 31:
+				Market(sub, r);
+				break;
+			case 19:
+			{
+				// Team up with a player in the same scene: both get 9/19 `i32 partnerId`; 9/20 leaves the team (9/20 `i32 id` to both).
+				Session other = scene == null ? null : SceneMembers(scene).FirstOrDefault(o => o.Player.Id == r.Int());
+				if (other == null || other == this) return;
+				team = other.Player.Id;
+				other.team = me.Id;
+				Send108(9, 19, new JavaWriter().Int(other.Player.Id));
+				other.Send108(9, 19, new JavaWriter().Int(me.Id));
+				break;
+			}
+			case 20:
+			{
+				Session other = server.Sessions().FirstOrDefault(o => o.Player != null && o.Player.Id == team);
+				team = 0;
+				Send108(9, 20, new JavaWriter().Int(me.Id));
+				if (other != null) { other.team = 0; other.Send108(9, 20, new JavaWriter().Int(me.Id)); }
+				break;
+			}
 			case 33:
 				Archery(r.Int(), r.Int(), r.Int());
 				break;

@@ -174,6 +174,7 @@ namespace GameServer
 		public readonly List<string> Feedback = new List<string>();
 		public readonly List<Mail> Mailbox = new List<Mail>();
 		public readonly List<Animal> Animals = new List<Animal>();
+		public readonly List<OwnedItem> Items = new List<OwnedItem>();
 		public readonly Dictionary<int, int> Products = new Dictionary<int, int>();
 		public bool ChatOn = true;
 		public int SceneMode;
@@ -260,6 +261,16 @@ namespace GameServer
 		}
 
 		private int nextAnimal = 1;
+		private int nextItem = 1;
+		public readonly Dictionary<int, Stall[]> Stalls = new Dictionary<int, Stall[]>();
+
+		public OwnedItem NewItem(Player owner, Goods g)
+		{
+			int id = nextItem++;
+			OwnedItem it = new OwnedItem { Id = id, Key = "item" + id, Goods = g };
+			owner.Items.Add(it);
+			return it;
+		}
 
 		public Animal NewAnimal(Player owner, Species s, long bornMs)
 		{
@@ -321,6 +332,10 @@ namespace GameServer
 				p.Plots[3].WaterUntilMs = now + 4 * 3600000L;
 				foreach (Plot plot in p.Plots) plot.LastUpdateMs = plot.LastPestMs = now;
 				NewAnimal(p, Species.Get(10001), now - 4 * 3600000L);
+				NewItem(p, Goods.Get(202)).Worn = true;
+				NewItem(p, Goods.Get(211)).Worn = true;
+				NewItem(p, Goods.Get(221)).Price = 150;
+				NewItem(p, Goods.Get(311));
 				NewAnimal(p, Species.Get(30001), now - 3600000L);
 			}
 			foreach (Player p in ById.Values)
