@@ -26,6 +26,7 @@ namespace GameServer
 				else Catalog15(sub, r);
 				break;
 			case 18: Barn(sub, r); break;
+			case 19: Arena(sub, r); break;
 			default: Social(group, sub, r); break;
 			}
 		}

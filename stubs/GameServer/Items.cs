@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace GameServer
 {
-	// Category: 2 hats, 3 shirts, 4 trousers (gendered), 5 shoes = fashion; 1, 20-22 usable home items; 30+ decorations.
+	// Category: 2 hats, 3 shirts, 4 trousers (gendered), 5 shoes = fashion (8/1 tabs 1-3); 1, 20-22 usable home items, 30+ decorations (tab 4); 40, 41 arena potions (tab 5).
 	public sealed class Goods
 	{
 		public int Id;
@@ -18,8 +18,9 @@ namespace GameServer
 		public int DurationSeconds;
 		public string Description = "";
 
-		public int Tab { get { return Category >= 2 && Category <= 5 ? (Category == 2 ? 1 : Category == 5 ? 3 : 2) : 4; } }
+		public int Tab { get { return Category >= 40 ? 5 : Category >= 2 && Category <= 5 ? (Category == 2 ? 1 : Category == 5 ? 3 : 2) : 4; } }
 		public bool Fashion { get { return Tab < 4; } }
+		public bool Home { get { return Tab == 4; } }
 		public bool Usable { get { return Category == 1 || (Category >= 20 && Category <= 22); } }
 
 		public static readonly List<Goods> All = new List<Goods>
@@ -35,6 +36,8 @@ namespace GameServer
 			new Goods { Id = 302, Name = "Ti vi", Category = 20, PriceMoney = 1500, Level = 2, DurationSeconds = 7 * 86400, Description = "Xem ti vi giải trí" },
 			new Goods { Id = 311, Name = "Cây dừa", Category = 30, PriceMoney = 500, Description = "Cây dừa trang trí" },
 			new Goods { Id = 312, Name = "Hàng rào", Category = 31, PriceMoney = 100, Description = "Hàng rào gỗ" },
+			new Goods { Id = 401, Name = "Bình máu", Category = 40, PriceMoney = 100, Description = "Hồi 30 máu trong lôi đài" },
+			new Goods { Id = 402, Name = "Bình năng lượng", Category = 41, PriceMoney = 100, Description = "Hồi 30 năng lượng trong lôi đài" },
 		};
 
 		public static Goods Get(int id) { return All.FirstOrDefault(g => g.Id == id); }
@@ -154,7 +157,7 @@ namespace GameServer
 			{
 				Goods g = Goods.Get(r.Int());
 				r.Byte();
-				if (g == null || g.Fashion) return;
+				if (g == null || !g.Home) return;
 				OwnedItem it = Buy(me, g, g.PriceMoney > 0 ? 0 : 1);
 				if (it == null) return;
 				it.X = 60 + world.Rng.Next(200);
@@ -188,7 +191,7 @@ namespace GameServer
 
 		private void SendHome(Player owner)
 		{
-			List<OwnedItem> placed = owner.Items.Where(x => !x.Goods.Fashion).ToList();
+			List<OwnedItem> placed = owner.Items.Where(x => x.Goods.Home).ToList();
 			JavaWriter w = new JavaWriter().Int(placed.Count);
 			foreach (OwnedItem it in placed) WriteHomeItem(w, it, owner);
 			Send108(8, 8, w);
@@ -199,7 +202,7 @@ namespace GameServer
 		{
 			Player me = Player;
 			Player owner = scene != null && scene.OwnerId > 0 ? world.Find(scene.OwnerId) : me;
-			OwnedItem it = owner?.Items.FirstOrDefault(x => x.Id == id && !x.Goods.Fashion);
+			OwnedItem it = owner?.Items.FirstOrDefault(x => x.Id == id && x.Goods.Home);
 			if (it == null) return;
 			bool own = owner == me;
 			switch (flag)

@@ -204,6 +204,22 @@ namespace GameServer
 			scene = null;
 			old.Members.Remove(Player.Id);
 			foreach (Session s in SceneMembers(old)) s.Send108(9, 4, new JavaWriter().Int(old.Id).Int(Player.Id));
+			if (world.Fights.TryGetValue(old.Id, out Fight fight))
+			{
+				// Leaving the arena mid-fight loses it: the one left wins the stake.
+				Session winner = fight.Fighting ? SceneMembers(old).FirstOrDefault() : null;
+				fight.Ready.Remove(Player.Id);
+				if (winner != null)
+				{
+					fight.Fighting = false;
+					fight.Ready.Clear();
+					long stake = Math.Min(fight.Stake, Player.Money);
+					Player.Money -= stake;
+					winner.Player.Money += stake;
+					ToRoom(old, 5, new JavaWriter().Int(winner.Player.Id).Utf(winner.Player.DisplayName + " thắng " + stake + " tiền!"));
+					winner.SendStats(winner.Player);
+				}
+			}
 		}
 
 		// Scene for a 9/1 id: > 0 the home (or, after 9/29 mode 1, the barn) of that player; an area (-2 … -9) = its first room with room;

@@ -263,6 +263,7 @@ namespace GameServer
 		private int nextAnimal = 1;
 		private int nextItem = 1;
 		public readonly Dictionary<int, Stall[]> Stalls = new Dictionary<int, Stall[]>();
+		public readonly Dictionary<int, Fight> Fights = new Dictionary<int, Fight>();
 
 		public OwnedItem NewItem(Player owner, Goods g)
 		{
