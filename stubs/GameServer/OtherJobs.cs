@@ -2,7 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
+using System.Threading.Tasks;
 
 namespace GameServer
 {
@@ -304,6 +304,14 @@ namespace GameServer
 				foreach (Session o in SceneMembers(scene)) o.Send108(9, sub, new JavaWriter().Byte(0).Int(me.Id).Int(target));
 				break;
 			}
+			case 16:
+			{
+				// Emote (request defined here: 108/9/16 `i8 emote`) → 9/16 `i32 actorId, i8 emote` to the scene.
+				int emote = r.Byte();
+				if (scene == null) return;
+				foreach (Session o in SceneMembers(scene)) o.Send108(9, 16, new JavaWriter().Int(me.Id).Byte(emote));
+				break;
+			}
 			case 7:
 			{
 				int target = r.Int();
@@ -388,6 +396,16 @@ namespace GameServer
 			if (style > 0) { me.AddXp(style == 1 ? 2 : 5); SendStats(me, style == 1 ? 2 : 5); }
 			IEnumerable<Session> to = scene != null ? SceneMembers(scene) : new[] { this };
 			foreach (Session o in to) o.Send108(9, 33, new JavaWriter().Int(me.Id).Int(target).Utf(text).Int(style));
+			if (style == 0) return;
+			// A hit shows its popup for a moment; 9/34 `i32 shooter` then closes it.
+			Scene at = scene;
+			Task.Delay(3000).ContinueWith(_ =>
+			{
+				lock (world.Lock)
+				{
+					foreach (Session o in at != null ? SceneMembers(at) : new[] { this }) o.Send108(9, 34, new JavaWriter().Int(me.Id));
+				}
+			});
 		}
 
 		// 10/7 cast (only at the riverside, scene -4xxxx): 10/7 `i32 actor, i8 ok` to the scene, then after 3 s 10/8 with the catch (seeded random).
@@ -402,7 +420,7 @@ namespace GameServer
 			Scene at = scene;
 			foreach (Session o in SceneMembers(at)) o.Send108(10, 7, new JavaWriter().Int(me.Id).Byte(1));
 			int roll = world.Rng.Next(10);
-			new Timer(_ =>
+			Task.Delay(3000).ContinueWith(_ =>
 			{
 				lock (world.Lock)
 				{
@@ -418,7 +436,7 @@ namespace GameServer
 					foreach (Session o in SceneMembers(at)) o.Send108(10, 8, w);
 					if (roll >= 3) SendStats(me);
 				}
-			}, null, 3000, Timeout.Infinite);
+			});
 		}
 
 		// 11/1 `i32 stake`: 11/2 (reels spin), then 11/3 `i32 outcome, i32 reward, 3 × player's reels, 3 × house's reels` (symbols 1-6,

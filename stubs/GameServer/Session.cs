@@ -42,7 +42,8 @@ namespace GameServer
 			this.server = server;
 			this.client = client;
 			stream = client.GetStream();
-			long seed = ((long)world.Rng.Next() << 32) ^ (uint)world.Rng.Next() ^ DateTime.UtcNow.Ticks;
+			long seed;
+			lock (world.Lock) seed = ((long)world.Rng.Next() << 32) ^ (uint)world.Rng.Next() ^ DateTime.UtcNow.Ticks;
 			cipher = new XteaCipher(seed);
 			Send(new Message(CmdKey, new JavaWriter().Long(seed).ToArray()));
 		}
