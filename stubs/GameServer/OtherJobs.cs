@@ -317,7 +317,9 @@ namespace GameServer
 				int target = r.Int();
 				if (scene == null || scene.OwnerId != me.Id || target == me.Id) return;
 				Session kicked = SceneMembers(scene).FirstOrDefault(o => o.Player.Id == target);
-				if (kicked != null) kicked.LeaveScene();
+				if (kicked == null) return;
+				kicked.Send108(9, 4, new JavaWriter().Int(scene.Id).Int(target));
+				kicked.LeaveScene();
 				break;
 			}
 			case 8:
