@@ -806,19 +806,19 @@ namespace App.Game.Sprites
 					{
 						array[j].isActive = false;
 					}
-					if ((FarmScene.HoverItem.p & 4) != 0)
+					if ((FarmScene.HoverItem.State & 4) != 0)
 					{
 						array[0].SetIcon(GameMenu.icons[8], GameMenu.itemActionFourCommand);
 					}
-					if ((FarmScene.HoverItem.p & 2) != 0)
+					if ((FarmScene.HoverItem.State & 2) != 0)
 					{
 						array[1].SetIcon(GameMenu.icons[7], GameMenu.itemActionTwoCommand);
 					}
-					if ((FarmScene.HoverItem.p & 1) != 0)
+					if ((FarmScene.HoverItem.State & 1) != 0)
 					{
 						array[2].SetIcon(GameMenu.icons[6], GameMenu.itemActionOneCommand);
 					}
-					if ((FarmScene.HoverItem.p & 8) != 0)
+					if ((FarmScene.HoverItem.State & 8) != 0)
 					{
 						array[3].SetIcon(GameMenu.icons[9], GameMenu.itemActionEightCommand);
 					}

@@ -531,7 +531,7 @@ namespace App.Client
 			while (--num >= 0)
 			{
 				ShopItem[] array = (ShopItem[])(object)v.elementAt(num);
-				if (array[0].ShopId == item.ShopId && array[0].g == item.g)
+				if (array[0].ShopId == item.ShopId && array[0].Category == item.Category)
 				{
 					ShopItem[] array2 = new ShopItem[array.Length + 1];
 					ByteCodeHelper.arraycopy_fast((Array)array, 0, (Array)array2, 0, array.Length);
@@ -697,20 +697,20 @@ namespace App.Client
 					ShopItem item;
 					(item = new ShopItem()).qx = 0;
 					item.ShopId = message.b().readInt();
-					item.rc = message.b().readUTF();
-					item.g = (sbyte)message.b().readByte();
-					item.rb = (byte)(sbyte)message.b().readByte();
+					item.Name = message.b().readUTF();
+					item.Category = (sbyte)message.b().readByte();
+					item.Restriction = (byte)(sbyte)message.b().readByte();
 					item.M = message.b().readInt();
 					item.L = message.b().readInt();
 					item.j = message.b().readInt();
 					item.Silver = message.b().readInt();
 					item.Gold = message.b().readInt();
-					item.q = new global::java.lang.StringBuffer().append(message.b().readInt() / 3600).append("h")
+					item.Note = new global::java.lang.StringBuffer().append(message.b().readInt() / 3600).append("h")
 						.toString();
-					item.r = message.b().readInt();
-					item.s = message.b().readUTF();
-					item.v = message.b().readUTF();
-					item.w = message.b().readUTF();
+					item.Level = message.b().readInt();
+					item.Extra = message.b().readUTF();
+					item.ImageUrl = message.b().readUTF();
+					item.IconKey = message.b().readUTF();
 					item.BuildStatusText();
 					vector.addElement((object)item);
 				}
@@ -754,14 +754,14 @@ namespace App.Client
 				(obj2 = new ShopItem()).qx = 0;
 				obj2.ShopId = message.b().readInt();
 				obj2.Key = message.b().readUTF();
-				obj2.rc = message.b().readUTF();
+				obj2.Name = message.b().readUTF();
 				obj2.L = message.b().readInt();
 				obj2.M = message.b().readInt();
 				obj2.j = message.b().readInt();
-				obj2.g = message.b().readInt();
-				obj2.rb = (byte)(sbyte)message.b().readByte();
-				obj2.v = message.b().readUTF();
-				obj2.w = message.b().readUTF();
+				obj2.Category = message.b().readInt();
+				obj2.Restriction = (byte)(sbyte)message.b().readByte();
+				obj2.ImageUrl = message.b().readUTF();
+				obj2.IconKey = message.b().readUTF();
 				obj2.BuildStatusText();
 				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"SHOP_SCREEN"))
 				{
@@ -783,32 +783,32 @@ namespace App.Client
 					(obj4 = new ShopItem()).qx = 0;
 					obj4.ShopId = message.b().readInt();
 					obj4.Key = message.b().readUTF();
-					obj4.rc = message.b().readUTF();
+					obj4.Name = message.b().readUTF();
 					obj4.L = message.b().readInt();
 					obj4.M = message.b().readInt();
 					obj4.j = message.b().readInt();
-					obj4.g = message.b().readInt();
-					obj4.rb = (byte)(sbyte)message.b().readByte();
+					obj4.Category = message.b().readInt();
+					obj4.Restriction = (byte)(sbyte)message.b().readByte();
 					if ((sbyte)message.b().readByte() == 1)
 					{
-						obj4.t = true;
+						obj4.Selected = true;
 					}
 					else
 					{
-						obj4.t = false;
+						obj4.Selected = false;
 					}
-					obj4.q = message.b().readUTF();
-					obj4.v = message.b().readUTF();
-					obj4.w = message.b().readUTF();
+					obj4.Note = message.b().readUTF();
+					obj4.ImageUrl = message.b().readUTF();
+					obj4.IconKey = message.b().readUTF();
 					obj4.BuildStatusText();
 					if (GameMenu.ProfileOpen)
 					{
-						if (obj4.g >= 30 || obj4.g == 1 || obj4.g == 20 || obj4.g == 21 || obj4.g == 22)
+						if (obj4.Category >= 30 || obj4.Category == 1 || obj4.Category == 20 || obj4.Category == 21 || obj4.Category == 22)
 						{
 							continue;
 						}
 					}
-					else if (obj4.g != 1 && obj4.g != 20 && obj4.g != 21 && obj4.g != 22)
+					else if (obj4.Category != 1 && obj4.Category != 20 && obj4.Category != 21 && obj4.Category != 22)
 					{
 						continue;
 					}
@@ -828,15 +828,15 @@ namespace App.Client
 					(item = new ShopItem()).qx = 0;
 					item.ShopId = message.b().readInt();
 					item.Key = message.b().readUTF();
-					item.rc = message.b().readUTF();
+					item.Name = message.b().readUTF();
 					item.L = message.b().readInt();
 					item.M = message.b().readInt();
 					item.j = message.b().readInt();
-					item.g = message.b().readInt();
-					item.w = message.b().readUTF();
-					item.qw = message.b().readBoolean();
+					item.Category = message.b().readInt();
+					item.IconKey = message.b().readUTF();
+					item.ShowOverlay = message.b().readBoolean();
 					item.l = message.b().readInt();
-					item.t = true;
+					item.Selected = true;
 					item.BuildStatusText();
 					vector.addElement((object)item);
 				}
@@ -868,8 +868,8 @@ namespace App.Client
 					ShopItem item;
 					(item = new ShopItem()).qx = 1;
 					item.ShopId = message.b().readInt();
-					item.rc = message.b().readUTF();
-					item.g = message.b().readInt();
+					item.Name = message.b().readUTF();
+					item.Category = message.b().readInt();
 					item.L = message.b().readInt();
 					item.M = message.b().readInt();
 					item.R = message.b().readInt();
@@ -878,12 +878,12 @@ namespace App.Client
 					item.T = message.b().readInt();
 					item.Silver = message.b().readInt();
 					item.Gold = message.b().readInt();
-					item.q = new global::java.lang.StringBuffer().append(message.b().readInt() / 3600).append("h")
+					item.Note = new global::java.lang.StringBuffer().append(message.b().readInt() / 3600).append("h")
 						.toString();
-					item.r = message.b().readInt();
-					item.s = message.b().readUTF();
-					item.v = message.b().readUTF();
-					item.w = message.b().readUTF();
+					item.Level = message.b().readInt();
+					item.Extra = message.b().readUTF();
+					item.ImageUrl = message.b().readUTF();
+					item.IconKey = message.b().readUTF();
 					item.g();
 					item.BuildStatusText();
 					vector.addElement((object)item);
@@ -903,19 +903,19 @@ namespace App.Client
 				ShopItem obj7;
 				(obj7 = new ShopItem()).ShopId = message.b().readInt();
 				obj7.Key = message.b().readUTF();
-				obj7.rc = message.b().readUTF();
-				obj7.g = message.b().readInt();
+				obj7.Name = message.b().readUTF();
+				obj7.Category = message.b().readInt();
 				obj7.L = message.b().readInt();
 				obj7.M = message.b().readInt();
 				obj7.R = message.b().readInt();
 				obj7.Q = message.b().readInt();
 				obj7.S = message.b().readInt();
 				obj7.T = message.b().readInt();
-				obj7.q = message.b().readUTF();
-				obj7.s = message.b().readUTF();
-				obj7.w = message.b().readUTF();
+				obj7.Note = message.b().readUTF();
+				obj7.Extra = message.b().readUTF();
+				obj7.IconKey = message.b().readUTF();
 				obj7.o = message.b().readInt();
-				obj7.p = (byte)(sbyte)message.b().readByte();
+				obj7.State = (byte)(sbyte)message.b().readByte();
 				obj7.g();
 				if (GameState.IsNotSingleMode())
 				{
@@ -932,19 +932,19 @@ namespace App.Client
 					ShopItem obj9;
 					(obj9 = new ShopItem()).ShopId = message.b().readInt();
 					obj9.Key = message.b().readUTF();
-					obj9.rc = message.b().readUTF();
-					obj9.g = message.b().readInt();
+					obj9.Name = message.b().readUTF();
+					obj9.Category = message.b().readInt();
 					obj9.L = message.b().readInt();
 					obj9.M = message.b().readInt();
 					obj9.R = message.b().readInt();
 					obj9.Q = message.b().readInt();
 					obj9.S = message.b().readInt();
 					obj9.T = message.b().readInt();
-					obj9.q = message.b().readUTF();
-					obj9.s = message.b().readUTF();
-					obj9.w = message.b().readUTF();
+					obj9.Note = message.b().readUTF();
+					obj9.Extra = message.b().readUTF();
+					obj9.IconKey = message.b().readUTF();
 					obj9.o = message.b().readInt();
-					obj9.p = (byte)(sbyte)message.b().readByte();
+					obj9.State = (byte)(sbyte)message.b().readByte();
 					obj9.g();
 					vector.addElement((object)obj9);
 					if (obj9.ShopId == HintPopup.selectedId && (object)Actor.y.D != null)
@@ -1432,26 +1432,26 @@ namespace App.Client
 					ShopItem obj10;
 					(obj10 = new ShopItem()).ShopId = message.b().readInt();
 					obj10.Key = message.b().readUTF();
-					obj10.rc = message.b().readUTF();
-					obj10.g = (sbyte)message.b().readByte();
+					obj10.Name = message.b().readUTF();
+					obj10.Category = (sbyte)message.b().readByte();
 					int num5 = (message.b().readBoolean() ? 1 : 0);
 					if (flag && num5 != 0)
 					{
-						obj10.t = true;
+						obj10.Selected = true;
 					}
-					obj10.rb = (byte)(sbyte)message.b().readByte();
+					obj10.Restriction = (byte)(sbyte)message.b().readByte();
 					obj10.R = message.b().readInt();
 					obj10.Q = message.b().readInt();
 					obj10.j = message.b().readInt();
 					obj10.Gold = message.b().readInt();
 					obj10.o = message.b().readInt();
-					obj10.q = new global::java.lang.StringBuffer().append(obj10.o / 3600).append("h")
+					obj10.Note = new global::java.lang.StringBuffer().append(obj10.o / 3600).append("h")
 						.toString();
-					obj10.r = message.b().readInt();
-					obj10.s = message.b().readUTF();
+					obj10.Level = message.b().readInt();
+					obj10.Extra = message.b().readUTF();
 					obj10.BuildStatusText();
-					obj10.v = message.b().readUTF();
-					obj10.w = message.b().readUTF();
+					obj10.ImageUrl = message.b().readUTF();
+					obj10.IconKey = message.b().readUTF();
 					vector.addElement((object)obj10);
 				}
 				ShopScreen.ResetStatics();
@@ -1868,23 +1868,23 @@ namespace App.Client
 					ShopItem item;
 					(item = new ShopItem()).ShopId = message.b().readInt();
 					item.Key = message.b().readUTF();
-					item.rc = message.b().readUTF();
+					item.Name = message.b().readUTF();
 					item.Q = message.b().readInt();
 					item.R = message.b().readInt();
 					item.j = message.b().readInt();
-					item.g = message.b().readInt();
-					item.rb = (byte)(sbyte)message.b().readByte();
+					item.Category = message.b().readInt();
+					item.Restriction = (byte)(sbyte)message.b().readByte();
 					if ((sbyte)message.b().readByte() == 0)
 					{
-						item.t = false;
+						item.Selected = false;
 					}
 					else
 					{
-						item.t = true;
+						item.Selected = true;
 					}
-					item.s = message.b().readUTF();
-					item.v = message.b().readUTF();
-					item.w = message.b().readUTF();
+					item.Extra = message.b().readUTF();
+					item.ImageUrl = message.b().readUTF();
+					item.IconKey = message.b().readUTF();
 					GroupItem(vector, item);
 				}
 				AlertBox.CloseIfPending();
@@ -2667,19 +2667,19 @@ namespace App.Client
 							ShopItem item;
 							(item = new ShopItem()).ShopId = message.b().readInt();
 							item.Key = message.b().readUTF();
-							item.rc = message.b().readUTF();
-							item.g = message.b().readInt();
+							item.Name = message.b().readUTF();
+							item.Category = message.b().readInt();
 							item.L = message.b().readInt();
 							item.M = message.b().readInt();
 							item.R = message.b().readInt();
 							item.Q = message.b().readInt();
 							item.S = message.b().readInt();
 							item.T = message.b().readInt();
-							item.q = message.b().readUTF();
-							item.s = message.b().readUTF();
-							item.w = message.b().readUTF();
+							item.Note = message.b().readUTF();
+							item.Extra = message.b().readUTF();
+							item.IconKey = message.b().readUTF();
 							item.o = message.b().readInt();
-							item.p = (byte)(sbyte)message.b().readByte();
+							item.State = (byte)(sbyte)message.b().readByte();
 							item.g();
 							items.addElement((object)item);
 						}
@@ -2698,16 +2698,16 @@ namespace App.Client
 						{
 							ShopItem item;
 							(item = new ShopItem()).ShopId = message.b().readInt();
-							item.rc = message.b().readUTF();
+							item.Name = message.b().readUTF();
 							string status = message.b().readUTF();
-							item.s = status;
+							item.Extra = status;
 							item.Status = status;
-							item.v = message.b().readUTF();
-							item.i = message.b().readInt();
+							item.ImageUrl = message.b().readUTF();
+							item.Quantity = message.b().readInt();
 							item.Gold = message.b().readInt();
-							item.Description = new global::java.lang.StringBuffer().append(item.rc).append(" (").append(item.i).append(")").toString();
-							item.p = (byte)(sbyte)message.b().readByte();
-							if (item.i > 0)
+							item.Description = new global::java.lang.StringBuffer().append(item.Name).append(" (").append(item.Quantity).append(")").toString();
+							item.State = (byte)(sbyte)message.b().readByte();
+							if (item.Quantity > 0)
 							{
 								items.addElement((object)item);
 							}

@@ -434,7 +434,7 @@ namespace App.Dispatch
 			for (int i = Entities.size() - 1; i >= 0; i--)
 			{
 				IsoTile entity = (IsoTile)Entities.elementAt(i);
-				if (entity.Kind == 2 && ((ShopItem)entity).g == item.g)
+				if (entity.Kind == 2 && ((ShopItem)entity).Category == item.Category)
 				{
 					Entities.setElementAt(item, i);
 					return;
@@ -471,7 +471,7 @@ namespace App.Dispatch
 			for (int i = items.size() - 1; i >= 0; i--)
 			{
 				ShopItem item = (ShopItem)items.elementAt(i);
-				if (item.g == -1)
+				if (item.Category == -1)
 				{
 					int kind = 2;
 					if (item.ShopId == -10002)
@@ -488,8 +488,8 @@ namespace App.Dispatch
 					}
 					Actor.lc();
 					Actor actor;
-					(actor = new Actor(item.ShopId, kind)).o = item.rc;
-					actor.ku = (byte)item.p;
+					(actor = new Actor(item.ShopId, kind)).o = item.Name;
+					actor.ku = (byte)item.State;
 					actor.kt = Util.NextIndex(Actor.kr.Length);
 					if (kind == 3 || kind == 4)
 					{
@@ -1092,7 +1092,7 @@ namespace App.Dispatch
 				for (int i = Entities.size() - 1; i >= 0; i--)
 				{
 					IsoTile entity = (IsoTile)Entities.elementAt(i);
-					if (entity.Kind == 2 && ((ShopItem)entity).g == pendingItem.g)
+					if (entity.Kind == 2 && ((ShopItem)entity).Category == pendingItem.Category)
 					{
 						if (replacedItem != null)
 						{
@@ -1162,7 +1162,7 @@ namespace App.Dispatch
 				if ((entity = (IsoTile)Entities.elementAt(i)).Kind == 2)
 				{
 					ShopItem existing;
-					if ((existing = (ShopItem)entity).g == item.g)
+					if ((existing = (ShopItem)entity).Category == item.Category)
 					{
 						replacedItem = existing;
 						Entities.setElementAt(item, i);

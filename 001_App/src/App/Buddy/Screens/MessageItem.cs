@@ -64,11 +64,11 @@ namespace App.Buddy.Screens
             }
 
             ShopItem item;
-            if ((item = (ShopItem)SelectCommand.Data).t)
+            if ((item = (ShopItem)SelectCommand.Data).Selected)
             {
                 BaseCanvas.o.drawImage(Assets.Images.ox, Width - badgeWidth - (Theme.IconPadding << 1), Theme.IconPadding << 1, 0);
             }
-            else if (item.rb != GameState.CurrentPlayer.Flags && item.rb != -1)
+            else if (item.Restriction != GameState.CurrentPlayer.Flags && item.Restriction != -1)
             {
                 BaseCanvas.o.drawImage(Assets.Images.pb, Width - markerWidth - (Theme.IconPadding << 1), Theme.IconPadding << 1, 0);
             }

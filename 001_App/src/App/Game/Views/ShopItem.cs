@@ -50,6 +50,8 @@ public sealed class ShopItem : global::App.Game.Sprites.IsoTile, vn.me.Callbacks
 
 	public byte State;
 
+	public int L, M, j, R, Q, S, T, o, l, qx;
+
 	private bool imageRequested;
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

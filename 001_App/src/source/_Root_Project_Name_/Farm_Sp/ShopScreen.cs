@@ -291,7 +291,7 @@ namespace App.Buddy.Screens
                             for (index = itemLists[0].size() - 1; index >= 0; index--)
                             {
                                 item = (ShopItem)itemLists[0].elementAt(index);
-                                if (item.g == 4)
+                                if (item.Category == 4)
                                 {
                                     filtered.addElement(item);
                                 }
@@ -303,7 +303,7 @@ namespace App.Buddy.Screens
                             for (index = itemLists[2].size() - 1; index >= 0; index--)
                             {
                                 item = (ShopItem)itemLists[2].elementAt(index);
-                                if ((item.g == 2 || item.g == 3) && ((sbyte)item.rb == 1 || (sbyte)item.rb == -1))
+                                if ((item.Category == 2 || item.Category == 3) && ((sbyte)item.Restriction == 1 || (sbyte)item.Restriction == -1))
                                 {
                                     filtered.addElement(item);
                                 }
@@ -315,7 +315,7 @@ namespace App.Buddy.Screens
                             for (index = itemLists[2].size() - 1; index >= 0; index--)
                             {
                                 item = (ShopItem)itemLists[2].elementAt(index);
-                                if ((item.g == 2 || item.g == 3) && ((sbyte)item.rb == 0 || (sbyte)item.rb == -1))
+                                if ((item.Category == 2 || item.Category == 3) && ((sbyte)item.Restriction == 0 || (sbyte)item.Restriction == -1))
                                 {
                                     filtered.addElement(item);
                                 }
@@ -327,7 +327,7 @@ namespace App.Buddy.Screens
                             for (index = itemLists[1].size() - 1; index >= 0; index--)
                             {
                                 item = (ShopItem)itemLists[1].elementAt(index);
-                                if ((item.g == 7 || item.g == 8 || item.g == 10) && ((sbyte)item.rb == 1 || (sbyte)item.rb == -1))
+                                if ((item.Category == 7 || item.Category == 8 || item.Category == 10) && ((sbyte)item.Restriction == 1 || (sbyte)item.Restriction == -1))
                                 {
                                     filtered.addElement(item);
                                 }
@@ -339,7 +339,7 @@ namespace App.Buddy.Screens
                             for (index = itemLists[1].size() - 1; index >= 0; index--)
                             {
                                 item = (ShopItem)itemLists[1].elementAt(index);
-                                if ((item.g == 7 || item.g == 8 || item.g == 10) && ((sbyte)item.rb == 0 || (sbyte)item.rb == -1))
+                                if ((item.Category == 7 || item.Category == 8 || item.Category == 10) && ((sbyte)item.Restriction == 0 || (sbyte)item.Restriction == -1))
                                 {
                                     filtered.addElement(item);
                                 }
@@ -351,7 +351,7 @@ namespace App.Buddy.Screens
                             for (index = itemLists[0].size() - 1; index >= 0; index--)
                             {
                                 item = (ShopItem)itemLists[0].elementAt(index);
-                                if (item.g == 9)
+                                if (item.Category == 9)
                                 {
                                     filtered.addElement(item);
                                 }
@@ -363,7 +363,7 @@ namespace App.Buddy.Screens
                             for (index = itemLists[0].size() - 1; index >= 0; index--)
                             {
                                 item = (ShopItem)itemLists[0].elementAt(index);
-                                if (item.g != 9 && item.g != 4)
+                                if (item.Category != 9 && item.Category != 4)
                                 {
                                     filtered.addElement(item);
                                 }
@@ -524,8 +524,8 @@ namespace App.Buddy.Screens
                     ShopItem item = (ShopItem)itemLists[0].elementAt(index);
                     if (item.ShopId == i1)
                     {
-                        item.i = i2;
-                        if (item.i <= 0)
+                        item.Quantity = i2;
+                        if (item.Quantity <= 0)
                         {
                             itemLists[0].removeElementAt(index);
                             list.RemoveChild(list.GetChild(index));
@@ -533,7 +533,7 @@ namespace App.Buddy.Screens
                         }
                         else
                         {
-                            item.Description = item.rc + " (" + item.i + ")";
+                            item.Description = item.Name + " (" + item.Quantity + ")";
                         }
 
                         totalText = Util.FormatGrouped(ComputeTotal());
@@ -930,16 +930,16 @@ namespace App.Buddy.Screens
             {
                 texts = new[]
                 {
-                    GameMessageHub.GetText(9) + ": " + item.i,
-                    GameMessageHub.GetText(354) + ": " + item.s
+                    GameMessageHub.GetText(9) + ": " + item.Quantity,
+                    GameMessageHub.GetText(354) + ": " + item.Extra
                 };
-                if (item.K == null)
+                if (item.Preview == null)
                 {
-                    MenuHandler.Instance.OpenDialog(item.v, item.rc, texts, null, null, null, true);
+                    MenuHandler.Instance.OpenDialog(item.ImageUrl, item.Name, texts, null, null, null, true);
                 }
                 else
                 {
-                    MenuHandler.Instance.OpenImageDialog(item.K, item.rc, texts, null, null, null, true);
+                    MenuHandler.Instance.OpenImageDialog(item.Preview, item.Name, texts, null, null, null, true);
                 }
 
                 return;
@@ -966,11 +966,11 @@ namespace App.Buddy.Screens
             if (shopType == 1)
             {
                 line = GameMessageHub.GetText(352) + ": " + GameMessageHub.GetText(212) + "-" + GameMessageHub.GetText(213);
-                if ((sbyte)selectedItem.rb == 1)
+                if ((sbyte)selectedItem.Restriction == 1)
                 {
                     line = GameMessageHub.GetText(352) + ": " + GameMessageHub.GetText(212);
                 }
-                else if ((sbyte)selectedItem.rb == 0)
+                else if ((sbyte)selectedItem.Restriction == 0)
                 {
                     line = GameMessageHub.GetText(352) + ": " + GameMessageHub.GetText(213);
                 }
@@ -978,24 +978,24 @@ namespace App.Buddy.Screens
                 lines.addElement(line);
             }
 
-            if (selectedItem.g == 1)
+            if (selectedItem.Category == 1)
             {
-                lines.addElement(GameMessageHub.GetText(567) + ": " + selectedItem.r + "hp");
+                lines.addElement(GameMessageHub.GetText(567) + ": " + selectedItem.Level + "hp");
             }
             else
             {
-                lines.addElement(GameMessageHub.GetText(57) + ": " + selectedItem.r);
+                lines.addElement(GameMessageHub.GetText(57) + ": " + selectedItem.Level);
             }
 
-            lines.addElement(GameMessageHub.GetText(353) + ": " + selectedItem.q);
-            if ((sbyte)selectedItem.rb >= 0 && (sbyte)selectedItem.rb != (sbyte)GameState.CurrentPlayer.Flags)
+            lines.addElement(GameMessageHub.GetText(353) + ": " + selectedItem.Note);
+            if ((sbyte)selectedItem.Restriction >= 0 && (sbyte)selectedItem.Restriction != (sbyte)GameState.CurrentPlayer.Flags)
             {
                 lines.addElement(GameMessageHub.GetText(265));
             }
 
-            if (item.s != null && item.s.Length > 0)
+            if (item.Extra != null && item.Extra.Length > 0)
             {
-                lines.addElement(GameMessageHub.GetText(354) + ": " + item.s);
+                lines.addElement(GameMessageHub.GetText(354) + ": " + item.Extra);
             }
 
             int count = lines.size();
@@ -1009,7 +1009,7 @@ namespace App.Buddy.Screens
 
                 if (shopType == 1)
                 {
-                    int gender = (sbyte)item.rb;
+                    int gender = (sbyte)item.Restriction;
                     int mode;
                     switch (selectedIndex)
                     {
@@ -1026,11 +1026,11 @@ namespace App.Buddy.Screens
                             break;
                     }
 
-                    MenuHandler.Instance.OpenMenuWithList(selectedItems, (byte)mode, item.rc, texts, null, new MenuCommand(62, GameMessageHub.GetText(28), this), null);
+                    MenuHandler.Instance.OpenMenuWithList(selectedItems, (byte)mode, item.Name, texts, null, new MenuCommand(62, GameMessageHub.GetText(28), this), null);
                     return;
                 }
 
-                MenuHandler.Instance.OpenDialog(item.v, item.rc, texts, null, new MenuCommand(62, GameMessageHub.GetText(28), this), null, false);
+                MenuHandler.Instance.OpenDialog(item.ImageUrl, item.Name, texts, null, new MenuCommand(62, GameMessageHub.GetText(28), this), null, false);
             }
         }
 
@@ -1117,7 +1117,7 @@ namespace App.Buddy.Screens
                         return;
                     }
 
-                    if ((sbyte)selectedItem.rb != -1 && (sbyte)selectedItem.rb != (sbyte)GameState.CurrentPlayer.Flags)
+                    if ((sbyte)selectedItem.Restriction != -1 && (sbyte)selectedItem.Restriction != (sbyte)GameState.CurrentPlayer.Flags)
                     {
                         Alerts.ShowCommandDefault(GameMessageHub.GetText(215));
                         return;
@@ -1132,7 +1132,7 @@ namespace App.Buddy.Screens
                 case 62:
                     if (selectedItem != null)
                     {
-                        if ((sbyte)selectedItem.rb != -1 && (sbyte)selectedItem.rb != (sbyte)GameState.CurrentPlayer.Flags)
+                        if ((sbyte)selectedItem.Restriction != -1 && (sbyte)selectedItem.Restriction != (sbyte)GameState.CurrentPlayer.Flags)
                         {
                             Alerts.ShowCommandDefault(GameMessageHub.GetText(215));
                             return;
@@ -1161,63 +1161,63 @@ namespace App.Buddy.Screens
                 if (filterTab0 == null)
                 {
                     filterTab0 = new ShopItem();
-                    filterTab0.K = ImageLoader.a(91);
-                    filterTab0.rc = GameMessageHub.GetText(221);
-                    filterTab0.rb = unchecked((byte)(-1));
+                    filterTab0.Preview = ImageLoader.a(91);
+                    filterTab0.Name = GameMessageHub.GetText(221);
+                    filterTab0.Restriction = unchecked((byte)(-1));
                     filterTab0.BuildStatusText();
                 }
 
                 if (filterTab1 == null)
                 {
                     filterTab1 = new ShopItem();
-                    filterTab1.K = ImageLoader.a(57);
-                    filterTab1.rc = GameMessageHub.GetText(259);
-                    filterTab1.rb = unchecked((byte)(-1));
+                    filterTab1.Preview = ImageLoader.a(57);
+                    filterTab1.Name = GameMessageHub.GetText(259);
+                    filterTab1.Restriction = unchecked((byte)(-1));
                     filterTab1.BuildStatusText();
                 }
 
                 if (filterTab2 == null)
                 {
                     filterTab2 = new ShopItem();
-                    filterTab2.K = ImageLoader.a(58);
-                    filterTab2.rc = GameMessageHub.GetText(260);
-                    filterTab2.rb = unchecked((byte)(-1));
+                    filterTab2.Preview = ImageLoader.a(58);
+                    filterTab2.Name = GameMessageHub.GetText(260);
+                    filterTab2.Restriction = unchecked((byte)(-1));
                     filterTab2.BuildStatusText();
                 }
 
                 if (filterTab3 == null)
                 {
                     filterTab3 = new ShopItem();
-                    filterTab3.K = ImageLoader.a(55);
-                    filterTab3.rc = GameMessageHub.GetText(261);
-                    filterTab3.rb = unchecked((byte)(-1));
+                    filterTab3.Preview = ImageLoader.a(55);
+                    filterTab3.Name = GameMessageHub.GetText(261);
+                    filterTab3.Restriction = unchecked((byte)(-1));
                     filterTab3.BuildStatusText();
                 }
 
                 if (filterTab4 == null)
                 {
                     filterTab4 = new ShopItem();
-                    filterTab4.K = ImageLoader.a(56);
-                    filterTab4.rc = GameMessageHub.GetText(262);
-                    filterTab4.rb = unchecked((byte)(-1));
+                    filterTab4.Preview = ImageLoader.a(56);
+                    filterTab4.Name = GameMessageHub.GetText(262);
+                    filterTab4.Restriction = unchecked((byte)(-1));
                     filterTab4.BuildStatusText();
                 }
 
                 if (filterTab5 == null)
                 {
                     filterTab5 = new ShopItem();
-                    filterTab5.K = ImageLoader.a(59);
-                    filterTab5.rc = GameMessageHub.GetText(263);
-                    filterTab5.rb = unchecked((byte)(-1));
+                    filterTab5.Preview = ImageLoader.a(59);
+                    filterTab5.Name = GameMessageHub.GetText(263);
+                    filterTab5.Restriction = unchecked((byte)(-1));
                     filterTab5.BuildStatusText();
                 }
 
                 if (filterTab6 == null)
                 {
                     filterTab6 = new ShopItem();
-                    filterTab6.K = ImageLoader.a(89);
-                    filterTab6.rc = GameMessageHub.GetText(264);
-                    filterTab6.rb = unchecked((byte)(-1));
+                    filterTab6.Preview = ImageLoader.a(89);
+                    filterTab6.Name = GameMessageHub.GetText(264);
+                    filterTab6.Restriction = unchecked((byte)(-1));
                     filterTab6.BuildStatusText();
                 }
 
@@ -1279,20 +1279,20 @@ namespace App.Buddy.Screens
                 StatusText = "Nhà kho";
                 ShopItem crops = new ShopItem();
                 crops.ShopId = -1;
-                crops.rc = "Trồng trọt";
-                crops.K = icon;
+                crops.Name = "Trồng trọt";
+                crops.Preview = icon;
                 crops.BuildStatusText();
                 ShopItem livestock = new ShopItem();
-                livestock.rc = "Chăn nuôi";
-                livestock.K = icon;
+                livestock.Name = "Chăn nuôi";
+                livestock.Preview = icon;
                 livestock.BuildStatusText();
                 ShopItem fashion = new ShopItem();
-                fashion.rc = "Thời trang";
-                fashion.K = icon;
+                fashion.Name = "Thời trang";
+                fashion.Preview = icon;
                 fashion.BuildStatusText();
                 ShopItem goods = new ShopItem();
-                goods.rc = "Vật phẩm";
-                goods.K = icon;
+                goods.Name = "Vật phẩm";
+                goods.Preview = icon;
                 goods.BuildStatusText();
                 entries.addElement(crops);
                 entries.addElement(livestock);
@@ -1746,7 +1746,7 @@ namespace App.Buddy.Screens
                         return;
                     }
 
-                    Alerts.OpenDialog(GameMessageHub.GetText(569) + " " + selectedItem.rc, new MenuCommand(70, "Ok", this), MenuCommand.CancelInstance, 1);
+                    Alerts.OpenDialog(GameMessageHub.GetText(569) + " " + selectedItem.Name, new MenuCommand(70, "Ok", this), MenuCommand.CancelInstance, 1);
                     inputField = ((SelectionPanel)GameScreen.ActivePopup).Input;
                     return;
                 case 63:
@@ -1755,7 +1755,7 @@ namespace App.Buddy.Screens
                         return;
                     }
 
-                    Alerts.OpenDialog(GameMessageHub.GetText(570) + " " + selectedItem.rc, new MenuCommand(71, GameMessageHub.GetText(59), this), MenuCommand.CancelInstance, 1);
+                    Alerts.OpenDialog(GameMessageHub.GetText(570) + " " + selectedItem.Name, new MenuCommand(71, GameMessageHub.GetText(59), this), MenuCommand.CancelInstance, 1);
                     inputField = ((SelectionPanel)GameScreen.ActivePopup).Input;
                     return;
                 case 64:
@@ -1764,7 +1764,7 @@ namespace App.Buddy.Screens
                         return;
                     }
 
-                    Alerts.OpenDialog(GameMessageHub.GetText(571) + " " + selectedItem.rc, new MenuCommand(72, GameMessageHub.GetText(59), this), MenuCommand.CancelInstance, 1);
+                    Alerts.OpenDialog(GameMessageHub.GetText(571) + " " + selectedItem.Name, new MenuCommand(72, GameMessageHub.GetText(59), this), MenuCommand.CancelInstance, 1);
                     inputField = ((SelectionPanel)GameScreen.ActivePopup).Input;
                     return;
                 case 65:
@@ -1774,7 +1774,7 @@ namespace App.Buddy.Screens
                         return;
                     }
 
-                    Alerts.OpenDialog(GameMessageHub.GetText(32) + " " + selectedItem.rc, new MenuCommand(66, GameMessageHub.GetText(59), this), MenuCommand.CancelInstance, 1);
+                    Alerts.OpenDialog(GameMessageHub.GetText(32) + " " + selectedItem.Name, new MenuCommand(66, GameMessageHub.GetText(59), this), MenuCommand.CancelInstance, 1);
                     inputField = ((SelectionPanel)GameScreen.ActivePopup).Input;
                     return;
                 case 66:
@@ -1787,7 +1787,7 @@ namespace App.Buddy.Screens
                     try
                     {
                         amount = Integer.parseInt(inputField.GetText());
-                        if (amount > selectedItem.i)
+                        if (amount > selectedItem.Quantity)
                         {
                             Alerts.ShowCommandDefault(GameMessageHub.GetText(572));
                             return;
@@ -1882,7 +1882,7 @@ namespace App.Buddy.Screens
             for (int index = list.GetChildCount() - 1; index >= 0; index--)
             {
                 ShopItem item = (ShopItem)((ListRow)list.GetChild(index)).content;
-                if (item.t && item.Gold > 0)
+                if (item.Selected && item.Gold > 0)
                 {
                     changed.addElement(item);
                 }
@@ -1944,7 +1944,7 @@ namespace App.Buddy.Screens
                     for (int index = 0; index < count; index++)
                     {
                         ShopItem item = (ShopItem)currentItems.elementAt(index);
-                        total += item.i * item.Gold;
+                        total += item.Quantity * item.Gold;
                     }
 
                     break;
@@ -1961,7 +1961,7 @@ namespace App.Buddy.Screens
                 try
                 {
                     int amount = Integer.parseInt(inputField.GetText());
-                    if (amount <= selectedItem.i && amount > 0)
+                    if (amount <= selectedItem.Quantity && amount > 0)
                     {
                         GameClient.SendUpgradeRequest(selectedItem.ShopId, amount);
                         Alerts.ShowNotice();
@@ -1982,27 +1982,27 @@ namespace App.Buddy.Screens
             if (selectedItem != null)
             {
                 Vector options = new Vector();
-                if ((selectedItem.p & 1) != 0)
+                if ((selectedItem.State & 1) != 0)
                 {
                     options.addElement(new MenuCommand(65, GameMessageHub.GetText(32), this));
                 }
 
-                if ((selectedItem.p & 2) != 0)
+                if ((selectedItem.State & 2) != 0)
                 {
                     options.addElement(new MenuCommand(67, GameMessageHub.GetText(33), this));
                 }
 
-                if ((selectedItem.p & 16) != 0)
+                if ((selectedItem.State & 16) != 0)
                 {
                     options.addElement(new MenuCommand(62, GameMessageHub.GetText(569), this));
                 }
 
-                if ((selectedItem.p & 4) != 0)
+                if ((selectedItem.State & 4) != 0)
                 {
                     options.addElement(new MenuCommand(63, GameMessageHub.GetText(570), this));
                 }
 
-                if ((selectedItem.p & 8) != 0)
+                if ((selectedItem.State & 8) != 0)
                 {
                     options.addElement(new MenuCommand(64, GameMessageHub.GetText(571), this));
                 }
@@ -2092,7 +2092,7 @@ namespace App.Buddy.Screens
                                         return;
                                     }
 
-                                    if ((sbyte)selectedItem.rb != -1 && (sbyte)selectedItem.rb != (sbyte)GameState.CurrentPlayer.Flags)
+                                    if ((sbyte)selectedItem.Restriction != -1 && (sbyte)selectedItem.Restriction != (sbyte)GameState.CurrentPlayer.Flags)
                                     {
                                         Alerts.ShowCommandDefault(GameMessageHub.GetText(215));
                                         return;
@@ -2107,7 +2107,7 @@ namespace App.Buddy.Screens
                                 case 62:
                                     if (selectedItem != null)
                                     {
-                                        if ((sbyte)selectedItem.rb != -1 && (sbyte)selectedItem.rb != (sbyte)GameState.CurrentPlayer.Flags)
+                                        if ((sbyte)selectedItem.Restriction != -1 && (sbyte)selectedItem.Restriction != (sbyte)GameState.CurrentPlayer.Flags)
                                         {
                                             Alerts.ShowCommandDefault(GameMessageHub.GetText(215));
                                             return;
@@ -2136,7 +2136,7 @@ namespace App.Buddy.Screens
                                     }
 
                                     options = new Vector();
-                                    if (selectedItem.t)
+                                    if (selectedItem.Selected)
                                     {
                                         options.addElement(new MenuCommand(67, GameMessageHub.GetText(281), this));
                                     }
@@ -2157,7 +2157,7 @@ namespace App.Buddy.Screens
                                     {
                                         for (number = list.GetChildCount() - 1; number >= 0; number--)
                                         {
-                                            if (((ShopItem)((ListRow)list.GetChild(number)).content).t)
+                                            if (((ShopItem)((ListRow)list.GetChild(number)).content).Selected)
                                             {
                                                 hasChanges = true;
                                                 break;
@@ -2181,7 +2181,7 @@ namespace App.Buddy.Screens
                                         return;
                                     }
 
-                                    Alerts.OpenDialog(GameMessageHub.GetText(538) + ": " + selectedItem.rc, new MenuCommand(66, GameMessageHub.GetText(59), this), MenuCommand.CancelInstance, 1);
+                                    Alerts.OpenDialog(GameMessageHub.GetText(538) + ": " + selectedItem.Name, new MenuCommand(66, GameMessageHub.GetText(59), this), MenuCommand.CancelInstance, 1);
                                     inputField = ((SelectionPanel)GameScreen.ActivePopup).Input;
                                     return;
                                 case 66:
@@ -2198,7 +2198,7 @@ namespace App.Buddy.Screens
                                         {
                                             selectedItem.Gold = number;
                                             selectedItem.Status = GameMessageHub.GetText(538) + ": " + Util.FormatGrouped(number) + " " + GameMessageHub.GetText(84);
-                                            selectedItem.t = true;
+                                            selectedItem.Selected = true;
                                             ((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
                                         }
                                     }
@@ -2213,7 +2213,7 @@ namespace App.Buddy.Screens
                                         return;
                                     }
 
-                                    selectedItem.t = !selectedItem.t;
+                                    selectedItem.Selected = !selectedItem.Selected;
                                     return;
                                 case 68:
                                     SubmitPriceChanges();
@@ -2280,7 +2280,7 @@ namespace App.Buddy.Screens
                                         return;
                                     }
 
-                                    if (selectedItem.g != 1 && selectedItem.g != 20 && selectedItem.g != 21 && selectedItem.g != 22)
+                                    if (selectedItem.Category != 1 && selectedItem.Category != 20 && selectedItem.Category != 21 && selectedItem.Category != 22)
                                     {
                                         selectedItems.removeAllElements();
                                         selectedItems.addElement(selectedItem);
@@ -2361,7 +2361,7 @@ namespace App.Buddy.Screens
                                         return;
                                     }
 
-                                    if ((sbyte)selectedItem.rb != -1 && (sbyte)selectedItem.rb != (sbyte)GameState.CurrentPlayer.Flags)
+                                    if ((sbyte)selectedItem.Restriction != -1 && (sbyte)selectedItem.Restriction != (sbyte)GameState.CurrentPlayer.Flags)
                                     {
                                         Alerts.ShowCommandDefault(GameMessageHub.GetText(215));
                                         return;
@@ -2379,7 +2379,7 @@ namespace App.Buddy.Screens
                                         return;
                                     }
 
-                                    if ((sbyte)selectedItem.rb != -1 && (sbyte)selectedItem.rb != (sbyte)GameState.CurrentPlayer.Flags)
+                                    if ((sbyte)selectedItem.Restriction != -1 && (sbyte)selectedItem.Restriction != (sbyte)GameState.CurrentPlayer.Flags)
                                     {
                                         Alerts.ShowCommandDefault(GameMessageHub.GetText(215));
                                         return;
@@ -2527,7 +2527,7 @@ namespace App.Buddy.Screens
                                     if (currentTab == 2)
                                     {
                                         HomeScreen.AddOrToggleItem(Actor.y.r, selectedItem, true);
-                                        if (selectedItem.t)
+                                        if (selectedItem.Selected)
                                         {
                                             list.c(true).SelectCommand.Label = GameMessageHub.GetText(254);
                                             return;

@@ -149,7 +149,7 @@ namespace App.Battle
 					break;
 				}
 				ShopItem item = (ShopItem)holder.r.elementAt(index);
-				if (item.g != 5)
+				if (item.Category != 5)
 				{
 					continue;
 				}

@@ -180,7 +180,7 @@ namespace App.Buddy.Screens
 					{
 						ShopItem item = (ShopItem) this.items.elementAt(index);
 						MenuCommand selectCommand;
-						if (item.t)
+						if (item.Selected)
 						{
 							selectCommand = new MenuCommand(1, GameMessageHub.GetText(254), this);
 						}
@@ -416,7 +416,7 @@ namespace App.Buddy.Screens
 						{
 							cell = (BoardCell) this.list.GetChild(index);
 							ShopItem item = (ShopItem) cell.SelectCommand.Data;
-							((ScrollingLabel) cell).SetImage(Assets.a(item.v, false));
+							((ScrollingLabel) cell).SetImage(Assets.a(item.ImageUrl, false));
 						}
 						break;
 				}
@@ -587,7 +587,7 @@ namespace App.Buddy.Screens
 							return;
 						}
 						ShopItem item = (ShopItem) cell.SelectCommand.Data;
-						if ((sbyte) item.rb != (sbyte) GameState.CurrentPlayer.Flags && (sbyte) item.rb != -1)
+						if ((sbyte) item.Restriction != (sbyte) GameState.CurrentPlayer.Flags && (sbyte) item.Restriction != -1)
 						{
 							AlertBox.ShowCommand(GameMessageHub.GetText(215), true);
 							return;
@@ -595,7 +595,7 @@ namespace App.Buddy.Screens
 						HomeScreen.AddOrToggleItem(this.selectedItems, item, true);
 						if ((sbyte) this.Mode == 1)
 						{
-							if (item.t)
+							if (item.Selected)
 							{
 								cell.SelectCommand.Label = GameMessageHub.GetText(254);
 							}

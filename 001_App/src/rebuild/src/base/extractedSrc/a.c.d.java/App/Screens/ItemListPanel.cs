@@ -108,7 +108,7 @@ namespace App.Screens
 								Assets.ot
 							}, array.Length);
 							k = l;
-							string text = array[0].v;
+							string text = array[0].ImageUrl;
 							if (text != null)
 							{
 								ConnectionManager.Connect();
