@@ -70,7 +70,7 @@ namespace App.Client
 			PageThumbnail thumbnail = this;
 			this.PageType = 0;
 			this.Scale = 1;
-			this.n = "";
+			this.Name = "";
 			this.PageType = (byte)num;
 			switch (this.PageType)
 			{
@@ -109,7 +109,7 @@ namespace App.Client
 					break;
 				default:
 					{
-						string m = thumbnail.m;
+						string m = thumbnail.Note;
 						PageThumbnail owner = thumbnail;
 
 						if (m != null && global::java.lang.String.instancehelper_length(m) != 0)
@@ -147,14 +147,14 @@ namespace App.Client
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void BuildStatusText()
 		{
-			if (this.o > 0)
+			if (this.Price > 0)
 			{
-				this.statusText = new global::java.lang.StringBuilder().append(global::App.Game.Farm.Messages.GameMessageHub.GetText(0)).append(": ").append(global::App.Dispatch.Util.FormatGrouped((long)this.o)).append(" ").append(global::App.Game.Farm.Messages.GameMessageHub.GetText(84)).toString();
+				this.statusText = new global::java.lang.StringBuilder().append(global::App.Game.Farm.Messages.GameMessageHub.GetText(0)).append(": ").append(global::App.Dispatch.Util.FormatGrouped((long)this.Price)).append(" ").append(global::App.Game.Farm.Messages.GameMessageHub.GetText(84)).toString();
 			}
 
 			if (this.p > 0)
 			{
-				if (this.o > 0)
+				if (this.Price > 0)
 				{
 					this.statusText = new global::java.lang.StringBuilder().append(this.statusText).append(" (").append(global::App.Dispatch.Util.FormatGrouped((long)this.p)).append(" ").append(global::App.Game.Farm.Messages.GameMessageHub.GetText(251)).append(")").toString();
 					return;
@@ -199,7 +199,7 @@ namespace App.Client
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public game.platform.IImage GetThumbnail()
 		{
-			if (this.ImageId > 0 && this.r > global::App.Dialogs.GameState.CurrentPlayer.Index)
+			if (this.ImageId > 0 && this.Level > global::App.Dialogs.GameState.CurrentPlayer.Index)
 			{
 				return global::App.Dispatch.Assets.Images.pb;
 			}
@@ -226,7 +226,7 @@ namespace App.Client
 			}
 			else
 			{
-				return this.n;
+				return this.Name;
 			}
 		}
 
@@ -237,7 +237,7 @@ namespace App.Client
 				return this.statusText;
 			}
 
-			return this.u;
+			return this.Info;
 		}
 
 		public string GetDescription()

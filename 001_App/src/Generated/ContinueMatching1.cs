@@ -601,22 +601,22 @@ namespace App.Client
 			if ((sbyte)GameState.State == 28)
 			{
 				(panel = new ImagePanel()).ImageId = -1;
-				panel.n = GameMessageHub.GetText(135);
+				panel.Name = GameMessageHub.GetText(135);
 				panel.LoadMode = 0;
-				panel.A = Assets.Images.pq;
+				panel.Image = Assets.Images.pq;
 				vector.addElement((object)panel);
 				vector2.addElement((object)global::java.lang.Integer.valueOf(-1));
 				(panel2 = new ImagePanel()).ImageId = -2;
-				panel2.n = GameMessageHub.GetText(136);
+				panel2.Name = GameMessageHub.GetText(136);
 				panel2.LoadMode = 0;
-				panel2.A = Assets.Images.pp;
+				panel2.Image = Assets.Images.pp;
 				vector.addElement((object)panel2);
 				vector2.addElement((object)global::java.lang.Integer.valueOf(-1));
 			}
 			for (int i = 0; i < num; i++)
 			{
 				(panel2 = new ImagePanel()).ImageId = message.b().readInt();
-				panel2.n = message.b().readUTF();
+				panel2.Name = message.b().readUTF();
 				panel2.LoadMode = (sbyte)message.b().readByte();
 				int num2;
 				if ((num2 = message.b().readInt()) > 0)
@@ -661,12 +661,12 @@ namespace App.Client
 			for (int i = 0; i < num2; i++)
 			{
 				PageThumbnail thumbnail;
-				(thumbnail = new PageThumbnail(0)).l = message.b().readInt();
-				thumbnail.n = message.b().readUTF();
-				thumbnail.s = message.b().readInt();
+				(thumbnail = new PageThumbnail(0)).ImageId = message.b().readInt();
+				thumbnail.Name = message.b().readUTF();
+				thumbnail.Amount = message.b().readInt();
 				thumbnail.t = message.b().readInt();
-				thumbnail.q = 0;
-				thumbnail.u = new global::java.lang.StringBuffer().append(GameMessageHub.GetText(9)).append(": ").append(thumbnail.s)
+				thumbnail.LoadMode = 0;
+				thumbnail.Info = new global::java.lang.StringBuffer().append(GameMessageHub.GetText(9)).append(": ").append(thumbnail.Amount)
 					.toString();
 				ShopScreen.itemLists[0].addElement((object)thumbnail);
 			}
@@ -2324,10 +2324,10 @@ namespace App.Client
 						}
 						ImagePanel panel;
 						(panel = new ImagePanel()).ImageId = message.b().readInt();
-						panel.n = message.b().readUTF();
+						panel.Name = message.b().readUTF();
 						panel.LoadMode = message.b().readInt();
 						int amount = message.b().readInt();
-						AlertBox.Show(new global::java.lang.StringBuffer().append(GameMessageHub.GetText(28)).append(" ").append(amount).append(" ").append(panel.n).append(" ").append(GameMessageHub.GetText(104)).toString());
+						AlertBox.Show(new global::java.lang.StringBuffer().append(GameMessageHub.GetText(28)).append(" ").append(amount).append(" ").append(panel.Name).append(" ").append(GameMessageHub.GetText(104)).toString());
 						panel.RefreshImage();
 						if ((sbyte)GameState.State != 27)
 						{
@@ -2378,14 +2378,14 @@ namespace App.Client
 						for (int i = 0; i < count; i++)
 						{
 							PageThumbnail page;
-							(page = new PageThumbnail(0)).l = message.b().readInt();
-							page.n = message.b().readUTF();
-							page.o = message.b().readInt();
+							(page = new PageThumbnail(0)).ImageId = message.b().readInt();
+							page.Name = message.b().readUTF();
+							page.Price = message.b().readInt();
 							page.p = message.b().readInt();
 							page.BuildStatusText();
-							page.q = (sbyte)message.b().readByte();
-							page.r = message.b().readInt();
-							page.v = (byte)(sbyte)message.b().readByte();
+							page.LoadMode = (sbyte)message.b().readByte();
+							page.Level = message.b().readInt();
+							page.Kind = (byte)(sbyte)message.b().readByte();
 							page.Index = message.b().readInt();
 							page.Quality = (byte)(sbyte)message.b().readByte();
 							page.t = message.b().readInt();
@@ -2415,14 +2415,14 @@ namespace App.Client
 						for (int i = 0; i < count; i++)
 						{
 							PageThumbnail page;
-							(page = new PageThumbnail(1)).l = message.b().readInt();
-							page.n = message.b().readUTF();
-							page.o = message.b().readInt();
+							(page = new PageThumbnail(1)).ImageId = message.b().readInt();
+							page.Name = message.b().readUTF();
+							page.Price = message.b().readInt();
 							page.p = message.b().readInt();
 							page.BuildStatusText();
-							page.q = (sbyte)message.b().readByte();
-							page.r = message.b().readInt();
-							page.v = (byte)(sbyte)message.b().readByte();
+							page.LoadMode = (sbyte)message.b().readByte();
+							page.Level = message.b().readInt();
+							page.Kind = (byte)(sbyte)message.b().readByte();
 							page.Index = message.b().readInt();
 							page.Quality = (byte)(sbyte)message.b().readByte();
 							page.t = message.b().readInt();
@@ -2452,15 +2452,15 @@ namespace App.Client
 						for (int i = 0; i < count; i++)
 						{
 							PageThumbnail page;
-							(page = new PageThumbnail(2)).l = message.b().readInt();
-							page.n = message.b().readUTF();
-							page.o = message.b().readInt();
+							(page = new PageThumbnail(2)).ImageId = message.b().readInt();
+							page.Name = message.b().readUTF();
+							page.Price = message.b().readInt();
 							page.p = message.b().readInt();
 							page.BuildStatusText();
-							page.q = (sbyte)message.b().readByte();
-							page.r = message.b().readInt();
-							page.v = (byte)(sbyte)message.b().readByte();
-							page.u = message.b().readUTF();
+							page.LoadMode = (sbyte)message.b().readByte();
+							page.Level = message.b().readInt();
+							page.Kind = (byte)(sbyte)message.b().readByte();
+							page.Info = message.b().readUTF();
 							pages.addElement((object)page);
 						}
 						((GameScreen)(object)vn.me.core.BaseCanvas.l).CloseActivePopup();

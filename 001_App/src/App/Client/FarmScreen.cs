@@ -797,8 +797,8 @@ namespace App.Client
             this.ActiveMode = 9;
             base.MiddleCommand = this.actCommand;
             base.RightCommand = this.cancelCommand;
-            this.cursorImages[this.ActiveMode] = this.ToolStateRef.A;
-            this.pressedCursorImages[this.ActiveMode] = this.ToolStateRef.A;
+            this.cursorImages[this.ActiveMode] = this.ToolStateRef.Image;
+            this.pressedCursorImages[this.ActiveMode] = this.ToolStateRef.Image;
         }
 
         public override void Update()

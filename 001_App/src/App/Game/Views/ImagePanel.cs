@@ -24,6 +24,8 @@ public class ImagePanel : global::App.Screens.ImageHolder
 
 	public byte Kind;
 
+	public int p, t;
+
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public ImagePanel()
 		: base(null)

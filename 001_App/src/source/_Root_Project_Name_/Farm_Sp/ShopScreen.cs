@@ -455,9 +455,9 @@ namespace App.Buddy.Screens
                     ImagePanel item = (ImagePanel)itemLists[listIndex].elementAt(index);
                     if (item.ImageId == i2)
                     {
-                        item.s -= i3;
-                        item.u = GameMessageHub.GetText(9) + ": " + item.s;
-                        if (item.s <= 0)
+                        item.Amount -= i3;
+                        item.Info = GameMessageHub.GetText(9) + ": " + item.Amount;
+                        if (item.Amount <= 0)
                         {
                             itemLists[listIndex].removeElement(item);
                         }
@@ -575,12 +575,12 @@ namespace App.Buddy.Screens
         {
             Vector lines = new Vector();
             string line;
-            if (page.o > 0 || page.p > 0)
+            if (page.Price > 0 || page.p > 0)
             {
                 line = GameMessageHub.GetText(0) + ": ";
-                if (page.o > 0)
+                if (page.Price > 0)
                 {
-                    line = line + page.o + " " + GameMessageHub.GetText(84);
+                    line = line + page.Price + " " + GameMessageHub.GetText(84);
                     if (page.p > 0)
                     {
                         line = line + ", " + page.p + " " + GameMessageHub.GetText(251);
@@ -642,27 +642,27 @@ namespace App.Buddy.Screens
                     lines.addElement(line);
                     line = GameMessageHub.GetText(8) + ": " + Util.FormatGrouped(page.t * page.Index);
                     lines.addElement(line);
-                    if (page.u != null && !page.u.Equals(""))
+                    if (page.Info != null && !page.Info.Equals(""))
                     {
-                        lines.addElement(GameMessageHub.GetText(354) + ": " + page.u);
+                        lines.addElement(GameMessageHub.GetText(354) + ": " + page.Info);
                     }
 
-                    if (page.r > GameState.CurrentPlayer.Index)
+                    if (page.Level > GameState.CurrentPlayer.Index)
                     {
-                        line = GameMessageHub.GetText(145) + page.r;
+                        line = GameMessageHub.GetText(145) + page.Level;
                         lines.addElement(line);
                     }
 
                     break;
                 case 2:
-                    if (page.u != null && !page.u.Equals(""))
+                    if (page.Info != null && !page.Info.Equals(""))
                     {
-                        lines.addElement(GameMessageHub.GetText(354) + ": " + page.u);
+                        lines.addElement(GameMessageHub.GetText(354) + ": " + page.Info);
                     }
 
-                    if (page.r > GameState.CurrentPlayer.Index)
+                    if (page.Level > GameState.CurrentPlayer.Index)
                     {
-                        lines.addElement(GameMessageHub.GetText(145) + page.r);
+                        lines.addElement(GameMessageHub.GetText(145) + page.Level);
                     }
 
                     break;
@@ -677,7 +677,7 @@ namespace App.Buddy.Screens
                     texts[index] = (string)lines.elementAt(index);
                 }
 
-                MenuHandler.Instance.OpenImageDialog(page.A, page.n, texts, null, new MenuCommand(3, GameMessageHub.GetText(28), this), null, false);
+                MenuHandler.Instance.OpenImageDialog(page.Image, page.Name, texts, null, new MenuCommand(3, GameMessageHub.GetText(28), this), null, false);
             }
         }
 
@@ -685,10 +685,10 @@ namespace App.Buddy.Screens
         {
             string[] texts =
             {
-                GameMessageHub.GetText(9) + ": " + panel.s,
+                GameMessageHub.GetText(9) + ": " + panel.Amount,
                 GameMessageHub.GetText(7) + ": " + panel.t + " " + GameMessageHub.GetText(84)
             };
-            MenuHandler.Instance.OpenImageDialog(panel.A, panel.n, texts, null, sellCommand, null, false);
+            MenuHandler.Instance.OpenImageDialog(panel.Image, panel.Name, texts, null, sellCommand, null, false);
         }
 
         private void ShowEntryInfo(ImageItem entry)
@@ -816,7 +816,7 @@ namespace App.Buddy.Screens
             row.SelectCommand = selectCommand;
             row.LeftCommand = leftCommand;
             row.RightCommand = rightCommand;
-            if (item is ImagePanel panel && (sbyte)panel.v > 0)
+            if (item is ImagePanel panel && (sbyte)panel.Kind > 0)
             {
                 ((Widget)row).Height = height + 6;
                 row.SetAnimation(Assets.Images.oz, Assets.Images.oz.FrameCount);
@@ -1305,9 +1305,9 @@ namespace App.Buddy.Screens
                 PageThumbnail first = new PageThumbnail(0);
                 PageThumbnail second = new PageThumbnail(1);
                 PageThumbnail third = new PageThumbnail(2);
-                third.q = -1;
-                second.q = -1;
-                first.q = -1;
+                third.LoadMode = -1;
+                second.LoadMode = -1;
+                first.LoadMode = -1;
                 entries.addElement(first);
                 entries.addElement(second);
                 entries.addElement(third);
@@ -1529,7 +1529,7 @@ namespace App.Buddy.Screens
 
                     ShowCost(new[]
                     {
-                        selectedPanel.o,
+                        selectedPanel.Price,
                         selectedPanel.p
                     }, quantity);
                     return;
@@ -1540,7 +1540,7 @@ namespace App.Buddy.Screens
                         try
                         {
                             Alerts.ShowNotice();
-                            GameMessageHub.SendPairOfIds(selectedPanel.ImageId, selectedPanel.s);
+                            GameMessageHub.SendPairOfIds(selectedPanel.ImageId, selectedPanel.Amount);
                         }
                         catch (System.Exception)
                         {
@@ -1584,7 +1584,7 @@ namespace App.Buddy.Screens
 
                 ListRow row = (ListRow)list.GetChild(index);
                 ImagePanel panel = (ImagePanel)currentItems.elementAt(index);
-                panel.A = row.content.GetImage();
+                panel.Image = row.content.GetImage();
                 return panel;
             }
             catch (System.Exception)
@@ -1936,7 +1936,7 @@ namespace App.Buddy.Screens
                     for (int index = 0; index < count; index++)
                     {
                         ImagePanel panel = (ImagePanel)currentItems.elementAt(index);
-                        total += panel.t * panel.s;
+                        total += panel.t * panel.Amount;
                     }
 
                     break;
