@@ -700,8 +700,8 @@ namespace App.Client
 					item.Name = message.b().readUTF();
 					item.Category = (sbyte)message.b().readByte();
 					item.Restriction = (byte)(sbyte)message.b().readByte();
-					item.M = message.b().readInt();
-					item.L = message.b().readInt();
+					item.Y = message.b().readInt();
+					item.X = message.b().readInt();
 					item.j = message.b().readInt();
 					item.Silver = message.b().readInt();
 					item.Gold = message.b().readInt();
@@ -755,8 +755,8 @@ namespace App.Client
 				obj2.ShopId = message.b().readInt();
 				obj2.Key = message.b().readUTF();
 				obj2.Name = message.b().readUTF();
-				obj2.L = message.b().readInt();
-				obj2.M = message.b().readInt();
+				obj2.X = message.b().readInt();
+				obj2.Y = message.b().readInt();
 				obj2.j = message.b().readInt();
 				obj2.Category = message.b().readInt();
 				obj2.Restriction = (byte)(sbyte)message.b().readByte();
@@ -784,8 +784,8 @@ namespace App.Client
 					obj4.ShopId = message.b().readInt();
 					obj4.Key = message.b().readUTF();
 					obj4.Name = message.b().readUTF();
-					obj4.L = message.b().readInt();
-					obj4.M = message.b().readInt();
+					obj4.X = message.b().readInt();
+					obj4.Y = message.b().readInt();
 					obj4.j = message.b().readInt();
 					obj4.Category = message.b().readInt();
 					obj4.Restriction = (byte)(sbyte)message.b().readByte();
@@ -829,8 +829,8 @@ namespace App.Client
 					item.ShopId = message.b().readInt();
 					item.Key = message.b().readUTF();
 					item.Name = message.b().readUTF();
-					item.L = message.b().readInt();
-					item.M = message.b().readInt();
+					item.X = message.b().readInt();
+					item.Y = message.b().readInt();
 					item.j = message.b().readInt();
 					item.Category = message.b().readInt();
 					item.IconKey = message.b().readUTF();
@@ -870,8 +870,8 @@ namespace App.Client
 					item.ShopId = message.b().readInt();
 					item.Name = message.b().readUTF();
 					item.Category = message.b().readInt();
-					item.L = message.b().readInt();
-					item.M = message.b().readInt();
+					item.X = message.b().readInt();
+					item.Y = message.b().readInt();
 					item.R = message.b().readInt();
 					item.Q = message.b().readInt();
 					item.S = message.b().readInt();
@@ -905,8 +905,8 @@ namespace App.Client
 				obj7.Key = message.b().readUTF();
 				obj7.Name = message.b().readUTF();
 				obj7.Category = message.b().readInt();
-				obj7.L = message.b().readInt();
-				obj7.M = message.b().readInt();
+				obj7.X = message.b().readInt();
+				obj7.Y = message.b().readInt();
 				obj7.R = message.b().readInt();
 				obj7.Q = message.b().readInt();
 				obj7.S = message.b().readInt();
@@ -934,8 +934,8 @@ namespace App.Client
 					obj9.Key = message.b().readUTF();
 					obj9.Name = message.b().readUTF();
 					obj9.Category = message.b().readInt();
-					obj9.L = message.b().readInt();
-					obj9.M = message.b().readInt();
+					obj9.X = message.b().readInt();
+					obj9.Y = message.b().readInt();
 					obj9.R = message.b().readInt();
 					obj9.Q = message.b().readInt();
 					obj9.S = message.b().readInt();
@@ -1755,15 +1755,15 @@ namespace App.Client
 							array3[num26].Id = num23;
 							array3[num26].IsReady = BuddyScreen.HasRecord(num23);
 							array3[num26].Name = str;
-							array3[num26].c = str2;
+							array3[num26].Url = str2;
 						}
 					}
 					int num20 = (sbyte)message.b().readByte();
 					int num27 = message.b().readInt();
 					OptionSelector selector;
-					(selector = new OptionSelector(num22, array3)).rf = num24;
-					selector.c = (byte)num20;
-					selector.a(num27);
+					(selector = new OptionSelector(num22, array3)).Extra = num24;
+					selector.State = (byte)num20;
+					selector.SetSelection(num27);
 					vector.addElement((object)selector);
 				}
 				if (num3 > 0)
@@ -2012,9 +2012,9 @@ namespace App.Client
 							{
 								OffsetSprite sprite;
 								(sprite = new OffsetSprite()).Label = message.b().readUTF();
-								sprite.b = (byte)(sbyte)message.b().readByte();
-								sprite.L = message.b().readInt();
-								sprite.M = message.b().readInt();
+								sprite.Kind = (byte)(sbyte)message.b().readByte();
+								sprite.X = message.b().readInt();
+								sprite.Y = message.b().readInt();
 								sprites.addElement((object)sprite);
 							}
 							sbyte state = (sbyte)GameState.State;
@@ -2669,8 +2669,8 @@ namespace App.Client
 							item.Key = message.b().readUTF();
 							item.Name = message.b().readUTF();
 							item.Category = message.b().readInt();
-							item.L = message.b().readInt();
-							item.M = message.b().readInt();
+							item.X = message.b().readInt();
+							item.Y = message.b().readInt();
 							item.R = message.b().readInt();
 							item.Q = message.b().readInt();
 							item.S = message.b().readInt();
@@ -2925,8 +2925,8 @@ namespace App.Client
 								RemoteImage entry;
 								(entry = new RemoteImage()).Id = message.b().readInt();
 								entry.Name = message.b().readUTF();
-								entry.c = message.b().readUTF();
-								entry.rk = message.b().readUTF();
+								entry.Url = message.b().readUTF();
+								entry.Title = message.b().readUTF();
 								entries.addElement((object)entry);
 							}
 							MenuHandler.ShowListScreen(title, entries);

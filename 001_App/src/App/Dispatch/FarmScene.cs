@@ -241,7 +241,7 @@ namespace App.Dispatch
 				bool hasHouse = false;
 				for (int i = decorations.size() - 1; i >= 0; i--)
 				{
-					if (((OffsetSprite)decorations.elementAt(i)).b == 1)
+					if (((OffsetSprite)decorations.elementAt(i)).Kind == 1)
 					{
 						hasHouse = true;
 						break;
@@ -250,7 +250,7 @@ namespace App.Dispatch
 				if (!hasHouse)
 				{
 					OffsetSprite house;
-					(house = new OffsetSprite(82, 96)).b = 1;
+					(house = new OffsetSprite(82, 96)).Kind = 1;
 					house.Image = Assets.Images.N;
 					decorations.addElement(house);
 				}

@@ -101,12 +101,12 @@ namespace App.Buddy.Screens
             if (Mode == 1)
             {
                 BoardCell nextButton = new BoardCell(">>>");
-                nextButton.m = 17;
+                nextButton.Anchor = 17;
                 nextButton.SetBounds(BaseCanvas.wc - 70 - Theme.IconPadding, 0, 70, 25);
                 nextButton.SelectCommand = new MenuCommand(20, "", this);
                 nextButton.focusColor = -13538619;
                 BoardCell prevButton = new BoardCell("<<<");
-                prevButton.m = 17;
+                prevButton.Anchor = 17;
                 prevButton.SetBounds(Theme.IconPadding, 0, 70, 25);
                 prevButton.SelectCommand = new MenuCommand(21, "", this);
                 prevButton.focusColor = -13538619;

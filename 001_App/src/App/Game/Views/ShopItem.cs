@@ -50,7 +50,7 @@ public sealed class ShopItem : global::App.Game.Sprites.IsoTile, vn.me.Callbacks
 
 	public byte State;
 
-	public int L, M, j, R, Q, S, T, o, l, qx;
+	public int j, R, Q, S, T, o, l, qx;
 
 	private bool imageRequested;
 

@@ -92,7 +92,7 @@ namespace App.Login
         BoardCell cell = new BoardCell();
         cell.SetImage(this.serverIcon);
         RichText font = Fonts.TextRenderer;
-        cell.a(font, font);
+        cell.SetFonts(font, font);
         cell.Text = entry.Title;
         MenuCommand.StaticInit();
         cell.SelectCommand = new MenuCommand(16, GameClient.LookupText(337), this);
@@ -243,7 +243,7 @@ namespace App.Login
       this.optionToggle.SetText(GameClient.LookupText(488));
       BoardCell toggle = this.optionToggle;
       RichText font = Fonts.TextRenderer;
-      toggle.a(font, font);
+      toggle.SetFonts(font, font);
       this.optionToggle.SetBounds((BaseCanvas.wc >> 1) - (this.optionToggle.Width >> 1) - Theme.IconPadding, top + Theme.FooterHeight + Theme.IconPadding, this.optionToggle.Width + Fonts.d.getWidth() + Theme.Padding, this.optionToggle.Height);
       this.optionToggle.SetImageOnly(Fonts.d, new Point(Fonts.d.getWidth(), Fonts.d.getWidth()));
       int labelWidth;

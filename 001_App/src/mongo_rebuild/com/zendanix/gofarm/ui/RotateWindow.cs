@@ -147,7 +147,7 @@ namespace App.Screens
 				if (leftImage != null)
 				{
 					BaseCanvas.o.drawImage(leftImage, Theme.IconPadding, Theme.IconPadding, 0);
-					if (selector.CanPay(true))
+					if (selector.IsOptionReady(true))
 					{
 						BaseCanvas.o.drawImage(Actor.MarkIcons[0], Theme.IconPadding + leftImage.getWidth(), Theme.IconPadding, 0);
 					}
@@ -155,7 +155,7 @@ namespace App.Screens
 				if (rightImage != null)
 				{
 					BaseCanvas.o.drawImage(rightImage, Width - Theme.IconPadding - rightImage.getWidth(), this.Height - Theme.IconPadding - rightImage.getHeight(), 0);
-					if (selector.CanPay(false))
+					if (selector.IsOptionReady(false))
 					{
 						BaseCanvas.o.drawImage(Actor.MarkIcons[0], Width - Theme.IconPadding - rightImage.getWidth() - Actor.MarkIcons[0].getWidth(), this.Height - Theme.IconPadding - rightImage.getHeight(), 0);
 					}
@@ -271,16 +271,16 @@ namespace App.Screens
 				break;
 			case 1:
 				MenuItem menuItem;
-				if ((menuItem = (MenuItem)(object)content).Goal > 0)
+				if ((menuItem = (MenuItem)(object)content).Kind > 0)
 				{
 					int num5 = Theme.IconPadding + num3;
 					int num6 = (this.Height >> 1) + Theme.IconPadding;
 					BaseCanvas.o.setColor(14803425);
 					BorderPainter.DrawInsetBox(num5, num6, 64, 6, BaseCanvas.o);
-					if (menuItem.Progress > 0)
+					if (menuItem.Value > 0)
 					{
 						BaseCanvas.o.setColor(16744192);
-						int num10 = menuItem.Progress * (Width - (Theme.IconPadding << 2) - 40) / menuItem.Goal;
+						int num10 = menuItem.Value * (Width - (Theme.IconPadding << 2) - 40) / menuItem.Kind;
 						BorderPainter.DrawInsetBox(num5, num6, num10, 6, BaseCanvas.o);
 					}
 					BaseCanvas.o.setColor(12829635);
@@ -338,7 +338,7 @@ namespace App.Screens
 			{
 				DrawCaption(item, image, num3);
 				ListEntry counted = (ListEntry)(object)content;
-				string t = "" + counted.Amount;
+				string t = "" + counted.Value;
 				num = Assets.TextPainter.MeasureWidth(t) + (Theme.IconPadding << 1);
 				BaseCanvas.o.setColor(-13538619);
 				BorderPainter.DrawInsetBox(Width - num - (Theme.IconPadding << 1), Theme.IconPadding, num, Assets.TextPainter.GetHeight(), BaseCanvas.o);
@@ -380,7 +380,7 @@ namespace App.Screens
 				{
 					State = 3;
 					countdownStart = num;
-					entry.Text = null;
+					entry.Caption = null;
 				}
 				entry.Order++;
 				break;

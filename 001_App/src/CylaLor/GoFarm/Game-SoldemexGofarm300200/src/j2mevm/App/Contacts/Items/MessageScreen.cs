@@ -363,7 +363,7 @@ namespace App.Contacts.Items {
                     BoardCell button;
                     if ((MessageScreen.PageCounts[category] > 0)) {
                         button = new BoardCell("<<<");
-                        button.m = 17;
+                        button.Anchor = 17;
                         int padding = Theme.IconPadding;
                         button.SetBounds(padding, padding, 30, Theme.FooterHeight);
                         MenuCommand.StaticInit();
@@ -375,7 +375,7 @@ namespace App.Contacts.Items {
                     if ((count >= 11)) {
                         this.onLastPage = false;
                         button = new BoardCell(">>>");
-                        button.m = 17;
+                        button.Anchor = 17;
                         button.SetBounds(vn.me.core.BaseCanvas.wc - 30 - Theme.IconPadding, Theme.IconPadding, 30, Theme.FooterHeight);
                         MenuCommand.StaticInit();
                         button.SelectCommand = new MenuCommand(53, GameMessageHub.GetText(241), this);
