@@ -1454,7 +1454,7 @@ namespace App.Client
 					obj10.IconKey = message.b().readUTF();
 					vector.addElement((object)obj10);
 				}
-				ShopScreen.ResetStatics();
+				ShopScreen.ClearAll();
 				ShopScreen obj11 = new ShopScreen(unchecked((byte)(-1)), (byte)0, (num4 != GameState.CurrentPlayer.Id) ? ((byte)4) : ((byte)3));
 				ShopScreen.itemLists[0] = vector;
 				obj11.shopId = num4;
@@ -2242,7 +2242,7 @@ namespace App.Client
 						{
 							MenuCommand.StaticInit();
 							MenuCommand ok = new MenuCommand("OK", (IDataCallback)new MenuCallback());
-							new MessageBox(text, null, ok, null, 0).a(true);
+							new MessageBox(text, null, ok, null, 0).Activate(true);
 						}
 						break;
 					}

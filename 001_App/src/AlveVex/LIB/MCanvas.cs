@@ -281,7 +281,7 @@ namespace App.Me.Screens
 				{
 					es.Armed = false;
 					MenuCommand ew;
-					if ((ew = es.GetLeftCommand()) != null)
+					if ((ew = es.LeftCommand) != null)
 					{
 						ew.Dispatch(new object[]
 						{
@@ -368,7 +368,7 @@ namespace App.Me.Screens
 				{
 					es.Armed = false;
 					MenuCommand ew;
-					if ((ew = es.GetSelectCommand()) != null)
+					if ((ew = es.SelectCommand) != null)
 					{
 						if (this.OptionsMenu != null)
 						{
@@ -432,7 +432,7 @@ namespace App.Me.Screens
 				{
 					es.Armed = false;
 					MenuCommand ew;
-					if ((ew = es.GetRightCommand()) != null)
+					if ((ew = es.RightCommand) != null)
 					{
 						ew.Dispatch(new object[]
 						{

@@ -216,7 +216,7 @@ namespace App.Callbacks {
             scrollX = new ShiftCounter();
             scrollY = new ShiftCounter();
             FarmScene.ConfigureDisplay(this);
-            q();
+            CreateInputBox();
             Title = PublicMapName;
             LeftCommand = mainLeftCommand = new MenuCommand(0, GameMessageHub.GetText(37), this);
             RightCommand = mainRightCommand = new MenuCommand(1, GameMessageHub.GetText(15), this);

@@ -195,7 +195,7 @@ namespace App.Dialogs
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private ItemDefinition GetSelectedItem()
 		{
-			Widget selected = list.c(true);
+			Widget selected = list.GetFocusedWidget(true);
 			if (selected != null && selected.SelectCommand != null && selected.SelectCommand.Data != null)
 			{
 				return (ItemDefinition)selected.SelectCommand.Data;

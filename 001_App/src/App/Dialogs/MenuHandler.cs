@@ -480,7 +480,7 @@ namespace App.Dialogs
 						{
 							break;
 						}
-						Widget selected = popup.c(true);
+						Widget selected = popup.GetFocusedWidget(true);
 						if (selected != null && selected is GrainPanel)
 						{
 							GrainPanel panel = (GrainPanel)selected;
@@ -598,7 +598,7 @@ namespace App.Dialogs
 							ItemListDialog dialog = (ItemListDialog)GameScreen.ActivePopup;
 							try
 							{
-								ItemDefinition dk2 = (ItemDefinition)((GrainPanel)dialog.c(true)).content;
+								ItemDefinition dk2 = (ItemDefinition)((GrainPanel)dialog.GetFocusedWidget(true)).content;
 								GameClient.SendRangeRequest(dialog.OwnerId, dk2.Level);
 								AlertBox.ShowNotice();
 							}

@@ -313,7 +313,7 @@ namespace App.Me.Screens
 			vn.me.core.BaseCanvas.o.translate(-this.OffsetX, -this.OffsetY);
 			if (this.Children != null)
 			{
-				Widget focused = this.c(false);
+				Widget focused = this.GetFocusedWidget(false);
 				for (int i = 0; i < this.Children.Length; i++)
 				{
 					if (this.Children[i].Visible && focused != this.Children[i] && !(this.Children[i] is ListMenu))
@@ -339,7 +339,7 @@ namespace App.Me.Screens
 		public override bool HandleKey(int i1, int i2)
 		{
 			bool handled = false;
-			Widget focused = this.c(false);
+			Widget focused = this.GetFocusedWidget(false);
 			if (focused != this && focused != null && focused.HandleKey(i1, i2))
 			{
 				return true;

@@ -96,7 +96,7 @@ namespace App.Widgets.Animation {
                     imageRequested = true;
                     global::Net.Connection.ConnectionManager.Connect();
                     global::Net.Connection.ServerConnection.GetInstance().RegisterHandler(key, (IDataCallback)this);
-                    global::Net.Connection.ServerConnection.GetInstance().SendMessage(global::App.Dialogs.GameState.ActivityKind.ho, key);
+                    global::Net.Connection.ServerConnection.GetInstance().SendMessage(global::App.Dialogs.GameState.CurrentPlayer.Id, key);
                 }
             }
             return Image;

@@ -1351,7 +1351,7 @@ namespace App.Buddy.Screens
 
                     return;
                 case 1:
-                    FarmScreen.GetInstance().c(1);
+                    FarmScreen.GetInstance().Navigate(1);
                     return;
                 case 2:
                     selectedPanel = GetSelectedPanel();
@@ -1903,7 +1903,7 @@ namespace App.Buddy.Screens
 
         private ShopItem GetSelectedItem()
         {
-            Widget focused = list.c(true);
+            Widget focused = list.GetFocusedWidget(true);
             if (focused is ListRow row)
             {
                 return (ShopItem)row.content;
@@ -1916,7 +1916,7 @@ namespace App.Buddy.Screens
         {
             if (screenMode == 5)
             {
-                Widget focused = list.c(true);
+                Widget focused = list.GetFocusedWidget(true);
                 if (focused is GrainPanel panel)
                 {
                     return (OptionSelector)panel.content;
@@ -2529,11 +2529,11 @@ namespace App.Buddy.Screens
                                         HomeScreen.AddOrToggleItem(Actor.y.r, selectedItem, true);
                                         if (selectedItem.Selected)
                                         {
-                                            list.c(true).SelectCommand.Label = GameMessageHub.GetText(254);
+                                            list.GetFocusedWidget(true).SelectCommand.Label = GameMessageHub.GetText(254);
                                             return;
                                         }
 
-                                        list.c(true).SelectCommand.Label = GameMessageHub.GetText(255);
+                                        list.GetFocusedWidget(true).SelectCommand.Label = GameMessageHub.GetText(255);
                                         return;
                                     }
 
@@ -2599,7 +2599,7 @@ namespace App.Buddy.Screens
                             GameScreen.PopScreen(null);
                             return;
                         case 1:
-                            Widget focused = list.c(true);
+                            Widget focused = list.GetFocusedWidget(true);
                             selectedFriend = !(focused is ListRow) ? null : (RemoteImage)((ListRow)focused).content;
                             options = new Vector();
                             options.addElement(new MenuCommand(2, GameMessageHub.GetText(327), this));
@@ -2669,7 +2669,7 @@ namespace App.Buddy.Screens
                             return;
                         case 3:
                             AreaSelectScreen areaScreen = new AreaSelectScreen();
-                            areaScreen.c(1);
+                            areaScreen.Navigate(1);
                             return;
                         case 9:
                             Alerts.OpenDialog("Nhập phòng cần đến", new MenuCommand(10, "Ok", this), MenuCommand.CancelInstance, 1);

@@ -145,7 +145,7 @@ namespace App.Client
 		public void Receive(object data)
 		{
 			global::App.Client.FarmScreen.ScheduleAction(this.screen, this.index, this.character.CreatedAt);
-			this.screen.p();
+			this.screen.CloseActivePopup();
 		}
 	}
 }

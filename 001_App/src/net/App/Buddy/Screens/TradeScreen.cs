@@ -261,7 +261,7 @@ namespace App.Buddy.Screens
 					this.Y2 = this.TargetY;
 					this.Height -= Theme.FooterHeight;
 				}
-				this.list = ShopScreen.a(new Region(0, Theme.IconPadding, this.Width - (Theme.IconPadding << 1), this.Height - (Theme.IconPadding << 1)), v, null, new MenuCommand(1, GameMessageHub.GetText(140), this), null, Theme.ItemHeight);
+				this.list = ShopScreen.BuildList(new Region(0, Theme.IconPadding, this.Width - (Theme.IconPadding << 1), this.Height - (Theme.IconPadding << 1)), v, null, new MenuCommand(1, GameMessageHub.GetText(140), this), null, Theme.ItemHeight);
 				for (int index = this.list.GetChildCount(); --index >= 0; )
 				{
 					GrainPanel panel = (GrainPanel) this.list.GetChild(index);
@@ -578,7 +578,7 @@ namespace App.Buddy.Screens
 				case 1:
 				{
 					this.changed = true;
-					Widget selected = this.list.c(true);
+					Widget selected = this.list.GetFocusedWidget(true);
 					if (selected is MessageItem)
 					{
 						MessageItem cell = (MessageItem) selected;
@@ -702,7 +702,7 @@ namespace App.Buddy.Screens
 				case 1:
 				{
 					this.selectedIndex = this.list.FindFocusedIndex();
-					Widget selected = this.list.c(true);
+					Widget selected = this.list.GetFocusedWidget(true);
 					if (selected is MessageItem)
 					{
 						Vector options = new Vector();
@@ -846,7 +846,7 @@ namespace App.Buddy.Screens
 					}
 					return;
 				case 4:
-					this.selectedObject = this.list.c(true);
+					this.selectedObject = this.list.GetFocusedWidget(true);
 					if (this.selectedObject == null)
 					{
 						return;
@@ -880,7 +880,7 @@ namespace App.Buddy.Screens
 					return;
 				case 1:
 				{
-					Widget selected = this.list.c(true);
+					Widget selected = this.list.GetFocusedWidget(true);
 					if (selected == null)
 					{
 						return;

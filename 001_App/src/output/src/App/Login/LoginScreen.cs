@@ -111,7 +111,7 @@ namespace App.Login
       this.serverDialog.Activate(true);
       if (serverList.GetChildCount() <= 0)
         return;
-      serverList.GetChild(0).b(true);
+      serverList.GetChild(0).SetFocused(true);
     }
 
     public LoginScreen()
@@ -141,7 +141,7 @@ namespace App.Login
       FarmScene.LoadScene(1);
       FarmScene.SetCameraOffset(BaseCanvas.f - 160, BaseCanvas.g - 160);
       MenuHandler.PendingCallback = new LogoutCallback(this);
-      this.userNameField.b(true);
+      this.userNameField.SetFocused(true);
     }
 
     public static void Login(string str1, string str2, bool b)

@@ -41,7 +41,7 @@ namespace App.Game.Sprites
 			{
 				StatusText = "Ao làng";
 			}
-			q();
+			CreateInputBox();
 			if (BaseCanvas.e >= 320)
 			{
 				this.maxVisible = 25;

@@ -225,7 +225,7 @@ namespace App.Screens
 		{
 			if (this.Mode == 2)
 			{
-				Widget focused = this.c(true);
+				Widget focused = this.GetFocusedWidget(true);
 				if (focused is ItemEntry)
 				{
 					this.selectedEntry = (ItemEntry)focused;
@@ -332,7 +332,7 @@ namespace App.Screens
 		public void Receive(object obj)
 		{
 			Widget focused;
-			if ((focused = this.c(true)) is ItemEntry)
+			if ((focused = this.GetFocusedWidget(true)) is ItemEntry)
 			{
 				this.selectedEntry = (ItemEntry)focused;
 			}
@@ -355,7 +355,7 @@ namespace App.Screens
 					if (this.selectedEntry != null)
 					{
 						FarmScreen screen = FarmScreen.GetInstance();
-						screen.MainMenu.a(screen);
+						screen.MainMenu.SetListener(screen);
 						FarmScreen.GetInstance().ToolStateRef = (ImagePanel)this.selectedEntry.Payload;
 						FarmScreen.GetInstance().MoveCursorTo(this.selectedEntry.GetAbsoluteX(), this.selectedEntry.GetAbsoluteY());
 						FarmScreen.GetInstance().SelectPlantMode();

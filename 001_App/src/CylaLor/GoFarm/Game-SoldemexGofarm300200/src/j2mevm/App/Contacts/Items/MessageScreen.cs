@@ -675,7 +675,7 @@ namespace App.Contacts.Items {
         
         private ChatListItem SelectedItem() {
             Widget focused;
-            if ((focused = this.list.c(true)) is MessageItem) {
+            if ((focused = this.list.GetFocusedWidget(true)) is MessageItem) {
                 return ((ChatListItem)(((MessageItem)(focused)).content));
             }
             return null;
@@ -984,7 +984,7 @@ namespace App.Contacts.Items {
                         return;
                     }
                     panel = (SelectionPanel)GameScreen.ActivePopup;
-                    text = panel.Input.h();
+                    text = panel.Input.GetText();
                     if (text.Length == 0) {
                         return;
                     }
