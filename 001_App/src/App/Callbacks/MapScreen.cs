@@ -452,7 +452,7 @@ namespace App.Callbacks {
 
                     BattleController.EffectsEnabled = false;
                     Assets.G();
-                    GameClient.SendSetState(GameState.SelectedId, GameState.CurrentPlayer.Id);
+                    GameClient.SendTradeRequest(GameState.SelectedId, GameState.CurrentPlayer.Id);
                     GameState.State = 0;
                     StripeBackdrop backdrop = new StripeBackdrop();
                     backdrop.Stop();

@@ -56,9 +56,9 @@ namespace App.Screens
 			this.genderCells[1].Padding = 1;
 			this.genderCells[1].SetBounds(80, Theme.FooterHeight + (Theme.IconPadding << 1), 60, 80);
 			this.genderCells[1].SelectCommand.Data = java.lang.Integer.valueOf(0);
-			ImageLoader.Load("/profile.dat");
-			((ScrollingLabel)this.genderCells[0]).SetImage(ImageLoader.GetImage(68));
-			((ScrollingLabel)this.genderCells[1]).SetImage(ImageLoader.GetImage(60));
+			ImageLoader.a("/profile.dat");
+			((ScrollingLabel)this.genderCells[0]).SetImage(ImageLoader.a(68));
+			((ScrollingLabel)this.genderCells[1]).SetImage(ImageLoader.a(60));
 			ScrollingLabel.InitializeStatics();
 			ScrollingLabel title = new ScrollingLabel(GameMessageHub.GetText(228));
 			title.Anchor = 17;
@@ -93,16 +93,16 @@ namespace App.Screens
 				MessageWriter message = new MessageWriter(108);
 				try
 				{
-					message.GetWriter().writeByte(1);
-					message.GetWriter().writeByte(97);
-					message.GetWriter().writeUTF(text);
-					message.GetWriter().writeByte(gender);
+					message.c().writeByte(1);
+					message.c().writeByte(97);
+					message.c().writeUTF(text);
+					message.c().writeByte(gender);
 				}
 				catch (java.lang.Exception)
 				{
 				}
-				GameClient.Outbox.Send(message);
-				message.Cleanup();
+				GameClient.Outbox.a(message);
+				message.d();
 				GameState.CurrentPlayer.Flags = (byte)(sbyte)this.gender;
 				break;
 			case 4:
