@@ -500,7 +500,7 @@ namespace App.Game.Sprites
 						{
 							num5 = Assets.ok.MeasureWidth(sprite.label) + 18;
 							SpeechBubble.DrawBox(16777215, sprite.drawX - (num5 >> 1), sprite.drawY - 2 - 10 + num6, num5, 18);
-							((!sprite.isSelected) ? Assets.ok : Assets.oj).a(BaseCanvas.o, sprite.label, sprite.drawX, sprite.drawY - 10 + num6, 17);
+							((!sprite.isSelected) ? Assets.ok : Assets.oj).Draw(BaseCanvas.o, sprite.label, sprite.drawX, sprite.drawY - 10 + num6, 17);
 						}
 						BaseCanvas.o.translate(-num9, -num10);
 					}

@@ -153,7 +153,7 @@ namespace App.Buddy.Screens
                 try
                 {
                     selectedEntry = (BuddyEntry)((App.Me.Screens.MessageItem)listContainer.FirstFocusable).content;
-                    switch (selectedEntry.Kind)
+                    switch ((sbyte)selectedEntry.Kind)
                     {
                     case -1:
                     case 3:

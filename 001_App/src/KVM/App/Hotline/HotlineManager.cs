@@ -189,7 +189,7 @@ namespace App.Hotline
 													{
 														MenuCommand.StaticInit();
 														quitCommand = new MenuCommand(101, GameClient.LookupText(580), Instance);
-														AlertBox.ShowWithThreeActions(GameClient.LookupText(604) + ((ClientNetwork.ActiveClient.f + ClientNetwork.ActiveClient.e) >> 10) + GameClient.LookupText(140), quitCommand, null, MenuCommand.CancelInstance);
+														AlertBox.ShowWithThreeActions(GameClient.LookupText(604) + ((ClientNetwork.ActiveClient.BytesSent + ClientNetwork.ActiveClient.e) >> 10) + GameClient.LookupText(140), quitCommand, null, MenuCommand.CancelInstance);
 													}
 												}
 												else

@@ -71,7 +71,7 @@ namespace App.Callbacks2
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool IsConnectedToServer()
 		{
-			if (ClientNetwork.ActiveClient != null && ClientNetwork.ActiveClient.d && String.instancehelper_equals(ClientNetwork.ConfiguredHost, (object)ClientNetwork.ActiveClient.h) && ClientNetwork.ConfiguredPort == ClientNetwork.ActiveClient.i)
+			if (ClientNetwork.ActiveClient != null && ClientNetwork.ActiveClient.Connected && String.instancehelper_equals(ClientNetwork.ConfiguredHost, (object)ClientNetwork.ActiveClient.h) && ClientNetwork.ConfiguredPort == ClientNetwork.ActiveClient.i)
 			{
 				return true;
 			}

@@ -90,7 +90,7 @@ namespace Net.Connection
 		{
 			try
 			{
-				sbyte type = em.b().readByte();
+				sbyte type = (sbyte)em.b().readByte();
 				switch (type)
 				{
 				case 1:

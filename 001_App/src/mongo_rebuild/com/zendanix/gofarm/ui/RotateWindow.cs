@@ -175,16 +175,16 @@ namespace App.Screens
 
 				var num2 = (this.Height >> 1) - 2 - font.GetHeight() - (Theme.IconPadding << 1);
 				var str2 = $"P.{selector.Offset + 1}";
-				var num3 = font.MeasureWidth(str2) + Actor.PageIcon.getWidth();
+				var pageX = font.MeasureWidth(str2) + Actor.PageIcon.getWidth();
 
-				num3 = BaseCanvas.f - (num3 >> 1);
+				pageX = BaseCanvas.f - (pageX >> 1);
 				if (overflow != 0)
 				{
-					BorderPainter.DrawHighlightBox(num3 - 3, num2 - 2, num3 + Actor.PageIcon.getWidth() + 3,
+					BorderPainter.DrawHighlightBox(pageX - 3, num2 - 2, pageX + Actor.PageIcon.getWidth() + 3,
 						Actor.PageIcon.getHeight());
 				}
-				BaseCanvas.o.drawImage(Actor.PageIcon, num3 - 2, num2 - 2, 0);
-				font.Draw(BaseCanvas.o, str2, num3 + Actor.PageIcon.getWidth(), num2, 0);
+				BaseCanvas.o.drawImage(Actor.PageIcon, pageX - 2, num2 - 2, 0);
+				font.Draw(BaseCanvas.o, str2, pageX + Actor.PageIcon.getWidth(), num2, 0);
 				num2 += font.GetHeight() + 4;
 				if (overflow != 0)
 				{

@@ -37,7 +37,7 @@ namespace Game.Services
 		{
 			try
 			{
-				switch (e.wg)
+				switch (e.Command)
 				{
 					case 20:
 					case 121:

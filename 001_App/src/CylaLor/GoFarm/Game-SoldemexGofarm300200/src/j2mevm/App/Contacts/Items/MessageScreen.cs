@@ -761,7 +761,7 @@ namespace App.Contacts.Items {
                     }
                     catch (java.io.IOException) {
                     }
-                    App.Client.GameClient.Outbox.DispatchPacket(message);
+                    App.Client.GameClient.Outbox.a(message);
                     message.d();
                     if (this.list.GetChildCount() == 0 && this.onLastPage) {
                         this.Receive(new object[] { new MenuCommand(52, "", this) });
