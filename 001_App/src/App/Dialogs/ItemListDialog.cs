@@ -37,7 +37,7 @@ namespace App.Dialogs
 		private MenuHandler handler;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private ItemListDialog(MenuHandler handler, byte mode, int ownerId, string title, Vector items, bool fullScreen, MenuCommand leftCommand, MenuCommand selectCommand, MenuCommand rightCommand)
+		internal ItemListDialog(MenuHandler handler, byte mode, int ownerId, string title, Vector items, bool fullScreen, MenuCommand leftCommand, MenuCommand selectCommand, MenuCommand rightCommand)
 		{
 			int kind = (sbyte)mode;
 			this.handler = handler;

@@ -55,7 +55,7 @@ namespace App.Dialogs
 			int flag2 = b2 ? 1 : 0;
 			if (!v.isEmpty())
 			{
-				ItemListDialog local1 = new ItemListDialog(this, (byte)b, i, str, v, flag1 != 0, j, k, l, (byte)0);
+				ItemListDialog local1 = new ItemListDialog(this, (byte)b, i, str, v, flag1 != 0, j, k, l);
 				local1.Modal = flag2 != 0;
 				local1.showing = flag2 != 0;
 				((AlertBox)local1).Activate(true);

@@ -81,7 +81,7 @@ namespace App.Callbacks
             this.Board.c();
             if (this.Board.C != null)
             {
-                this.Board.C.b();
+                this.Board.C.Draw();
             }
         }
 
@@ -91,7 +91,7 @@ namespace App.Callbacks
             this.Board.c(false);
             if (this.Board.C != null)
             {
-                this.Board.C.e();
+                this.Board.C.Update();
             }
 
             if (this.lastX != this.X || this.lastY != this.Y)
