@@ -202,6 +202,53 @@ namespace App.Me.Screens
 			return -1;
 		}
 
+		public Widget GetFocusedWidget(bool deep)
+		{
+			int index = this.FindFocusedIndex();
+			if (index < 0)
+			{
+				return this;
+			}
+			if (deep && this.Children[index] is Container)
+			{
+				return ((Container)this.Children[index]).GetFocusedWidget(true);
+			}
+			return this.Children[index];
+		}
+
+		public Widget GetDefaultFocus()
+		{
+			if (this.FirstFocusable != null)
+			{
+				return this.FirstFocusable;
+			}
+			return this;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private bool a(bool forward, int index, int step)
+		{
+			int i = index;
+			for (int tries = 0; tries < this.Children.Length; tries++)
+			{
+				i = forward ? i + step : i - step;
+				if (i < 0 || i >= this.Children.Length)
+				{
+					if (!this.Wrapping)
+					{
+						return false;
+					}
+					i = forward ? 0 : this.Children.Length - 1;
+				}
+				if (this.Children[i].Visible && this.Children[i].Focusable)
+				{
+					this.Children[i].Focus();
+					return true;
+				}
+			}
+			return false;
+		}
+
 		public void AddChild(Widget child)
 		{
 			Widget[] children = new Widget[this.Children.Length + 1];

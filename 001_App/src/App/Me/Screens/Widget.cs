@@ -222,6 +222,11 @@ namespace App.Me.Screens
 			((GameScreen)vn.me.core.BaseCanvas.a()).SetFocus(this);
 		}
 
+		public void SetFocused(bool focused)
+		{
+			this.Focused = focused;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Widget()
 		{

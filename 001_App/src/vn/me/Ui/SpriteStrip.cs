@@ -19,6 +19,9 @@ namespace vn.me.Ui {
         public SpriteStrip(IImage sheet) : this(sheet, sheet.getWidth() / 5, sheet.getHeight(), true) {
         }
 
+        public SpriteStrip(IImage sheet, int frames) : this(sheet, sheet.getWidth() / frames, sheet.getHeight(), true) {
+        }
+
         public void Draw(IGraphics g, int frame, int x, int y, int anchor) {
             try {
                 if (frame >= 0 && frame < this.FrameCount && !this.horizontal && this.image != null) {

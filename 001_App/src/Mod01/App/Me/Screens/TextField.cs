@@ -114,6 +114,10 @@ namespace App.Me.Screens
 		{
 		}
 		[MethodImplAttribute(MethodImplOptions.NoInlining)]
+		public TextField(int x, int y, int width, int height, string labelText) : this(x, y, width, height, labelText, Fonts.TextRenderer2, Fonts.TextRenderer2, Fonts.TextRenderer2)
+		{
+		}
+		[MethodImplAttribute(MethodImplOptions.NoInlining)]
 		public void SetText(string text)
 		{
 			if (text != null)
