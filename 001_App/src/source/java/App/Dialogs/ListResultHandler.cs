@@ -422,6 +422,16 @@ namespace App.Dialogs
 			this.icon = icon;
 		}
 
+		public TextPanel(MenuHandler owner, int questionId, string title, string[] text, string label, bool withInput) : this(owner, title, text, null, null, null, 10)
+		{
+			if (withInput)
+			{
+				SelectCommand = new MenuCommand(0, GameMessageHub.GetText(59), new java.lang.Integer(questionId), this);
+				input = new TextField(Theme.IconPadding, panelHeight, Width - (Theme.IconPadding << 1), Theme.FooterHeight, label);
+				AddChild(input);
+			}
+		}
+
 		protected internal sealed override void PaintOverlay()
 		{
 			int inputHeight = 0;
