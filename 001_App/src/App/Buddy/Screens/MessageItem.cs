@@ -68,7 +68,7 @@ namespace App.Buddy.Screens
             {
                 BaseCanvas.o.drawImage(Assets.Images.ox, Width - badgeWidth - (Theme.IconPadding << 1), Theme.IconPadding << 1, 0);
             }
-            else if (item.Restriction != GameState.CurrentPlayer.Flags && item.Restriction != -1)
+            else if ((sbyte)item.Restriction != (sbyte)GameState.CurrentPlayer.Flags && (sbyte)item.Restriction != -1)
             {
                 BaseCanvas.o.drawImage(Assets.Images.pb, Width - markerWidth - (Theme.IconPadding << 1), Theme.IconPadding << 1, 0);
             }
