@@ -644,7 +644,7 @@ namespace App.Buddy.Screens
 					{
 						this.selectedItems.addElement(this.originalItems.elementAt(index));
 					}
-					Actor.a(this.selectedItems, (int) (sbyte) GameState.CurrentPlayer.Flags);
+					Actor.a(this.selectedItems, (sbyte) GameState.CurrentPlayer.Flags);
 					this.Close();
 					((GameScreen) BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
 					return;
