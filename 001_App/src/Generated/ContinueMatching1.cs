@@ -791,11 +791,11 @@ namespace App.Client
 					obj4.Restriction = (byte)(sbyte)message.b().readByte();
 					if ((sbyte)message.b().readByte() == 1)
 					{
-						obj4.Selected = true;
+						obj4.ShowOverlay = true;
 					}
 					else
 					{
-						obj4.Selected = false;
+						obj4.ShowOverlay = false;
 					}
 					obj4.Note = message.b().readUTF();
 					obj4.ImageUrl = message.b().readUTF();
@@ -834,9 +834,9 @@ namespace App.Client
 					item.j = message.b().readInt();
 					item.Category = message.b().readInt();
 					item.IconKey = message.b().readUTF();
-					item.ShowOverlay = message.b().readBoolean();
+					item.Selected = message.b().readBoolean();
 					item.l = message.b().readInt();
-					item.Selected = true;
+					item.ShowOverlay = true;
 					item.BuildStatusText();
 					vector.addElement((object)item);
 				}
@@ -1437,7 +1437,7 @@ namespace App.Client
 					int num5 = (message.b().readBoolean() ? 1 : 0);
 					if (flag && num5 != 0)
 					{
-						obj10.Selected = true;
+						obj10.ShowOverlay = true;
 					}
 					obj10.Restriction = (byte)(sbyte)message.b().readByte();
 					obj10.R = message.b().readInt();
@@ -1876,11 +1876,11 @@ namespace App.Client
 					item.Restriction = (byte)(sbyte)message.b().readByte();
 					if ((sbyte)message.b().readByte() == 0)
 					{
-						item.Selected = false;
+						item.ShowOverlay = false;
 					}
 					else
 					{
-						item.Selected = true;
+						item.ShowOverlay = true;
 					}
 					item.Extra = message.b().readUTF();
 					item.ImageUrl = message.b().readUTF();

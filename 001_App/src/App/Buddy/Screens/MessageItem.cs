@@ -64,7 +64,7 @@ namespace App.Buddy.Screens
             }
 
             ShopItem item;
-            if ((item = (ShopItem)SelectCommand.Data).Selected)
+            if ((item = (ShopItem)SelectCommand.Data).ShowOverlay)
             {
                 BaseCanvas.o.drawImage(Assets.Images.ox, Width - badgeWidth - (Theme.IconPadding << 1), Theme.IconPadding << 1, 0);
             }

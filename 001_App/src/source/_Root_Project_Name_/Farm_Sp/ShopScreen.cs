@@ -933,13 +933,13 @@ namespace App.Buddy.Screens
                     GameMessageHub.GetText(9) + ": " + item.Quantity,
                     GameMessageHub.GetText(354) + ": " + item.Extra
                 };
-                if (item.Preview == null)
+                if (item.Image == null)
                 {
                     MenuHandler.Instance.OpenDialog(item.ImageUrl, item.Name, texts, null, null, null, true);
                 }
                 else
                 {
-                    MenuHandler.Instance.OpenImageDialog(item.Preview, item.Name, texts, null, null, null, true);
+                    MenuHandler.Instance.OpenImageDialog(item.Image, item.Name, texts, null, null, null, true);
                 }
 
                 return;
@@ -1161,7 +1161,7 @@ namespace App.Buddy.Screens
                 if (filterTab0 == null)
                 {
                     filterTab0 = new ShopItem();
-                    filterTab0.Preview = ImageLoader.a(91);
+                    filterTab0.Image = ImageLoader.a(91);
                     filterTab0.Name = GameMessageHub.GetText(221);
                     filterTab0.Restriction = unchecked((byte)(-1));
                     filterTab0.BuildStatusText();
@@ -1170,7 +1170,7 @@ namespace App.Buddy.Screens
                 if (filterTab1 == null)
                 {
                     filterTab1 = new ShopItem();
-                    filterTab1.Preview = ImageLoader.a(57);
+                    filterTab1.Image = ImageLoader.a(57);
                     filterTab1.Name = GameMessageHub.GetText(259);
                     filterTab1.Restriction = unchecked((byte)(-1));
                     filterTab1.BuildStatusText();
@@ -1179,7 +1179,7 @@ namespace App.Buddy.Screens
                 if (filterTab2 == null)
                 {
                     filterTab2 = new ShopItem();
-                    filterTab2.Preview = ImageLoader.a(58);
+                    filterTab2.Image = ImageLoader.a(58);
                     filterTab2.Name = GameMessageHub.GetText(260);
                     filterTab2.Restriction = unchecked((byte)(-1));
                     filterTab2.BuildStatusText();
@@ -1188,7 +1188,7 @@ namespace App.Buddy.Screens
                 if (filterTab3 == null)
                 {
                     filterTab3 = new ShopItem();
-                    filterTab3.Preview = ImageLoader.a(55);
+                    filterTab3.Image = ImageLoader.a(55);
                     filterTab3.Name = GameMessageHub.GetText(261);
                     filterTab3.Restriction = unchecked((byte)(-1));
                     filterTab3.BuildStatusText();
@@ -1197,7 +1197,7 @@ namespace App.Buddy.Screens
                 if (filterTab4 == null)
                 {
                     filterTab4 = new ShopItem();
-                    filterTab4.Preview = ImageLoader.a(56);
+                    filterTab4.Image = ImageLoader.a(56);
                     filterTab4.Name = GameMessageHub.GetText(262);
                     filterTab4.Restriction = unchecked((byte)(-1));
                     filterTab4.BuildStatusText();
@@ -1206,7 +1206,7 @@ namespace App.Buddy.Screens
                 if (filterTab5 == null)
                 {
                     filterTab5 = new ShopItem();
-                    filterTab5.Preview = ImageLoader.a(59);
+                    filterTab5.Image = ImageLoader.a(59);
                     filterTab5.Name = GameMessageHub.GetText(263);
                     filterTab5.Restriction = unchecked((byte)(-1));
                     filterTab5.BuildStatusText();
@@ -1215,7 +1215,7 @@ namespace App.Buddy.Screens
                 if (filterTab6 == null)
                 {
                     filterTab6 = new ShopItem();
-                    filterTab6.Preview = ImageLoader.a(89);
+                    filterTab6.Image = ImageLoader.a(89);
                     filterTab6.Name = GameMessageHub.GetText(264);
                     filterTab6.Restriction = unchecked((byte)(-1));
                     filterTab6.BuildStatusText();
@@ -1280,19 +1280,19 @@ namespace App.Buddy.Screens
                 ShopItem crops = new ShopItem();
                 crops.ShopId = -1;
                 crops.Name = "Trồng trọt";
-                crops.Preview = icon;
+                crops.Image = icon;
                 crops.BuildStatusText();
                 ShopItem livestock = new ShopItem();
                 livestock.Name = "Chăn nuôi";
-                livestock.Preview = icon;
+                livestock.Image = icon;
                 livestock.BuildStatusText();
                 ShopItem fashion = new ShopItem();
                 fashion.Name = "Thời trang";
-                fashion.Preview = icon;
+                fashion.Image = icon;
                 fashion.BuildStatusText();
                 ShopItem goods = new ShopItem();
                 goods.Name = "Vật phẩm";
-                goods.Preview = icon;
+                goods.Image = icon;
                 goods.BuildStatusText();
                 entries.addElement(crops);
                 entries.addElement(livestock);
@@ -1882,7 +1882,7 @@ namespace App.Buddy.Screens
             for (int index = list.GetChildCount() - 1; index >= 0; index--)
             {
                 ShopItem item = (ShopItem)((ListRow)list.GetChild(index)).content;
-                if (item.Selected && item.Gold > 0)
+                if (item.ShowOverlay && item.Gold > 0)
                 {
                     changed.addElement(item);
                 }
@@ -2136,7 +2136,7 @@ namespace App.Buddy.Screens
                                     }
 
                                     options = new Vector();
-                                    if (selectedItem.Selected)
+                                    if (selectedItem.ShowOverlay)
                                     {
                                         options.addElement(new MenuCommand(67, GameMessageHub.GetText(281), this));
                                     }
@@ -2157,7 +2157,7 @@ namespace App.Buddy.Screens
                                     {
                                         for (number = list.GetChildCount() - 1; number >= 0; number--)
                                         {
-                                            if (((ShopItem)((ListRow)list.GetChild(number)).content).Selected)
+                                            if (((ShopItem)((ListRow)list.GetChild(number)).content).ShowOverlay)
                                             {
                                                 hasChanges = true;
                                                 break;
@@ -2198,7 +2198,7 @@ namespace App.Buddy.Screens
                                         {
                                             selectedItem.Gold = number;
                                             selectedItem.Status = GameMessageHub.GetText(538) + ": " + Util.FormatGrouped(number) + " " + GameMessageHub.GetText(84);
-                                            selectedItem.Selected = true;
+                                            selectedItem.ShowOverlay = true;
                                             ((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
                                         }
                                     }
@@ -2213,7 +2213,7 @@ namespace App.Buddy.Screens
                                         return;
                                     }
 
-                                    selectedItem.Selected = !selectedItem.Selected;
+                                    selectedItem.ShowOverlay = !selectedItem.ShowOverlay;
                                     return;
                                 case 68:
                                     SubmitPriceChanges();
@@ -2527,7 +2527,7 @@ namespace App.Buddy.Screens
                                     if (currentTab == 2)
                                     {
                                         HomeScreen.AddOrToggleItem(Actor.y.r, selectedItem, true);
-                                        if (selectedItem.Selected)
+                                        if (selectedItem.ShowOverlay)
                                         {
                                             list.GetFocusedWidget(true).SelectCommand.Label = GameMessageHub.GetText(254);
                                             return;

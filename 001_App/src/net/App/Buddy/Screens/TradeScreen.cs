@@ -180,7 +180,7 @@ namespace App.Buddy.Screens
 					{
 						ShopItem item = (ShopItem) this.items.elementAt(index);
 						MenuCommand selectCommand;
-						if (item.Selected)
+						if (item.ShowOverlay)
 						{
 							selectCommand = new MenuCommand(1, GameMessageHub.GetText(254), this);
 						}
@@ -595,7 +595,7 @@ namespace App.Buddy.Screens
 						HomeScreen.AddOrToggleItem(this.selectedItems, item, true);
 						if ((sbyte) this.Mode == 1)
 						{
-							if (item.Selected)
+							if (item.ShowOverlay)
 							{
 								cell.SelectCommand.Label = GameMessageHub.GetText(254);
 							}
