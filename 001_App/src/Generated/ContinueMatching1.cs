@@ -872,10 +872,10 @@ namespace App.Client
 					item.Category = message.b().readInt();
 					item.X = message.b().readInt();
 					item.Y = message.b().readInt();
-					item.R = message.b().readInt();
-					item.Q = message.b().readInt();
-					item.S = message.b().readInt();
-					item.T = message.b().readInt();
+					item.OffsetX = message.b().readInt();
+					item.OffsetY = message.b().readInt();
+					item.Width = message.b().readInt();
+					item.Height = message.b().readInt();
 					item.Silver = message.b().readInt();
 					item.Gold = message.b().readInt();
 					item.Note = new global::java.lang.StringBuffer().append(message.b().readInt() / 3600).append("h")
@@ -907,10 +907,10 @@ namespace App.Client
 				obj7.Category = message.b().readInt();
 				obj7.X = message.b().readInt();
 				obj7.Y = message.b().readInt();
-				obj7.R = message.b().readInt();
-				obj7.Q = message.b().readInt();
-				obj7.S = message.b().readInt();
-				obj7.T = message.b().readInt();
+				obj7.OffsetX = message.b().readInt();
+				obj7.OffsetY = message.b().readInt();
+				obj7.Width = message.b().readInt();
+				obj7.Height = message.b().readInt();
 				obj7.Note = message.b().readUTF();
 				obj7.Extra = message.b().readUTF();
 				obj7.IconKey = message.b().readUTF();
@@ -936,10 +936,10 @@ namespace App.Client
 					obj9.Category = message.b().readInt();
 					obj9.X = message.b().readInt();
 					obj9.Y = message.b().readInt();
-					obj9.R = message.b().readInt();
-					obj9.Q = message.b().readInt();
-					obj9.S = message.b().readInt();
-					obj9.T = message.b().readInt();
+					obj9.OffsetX = message.b().readInt();
+					obj9.OffsetY = message.b().readInt();
+					obj9.Width = message.b().readInt();
+					obj9.Height = message.b().readInt();
 					obj9.Note = message.b().readUTF();
 					obj9.Extra = message.b().readUTF();
 					obj9.IconKey = message.b().readUTF();
@@ -1440,8 +1440,8 @@ namespace App.Client
 						obj10.ShowOverlay = true;
 					}
 					obj10.Restriction = (byte)(sbyte)message.b().readByte();
-					obj10.R = message.b().readInt();
-					obj10.Q = message.b().readInt();
+					obj10.OffsetX = message.b().readInt();
+					obj10.OffsetY = message.b().readInt();
 					obj10.j = message.b().readInt();
 					obj10.Gold = message.b().readInt();
 					obj10.o = message.b().readInt();
@@ -1869,8 +1869,8 @@ namespace App.Client
 					(item = new ShopItem()).ShopId = message.b().readInt();
 					item.Key = message.b().readUTF();
 					item.Name = message.b().readUTF();
-					item.Q = message.b().readInt();
-					item.R = message.b().readInt();
+					item.OffsetY = message.b().readInt();
+					item.OffsetX = message.b().readInt();
 					item.j = message.b().readInt();
 					item.Category = message.b().readInt();
 					item.Restriction = (byte)(sbyte)message.b().readByte();
@@ -2671,10 +2671,10 @@ namespace App.Client
 							item.Category = message.b().readInt();
 							item.X = message.b().readInt();
 							item.Y = message.b().readInt();
-							item.R = message.b().readInt();
-							item.Q = message.b().readInt();
-							item.S = message.b().readInt();
-							item.T = message.b().readInt();
+							item.OffsetX = message.b().readInt();
+							item.OffsetY = message.b().readInt();
+							item.Width = message.b().readInt();
+							item.Height = message.b().readInt();
 							item.Note = message.b().readUTF();
 							item.Extra = message.b().readUTF();
 							item.IconKey = message.b().readUTF();

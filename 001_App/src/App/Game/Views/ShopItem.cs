@@ -50,7 +50,7 @@ public sealed class ShopItem : global::App.Game.Sprites.IsoTile, vn.me.Callbacks
 
 	public byte State;
 
-	public int j, R, Q, S, T, o, l, qx;
+	public int j, o, l, qx;
 
 	private bool imageRequested;
 
@@ -82,6 +82,14 @@ public sealed class ShopItem : global::App.Game.Sprites.IsoTile, vn.me.Callbacks
 		Quantity = quantity;
 		Image = image;
 		Preview = preview;
+	}
+
+	// The hit box and depth follow the position and size the server sent.
+	public void g()
+	{
+		HalfWidth = Width >> 1;
+		HalfHeight = Height >> 1;
+		Bottom = Y;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
