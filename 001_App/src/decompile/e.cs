@@ -8,6 +8,7 @@ using App.Widgets.Animation;
 using vn.me.Callbacks;
 using vn.me.Ui;
 using vn.me.core;
+using ImageItem = App.Widgets.Animation.ImageItem;
 
 namespace App.Me.Screens
 {
@@ -83,9 +84,9 @@ namespace App.Me.Screens
 		{
 			if (replace && GameScreen.ActivePopup != null && !GameScreen.ActivePopup.Modal)
 			{
-				((GameScreen)BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
+				((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
 			}
-			((GameScreen)BaseCanvas.CurrentScreen).ShowPopup(this);
+			((GameScreen)BaseCanvas.l).ShowPopup(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -104,7 +105,7 @@ namespace App.Me.Screens
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Dismiss()
 		{
-			((GameScreen)BaseCanvas.CurrentScreen).RemovePopup(this);
+			((GameScreen)BaseCanvas.l).RemovePopup(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -216,7 +216,7 @@ namespace App.Callbacks {
             scrollX = new ShiftCounter();
             scrollY = new ShiftCounter();
             FarmScene.ConfigureDisplay(this);
-            q();
+            CreateInputBox();
             Title = PublicMapName;
             LeftCommand = mainLeftCommand = new MenuCommand(0, GameMessageHub.GetText(37), this);
             RightCommand = mainRightCommand = new MenuCommand(1, GameMessageHub.GetText(15), this);
@@ -405,7 +405,7 @@ namespace App.Callbacks {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public sealed override void HandleCommand(object obj) {
+        public sealed override void Receive(object obj) {
             MenuCommand command = (MenuCommand) ((object[]) obj)[0];
             switch (command.Code + 6) {
                 case 0:
@@ -452,7 +452,7 @@ namespace App.Callbacks {
 
                     BattleController.EffectsEnabled = false;
                     Assets.G();
-                    GameClient.SendSetState(GameState.SelectedId, GameState.CurrentPlayer.ho);
+                    GameClient.SendTradeRequest(GameState.SelectedId, GameState.CurrentPlayer.Id);
                     GameState.State = 0;
                     StripeBackdrop backdrop = new StripeBackdrop();
                     backdrop.Stop();
@@ -527,7 +527,7 @@ namespace App.Callbacks {
 
                     GameClient.SendRemoveRequest(0);
                     GameState.SetMode(0);
-                    GameClient.SendItemRequest(GameState.CurrentPlayer.ho);
+                    GameClient.SendItemRequest(GameState.CurrentPlayer.Id);
                     return;
                 case 12:
                     ((GameScreen) BaseCanvas.l).RemovePopup(ActivePopup);
@@ -574,7 +574,7 @@ namespace App.Callbacks {
                     return;
                 }
                 default:
-                    base.HandleCommand(obj);
+                    base.Receive(obj);
                     break;
             }
         }
@@ -710,16 +710,16 @@ namespace App.Callbacks {
                     java.lang.StringBuilder builder = new java.lang.StringBuilder("Kv.");
                     int number = -(GameState.SelectedId % 10000) + 1;
                     string msg = builder.append(number).ToString();
-                    int width = Assets.TextPainter.a(msg) + (Theme.IconPadding * 2);
-                    SpeechBubble.DrawBox(255, BaseCanvas.wc - width, 19, width, Assets.TextPainter.a() + 2);
-                    Assets.TextPainter.a(BaseCanvas.o, msg, BaseCanvas.wc - Theme.IconPadding, 19, 24);
+                    int width = Assets.TextPainter.MeasureWidth(msg) + (Theme.IconPadding * 2);
+                    SpeechBubble.DrawBox(255, BaseCanvas.wc - width, 19, width, Assets.TextPainter.GetHeight() + 2);
+                    Assets.TextPainter.Draw(BaseCanvas.o, msg, BaseCanvas.wc - Theme.IconPadding, 19, 24);
                     if (BattleController.PendingCount >= 0 && !BattleController.IsSelectingUnit) {
                         msg = new java.lang.StringBuilder("C: ").append(BattleController.PendingCount).append("$").ToString();
-                        width = Assets.TextPainter.a(msg) + (Theme.IconPadding * 2);
-                        int top = BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.a() - 4;
+                        width = Assets.TextPainter.MeasureWidth(msg) + (Theme.IconPadding * 2);
+                        int top = BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.GetHeight() - 4;
 
-                        SpeechBubble.DrawBox(255, BaseCanvas.f - (width >> 1), top, width, Assets.TextPainter.a() + 2);
-                        Assets.TextPainter.a(BaseCanvas.o, msg, BaseCanvas.f, top, 17);
+                        SpeechBubble.DrawBox(255, BaseCanvas.f - (width >> 1), top, width, Assets.TextPainter.GetHeight() + 2);
+                        Assets.TextPainter.Draw(BaseCanvas.o, msg, BaseCanvas.f, top, 17);
                     }
 
                     BattleController.Draw();

@@ -55,7 +55,7 @@ namespace App.Dialogs
 			int flag2 = b2 ? 1 : 0;
 			if (!v.isEmpty())
 			{
-				ItemListDialog local1 = new ItemListDialog(this, (byte)b, i, str, v, flag1 != 0, j, k, l, (byte)0);
+				ItemListDialog local1 = new ItemListDialog(this, (byte)b, i, str, v, flag1 != 0, j, k, l);
 				local1.Modal = flag2 != 0;
 				local1.showing = flag2 != 0;
 				((AlertBox)local1).Activate(true);
@@ -82,7 +82,7 @@ namespace App.Dialogs
 			GameState.CurrentPlayer = null;
 			if (PendingCallback != null)
 			{
-				PendingCallback.a(null);
+				PendingCallback.Receive(null);
 			}
 		}
 
@@ -134,7 +134,7 @@ namespace App.Dialogs
 			}
 		}
 
-		public void DispatchCommand(object obj)
+		public void Receive(object obj)
 		{
 			MenuCommand ew = (MenuCommand)((object[])obj)[0];
 			switch (ew.Code)
@@ -480,7 +480,7 @@ namespace App.Dialogs
 						{
 							break;
 						}
-						Widget selected = popup.c(true);
+						Widget selected = popup.GetFocusedWidget(true);
 						if (selected != null && selected is GrainPanel)
 						{
 							GrainPanel panel = (GrainPanel)selected;
@@ -598,7 +598,7 @@ namespace App.Dialogs
 							ItemListDialog dialog = (ItemListDialog)GameScreen.ActivePopup;
 							try
 							{
-								ItemDefinition dk2 = (ItemDefinition)((GrainPanel)dialog.c(true)).content;
+								ItemDefinition dk2 = (ItemDefinition)((GrainPanel)dialog.GetFocusedWidget(true)).content;
 								GameClient.SendRangeRequest(dialog.OwnerId, dk2.Level);
 								AlertBox.ShowNotice();
 							}

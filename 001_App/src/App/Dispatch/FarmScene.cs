@@ -87,7 +87,7 @@ namespace App.Dispatch
 			{
 				return;
 			}
-			if (animal.Record.aaq != 0 || animal.GetKind() != 1 || (sbyte)animal.Record.aau < 0)
+			if (animal.Record.Status != 0 || animal.GetKind() != 1 || (sbyte)animal.Record.Kind < 0)
 			{
 				ActorList.addElement(animal);
 				return;
@@ -103,7 +103,7 @@ namespace App.Dispatch
 				for (int i = ActorList.size() - 1; i >= 0; i--)
 				{
 					Animal animal = (Animal)ActorList.elementAt(i);
-					if (animal.Record.c == name)
+					if (animal.Record.Text == name)
 					{
 						return animal;
 					}
@@ -117,7 +117,7 @@ namespace App.Dispatch
 				{
 					for (int i = shelf.items.size() - 1; i >= 0; i--)
 					{
-						if (((Animal)shelf.items.elementAt(i)).Record.c == name)
+						if (((Animal)shelf.items.elementAt(i)).Record.Text == name)
 						{
 							match = (Animal)shelf.items.elementAt(i);
 							break;
@@ -241,7 +241,7 @@ namespace App.Dispatch
 				bool hasHouse = false;
 				for (int i = decorations.size() - 1; i >= 0; i--)
 				{
-					if (((OffsetSprite)decorations.elementAt(i)).b == 1)
+					if (((OffsetSprite)decorations.elementAt(i)).Kind == 1)
 					{
 						hasHouse = true;
 						break;
@@ -250,7 +250,7 @@ namespace App.Dispatch
 				if (!hasHouse)
 				{
 					OffsetSprite house;
-					(house = new OffsetSprite(82, 96)).b = 1;
+					(house = new OffsetSprite(82, 96)).Kind = 1;
 					house.Image = Assets.Images.N;
 					decorations.addElement(house);
 				}
@@ -417,7 +417,7 @@ namespace App.Dispatch
 			}
 			Entities.addElement(actor);
 			actor.s = true;
-			if (actor.n == GameState.CurrentPlayer.ho)
+			if (actor.n == GameState.CurrentPlayer.Id)
 			{
 				Actor.a(actor);
 				GameMenu.SetMenuOpen(false);
@@ -434,7 +434,7 @@ namespace App.Dispatch
 			for (int i = Entities.size() - 1; i >= 0; i--)
 			{
 				IsoTile entity = (IsoTile)Entities.elementAt(i);
-				if (entity.Kind == 2 && ((ShopItem)entity).g == item.g)
+				if (entity.Kind == 2 && ((ShopItem)entity).Category == item.Category)
 				{
 					Entities.setElementAt(item, i);
 					return;
@@ -471,7 +471,7 @@ namespace App.Dispatch
 			for (int i = items.size() - 1; i >= 0; i--)
 			{
 				ShopItem item = (ShopItem)items.elementAt(i);
-				if (item.g == -1)
+				if (item.Category == -1)
 				{
 					int kind = 2;
 					if (item.ShopId == -10002)
@@ -488,8 +488,8 @@ namespace App.Dispatch
 					}
 					Actor.lc();
 					Actor actor;
-					(actor = new Actor(item.ShopId, kind)).o = item.rc;
-					actor.ku = (byte)item.p;
+					(actor = new Actor(item.ShopId, kind)).o = item.Name;
+					actor.ku = (byte)item.State;
 					actor.kt = Util.NextIndex(Actor.kr.Length);
 					if (kind == 3 || kind == 4)
 					{
@@ -539,10 +539,10 @@ namespace App.Dispatch
 				{
 					for (int i = ActorList.size() - 1; i >= 0; i--)
 					{
-						if (((Animal)ActorList.elementAt(i)).Record.c == animal.Record.c)
+						if (((Animal)ActorList.elementAt(i)).Record.Text == animal.Record.Text)
 						{
 							ActorList.setElementAt(animal, i);
-							Animal.ApplyCare(animal.GetKind(), (byte)(animal.Record.aaq - 1), (byte)animal.Record.aau);
+							Animal.ApplyCare(animal.GetKind(), (byte)(animal.Record.Status - 1), (byte)animal.Record.Kind);
 							break;
 						}
 					}
@@ -558,10 +558,10 @@ namespace App.Dispatch
 				for (int i = ActorList.size() - 1; i >= 0; i--)
 				{
 					Animal animal = (Animal)ActorList.elementAt(i);
-					if (animal.Record.c == name)
+					if (animal.Record.Text == name)
 					{
 						ActorList.removeElementAt(i);
-						Animal.ApplyCare(animal.GetKind(), (byte)animal.Record.aaq, (byte)animal.Record.aau);
+						Animal.ApplyCare(animal.GetKind(), (byte)animal.Record.Status, (byte)animal.Record.Kind);
 						return;
 					}
 				}
@@ -627,7 +627,7 @@ namespace App.Dispatch
 			for (int i = Entities.size() - 1; i >= 0; i--)
 			{
 				IsoTile entity = (IsoTile)Entities.elementAt(i);
-				if (entity.Kind == 1 && ((Actor)entity).n != GameState.CurrentPlayer.ho)
+				if (entity.Kind == 1 && ((Actor)entity).n != GameState.CurrentPlayer.Id)
 				{
 					return (Actor)entity;
 				}
@@ -858,7 +858,7 @@ namespace App.Dispatch
 
 		public static void DrawHarvestIndicator()
 		{
-			if (GameState.SelectedId == GameState.CurrentPlayer.ho && MenuHandler.Instance.IsHidden)
+			if (GameState.SelectedId == GameState.CurrentPlayer.Id && MenuHandler.Instance.IsHidden)
 			{
 				int phase = (BaseCanvas.wb >> 1) % 15;
 				if (phase > 5)
@@ -1059,7 +1059,7 @@ namespace App.Dispatch
 		{
 			ConnectionManager.Connect();
 			ServerConnection.GetInstance().RegisterHandler(key, (IDataCallback)new ObjectForwarder());
-			ServerConnection.GetInstance().SendMessage(GameState.CurrentPlayer.ho, key);
+			ServerConnection.GetInstance().SendMessage(GameState.CurrentPlayer.Id, key);
 		}
 
 		private static string TrimKey(string key)
@@ -1092,7 +1092,7 @@ namespace App.Dispatch
 				for (int i = Entities.size() - 1; i >= 0; i--)
 				{
 					IsoTile entity = (IsoTile)Entities.elementAt(i);
-					if (entity.Kind == 2 && ((ShopItem)entity).g == pendingItem.g)
+					if (entity.Kind == 2 && ((ShopItem)entity).Category == pendingItem.Category)
 					{
 						if (replacedItem != null)
 						{
@@ -1162,7 +1162,7 @@ namespace App.Dispatch
 				if ((entity = (IsoTile)Entities.elementAt(i)).Kind == 2)
 				{
 					ShopItem existing;
-					if ((existing = (ShopItem)entity).g == item.g)
+					if ((existing = (ShopItem)entity).Category == item.Category)
 					{
 						replacedItem = existing;
 						Entities.setElementAt(item, i);
@@ -1179,7 +1179,7 @@ namespace App.Dispatch
 			ClearEntities();
 			Actor.lc();
 			Actor actor;
-			(actor = new Actor(GameState.CurrentPlayer.ho, 0)).p = (byte)GameState.CurrentPlayer.hq;
+			(actor = new Actor(GameState.CurrentPlayer.Id, 0)).p = (byte)GameState.CurrentPlayer.Flags;
 			actor.Y = 125 + Util.NextIndex(90);
 			if (Util.NextIndex(100) > 35)
 			{
@@ -1197,7 +1197,7 @@ namespace App.Dispatch
 			actor.w = actor.X;
 			actor.x = actor.Y;
 			AddFarmEntity(actor, true);
-			GameMessageHub.SendCropAction(GameState.CurrentPlayer.ho);
+			GameMessageHub.SendCropAction(GameState.CurrentPlayer.Id);
 		}
 
 		static FarmScene()

@@ -50,6 +50,8 @@ public sealed class ShopItem : global::App.Game.Sprites.IsoTile, vn.me.Callbacks
 
 	public byte State;
 
+	public int j, o, l, qx;
+
 	private bool imageRequested;
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -80,6 +82,14 @@ public sealed class ShopItem : global::App.Game.Sprites.IsoTile, vn.me.Callbacks
 		Quantity = quantity;
 		Image = image;
 		Preview = preview;
+	}
+
+	// The hit box and depth follow the position and size the server sent.
+	public void g()
+	{
+		HalfWidth = Width >> 1;
+		HalfHeight = Height >> 1;
+		Bottom = Y;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -185,7 +195,7 @@ public sealed class ShopItem : global::App.Game.Sprites.IsoTile, vn.me.Callbacks
 				imageRequested = true;
 				global::Net.Connection.ConnectionManager.Connect();
 				global::Net.Connection.ServerConnection.GetInstance().RegisterHandler(url, new ShopImageLoader(this));
-				global::Net.Connection.ServerConnection.GetInstance().SendMessage(global::App.Dialogs.GameState.CurrentPlayer.ho, url);
+				global::Net.Connection.ServerConnection.GetInstance().SendMessage(global::App.Dialogs.GameState.CurrentPlayer.Id, url);
 			}
 		}
 		return Image;
@@ -207,7 +217,7 @@ public sealed class ShopItem : global::App.Game.Sprites.IsoTile, vn.me.Callbacks
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-	public game.platform.IImage GetOverlay()
+	public game.platform.IImage GetThumbnail()
 	{
 		return ShowOverlay ? global::App.Buddy.Screens.ShopScreen.commonImage : null;
 	}

@@ -222,6 +222,11 @@ namespace App.Me.Screens
 			((GameScreen)vn.me.core.BaseCanvas.a()).SetFocus(this);
 		}
 
+		public void SetFocused(bool focused)
+		{
+			this.Focused = focused;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Widget()
 		{
@@ -503,7 +508,7 @@ namespace App.Me.Screens
 		{
 			if (this.listener != null)
 			{
-				this.listener.a(new object[]
+				this.listener.Receive(new object[]
 				{
 					null,
 					this

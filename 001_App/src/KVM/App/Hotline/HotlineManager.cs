@@ -134,7 +134,7 @@ namespace App.Hotline
 			return DriverManager.appProperties.getAppProperty("MIDlet-Version");
 		}
 
-		void IDataCallback.Execute(object obj)
+		void IDataCallback.Receive(object obj)
 		{
 			HandleCommand(obj);
 		}
@@ -189,7 +189,7 @@ namespace App.Hotline
 													{
 														MenuCommand.StaticInit();
 														quitCommand = new MenuCommand(101, GameClient.LookupText(580), Instance);
-														AlertBox.ShowWithThreeActions(GameClient.LookupText(604) + ((ClientNetwork.ActiveClient.f + ClientNetwork.ActiveClient.e) >> 10) + GameClient.LookupText(140), quitCommand, null, MenuCommand.CancelInstance);
+														AlertBox.ShowWithThreeActions(GameClient.LookupText(604) + ((ClientNetwork.ActiveClient.BytesSent + ClientNetwork.ActiveClient.e) >> 10) + GameClient.LookupText(140), quitCommand, null, MenuCommand.CancelInstance);
 													}
 												}
 												else
@@ -214,7 +214,7 @@ namespace App.Hotline
 												ClientNetwork.PendingCallback = new ShowInfoHandler(this);
 												if (ClientNetwork.IsConnectedToServer())
 												{
-													ClientNetwork.PendingCallback.Execute(null);
+													ClientNetwork.PendingCallback.Receive(null);
 													ClientNetwork.PendingCallback = null;
 												}
 												else
@@ -275,7 +275,7 @@ namespace App.Hotline
 							}
 							else
 							{
-								ClientNetwork.PendingCallback.Execute(null);
+								ClientNetwork.PendingCallback.Receive(null);
 							}
 						}
 					}

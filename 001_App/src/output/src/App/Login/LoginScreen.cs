@@ -92,7 +92,7 @@ namespace App.Login
         BoardCell cell = new BoardCell();
         cell.SetImage(this.serverIcon);
         RichText font = Fonts.TextRenderer;
-        cell.a(font, font);
+        cell.SetFonts(font, font);
         cell.Text = entry.Title;
         MenuCommand.StaticInit();
         cell.SelectCommand = new MenuCommand(16, GameClient.LookupText(337), this);
@@ -111,7 +111,7 @@ namespace App.Login
       this.serverDialog.Activate(true);
       if (serverList.GetChildCount() <= 0)
         return;
-      serverList.GetChild(0).b(true);
+      serverList.GetChild(0).SetFocused(true);
     }
 
     public LoginScreen()
@@ -141,7 +141,7 @@ namespace App.Login
       FarmScene.LoadScene(1);
       FarmScene.SetCameraOffset(BaseCanvas.f - 160, BaseCanvas.g - 160);
       MenuHandler.PendingCallback = new LogoutCallback(this);
-      this.userNameField.b(true);
+      this.userNameField.SetFocused(true);
     }
 
     public static void Login(string str1, string str2, bool b)
@@ -153,7 +153,7 @@ namespace App.Login
       if (ClientNetwork.IsConnectedToServer())
       {
         java.lang.System.@out.println("Have Connected. Now just login");
-        ClientNetwork.PendingCallback.a(null);
+        ClientNetwork.PendingCallback.Receive(null);
         return;
       }
       App.Me.Screens.AlertBox.ShowTimed(GameClient.LookupText(83), true);
@@ -243,7 +243,7 @@ namespace App.Login
       this.optionToggle.SetText(GameClient.LookupText(488));
       BoardCell toggle = this.optionToggle;
       RichText font = Fonts.TextRenderer;
-      toggle.a(font, font);
+      toggle.SetFonts(font, font);
       this.optionToggle.SetBounds((BaseCanvas.wc >> 1) - (this.optionToggle.Width >> 1) - Theme.IconPadding, top + Theme.FooterHeight + Theme.IconPadding, this.optionToggle.Width + Fonts.d.getWidth() + Theme.Padding, this.optionToggle.Height);
       this.optionToggle.SetImageOnly(Fonts.d, new Point(Fonts.d.getWidth(), Fonts.d.getWidth()));
       int labelWidth;
@@ -368,7 +368,7 @@ namespace App.Login
       int radius = Theme.CornerRadius;
       graphics.fillRoundRect(x, y, width, height, radius, radius);
       Theme.DrawRoundedFrame((BaseCanvas.wc - this.fieldWidth - (this.horizontalPadding << 1) >> 1) - 2, this.userNameField.Y2 - 5, this.fieldWidth + (this.horizontalPadding << 1) + 4, this.panelHeight);
-      Assets.TextPainter.a(BaseCanvas.o, this.hotlineText, BaseCanvas.wc - 2, 1, 24);
+      Assets.TextPainter.Draw(BaseCanvas.o, this.hotlineText, BaseCanvas.wc - 2, 1, 24);
     }
 
     private void ResetAnimation()
@@ -455,18 +455,18 @@ namespace App.Login
         this.DrawBanner(BaseCanvas.o, BaseCanvas.f, this.bannerY - 20);
       if (this.versionText != null)
       {
-        int y = BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.a() - 1;
+        int y = BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.GetHeight() - 1;
         if (BaseCanvas.e >= 240)
         {
-          Assets.TextPainter.a(BaseCanvas.o, this.creditPrefix, 1, BaseCanvas.e - Theme.FooterHeight - 2 * Assets.TextPainter.a() - 1, 20);
-          Assets.TextPainter.a(BaseCanvas.o, this.creditName, 1, BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.a() - 1, 20);
+          Assets.TextPainter.Draw(BaseCanvas.o, this.creditPrefix, 1, BaseCanvas.e - Theme.FooterHeight - 2 * Assets.TextPainter.GetHeight() - 1, 20);
+          Assets.TextPainter.Draw(BaseCanvas.o, this.creditName, 1, BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.GetHeight() - 1, 20);
         }
         else
         {
-          Assets.TextPainter.a(BaseCanvas.o, this.creditPrefix, 1, BaseCanvas.e - Theme.FooterHeight - 2 * Assets.TextPainter.a() + 5, 20);
-          Assets.TextPainter.a(BaseCanvas.o, this.creditName, 1, BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.a() + 1, 20);
+          Assets.TextPainter.Draw(BaseCanvas.o, this.creditPrefix, 1, BaseCanvas.e - Theme.FooterHeight - 2 * Assets.TextPainter.GetHeight() + 5, 20);
+          Assets.TextPainter.Draw(BaseCanvas.o, this.creditName, 1, BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.GetHeight() + 1, 20);
         }
-        Assets.TextPainter.a(BaseCanvas.o, this.versionText, BaseCanvas.wc - 1, y, 24);
+        Assets.TextPainter.Draw(BaseCanvas.o, this.versionText, BaseCanvas.wc - 1, y, 24);
       }
       base.Update2();
     }
@@ -487,7 +487,7 @@ namespace App.Login
       }
     }
 
-    public override void HandleCommand(object obj)
+    public override void Receive(object obj)
     {
       MenuCommand command = (MenuCommand) ((object[]) obj)[0];
       java.lang.System.@out.println(new StringBuilder("actionPerformed crm ID = ").append(command.Code).toString());
@@ -572,7 +572,7 @@ namespace App.Login
           ClientNetwork.PendingCallback = new SmsSyntaxCallback(this);
           if (ClientNetwork.IsConnectedToServer())
           {
-            ClientNetwork.PendingCallback.a(null);
+            ClientNetwork.PendingCallback.Receive(null);
             break;
           }
           App.Me.Screens.AlertBox.ShowTimed(GameClient.LookupText(83), true);
@@ -622,7 +622,7 @@ namespace App.Login
           ClientNetwork.PendingCallback = new RetryLoginCallback(this);
           if (ClientNetwork.IsConnectedToServer())
           {
-            ClientNetwork.PendingCallback.a(null);
+            ClientNetwork.PendingCallback.Receive(null);
             break;
           }
           App.Me.Screens.AlertBox.ShowTimed(GameClient.LookupText(83), true);
@@ -635,7 +635,7 @@ namespace App.Login
           ClientNetwork.PendingCallback = new ExitCallback(this);
           if (ClientNetwork.IsConnectedToServer())
           {
-            ClientNetwork.PendingCallback.a(null);
+            ClientNetwork.PendingCallback.Receive(null);
             break;
           }
           App.Me.Screens.AlertBox.ShowTimed(GameClient.LookupText(83), true);
@@ -645,7 +645,7 @@ namespace App.Login
           ClientNetwork.PendingCallback = new RegisterCallback(this);
           if (ClientNetwork.IsConnectedToServer())
           {
-            ClientNetwork.PendingCallback.a(null);
+            ClientNetwork.PendingCallback.Receive(null);
             break;
           }
           App.Me.Screens.AlertBox.ShowTimed(GameClient.LookupText(83), true);
@@ -655,7 +655,7 @@ namespace App.Login
           ClientNetwork.FetchServerInfo(new CloseCallback(this), null);
           break;
         default:
-          base.HandleCommand(obj);
+          base.Receive(obj);
           break;
       }
     }

@@ -25,7 +25,7 @@ namespace App.Dialogs
 			this.owner = owner;
 		}
 
-		public void HandleResult(object data)
+		public void Receive(object data)
 		{
 			java.util.Vector list = (java.util.Vector)data;
 			BuddyScreen screen = new BuddyScreen();
@@ -193,7 +193,7 @@ namespace App.Dialogs
 			this.requestId = requestId;
 		}
 
-		public void HandleResult(object data)
+		public void Receive(object data)
 		{
 			object[] values = (object[])data;
 			if (values.Length == 2 && ((java.lang.Integer)values[0]).intValue() == requestId)
@@ -217,7 +217,7 @@ namespace App.Dialogs
 			this.imageName = imageName;
 		}
 
-		public void HandleImageLoaded(object data)
+		public void Receive(object data)
 		{
 			object[] values = (object[])data;
 			string name = (string)values[0];
@@ -392,7 +392,7 @@ namespace App.Dialogs
 			{
 				ConnectionManager.Connect();
 				ServerConnection.GetInstance().RegisterHandler(imageName, new ImageLoadCallback(this, imageName));
-				ServerConnection.GetInstance().SendMessage(GameState.CurrentPlayer.ho, imageName);
+				ServerConnection.GetInstance().SendMessage(GameState.CurrentPlayer.Id, imageName);
 			}
 		}
 
@@ -420,6 +420,16 @@ namespace App.Dialogs
 		public TextPanel(MenuHandler owner, game.platform.IImage icon, string title, string[] text, MenuCommand left, MenuCommand select, MenuCommand right) : this(owner, title, text, left, select, right, icon == null ? 1 : icon.getHeight())
 		{
 			this.icon = icon;
+		}
+
+		public TextPanel(MenuHandler owner, int questionId, string title, string[] text, string label, bool withInput) : this(owner, title, text, null, null, null, 10)
+		{
+			if (withInput)
+			{
+				SelectCommand = new MenuCommand(0, GameMessageHub.GetText(59), new java.lang.Integer(questionId), this);
+				input = new TextField(Theme.IconPadding, panelHeight, Width - (Theme.IconPadding << 1), Theme.FooterHeight, label);
+				AddChild(input);
+			}
 		}
 
 		protected internal sealed override void PaintOverlay()
@@ -505,7 +515,7 @@ namespace App.Dialogs
 			}
 			if (lines != null && lines.Length > 0)
 			{
-				Assets.MetricsProvider.a(BaseCanvas.o, lines[0], Width >> 1, top + (Theme.IconPadding << 1), 17);
+				Assets.MetricsProvider.Draw(BaseCanvas.o, lines[0], Width >> 1, top + (Theme.IconPadding << 1), 17);
 				dividerY = top + (Theme.IconPadding << 1) + lineHeight;
 				CachedDrawing.DrawCachedShape(BaseCanvas.o, 104906, 6815742, (Width >> 1) - 50, dividerY, 50, 1, true);
 				CachedDrawing.DrawCachedShape(BaseCanvas.o, 6815742, 104906, Width >> 1, dividerY, 50, 1, true);
@@ -521,7 +531,7 @@ namespace App.Dialogs
 					{
 						BaseCanvas.o.drawImage(Assets.Images.J, bulletX, textY + bulletHeight, 0);
 					}
-					font.a(BaseCanvas.o, lines[i], bulletX + bulletWidth, textY, 0);
+					font.Draw(BaseCanvas.o, lines[i], bulletX + bulletWidth, textY, 0);
 					textY += lineHeight;
 				}
 				BaseCanvas.o.setClip(innerClipX, innerClipY, innerClipWidth, innerClipHeight);
@@ -581,7 +591,7 @@ namespace App.Dialogs
 			return base.HandleKey(action, keyCode);
 		}
 
-		public void HandleSelection(object data)
+		public void Receive(object data)
 		{
 			MenuCommand command = (MenuCommand)((object[])data)[0];
 			if (command.Code != 0)

@@ -90,7 +90,7 @@ namespace Net.Connection
 		{
 			try
 			{
-				sbyte type = em.b().readByte();
+				sbyte type = (sbyte)em.b().readByte();
 				switch (type)
 				{
 				case 1:
@@ -115,7 +115,7 @@ namespace Net.Connection
 							IDataCallback handler;
 							if ((handler = (IDataCallback)handlers.remove(key)) != null)
 							{
-								handler.a(new object[]
+								handler.Receive(new object[]
 								{
 									key,
 									data

@@ -33,11 +33,11 @@ namespace Game.Services
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void DispatchMessage(MessageWriter e)
+		public void DispatchIncoming(MessageWriter e)
 		{
 			try
 			{
-				switch (e.wg)
+				switch (e.Command)
 				{
 					case 20:
 					case 121:
