@@ -6,7 +6,7 @@ using System.Net.Sockets;
 namespace GameServer
 {
 	// Pre-login protocol. The client code does not show these replies; the stand-in defines them here once
-	// (written down in /work/notes/PRELOGIN.md, which the client's pre-login listener follows):
+	// (the client's pre-login listener follows them):
 	//
 	//  * Key: on every accepted connection the server's first frame is cmd -27 (unencrypted), payload `i64 seed`.
 	//    Both sides then use `new XteaCipher(seed)`. The client treats the connection as open (listener.Refresh) once it has the key.
