@@ -2,7 +2,7 @@ using emulator.ui.swt;
 
 namespace emulator
 {
-	public sealed partial class Emulator : java.lang.Object
+	public sealed class Emulator : java.lang.Object
 	{
 		public static string deviceName = "SonyEricssonK800";
 
@@ -20,21 +20,16 @@ namespace emulator
 			{
 				Emulator.midletJar = new java.io.File(args[0]).getAbsolutePath();
 			}
-			IProperty property = null;
-			Emulator.CreateOptions(ref property);
+			OptionsDialog options = new OptionsDialog();
 			DeviceProfiles.dui = DeviceProfiles.isp(Emulator.deviceName);
-			Emulator.ApplyOptions(property);
+			options.setCustomProperties();
 			KeyCodeTable.a();
-			Emulator.emulator = new RunnableDispatcher(property);
+			Emulator.emulator = new RunnableDispatcher(options);
 			GamepadInput.SetEnabled(true);
 			Emulator.eventQueue = new EventQueue();
 			Emulator.emulator.GetScreen().Run();
 			System.Environment.Exit(0);
 		}
-
-		static partial void CreateOptions(ref IProperty property);
-
-		static partial void ApplyOptions(IProperty property);
 
 		public static IEmulator getEmulator()
 		{

@@ -7,7 +7,7 @@ using org.eclipse.swt.widgets;
 
 namespace emulator.ui.swt
 {
-	public sealed partial class EmulatorScreen : java.lang.Object, IScreen, java.lang.Runnable, SelectionListener, KeyListener, MouseListener, MouseMoveListener, PaintListener, ControlListener, DisposeListener
+	public sealed class EmulatorScreen : java.lang.Object, IScreen, java.lang.Runnable, SelectionListener, KeyListener, MouseListener, MouseMoveListener, PaintListener, ControlListener, DisposeListener
 	{
 		public static int ejj = -1;
 
@@ -204,14 +204,8 @@ namespace emulator.ui.swt
 			{
 				MIDletLauncher.destroy();
 			}
-			this.SaveOptions();
+			((OptionsDialog)Emulator.getEmulator().getProperty()).saveProperties();
 		}
-
-		partial void OpenOptions();
-
-		partial void OpenAbout();
-
-		partial void SaveOptions();
 
 		public int getWidth()
 		{
@@ -397,7 +391,7 @@ namespace emulator.ui.swt
 			}
 			else if (widget == this.optionsItem)
 			{
-				this.OpenOptions();
+				((OptionsDialog)Emulator.getEmulator().getProperty()).ShowDialog(this.shell);
 				this.SetScreenSize();
 				this.shell.pack();
 			}
@@ -436,7 +430,7 @@ namespace emulator.ui.swt
 			}
 			else if (widget == this.aboutItem)
 			{
-				this.OpenAbout();
+				new AboutDialog().ShowAndWait(this.shell);
 			}
 		}
 
