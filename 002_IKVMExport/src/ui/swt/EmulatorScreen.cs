@@ -394,6 +394,7 @@ namespace emulator.ui.swt
 				((OptionsDialog)Emulator.getEmulator().getProperty()).ShowDialog(this.shell);
 				this.SetScreenSize();
 				this.shell.pack();
+				Emulator.getEventQueue().queueRepaint();
 			}
 			else if (widget == this.keypadItem)
 			{
