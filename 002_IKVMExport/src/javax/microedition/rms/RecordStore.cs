@@ -34,9 +34,12 @@ namespace javax.microedition.rms
 			this.name = name;
 		}
 
+		// The Options dialog writes the path with '\\' separators (and makes that folder); '/' serves on every system.
 		private static string folder()
 		{
-			return Emulator.getEmulator().getProperty().getRmsFolderPath();
+			string path = Emulator.getEmulator().getProperty().getRmsFolderPath().Replace('\\', '/');
+			new File(path).mkdirs();
+			return path;
 		}
 
 		private static File fileOf(string name)
