@@ -154,8 +154,8 @@ namespace App.Game.Sprites
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void SetPendingSelection(int a)
 		{
-			GameState.CurrentPlayer.n = a;
-			GameState.CurrentPlayer.m = true;
+			GameState.CurrentPlayer.Depth = a;
+			GameState.CurrentPlayer.IsVisible = true;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -237,8 +237,8 @@ namespace App.Game.Sprites
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void ResetTarget()
 		{
-			GameState.CurrentPlayer.m = false;
-			GameState.CurrentPlayer.n = -1;
+			GameState.CurrentPlayer.IsVisible = false;
+			GameState.CurrentPlayer.Depth = -1;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -353,7 +353,7 @@ namespace App.Game.Sprites
 			}
 			else
 			{
-				message = new ChatMessage(title, Assets.om.a(text, BaseCanvas.wc));
+				message = new ChatMessage(title, Assets.om.WrapText(text, BaseCanvas.wc));
 				GameMenu.MessageHistory.addElement(message);
 			}
 		}
@@ -498,7 +498,7 @@ namespace App.Game.Sprites
 						}
 						else
 						{
-							num5 = Assets.ok.a(sprite.label) + 18;
+							num5 = Assets.ok.MeasureWidth(sprite.label) + 18;
 							SpeechBubble.DrawBox(16777215, sprite.drawX - (num5 >> 1), sprite.drawY - 2 - 10 + num6, num5, 18);
 							((!sprite.isSelected) ? Assets.ok : Assets.oj).a(BaseCanvas.o, sprite.label, sprite.drawX, sprite.drawY - 10 + num6, 17);
 						}
@@ -545,7 +545,7 @@ namespace App.Game.Sprites
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void HandleCommand(object obj)
+		public void Receive(object obj)
 		{
 			switch (((MenuCommand)((object[])obj)[0]).Code)
 			{
@@ -655,7 +655,7 @@ namespace App.Game.Sprites
 				return;
 			}
 			case 16:
-				GameMessageHub.SendTargetId(GameState.CurrentPlayer.ho);
+				GameMessageHub.SendTargetId(GameState.CurrentPlayer.Id);
 				GameMenu.SetMenuOpen(false);
 				return;
 			case 17:
@@ -758,22 +758,22 @@ namespace App.Game.Sprites
 					}
 					int slot = 1;
 					array[0].SetLabel(new MenuCommand(56, "Thông tin", this));
-					if ((animal.Record.r & 1) != 0)
+					if ((animal.Record.Flags & 1) != 0)
 					{
 						array[slot].SetLabel(new MenuCommand(50, "Cho ăn", this));
 						slot++;
 					}
-					if ((animal.Record.r & 8) != 0)
+					if ((animal.Record.Flags & 8) != 0)
 					{
 						array[slot].SetLabel(new MenuCommand(54, "Chọc phá", this));
 						slot++;
 					}
-					if ((animal.Record.r & 2) != 0)
+					if ((animal.Record.Flags & 2) != 0)
 					{
 						array[slot].SetLabel(new MenuCommand(53, "Bán", this));
 						slot++;
 					}
-					if ((animal.Record.r & 4) != 0)
+					if ((animal.Record.Flags & 4) != 0)
 					{
 						array[slot].SetLabel(new MenuCommand(52, "Tiêm thuốc bổ", this));
 					}
@@ -875,11 +875,11 @@ namespace App.Game.Sprites
 			case 33:
 			{
 				GameMenu.CommandSlots[0].isActive = false;
-				if (GameState.CurrentPlayer.ho == GameState.PendingCount)
+				if (GameState.CurrentPlayer.Id == GameState.PendingCount)
 				{
 					GameMenu.CommandSlots[0].SetLabel(GameMenu.ownTargetCommand);
 				}
-				else if (!GameState.CurrentPlayer.m)
+				else if (!GameState.CurrentPlayer.IsVisible)
 				{
 					GameMenu.CommandSlots[0].SetLabel(GameMenu.thirdTargetCommand);
 				}
@@ -953,7 +953,7 @@ namespace App.Game.Sprites
 				return;
 			}
 			case 40:
-				if (GameState.CurrentPlayer.m)
+				if (GameState.CurrentPlayer.IsVisible)
 				{
 					GameMenu.CommandSlots[2].SetLabel(new MenuCommand("Khác", new PrimaryActionListener(this)));
 				}
@@ -1072,8 +1072,8 @@ namespace App.Game.Sprites
 				if (FarmScene.HoveredEntity != null && FarmScene.HoveredEntity.Kind == 4)
 				{
 					Animal animal = (Animal)FarmScene.HoveredEntity;
-					int value = animal.Record.aar;
-					string name = animal.Record.c;
+					int value = animal.Record.Priority;
+					string name = animal.Record.Text;
 					MessageWriter message = new MessageWriter(108);
 					try
 					{
@@ -1099,7 +1099,7 @@ namespace App.Game.Sprites
 			{
 				if (FarmScene.HoveredEntity != null && FarmScene.HoveredEntity.Kind == 4)
 				{
-					if (((Animal)FarmScene.HoveredEntity).Record.aaq == 2)
+					if (((Animal)FarmScene.HoveredEntity).Record.Status == 2)
 					{
 						AlertBox.ShowWithActions("Bạn muốn bán thú nuôi?", new MenuCommand(57, GameMessageHub.GetText(59), this), MenuCommand.CancelInstance);
 					}
@@ -1116,8 +1116,8 @@ namespace App.Game.Sprites
 				if (FarmScene.HoveredEntity != null && FarmScene.HoveredEntity.Kind == 4)
 				{
 					Animal animal = (Animal)FarmScene.HoveredEntity;
-					int value = animal.Record.aar;
-					string name = animal.Record.c;
+					int value = animal.Record.Priority;
+					string name = animal.Record.Text;
 					MessageWriter message = new MessageWriter(108);
 					try
 					{
@@ -1151,7 +1151,7 @@ namespace App.Game.Sprites
 				((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
 				if (FarmScene.HoveredEntity != null && FarmScene.HoveredEntity.Kind == 4)
 				{
-					string name = ((Animal)FarmScene.HoveredEntity).Record.c;
+					string name = ((Animal)FarmScene.HoveredEntity).Record.Text;
 					MessageWriter message = new MessageWriter(108);
 					try
 					{

@@ -47,7 +47,7 @@ namespace App.Buddy.Screens
         public static void SendHeartbeat()
         {
             MessageWriter writer;
-            GameClient.PacketSender.a(writer = new MessageWriter(44));
+            GameClient.Outbox.a(writer = new MessageWriter(44));
             writer.d();
         }
 
@@ -63,7 +63,7 @@ namespace App.Buddy.Screens
                 writer.a(optionalRefCode);
             }
             writer.a(BaseCanvas.n.m.getAppProperty("RefCode"));
-            GameClient.PacketSender.a(writer);
+            GameClient.Outbox.a(writer);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -72,7 +72,7 @@ namespace App.Buddy.Screens
             MessageWriter writer;
             (writer = new MessageWriter(79)).b(mode);
             writer.b(amount);
-            GameClient.PacketSender.a(writer);
+            GameClient.Outbox.a(writer);
             writer.d();
         }
 
@@ -125,7 +125,7 @@ namespace App.Buddy.Screens
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public override void HandleCommand(object args)
+        public override void Receive(object args)
         {
             string result;
             MenuCommand command;
@@ -136,11 +136,11 @@ namespace App.Buddy.Screens
                 result = (string)((object[])args)[1];
                 if ("smsOK".Equals(result))
                 {
-                    string text = new StringBuilder().append(selectedEntry.Provider).append(GameState.CurrentPlayer.c).toString();
+                    string text = new StringBuilder().append(selectedEntry.Provider).append(GameState.CurrentPlayer.Key).toString();
                     string region = selectedEntry.Region;
                     (writer = new MessageWriter(57)).a(text);
                     writer.a(region);
-                    GameClient.PacketSender.a(writer);
+                    GameClient.Outbox.a(writer);
                     AlertBox.ShowChoice(GameMessageHub.GetText(210), true);
                 }
                 else if ("smsFail".Equals(result))
@@ -162,7 +162,7 @@ namespace App.Buddy.Screens
                         MenuCommand confirmCommand = new MenuCommand(-100, "Đồng ý", this);
                         confirmCommand.Data = new string[2]
                         {
-                            new StringBuilder().append(selectedEntry.Provider).append(GameState.CurrentPlayer.c).toString(),
+                            new StringBuilder().append(selectedEntry.Provider).append(GameState.CurrentPlayer.Key).toString(),
                             new StringBuilder().append("sms://").append(selectedEntry.Region).toString()
                         };
                         AlertBox.ShowWithActions(selectedEntry.Summary, confirmCommand, MenuCommand.CancelInstance);

@@ -16,6 +16,7 @@ using java.util;
 using vn.me.core;
 using vn.me.Geometry;
 using vn.me.Ui;
+using vn.me.Callbacks;
 using Alerts = App.Me.Screens.AlertBox;
 using ListRow = App.Me.Screens.MessageItem;
 
@@ -818,7 +819,7 @@ namespace App.Buddy.Screens
             if (item is ImagePanel panel && (sbyte)panel.v > 0)
             {
                 ((Widget)row).Height = height + 6;
-                row.SetAnimation(Assets.Images.oz, Assets.Images.oz.abd);
+                row.SetAnimation(Assets.Images.oz, Assets.Images.oz.FrameCount);
             }
 
             row.ResetPhase();
@@ -1548,7 +1549,7 @@ namespace App.Buddy.Screens
 
                     return;
                 default:
-                    base.HandleCommand(data);
+                    base.Receive(data);
                     return;
             }
         }
@@ -2019,15 +2020,15 @@ namespace App.Buddy.Screens
                 int y = Theme.TitleBarHeight + Theme.IconPadding;
                 int x = Theme.IconPadding;
                 string label = GameMessageHub.GetText(31) + ": ";
-                Assets.oj.a(BaseCanvas.o, label, x, y, 0);
-                x += Assets.oj.a(label);
+                Assets.oj.Draw(BaseCanvas.o, label, x, y, 0);
+                x += Assets.oj.MeasureWidth(label);
                 BaseCanvas.o.drawImage(Assets.Images.pa, x, y, 0);
                 x += Assets.Images.pa.getWidth();
-                Assets.oj.a(BaseCanvas.o, totalText, x, y, 0);
+                Assets.oj.Draw(BaseCanvas.o, totalText, x, y, 0);
             }
         }
 
-        public sealed override void HandleCommand(object obj)
+        public sealed override void Receive(object obj)
         {
             MenuCommand command;
             Vector options;

@@ -105,7 +105,7 @@ namespace App.Buddy.Screens
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public sealed override void HandleCommand(object obj)
+		public sealed override void Receive(object obj)
 		{
 			switch (((MenuCommand)((object[])obj)[0]).Code)
 			{
@@ -125,7 +125,7 @@ namespace App.Buddy.Screens
 					GameState.State = 29;
 					GameClient.SendRemoveRequest(0);
 					GameState.SetMode(0);
-					GameClient.SendItemRequest(GameState.CurrentPlayer.ho);
+					GameClient.SendItemRequest(GameState.CurrentPlayer.Id);
 					break;
 				}
 				case 1:
@@ -153,7 +153,7 @@ namespace App.Buddy.Screens
 					GameState.State = 28;
 					GameClient.SendRemoveRequest(1);
 					GameState.SetMode(1);
-					GameClient.SendItemRequest(GameState.CurrentPlayer.ho);
+					GameClient.SendItemRequest(GameState.CurrentPlayer.Id);
 					break;
 				}
 				case 3:
@@ -276,9 +276,9 @@ namespace App.Buddy.Screens
 			{
 				if (i == AreaSelectScreen.selectedIndex)
 				{
-					int num = Assets.MetricsProvider.a(this.areaNames[i]) + 24;
+					int num = Assets.MetricsProvider.MeasureWidth(this.areaNames[i]) + 24;
 					SpeechBubble.DrawBox(16777215, this.areaPositions[i][0] - (num >> 1), this.areaPositions[i][1] - 4 - 28, num, 22);
-					Assets.MetricsProvider.a(BaseCanvas.o, this.areaNames[i], this.areaPositions[i][0], this.areaPositions[i][1] - 28, 17);
+					Assets.MetricsProvider.Draw(BaseCanvas.o, this.areaNames[i], this.areaPositions[i][0], this.areaPositions[i][1] - 28, 17);
 					BaseCanvas.o.drawImage(Assets.Images.K, this.areaPositions[i][0], this.areaPositions[i][1] + (BaseCanvas.wb >> 2) % 2, 33);
 				}
 			}

@@ -329,7 +329,7 @@ namespace App.Screens
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void HandleCommand(object obj)
+		public void Receive(object obj)
 		{
 			Widget focused;
 			if ((focused = this.c(true)) is ItemEntry)

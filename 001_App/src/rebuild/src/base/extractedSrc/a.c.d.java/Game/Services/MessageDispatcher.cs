@@ -33,7 +33,7 @@ namespace Game.Services
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void DispatchMessage(MessageWriter e)
+		public void DispatchIncoming(MessageWriter e)
 		{
 			try
 			{
