@@ -1,0 +1,17 @@
+namespace emulator
+{
+	public interface IProperty
+	{
+		bool updateController();
+
+		string getDefaultFontName();
+
+		int getFontSmallSize();
+
+		int getFontMediumSize();
+
+		int getFontLargeSize();
+
+		string getRmsFolderPath();
+	}
+}
