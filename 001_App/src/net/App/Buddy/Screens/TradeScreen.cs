@@ -180,7 +180,7 @@ namespace App.Buddy.Screens
 					{
 						ShopItem item = (ShopItem) this.items.elementAt(index);
 						MenuCommand selectCommand;
-						if (item.t)
+						if (item.ShowOverlay)
 						{
 							selectCommand = new MenuCommand(1, GameMessageHub.GetText(254), this);
 						}
@@ -261,7 +261,7 @@ namespace App.Buddy.Screens
 					this.Y2 = this.TargetY;
 					this.Height -= Theme.FooterHeight;
 				}
-				this.list = ShopScreen.a(new Region(0, Theme.IconPadding, this.Width - (Theme.IconPadding << 1), this.Height - (Theme.IconPadding << 1)), v, null, new MenuCommand(1, GameMessageHub.GetText(140), this), null, Theme.ItemHeight);
+				this.list = ShopScreen.BuildList(new Region(0, Theme.IconPadding, this.Width - (Theme.IconPadding << 1), this.Height - (Theme.IconPadding << 1)), v, null, new MenuCommand(1, GameMessageHub.GetText(140), this), null, Theme.ItemHeight);
 				for (int index = this.list.GetChildCount(); --index >= 0; )
 				{
 					GrainPanel panel = (GrainPanel) this.list.GetChild(index);
@@ -416,7 +416,7 @@ namespace App.Buddy.Screens
 						{
 							cell = (BoardCell) this.list.GetChild(index);
 							ShopItem item = (ShopItem) cell.SelectCommand.Data;
-							((ScrollingLabel) cell).SetImage(Assets.a(item.v, false));
+							((ScrollingLabel) cell).SetImage(Assets.a(item.ImageUrl, false));
 						}
 						break;
 				}
@@ -578,7 +578,7 @@ namespace App.Buddy.Screens
 				case 1:
 				{
 					this.changed = true;
-					Widget selected = this.list.c(true);
+					Widget selected = this.list.GetFocusedWidget(true);
 					if (selected is MessageItem)
 					{
 						MessageItem cell = (MessageItem) selected;
@@ -587,7 +587,7 @@ namespace App.Buddy.Screens
 							return;
 						}
 						ShopItem item = (ShopItem) cell.SelectCommand.Data;
-						if ((sbyte) item.rb != (sbyte) GameState.CurrentPlayer.Flags && (sbyte) item.rb != -1)
+						if ((sbyte) item.Restriction != (sbyte) GameState.CurrentPlayer.Flags && (sbyte) item.Restriction != -1)
 						{
 							AlertBox.ShowCommand(GameMessageHub.GetText(215), true);
 							return;
@@ -595,7 +595,7 @@ namespace App.Buddy.Screens
 						HomeScreen.AddOrToggleItem(this.selectedItems, item, true);
 						if ((sbyte) this.Mode == 1)
 						{
-							if (item.t)
+							if (item.ShowOverlay)
 							{
 								cell.SelectCommand.Label = GameMessageHub.GetText(254);
 							}
@@ -644,7 +644,7 @@ namespace App.Buddy.Screens
 					{
 						this.selectedItems.addElement(this.originalItems.elementAt(index));
 					}
-					Actor.a(this.selectedItems, (int) (sbyte) GameState.CurrentPlayer.Flags);
+					Actor.a(this.selectedItems, (sbyte) GameState.CurrentPlayer.Flags);
 					this.Close();
 					((GameScreen) BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
 					return;
@@ -702,7 +702,7 @@ namespace App.Buddy.Screens
 				case 1:
 				{
 					this.selectedIndex = this.list.FindFocusedIndex();
-					Widget selected = this.list.c(true);
+					Widget selected = this.list.GetFocusedWidget(true);
 					if (selected is MessageItem)
 					{
 						Vector options = new Vector();
@@ -846,7 +846,7 @@ namespace App.Buddy.Screens
 					}
 					return;
 				case 4:
-					this.selectedObject = this.list.c(true);
+					this.selectedObject = this.list.GetFocusedWidget(true);
 					if (this.selectedObject == null)
 					{
 						return;
@@ -880,7 +880,7 @@ namespace App.Buddy.Screens
 					return;
 				case 1:
 				{
-					Widget selected = this.list.c(true);
+					Widget selected = this.list.GetFocusedWidget(true);
 					if (selected == null)
 					{
 						return;
