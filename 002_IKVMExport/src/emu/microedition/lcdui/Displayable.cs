@@ -178,8 +178,10 @@ namespace javax.microedition.lcdui
 			this.refreshSoftMenu();
 		}
 
+		// A focused item: it becomes the focused item here and its commands join the soft keys.
 		internal virtual void setItemCommands(Item item)
 		{
+			this.focusedItem = item;
 			this.commandItem = item;
 			this.updateCommands();
 		}
