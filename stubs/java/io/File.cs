@@ -19,7 +19,7 @@ namespace java.io
 			{
 				throw new java.lang.NullPointerException();
 			}
-			path = pathname;
+			path = pathname.Replace('\\', Path.DirectorySeparatorChar);
 		}
 
 		public File(File parent, string child)
