@@ -124,6 +124,9 @@ namespace org.eclipse.swt.custom
 		{
 			int start = Box.TextLength;
 			Box.AppendText(text);
+			Box.Select(start, Box.TextLength - start);
+			Box.SelectionColor = Box.ForeColor;
+			Box.Select(Box.TextLength, 0);
 			if (indent > 0)
 			{
 				Box.Select(start, Box.TextLength - start);
