@@ -40,26 +40,26 @@ namespace App.Game.Sprites
 				}
 				this.Entries = v;
 				int count = this.Entries.size();
-				Metrics.b = 0;
+				Metrics.Y = 0;
 				for (int i = count - 1; i >= 0; i--)
 				{
-					Metrics.b += Fonts.TextRenderer.a();
-					Metrics.b += ((ChatMessage)this.Entries.elementAt(i)).Lines.Length * Assets.ol.GetHeight();
+					Metrics.Y += Fonts.TextRenderer.GetHeight();
+					Metrics.Y += ((ChatMessage)this.Entries.elementAt(i)).Lines.Length * Assets.ol.GetHeight();
 					if (i < count - 1)
 					{
-						Metrics.b += this.itemSpacing;
+						Metrics.Y += this.itemSpacing;
 					}
 				}
 				if (VerticallyScrollable)
 				{
 					int visibleHeight = this.Height - (this.Margin << 1);
-					this.ScrollTargetY = this.Metrics.b - visibleHeight;
+					this.ScrollTargetY = this.Metrics.Y - visibleHeight;
 					if (this.ScrollTargetY < 0)
 					{
 						this.ScrollTargetY = 0;
 					}
 				}
-				this.MaxScroll = Metrics.b - this.Height;
+				this.MaxScroll = Metrics.Y - this.Height;
 			}
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -73,7 +73,7 @@ namespace App.Game.Sprites
 			{
 				totalLines += ((ChatMessage)this.Entries.elementAt(k)).Lines.Length;
 			}
-			int visibleLines = BaseCanvas.e / (Assets.MetricsProvider.a() + this.itemSpacing);
+			int visibleLines = BaseCanvas.e / (Assets.MetricsProvider.GetHeight() + this.itemSpacing);
 			if (totalLines >= visibleLines - 2)
 			{
 				y = -4;
@@ -81,19 +81,19 @@ namespace App.Game.Sprites
 			for (int k = 0; k < count; k++)
 			{
 				ChatMessage message = (ChatMessage)this.Entries.elementAt(k);
-				if (java.lang.String.instancehelper_equals(GameState.CurrentPlayer.c, message.Sender))
+				if (java.lang.String.instancehelper_equals(GameState.CurrentPlayer.Key, message.Sender))
 				{
-					Assets.ok.a(BaseCanvas.o, string.Concat(message.Sender, ": "), 0, y, 20);
+					Assets.ok.Draw(BaseCanvas.o, string.Concat(message.Sender, ": "), 0, y, 20);
 				}
 				else
 				{
-					Assets.MetricsProvider.a(BaseCanvas.o, string.Concat(message.Sender, ": "), 0, y, 20);
+					Assets.MetricsProvider.Draw(BaseCanvas.o, string.Concat(message.Sender, ": "), 0, y, 20);
 				}
 				y += Assets.ol.GetHeight();
 				RichText textFont = Assets.ol;
 				for (int line = 0; line < message.Lines.Length; line++)
 				{
-					textFont.a(BaseCanvas.o, message.Lines[line], 0, y, 20);
+					textFont.Draw(BaseCanvas.o, message.Lines[line], 0, y, 20);
 					y += textFont.GetHeight();
 				}
 				y += this.itemSpacing;

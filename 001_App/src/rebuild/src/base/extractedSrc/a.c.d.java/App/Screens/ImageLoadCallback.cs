@@ -23,7 +23,7 @@ namespace App.Screens
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void OnImageLoaded(object data)
+		public void Receive(object data)
 		{
 			object[] parts = (object[])data;
 			string receivedKey = (string)parts[0];

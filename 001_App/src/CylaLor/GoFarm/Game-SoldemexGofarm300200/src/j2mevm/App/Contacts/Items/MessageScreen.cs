@@ -429,7 +429,7 @@ namespace App.Contacts.Items {
         
         private static Container CreateList(Region region, java.util.Vector entries, MenuCommand leftCommand, MenuCommand selectCommand, MenuCommand rightCommand) {
             Container.EnsureInitialized2();
-            Container result = new Container(region.Width, region.Height, region.Offset.aav, region.Offset.b);
+            Container result = new Container(region.Width, region.Height, region.Offset.X, region.Offset.Y);
             if (((entries != null) 
                         && (entries.isEmpty() == false))) {
                 int count = entries.size();
@@ -567,7 +567,7 @@ namespace App.Contacts.Items {
             optionFourRow.DisplayNameOverride = GameMessageHub.GetText(307);
             ChatListItem playerRow = new ChatListItem();
             playerRow.CustomIcon = ImageLoader.a("/profile.dat", 16);
-            playerRow.DisplayNameOverride = App.Dialogs.GameState.CurrentPlayer.c;
+            playerRow.DisplayNameOverride = App.Dialogs.GameState.CurrentPlayer.Key;
             ChatListItem backRow = new ChatListItem();
             backRow.CustomIcon = ImageLoader.a("/common.dat", 8);
             backRow.DisplayNameOverride = GameMessageHub.GetText(229);
@@ -723,7 +723,7 @@ namespace App.Contacts.Items {
             vn.me.core.BaseCanvas.o.fillRect(0, 0, vn.me.core.BaseCanvas.wc, vn.me.core.BaseCanvas.e);
         }
         
-        public sealed override void HandleCommand(object obj) {
+        public sealed override void Receive(object obj) {
             int code = ((MenuCommand)((object[])obj)[0]).Code;
             SelectionPanel panel;
             string text;
@@ -764,7 +764,7 @@ namespace App.Contacts.Items {
                     App.Client.GameClient.Outbox.DispatchPacket(message);
                     message.d();
                     if (this.list.GetChildCount() == 0 && this.onLastPage) {
-                        this.HandleCommand(new object[] { new MenuCommand(52, "", this) });
+                        this.Receive(new object[] { new MenuCommand(52, "", this) });
                         return;
                     }
                     category = this.CurrentCategory();
@@ -831,7 +831,7 @@ namespace App.Contacts.Items {
                                     App.Me.Screens.AlertBox.ShowChoice(GameMessageHub.GetText(355), true);
                                     return;
                                 case 5:
-                                    GameMessageHub.SendTargetId(App.Dialogs.GameState.CurrentPlayer.ho);
+                                    GameMessageHub.SendTargetId(App.Dialogs.GameState.CurrentPlayer.Id);
                                     App.Me.Screens.AlertBox.ShowNotice();
                                     return;
                                 case 6:
@@ -864,7 +864,7 @@ namespace App.Contacts.Items {
                                     return;
                                 case 3:
                                     App.Buddy.Screens.BuddyScreen.ResetSession();
-                                    GameMessageHub.SendQuantityRequest(App.Dialogs.GameState.CurrentPlayer.ho, 0);
+                                    GameMessageHub.SendQuantityRequest(App.Dialogs.GameState.CurrentPlayer.Id, 0);
                                     App.Me.Screens.AlertBox.ShowNotice();
                                     return;
                             }
