@@ -500,7 +500,7 @@ namespace App.Game.Sprites
 						{
 							num5 = Assets.ok.MeasureWidth(sprite.label) + 18;
 							SpeechBubble.DrawBox(16777215, sprite.drawX - (num5 >> 1), sprite.drawY - 2 - 10 + num6, num5, 18);
-							((!sprite.isSelected) ? Assets.ok : Assets.oj).a(BaseCanvas.o, sprite.label, sprite.drawX, sprite.drawY - 10 + num6, 17);
+							((!sprite.isSelected) ? Assets.ok : Assets.oj).Draw(BaseCanvas.o, sprite.label, sprite.drawX, sprite.drawY - 10 + num6, 17);
 						}
 						BaseCanvas.o.translate(-num9, -num10);
 					}
@@ -806,19 +806,19 @@ namespace App.Game.Sprites
 					{
 						array[j].isActive = false;
 					}
-					if ((FarmScene.HoverItem.p & 4) != 0)
+					if ((FarmScene.HoverItem.State & 4) != 0)
 					{
 						array[0].SetIcon(GameMenu.icons[8], GameMenu.itemActionFourCommand);
 					}
-					if ((FarmScene.HoverItem.p & 2) != 0)
+					if ((FarmScene.HoverItem.State & 2) != 0)
 					{
 						array[1].SetIcon(GameMenu.icons[7], GameMenu.itemActionTwoCommand);
 					}
-					if ((FarmScene.HoverItem.p & 1) != 0)
+					if ((FarmScene.HoverItem.State & 1) != 0)
 					{
 						array[2].SetIcon(GameMenu.icons[6], GameMenu.itemActionOneCommand);
 					}
-					if ((FarmScene.HoverItem.p & 8) != 0)
+					if ((FarmScene.HoverItem.State & 8) != 0)
 					{
 						array[3].SetIcon(GameMenu.icons[9], GameMenu.itemActionEightCommand);
 					}

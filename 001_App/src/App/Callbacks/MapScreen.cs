@@ -216,7 +216,7 @@ namespace App.Callbacks {
             scrollX = new ShiftCounter();
             scrollY = new ShiftCounter();
             FarmScene.ConfigureDisplay(this);
-            q();
+            CreateInputBox();
             Title = PublicMapName;
             LeftCommand = mainLeftCommand = new MenuCommand(0, GameMessageHub.GetText(37), this);
             RightCommand = mainRightCommand = new MenuCommand(1, GameMessageHub.GetText(15), this);
@@ -452,7 +452,7 @@ namespace App.Callbacks {
 
                     BattleController.EffectsEnabled = false;
                     Assets.G();
-                    GameClient.SendSetState(GameState.SelectedId, GameState.CurrentPlayer.Id);
+                    GameClient.SendTradeRequest(GameState.SelectedId, GameState.CurrentPlayer.Id);
                     GameState.State = 0;
                     StripeBackdrop backdrop = new StripeBackdrop();
                     backdrop.Stop();

@@ -37,7 +37,7 @@ namespace App.Dialogs
 		private MenuHandler handler;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private ItemListDialog(MenuHandler handler, byte mode, int ownerId, string title, Vector items, bool fullScreen, MenuCommand leftCommand, MenuCommand selectCommand, MenuCommand rightCommand)
+		internal ItemListDialog(MenuHandler handler, byte mode, int ownerId, string title, Vector items, bool fullScreen, MenuCommand leftCommand, MenuCommand selectCommand, MenuCommand rightCommand)
 		{
 			int kind = (sbyte)mode;
 			this.handler = handler;
@@ -195,7 +195,7 @@ namespace App.Dialogs
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private ItemDefinition GetSelectedItem()
 		{
-			Widget selected = list.c(true);
+			Widget selected = list.GetFocusedWidget(true);
 			if (selected != null && selected.SelectCommand != null && selected.SelectCommand.Data != null)
 			{
 				return (ItemDefinition)selected.SelectCommand.Data;

@@ -363,7 +363,7 @@ namespace App.Contacts.Items {
                     BoardCell button;
                     if ((MessageScreen.PageCounts[category] > 0)) {
                         button = new BoardCell("<<<");
-                        button.m = 17;
+                        button.Anchor = 17;
                         int padding = Theme.IconPadding;
                         button.SetBounds(padding, padding, 30, Theme.FooterHeight);
                         MenuCommand.StaticInit();
@@ -375,7 +375,7 @@ namespace App.Contacts.Items {
                     if ((count >= 11)) {
                         this.onLastPage = false;
                         button = new BoardCell(">>>");
-                        button.m = 17;
+                        button.Anchor = 17;
                         button.SetBounds(vn.me.core.BaseCanvas.wc - 30 - Theme.IconPadding, Theme.IconPadding, 30, Theme.FooterHeight);
                         MenuCommand.StaticInit();
                         button.SelectCommand = new MenuCommand(53, GameMessageHub.GetText(241), this);
@@ -675,7 +675,7 @@ namespace App.Contacts.Items {
         
         private ChatListItem SelectedItem() {
             Widget focused;
-            if ((focused = this.list.c(true)) is MessageItem) {
+            if ((focused = this.list.GetFocusedWidget(true)) is MessageItem) {
                 return ((ChatListItem)(((MessageItem)(focused)).content));
             }
             return null;
@@ -761,7 +761,7 @@ namespace App.Contacts.Items {
                     }
                     catch (java.io.IOException) {
                     }
-                    App.Client.GameClient.Outbox.DispatchPacket(message);
+                    App.Client.GameClient.Outbox.a(message);
                     message.d();
                     if (this.list.GetChildCount() == 0 && this.onLastPage) {
                         this.Receive(new object[] { new MenuCommand(52, "", this) });
@@ -984,7 +984,7 @@ namespace App.Contacts.Items {
                         return;
                     }
                     panel = (SelectionPanel)GameScreen.ActivePopup;
-                    text = panel.Input.h();
+                    text = panel.Input.GetText();
                     if (text.Length == 0) {
                         return;
                     }
