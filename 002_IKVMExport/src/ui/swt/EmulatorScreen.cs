@@ -7,7 +7,7 @@ using org.eclipse.swt.widgets;
 
 namespace emulator.ui.swt
 {
-	public sealed class EmulatorScreen : java.lang.Object, IScreen, java.lang.Runnable, SelectionListener, KeyListener, MouseListener, MouseMoveListener, PaintListener, ControlListener, DisposeListener
+	public sealed partial class EmulatorScreen : java.lang.Object, IScreen, java.lang.Runnable, SelectionListener, KeyListener, MouseListener, MouseMoveListener, PaintListener, ControlListener, DisposeListener
 	{
 		public static int ejj = -1;
 
@@ -77,10 +77,13 @@ namespace emulator.ui.swt
 
 		private int mouseDownY;
 
-		public EmulatorScreen(Display display, LogConsole log)
+		private RunnableDispatcher emulator;
+
+		public EmulatorScreen(Display display, RunnableDispatcher emulator)
 		{
 			this.display = display;
-			this.log = log;
+			this.emulator = emulator;
+			this.log = (LogConsole)emulator.getLogStream();
 			this.keypad = new KeypadDialog();
 			this.infoWindow = new PositionInfoWindow();
 			this.keysHeld = new bool[19];
@@ -201,8 +204,14 @@ namespace emulator.ui.swt
 			{
 				MIDletLauncher.destroy();
 			}
-			((OptionsDialog)Emulator.getEmulator().getProperty()).saveProperties();
+			this.SaveOptions();
 		}
+
+		partial void OpenOptions();
+
+		partial void OpenAbout();
+
+		partial void SaveOptions();
 
 		public int getWidth()
 		{
@@ -284,7 +293,7 @@ namespace emulator.ui.swt
 			}
 			this.screenWidth = DeviceProfiles.screenWidth;
 			this.screenHeight = DeviceProfiles.screenHeight;
-			this.screenImg = Emulator.getEmulator().newImage(this.screenWidth, this.screenHeight, false, 0xFFFFFF);
+			this.screenImg = this.emulator.newImage(this.screenWidth, this.screenHeight, false, 0xFFFFFF);
 			this.canvasData.widthHint = this.screenWidth;
 			this.canvasData.heightHint = this.screenHeight;
 		}
@@ -359,11 +368,16 @@ namespace emulator.ui.swt
 
 		public void widgetSelected(SelectionEvent e)
 		{
-			if (e.widget == this.exitItem)
+			RunnableDispatcher.b(new MenuSelectionRunnable(this, e.widget));
+		}
+
+		internal void a(Widget widget)
+		{
+			if (widget == this.exitItem)
 			{
 				this.shell.close();
 			}
-			else if (e.widget == this.pauseItem)
+			else if (widget == this.pauseItem)
 			{
 				if (this.screenMode == 1)
 				{
@@ -376,18 +390,18 @@ namespace emulator.ui.swt
 					this.SetMode(1);
 				}
 			}
-			else if (e.widget == this.restartItem)
+			else if (widget == this.restartItem)
 			{
 				MIDletLauncher.restart();
 				this.SetMode(1);
 			}
-			else if (e.widget == this.optionsItem)
+			else if (widget == this.optionsItem)
 			{
-				((OptionsDialog)Emulator.getEmulator().getProperty()).ShowDialog(this.shell);
+				this.OpenOptions();
 				this.SetScreenSize();
 				this.shell.pack();
 			}
-			else if (e.widget == this.keypadItem)
+			else if (widget == this.keypadItem)
 			{
 				if (this.keypad.IsOpened())
 				{
@@ -398,7 +412,7 @@ namespace emulator.ui.swt
 					this.keypad.Show(this.shell);
 				}
 			}
-			else if (e.widget == this.logItem)
+			else if (widget == this.logItem)
 			{
 				if (this.log.IsOpened())
 				{
@@ -409,7 +423,7 @@ namespace emulator.ui.swt
 					this.log.Show(this.shell);
 				}
 			}
-			else if (e.widget == this.infoItem)
+			else if (widget == this.infoItem)
 			{
 				if (this.infoWindow.IsOpened())
 				{
@@ -420,9 +434,9 @@ namespace emulator.ui.swt
 					this.infoWindow.Show(this.shell);
 				}
 			}
-			else if (e.widget == this.aboutItem)
+			else if (widget == this.aboutItem)
 			{
-				new AboutDialog().ShowAndWait(this.shell);
+				this.OpenAbout();
 			}
 		}
 
@@ -505,7 +519,7 @@ namespace emulator.ui.swt
 			int rectY = this.mouseHeld ? java.lang.Math.min(this.mouseDownY, y) : 0;
 			int rectW = this.mouseHeld ? java.lang.Math.abs(x - this.mouseDownX) : 0;
 			int rectH = this.mouseHeld ? java.lang.Math.abs(y - this.mouseDownY) : 0;
-			this.infoWindow.SetInfo(new java.lang.StringBuffer().append("Pos(").append(x).append(",").append(y).append(")\nColr(").append(EmulatorState.h ? new java.lang.StringBuffer().append("0x").append(java.lang.Integer.toHexString(color)).toString() : java.lang.String.valueOf(color)).append(")\nRect(").append(rectX).append(",").append(rectY).append(",").append(rectW).append(",").append(rectH).append(")").toString());
+			this.infoWindow.SetInfo(new java.lang.StringBuffer().append("Pos(").append(x).append(",").append(y).append(")\nColr(").append(EmulatorState.h ? new java.lang.StringBuffer().append(color >> 16).append(",").append(color >> 8 & 0xFF).append(",").append(color & 0xFF).toString() : new java.lang.StringBuffer().append("0x").append(java.lang.Integer.toHexString(color)).toString()).append(")\nRect(").append(rectX).append(",").append(rectY).append(",").append(rectW).append(",").append(rectH).append(")").toString());
 		}
 
 		public void paintControl(PaintEvent e)
