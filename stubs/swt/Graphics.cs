@@ -411,6 +411,18 @@ namespace org.eclipse.swt.graphics
 				widgets.Control control = (widgets.Control)drawable;
 				device = control.getDisplay();
 				handle = control.handle.CreateGraphics();
+				// A GC on a control draws over the whole control, also after the layout has sized it.
+				control.handle.Resize += delegate
+				{
+					if (!disposed)
+					{
+						SD.Graphics old = handle;
+						handle = control.handle.CreateGraphics();
+						handle.SmoothingMode = SD2.SmoothingMode.None;
+						handle.InterpolationMode = SD2.InterpolationMode.NearestNeighbor;
+						old.Dispose();
+					}
+				};
 			}
 			Init();
 		}
