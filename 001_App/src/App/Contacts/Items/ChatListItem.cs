@@ -9,7 +9,7 @@ namespace App.Contacts.Items {
 	// or a menu row with its own name and icons. Its icon shows read/unread (MessageScreen.PageImages 1/0), its badge a mark (2).
 	[SourceFile(null)]
 	public sealed class ChatListItem : java.lang.Object, IListItem {
-		public sbyte Kind;
+		public byte Kind;
 
 		public string Name;
 

@@ -222,6 +222,12 @@ namespace App.Game.Sprites {
 			HomeScreen.AddOrToggleItem(r, item, true);
 		}
 
+		// Wears these items (the list the server sent).
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void a(Vector items) {
+			r = items;
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool b(string key) {
 			for (int i = 0; i < r.size(); i++) {
