@@ -45,8 +45,17 @@ namespace emulator
 
 		public static void a()
 		{
-			DeviceProfiles.screenWidth = DeviceProfiles.dui.b("SCREEN_WIDTH");
-			DeviceProfiles.screenHeight = DeviceProfiles.dui.b("SCREEN_HEIGHT");
+			try
+			{
+				DeviceProfiles.screenWidth = DeviceProfiles.dui.b("SCREEN_WIDTH");
+				DeviceProfiles.screenHeight = DeviceProfiles.dui.b("SCREEN_HEIGHT");
+			}
+			catch (java.lang.NumberFormatException)
+			{
+				// as OptionsDialog does when property.txt can't be read: the default 240x320
+				DeviceProfiles.screenWidth = 240;
+				DeviceProfiles.screenHeight = 320;
+			}
 		}
 
 		static DeviceProfiles()

@@ -43,6 +43,10 @@ namespace emulator.ui.swt
 
 		private MenuItem m3gViewItem;
 
+		private MenuItem watcherItem;
+
+		private SettingsDialog watcher = new SettingsDialog();
+
 		private MenuItem aboutItem;
 
 		private LogConsole log;
@@ -341,6 +345,7 @@ namespace emulator.ui.swt
 			this.logItem = this.CreateItem(toolMenu, Localization.GetLocalizedString("MENU_TOOL_LOG", "Log"));
 			this.infoItem = this.CreateItem(toolMenu, Localization.GetLocalizedString("MENU_TOOL_INFO", "Info"));
 			this.m3gViewItem = this.CreateItem(toolMenu, Localization.GetLocalizedString("MENU_TOOL_M3G_VIEW", "M3G View"));
+			this.watcherItem = this.CreateItem(toolMenu, Localization.GetLocalizedString("MENU_TOOL_WATCHER", "Watcher"));
 			Menu helpMenu = this.CreateSubMenu(menuBar, Localization.GetLocalizedString("MENU_HELP", "Help"));
 			this.aboutItem = this.CreateItem(helpMenu, Localization.GetLocalizedString("MENU_HELP_ABOUT", "About"));
 			this.shell.setMenuBar(menuBar);
@@ -435,6 +440,10 @@ namespace emulator.ui.swt
 			else if (widget == this.m3gViewItem)
 			{
 				new ControlHost().Open(this.shell);
+			}
+			else if (widget == this.watcherItem)
+			{
+				this.watcher.Show(this.shell);
 			}
 			else if (widget == this.aboutItem)
 			{
