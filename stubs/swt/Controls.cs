@@ -38,13 +38,27 @@ namespace org.eclipse.swt.widgets
 			}
 			else
 			{
-				button = new WF.Button();
+				button = new PushButton();
 			}
 			if ((style & SWT.FLAT) != 0 && (style & (SWT.CHECK | SWT.RADIO)) == 0)
 			{
 				button.FlatStyle = WF.FlatStyle.Flat;
 			}
 			return button;
+		}
+
+		// Mono's button leaves out a label that is taller than its inner area (buttons of 19-21 px): draw it over the face then.
+		private sealed class PushButton : WF.Button
+		{
+			protected override void OnPaint(WF.PaintEventArgs e)
+			{
+				base.OnPaint(e);
+				if (Text.Length > 0 && ClientSize.Height < Font.Height + 10)
+				{
+					WF.TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SD.SystemColors.GrayText,
+						WF.TextFormatFlags.HorizontalCenter | WF.TextFormatFlags.VerticalCenter | WF.TextFormatFlags.SingleLine);
+				}
+			}
 		}
 
 		private void PaintArrow(SD.Graphics g)
