@@ -1,5 +1,6 @@
 using System.Runtime.CompilerServices;
 using App.Callbacks2;
+using App.Hotline;
 using App.Login;
 using game.platform;
 using IKVM.Attributes;
@@ -9,7 +10,7 @@ using Net.Connection;
 
 namespace vn.me.core {
 	// The MIDlet named in GoFarm.jad: sets the platform drivers, applies the server settings of the .jad,
-	// creates the canvas and its loop, and shows the login screen.
+	// creates the canvas and its loop and the hotline service, and shows the login screen.
 	[SourceFile(null)]
 	public sealed class GoFarmMIDlet : javax.microedition.midlet.MIDlet {
 		private GameApp app;
@@ -30,6 +31,7 @@ namespace vn.me.core {
 			app = new GameApp(this);
 			BaseCanvas canvas = new BaseCanvas(app);
 			DriverManager.currentDisplay.setCurrent(canvas);
+			HotlineManager.Instance = new HotlineManager();
 			new LoginScreen().Navigate(0);
 			canvas.start();
 		}
