@@ -28,6 +28,8 @@ namespace emulator
 				}
 			}
 			reader.close();
+			// the MIDlet's resources (its jar's, for a jar) are the files beside its .jad
+			java.lang.System.setProperty("java.class.path", new java.lang.StringBuilder().append(Emulator.getAbsolutePath()).append(java.lang.System.getProperty("path.separator")).append(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(jadPath))).toString());
 			Emulator.getEmulator().getLogStream().println(new java.lang.StringBuilder().append("Starting MIDlet ").append(className).toString());
 			launch();
 		}

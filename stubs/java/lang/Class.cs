@@ -39,19 +39,23 @@ namespace java.lang
 			return NameOf(type);
 		}
 
-		// Resources ship as plain files under the program's folder; a leading '/' is dropped.
+		// Resources are plain files in the folders of the class path (java.class.path: the program's folder, and the
+		// folder of the MIDlet the emulator runs); a leading '/' is dropped.
 		public java.io.InputStream getResourceAsStream(string name)
 		{
 			if (name.StartsWith("/"))
 			{
 				name = name.Substring(1);
 			}
-			string path = global::System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
-			if (!global::System.IO.File.Exists(path))
+			foreach (string folder in System.getProperty("java.class.path").Split(global::System.IO.Path.PathSeparator))
 			{
-				return null;
+				string path = global::System.IO.Path.Combine(folder, name);
+				if (global::System.IO.File.Exists(path))
+				{
+					return new java.io.FileInputStream(path);
+				}
 			}
-			return new java.io.FileInputStream(path);
+			return null;
 		}
 
 		public override string toString()

@@ -24,6 +24,7 @@ namespace java.lang
 			p.setProperty("line.separator", global::System.Environment.NewLine);
 			p.setProperty("file.separator", global::System.IO.Path.DirectorySeparatorChar.ToString());
 			p.setProperty("path.separator", global::System.IO.Path.PathSeparator.ToString());
+			p.setProperty("java.class.path", global::System.AppDomain.CurrentDomain.BaseDirectory);
 			p.setProperty("user.dir", global::System.IO.Directory.GetCurrentDirectory());
 			p.setProperty("user.home", global::System.Environment.GetFolderPath(global::System.Environment.SpecialFolder.UserProfile));
 			p.setProperty("java.io.tmpdir", global::System.IO.Path.GetTempPath());
