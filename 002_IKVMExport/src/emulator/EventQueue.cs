@@ -99,6 +99,11 @@ namespace emulator
 		internal void startRecording()
 		{
 			this.frame = 0L;
+			EmulatorState.isRecording = EmulatorState.r && !EmulatorState.isPlayBack;
+			if (EmulatorState.isRecording)
+			{
+				EmulatorState.startTime = java.lang.System.currentTimeMillis();
+			}
 			this.recording = (EmulatorState.isRecording || EmulatorState.isPlayBack) ? new InputRecording() : null;
 		}
 

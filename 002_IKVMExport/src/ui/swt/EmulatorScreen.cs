@@ -31,6 +31,10 @@ namespace emulator.ui.swt
 
 		private MenuItem restartItem;
 
+		private MenuItem recordKeysItem;
+
+		private MenuItem playRecordItem;
+
 		private MenuItem exitItem;
 
 		private MenuItem optionsItem;
@@ -199,6 +203,7 @@ namespace emulator.ui.swt
 				MIDletLauncher.start(Emulator.midletJar);
 				this.SetMode(1);
 			}
+			this.display.timerExec(20, new ControllerPollRunnable(this.display));
 			while (!this.shell.isDisposed())
 			{
 				if (!this.display.readAndDispatch())
@@ -337,6 +342,12 @@ namespace emulator.ui.swt
 			this.restartItem = this.CreateItem(midletMenu, Localization.GetLocalizedString("MENU_MIDLET_RESTART", "Restart"));
 			this.restartItem.setEnabled(false);
 			new MenuItem(midletMenu, 2);
+			this.recordKeysItem = new MenuItem(midletMenu, 32);
+			this.recordKeysItem.setText(Localization.GetLocalizedString("MENU_MIDLET_RECORD_KEYS", "Record Keys"));
+			this.recordKeysItem.setSelection(EmulatorState.r);
+			this.recordKeysItem.addSelectionListener(this);
+			this.playRecordItem = this.CreateItem(midletMenu, Localization.GetLocalizedString("MENU_MIDLET_PLAY_RECORD", "Play Record..."));
+			new MenuItem(midletMenu, 2);
 			this.exitItem = this.CreateItem(midletMenu, Localization.GetLocalizedString("MENU_MIDLET_EXIT", "Exit"));
 			Menu toolMenu = this.CreateSubMenu(menuBar, Localization.GetLocalizedString("MENU_TOOL", "Tool"));
 			this.optionsItem = this.CreateItem(toolMenu, Localization.GetLocalizedString("MENU_TOOL_OPTIONS", "Options..."));
@@ -389,6 +400,29 @@ namespace emulator.ui.swt
 				else if (this.screenMode == 2)
 				{
 					MIDletLauncher.resume();
+					this.SetMode(1);
+				}
+			}
+			else if (widget == this.recordKeysItem)
+			{
+				EmulatorState.r = this.recordKeysItem.getSelection();
+			}
+			else if (widget == this.playRecordItem)
+			{
+				FileDialog dialog = new FileDialog(this.shell, 4096);
+				dialog.setText(Localization.GetLocalizedString("MENU_MIDLET_PLAY_RECORD", "Play Record..."));
+				dialog.setFilterPath(new java.lang.StringBuffer().append(Emulator.getAbsolutePath()).append("/records").toString());
+				dialog.setFilterExtensions(new string[] { "*.rec" });
+				string file = dialog.open();
+				string jar = InputRecording.ReadFirstLine(file);
+				if (jar != null)
+				{
+					// the recording's MIDlet starts again and its recorded keys drive it
+					MIDletLauncher.destroy();
+					EmulatorState.recordFile = file;
+					EmulatorState.isPlayBack = true;
+					Emulator.midletJar = jar;
+					MIDletLauncher.start(jar);
 					this.SetMode(1);
 				}
 			}
@@ -563,6 +597,26 @@ namespace emulator.ui.swt
 			this.keypad.Hide();
 			this.infoWindow.Close();
 			this.log.Hide();
+		}
+
+		// Polls the game pads on the display's timer: their buttons and sticks reach the event queue as keys.
+		private sealed class ControllerPollRunnable : java.lang.Object, java.lang.Runnable
+		{
+			private readonly Display display;
+
+			internal ControllerPollRunnable(Display display)
+			{
+				this.display = display;
+			}
+
+			public void run()
+			{
+				GamepadInput.PollControllers();
+				if (!this.display.isDisposed())
+				{
+					this.display.timerExec(20, this);
+				}
+			}
 		}
 	}
 }
