@@ -20,6 +20,11 @@ namespace java.io
 				throw new java.lang.NullPointerException();
 			}
 			path = pathname.Replace('\\', Path.DirectorySeparatorChar);
+			// as Java's File, no trailing separator ("records/" is the folder "records")
+			if (path.TrimEnd(Path.DirectorySeparatorChar).Length > 0)
+			{
+				path = path.TrimEnd(Path.DirectorySeparatorChar);
+			}
 		}
 
 		public File(File parent, string child)

@@ -85,7 +85,8 @@ namespace java.io
 		{
 			try
 			{
-				stream = new FileStream(name, append ? FileMode.Append : FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
+				// unbuffered, as Java's: each write reaches the file (a record written is there if the program ends)
+				stream = new FileStream(name, append ? FileMode.Append : FileMode.Create, FileAccess.Write, FileShare.ReadWrite, 1);
 			}
 			catch (global::System.Exception ex)
 			{
