@@ -15,6 +15,13 @@ namespace emulator
 		[System.STAThread]
 		public static void Main(string[] args)
 		{
+			Emulator.run(args);
+			System.Environment.Exit(0);
+		}
+
+		// Builds the windows, starts the MIDlet given as a .jad and runs the event loop until the main window closes.
+		public static void run(string[] args)
+		{
 			Localization.LoadLanguage();
 			if (args.Length > 0)
 			{
@@ -28,7 +35,6 @@ namespace emulator
 			GamepadInput.SetEnabled(true);
 			Emulator.eventQueue = new EventQueue();
 			Emulator.emulator.GetScreen().Run();
-			System.Environment.Exit(0);
 		}
 
 		public static IEmulator getEmulator()

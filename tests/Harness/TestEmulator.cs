@@ -1,0 +1,124 @@
+using System;
+using System.Threading;
+using emulator;
+using emulator.ui.swt;
+using org.eclipse.swt;
+using org.eclipse.swt.widgets;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+	// Runs the program in this process as Emulator.Main does (without leaving the process), on its own UI thread,
+	// and works its windows as a user does: menu items, keys, pointer.
+	public static class TestEmulator
+	{
+		private static Thread ui;
+
+		public static string GameJad
+		{
+			get { return System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GoFarm", "GoFarm.jad"); }
+		}
+
+		public static EmulatorScreen Screen
+		{
+			get { return ((RunnableDispatcher)Emulator.getEmulator()).GetScreen(); }
+		}
+
+		public static bool Running
+		{
+			get { return ui != null && ui.IsAlive; }
+		}
+
+		// Starts the program (with a .jad, or none) unless it runs already with the same arguments.
+		public static void Start(params string[] args)
+		{
+			if (Running)
+			{
+				return;
+			}
+			ui = new Thread(() => Emulator.run(args));
+			ui.SetApartmentState(ApartmentState.STA);
+			ui.IsBackground = true;
+			ui.Start();
+			Until(() => Emulator.getEmulator() != null && On(() => EmulatorScreen.ivw(Screen).isVisible()), 20000);
+		}
+
+		// Midlet > Exit, and waits for the program's loop to end.
+		public static void Exit()
+		{
+			Menu("Midlet", "Exit");
+			Assert(ui.Join(20000), "the program did not end");
+			ui = null;
+		}
+
+		public static T On<T>(Func<T> f)
+		{
+			T result = default(T);
+			RunnableDispatcher.a(new Run(() => result = f()));
+			return result;
+		}
+
+		public static void On(Action a)
+		{
+			RunnableDispatcher.a(new Run(a));
+		}
+
+		// Selects a menu item of the main window, as a click does.
+		public static void Menu(string menu, string item)
+		{
+			RunnableDispatcher.b(new Run(() =>
+			{
+				foreach (MenuItem top in EmulatorScreen.ivw(Screen).getMenuBar().getItems())
+				{
+					if (top.getText() != menu)
+					{
+						continue;
+					}
+					foreach (MenuItem sub in top.getMenu().getItems())
+					{
+						if (sub.getText() == item)
+						{
+							sub.notifyListeners(SWT.Selection, new Event());
+							return;
+						}
+					}
+				}
+				throw new InvalidOperationException(menu + " > " + item + " is not in the menu");
+			}));
+		}
+
+		public static void Until(Func<bool> condition, int millis = 10000)
+		{
+			DateTime end = DateTime.UtcNow.AddMilliseconds(millis);
+			while (!condition())
+			{
+				Assert(DateTime.UtcNow < end, "timed out");
+				Thread.Sleep(50);
+			}
+		}
+
+		private static void Assert(bool ok, string message)
+		{
+			if (!ok)
+			{
+				throw new Xunit.Sdk.XunitException(message);
+			}
+		}
+
+		private sealed class Run : java.lang.Object, java.lang.Runnable
+		{
+			private readonly Action action;
+
+			public Run(Action action)
+			{
+				this.action = action;
+			}
+
+			public void run()
+			{
+				action();
+			}
+		}
+	}
+}
