@@ -29,7 +29,9 @@ namespace emulator
 
 		private InputRecording recording;
 
-		private long frame;
+		private long recordStart;
+
+		private long playedTick;
 
 		public EventQueue()
 		{
@@ -95,10 +97,11 @@ namespace emulator
 			}
 		}
 
-		// Key recording and playback (Options: record keys; a recording to play back), from the MIDlet's start on.
+		// Key recording and playback from the MIDlet's start on, in ticks of 10 ms.
 		internal void startRecording()
 		{
-			this.frame = 0L;
+			this.recordStart = java.lang.System.currentTimeMillis();
+			this.playedTick = 0L;
 			this.recording = (EmulatorState.isRecording || EmulatorState.isPlayBack) ? new InputRecording() : null;
 		}
 
@@ -110,9 +113,9 @@ namespace emulator
 				object e = null;
 				lock (this)
 				{
-					while (this.events.Count == 0 && !this.repaintPending)
+					while (this.events.Count == 0 && !this.repaintPending && !this.playBack())
 					{
-						Monitor.Wait(this);
+						Monitor.Wait(this, (this.recording != null && EmulatorState.isPlayBack) ? 10 : -1);
 					}
 					if (this.events.Count > 0)
 					{
@@ -164,7 +167,7 @@ namespace emulator
 			{
 				if (this.recording != null && EmulatorState.isRecording)
 				{
-					this.recording.WriteRecord(new java.lang.StringBuilder().append(this.frame).append(":").append(e[1]).append(",").append(e[2]).toString());
+					this.recording.WriteRecord(new java.lang.StringBuilder().append(this.tick()).append(":").append(e[1]).append(",").append(e[2]).toString());
 				}
 				int key = e[2];
 				if (e[1] == KEY_PRESSED)
@@ -240,16 +243,34 @@ namespace emulator
 				d.invokePaint(this.screenGraphics);
 			}
 			screen.repaint();
-			this.frame++;
-			if (this.recording != null && EmulatorState.isPlayBack)
+		}
+
+		private long tick()
+		{
+			return (java.lang.System.currentTimeMillis() - this.recordStart) / 10L;
+		}
+
+		// Queues the recorded key events due by now; true when it queued any.
+		private bool playBack()
+		{
+			if (this.recording == null || !EmulatorState.isPlayBack)
 			{
+				return false;
+			}
+			bool queued = false;
+			long now = this.tick();
+			while (this.playedTick < now)
+			{
+				this.playedTick++;
 				string value;
-				while ((value = this.recording.GetRecordedValue(this.frame)) != null)
+				while ((value = this.recording.GetRecordedValue(this.playedTick)) != null)
 				{
 					string[] parts = java.lang.String.instancehelper_split(value, ",");
-					this.sendKeyEvent(java.lang.Integer.parseInt(parts[0]), java.lang.Integer.parseInt(parts[1]));
+					this.events.Enqueue(new int[] { 0, java.lang.Integer.parseInt(parts[0]), java.lang.Integer.parseInt(parts[1]), 0 });
+					queued = true;
 				}
 			}
+			return queued;
 		}
 	}
 }
