@@ -20,6 +20,10 @@ namespace java.io
 				throw new java.lang.NullPointerException();
 			}
 			path = pathname.Replace('\\', Path.DirectorySeparatorChar);
+			if (path.Length > 1 && path[path.Length - 1] == Path.DirectorySeparatorChar)
+			{
+				path = path.TrimEnd(Path.DirectorySeparatorChar); // Java drops a trailing separator
+			}
 		}
 
 		public File(File parent, string child)

@@ -85,7 +85,7 @@ namespace java.io
 		{
 			try
 			{
-				stream = new FileStream(name, append ? FileMode.Append : FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
+				stream = new FileStream(name, append ? FileMode.Append : FileMode.Create, FileAccess.Write, FileShare.ReadWrite, 1); // unbuffered, as Java writes
 			}
 			catch (global::System.Exception ex)
 			{
