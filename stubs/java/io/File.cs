@@ -20,10 +20,9 @@ namespace java.io
 				throw new java.lang.NullPointerException();
 			}
 			path = pathname.Replace('\\', Path.DirectorySeparatorChar);
-			// as Java's File, no trailing separator ("records/" is the folder "records")
-			if (path.TrimEnd(Path.DirectorySeparatorChar).Length > 0)
+			if (path.Length > 1 && path[path.Length - 1] == Path.DirectorySeparatorChar)
 			{
-				path = path.TrimEnd(Path.DirectorySeparatorChar);
+				path = path.TrimEnd(Path.DirectorySeparatorChar); // Java drops a trailing separator
 			}
 		}
 

@@ -85,8 +85,7 @@ namespace java.io
 		{
 			try
 			{
-				// unbuffered, as Java's: each write reaches the file (a record written is there if the program ends)
-				stream = new FileStream(name, append ? FileMode.Append : FileMode.Create, FileAccess.Write, FileShare.ReadWrite, 1);
+				stream = new FileStream(name, append ? FileMode.Append : FileMode.Create, FileAccess.Write, FileShare.ReadWrite, 1); // unbuffered, as Java writes
 			}
 			catch (global::System.Exception ex)
 			{
