@@ -216,6 +216,7 @@ namespace emulator.ui.swt
 				MIDletLauncher.destroy();
 			}
 			((OptionsDialog)Emulator.getEmulator().getProperty()).saveProperties();
+			this.display.dispose();
 		}
 
 		public int getWidth()
