@@ -8,7 +8,9 @@ using java.io;
 namespace App.Me.Messaging {
 	// Reader thread of a NetworkClient. Frame: int32 length (flag byte + body), int8 encrypted flag, body;
 	// body = int8 command + payload, XTEA-wrapped when encrypted (as MessageSender writes it).
-	// Each message goes to the client's listener; at the end of the stream the listener is closed.
+	// The first frame is the server's key (cmd -27, i64 seed): it sets the client's Cipher and the listener hears
+	// Refresh (connection open). Each later message goes to the client's listener; when the stream ends while
+	// still connected, the listener hears Close (connection lost) before the client closes.
 	[SourceFile(null)]
 	public sealed class MessageReceiver : java.lang.Object, java.lang.Runnable {
 		private NetworkClient client;
@@ -36,17 +38,24 @@ namespace App.Me.Messaging {
 					byte[] payload = new byte[body.Length - 1];
 					ByteCodeHelper.arraycopy_fast(body, 1, payload, 0, payload.Length);
 					MessageWriter message = new MessageWriter((sbyte)body[0], payload);
-					if (client.wk != null) {
+					if (client.Cipher == null && message.Command == -27) {
+						client.Cipher = new XteaCipher(message.b().readLong());
+						message.d();
+						if (client.wk != null) {
+							client.wk.Refresh();
+						}
+					} else if (client.wk != null) {
 						client.wk.DispatchIncoming(message);
 					}
 				}
 			} catch (System.Exception) {
 			}
 			if (client.Connected) {
-				client.a();
-				if (client.wk != null) {
-					client.wk.Close();
+				IScreenListener listener = client.wk;
+				if (listener != null) {
+					listener.Close();
 				}
+				client.a();
 			}
 		}
 	}

@@ -19,18 +19,20 @@ namespace App.Me.Messaging {
 
 		private DataInputStream input;
 
+		// Sent in clear.
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public MessageWriter(int command) : this(command, (byte)1) {
-		}
-
-		// flag 0: sent in clear (the messages before the cipher key is known: client info, login, register, top-up).
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public MessageWriter(int command, byte flag) {
+		public MessageWriter(int command) {
 			Command = (sbyte)command;
-			Encrypted = flag != 0;
 			buffer = new ByteArrayOutputStream();
 			output = new DataOutputStream(buffer);
 			output.writeByte(command);
+		}
+
+		// Sent XTEA-wrapped (MessageSender): the callers' messages with secrets (client info -36, login 1, register 35,
+		// top-up 71 with card codes, sent after login too). The flag (0 at every caller) is not part of the payload.
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public MessageWriter(int command, byte flag) : this(command) {
+			Encrypted = true;
 		}
 
 		// An incoming message: command and its payload.

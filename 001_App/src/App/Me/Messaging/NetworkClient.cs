@@ -7,7 +7,7 @@ using java.io;
 
 namespace App.Me.Messaging {
 	// The game socket client (the callers' network GameClient). a(host, port) connects on its own thread through DriverManager.socketConnector,
-	// then tells the listener wk (Refresh on success, Show on failure) and starts the reader and the sender;
+	// then starts the reader (which tells the listener wk Refresh once the server's key is in) and the sender, or tells wk Show on failure;
 	// a(message) queues a message on the sender; a() closes.
 	[SourceFile(null)]
 	public sealed class NetworkClient : java.lang.Object, java.lang.Runnable {
@@ -77,9 +77,6 @@ namespace App.Me.Messaging {
 			}
 			if (sender != null) {
 				new java.lang.Thread(sender).start();
-			}
-			if (wk != null) {
-				wk.Refresh();
 			}
 		}
 

@@ -11,7 +11,6 @@ using java.lang;
 using java.util;
 using vn.me.Callbacks;
 using vn.me.core;
-using Net.Connection;
 
 namespace App.Callbacks2
 {
@@ -91,7 +90,7 @@ namespace App.Callbacks2
 			ClientNetwork.Disconnect();
 			BaseCanvas.n.p = new NetworkClient();
 			ClientNetwork.ActiveClient = BaseCanvas.n.p;
-			ClientNetwork.ActiveClient.wk = ServerConnection.GetInstance();
+			ClientNetwork.ActiveClient.wk = LoginListener.GetInstance();
 			ClientNetwork.ActiveClient.a(new global::App.Me.Messaging.MessageReceiver(ClientNetwork.ActiveClient));
 			ClientNetwork.ActiveClient.a(new MessageSender(ClientNetwork.ActiveClient));
 			ClientNetwork.ActiveClient.a(ClientNetwork.ConfiguredHost, ClientNetwork.ConfiguredPort);
