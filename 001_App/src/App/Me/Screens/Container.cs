@@ -205,13 +205,18 @@ namespace App.Me.Screens
 		public Widget GetFocusedWidget(bool deep)
 		{
 			int index = this.FindFocusedIndex();
+			// Deep: a focused widget inside a nested container wins over a focused container holding none.
+			for (int i = (this.Children != null) ? this.Children.Length - 1 : -1; deep && i >= 0; i--)
+			{
+				Widget nested;
+				if (this.Children[i] is Container && (nested = ((Container)this.Children[i]).GetFocusedWidget(true)) != this.Children[i])
+				{
+					return nested;
+				}
+			}
 			if (index < 0)
 			{
 				return this;
-			}
-			if (deep && this.Children[index] is Container)
-			{
-				return ((Container)this.Children[index]).GetFocusedWidget(true);
 			}
 			return this.Children[index];
 		}
