@@ -1,5 +1,6 @@
 using System.Runtime.CompilerServices;
 using App.Callbacks2;
+using App.Dialogs;
 using App.Hotline;
 using App.Login;
 using game.platform;
@@ -32,6 +33,7 @@ namespace vn.me.core {
 			BaseCanvas canvas = new BaseCanvas(app);
 			DriverManager.currentDisplay.setCurrent(canvas);
 			HotlineManager.Instance = new HotlineManager();
+			MenuHandler.Instance = new MenuHandler();
 			new LoginScreen().Navigate(0);
 			canvas.start();
 		}
