@@ -383,7 +383,7 @@ namespace App.Me.Screens
 						return;
 					}
 				}
-				else if (x.SelectCommand != null)
+				if (x.SelectCommand != null)
 				{
 					if (this.OptionsMenu != null)
 					{

@@ -99,7 +99,7 @@ namespace App.Widgets.Animation {
 			if (focused != null && ofWidget != null) {
 				return ofWidget;
 			}
-			if (focused == null && ofContainer != null) {
+			if (ofContainer != null) {
 				return ofContainer;
 			}
 			return ofScreen;
