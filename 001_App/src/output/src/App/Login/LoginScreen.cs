@@ -548,6 +548,7 @@ namespace App.Login
         case 3:
           Vector vector1;
           (vector1 = new Vector()).addElement(this.mode != 0 ? this.loginCommand : this.registerCommand);
+          vector1.addElement(this.forgotPasswordCommand);
           vector1.addElement(this.hotlineCommand);
           vector1.addElement(HotlineManager.RegisterCommand);
           vector1.addElement(this.exitCommand);
