@@ -219,6 +219,7 @@ namespace Game.Services
 			Assets.G();
 			MenuHandler.ClearSelection();
 			BattleController.Reset();
+			AlertBox.ShowChoice(GameMessageHub.GetText(43), true);
 		}
 
 		public void Refresh()
