@@ -291,7 +291,7 @@ namespace App.Me.Screens
 						return;
 					}
 				}
-				else if (x.LeftCommand != null)
+				if (x.LeftCommand != null)
 				{
 					x.LeftCommand.Dispatch(new object[]
 					{
@@ -442,7 +442,7 @@ namespace App.Me.Screens
 						return;
 					}
 				}
-				else if (x.RightCommand != null)
+				if (x.RightCommand != null)
 				{
 					x.RightCommand.Dispatch(new object[]
 					{

@@ -309,7 +309,7 @@ namespace App.Login
       this.serverDialog = new AlertBox(BaseCanvas.wc - width >> 1, 0, width, 120);
       AlertBox dialog1 = this.serverDialog;
       MenuCommand.StaticInit();
-      dialog1.LeftCommand = new MenuCommand(151, GameClient.LookupText(548), this);
+      dialog1.LeftCommand = new MenuCommand(152, GameClient.LookupText(548), this);
       AlertBox dialog2 = this.serverDialog;
       MenuCommand.StaticInit();
       dialog2.RightCommand = new MenuCommand(17, GameClient.LookupText(41), this);
