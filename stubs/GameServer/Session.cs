@@ -6,12 +6,17 @@ using System.Net.Sockets;
 namespace GameServer
 {
 	// Pre-login protocol. The client code does not show these replies; the stand-in defines them here once
-	// (the client's pre-login listener follows them):
+	// (the client's side: App.Callbacks2.LoginListener, 001_App/src/GofarmServer/Gofarm_PrinoVan/App/Callbacks2/LoginListener.cs,
+	// which ClientNetwork.Connect installs, and the reader App.Me.Messaging.MessageReceiver for the key frame):
 	//
 	//  * Key: on every accepted connection the server's first frame is cmd -27 (unencrypted), payload `i64 seed`.
-	//    Both sides then use `new XteaCipher(seed)`. The client treats the connection as open (listener.Refresh) once it has the key.
-	//  * Encryption: messages the client builds with the 2-argument MessageWriter(cmd, 0) (cmd 1, 35, -36, 71) are encrypted (flag 1);
-	//    the server's reply to an encrypted request is encrypted too; everything else travels plain (flag 0).
+	//    Both sides then use `new XteaCipher(seed)`. The client's reader takes this frame itself (it sets NetworkClient.Cipher;
+	//    the image socket's listener never sees it), then the listener hears Refresh (connection open): the pre-login
+	//    listener sends client info -36 and runs ClientNetwork.PendingCallback.
+	//  * Encryption (as the client code shows it): messages the client builds with the 2-argument MessageWriter(cmd, 0)
+	//    (cmd -36, 1, 35 with passwords, 71 with card codes, the latter sent after login) are encrypted (flag 1); the 1-argument
+	//    ones are plain. The second argument is not written into the payload. The server's reply to an encrypted request is
+	//    encrypted too; everything else travels plain (flag 0).
 	//  * 1 login reply: `bool ok`; false: `utf message`; true: `i32 playerId, utf userName, bool hasCharacter, i8 gender, i32 level,
 	//    i32 version, i64 money, i64 gold, i32 xp, i32 xpMax, utf characterName` (the 1/88 stats fields, without bonus).
 	//  * 35 register reply: `utf title, bool sendSms, utf smsText, utf number` = HotlineManager.ReceiveMessage(title, sendSms, smsText, number).
