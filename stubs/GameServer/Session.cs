@@ -26,6 +26,8 @@ namespace GameServer
 	//  * 73 (i8 type) reply: `i8 type, utf syntax, utf number` = HotlineManager.HandleSmsReceived(type, syntax, number); syntax has a '?'.
 	//  * 100 change password (i32 playerId, utf old, utf new) reply: cmd 100 `utf message` (MessageDispatcher shows it).
 	//  * 101 feedback (utf text): stored, no reply. 64: the server closes the connection.
+	//  * 122/2/8 version check is answered before login as after it (45/2 download prompt or 45/0 notice); the pre-login
+	//    listener hands 45 to MessageDispatcher.
 	public sealed partial class Session
 	{
 		public const int CmdKey = -27;
@@ -145,6 +147,11 @@ namespace GameServer
 				case 110: Image(r); return true;
 				case 108:
 					if (Player != null) Game(r);
+					return true;
+				case 122:
+					// The version check (122/2/8, the login screen's "Tải phiên bản mới") is answered before login too.
+					if (Player != null) Other(m, r);
+					else if (m.Payload.Length >= 2 && m.Payload[0] == 2 && m.Payload[1] == 8) Dialogs(r);
 					return true;
 				default:
 					if (Player != null) Other(m, r);

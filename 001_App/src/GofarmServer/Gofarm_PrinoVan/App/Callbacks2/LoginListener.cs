@@ -15,7 +15,7 @@ namespace App.Callbacks2
 {
 	// Listener of the game socket before login (ClientNetwork.Connect installs it). Once the server's key is in
 	// (Refresh) it sends the client info and runs ClientNetwork.PendingCallback; it handles the replies to login 1,
-	// register 35, SMS sent 57, info 72 and SMS syntax 73 (layouts in stubs/GameServer/Session.cs); a good login
+	// register 35, SMS sent 57, info 72, SMS syntax 73 and notices 45 (layouts in stubs/GameServer/Session.cs); a good login
 	// fills GameState.CurrentPlayer, hands the socket to MessageDispatcher and opens the hub (or character creation).
 	[SourceFile(null)]
 	public sealed class LoginListener : java.lang.Object, IScreenListener
@@ -97,6 +97,10 @@ namespace App.Callbacks2
 				}
 				case 73:
 					HotlineManager.Instance.HandleSmsReceived((byte)e.b().readByte(), e.b().readUTF(), e.b().readUTF());
+					break;
+				case 45:
+					// Server notices (the version check "Tải phiên bản mới" is asked before login) read as after login.
+					MessageDispatcher.GetInstance().DispatchIncoming(e);
 					break;
 				}
 				e.d();
