@@ -193,7 +193,8 @@ namespace App.Me.Screens
 			{
 				for (int i = this.Children.Length - 1; i >= 0; i--)
 				{
-					if (this.Children[i].Focused)
+					// A child container holding the focused widget counts as focused (SetFocus marks only the widget).
+					if (this.Children[i].Focused || (this.Children[i] is Container && ((Container)this.Children[i]).FindFocusedIndex() >= 0))
 					{
 						return i;
 					}
@@ -205,18 +206,13 @@ namespace App.Me.Screens
 		public Widget GetFocusedWidget(bool deep)
 		{
 			int index = this.FindFocusedIndex();
-			// Deep: a focused widget inside a nested container wins over a focused container holding none.
-			for (int i = (this.Children != null) ? this.Children.Length - 1 : -1; deep && i >= 0; i--)
-			{
-				Widget nested;
-				if (this.Children[i] is Container && (nested = ((Container)this.Children[i]).GetFocusedWidget(true)) != this.Children[i])
-				{
-					return nested;
-				}
-			}
 			if (index < 0)
 			{
 				return this;
+			}
+			if (deep && this.Children[index] is Container)
+			{
+				return ((Container)this.Children[index]).GetFocusedWidget(true);
 			}
 			return this.Children[index];
 		}
