@@ -291,7 +291,7 @@ namespace App.Me.Screens
 						return;
 					}
 				}
-				else if (x.LeftCommand != null)
+				if (x.LeftCommand != null)
 				{
 					x.LeftCommand.Dispatch(new object[]
 					{
@@ -383,7 +383,7 @@ namespace App.Me.Screens
 						return;
 					}
 				}
-				else if (x.SelectCommand != null)
+				if (x.SelectCommand != null)
 				{
 					if (this.OptionsMenu != null)
 					{
@@ -442,7 +442,7 @@ namespace App.Me.Screens
 						return;
 					}
 				}
-				else if (x.RightCommand != null)
+				if (x.RightCommand != null)
 				{
 					x.RightCommand.Dispatch(new object[]
 					{

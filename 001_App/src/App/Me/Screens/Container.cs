@@ -193,7 +193,8 @@ namespace App.Me.Screens
 			{
 				for (int i = this.Children.Length - 1; i >= 0; i--)
 				{
-					if (this.Children[i].Focused)
+					// A child container holding the focused widget counts as focused (SetFocus marks only the widget).
+					if (this.Children[i].Focused || (this.Children[i] is Container && ((Container)this.Children[i]).FindFocusedIndex() >= 0))
 					{
 						return i;
 					}
