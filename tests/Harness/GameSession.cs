@@ -1,0 +1,175 @@
+using System;
+using System.Reflection;
+using App.Buddy.Screens;
+using App.Callbacks2;
+using App.Dialogs;
+using App.Dispatch;
+using App.Login;
+using App.Me.Screens;
+using emulator;
+using emulator.ui.swt;
+using Net.Connection;
+using vn.me.core;
+
+namespace Tests
+{
+	// The game (GoFarm.jad) against the stand-in server started once in this process, worked as a user does:
+	// the login screen's fields and soft keys, the device's keys, what the screen shows.
+	public static class GameSession
+	{
+		public static GameServer.Server Server;
+
+		// The stand-in running; the game running and pointed at it (as the .jad's GoFarm-Server-Host/Port do).
+		public static void Open()
+		{
+			if (Server == null)
+			{
+				Server = new GameServer.Server();
+				Server.Start(0, 0);
+			}
+			TestEmulator.Start(TestEmulator.GameJad);
+			TestEmulator.Until(() => Title != null, 20000);
+			TestEmulator.On(() =>
+			{
+				ClientNetwork.ServerHost = ClientNetwork.ConfiguredHost = ConnectionManager.ServerHost = "127.0.0.1";
+				ClientNetwork.ServerPort = ClientNetwork.ConfiguredPort = ConnectionManager.ServerPort = Server.GamePort;
+			});
+		}
+
+		// Logged in as user (in the hub unless the account has no character yet); does nothing if already so.
+		public static void LogIn(string user, string password = "123456", bool remember = false)
+		{
+			Open();
+			if (BaseCanvas.l is LoginScreen == false && GameState.CurrentPlayer != null && GameState.CurrentPlayer.Title == user && ClientNetwork.IsConnectedToServer())
+			{
+				return;
+			}
+			LogOut();
+			Type(user, password, remember);
+			TestEmulator.Until(() => BaseCanvas.l is AreaSelectScreen, 20000);
+		}
+
+		// On the login screen: fills name and password, sets "remember me", presses the login soft key and picks the server.
+		public static void Type(string user, string password, bool remember = false)
+		{
+			Fill(user, password, remember);
+			Key(-5);
+		}
+
+		// On the login screen: fills name and password, sets "remember me" and presses the login soft key: the server list shows
+		// (the one entry the game builds from its server settings: no saved list).
+		public static void Fill(string user, string password, bool remember = false)
+		{
+			TestEmulator.On(() => GameScreen.ActivePopup = null);
+			if (Private<byte>(BaseCanvas.l, "mode") != 0)
+			{
+				Key(-6);
+				Key(-5);
+			}
+			TestEmulator.On(() =>
+			{
+				App.Client.GameClient.DeleteRecord("server_list");
+				Field("userNameField").SetText(user);
+				Field("passwordField").SetText(password);
+				Private<BoardCell>(BaseCanvas.l, "optionToggle").toggled = remember;
+			});
+			Key(-5);
+			TestEmulator.Until(() => GameScreen.ActivePopup != null && GameScreen.ActivePopup == Private<AlertBox>(BaseCanvas.l, "serverDialog"));
+		}
+
+		// Back on the login screen, as the hub's "Thoát" does from any screen (or after the connection is gone).
+		public static void LogOut()
+		{
+			if (BaseCanvas.l is LoginScreen)
+			{
+				return;
+			}
+			TestEmulator.On(() =>
+			{
+				GameScreen.ActivePopup = null;
+				ConnectionManager.Shutdown();
+				if (ClientNetwork.IsConnectedToServer())
+				{
+					MenuHandler.ClearSelection();
+					return;
+				}
+				ClientNetwork.Disconnect();
+				new LoginScreen().Navigate(0);
+			});
+			TestEmulator.Until(() => BaseCanvas.l is LoginScreen);
+		}
+
+		public static TextField Field(string name)
+		{
+			return Private<TextField>(BaseCanvas.l, name);
+		}
+
+		public static T Private<T>(object o, string name)
+		{
+			return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+		}
+
+		public static string Title
+		{
+			get { return BaseCanvas.l == null ? null : ((GameScreen)(object)BaseCanvas.l).Title; }
+		}
+
+		// A key pressed and released on the device.
+		public static void Key(int code)
+		{
+			TestEmulator.Screen.KeyPressed(code);
+			System.Threading.Thread.Sleep(60);
+			TestEmulator.Screen.KeyReleased(code);
+			System.Threading.Thread.Sleep(200);
+		}
+
+		// A tap on the device's screen.
+		public static void Tap(int x, int y)
+		{
+			Emulator.getEventQueue().sendPointerEvent(0, x, y);
+			System.Threading.Thread.Sleep(60);
+			Emulator.getEventQueue().sendPointerEvent(1, x, y);
+			System.Threading.Thread.Sleep(200);
+		}
+
+		// What the message box on top says.
+		public static string Popup()
+		{
+			return TestEmulator.On(() => GameScreen.ActivePopup is MessageBox m ? string.Join(" ", Private<string[]>(m, "lines")) : null);
+		}
+
+		public static long Money
+		{
+			get { return GameState.CurrentPlayer.Position; }
+		}
+
+		// The emulator's log window text (SMS sent, platform requests).
+		public static string Log
+		{
+			get { return TestEmulator.On(() => LogConsole.GetLogText((LogConsole)Emulator.getEmulator().getLogStream()).getText()); }
+		}
+
+		// From the hub: area n chosen with the arrow keys and entered (0 home, 1 farm, 2 barn, 3 villages, 4 riverside, 5 rankings, 6 top-up).
+		public static void Area(int n)
+		{
+			TestEmulator.Until(() => BaseCanvas.l is AreaSelectScreen);
+			FieldInfo selected = typeof(AreaSelectScreen).GetField("selectedIndex", BindingFlags.NonPublic | BindingFlags.Static);
+			while ((int)selected.GetValue(null) != n)
+			{
+				Key(-2);
+			}
+			Key(-5);
+		}
+
+		// Saves the X screen to $GAME_SHOTS/name.png (for looking at while writing tests).
+		public static void Shot(string name)
+		{
+			string dir = Environment.GetEnvironmentVariable("GAME_SHOTS");
+			if (dir != null)
+			{
+				System.Threading.Thread.Sleep(300);
+				System.Diagnostics.Process.Start("import", "-window root " + System.IO.Path.Combine(dir, name + ".png")).WaitForExit();
+			}
+		}
+	}
+}
