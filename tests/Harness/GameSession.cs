@@ -19,7 +19,8 @@ namespace Tests
 	{
 		public static GameServer.Server Server;
 
-		// The stand-in running; the game running and pointed at it (as the .jad's GoFarm-Server-Host/Port do).
+		// The stand-in running; the game running and pointed at it (as the .jad's GoFarm-Server-Host/Port do), with no saved
+		// server list (the login screen's list is the one entry the game builds from those settings).
 		public static void Open()
 		{
 			if (Server == null)
@@ -33,7 +34,19 @@ namespace Tests
 			{
 				ClientNetwork.ServerHost = ClientNetwork.ConfiguredHost = ConnectionManager.ServerHost = "127.0.0.1";
 				ClientNetwork.ServerPort = ClientNetwork.ConfiguredPort = ConnectionManager.ServerPort = Server.GamePort;
+				App.Client.GameClient.DeleteRecord("server_list");
 			});
+		}
+
+		// The program ended (Midlet > Exit) and started again with this .jad, up to its login screen. The game's statics outlive
+		// the restart in this process: its socket is closed first, as the end of the program's process closes it.
+		public static void Restart(string jad)
+		{
+			object old = BaseCanvas.l;
+			TestEmulator.On(() => ClientNetwork.Disconnect());
+			TestEmulator.Exit();
+			TestEmulator.Start(jad);
+			TestEmulator.Until(() => BaseCanvas.l is LoginScreen && BaseCanvas.l != old, 20000);
 		}
 
 		// Logged in as user (in the hub unless the account has no character yet); does nothing if already so.
@@ -56,8 +69,7 @@ namespace Tests
 			Key(-5);
 		}
 
-		// On the login screen: fills name and password, sets "remember me" and presses the login soft key: the server list shows
-		// (the one entry the game builds from its server settings: no saved list).
+		// On the login screen: fills name and password, sets "remember me" and presses the login soft key: the server list shows.
 		public static void Fill(string user, string password, bool remember = false)
 		{
 			TestEmulator.On(() => GameScreen.ActivePopup = null);
@@ -68,7 +80,6 @@ namespace Tests
 			}
 			TestEmulator.On(() =>
 			{
-				App.Client.GameClient.DeleteRecord("server_list");
 				Field("userNameField").SetText(user);
 				Field("passwordField").SetText(password);
 				Private<BoardCell>(BaseCanvas.l, "optionToggle").toggled = remember;
@@ -132,10 +143,14 @@ namespace Tests
 			System.Threading.Thread.Sleep(200);
 		}
 
-		// What the message box on top says.
+		// What the message box (or text dialog) on top says.
 		public static string Popup()
 		{
-			return TestEmulator.On(() => GameScreen.ActivePopup is MessageBox m ? string.Join(" ", Private<string[]>(m, "lines")) : null);
+			return TestEmulator.On(() =>
+			{
+				FieldInfo lines = GameScreen.ActivePopup?.GetType().GetField("lines", BindingFlags.NonPublic | BindingFlags.Instance);
+				return lines == null ? null : string.Join(" ", (string[])lines.GetValue(GameScreen.ActivePopup));
+			});
 		}
 
 		public static long Money

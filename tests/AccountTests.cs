@@ -1,0 +1,277 @@
+using System;
+using System.IO;
+using System.Linq;
+using App.Callbacks2;
+using App.Client;
+using App.Dialogs;
+using App.Login;
+using App.Game.Views;
+using App.Me.Screens;
+using App.Screens;
+using vn.me.core;
+using Xunit;
+using static Tests.GameSession;
+using static Tests.TestEmulator;
+
+namespace Tests
+{
+	// The account jobs of the login screen and the hub against the stand-in server (issue 7).
+	public class AccountTests
+	{
+		private static int accounts;
+
+		// Login screen > options (left soft key), item n of the list, chosen with the arrow keys.
+		private static void Option(int n)
+		{
+			On(() => GameScreen.ActivePopup = null);
+			GameSession.Key(-6);
+			for (int i = 0; i < n; i++)
+			{
+				GameSession.Key(-2);
+			}
+			GameSession.Key(-5);
+		}
+
+		// Options > "Đăng ký", the three fields filled, the register soft key, the server picked.
+		private static void Register(string user, string password, string confirm = null)
+		{
+			Open();
+			LogOut();
+			Option(0);
+			On(() =>
+			{
+				Field("userNameField").SetText(user);
+				Field("passwordField").SetText(password);
+				Field("confirmPasswordField").SetText(confirm ?? password);
+			});
+			GameSession.Key(-5);
+		}
+
+		private static string NewName()
+		{
+			return "nguoimoi" + (++accounts) + DateTime.Now.Second;
+		}
+
+		[Fact]
+		public void RefreshedServerListIsTheOnePicked()
+		{
+			Open();
+			string jad = Path.Combine(Path.GetDirectoryName(GameJad), "Account.jad");
+			File.WriteAllText(jad, File.ReadAllText(GameJad).Replace("19180", Server.HttpPort.ToString()));
+			Restart(jad);
+			Fill("nongdan_an", "123456");
+			Assert.Equal(19123, ((LabelEntry)ClientNetwork.ServerList.elementAt(0)).Count);
+			GameSession.Key(-6);
+			Until(() => ClientNetwork.ServerList.size() == 1 && ((LabelEntry)ClientNetwork.ServerList.elementAt(0)).Count == Server.GamePort);
+			Assert.NotNull(On(() => GameClient.ReadRecord("server_list")));
+			Shot("server-list");
+			GameSession.Key(-5);
+			Until(() => BaseCanvas.l is App.Buddy.Screens.AreaSelectScreen);
+			Assert.Equal("nongdan_an", GameState.CurrentPlayer.Title);
+		}
+
+		[Fact]
+		public void NewAccountSendsTheServersSmsAndIsActivated()
+		{
+			string name = NewName();
+			Register(name, "matkhau");
+			GameSession.Key(-5);
+			Until(() => Popup() == "Tài khoản " + name + " đã được kích hoạt. Xin đăng nhập.");
+			Assert.Contains("SMS to sms://8085: GF DK " + name, GameSession.Log);
+			Shot("registered");
+			LogIn(name, "matkhau");
+			Assert.IsType<ProfileDialog>(GameScreen.ActivePopup);
+		}
+
+		[Fact]
+		public void TakenNameIsRefused()
+		{
+			Register("nongdan_an", "matkhau");
+			GameSession.Key(-5);
+			Until(() => Popup() == "nongdan_an đã được người khác sử dụng. Xin chọn tên khác.");
+			Shot("taken");
+		}
+
+		[Fact]
+		public void WrongPasswordShowsTheServersErrorTheRightOneReachesTheHub()
+		{
+			Open();
+			LogOut();
+			Type("nongdan_binh", "654321");
+			Until(() => Popup() == "Sai tên đăng nhập hoặc mật khẩu.");
+			Assert.IsType<LoginScreen>(BaseCanvas.l);
+			Shot("wrong-password");
+			Type("nongdan_binh", "123456");
+			Until(() => BaseCanvas.l is App.Buddy.Screens.AreaSelectScreen);
+			Assert.Equal(12, GameState.CurrentPlayer.Id);
+			Shot("hub");
+		}
+
+		[Fact]
+		public void RememberMeKeepsNickAndPasswordAcrossARestartClearingDataKeepsOnlyThem()
+		{
+			Open();
+			LogOut();
+			Type("bahoteo", "123456", true);
+			Until(() => BaseCanvas.l is App.Buddy.Screens.AreaSelectScreen);
+			Restart(GameJad);
+			Assert.Equal("bahoteo", On(() => Field("userNameField").GetText()));
+			Assert.Equal("123456", On(() => Field("passwordField").GetText()));
+			Assert.True(Private<BoardCell>(BaseCanvas.l, "optionToggle").toggled);
+			On(() => GameClient.SaveRecord("Hotline", new byte[] { 49 }));
+			Option(2);
+			GameSession.Key(-2);
+			GameSession.Key(-2);
+			GameSession.Key(-5);
+			Until(() => Popup() == "Bạn muốn xoá dữ liệu?");
+			Shot("clear-data");
+			GameSession.Key(-5);
+			Until(() => Popup() == "Xóa bộ nhớ tạm thành công.");
+			Assert.Equal(new[] { "nick", "pass" }, On(() => game.platform.DriverManager.recordManager.listRecordStores()).OrderBy(s => s));
+			On(() =>
+			{
+				GameClient.SaveStringRecord("nick", "");
+				GameClient.SaveStringRecord("pass", "");
+			});
+		}
+
+		[Fact]
+		public void ForgotPasswordSendsTheSms()
+		{
+			Open();
+			LogOut();
+			Option(1);
+			On(() => ((SelectionPanel)GameScreen.ActivePopup).Input.SetText("nongdan_an"));
+			GameSession.Key(-5);
+			Shot("forgot");
+			GameSession.Key(-6);
+			Until(() => GameSession.Log.Contains("SMS to sms://8085: GF MK nongdan_an"));
+		}
+
+		// The client has no length check of its own: the stand-in's refusal is shown and the dialog comes back.
+		[Fact]
+		public void NewAccountCreatesItsCharacterAShortNameIsRefused()
+		{
+			string name = NewName();
+			Open();
+			lock (Server.World.Lock)
+			{
+				Server.World.Create(name, "matkhau").Activated = true;
+			}
+			LogIn(name, "matkhau");
+			Until(() => GameScreen.ActivePopup is ProfileDialog);
+			Shot("profile");
+			CharacterName("hoa");
+			Until(() => Popup() == "Tên nhân vật phải có ít nhất 6 ký tự.");
+			Shot("short-name");
+			GameSession.Key(-5);
+			Until(() => GameScreen.ActivePopup is ProfileDialog);
+			CharacterName("np" + name);
+			Until(() => GameScreen.ActivePopup == null && Server.World.Find(name).CharacterName == "np" + name);
+		}
+
+		// The gender chosen (fire on the first), the name typed, OK.
+		private static void CharacterName(string text)
+		{
+			GameSession.Key(-5);
+			On(() => ((SelectionPanel)GameScreen.ActivePopup).Input.SetText(text));
+			GameSession.Key(-5);
+		}
+
+		[Fact]
+		public void HelpHotlineAndAboutOpen()
+		{
+			Open();
+			LogOut();
+			Option(2);
+			GameSession.Key(-5);
+			Until(() => Popup() != null && Popup().Contains("Tên chương trình: GoFarm Phiên bản: 3.0.2"));
+			Shot("about");
+			Option(2);
+			GameSession.Key(-2);
+			GameSession.Key(-5);
+			Until(() => Popup() != null && Popup().StartsWith("Trợ giúp Bộ phận chăm sóc khách hàng."));
+			Shot("help");
+			Option(2);
+			GameSession.Key(-2);
+			GameSession.Key(-2);
+			GameSession.Key(-2);
+			GameSession.Key(-5);
+			Until(() => GameSession.Log.Contains("platformRequest: tel:19000000"));
+			On(() =>
+			{
+				GameScreen.ActivePopup = null;
+				GameClient.DeleteRecord("Hotline");
+			});
+		}
+
+		[Fact]
+		public void LogOutFromTheHubReturnsToTheLoginScreen()
+		{
+			LogIn("nongdan_an");
+			GameSession.Key(-7);
+			Until(() => Popup() == "Bạn muốn thoát?");
+			Shot("logout");
+			GameSession.Key(-5);
+			Until(() => BaseCanvas.l is LoginScreen);
+			Assert.False(ClientNetwork.IsConnectedToServer());
+			Assert.Null(GameState.CurrentPlayer);
+		}
+
+		[Fact]
+		public void LostConnectionShowsMatKetNoi()
+		{
+			LogIn("nongdan_an");
+			Server.Stop();
+			try
+			{
+				Until(() => Popup() == "Mất kết nối" && BaseCanvas.l is LoginScreen);
+				Shot("lost");
+			}
+			finally
+			{
+				Server.Start(0, 0);
+			}
+		}
+
+		[Fact]
+		public void UnreachableServerShowsTheClientsMessage()
+		{
+			Open();
+			LogOut();
+			var closed = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			closed.Start();
+			int port = ((System.Net.IPEndPoint)closed.LocalEndpoint).Port;
+			closed.Stop();
+			On(() => ClientNetwork.ServerPort = port);
+			Type("nongdan_an", "123456");
+			Until(() => Popup() == GameClient.LookupText(82));
+			Shot("unreachable");
+			Assert.IsType<LoginScreen>(BaseCanvas.l);
+		}
+
+		// Checks the login and register forms make before asking the server.
+		[Fact]
+		public void FormsRefuseMissingNameOrPasswordAndUnequalPasswords()
+		{
+			Open();
+			LogOut();
+			On(() => GameScreen.ActivePopup = null);
+			On(() => Field("userNameField").SetText(""));
+			GameSession.Key(-5);
+			Until(() => Popup() == GameClient.LookupText(393));
+			On(() =>
+			{
+				GameScreen.ActivePopup = null;
+				Field("userNameField").SetText("nongdan_an");
+				Field("passwordField").SetText("");
+			});
+			GameSession.Key(-5);
+			Until(() => Popup() == GameClient.LookupText(394));
+			Register("nguoila", "matkhau", "matkhac");
+			Until(() => Popup() == GameClient.LookupText(322));
+			Shot("mismatch");
+			Assert.False(ClientNetwork.IsConnectedToServer());
+		}
+	}
+}
