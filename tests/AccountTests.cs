@@ -218,18 +218,27 @@ namespace Tests
 			Assert.Null(GameState.CurrentPlayer);
 		}
 
+		// Lost on the login screen (the socket stays open after a refused login) and in the hub: both end on the login screen.
 		[Fact]
 		public void LostConnectionShowsMatKetNoi()
 		{
-			LogIn("nongdan_an");
-			Server.Stop();
+			Open();
+			LogOut();
+			Type("nongdan_an", "654321");
+			Until(() => Popup() == "Sai tên đăng nhập hoặc mật khẩu.");
 			try
 			{
+				Server.Stop();
+				Until(() => Popup() == "Mất kết nối");
+				Server.Start(0, 0);
+				LogIn("nongdan_an");
+				Server.Stop();
 				Until(() => Popup() == "Mất kết nối" && BaseCanvas.l is LoginScreen);
 				Shot("lost");
 			}
 			finally
 			{
+				Server.Stop();
 				Server.Start(0, 0);
 			}
 		}

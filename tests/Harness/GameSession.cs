@@ -50,7 +50,7 @@ namespace Tests
 		}
 
 		// Logged in as user (in the hub unless the account has no character yet); does nothing if already so.
-		public static void LogIn(string user, string password = "123456", bool remember = false)
+		public static void LogIn(string user = "nongdan_an", string password = "123456", bool remember = false)
 		{
 			Open();
 			if (BaseCanvas.l is LoginScreen == false && GameState.CurrentPlayer != null && GameState.CurrentPlayer.Title == user && ClientNetwork.IsConnectedToServer())
@@ -164,10 +164,26 @@ namespace Tests
 			get { return TestEmulator.On(() => LogConsole.GetLogText((LogConsole)Emulator.getEmulator().getLogStream()).getText()); }
 		}
 
-		// From the hub: area n chosen with the arrow keys and entered (0 home, 1 farm, 2 barn, 3 villages, 4 riverside, 5 rankings, 6 top-up).
+		// Back in the hub from a scene, as leaving it does (9/3 leave, the hub shown).
+		public static void Hub()
+		{
+			if (BaseCanvas.l is AreaSelectScreen)
+			{
+				return;
+			}
+			TestEmulator.On(() =>
+			{
+				App.Client.GameClient.SendTradeRequest(GameState.SelectedId, GameState.CurrentPlayer.Id);
+				GameScreen.ActivePopup = null;
+				new AreaSelectScreen().Navigate(0);
+			});
+			TestEmulator.Until(() => BaseCanvas.l is AreaSelectScreen);
+		}
+
+		// Area n of the hub chosen with the arrow keys and entered (0 home, 1 farm, 2 barn, 3 villages, 4 riverside, 5 rankings, 6 top-up).
 		public static void Area(int n)
 		{
-			TestEmulator.Until(() => BaseCanvas.l is AreaSelectScreen);
+			Hub();
 			FieldInfo selected = typeof(AreaSelectScreen).GetField("selectedIndex", BindingFlags.NonPublic | BindingFlags.Static);
 			while ((int)selected.GetValue(null) != n)
 			{
