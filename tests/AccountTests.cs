@@ -32,14 +32,18 @@ namespace Tests
 			GameSession.Key(-5);
 		}
 
-		// Options > "Đăng ký", the three fields filled, the register soft key, the server picked.
+		// Options > "Đăng ký" (unless the register form shows), the three fields filled, the register soft key: the server list shows.
 		private static void Register(string user, string password, string confirm = null)
 		{
 			Open();
 			LogOut();
-			Option(0);
+			if (Private<byte>(BaseCanvas.l, "mode") == 0)
+			{
+				Option(0);
+			}
 			On(() =>
 			{
+				GameScreen.ActivePopup = null;
 				Field("userNameField").SetText(user);
 				Field("passwordField").SetText(password);
 				Field("confirmPasswordField").SetText(confirm ?? password);
@@ -89,6 +93,7 @@ namespace Tests
 			Register("nongdan_an", "matkhau");
 			GameSession.Key(-5);
 			Until(() => Popup() == "nongdan_an đã được người khác sử dụng. Xin chọn tên khác.");
+			Assert.DoesNotContain("GF DK nongdan_an", GameSession.Log);
 			Shot("taken");
 		}
 
@@ -118,7 +123,7 @@ namespace Tests
 			Assert.Equal("bahoteo", On(() => Field("userNameField").GetText()));
 			Assert.Equal("123456", On(() => Field("passwordField").GetText()));
 			Assert.True(Private<BoardCell>(BaseCanvas.l, "optionToggle").toggled);
-			On(() => GameClient.SaveRecord("Hotline", new byte[] { 49 }));
+			On(() => GameClient.SaveRecord("Hotline", new byte[] { 49 })); // a store the game keeps: the hotline it dialled
 			Option(2);
 			GameSession.Key(-2);
 			GameSession.Key(-2);
