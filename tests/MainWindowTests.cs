@@ -1,13 +1,108 @@
+using System.Linq;
 using emulator;
 using emulator.ui.swt;
+using Canvas = javax.microedition.lcdui.Canvas;
+using Graphics = javax.microedition.lcdui.Graphics;
+using org.eclipse.swt;
+using org.eclipse.swt.custom;
 using Xunit;
 using static Tests.TestEmulator;
+using SwtCanvas = org.eclipse.swt.widgets.Canvas;
+using SwtEvent = org.eclipse.swt.widgets.Event;
 
 namespace Tests
 {
 	[Collection("Emulator")]
 	public class MainWindowTests
 	{
+		// A MIDlet's canvas: paints red, remembers its keys.
+		private sealed class KeyCanvas : Canvas
+		{
+			public string keys = "";
+
+			protected override void paint(Graphics g)
+			{
+				g.setColor(0xFF0000);
+				g.fillRect(0, 0, getWidth(), getHeight());
+			}
+
+			protected override void keyPressed(int keyCode)
+			{
+				keys += "+" + keyCode;
+			}
+
+			protected override void keyReleased(int keyCode)
+			{
+				keys += "-" + keyCode;
+			}
+		}
+
+		private static KeyCanvas Show()
+		{
+			KeyCanvas canvas = new KeyCanvas();
+			Emulator.getCurrentDisplay().setCurrent(canvas);
+			Until(() => (Screen.getScreenImg().getData()[0] & 0xFFFFFF) == 0xFF0000);
+			return canvas;
+		}
+
+		[Fact]
+		public void MainWindowOpensWithItsMenuAtTheDeviceSize()
+		{
+			Start();
+			string[] items = On(() => Windows.Main.getMenuBar().getItems().SelectMany(m => m.getMenu().getItems()).Select(i => i.getText()).ToArray());
+			Assert.Superset(new[] { "Exit", "Options...", "Keypad", "Log", "Info", "M3G View", "Watcher", "About" }.ToHashSet(), items.ToHashSet());
+			Assert.Equal(new[] { 240, 320 }, On(() => { var s = Windows.Find<SwtCanvas>(Windows.Main, c => true).getSize(); return new[] { s.x, s.y }; }));
+		}
+
+		[Fact]
+		public void KeypadOpensDockedAndItsButtonsPressAndReleaseKeys()
+		{
+			Start();
+			KeyCanvas canvas = Show();
+			Menu("Tool", "Keypad");
+			var keypad = Windows.WaitFor("Keypad");
+			On(() =>
+			{
+				Assert.Equal(Windows.Main.getLocation().x + Windows.Main.getSize().x, keypad.getLocation().x);
+				Assert.Equal(Windows.Main.getLocation().y, keypad.getLocation().y);
+				var down = Windows.Find<org.eclipse.swt.widgets.Button>(keypad, b => b.getText() == "Down");
+				down.notifyListeners(SWT.MouseDown, new SwtEvent { button = 1 });
+				down.notifyListeners(SWT.MouseUp, new SwtEvent { button = 1 });
+			});
+			Until(() => canvas.keys == "+-2--2");
+			Menu("Tool", "Keypad");
+			Until(() => On(() => Windows.Find("Keypad") == null));
+		}
+
+		[Fact]
+		public void LogShowsSystemOutWithItsPrefixAndClearEmptiesIt()
+		{
+			Start();
+			Menu("Tool", "Log");
+			var log = Windows.WaitFor("Log");
+			java.lang.System.@out.println("hello log");
+			var text = LogConsole.GetLogText((LogConsole)Emulator.getEmulator().getLogStream());
+			Until(() => On(() => text.getText()).Contains(">>hello log"));
+			On(() => Windows.Click(Windows.Find<org.eclipse.swt.widgets.Button>(log, b => b.getText() == "Clear")));
+			Assert.Equal("", On(() => text.getText()));
+			Menu("Tool", "Log");
+			Until(() => On(() => Windows.Find("Log") == null));
+		}
+
+		[Fact]
+		public void InfoWindowFollowsTheMouseWithPositionAndColour()
+		{
+			Start();
+			Show();
+			Menu("Tool", "Info");
+			CLabel info = null;
+			Until(() => (info = On(() => Windows.Main.getDisplay().getShells().Select(s => Windows.Find<CLabel>(s, l => l.getText().StartsWith("Pos("))).FirstOrDefault(l => l != null))) != null);
+			On(() => Windows.Find<SwtCanvas>(Windows.Main, c => true).notifyListeners(SWT.MouseMove, new SwtEvent { x = 12, y = 34 }));
+			Assert.StartsWith("Pos(12,34)\nColr(0xff0000)", On(() => info.getText()));
+			Menu("Tool", "Info");
+			Until(() => On(() => info.isDisposed()));
+		}
+
 		[Fact]
 		public void ExitClosesTheProgramAndItStartsAgain()
 		{

@@ -433,6 +433,8 @@ namespace org.eclipse.swt.widgets
 
 		internal bool disposed;
 
+		private bool disposeSent;
+
 		private object data;
 
 		private Dictionary<int, List<Listener>> table;
@@ -544,10 +546,11 @@ namespace org.eclipse.swt.widgets
 
 		public virtual void dispose()
 		{
-			if (disposed)
+			if (disposed || disposeSent)
 			{
 				return;
 			}
+			disposeSent = true; // as SWT: a dispose() from a Dispose listener does not send it again
 			Send(SWT.Dispose);
 			disposed = true;
 			Release();
