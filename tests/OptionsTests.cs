@@ -1,0 +1,177 @@
+using System;
+using System.IO;
+using System.Linq;
+using emulator;
+using emulator.ui.swt;
+using javax.microedition.rms;
+using org.eclipse.swt.custom;
+using org.eclipse.swt.widgets;
+using Xunit;
+using static Tests.TestEmulator;
+
+namespace Tests
+{
+	[Collection("Emulator")]
+	public class OptionsTests
+	{
+		private static OptionsDialog Dialog
+		{
+			get { return (OptionsDialog)Emulator.getEmulator().getProperty(); }
+		}
+
+		private static string PropertyFile
+		{
+			get { return Path.Combine(Emulator.getAbsolutePath(), "property.txt"); }
+		}
+
+		// Tool > Options..., the edit on the UI thread, then the button (OK or Cancel) and waits until the dialog is gone.
+		private static void Options(Action<Shell> edit, string button = "OK")
+		{
+			Menu("Tool", "Options...");
+			Shell shell = Windows.WaitFor("Options & Properties");
+			On(() =>
+			{
+				try
+				{
+					edit(shell);
+				}
+				catch
+				{
+					button = "Cancel";
+					throw;
+				}
+				finally
+				{
+					Windows.Click(Windows.Find<Button>(shell, b => b.getText() == button));
+				}
+			});
+			Until(() => On(() => shell.isDisposed()));
+		}
+
+		private static int[] CanvasSize()
+		{
+			return On(() => { var s = Windows.Find<Canvas>(Windows.Main, c => true).getSize(); return new[] { s.x, s.y }; });
+		}
+
+		private static int Green(emulator.graphics2D.IImage image)
+		{
+			return image.getData().Count(p => (p & 0xFFFFFF) == 0x00FF00);
+		}
+
+		[Fact]
+		public void SettingsChangedInOptionsAreWrittenAndReadBackAtTheNextStart()
+		{
+			Start();
+			string saved = File.ReadAllText(PropertyFile);
+			try
+			{
+				Options(shell =>
+				{
+					Assert.Equal(new[] { "Custom", "KeyMap", "SysFont", "System", "CoreAPI", "Records", "Network" }, Windows.Find<CTabFolder>(shell, f => true).getItems().Select(i => i.getText()));
+					Windows.After<Text>(shell, "Screen Width:").setText("200");
+					Windows.After<Text>(shell, "Screen Height:").setText("300");
+					Combo encoding = Windows.After<Combo>(shell, "Default Encoding:");
+					encoding.select(Array.IndexOf(encoding.getItems(), "UTF-8"));
+					Windows.Press(OptionsDialog.GetKeyMapLskText(Dialog), 'q');
+					Assert.Equal("Q", OptionsDialog.GetKeyMapLskText(Dialog).getText());
+					Windows.After<Spinner>(shell, "Large Size:").setSelection(10);
+					int before = Green(OptionsDialog.GetLargePreviewImage(Dialog));
+					Windows.After<Spinner>(shell, "Large Size:").setSelection(30);
+					Assert.True(Green(OptionsDialog.GetLargePreviewImage(Dialog)) > before, "the large preview is redrawn bigger");
+					Windows.After<Spinner>(shell, "Small Size:").setSelection(9);
+					OptionsDialog.GetRmsFolderText(Dialog).setText("/rms_test");
+					OptionsDialog.GetProxyHostText(Dialog).setText("127.0.0.1");
+					OptionsDialog.GetProxyPortText(Dialog).setText("3128");
+				});
+				string written = File.ReadAllText(PropertyFile);
+				foreach (string line in new[] { "SCREEN_WIDTH=200", "SCREEN_HEIGHT=300", "FileEncoding=UTF-8", "MAP_KEY_LSOFT=Q", "FontLargeSize=30", "FontSmallSize=9", "RMSFolder=/rms_test", "ProxyHost=127.0.0.1", "ProxyPort=3128" })
+				{
+					Assert.Contains(line, written);
+				}
+				Assert.Equal(new[] { 240, 320 }, CanvasSize()); // the size applies from the next start
+				Exit();
+				Start();
+				Assert.Equal(new[] { 200, 300 }, CanvasSize());
+				Assert.Equal("UTF-8", EmulatorState.edw);
+				Assert.Equal(30, Dialog.getFontLargeSize());
+				Assert.EndsWith("rms_test/SonyEricssonK800_200x300/", Dialog.getRmsFolderPath().Replace('\\', '/'));
+				// the captured key now drives the left soft key
+				Assert.Equal(17, KeyCodeTable.c('q'));
+			}
+			finally
+			{
+				Exit();
+				File.WriteAllText(PropertyFile, saved);
+				Start();
+			}
+		}
+
+		[Fact]
+		public void AnEmptyOrNonNumericScreenSizeFallsBackTo240x320AtTheNextStart()
+		{
+			Start();
+			string saved = File.ReadAllText(PropertyFile);
+			try
+			{
+				foreach (string[] size in new[] { new[] { "", "300" }, new[] { "200", "abc" } })
+				{
+					Options(shell =>
+					{
+						Windows.After<Text>(shell, "Screen Width:").setText(size[0]);
+						Windows.After<Text>(shell, "Screen Height:").setText(size[1]);
+					});
+					Exit();
+					Start();
+					Assert.Equal(new[] { 240, 320 }, new[] { Screen.getWidth(), Screen.getHeight() });
+					Assert.Equal(new[] { 240, 320 }, CanvasSize());
+				}
+			}
+			finally
+			{
+				Exit();
+				File.WriteAllText(PropertyFile, saved);
+				Start();
+			}
+		}
+
+		[Fact]
+		public void CancelKeepsTheSettings()
+		{
+			Start();
+			Options(shell => Windows.After<Text>(shell, "Screen Width:").setText("100"), "Cancel");
+			Assert.Equal(240, Screen.getWidth());
+			Assert.DoesNotContain("SCREEN_WIDTH=100", File.ReadAllText(PropertyFile));
+		}
+
+		[Fact]
+		public void RecordsTabListsTheStoresAndClearSelectedDeletesThem()
+		{
+			Start();
+			RecordStore store = RecordStore.openRecordStore("optionsTest", true);
+			store.addRecord(new byte[] { 1, 2 }, 0, 2);
+			store.closeRecordStore();
+			string file = Path.Combine(Dialog.getRmsFolderPath().Replace('\\', '/'), "#optionsTest");
+			Assert.True(File.Exists(file));
+			string stray = Path.Combine(Path.GetDirectoryName(file), "stray");
+			File.WriteAllText(stray, "not a store"); // a file without the store prefix is not listed
+			try
+			{
+				Options(shell =>
+				{
+					Table table = OptionsDialog.GetRecordsTable(Dialog);
+					TableItem item = table.getItems().Single(i => i.getText(0) == "optionsTest");
+					Assert.DoesNotContain(table.getItems(), i => i.getText(0).Contains("tray"));
+					item.setChecked(true);
+					Windows.Click(Windows.Find<Button>(shell, b => b.getText() == "Clear Selected Records"));
+					Assert.DoesNotContain(table.getItems(), i => i.getText(0) == "optionsTest");
+				}, "Cancel");
+				Assert.False(File.Exists(file));
+				Assert.Empty(RecordStore.listRecordStores() ?? new string[0]);
+			}
+			finally
+			{
+				File.Delete(stray);
+			}
+		}
+	}
+}
