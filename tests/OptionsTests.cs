@@ -102,6 +102,7 @@ namespace Tests
 			{
 				Exit();
 				File.WriteAllText(PropertyFile, saved);
+				Directory.Delete(Path.Combine(Emulator.getAbsolutePath(), "rms_test"), true);
 				Start();
 			}
 		}
