@@ -72,6 +72,12 @@ namespace Tests
 			RunnableDispatcher.a(new Run(a));
 		}
 
+		// Runs on the UI thread without waiting (for what opens a modal dialog).
+		public static void Post(Action a)
+		{
+			RunnableDispatcher.b(new Run(a));
+		}
+
 		// Selects a menu item of the main window, as a click does.
 		public static void Menu(string menu, string item)
 		{
