@@ -51,7 +51,8 @@ namespace Tests
 			Start();
 			string[] items = On(() => Windows.Main.getMenuBar().getItems().SelectMany(m => m.getMenu().getItems()).Select(i => i.getText()).ToArray());
 			Assert.Superset(new[] { "Exit", "Options...", "Keypad", "Log", "Info", "M3G View", "Watcher", "About" }.ToHashSet(), items.ToHashSet());
-			Assert.Equal(new[] { 240, 320 }, On(() => { var s = Windows.Find<SwtCanvas>(Windows.Main, c => true).getSize(); return new[] { s.x, s.y }; }));
+			// the device screen at its size, at the window's top left corner
+			Assert.Equal(new[] { 0, 0, 240, 320 }, On(() => { var b = Windows.Find<SwtCanvas>(Windows.Main, c => true).getBounds(); return new[] { b.x, b.y, b.width, b.height }; }));
 		}
 
 		[Fact]

@@ -317,7 +317,7 @@ namespace org.eclipse.swt.layout
 
 		private static int Sum(int[] sizes, int start, int span, int spacing)
 		{
-			int total = spacing * (span - 1);
+			int total = span > 0 ? spacing * (span - 1) : 0; // nothing before the first column or row
 			for (int i = start; i < start + span && i < sizes.Length; i++)
 			{
 				total += sizes[i];
