@@ -131,6 +131,8 @@ namespace Tests
 			{
 				Exit();
 				File.WriteAllText(PropertyFile, saved);
+				Directory.Delete(Path.Combine(Emulator.getAbsolutePath(), "rms", "SonyEricssonK800_x300"), true);
+				Directory.Delete(Path.Combine(Emulator.getAbsolutePath(), "rms", "SonyEricssonK800_200xabc"), true);
 				Start();
 			}
 		}

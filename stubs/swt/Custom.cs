@@ -123,16 +123,16 @@ namespace org.eclipse.swt.custom
 		public void append(string text)
 		{
 			int start = Box.TextLength;
+			int caret = Box.SelectionStart; // as SWT: the caret (and the view) stays where it was
 			Box.AppendText(text);
 			Box.Select(start, Box.TextLength - start);
 			Box.SelectionColor = Box.ForeColor;
-			Box.Select(Box.TextLength, 0);
 			if (indent > 0)
 			{
-				Box.Select(start, Box.TextLength - start);
 				Box.SelectionIndent = indent;
-				Box.Select(Box.TextLength, 0);
 			}
+			Box.Select(caret, 0);
+			Box.ScrollToCaret();
 		}
 
 		public int getCharCount()
