@@ -41,7 +41,11 @@ namespace Tests
 		{
 			KeyCanvas canvas = new KeyCanvas();
 			Emulator.getCurrentDisplay().setCurrent(canvas);
-			Until(() => (Screen.getScreenImg().getData()[0] & 0xFFFFFF) == 0xFF0000);
+			Until(() =>
+			{
+				canvas.repaint();
+				return (Screen.getScreenImg().getData()[0] & 0xFFFFFF) == 0xFF0000;
+			});
 			return canvas;
 		}
 
@@ -66,7 +70,7 @@ namespace Tests
 			{
 				Assert.Equal(Windows.Main.getLocation().x + Windows.Main.getSize().x, keypad.getLocation().x);
 				Assert.Equal(Windows.Main.getLocation().y, keypad.getLocation().y);
-				var down = Windows.Find<org.eclipse.swt.widgets.Button>(keypad, b => b.getText() == "Down");
+				var down = Windows.Find<org.eclipse.swt.widgets.Button>(keypad, b => (b.getStyle() & (SWT.ARROW | SWT.DOWN)) == (SWT.ARROW | SWT.DOWN));
 				down.notifyListeners(SWT.MouseDown, new SwtEvent { button = 1 });
 				down.notifyListeners(SWT.MouseUp, new SwtEvent { button = 1 });
 			});

@@ -92,6 +92,10 @@ namespace org.eclipse.swt.widgets
 
 		public void setText(string text)
 		{
+			if ((style & SWT.ARROW) != 0)
+			{
+				return; // as SWT: an arrow button shows its arrow only
+			}
 			handle.Text = text;
 		}
 
