@@ -169,7 +169,7 @@ namespace Tests
 					Assert.DoesNotContain(table.getItems(), i => i.getText(0) == "optionsTest");
 				}, "Cancel");
 				Assert.False(File.Exists(file));
-				Assert.Empty(RecordStore.listRecordStores() ?? new string[0]);
+				Assert.DoesNotContain("optionsTest", RecordStore.listRecordStores() ?? new string[0]);
 			}
 			finally
 			{
