@@ -131,10 +131,32 @@ namespace Tests
 			{
 				Exit();
 				File.WriteAllText(PropertyFile, saved);
-				Directory.Delete(Path.Combine(Emulator.getAbsolutePath(), "rms", "SonyEricssonK800_x300"), true);
-				Directory.Delete(Path.Combine(Emulator.getAbsolutePath(), "rms", "SonyEricssonK800_200xabc"), true);
+				foreach (string made in new[] { "SonyEricssonK800_x300", "SonyEricssonK800_200xabc" })
+				{
+					string dir = Path.Combine(Emulator.getAbsolutePath(), "rms", made);
+					if (Directory.Exists(dir))
+					{
+						Directory.Delete(dir, true);
+					}
+				}
 				Start();
 			}
+		}
+
+		[Fact]
+		public void KeyCaptureTakesOnlyKeysThatHaveAName()
+		{
+			Start();
+			Options(shell =>
+			{
+				Text lsk = OptionsDialog.GetKeyMapLskText(Dialog);
+				string before = lsk.getText();
+				Windows.Press(lsk, 0x1234);
+				Assert.Equal(before, lsk.getText());
+				Windows.Press(lsk, 'q');
+				Assert.Equal("Q", lsk.getText());
+			}, "Cancel");
+			Assert.Equal(-1, KeyCodeTable.c('q')); // Cancel: the mapping stays
 		}
 
 		[Fact]
