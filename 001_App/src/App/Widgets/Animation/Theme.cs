@@ -47,6 +47,7 @@ namespace App.Widgets.Animation {
 
 		public static int DividerColor;
 
+		// The focused text field's box (TextField.PaintBackground); the name is its callers'.
 		public static int BlackColor;
 
 		public static int WhiteColor;
@@ -163,10 +164,9 @@ namespace App.Widgets.Animation {
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		// TextField paints it over its text (PaintOverlay): the frame only; its PaintBackground fills the focused box with BlackColor.
 		public static void DrawTabBackground(TextField field) {
 			IGraphics g = BaseCanvas.o;
-			g.setColor(field.Focused ? SelectionColor : WhiteColor);
-			g.fillRoundRect(0, 0, field.Width, field.Height, CornerRadius, CornerRadius);
 			g.setColor(field.Focused ? AccentDarkColor : MutedColor);
 			g.drawRoundRect(0, 0, field.Width - 1, field.Height - 1, CornerRadius, CornerRadius);
 		}
@@ -229,7 +229,7 @@ namespace App.Widgets.Animation {
 			DisabledColor = 0x6FA83A;
 			DarkColor = 0x2E5E12;
 			DividerColor = 0xA7D46F;
-			BlackColor = 0;
+			BlackColor = 0xFBC45A;
 			WhiteColor = 0xFFFFFF;
 			MutedColor = 0x8A8A8A;
 		}
