@@ -13,7 +13,7 @@ namespace Tests
 		public const int Up = -1, Down = -2, Left = -3, Right = -4, Fire = -5, LeftSoft = -6, RightSoft = -7;
 
 		// The game's current screen (BaseCanvas.l).
-		public static GameScreen Game
+		public static GameScreen Showing
 		{
 			get { return BaseCanvas.l as GameScreen; }
 		}
@@ -27,9 +27,9 @@ namespace Tests
 		public static GameScreen StartGame()
 		{
 			Start(GameJad);
-			Until(() => Game != null && Game.Title == "LOGIN_SCREEN" && Current is BaseCanvas, 20000);
+			Until(() => Showing != null && Showing.Title == "LOGIN_SCREEN" && Current is BaseCanvas, 20000);
 			Settle();
-			return Game;
+			return Showing;
 		}
 
 		// Device keys as the window and keypad send them: default MIDP codes (48..57 digits, -1..-7) through the device's key map.
@@ -58,7 +58,7 @@ namespace Tests
 
 		public static Widget Focused
 		{
-			get { return Game.MainContainer.GetFocusedWidget(true); }
+			get { return Showing.MainContainer.GetFocusedWidget(true); }
 		}
 
 		// The device screen's pixel (0xRRGGBB).

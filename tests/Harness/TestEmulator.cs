@@ -37,11 +37,12 @@ namespace Tests
 			{
 				return;
 			}
+			object previous = Emulator.getEmulator();
 			ui = new Thread(() => Emulator.run(args));
 			ui.SetApartmentState(ApartmentState.STA);
 			ui.IsBackground = true;
 			ui.Start();
-			Until(() => Emulator.getEmulator() != null && On(() => EmulatorScreen.ivw(Screen).isVisible()), 20000);
+			Until(() => Emulator.getEmulator() != null && Emulator.getEmulator() != previous && On(() => EmulatorScreen.ivw(Screen).isVisible()), 20000);
 		}
 
 		// Midlet > Exit, and waits for the program's loop to end.

@@ -46,7 +46,16 @@ namespace javax.microedition.midlet
 		public void notifyDestroyed()
 		{
 			Emulator.getEmulator().getLogStream().println("MIDlet destroyed");
-			global::System.Environment.Exit(0);
+			emulator.ui.swt.RunnableDispatcher.b(new CloseWindow());
+		}
+
+		// Ends the program as Midlet > Exit does: the main window closes, and Emulator.Main leaves the process.
+		private sealed class CloseWindow : Object, Runnable
+		{
+			public void run()
+			{
+				emulator.ui.swt.EmulatorScreen.ivw(((emulator.ui.swt.RunnableDispatcher)Emulator.getEmulator()).GetScreen()).close();
+			}
 		}
 
 		public void notifyPaused()
