@@ -77,12 +77,12 @@ namespace Tests
 		public void HelpAndAboutTextsOpen()
 		{
 			StartGame();
-			Key(LeftSoft, Down, Fire, Fire);
+			Key(LeftSoft, Down, Down, Fire, Fire);
 			Assert.Contains("Tên chương trình: GoFarm", Texts());
 			Assert.Contains("Phiên bản: 3.0.2", Texts());
 			Key(RightSoft);
 			Assert.Null(GameScreen.ActivePopup);
-			Key(LeftSoft, Down, Fire, Down, Fire);
+			Key(LeftSoft, Down, Down, Fire, Down, Fire);
 			Assert.Equal("Trợ giúp", Texts()[0]);
 			Key(RightSoft);
 			Assert.Null(GameScreen.ActivePopup);
@@ -93,7 +93,7 @@ namespace Tests
 		public void ExitInTheGameMenuLeaves()
 		{
 			StartGame();
-			Key(LeftSoft, Down, Down, Down, Fire);
+			Key(LeftSoft, Down, Down, Down, Down, Fire);
 			Until(() => !Running);
 		}
 

@@ -24,8 +24,13 @@ namespace Tests
 		}
 
 		// The program started with the game's .jad, its login screen shown and painted.
+		// A fresh start of the game, on its login screen.
 		public static GameScreen StartGame()
 		{
+			if (Running)
+			{
+				Exit();
+			}
 			Start(GameJad);
 			Until(() => Showing != null && Showing.Title == "LOGIN_SCREEN" && Current is BaseCanvas, 20000);
 			Settle();

@@ -15,6 +15,8 @@ namespace Tests
 	{
 		private static Thread ui;
 
+		private static string started;
+
 		public static string GameJad
 		{
 			get { return System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GoFarm", "GoFarm.jad"); }
@@ -33,10 +35,15 @@ namespace Tests
 		// Starts the program (with a .jad, or none) unless it runs already with the same arguments.
 		public static void Start(params string[] args)
 		{
-			if (Running)
+			if (Running && string.Join(" ", args) == started)
 			{
 				return;
 			}
+			if (Running)
+			{
+				Exit();
+			}
+			started = string.Join(" ", args);
 			object previous = Emulator.getEmulator();
 			ui = new Thread(() => Emulator.run(args));
 			ui.SetApartmentState(ApartmentState.STA);
