@@ -44,12 +44,12 @@ namespace Tests
 				Exit();
 			}
 			started = string.Join(" ", args);
-			IEmulator old = Emulator.getEmulator();
+			object previous = Emulator.getEmulator();
 			ui = new Thread(() => Emulator.run(args));
 			ui.SetApartmentState(ApartmentState.STA);
 			ui.IsBackground = true;
 			ui.Start();
-			Until(() => Emulator.getEmulator() != old && On(() => EmulatorScreen.ivw(Screen).isVisible()), 20000);
+			Until(() => Emulator.getEmulator() != null && Emulator.getEmulator() != previous && On(() => EmulatorScreen.ivw(Screen).isVisible()), 20000);
 		}
 
 		// Midlet > Exit, and waits for the program's loop to end.

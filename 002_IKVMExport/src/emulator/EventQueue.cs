@@ -102,6 +102,11 @@ namespace emulator
 		{
 			this.recordStart = java.lang.System.currentTimeMillis();
 			this.playedTick = 0L;
+			EmulatorState.isRecording = EmulatorState.r && !EmulatorState.isPlayBack;
+			if (EmulatorState.isRecording)
+			{
+				EmulatorState.startTime = this.recordStart;
+			}
 			this.recording = (EmulatorState.isRecording || EmulatorState.isPlayBack) ? new InputRecording() : null;
 		}
 

@@ -309,7 +309,7 @@ namespace App.Login
       this.serverDialog = new AlertBox(BaseCanvas.wc - width >> 1, 0, width, 120);
       AlertBox dialog1 = this.serverDialog;
       MenuCommand.StaticInit();
-      dialog1.LeftCommand = new MenuCommand(151, GameClient.LookupText(548), this);
+      dialog1.LeftCommand = new MenuCommand(152, GameClient.LookupText(548), this);
       AlertBox dialog2 = this.serverDialog;
       MenuCommand.StaticInit();
       dialog2.RightCommand = new MenuCommand(17, GameClient.LookupText(41), this);
@@ -548,6 +548,7 @@ namespace App.Login
         case 3:
           Vector vector1;
           (vector1 = new Vector()).addElement(this.mode != 0 ? this.loginCommand : this.registerCommand);
+          vector1.addElement(this.forgotPasswordCommand);
           vector1.addElement(this.hotlineCommand);
           vector1.addElement(HotlineManager.RegisterCommand);
           vector1.addElement(this.exitCommand);
