@@ -93,6 +93,10 @@ namespace Tests
 					{
 						if (sub.getText() == item)
 						{
+							if ((sub.getStyle() & SWT.CHECK) != 0)
+							{
+								sub.setSelection(!sub.getSelection()); // a click ticks a check item first
+							}
 							sub.notifyListeners(SWT.Selection, new Event());
 							return;
 						}
