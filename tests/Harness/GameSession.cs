@@ -93,6 +93,14 @@ namespace Tests
 		{
 			if (BaseCanvas.l is LoginScreen)
 			{
+				// A socket left logged in by an earlier start of the program in this process is not the login screen's.
+				TestEmulator.On(() =>
+				{
+					if (ClientNetwork.ActiveClient != null && ClientNetwork.ActiveClient.wk != LoginListener.GetInstance())
+					{
+						ClientNetwork.Disconnect();
+					}
+				});
 				return;
 			}
 			TestEmulator.On(() =>
