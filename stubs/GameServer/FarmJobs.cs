@@ -52,8 +52,16 @@ namespace GameServer
 				break;
 			case 90:
 			{
+				// The client asks by id (kind 2) and looks crops up by id and stage: a crop gets its 5 stage images (kind 1, variant = stage), then its icon.
 				int g = r.Byte(), kind = r.Byte(), id = r.Int();
-				byte[] png = BlankPng.Make(24, 24);
+				CatalogueItem crop = Catalogue.Get(id);
+				if (kind == 2 && crop != null)
+					for (int stage = 1; stage <= 5; stage++)
+					{
+						byte[] img = BlankPng.Make(24, 24, stage * 4 + 4, stage < 5 ? 0x3C9A32 : 0xC8501E + id * 0x1234 % 0x3F3F);
+						Send108(1, 90, new JavaWriter().Byte(g).Byte(1).Int(id).Byte(stage).Int(img.Length).Bytes(img));
+					}
+				byte[] png = crop != null ? BlankPng.Make(24, 24, 24, 0xC8501E + id * 0x1234 % 0x3F3F) : BlankPng.Make(24, 24);
 				JavaWriter w = new JavaWriter().Byte(g).Byte(kind).Int(id);
 				if (kind == 1) w.Byte(r.Available > 0 ? r.Byte() : 0);
 				Send108(1, 90, w.Int(png.Length).Bytes(png));

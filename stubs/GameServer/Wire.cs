@@ -240,13 +240,20 @@ namespace GameServer
 	// Blank (fully transparent) RGBA PNG of a given size: the stand-in has no art.
 	public static class BlankPng
 	{
-		public static byte[] Make(int w, int h)
+		// A w×h PNG, transparent but for its bottom 'filled' rows in colour 'rgb' (a crop's stage: a bar that grows).
+		public static byte[] Make(int w, int h, int filled = 0, int rgb = 0)
 		{
 			MemoryStream png = new MemoryStream();
 			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
 			JavaWriter ihdr = new JavaWriter().Int(w).Int(h).Byte(8).Byte(6).Byte(0).Byte(0).Byte(0);
 			Chunk(png, "IHDR", ihdr.ToArray());
 			byte[] raw = new byte[h * (w * 4 + 1)];
+			for (int y = Math.Max(0, h - filled); y < h; y++)
+				for (int x = 0; x < w; x++)
+				{
+					int o = y * (w * 4 + 1) + 1 + x * 4;
+					raw[o] = (byte)(rgb >> 16); raw[o + 1] = (byte)(rgb >> 8); raw[o + 2] = (byte)rgb; raw[o + 3] = 255;
+				}
 			Chunk(png, "IDAT", Zlib(raw));
 			Chunk(png, "IEND", new byte[0]);
 			return png.ToArray();

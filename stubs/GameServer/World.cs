@@ -329,6 +329,7 @@ namespace GameServer
 				Plant(p.Plots[1], 2, now - 3600000L);
 				Plant(p.Plots[2], 3, now - 1800000L);
 				p.Plots[2].Weeds = 1;
+				p.Plots[2].Bugs = 1;
 				Plant(p.Plots[3], 12, now - 600000L);
 				p.Plots[3].WaterUntilMs = now + 4 * 3600000L;
 				foreach (Plot plot in p.Plots) plot.LastUpdateMs = plot.LastPestMs = now;

@@ -151,7 +151,7 @@ namespace App.Client
             {
                 this.toolBar.SetBounds(Theme.IconPadding, BaseCanvas.e, BaseCanvas.wc - (Theme.IconPadding << 1), 40);
             }
-            this.toolBar.Populate(1, vector, new java.util.Vector(), null, new MenuCommand(5, "", this), null);
+            this.toolBar.Populate(1, vector, new java.util.Vector(), MonsterRoster.GetInstance().IsDirty ? this.menuCommand : this.guestMenuCommand, new MenuCommand(5, "", this), MonsterRoster.GetInstance().IsDirty ? this.leaveCommand : this.homeCommand);
             this.RefreshMenuSelection();
             StripeBackdrop backdrop = new StripeBackdrop();
             backdrop.Stop();

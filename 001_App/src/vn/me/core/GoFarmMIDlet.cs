@@ -32,6 +32,7 @@ namespace vn.me.core {
 			BaseCanvas canvas = new BaseCanvas(app);
 			DriverManager.currentDisplay.setCurrent(canvas);
 			HotlineManager.Instance = new HotlineManager();
+			App.Game.Sprites.GameMenu.Initialize();
 			new LoginScreen().Navigate(0);
 			canvas.start();
 		}

@@ -1,0 +1,90 @@
+using System.Reflection;
+using App.Client;
+using App.Dialogs;
+using Xunit;
+
+namespace Tests
+{
+	// Issue 8: the farm jobs through the game's own screens against the stand-in server, keys as a user presses them.
+	public class FarmTests
+	{
+		private static FarmScreen Farm { get { return FarmScreen.GetInstance(); } }
+
+		private static CharacterData Plot(int i) { return MonsterRoster.GetInstance().GetItem(i); }
+
+		private static int Private(string field)
+		{
+			return (int)typeof(FarmScreen).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Farm);
+		}
+
+		private static void EnterFarm()
+		{
+			FarmSession.Key(-2);
+			FarmSession.Key(-5);
+			TestEmulator.Until(() => FarmSession.Title == "FARM_SCREEN" && MonsterRoster.GetInstance().Count > 0 && Farm.ActiveMode == 101, 20000);
+			System.Threading.Thread.Sleep(1000);
+		}
+
+		// Picks tool i of the tool bar (host: dig, seed bag, water, clean, harvest, neighbours).
+		private static void Tool(int i)
+		{
+			if (Farm.ActiveMode > 0 && Farm.ActiveMode < 100) FarmSession.Key(-7);
+			var bar = (App.Me.Screens.Container)typeof(FarmScreen).GetField("toolBar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Farm);
+			while (Farm.MainContainer.FindFocusedIndex() < 0 || bar.FindFocusedIndex() < i) FarmSession.Key(-4);
+			while (bar.FindFocusedIndex() > i) FarmSession.Key(-3);
+			FarmSession.Key(-5);
+			TestEmulator.Until(() => Farm.MainContainer.GetChildCount() == 0 || Farm.MainContainer.GetChild(0) != bar);
+		}
+
+		// Moves the cursor to plot i and uses the tool on it.
+		private static void Use(int i)
+		{
+			while (Private("selectedPlot") % 4 > i % 4) FarmSession.Key(-3);
+			while (Private("selectedPlot") % 4 < i % 4) FarmSession.Key(-4);
+			while (Private("selectedPlot") / 4 != i / 4) FarmSession.Key(-2);
+			FarmSession.Key(-5);
+		}
+
+		[Fact]
+		public void EnterOwnFarm()
+		{
+			using (new FarmSession("nongdan_an"))
+			{
+				EnterFarm();
+				FarmSession.Shot("farm");
+				Assert.Equal(6, (sbyte)MonsterRoster.GetInstance().Count);
+				Assert.True(MonsterRoster.GetInstance().IsDirty);
+				Assert.Equal(50000L, GameState.CurrentPlayer.Position);
+				Assert.Equal(1, Plot(0).Kind);
+				Assert.Equal(0, Plot(4).Kind);
+			}
+		}
+
+		[Fact]
+		public void ToolsChangePlotsMoneyAndXp()
+		{
+			using (new FarmSession("nongdan_an"))
+			{
+				EnterFarm();
+				int xp = GameState.CurrentPlayer.Width;
+				Tool(4);
+				Use(0);
+				TestEmulator.Until(() => Plot(0).Kind < 0);
+				FarmSession.Shot("harvest");
+				Tool(3);
+				Use(2);
+				TestEmulator.Until(() => (sbyte)Plot(2).Luck == 0);
+				Use(2);
+				TestEmulator.Until(() => (sbyte)Plot(2).Stamina == 0);
+				Tool(2);
+				Use(2);
+				TestEmulator.Until(() => Plot(2).FrameLimit > 0);
+				Tool(0);
+				Use(0);
+				TestEmulator.Until(() => Plot(0).Kind == 0);
+				FarmSession.Shot("tools");
+				Assert.True(GameState.CurrentPlayer.Width > xp);
+			}
+		}
+	}
+}

@@ -1,0 +1,58 @@
+using System;
+using App.Callbacks2;
+using App.Login;
+using App.Me.Screens;
+using Net.Connection;
+
+namespace Tests
+{
+	// The game logged in against a fresh in-process stand-in server, as a user picks a server and logs in.
+	public sealed class FarmSession : IDisposable
+	{
+		public readonly GameServer.Server Server = new GameServer.Server();
+
+		public FarmSession(string user)
+		{
+			Server.Start(0, 0);
+			TestEmulator.Start(TestEmulator.GameJad);
+			TestEmulator.Until(() => Title != null, 20000);
+			TestEmulator.On(() =>
+			{
+				ClientNetwork.ServerHost = ClientNetwork.ConfiguredHost = ConnectionManager.ServerHost = "127.0.0.1";
+				ClientNetwork.ServerPort = ClientNetwork.ConfiguredPort = ConnectionManager.ServerPort = Server.GamePort;
+				ClientNetwork.Disconnect();
+				ConnectionManager.Shutdown();
+				LoginScreen.Login(user, "123456", false);
+			});
+			TestEmulator.Until(() => Title == "AREA_SELECT_SCREEN", 20000);
+		}
+
+		public static string Title
+		{
+			get { return vn.me.core.BaseCanvas.l == null ? null : ((GameScreen)(object)vn.me.core.BaseCanvas.l).Title; }
+		}
+
+		// A key pressed and released on the device, as the user does.
+		public static void Key(int code)
+		{
+			TestEmulator.Screen.KeyPressed(code);
+			TestEmulator.Screen.KeyReleased(code);
+			System.Threading.Thread.Sleep(150);
+		}
+
+		public static void Shot(string name)
+		{
+			string dir = Environment.GetEnvironmentVariable("FARM_SHOTS");
+			if (dir != null)
+			{
+				TestEmulator.On(() => TestEmulator.Screen.getScreenImg().getBitmap().Save(System.IO.Path.Combine(dir, name + ".png")));
+			}
+		}
+
+		public void Dispose()
+		{
+			TestEmulator.On(() => ClientNetwork.Disconnect());
+			Server.Stop();
+		}
+	}
+}
