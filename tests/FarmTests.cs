@@ -19,7 +19,8 @@ namespace Tests
 
 		private static void EnterFarm()
 		{
-			FarmSession.Key(-2);
+			FieldInfo area = typeof(App.Buddy.Screens.AreaSelectScreen).GetField("selectedIndex", BindingFlags.NonPublic | BindingFlags.Static);
+			while ((int)area.GetValue(null) != 1) FarmSession.Key(-2);
 			FarmSession.Key(-5);
 			TestEmulator.Until(() => FarmSession.Title == "FARM_SCREEN" && MonsterRoster.GetInstance().Count > 0 && Farm.ActiveMode == 101, 20000);
 			System.Threading.Thread.Sleep(1000);
@@ -33,7 +34,7 @@ namespace Tests
 			while (Farm.MainContainer.FindFocusedIndex() < 0 || bar.FindFocusedIndex() < i) FarmSession.Key(-4);
 			while (bar.FindFocusedIndex() > i) FarmSession.Key(-3);
 			FarmSession.Key(-5);
-			TestEmulator.Until(() => Farm.MainContainer.GetChildCount() == 0 || Farm.MainContainer.GetChild(0) != bar);
+			if (i != 1) TestEmulator.Until(() => Farm.MainContainer.GetChildCount() == 0 || Farm.MainContainer.GetChild(0) != bar);
 		}
 
 		// Moves the cursor to plot i and uses the tool on it.
@@ -84,6 +85,26 @@ namespace Tests
 				TestEmulator.Until(() => Plot(0).Kind == 0);
 				FarmSession.Shot("tools");
 				Assert.True(GameState.CurrentPlayer.Width > xp);
+			}
+		}
+	
+
+		[Fact]
+		public void PlantSeedFromSeedBag()
+		{
+			using (new FarmSession("nongdan_an"))
+			{
+				EnterFarm();
+				Tool(1);
+				TestEmulator.Until(() => Farm.MainMenu != null && Farm.MainMenu.GetChildCount() > 0 && Farm.MainContainer.GetChildCount() > 0);
+				FarmSession.Shot("seedbag");
+				while (Farm.MainContainer.FindFocusedIndex() < 0) FarmSession.Key(-4);
+				FarmSession.Key(-5);
+				TestEmulator.Until(() => Farm.ActiveMode == 9 && Farm.MainContainer.GetChildCount() == 0);
+				Use(4);
+				TestEmulator.Until(() => Plot(4).Kind == 1);
+				FarmSession.Shot("planted");
+				Assert.Equal("Cà rốt", Plot(4).DisplayName);
 			}
 		}
 	}

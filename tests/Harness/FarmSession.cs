@@ -11,8 +11,11 @@ namespace Tests
 	{
 		public readonly GameServer.Server Server = new GameServer.Server();
 
+		public static FarmSession Current;
+
 		public FarmSession(string user)
 		{
+			Current = this;
 			Server.Start(0, 0);
 			TestEmulator.Start(TestEmulator.GameJad);
 			TestEmulator.Until(() => Title != null, 20000);

@@ -92,7 +92,7 @@ namespace App.Screens
 					{
 						case 0:
 							ItemEntry.InitializeStatics2();
-							k = new ItemEntry(this, (ImagePanel)items.elementAt(i), ((java.lang.Integer)items.elementAt(i) == null ? (java.lang.Integer)counts.elementAt(i) : (java.lang.Integer)counts.elementAt(i)).intValue());
+							k = new ItemEntry(this, (ImagePanel)items.elementAt(i), ((java.lang.Integer)counts.elementAt(i)).intValue());
 							break;
 						case 1:
 							ItemEntry.InitializeStatics2();
