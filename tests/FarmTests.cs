@@ -107,5 +107,50 @@ namespace Tests
 				Assert.Equal("Cà rốt", Plot(4).DisplayName);
 			}
 		}
+	
+
+		[Fact]
+		public void BuyPlot()
+		{
+			using (new FarmSession("nongdan_an"))
+			{
+				EnterFarm();
+				Tool(2);
+				Use(6);
+				TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null);
+				System.Threading.Thread.Sleep(500);
+				FarmSession.Shot("plotprice");
+				FarmSession.Key(-5);
+				TestEmulator.Until(() => (sbyte)MonsterRoster.GetInstance().Count == 7 && GameState.CurrentPlayer.Position == 49000L);
+				FarmSession.Shot("plotbought");
+			}
+		}
+	
+
+		private static string Note(int plot)
+		{
+			string[][] lines = (string[][])typeof(FarmScreen).GetField("messageLines", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			return lines[plot] == null ? null : string.Join(" ", lines[plot]);
+		}
+
+		[Fact]
+		public void ActionsNotAllowedAreRefused()
+		{
+			using (new FarmSession("nongdan_an"))
+			{
+				EnterFarm();
+				Tool(4);
+				Use(2);
+				TestEmulator.Until(() => Note(2) != null);
+				Assert.Equal(App.Game.Farm.Messages.GameMessageHub.GetText(111), Note(2));
+				Tool(2);
+				Use(3);
+				Assert.False(((bool[])typeof(FarmScreen).GetField("plotBusy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Farm))[3]);
+				Use(4);
+				TestEmulator.Until(() => Note(4) != null);
+				FarmSession.Shot("refused");
+				Assert.Equal("Chưa có cây để tưới", Note(4));
+			}
+		}
 	}
 }
