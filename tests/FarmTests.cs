@@ -152,5 +152,41 @@ namespace Tests
 				Assert.Equal("Chưa có cây để tưới", Note(4));
 			}
 		}
+	
+
+		[Fact]
+		public void VisitNeighbourAndGoHome()
+		{
+			using (FarmSession session = new FarmSession("nongdan_an"))
+			{
+				session.Server.AdvanceClock(System.TimeSpan.FromMinutes(20));
+				EnterFarm();
+				Tool(5);
+				TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null);
+				System.Threading.Thread.Sleep(500);
+				FarmSession.Shot("neighbours");
+				FarmSession.Key(-5);
+				TestEmulator.Until(() => Farm.OptionsMenu != null);
+				FarmSession.Key(-5);
+				TestEmulator.Until(() => !MonsterRoster.GetInstance().IsDirty && GameState.PreviousPlayer.Id == 12 && Farm.ActiveMode == 101);
+				System.Threading.Thread.Sleep(1000);
+				Tool(4);
+				Use(0);
+				TestEmulator.Until(() => (sbyte)Plot(0).Speed == 1);
+				Tool(1);
+				Use(2);
+				TestEmulator.Until(() => (sbyte)Plot(2).Mode == 1);
+				Tool(0);
+				Use(2);
+				TestEmulator.Until(() => (sbyte)Plot(2).Variant == 1);
+				FarmSession.Shot("visit");
+				FarmSession.Key(-7);
+				FarmSession.Key(-7);
+				TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null);
+				FarmSession.Key(-5);
+				TestEmulator.Until(() => MonsterRoster.GetInstance().IsDirty && Plot(0).Kind == 1);
+				FarmSession.Shot("home");
+			}
+		}
 	}
 }
