@@ -188,5 +188,78 @@ namespace Tests
 				FarmSession.Shot("home");
 			}
 		}
+	
+
+		// Buys the focused shop item as a user does: view, buy, quantity, pay in money, confirm.
+		private static void Buy(string quantity)
+		{
+			FarmSession.Key(-6);
+			TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null);
+			FarmSession.Key(-5);
+			TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Me.Screens.SelectionPanel);
+			TestEmulator.On(() => ((App.Me.Screens.SelectionPanel)App.Me.Screens.GameScreen.ActivePopup).Input.SetText(quantity));
+			for (int i = 0; i < 3; i++)
+			{
+				FarmSession.Key(-5);
+				System.Threading.Thread.Sleep(500);
+			}
+		}
+
+		private static void Step(string shot)
+		{
+			System.Threading.Thread.Sleep(700);
+			FarmSession.Shot(shot);
+		}
+
+		private static int ShopList(int tab)
+		{
+			var list = App.Buddy.Screens.ShopScreen.itemLists[tab];
+			return list == null ? 0 : list.size();
+		}
+
+		[Fact]
+		public void FarmShopListsTabsAndBuys()
+		{
+			using (new FarmSession("nongdan_an"))
+			{
+				EnterFarm();
+				while (Farm.MainContainer.FindFocusedIndex() < 0) FarmSession.Key(-4);
+				FarmSession.Key(-6);
+				FarmSession.Key(-5);
+				TestEmulator.Until(() => FarmSession.Title == "SHOP_SCREEN");
+				FarmSession.Key(-5);
+				TestEmulator.Until(() => ShopList(0) == 5);
+				Buy("5000");
+				TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null && App.Me.Screens.GameScreen.ActivePopup.Modal);
+				FarmSession.Shot("shoprefused");
+				Assert.Equal(50000L, GameState.CurrentPlayer.Position);
+				FarmSession.Key(-5);
+				FarmSession.Key(-7);
+				FarmSession.Key(-2);
+				FarmSession.Key(-5);
+				TestEmulator.Until(() => ShopList(1) == 3);
+				FarmSession.Key(-7);
+				FarmSession.Key(-2);
+				FarmSession.Key(-2);
+				FarmSession.Key(-5);
+				TestEmulator.Until(() => ShopList(2) == 2);
+				Buy("1");
+				TestEmulator.Until(() => GameState.CurrentPlayer.Position == 49970L);
+				FarmSession.Shot("shopbought");
+				FarmSession.Key(-5);
+				FarmSession.Key(-7);
+				FarmSession.Key(-7);
+				TestEmulator.Until(() => FarmSession.Title == "FARM_SCREEN");
+				System.Threading.Thread.Sleep(1000);
+				Tool(1);
+				TestEmulator.Until(() => Farm.MainMenu != null && Farm.MainMenu.GetChildCount() == 2 && Farm.MainContainer.GetChildCount() > 0);
+				while (Farm.MainContainer.FindFocusedIndex() < 0 || Farm.MainMenu.FindFocusedIndex() < 1) FarmSession.Key(-4);
+				FarmSession.Key(-5);
+				TestEmulator.Until(() => Farm.ActiveMode == 9 && Farm.MainContainer.GetChildCount() == 0);
+				Use(2);
+				TestEmulator.Until(() => (sbyte)Plot(2).Attack != 0);
+				FarmSession.Shot("fertilised");
+			}
+		}
 	}
 }
