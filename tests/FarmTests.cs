@@ -261,5 +261,37 @@ namespace Tests
 				FarmSession.Shot("fertilised");
 			}
 		}
+	
+
+		[Fact]
+		public void BarnSellsOneKindAndAll()
+		{
+			using (new FarmSession("nongdan_an"))
+			{
+				EnterFarm();
+				while (Farm.MainContainer.FindFocusedIndex() < 0) FarmSession.Key(-4);
+				FarmSession.Key(-6);
+				FarmSession.Key(-2);
+				FarmSession.Key(-5);
+				TestEmulator.Until(() => FarmSession.Title == "SHOP_SCREEN" && ShopList(0) == 1);
+				Step("barn");
+				FarmSession.Key(-5);
+				Step("b1");
+				FarmSession.Key(-5);
+				TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Me.Screens.SelectionPanel);
+				TestEmulator.On(() => ((App.Me.Screens.SelectionPanel)App.Me.Screens.GameScreen.ActivePopup).Input.SetText("4"));
+				Step("b2");
+				FarmSession.Key(-5);
+				TestEmulator.Until(() => GameState.CurrentPlayer.Position == 50024L);
+				Step("soldone");
+				Assert.Equal(6, ((App.Game.Views.ImagePanel)App.Buddy.Screens.ShopScreen.itemLists[0].elementAt(0)).Amount);
+				FarmSession.Key(-5);
+				FarmSession.Key(-6);
+				Step("b3");
+				FarmSession.Key(-5);
+				TestEmulator.Until(() => GameState.CurrentPlayer.Position == 50060L && ShopList(0) == 0);
+				Step("soldall");
+			}
+		}
 	}
 }
