@@ -165,10 +165,13 @@ namespace Tests
 				TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null);
 				System.Threading.Thread.Sleep(500);
 				FarmSession.Shot("neighbours");
+				FarmSession.Key(-2);
 				FarmSession.Key(-5);
 				TestEmulator.Until(() => Farm.OptionsMenu != null);
 				FarmSession.Key(-5);
-				TestEmulator.Until(() => !MonsterRoster.GetInstance().IsDirty && GameState.PreviousPlayer.Id == 12 && Farm.ActiveMode == 101);
+				TestEmulator.Until(() => !MonsterRoster.GetInstance().IsDirty && GameState.PreviousPlayer.Id == 13 && Farm.ActiveMode == 101);
+				java.util.Vector scenery = (java.util.Vector)typeof(App.Dispatch.FarmScene).GetField("decorations", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+				TestEmulator.Until(() => scenery.size() == 4 && ((App.Game.Views.OffsetSprite)scenery.elementAt(3)).Image != null);
 				System.Threading.Thread.Sleep(1000);
 				Tool(4);
 				Use(0);

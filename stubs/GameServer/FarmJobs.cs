@@ -47,9 +47,19 @@ namespace GameServer
 				break;
 			}
 			case 89:
+			{
+				// Scenery: the client's built-in default set (house, sign, coconut tree); Bá hộ Tèo's farm adds a haystack the client fetches over the image socket.
 				r.Byte();
-				Send108(1, 89, new JavaWriter().Int(r.Int()).Utf(""));
+				int ownerId = r.Int();
+				const string Default = "data,gofarm,bg,default";
+				JavaWriter w = new JavaWriter().Int(ownerId).Utf(Default)
+					.Utf(Default + ",1house.png").Byte(1).Int(82).Int(96)
+					.Utf(Default + ",farmsign.png").Byte(0).Int(39).Int(281)
+					.Utf(Default + ",tree_coconut.png").Byte(0).Int(290).Int(265);
+				if (ownerId == 13) w.Utf("data,gofarm,bg,teo,haystack.png").Byte(0).Int(250).Int(120);
+				Send108(1, 89, w);
 				break;
+			}
 			case 90:
 			{
 				// The client asks by id (kind 2) and looks crops up by id and stage: a crop gets its 5 stage images (kind 1, variant = stage), then its icon.

@@ -246,7 +246,7 @@ namespace GameServer
 			r.Int();
 			int type = r.Byte();
 			string key = r.Utf();
-			byte[] png = BlankPng.Make(24, 24);
+			byte[] png = key.Contains(",bg,") ? BlankPng.Make(40, 40, 30, 0xD2B450) : BlankPng.Make(24, 24);
 			Send(new Message(110, new JavaWriter().Byte(type == 4 ? 4 : 2).Utf(key).Int(png.Length).Bytes(png).ToArray()));
 		}
 
