@@ -52,7 +52,6 @@ namespace Tests
 			using (new FarmSession("nongdan_an"))
 			{
 				EnterFarm();
-				FarmSession.Shot("farm");
 				Assert.Equal(6, (sbyte)MonsterRoster.GetInstance().Count);
 				Assert.True(MonsterRoster.GetInstance().IsDirty);
 				Assert.Equal(50000L, GameState.CurrentPlayer.Position);
@@ -71,7 +70,6 @@ namespace Tests
 				Tool(4);
 				Use(0);
 				TestEmulator.Until(() => Plot(0).Kind < 0);
-				FarmSession.Shot("harvest");
 				Tool(3);
 				Use(2);
 				TestEmulator.Until(() => (sbyte)Plot(2).Luck == 0);
@@ -83,7 +81,6 @@ namespace Tests
 				Tool(0);
 				Use(0);
 				TestEmulator.Until(() => Plot(0).Kind == 0);
-				FarmSession.Shot("tools");
 				Assert.True(GameState.CurrentPlayer.Width > xp);
 			}
 		}
@@ -97,13 +94,11 @@ namespace Tests
 				EnterFarm();
 				Tool(1);
 				TestEmulator.Until(() => Farm.MainMenu != null && Farm.MainMenu.GetChildCount() > 0 && Farm.MainContainer.GetChildCount() > 0);
-				FarmSession.Shot("seedbag");
 				while (Farm.MainContainer.FindFocusedIndex() < 0) FarmSession.Key(-4);
 				FarmSession.Key(-5);
 				TestEmulator.Until(() => Farm.ActiveMode == 9 && Farm.MainContainer.GetChildCount() == 0);
 				Use(4);
 				TestEmulator.Until(() => Plot(4).Kind == 1);
-				FarmSession.Shot("planted");
 				Assert.Equal("Cà rốt", Plot(4).DisplayName);
 			}
 		}
@@ -119,10 +114,8 @@ namespace Tests
 				Use(6);
 				TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null);
 				System.Threading.Thread.Sleep(500);
-				FarmSession.Shot("plotprice");
 				FarmSession.Key(-5);
 				TestEmulator.Until(() => (sbyte)MonsterRoster.GetInstance().Count == 7 && GameState.CurrentPlayer.Position == 49000L);
-				FarmSession.Shot("plotbought");
 			}
 		}
 	
@@ -148,7 +141,6 @@ namespace Tests
 				Assert.False(((bool[])typeof(FarmScreen).GetField("plotBusy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Farm))[3]);
 				Use(4);
 				TestEmulator.Until(() => Note(4) != null);
-				FarmSession.Shot("refused");
 				Assert.Equal("Chưa có cây để tưới", Note(4));
 			}
 		}
@@ -164,7 +156,6 @@ namespace Tests
 				Tool(5);
 				TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null);
 				System.Threading.Thread.Sleep(500);
-				FarmSession.Shot("neighbours");
 				FarmSession.Key(-2);
 				FarmSession.Key(-5);
 				TestEmulator.Until(() => Farm.OptionsMenu != null);
@@ -182,13 +173,11 @@ namespace Tests
 				Tool(0);
 				Use(2);
 				TestEmulator.Until(() => (sbyte)Plot(2).Variant == 1);
-				FarmSession.Shot("visit");
 				FarmSession.Key(-7);
 				FarmSession.Key(-7);
 				TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null);
 				FarmSession.Key(-5);
 				TestEmulator.Until(() => MonsterRoster.GetInstance().IsDirty && Plot(0).Kind == 1);
-				FarmSession.Shot("home");
 			}
 		}
 	
@@ -208,10 +197,9 @@ namespace Tests
 			}
 		}
 
-		private static void Step(string shot)
+		private static void Pause()
 		{
 			System.Threading.Thread.Sleep(700);
-			FarmSession.Shot(shot);
 		}
 
 		private static int ShopList(int tab)
@@ -234,7 +222,6 @@ namespace Tests
 				TestEmulator.Until(() => ShopList(0) == 5);
 				Buy("5000");
 				TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null && App.Me.Screens.GameScreen.ActivePopup.Modal);
-				FarmSession.Shot("shoprefused");
 				Assert.Equal(50000L, GameState.CurrentPlayer.Position);
 				FarmSession.Key(-5);
 				FarmSession.Key(-7);
@@ -248,7 +235,6 @@ namespace Tests
 				TestEmulator.Until(() => ShopList(2) == 2);
 				Buy("1");
 				TestEmulator.Until(() => GameState.CurrentPlayer.Position == 49970L);
-				FarmSession.Shot("shopbought");
 				FarmSession.Key(-5);
 				FarmSession.Key(-7);
 				FarmSession.Key(-7);
@@ -261,7 +247,6 @@ namespace Tests
 				TestEmulator.Until(() => Farm.ActiveMode == 9 && Farm.MainContainer.GetChildCount() == 0);
 				Use(2);
 				TestEmulator.Until(() => (sbyte)Plot(2).Attack != 0);
-				FarmSession.Shot("fertilised");
 			}
 		}
 	
@@ -277,23 +262,23 @@ namespace Tests
 				FarmSession.Key(-2);
 				FarmSession.Key(-5);
 				TestEmulator.Until(() => FarmSession.Title == "SHOP_SCREEN" && ShopList(0) == 1);
-				Step("barn");
+				Pause();
 				FarmSession.Key(-5);
-				Step("b1");
+				Pause();
 				FarmSession.Key(-5);
 				TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Me.Screens.SelectionPanel);
 				TestEmulator.On(() => ((App.Me.Screens.SelectionPanel)App.Me.Screens.GameScreen.ActivePopup).Input.SetText("4"));
-				Step("b2");
+				Pause();
 				FarmSession.Key(-5);
 				TestEmulator.Until(() => GameState.CurrentPlayer.Position == 50024L);
-				Step("soldone");
+				Pause();
 				Assert.Equal(6, ((App.Game.Views.ImagePanel)App.Buddy.Screens.ShopScreen.itemLists[0].elementAt(0)).Amount);
 				FarmSession.Key(-5);
 				FarmSession.Key(-6);
-				Step("b3");
+				Pause();
 				FarmSession.Key(-5);
 				TestEmulator.Until(() => GameState.CurrentPlayer.Position == 50060L && ShopList(0) == 0);
-				Step("soldall");
+				Pause();
 			}
 		}
 	}

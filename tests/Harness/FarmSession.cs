@@ -11,11 +11,8 @@ namespace Tests
 	{
 		public readonly GameServer.Server Server = new GameServer.Server();
 
-		public static FarmSession Current;
-
 		public FarmSession(string user)
 		{
-			Current = this;
 			Server.Start(0, 0);
 			TestEmulator.Start(TestEmulator.GameJad);
 			TestEmulator.Until(() => Title != null, 20000);
@@ -41,15 +38,6 @@ namespace Tests
 			TestEmulator.Screen.KeyPressed(code);
 			TestEmulator.Screen.KeyReleased(code);
 			System.Threading.Thread.Sleep(150);
-		}
-
-		public static void Shot(string name)
-		{
-			string dir = Environment.GetEnvironmentVariable("FARM_SHOTS");
-			if (dir != null)
-			{
-				TestEmulator.On(() => TestEmulator.Screen.getScreenImg().getBitmap().Save(System.IO.Path.Combine(dir, name + ".png")));
-			}
 		}
 
 		public void Dispose()
