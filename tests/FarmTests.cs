@@ -57,6 +57,12 @@ namespace Tests
 				Assert.Equal(50000L, GameState.CurrentPlayer.Position);
 				Assert.Equal(1, Plot(0).Kind);
 				Assert.Equal(0, Plot(4).Kind);
+				while (Farm.MainContainer.FindFocusedIndex() < 0) FarmSession.Key(-4);
+				FarmSession.Key(-7);
+				TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null);
+				FarmSession.Key(-5);
+				TestEmulator.Until(() => FarmSession.Title == "AREA_SELECT_SCREEN");
+				EnterFarm();
 			}
 		}
 
@@ -216,6 +222,7 @@ namespace Tests
 				EnterFarm();
 				while (Farm.MainContainer.FindFocusedIndex() < 0) FarmSession.Key(-4);
 				FarmSession.Key(-6);
+				TestEmulator.Until(() => Farm.OptionsMenu != null);
 				FarmSession.Key(-5);
 				TestEmulator.Until(() => FarmSession.Title == "SHOP_SCREEN");
 				FarmSession.Key(-5);
@@ -259,6 +266,7 @@ namespace Tests
 				EnterFarm();
 				while (Farm.MainContainer.FindFocusedIndex() < 0) FarmSession.Key(-4);
 				FarmSession.Key(-6);
+				TestEmulator.Until(() => Farm.OptionsMenu != null);
 				FarmSession.Key(-2);
 				FarmSession.Key(-5);
 				TestEmulator.Until(() => FarmSession.Title == "SHOP_SCREEN" && ShopList(0) == 1);

@@ -16,6 +16,7 @@ namespace Tests
 			Server.Start(0, 0);
 			TestEmulator.Start(TestEmulator.GameJad);
 			TestEmulator.Until(() => Title != null, 20000);
+			object before = vn.me.core.BaseCanvas.l;
 			TestEmulator.On(() =>
 			{
 				ClientNetwork.ServerHost = ClientNetwork.ConfiguredHost = ConnectionManager.ServerHost = "127.0.0.1";
@@ -24,7 +25,7 @@ namespace Tests
 				ConnectionManager.Shutdown();
 				LoginScreen.Login(user, "123456", false);
 			});
-			TestEmulator.Until(() => Title == "AREA_SELECT_SCREEN", 20000);
+			TestEmulator.Until(() => Title == "AREA_SELECT_SCREEN" && vn.me.core.BaseCanvas.l != before, 20000);
 		}
 
 		public static string Title
