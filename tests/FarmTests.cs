@@ -20,8 +20,8 @@ namespace Tests
 		private static void EnterFarm()
 		{
 			FieldInfo area = typeof(App.Buddy.Screens.AreaSelectScreen).GetField("selectedIndex", BindingFlags.NonPublic | BindingFlags.Static);
-			while ((int)area.GetValue(null) != 1) FarmSession.Key(-2);
-			FarmSession.Key(-5);
+			while ((int)area.GetValue(null) != 1) GameDriver.Key(-2);
+			GameDriver.Key(-5);
 			TestEmulator.Until(() => FarmSession.Title == "FARM_SCREEN" && MonsterRoster.GetInstance().Count > 0 && Farm.ActiveMode == 101, 20000);
 			System.Threading.Thread.Sleep(1000);
 		}
@@ -29,21 +29,21 @@ namespace Tests
 		// Picks tool i of the tool bar (host: dig, seed bag, water, clean, harvest, neighbours).
 		private static void Tool(int i)
 		{
-			if (Farm.ActiveMode > 0 && Farm.ActiveMode < 100) FarmSession.Key(-7);
+			if (Farm.ActiveMode > 0 && Farm.ActiveMode < 100) GameDriver.Key(-7);
 			var bar = (App.Me.Screens.Container)typeof(FarmScreen).GetField("toolBar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Farm);
-			while (Farm.MainContainer.FindFocusedIndex() < 0 || bar.FindFocusedIndex() < i) FarmSession.Key(-4);
-			while (bar.FindFocusedIndex() > i) FarmSession.Key(-3);
-			FarmSession.Key(-5);
+			while (Farm.MainContainer.FindFocusedIndex() < 0 || bar.FindFocusedIndex() < i) GameDriver.Key(-4);
+			while (bar.FindFocusedIndex() > i) GameDriver.Key(-3);
+			GameDriver.Key(-5);
 			if (i != 1) TestEmulator.Until(() => Farm.MainContainer.GetChildCount() == 0 || Farm.MainContainer.GetChild(0) != bar);
 		}
 
 		// Moves the cursor to plot i and uses the tool on it.
 		private static void Use(int i)
 		{
-			while (Private("selectedPlot") % 4 > i % 4) FarmSession.Key(-3);
-			while (Private("selectedPlot") % 4 < i % 4) FarmSession.Key(-4);
-			while (Private("selectedPlot") / 4 != i / 4) FarmSession.Key(-2);
-			FarmSession.Key(-5);
+			while (Private("selectedPlot") % 4 > i % 4) GameDriver.Key(-3);
+			while (Private("selectedPlot") % 4 < i % 4) GameDriver.Key(-4);
+			while (Private("selectedPlot") / 4 != i / 4) GameDriver.Key(-2);
+			GameDriver.Key(-5);
 		}
 
 		[Fact]
@@ -57,10 +57,10 @@ namespace Tests
 				Assert.Equal(50000L, GameState.CurrentPlayer.Position);
 				Assert.Equal(1, Plot(0).Kind);
 				Assert.Equal(0, Plot(4).Kind);
-				while (Farm.MainContainer.FindFocusedIndex() < 0) FarmSession.Key(-4);
-				FarmSession.Key(-7);
+				while (Farm.MainContainer.FindFocusedIndex() < 0) GameDriver.Key(-4);
+				GameDriver.Key(-7);
 				TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null);
-				FarmSession.Key(-5);
+				GameDriver.Key(-5);
 				TestEmulator.Until(() => FarmSession.Title == "AREA_SELECT_SCREEN");
 				EnterFarm();
 			}
@@ -100,8 +100,8 @@ namespace Tests
 				EnterFarm();
 				Tool(1);
 				TestEmulator.Until(() => Farm.MainMenu != null && Farm.MainMenu.GetChildCount() > 0 && Farm.MainContainer.GetChildCount() > 0);
-				while (Farm.MainContainer.FindFocusedIndex() < 0) FarmSession.Key(-4);
-				FarmSession.Key(-5);
+				while (Farm.MainContainer.FindFocusedIndex() < 0) GameDriver.Key(-4);
+				GameDriver.Key(-5);
 				TestEmulator.Until(() => Farm.ActiveMode == 9 && Farm.MainContainer.GetChildCount() == 0);
 				Use(4);
 				TestEmulator.Until(() => Plot(4).Kind == 1);
@@ -120,7 +120,7 @@ namespace Tests
 				Use(6);
 				TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null);
 				System.Threading.Thread.Sleep(500);
-				FarmSession.Key(-5);
+				GameDriver.Key(-5);
 				TestEmulator.Until(() => (sbyte)MonsterRoster.GetInstance().Count == 7 && GameState.CurrentPlayer.Position == 49000L);
 			}
 		}
@@ -162,10 +162,10 @@ namespace Tests
 				Tool(5);
 				TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null);
 				System.Threading.Thread.Sleep(500);
-				FarmSession.Key(-2);
-				FarmSession.Key(-5);
+				GameDriver.Key(-2);
+				GameDriver.Key(-5);
 				TestEmulator.Until(() => Farm.OptionsMenu != null);
-				FarmSession.Key(-5);
+				GameDriver.Key(-5);
 				TestEmulator.Until(() => !MonsterRoster.GetInstance().IsDirty && GameState.PreviousPlayer.Id == 13 && Farm.ActiveMode == 101);
 				java.util.Vector scenery = (java.util.Vector)typeof(App.Dispatch.FarmScene).GetField("decorations", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 				TestEmulator.Until(() => scenery.size() == 4 && ((App.Game.Views.OffsetSprite)scenery.elementAt(3)).Image != null);
@@ -179,10 +179,10 @@ namespace Tests
 				Tool(0);
 				Use(2);
 				TestEmulator.Until(() => (sbyte)Plot(2).Variant == 1);
-				FarmSession.Key(-7);
-				FarmSession.Key(-7);
+				GameDriver.Key(-7);
+				GameDriver.Key(-7);
 				TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null);
-				FarmSession.Key(-5);
+				GameDriver.Key(-5);
 				TestEmulator.Until(() => MonsterRoster.GetInstance().IsDirty && Plot(0).Kind == 1);
 			}
 		}
@@ -191,14 +191,14 @@ namespace Tests
 		// Buys the focused shop item as a user does: view, buy, quantity, pay in money, confirm.
 		private static void Buy(string quantity)
 		{
-			FarmSession.Key(-6);
+			GameDriver.Key(-6);
 			TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null);
-			FarmSession.Key(-5);
+			GameDriver.Key(-5);
 			TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Me.Screens.SelectionPanel);
 			TestEmulator.On(() => ((App.Me.Screens.SelectionPanel)App.Me.Screens.GameScreen.ActivePopup).Input.SetText(quantity));
 			for (int i = 0; i < 3; i++)
 			{
-				FarmSession.Key(-5);
+				GameDriver.Key(-5);
 				System.Threading.Thread.Sleep(500);
 			}
 		}
@@ -220,37 +220,37 @@ namespace Tests
 			using (new FarmSession("nongdan_an"))
 			{
 				EnterFarm();
-				while (Farm.MainContainer.FindFocusedIndex() < 0) FarmSession.Key(-4);
-				FarmSession.Key(-6);
+				while (Farm.MainContainer.FindFocusedIndex() < 0) GameDriver.Key(-4);
+				GameDriver.Key(-6);
 				TestEmulator.Until(() => Farm.OptionsMenu != null);
-				FarmSession.Key(-5);
+				GameDriver.Key(-5);
 				TestEmulator.Until(() => FarmSession.Title == "SHOP_SCREEN");
-				FarmSession.Key(-5);
+				GameDriver.Key(-5);
 				TestEmulator.Until(() => ShopList(0) == 5);
 				Buy("5000");
 				TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null && App.Me.Screens.GameScreen.ActivePopup.Modal);
 				Assert.Equal(50000L, GameState.CurrentPlayer.Position);
-				FarmSession.Key(-5);
-				FarmSession.Key(-7);
-				FarmSession.Key(-2);
-				FarmSession.Key(-5);
+				GameDriver.Key(-5);
+				GameDriver.Key(-7);
+				GameDriver.Key(-2);
+				GameDriver.Key(-5);
 				TestEmulator.Until(() => ShopList(1) == 3);
-				FarmSession.Key(-7);
-				FarmSession.Key(-2);
-				FarmSession.Key(-2);
-				FarmSession.Key(-5);
+				GameDriver.Key(-7);
+				GameDriver.Key(-2);
+				GameDriver.Key(-2);
+				GameDriver.Key(-5);
 				TestEmulator.Until(() => ShopList(2) == 2);
 				Buy("1");
 				TestEmulator.Until(() => GameState.CurrentPlayer.Position == 49970L);
-				FarmSession.Key(-5);
-				FarmSession.Key(-7);
-				FarmSession.Key(-7);
+				GameDriver.Key(-5);
+				GameDriver.Key(-7);
+				GameDriver.Key(-7);
 				TestEmulator.Until(() => FarmSession.Title == "FARM_SCREEN");
 				System.Threading.Thread.Sleep(1000);
 				Tool(1);
 				TestEmulator.Until(() => Farm.MainMenu != null && Farm.MainMenu.GetChildCount() == 2 && Farm.MainContainer.GetChildCount() > 0);
-				while (Farm.MainContainer.FindFocusedIndex() < 0 || Farm.MainMenu.FindFocusedIndex() < 1) FarmSession.Key(-4);
-				FarmSession.Key(-5);
+				while (Farm.MainContainer.FindFocusedIndex() < 0 || Farm.MainMenu.FindFocusedIndex() < 1) GameDriver.Key(-4);
+				GameDriver.Key(-5);
 				TestEmulator.Until(() => Farm.ActiveMode == 9 && Farm.MainContainer.GetChildCount() == 0);
 				Use(2);
 				TestEmulator.Until(() => (sbyte)Plot(2).Attack != 0);
@@ -264,27 +264,27 @@ namespace Tests
 			using (new FarmSession("nongdan_an"))
 			{
 				EnterFarm();
-				while (Farm.MainContainer.FindFocusedIndex() < 0) FarmSession.Key(-4);
-				FarmSession.Key(-6);
+				while (Farm.MainContainer.FindFocusedIndex() < 0) GameDriver.Key(-4);
+				GameDriver.Key(-6);
 				TestEmulator.Until(() => Farm.OptionsMenu != null);
-				FarmSession.Key(-2);
-				FarmSession.Key(-5);
+				GameDriver.Key(-2);
+				GameDriver.Key(-5);
 				TestEmulator.Until(() => FarmSession.Title == "SHOP_SCREEN" && ShopList(0) == 1);
 				Pause();
-				FarmSession.Key(-5);
+				GameDriver.Key(-5);
 				Pause();
-				FarmSession.Key(-5);
+				GameDriver.Key(-5);
 				TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Me.Screens.SelectionPanel);
 				TestEmulator.On(() => ((App.Me.Screens.SelectionPanel)App.Me.Screens.GameScreen.ActivePopup).Input.SetText("4"));
 				Pause();
-				FarmSession.Key(-5);
+				GameDriver.Key(-5);
 				TestEmulator.Until(() => GameState.CurrentPlayer.Position == 50024L);
 				Pause();
 				Assert.Equal(6, ((App.Game.Views.ImagePanel)App.Buddy.Screens.ShopScreen.itemLists[0].elementAt(0)).Amount);
-				FarmSession.Key(-5);
-				FarmSession.Key(-6);
+				GameDriver.Key(-5);
+				GameDriver.Key(-6);
 				Pause();
-				FarmSession.Key(-5);
+				GameDriver.Key(-5);
 				TestEmulator.Until(() => GameState.CurrentPlayer.Position == 50060L && ShopList(0) == 0);
 				Pause();
 			}

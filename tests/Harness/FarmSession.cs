@@ -33,14 +33,6 @@ namespace Tests
 			get { return vn.me.core.BaseCanvas.l == null ? null : ((GameScreen)(object)vn.me.core.BaseCanvas.l).Title; }
 		}
 
-		// A key pressed and released on the device, as the user does.
-		public static void Key(int code)
-		{
-			TestEmulator.Screen.KeyPressed(code);
-			TestEmulator.Screen.KeyReleased(code);
-			System.Threading.Thread.Sleep(150);
-		}
-
 		public void Dispose()
 		{
 			TestEmulator.On(() => ClientNetwork.Disconnect());
