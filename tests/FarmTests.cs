@@ -55,6 +55,7 @@ namespace Tests
 				Assert.Equal(6, (sbyte)MonsterRoster.GetInstance().Count);
 				Assert.True(MonsterRoster.GetInstance().IsDirty);
 				Assert.Equal(50000L, GameState.CurrentPlayer.Position);
+				Assert.Equal(5, GameState.CurrentPlayer.Index);
 				Assert.Equal(1, Plot(0).Kind);
 				Assert.Equal(0, Plot(4).Kind);
 				while (Farm.MainContainer.FindFocusedIndex() < 0) GameDriver.Key(-4);
