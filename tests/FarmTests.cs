@@ -26,6 +26,16 @@ namespace Tests
 			System.Threading.Thread.Sleep(1000);
 		}
 
+		private static void LeaveFarm()
+		{
+			if (Farm.ActiveMode > 0 && Farm.ActiveMode < 100) GameDriver.Key(-7);
+			while (Farm.MainContainer.FindFocusedIndex() < 0) GameDriver.Key(-4);
+			GameDriver.Key(-7);
+			TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null);
+			GameDriver.Key(-5);
+			TestEmulator.Until(() => FarmSession.Title == "AREA_SELECT_SCREEN");
+		}
+
 		// Picks tool i of the tool bar (host: dig, seed bag, water, clean, harvest, neighbours).
 		private static void Tool(int i)
 		{
@@ -58,11 +68,7 @@ namespace Tests
 				Assert.Equal(5, GameState.CurrentPlayer.Index);
 				Assert.Equal(1, Plot(0).Kind);
 				Assert.Equal(0, Plot(4).Kind);
-				while (Farm.MainContainer.FindFocusedIndex() < 0) GameDriver.Key(-4);
-				GameDriver.Key(-7);
-				TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null);
-				GameDriver.Key(-5);
-				TestEmulator.Until(() => FarmSession.Title == "AREA_SELECT_SCREEN");
+				LeaveFarm();
 				EnterFarm();
 			}
 		}
@@ -96,7 +102,7 @@ namespace Tests
 		[Fact]
 		public void PlantSeedFromSeedBag()
 		{
-			using (new FarmSession("nongdan_an"))
+			using (FarmSession session = new FarmSession("nongdan_an"))
 			{
 				EnterFarm();
 				Tool(1);
@@ -107,9 +113,13 @@ namespace Tests
 				Use(4);
 				TestEmulator.Until(() => Plot(4).Kind == 1);
 				Assert.Equal("Cà rốt", Plot(4).DisplayName);
+				Assert.True((sbyte)Plot(4).Stage < 5);
+				session.Server.AdvanceClock(System.TimeSpan.FromMinutes(11));
+				LeaveFarm();
+				EnterFarm();
+				Assert.Equal(5, (sbyte)Plot(4).Stage);
 			}
 		}
-	
 
 		[Fact]
 		public void BuyPlot()
