@@ -47,13 +47,31 @@ namespace GameServer
 				break;
 			}
 			case 89:
+			{
+				// Scenery: the client's built-in default set (house, sign, coconut tree); Bá hộ Tèo's farm adds a haystack the client fetches over the image socket.
 				r.Byte();
-				Send108(1, 89, new JavaWriter().Int(r.Int()).Utf(""));
+				int ownerId = r.Int();
+				const string Default = "data,gofarm,bg,default";
+				JavaWriter w = new JavaWriter().Int(ownerId).Utf(Default)
+					.Utf(Default + ",1house.png").Byte(1).Int(82).Int(96)
+					.Utf(Default + ",farmsign.png").Byte(0).Int(39).Int(281)
+					.Utf(Default + ",tree_coconut.png").Byte(0).Int(290).Int(265);
+				if (ownerId == 13) w.Utf("data,gofarm,bg,teo,haystack.png").Byte(0).Int(250).Int(120);
+				Send108(1, 89, w);
 				break;
+			}
 			case 90:
 			{
+				// The client asks by id (kind 2) and looks crops up by id and stage: a crop gets its 5 stage images (kind 1, variant = stage), then its icon.
 				int g = r.Byte(), kind = r.Byte(), id = r.Int();
-				byte[] png = BlankPng.Make(24, 24);
+				CatalogueItem crop = Catalogue.Get(id);
+				if (kind == 2 && crop != null)
+					for (int stage = 1; stage <= 5; stage++)
+					{
+						byte[] img = BlankPng.Make(24, 24, stage * 4 + 4, stage < 5 ? 0x3C9A32 : 0xC8501E + id * 0x1234 % 0x3F3F);
+						Send108(1, 90, new JavaWriter().Byte(g).Byte(1).Int(id).Byte(stage).Int(img.Length).Bytes(img));
+					}
+				byte[] png = crop != null ? BlankPng.Make(24, 24, 24, 0xC8501E + id * 0x1234 % 0x3F3F) : BlankPng.Make(24, 24);
 				JavaWriter w = new JavaWriter().Byte(g).Byte(kind).Int(id);
 				if (kind == 1) w.Byte(r.Available > 0 ? r.Byte() : 0);
 				Send108(1, 90, w.Int(png.Length).Bytes(png));
