@@ -34,6 +34,7 @@ namespace vn.me.core {
 			DriverManager.currentDisplay.setCurrent(canvas);
 			HotlineManager.Instance = new HotlineManager();
 			MenuHandler.Instance = new MenuHandler();
+			App.Game.Sprites.GameMenu.Initialize();
 			new LoginScreen().Navigate(0);
 			canvas.start();
 		}
