@@ -134,12 +134,14 @@ namespace App.Game.Sprites {
 			kz = 1;
 			r = new Vector();
 			q = -1;
+			lb = id == App.Dialogs.GameState.CurrentPlayer.Id;
 		}
 
 		// The local player.
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void a(Actor actor) {
 			y = actor;
+			App.Callbacks.MapScreen.focusedActor = actor;
 		}
 
 		// A new scene: no local player yet.
