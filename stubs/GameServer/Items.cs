@@ -166,8 +166,13 @@ namespace GameServer
 				break;
 			}
 			case 8:
-				SendHome(world.Find(r.Int()) ?? me);
+			{
+				// A public room (id < 0) has no home items.
+				Player owner = world.Find(r.Int());
+				if (owner != null) SendHome(owner);
+				else Send108(8, 8, new JavaWriter().Int(0));
 				break;
+			}
 			case 9:
 			{
 				string key = r.Utf();

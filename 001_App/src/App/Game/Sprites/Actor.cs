@@ -119,6 +119,13 @@ namespace App.Game.Sprites {
 
 		private string speech;
 
+		// Points walked by the local player not yet sent to the others (108/9/5), and whether it stepped this frame.
+		private short[][] walked = new short[8][];
+
+		private int walkedCount;
+
+		private bool stepped;
+
 		private int speechTicks;
 
 		private string status;
@@ -178,6 +185,8 @@ namespace App.Game.Sprites {
 				kz = face;
 			}
 			walking = true;
+			stepped = true;
+			walked[walkedCount++] = new short[] { (short)nx, (short)ny };
 			Follow();
 			return true;
 		}
@@ -199,11 +208,19 @@ namespace App.Game.Sprites {
 			}
 		}
 
-		// Plays an action (emote) for a while.
+		// Plays an action (emote) for a while; the local player's is shown to the others too (108/9/16).
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void a(int id, bool local) {
 			action = id;
 			actionTicks = 40;
+			if (local) {
+				App.Me.Messaging.MessageWriter message = new App.Me.Messaging.MessageWriter(108);
+				message.a(9);
+				message.a(16);
+				message.a(id);
+				App.Client.GameClient.Outbox.a(message);
+				message.d();
+			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -265,6 +282,22 @@ namespace App.Game.Sprites {
 		// Per frame: walk towards the target, count down the speech and the action.
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void d() {
+			if (lb && walkedCount > 0 && (!stepped || walkedCount == walked.Length)) {
+				App.Client.GameClient.SendBlockCells(App.Dialogs.GameState.SelectedId, n, (byte)kz, walkedCount, walked);
+				walkedCount = 0;
+			}
+			stepped = false;
+			if (t != null && !engaged) {
+				// The path another player walked (9/5): each point in turn, then its face u.
+				if (v < 0 || (L == targetX && M == targetY && ++v < t.Length)) {
+					v = (v < 0) ? 0 : v;
+					a(t[v][0]);
+					targetY = t[v][1];
+				} else if (v >= t.Length) {
+					kz = (u != 0) ? u : kz;
+					t = null;
+				}
+			}
 			if (!engaged) {
 				int dx = targetX - L;
 				int dy = targetY - M;
@@ -327,6 +360,12 @@ namespace App.Game.Sprites {
 			if (actionTicks > 0 && g != null && g.Length > 0 && g[0] != null && g[0].Length > 0) {
 				gr.drawImage(g[0][(BaseCanvas.wb >> 1) % g[0].Length], L, top - 2, 33);
 			}
+		}
+
+		// Per frame (the scene ticks its entities).
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public override void OnTap() {
+			d();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -98,9 +98,6 @@ namespace App.Game.Sprites {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Update() {
 			base.Update();
-			if (Actor.y != null) {
-				Actor.y.d();
-			}
 			GameMenu.ProcessDirectionKeys();
 			FarmScene.UpdateEntities();
 		}
