@@ -111,10 +111,10 @@ namespace GameServer
 			}
 			case 2:
 			{
-				int id = r.Int();
+				// Reply: the client sends the mail's sender (its Rank field, the second i32 of the 5/1 entry).
+				int fromId = r.Int();
 				string text = r.Utf();
-				Mail mail = me.Mailbox.FirstOrDefault(x => x.Id == id);
-				Player to = mail != null ? world.Find(mail.FromId) : null;
+				Player to = world.Find(fromId);
 				if (to != null && to != me) Deliver(to, world.AddMail(to, 2, me.Id, me.DisplayName, text));
 				Send108(5, 2, new JavaWriter().Bool(to != null && to != me));
 				break;

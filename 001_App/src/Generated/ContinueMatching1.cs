@@ -2846,7 +2846,7 @@ namespace App.Client
 						AlertBox.Show(GameMessageHub.GetText(293));
 						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"BUDDY_SCREEN"))
 						{
-							((BuddyScreen)(object)vn.me.core.BaseCanvas.l).AddRecord(buddyId);
+							((BuddyScreen)(object)vn.me.core.BaseCanvas.l).RemoveRecord(buddyId);
 						}
 						return;
 					}

@@ -156,7 +156,7 @@ namespace App.Buddy.Screens
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void AddRecord(int i)
+        public void RemoveRecord(int i)
         {
             int id = i;
             if (entries != null)
