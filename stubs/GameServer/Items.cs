@@ -11,7 +11,7 @@ namespace GameServer
 		public int Id;
 		public string Name;
 		public int Category;
-		public int Gender = 2;
+		public int Gender = -1; // -1 either (the client's Restriction), 0 female, 1 male
 		public int PriceMoney;
 		public int PriceGold;
 		public int Level = 1;
@@ -88,7 +88,7 @@ namespace GameServer
 			string refusal = null;
 			if (price <= 0) refusal = "Không mua được món hàng này.";
 			else if (me.Level < g.Level) refusal = "Bạn cần đạt cấp " + g.Level + " để mua " + g.Name + ".";
-			else if (g.Fashion && g.Gender != 2 && g.Gender != me.Gender) refusal = g.Name + " không hợp với giới tính của bạn.";
+			else if (g.Fashion && g.Gender != -1 && g.Gender != me.Gender) refusal = g.Name + " không hợp với giới tính của bạn.";
 			else if ((currency == 1 ? me.Gold : me.Money) < price) refusal = "Bạn không đủ tiền để mua " + g.Name + ".";
 			if (refusal != null)
 			{

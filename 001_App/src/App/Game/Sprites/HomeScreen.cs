@@ -138,21 +138,29 @@ namespace App.Game.Sprites {
 			screen.RemoveWidget(input);
 		}
 
-		// Adds the item to the list, or takes it out when it is there; one item per category when single.
+		// Adds the item to the list, or takes it out when it is there (the same item or one with its key); one item
+		// per category when single. ShowOverlay tells whether the item is in the list (worn) now.
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void AddOrToggleItem(Vector items, ShopItem item, bool single) {
-			if (items.contains(item)) {
-				items.removeElement(item);
-				return;
+			for (int i = items.size() - 1; i >= 0; i--) {
+				ShopItem other = (ShopItem)items.elementAt(i);
+				if (other == item || (item.Key != null && java.lang.String.instancehelper_equals(item.Key, other.Key))) {
+					items.removeElementAt(i);
+					item.ShowOverlay = false;
+					return;
+				}
 			}
 			if (single) {
 				for (int i = items.size() - 1; i >= 0; i--) {
-					if (((ShopItem)items.elementAt(i)).Category == item.Category) {
+					ShopItem other = (ShopItem)items.elementAt(i);
+					if (other.Category == item.Category) {
+						other.ShowOverlay = false;
 						items.removeElementAt(i);
 					}
 				}
 			}
 			items.addElement(item);
+			item.ShowOverlay = true;
 		}
 
 		// Remembers what the player wears now.
@@ -166,19 +174,14 @@ namespace App.Game.Sprites {
 			}
 		}
 
-		// The wardrobe: the items the server listed, one option each; choosing one puts it on.
+		// The wardrobe (8/3): the items the server listed in the trade screen's wardrobe mode; what the player
+		// wears is the list it toggles (saved with 108/8/4, put back on cancel), an item can be thrown away (108/8/9).
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void OpenPanel(Vector items) {
-			GameScreen screen = (GameScreen)BaseCanvas.a();
-			Vector options = new Vector();
-			for (int i = 0; i < items.size(); i++) {
-				ShopItem item = (ShopItem)items.elementAt(i);
-				MenuCommand.StaticInit();
-				options.addElement(new MenuCommand(100 + i, item.Name, item, screen));
-			}
-			if (!options.isEmpty()) {
-				screen.ShowOptions(options, 0);
-			}
+			App.Buddy.Screens.TradeScreen wardrobe = new App.Buddy.Screens.TradeScreen((byte)1);
+			wardrobe.SetItems(items);
+			wardrobe.SetAllItems(Actor.y.r);
+			((AlertBox)wardrobe).Activate(true);
 		}
 	}
 }
