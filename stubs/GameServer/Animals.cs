@@ -110,7 +110,14 @@ namespace GameServer
 			w.Int(a.Gender).Int(a.Species.PricePerUnit).Utf(a.Species.Name + (a.Status(now) >= 2 ? " trưởng thành" : " non"))
 				.Long(a.ToNextStage(now)).Long(a.BornMs).Long(a.LastUpdateMs).Long(a.LastProduceMs)
 				.Int(a.Food).Int(a.Health).Int(a.Weight(now)).Int(0);
-			if (full) w.Byte(0);
+			if (full) w.Byte(AnimalFlags(a));
+		}
+
+		// The actions the client offers on an animal (Record.Flags): own barn 1 feed (poultry; cattle and pigs eat at the trough),
+		// 2 sell, 4 tonic; someone else's barn 8 tease.
+		private int AnimalFlags(Animal a)
+		{
+			return a.OwnerId == Player.Id ? (a.Species.Kind == 1 ? 1 : 0) | 2 | 4 : 8;
 		}
 
 		// 4/8: `i32 n` × (`utf name, i32 status, i64 × 4, i32 food, i32 health, i32 weight, utf hint, utf note, i8 flags`).
@@ -122,7 +129,7 @@ namespace GameServer
 			foreach (Animal a in list)
 			{
 				w.Utf(a.Key).Int(a.Status(now)).Long(a.ToNextStage(now)).Long(a.BornMs).Long(a.LastUpdateMs).Long(a.LastProduceMs)
-					.Int(a.Food).Int(a.Health).Int(a.Weight(now)).Utf(a.Hint).Utf(a.Note).Byte(0);
+					.Int(a.Food).Int(a.Health).Int(a.Weight(now)).Utf(a.Hint).Utf(a.Note).Byte(AnimalFlags(a));
 				a.Note = "";
 			}
 			Send108(4, 8, w);

@@ -151,10 +151,10 @@ namespace App.Game.Sprites {
 			App.Callbacks.MapScreen.focusedActor = actor;
 		}
 
-		// A new scene: no local player yet.
+		// Called before actors of a scene are made (the local player's, the NPCs of 4/10 and 8/8): the class and its
+		// images are ready then; the local player stays the one the scene follows.
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void lc() {
-			y = null;
 			A = false;
 		}
 

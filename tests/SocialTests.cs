@@ -1,0 +1,56 @@
+using System;
+using System.Linq;
+using App.Barn;
+using App.Dispatch;
+using App.Game.Sprites;
+using App.Game.Views;
+using Xunit;
+using static Tests.SocialSession;
+using static Tests.TestEmulator;
+
+namespace Tests
+{
+	// GoFarm's animals, home, wardrobe, public maps, chat, mailbox, friends and gifts, played against the stand-in server.
+	public class SocialTests
+	{
+		private static object[] All(java.util.Vector v)
+		{
+			object[] a = new object[v.size()];
+			v.copyInto(a);
+			return a;
+		}
+
+		private static Animal Find(string name)
+		{
+			return On(() => FarmScene.FindActorByName(name));
+		}
+
+		[Fact]
+		public void BarnTonicFeedAndSell()
+		{
+			LogIn();
+			Server.AdvanceClock(TimeSpan.FromHours(12));
+			Area(2);
+			Until(() => FarmScene.SceneId == 34 && FarmScene.ActorList != null && FarmScene.ActorList.size() >= 2);
+			Animal cow = On(() => All(FarmScene.ActorList).Cast<Animal>().First(a => a.GetKind() == 3));
+			string cowName = cow.Record.Text;
+			Assert.True(cow.Record.PageSize < 1000, "a hungry night costs health");
+			long money = Money;
+			Choose(cow);
+			Slot("Tiêm thuốc bổ");
+			Until(() => Find(cowName).Record.PageSize == 1000 && Money == money - 50);
+
+			Animal hen = On(() => All(FarmScene.ActorList).Cast<Animal>().First(a => a.GetKind() == 1));
+			string henName = hen.Record.Text;
+			Choose(hen);
+			Slot("Cho ăn");
+			Until(() => Find(henName).Record.Page == 1000);
+			money = Money;
+			Choose(hen);
+			Slot("Bán");
+			Until(() => Popup() == "Bạn muốn bán thú nuôi?");
+			On(() => { vn.me.Ui.MenuCommand ok = App.Me.Screens.GameScreen.ActivePopup.SelectCommand; ok.Dispatch(new object[] { ok, null }); });
+			Until(() => Find(henName) == null && Money > money);
+		}
+	}
+}
