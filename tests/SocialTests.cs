@@ -52,5 +52,39 @@ namespace Tests
 			On(() => { vn.me.Ui.MenuCommand ok = App.Me.Screens.GameScreen.ActivePopup.SelectCommand; ok.Dispatch(new object[] { ok, null }); });
 			Until(() => Find(henName) == null && Money > money);
 		}
+		[Fact]
+		public void HomeDeleteAnItem()
+		{
+			LogIn();
+			Area(0);
+			Until(() => vn.me.core.BaseCanvas.l is HomeScreen && All(FarmScene.Entities).Any(e => e is ShopItem));
+			ShopItem palm = On(() => All(FarmScene.Entities).OfType<ShopItem>().First());
+			Choose(palm);
+			Slot("Xóa");
+			Until(() => !All(FarmScene.Entities).OfType<ShopItem>().Any(e => e.ShopId == palm.ShopId));
+		}
+
+		[Fact]
+		public void WardrobeTakeOffAndSave()
+		{
+			LogIn();
+			Area(0);
+			Until(() => vn.me.core.BaseCanvas.l is HomeScreen && Actor.y != null && Actor.y.r.size() > 0);
+			On(() => { Actor.y.X = 250; Actor.y.Y = 215; Actor.y.a(); });
+			Until(() => FarmScene.HoveredEntity == null);
+			Key(-5);
+			Slot("Nhà kho");
+			Slot("Thời trang");
+			Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Buddy.Screens.TradeScreen);
+			var wardrobe = (App.Buddy.Screens.TradeScreen)App.Me.Screens.GameScreen.ActivePopup;
+			ShopItem worn = On(() => (ShopItem)wardrobe.GetFocusedWidget(true).SelectCommand.Data);
+			Assert.True(worn.ShowOverlay);
+			Key(-5);
+			Assert.False(worn.ShowOverlay);
+			On(() => wardrobe.RightCommand.Dispatch(new object[] { wardrobe.RightCommand, wardrobe }));
+			Until(() => Popup() == "Bạn có muốn lưu không?");
+			On(() => { vn.me.Ui.MenuCommand ok = App.Me.Screens.GameScreen.ActivePopup.SelectCommand; ok.Dispatch(new object[] { ok, null }); });
+			Until(() => !All(Actor.y.r).Cast<ShopItem>().Any(i => i.Key == worn.Key));
+		}
 	}
 }

@@ -73,12 +73,13 @@ namespace GameServer
 			return w.Int(it.Id).Utf(it.Key).Utf(it.Goods.Name).Int(it.X).Int(it.Y).Int(0).Int(it.Goods.Category).Byte(it.Goods.Gender);
 		}
 
-		// Home item record I: `i32 id, utf key, utf name, i32 type, i32 x, i32 y, i32 durability, i32 100, i32 0, i32 0, utf duration, utf description, utf icon, i32 secondsLeft, i8 actionFlags`.
+		// Home item record I: `i32 id, utf key, utf name, i32 type, i32 x, i32 y, i32 offsetX, i32 offsetY, i32 width, i32 height` (the hit box the
+		// client hovers, ShopItem's geometry), `utf duration, utf description, utf icon, i32 secondsLeft, i8 actionFlags`.
 		private JavaWriter WriteHomeItem(JavaWriter w, OwnedItem it, Player owner)
 		{
 			bool own = owner == Player;
 			int flags = (it.Goods.Usable ? 1 : 0) | (own && it.Durability < 100 ? 2 : 0) | (own ? 4 : 0) | (own && it.ExpiresMs != 0 ? 8 : 0);
-			return w.Int(it.Id).Utf(it.Key).Utf(it.Goods.Name).Int(it.Goods.Category).Int(it.X).Int(it.Y).Int(it.Durability).Int(100).Int(0).Int(0)
+			return w.Int(it.Id).Utf(it.Key).Utf(it.Goods.Name).Int(it.Goods.Category).Int(it.X).Int(it.Y).Int(-20).Int(-40).Int(40).Int(40)
 				.Utf(it.ExpiresMs == 0 ? "" : Remaining(it) / 3600 + "h").Utf(it.Goods.Description).Utf("goods_" + it.Goods.Id + ".png").Int(Remaining(it)).Byte(flags);
 		}
 
@@ -213,7 +214,8 @@ namespace GameServer
 			switch (flag)
 			{
 			case 1:
-				if (!it.Goods.Usable || it.Durability <= 0) { Notice(it.Goods.Name + " đã hỏng, cần sửa."); return; }
+				if (!it.Goods.Usable) { Notice(it.Goods.Name + " không dùng được."); return; }
+				if (it.Durability <= 0) { Notice(it.Goods.Name + " đã hỏng, cần sửa."); return; }
 				it.Durability = Math.Max(0, it.Durability - 10);
 				me.AddXp(1);
 				SendStats(me, 1);
