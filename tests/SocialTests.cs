@@ -86,5 +86,40 @@ namespace Tests
 			On(() => { vn.me.Ui.MenuCommand ok = App.Me.Screens.GameScreen.ActivePopup.SelectCommand; ok.Dispatch(new object[] { ok, null }); });
 			Until(() => !All(Actor.y.r).Cast<ShopItem>().Any(i => i.Key == worn.Key));
 		}
+
+		[Fact]
+		public void PublicMapWalkSayAndEmoteWithAnotherPlayer()
+		{
+			LogIn();
+			Area(4);
+			Until(() => FarmScene.SceneId == 30 && Actor.y != null);
+			int room = App.Dialogs.GameState.SelectedId;
+			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
+			{
+				binh.Send108(9, 1, new GameServer.JavaWriter().Int(room));
+				Until(() => On(() => FarmScene.FindFarmEntityById(12)) != null);
+				Actor other = On(() => FarmScene.FindFarmEntityById(12));
+				int toX = other.L + 40;
+				binh.Send108(9, 5, new GameServer.JavaWriter().Int(room).Int(12).Byte(1).Int(1).Short(toX).Short(other.M));
+				Until(() => other.L == toX);
+
+				int x = Actor.y.L;
+				Screen.KeyPressed(-4);
+				Until(() => Actor.y.L != x);
+				Screen.KeyReleased(-4);
+				Until(() => binh.Got(9, 5).Any(r => r.Int() == room && r.Int() == 11));
+
+				On(() => GameMenu.SendMessage("Chào Bình"));
+				Until(() => binh.Got(9, 6).Any(r => { r.Int(); r.Int(); r.Utf(); return r.Utf() == "Chào Bình"; }));
+
+				On(() => { Actor.y.X = 700; Actor.y.a(); });
+				Until(() => FarmScene.HoveredEntity == null);
+				Key(-5);
+				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(176));
+				Until(() => GameMenu.CommandSlots[0].isActive);
+				On(() => GameMenu.CommandSlots[0].view.Dispatch(new object[] { GameMenu.CommandSlots[0].view, null }));
+				Until(() => binh.Got(9, 16).Any(r => r.Int() == 11));
+			}
+		}
 	}
 }
