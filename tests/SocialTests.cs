@@ -121,5 +121,36 @@ namespace Tests
 				Until(() => binh.Got(9, 16).Any(r => r.Int() == 11));
 			}
 		}
+
+		// The chat channel's line: what the player wrote there, sent with its send command (the fire key's).
+		private static void Write(App.Screens.ChatScreen chat, string text)
+		{
+			On(() =>
+			{
+				((App.Me.Screens.TextField)chat.GetChild(0)).SetText(text);
+				chat.SelectCommand.Dispatch(new object[] { chat.SelectCommand, chat });
+			});
+		}
+
+		[Fact]
+		public void PublicChatAndAPrivateMessage()
+		{
+			LogIn();
+			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
+			{
+				On(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(40, "", App.Dialogs.MenuHandler.Instance) }));
+				App.Screens.ChatScreen chat = On(() =>
+				{
+					App.Me.Screens.Container main = ((App.Me.Screens.GameScreen)vn.me.core.BaseCanvas.l).MainContainer;
+					return (App.Screens.ChatScreen)main.GetChild(main.GetChildCount() - 1);
+				});
+				Write(chat, "ok");
+				Until(() => binh.Got(9, 30).Any(r => r.Int() == 1 && r.Utf() == "Nông dân An" && r.Utf() == "ok"));
+
+				binh.Send108(9, 30, new GameServer.JavaWriter().Utf("Nông dân Bình>Nông dân An").Utf("chào An"));
+				Until(() => All(App.Screens.ChatScreen.entries).Cast<App.Screens.ChatEntry>().Any(e => e.sender == "Nông dân Bình>Nông dân An"));
+				On(() => chat.Receive(new object[] { new vn.me.Ui.MenuCommand(0, "", chat) }));
+			}
+		}
 	}
 }
