@@ -152,5 +152,38 @@ namespace Tests
 				On(() => chat.Receive(new object[] { new vn.me.Ui.MenuCommand(0, "", chat) }));
 			}
 		}
+
+		[Fact]
+		public void MailboxReadAndReply()
+		{
+			LogIn();
+			Area(0);
+			Until(() => vn.me.core.BaseCanvas.l is HomeScreen);
+			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
+			{
+				binh.Send108(5, 5, new GameServer.JavaWriter().Utf("nongdan_an").Utf("mai đi chợ không?"));
+				Until(() => binh.Got(5, 5).Count == 1);
+				On(() => new App.Contacts.Items.MessageScreen().PushScreen(1, true));
+				Until(() => vn.me.core.BaseCanvas.l is App.Contacts.Items.MessageScreen);
+				Key(-2);
+				Key(-5);
+				Until(() => App.Me.Screens.GameScreen.ActivePopup == null && ((App.Me.Screens.GameScreen)vn.me.core.BaseCanvas.l).Title == "MESSAGE_SCREEN" && vn.me.core.BaseCanvas.l.ToString() != null && App.Contacts.Items.MessageScreen.PageCounts != null);
+				System.Threading.Thread.Sleep(500);
+				Key(-5);
+				Until(() => ((App.Me.Screens.GameScreen)vn.me.core.BaseCanvas.l).OptionsMenu != null);
+				Key(-5);
+				Until(() => Popup() == "mai đi chợ không?");
+				On(() => { vn.me.Ui.MenuCommand reply = App.Me.Screens.GameScreen.ActivePopup.LeftCommand; reply.Dispatch(new object[] { reply, null }); });
+				Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Me.Screens.SelectionPanel);
+				On(() =>
+				{
+					var panel = (App.Me.Screens.SelectionPanel)App.Me.Screens.GameScreen.ActivePopup;
+					panel.Input.SetText("ừ, đi");
+					panel.SelectCommand.Dispatch(new object[] { panel.SelectCommand, panel });
+				});
+				Until(() => Popup() == "Đã gửi tin nhắn thành công.");
+				Until(() => binh.Got(5, 1).Any(r => r.Byte() == 2 && r.Int() == 1 && r.Int() > 0 && r.Int() == 11 && r.Utf() != null && r.Utf() == "ừ, đi"));
+			}
+		}
 	}
 }
