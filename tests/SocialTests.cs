@@ -136,6 +136,7 @@ namespace Tests
 		public void PublicChatAndAPrivateMessage()
 		{
 			LogIn();
+			Hub();
 			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
 			{
 				On(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(40, "", App.Dialogs.MenuHandler.Instance) }));
@@ -183,6 +184,64 @@ namespace Tests
 				});
 				Until(() => Popup() == "Đã gửi tin nhắn thành công.");
 				Until(() => binh.Got(5, 1).Any(r => r.Byte() == 2 && r.Int() == 1 && r.Int() > 0 && r.Int() == 11 && r.Utf() != null && r.Utf() == "ừ, đi"));
+			}
+		}
+
+		private static void AddFriend(string name)
+		{
+			On(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(15, "", App.Dialogs.MenuHandler.Instance) }));
+			Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Me.Screens.SelectionPanel);
+			On(() =>
+			{
+				var panel = (App.Me.Screens.SelectionPanel)App.Me.Screens.GameScreen.ActivePopup;
+				(panel.Input ?? panel.Options[0]).SetText(name);
+				panel.SelectCommand.Dispatch(new object[] { panel.SelectCommand, panel });
+			});
+		}
+
+		[Fact]
+		public void FriendsDeleteRefuseAnUnknownNameAndAddByName()
+		{
+			LogIn();
+			Hub();
+			On(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(12, "", App.Dialogs.MenuHandler.Instance) }));
+			Until(() => vn.me.core.BaseCanvas.l is App.Buddy.Screens.BuddyScreen && App.Me.Screens.GameScreen.ActivePopup == null);
+			var buddies = (App.Buddy.Screens.BuddyScreen)vn.me.core.BaseCanvas.l;
+			Until(() => On(() => buddies.GetActiveContainer().GetFocusedWidget(true)?.SelectCommand?.Code == 23));
+			Key(-5);
+			Until(() => buddies.OptionsMenu != null);
+			Key(-7);
+			Until(() => buddies.OptionsMenu == null);
+			On(() => buddies.Receive(new object[] { new vn.me.Ui.MenuCommand(13, "", buddies) }));
+			Until(() => (Popup() ?? "").EndsWith("?"));
+			string user = Popup().EndsWith("Nông dân Bình?") ? "nongdan_binh" : "bahoteo";
+			On(() => { vn.me.Ui.MenuCommand ok = App.Me.Screens.GameScreen.ActivePopup.SelectCommand; ok.Dispatch(new object[] { ok, null }); });
+			Until(() => Popup() == "Xóa bạn thành công");
+
+			AddFriend("khongcoai");
+			Until(() => Popup() == "Không tìm thấy người chơi khongcoai.");
+			AddFriend(user);
+			Until(() => (Popup() ?? "").StartsWith("Đã kết bạn với "));
+		}
+
+		[Fact]
+		public void GiftASeedToAFriend()
+		{
+			LogIn();
+			Area(1);
+			Until(() => App.Dialogs.GameState.State == 27 && vn.me.core.BaseCanvas.l is App.Client.FarmScreen && App.Me.Screens.GameScreen.ActivePopup == null);
+			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
+			{
+				On(() =>
+				{
+					var panel = new App.Screens.ItemListPanel(null, null, null);
+					var seed = new ImagePanel { ImageId = 1 };
+					var friend = new App.Client.LazyImage { Id = 12 };
+					var give = new vn.me.Ui.MenuCommand(3, "", panel) { Data = new object[] { seed, friend } };
+					panel.Receive(new object[] { give, panel });
+				});
+				Until(() => (Popup() ?? "").StartsWith("Đã tặng 1 "));
+				Until(() => binh.Got(5, 1).Any(r => r.Byte() == 3));
 			}
 		}
 	}

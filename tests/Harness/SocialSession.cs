@@ -19,6 +19,9 @@ namespace Tests
 	{
 		public static GameServer.Server Server;
 
+		// The program run that is logged in (a new run after Exit starts on the login screen again).
+		private static object loggedInto;
+
 		public static void LogIn(string user = "nongdan_an")
 		{
 			if (Server == null)
@@ -27,7 +30,7 @@ namespace Tests
 				Server.Start(0, 0);
 			}
 			Start(GameJad);
-			if (GameState.CurrentPlayer != null && GameState.CurrentPlayer.Id != 0 && ClientNetwork.ServerPort == Server.GamePort)
+			if (loggedInto != null && loggedInto == emulator.Emulator.getEmulator())
 			{
 				return;
 			}
@@ -39,18 +42,29 @@ namespace Tests
 				LoginScreen.Login(user, "123456", false);
 			});
 			Until(() => BaseCanvas.l is AreaSelectScreen, 20000);
+			loggedInto = emulator.Emulator.getEmulator();
 		}
 
-		// Back to the hub (as leaving a scene does), then the hub's area n chosen with the keys and entered.
-		public static void Area(int n)
+		// Back to the hub, as leaving a scene does (menus and message boxes closed).
+		public static void Hub()
 		{
 			On(() =>
 			{
+				if (GameMenu.IsMenuOpen)
+				{
+					GameMenu.SetMenuOpen(false);
+				}
 				App.Client.GameClient.SendTradeRequest(GameState.SelectedId, GameState.CurrentPlayer.Id);
 				GameScreen.ActivePopup = null;
 				new AreaSelectScreen().Navigate(0);
 			});
-			Until(() => BaseCanvas.l is AreaSelectScreen);
+			Until(() => BaseCanvas.l is AreaSelectScreen && ((GameScreen)BaseCanvas.l).OptionsMenu == null);
+		}
+
+		// The hub's area n chosen with the keys and entered.
+		public static void Area(int n)
+		{
+			Hub();
 			int at = (int)typeof(AreaSelectScreen).GetField("selectedIndex", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 			for (int i = (n - at + 7) % 7; i > 0; i--)
 			{

@@ -2985,7 +2985,6 @@ namespace App.Client
 			}
 			catch (Exception ex)
 			{
-global::java.lang.System.@out.println("DBGX " + ex);//DBGX
 				if (ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.Unused) == null)
 				{
 					throw;
