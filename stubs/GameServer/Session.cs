@@ -6,12 +6,17 @@ using System.Net.Sockets;
 namespace GameServer
 {
 	// Pre-login protocol. The client code does not show these replies; the stand-in defines them here once
-	// (the client's pre-login listener follows them):
+	// (the client's side: App.Callbacks2.LoginListener, 001_App/src/GofarmServer/Gofarm_PrinoVan/App/Callbacks2/LoginListener.cs,
+	// which ClientNetwork.Connect installs, and the reader App.Me.Messaging.MessageReceiver for the key frame):
 	//
 	//  * Key: on every accepted connection the server's first frame is cmd -27 (unencrypted), payload `i64 seed`.
-	//    Both sides then use `new XteaCipher(seed)`. The client treats the connection as open (listener.Refresh) once it has the key.
-	//  * Encryption: messages the client builds with the 2-argument MessageWriter(cmd, 0) (cmd 1, 35, -36, 71) are encrypted (flag 1);
-	//    the server's reply to an encrypted request is encrypted too; everything else travels plain (flag 0).
+	//    Both sides then use `new XteaCipher(seed)`. The client's reader takes this frame itself (it sets NetworkClient.Cipher;
+	//    the image socket's listener never sees it), then the listener hears Refresh (connection open): the pre-login
+	//    listener sends client info -36 and runs ClientNetwork.PendingCallback.
+	//  * Encryption (as the client code shows it): messages the client builds with the 2-argument MessageWriter(cmd, 0)
+	//    (cmd -36, 1, 35 with passwords, 71 with card codes, the latter sent after login) are encrypted (flag 1); the 1-argument
+	//    ones are plain. The second argument is not written into the payload. The server's reply to an encrypted request is
+	//    encrypted too; everything else travels plain (flag 0).
 	//  * 1 login reply: `bool ok`; false: `utf message`; true: `i32 playerId, utf userName, bool hasCharacter, i8 gender, i32 level,
 	//    i32 version, i64 money, i64 gold, i32 xp, i32 xpMax, utf characterName` (the 1/88 stats fields, without bonus).
 	//  * 35 register reply: `utf title, bool sendSms, utf smsText, utf number` = HotlineManager.ReceiveMessage(title, sendSms, smsText, number).
@@ -21,6 +26,8 @@ namespace GameServer
 	//  * 73 (i8 type) reply: `i8 type, utf syntax, utf number` = HotlineManager.HandleSmsReceived(type, syntax, number); syntax has a '?'.
 	//  * 100 change password (i32 playerId, utf old, utf new) reply: cmd 100 `utf message` (MessageDispatcher shows it).
 	//  * 101 feedback (utf text): stored, no reply. 64: the server closes the connection.
+	//  * 122/2/8 version check is answered before login as after it (45/2 download prompt or 45/0 notice); the pre-login
+	//    listener hands 45 to MessageDispatcher.
 	public sealed partial class Session
 	{
 		public const int CmdKey = -27;
@@ -140,6 +147,11 @@ namespace GameServer
 				case 110: Image(r); return true;
 				case 108:
 					if (Player != null) Game(r);
+					return true;
+				case 122:
+					// The version check (122/2/8, the login screen's "Tải phiên bản mới") is answered before login too.
+					if (Player != null) Other(m, r);
+					else if (m.Payload.Length >= 2 && m.Payload[0] == 2 && m.Payload[1] == 8) Dialogs(r);
 					return true;
 				default:
 					if (Player != null) Other(m, r);
