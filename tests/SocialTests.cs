@@ -244,5 +244,24 @@ namespace Tests
 				Until(() => binh.Got(5, 1).Any(r => r.Byte() == 3));
 			}
 		}
+
+		[Fact]
+		public void HomeVisitorIsKicked()
+		{
+			LogIn();
+			Area(0);
+			Until(() => vn.me.core.BaseCanvas.l is HomeScreen && Actor.y != null);
+			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
+			{
+				binh.Send108(9, 29, new GameServer.JavaWriter().Int(0));
+				binh.Send108(9, 1, new GameServer.JavaWriter().Int(11));
+				Until(() => On(() => FarmScene.FindFarmEntityById(12)) != null);
+				Choose(On(() => FarmScene.FindFarmEntityById(12)));
+				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(518));
+				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(248));
+				Until(() => On(() => FarmScene.FindFarmEntityById(12)) == null);
+				Assert.Contains(binh.Got(9, 4), r => r.Int() == 11 && r.Int() == 12);
+			}
+		}
 	}
 }
