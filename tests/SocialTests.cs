@@ -119,6 +119,11 @@ namespace Tests
 				Until(() => GameMenu.CommandSlots[0].isActive);
 				On(() => GameMenu.CommandSlots[0].view.Dispatch(new object[] { GameMenu.CommandSlots[0].view, null }));
 				Until(() => binh.Got(9, 16).Any(r => r.Int() == 11));
+
+				Choose(other);
+				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(63));
+				Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Dialogs.TextPanel);
+				On(() => App.Me.Screens.GameScreen.ActivePopup.Dismiss());
 			}
 		}
 
