@@ -11,7 +11,7 @@ namespace GameServer
 		public int Id;
 		public string Name;
 		public int Category;
-		public int Gender = 2;
+		public int Gender = -1; // -1 either (the client's Restriction), 0 female, 1 male
 		public int PriceMoney;
 		public int PriceGold;
 		public int Level = 1;
@@ -73,12 +73,13 @@ namespace GameServer
 			return w.Int(it.Id).Utf(it.Key).Utf(it.Goods.Name).Int(it.X).Int(it.Y).Int(0).Int(it.Goods.Category).Byte(it.Goods.Gender);
 		}
 
-		// Home item record I: `i32 id, utf key, utf name, i32 type, i32 x, i32 y, i32 durability, i32 100, i32 0, i32 0, utf duration, utf description, utf icon, i32 secondsLeft, i8 actionFlags`.
+		// Home item record I: `i32 id, utf key, utf name, i32 type, i32 x, i32 y, i32 offsetX, i32 offsetY, i32 width, i32 height` (the hit box the
+		// client hovers, ShopItem's geometry), `utf duration, utf description, utf icon, i32 secondsLeft, i8 actionFlags`.
 		private JavaWriter WriteHomeItem(JavaWriter w, OwnedItem it, Player owner)
 		{
 			bool own = owner == Player;
 			int flags = (it.Goods.Usable ? 1 : 0) | (own && it.Durability < 100 ? 2 : 0) | (own ? 4 : 0) | (own && it.ExpiresMs != 0 ? 8 : 0);
-			return w.Int(it.Id).Utf(it.Key).Utf(it.Goods.Name).Int(it.Goods.Category).Int(it.X).Int(it.Y).Int(it.Durability).Int(100).Int(0).Int(0)
+			return w.Int(it.Id).Utf(it.Key).Utf(it.Goods.Name).Int(it.Goods.Category).Int(it.X).Int(it.Y).Int(-20).Int(-40).Int(40).Int(40)
 				.Utf(it.ExpiresMs == 0 ? "" : Remaining(it) / 3600 + "h").Utf(it.Goods.Description).Utf("goods_" + it.Goods.Id + ".png").Int(Remaining(it)).Byte(flags);
 		}
 
@@ -88,7 +89,7 @@ namespace GameServer
 			string refusal = null;
 			if (price <= 0) refusal = "Không mua được món hàng này.";
 			else if (me.Level < g.Level) refusal = "Bạn cần đạt cấp " + g.Level + " để mua " + g.Name + ".";
-			else if (g.Fashion && g.Gender != 2 && g.Gender != me.Gender) refusal = g.Name + " không hợp với giới tính của bạn.";
+			else if (g.Fashion && g.Gender != -1 && g.Gender != me.Gender) refusal = g.Name + " không hợp với giới tính của bạn.";
 			else if ((currency == 1 ? me.Gold : me.Money) < price) refusal = "Bạn không đủ tiền để mua " + g.Name + ".";
 			if (refusal != null)
 			{
@@ -166,8 +167,13 @@ namespace GameServer
 				break;
 			}
 			case 8:
-				SendHome(world.Find(r.Int()) ?? me);
+			{
+				// A public room (id < 0) has no home items.
+				Player owner = world.Find(r.Int());
+				if (owner != null) SendHome(owner);
+				else Send108(8, 8, new JavaWriter().Int(0));
 				break;
+			}
 			case 9:
 			{
 				string key = r.Utf();
@@ -208,7 +214,8 @@ namespace GameServer
 			switch (flag)
 			{
 			case 1:
-				if (!it.Goods.Usable || it.Durability <= 0) { Notice(it.Goods.Name + " đã hỏng, cần sửa."); return; }
+				if (!it.Goods.Usable) { Notice(it.Goods.Name + " không dùng được."); return; }
+				if (it.Durability <= 0) { Notice(it.Goods.Name + " đã hỏng, cần sửa."); return; }
 				it.Durability = Math.Max(0, it.Durability - 10);
 				me.AddXp(1);
 				SendStats(me, 1);
