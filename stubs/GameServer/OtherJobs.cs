@@ -186,7 +186,7 @@ namespace GameServer
 			}
 			top = top.Take(10).ToList();
 			JavaWriter w = new JavaWriter().Utf(title).Int(top.Count);
-			for (int i = 0; i < top.Count; i++) w.Int(top[i].Id).Utf((i + 1) + ". " + top[i].DisplayName).Utf(value(top[i])).Utf(top[i].AvatarUrl);
+			for (int i = 0; i < top.Count; i++) w.Int(top[i].Id).Utf((i + 1) + ". " + top[i].DisplayName).Utf(top[i].AvatarUrl).Utf(value(top[i]));
 			Send108(7, 2, w);
 		}
 

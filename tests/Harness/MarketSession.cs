@@ -36,12 +36,7 @@ namespace Tests
 			});
 			Key(-5);
 			System.Threading.Thread.Sleep(2500);
-			// Fire on the server list does not reach its focused entry yet: run the entry's command as fire would.
-			TestEmulator.On(() =>
-			{
-				App.Me.Screens.Widget cell = ((App.Me.Screens.Container)((App.Me.Screens.Container)typeof(LoginScreen).GetField("serverDialog", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(BaseCanvas.l)).GetChild(1)).GetChild(0);
-				cell.SelectCommand.Dispatch(new object[] { cell.SelectCommand, cell });
-			});
+			Key(-5);
 			TestEmulator.Until(() => BaseCanvas.l is App.Buddy.Screens.AreaSelectScreen, 20000);
 		}
 
@@ -57,6 +52,17 @@ namespace Tests
 			System.Threading.Thread.Sleep(60);
 			TestEmulator.Screen.KeyReleased(code);
 			System.Threading.Thread.Sleep(200);
+		}
+
+		// Goes to area n of the hub with the arrow keys and picks it (0 home, 1 farm, 2 barn, 3 villages, 4 riverside, 5 rankings, 6 top-up).
+		public static void Area(int n)
+		{
+			FieldInfo selected = typeof(App.Buddy.Screens.AreaSelectScreen).GetField("selectedIndex", BindingFlags.NonPublic | BindingFlags.Static);
+			while ((int)selected.GetValue(null) != n)
+			{
+				Key(-2);
+			}
+			Key(-5);
 		}
 
 		// A tap on the device's screen.

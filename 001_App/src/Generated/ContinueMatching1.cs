@@ -1112,6 +1112,12 @@ namespace App.Client
 							{
 								obj2.Configure(0, "");
 							}
+							else
+							{
+								// The market's stalls stand by the road, free until 9/23 names their renters.
+								obj2 = MapScreen.portals[i] = new App.Callbacks.MenuItem(224 + (i << 8), 200, i, GameMessageHub.GetText(536), ImageLoader.a("/bg.dat", 46));
+							}
+							FarmScene.Entities.addElement(obj2);
 						}
 						break;
 					case -4:
