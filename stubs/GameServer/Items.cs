@@ -64,7 +64,7 @@ namespace GameServer
 
 	public sealed partial class Session
 	{
-		public const int StallsPerMarket = 6;
+		public const int StallsPerMarket = 3;
 
 		private int Remaining(OwnedItem it) { return it.ExpiresMs == 0 ? 0 : (int)Math.Max(0, (it.ExpiresMs - world.Now) / 1000); }
 

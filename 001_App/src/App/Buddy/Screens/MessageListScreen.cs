@@ -113,7 +113,7 @@ namespace App.Buddy.Screens
                 panel.WideBodyRenderer = Assets.om;
                 listContainer.AddChild(panel);
             }
-            Renderer.a(listContainer);
+            MainContainer = listContainer;
             listContainer.Navigating = true;
             listContainer.VerticallyScrollable = true;
             listContainer.Spacing = 0;

@@ -154,6 +154,30 @@ namespace Game.Services
 							}
 						}
 						break;
+					case 44:
+					{
+						// The ways to top up: i32 n, n x (i8 kind, i8 slot, utf title, utf provider, utf region, utf summary).
+						AlertBox.CloseIfPending();
+						int count = e.b().readInt();
+						java.util.Vector entries = new java.util.Vector();
+						for (int i = 0; i < count; i++)
+						{
+							BuddyEntry entry = new BuddyEntry((byte)e.b().readByte());
+							entry.Slot = (byte)e.b().readByte();
+							entry.Title = e.b().readUTF();
+							entry.Provider = e.b().readUTF();
+							entry.Region = e.b().readUTF();
+							entry.Summary = e.b().readUTF();
+							entries.addElement(entry);
+						}
+						MessageListScreen screen = "MONEY".Equals(((GameScreen)vn.me.core.BaseCanvas.l).Title) ? (MessageListScreen)vn.me.core.BaseCanvas.l : new MessageListScreen();
+						screen.LoadItems(entries);
+						if (screen != vn.me.core.BaseCanvas.l)
+						{
+							screen.PushScreen(1, true);
+						}
+						break;
+					}
 					case 100:
 					{
 						try
