@@ -463,7 +463,8 @@ namespace GameServer
 			w.Int(3);
 			foreach (int v in house) w.Int(v);
 			Send108(11, 3, w);
-			SendStats(me);
+			// The client adds a win to the money it shows when the reels stop (BetScreen); a loss comes as stats.
+			if (outcome < 0) SendStats(me);
 		}
 
 		// cmd 44 → cmd 44 `i32 n`, n × (`i8 kind, i8 slot, utf title, utf provider, utf region, utf summary`) = BuddyEntry fields

@@ -12,37 +12,36 @@ namespace Tests
 	{
 		public static GameServer.Server Server;
 
+		// Logs in as a user does on the login screen (logging out first through the game when someone is in).
 		public static void LogIn(string user)
 		{
 			if (Server == null)
 			{
 				Server = new GameServer.Server();
 				Server.Start(0, 0);
-				Server.Log = Console.Out;
 			}
-			string dir = Path.GetDirectoryName(TestEmulator.GameJad);
-			string jad = Path.Combine(dir, "Market.jad");
-			File.WriteAllText(jad, File.ReadAllText(TestEmulator.GameJad).Replace("19123", Server.GamePort.ToString()).Replace("19180", Server.HttpPort.ToString()));
-			if (TestEmulator.Running)
+			TestEmulator.Start(TestEmulator.GameJad);
+			if (!(BaseCanvas.l is LoginScreen))
 			{
-				TestEmulator.Exit();
+				TestEmulator.On(() => App.Callbacks2.ClientNetwork.Logout());
 			}
-			TestEmulator.Start(jad);
 			TestEmulator.Until(() => BaseCanvas.l is LoginScreen, 20000);
 			TestEmulator.On(() =>
 			{
-				Field("userNameField").SetText(user);
-				Field("passwordField").SetText("123456");
+				App.Callbacks2.ClientNetwork.ServerHost = App.Callbacks2.ClientNetwork.ConfiguredHost = "127.0.0.1";
+				App.Callbacks2.ClientNetwork.ServerPort = App.Callbacks2.ClientNetwork.ConfiguredPort = Server.GamePort;
+				Net.Connection.ConnectionManager.ServerHost = "127.0.0.1";
+				Net.Connection.ConnectionManager.ServerPort = Server.GamePort;
+				LoginScreen.Login(user, "123456", false);
 			});
-			Key(-5);
-			System.Threading.Thread.Sleep(2500);
-			Key(-5);
 			TestEmulator.Until(() => BaseCanvas.l is App.Buddy.Screens.AreaSelectScreen, 20000);
-		}
-
-		private static App.Me.Screens.TextField Field(string name)
-		{
-			return (App.Me.Screens.TextField)typeof(LoginScreen).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(BaseCanvas.l);
+			System.Threading.Thread.Sleep(1000);
+			// A notice left from the last session (the connection closed by the logout) is dismissed as a user does.
+			for (int i = 0; i < 5 && App.Me.Screens.GameScreen.ActivePopup != null; i++)
+			{
+				Key(-5);
+				System.Threading.Thread.Sleep(500);
+			}
 		}
 
 		// A key pressed and released on the device, as the keypad sends it.
@@ -63,6 +62,81 @@ namespace Tests
 				Key(-2);
 			}
 			Key(-5);
+		}
+
+		// Waits until f gives something, and returns it.
+		public static T Wait<T>(Func<T> f, int millis = 10000) where T : class
+		{
+			T result = null;
+			try
+			{
+				TestEmulator.Until(() => (result = f()) != null, millis);
+			}
+			catch (Exception)
+			{
+				Shot("timeout");
+				throw;
+			}
+			System.Threading.Thread.Sleep(700);
+			return result;
+		}
+
+		public static App.Me.Screens.GameScreen Current
+		{
+			get { return (App.Me.Screens.GameScreen)BaseCanvas.l; }
+		}
+
+		// The contents of the list rows the current screen shows.
+		public static System.Collections.Generic.List<T> Rows<T>()
+		{
+			var rows = new System.Collections.Generic.List<T>();
+			TestEmulator.On(() => Collect(Current.MainContainer, rows));
+			return rows;
+		}
+
+		private static void Collect<T>(App.Me.Screens.Widget w, System.Collections.Generic.List<T> rows)
+		{
+			if (w is App.Me.Screens.MessageItem item && item.content is T t)
+			{
+				rows.Add(t);
+			}
+			if (w is App.Me.Screens.Container c && c.Children != null)
+			{
+				foreach (App.Me.Screens.Widget child in c.Children)
+				{
+					if (child != null)
+					{
+						Collect(child, rows);
+					}
+				}
+			}
+		}
+
+		// The texts of the message boxes shown (null while there is none).
+		public static string Message()
+		{
+			return TestEmulator.On(() =>
+			{
+				string text = null;
+				java.util.Vector popups = (java.util.Vector)typeof(App.Me.Screens.GameScreen).GetField("popups", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+				for (int i = 0; popups != null && i < popups.size(); i++)
+				{
+					if (popups.elementAt(i) is App.Me.Screens.MessageBox box)
+					{
+						text += string.Join(" ", (string[])typeof(App.Me.Screens.MessageBox).GetField("lines", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box)) + " ";
+					}
+				}
+				return text == null ? null : System.Text.RegularExpressions.Regex.Replace(text, "\\s+", " ");
+			});
+		}
+
+		// Types text on the keypad of a phone with a keyboard (a key code is the character).
+		public static void Type(string text)
+		{
+			foreach (char c in text)
+			{
+				Key(c);
+			}
 		}
 
 		// A tap on the device's screen.
