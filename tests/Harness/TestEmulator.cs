@@ -15,6 +15,8 @@ namespace Tests
 	{
 		private static Thread ui;
 
+		private static string started;
+
 		public static string GameJad
 		{
 			get { return System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GoFarm", "GoFarm.jad"); }
@@ -33,15 +35,21 @@ namespace Tests
 		// Starts the program (with a .jad, or none) unless it runs already with the same arguments.
 		public static void Start(params string[] args)
 		{
-			if (Running)
+			if (Running && string.Join(" ", args) == started)
 			{
 				return;
 			}
+			if (Running)
+			{
+				Exit();
+			}
+			started = string.Join(" ", args);
+			object previous = Emulator.getEmulator();
 			ui = new Thread(() => Emulator.run(args));
 			ui.SetApartmentState(ApartmentState.STA);
 			ui.IsBackground = true;
 			ui.Start();
-			Until(() => Emulator.getEmulator() != null && On(() => EmulatorScreen.ivw(Screen).isVisible()), 20000);
+			Until(() => Emulator.getEmulator() != null && Emulator.getEmulator() != previous && On(() => EmulatorScreen.ivw(Screen).isVisible()), 20000);
 		}
 
 		// Midlet > Exit, and waits for the program's loop to end.
@@ -64,6 +72,12 @@ namespace Tests
 			RunnableDispatcher.a(new Run(a));
 		}
 
+		// Runs on the UI thread without waiting (for what opens a modal dialog).
+		public static void Post(Action a)
+		{
+			RunnableDispatcher.b(new Run(a));
+		}
+
 		// Selects a menu item of the main window, as a click does.
 		public static void Menu(string menu, string item)
 		{
@@ -79,6 +93,10 @@ namespace Tests
 					{
 						if (sub.getText() == item)
 						{
+							if ((sub.getStyle() & SWT.CHECK) != 0)
+							{
+								sub.setSelection(!sub.getSelection()); // a click ticks a check item first
+							}
 							sub.notifyListeners(SWT.Selection, new Event());
 							return;
 						}
