@@ -38,5 +38,71 @@ namespace Tests
 			Key(-5);
 			TestEmulator.Until(() => Message() != null && Message().Contains("chưa được thanh toán"));
 		}
+
+		[Fact]
+		public void ServerNoticeAndAcceptPageAreShownAndTheAnswerIsSent()
+		{
+			LogIn("nongdan_an");
+			Server.Show("nongdan_an", "notice");
+			TestEmulator.Until(() => Message() != null && Message().Contains("bảo trì"));
+			Key(-5);
+			Server.Show("nongdan_an", "accept");
+			TestEmulator.Until(() => Message() != null && Message().Contains("tham gia sự kiện"));
+			Key(-5);
+			TestEmulator.Until(() => Message() != null && Message().Contains("Bạn đã đồng ý (trang 7)"));
+			Key(-5);
+		}
+
+		[Fact]
+		public void GuideOpensThePagedTextAndTurnsAPage()
+		{
+			LogIn("nongdan_an");
+			Key(-6);
+			AlertBox first = Wait(() => GameScreen.ActivePopup is MessageBox ? null : GameScreen.ActivePopup);
+			Assert.Equal("TextPanel", first.GetType().Name);
+			Key(-5);
+			AlertBox second = Wait(() => GameScreen.ActivePopup != first && !(GameScreen.ActivePopup is MessageBox) ? GameScreen.ActivePopup : null);
+			Assert.Equal("TextPanel", second.GetType().Name);
+			Key(-7);
+		}
+
+		[Fact]
+		public void BetPaysTheOutcomeOfTheStakeAndRefusesAStakeAboveTheMoney()
+		{
+			LogIn("nongdan_an");
+			long before = App.Dialogs.GameState.CurrentPlayer.Position;
+			// Bá hộ Tèo's "bet" action opens the bet screen (GameMenu 45).
+			TestEmulator.On(() => new App.Bet.Screens.BetScreen().PushScreen(1, true));
+			Wait(() => Current.Title == "BET_GAME_SCREEN" ? Current : null);
+			Stake("1000");
+			Key(-5);
+			TestEmulator.Until(() => App.Dialogs.GameState.CurrentPlayer.Position != before || Spun(), 15000);
+			long money;
+			lock (Server.World.Lock)
+			{
+				money = Server.World.Find("nongdan_an").Money;
+			}
+			Assert.Contains(money - before, new long[] { -1000, 0, 1000 });
+			TestEmulator.Until(() => Spun() && App.Dialogs.GameState.CurrentPlayer.Position == money, 15000);
+			Stake("99999999");
+			Key(-5);
+			TestEmulator.Until(() => Message() != null && Message().Contains("không đủ tiền"));
+			Key(-5);
+		}
+
+		private static void Stake(string amount)
+		{
+			Key(-6);
+			Wait(() => GameScreen.ActivePopup as SelectionPanel);
+			Type(amount);
+			Key(-5);
+			TestEmulator.Until(() => GameScreen.ActivePopup == null);
+		}
+
+		// The reels have stopped on the server's outcome.
+		private static bool Spun()
+		{
+			return TestEmulator.On(() => typeof(App.Bet.Screens.BetScreen).GetField("resultMessage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Current) != null);
+		}
 	}
 }
