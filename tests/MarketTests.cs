@@ -40,6 +40,83 @@ namespace Tests
 		}
 
 		[Fact]
+		public void MarketStallIsRentedNamedPricedAndSoldAndABuyWithoutMoneyIsRefused()
+		{
+			LogIn("nongdan_an");
+			App.Callbacks.MenuItem stall = EnterMarket();
+			Press(-5, () => Message() != null && Message().Contains("thuê sạp"));
+			Key(-5);
+			TestEmulator.Until(() => stall.Mode == 11);
+			Press(-5, () => Current.Title == "SHOP_SCREEN");
+			Price("100");
+			Key(-2);
+			Price("9999999");
+			Option(2);
+			TestEmulator.Until(() => Message() != null && Message().Contains("Đã cập nhật giá bán"));
+			Key(-5);
+			Option(3);
+			Wait(() => GameScreen.ActivePopup as SelectionPanel);
+			Type("SapAn");
+			Key(-5);
+
+			LogIn("nongdan_binh");
+			stall = EnterMarket();
+			TestEmulator.Until(() => stall.Mode == 11);
+			Press(-5, () => Current.Title == "SHOP_SCREEN");
+			Assert.Equal("SapAn", ((App.Buddy.Screens.ShopScreen)Current).shopName);
+			Buy("Bạn đã mua Dép tổ ong");
+			Key(-5);
+			Tap(100, 40);
+			Buy("không đủ tiền");
+			Key(-5);
+		}
+
+		// Village list > market; the player stands by the first stall, whose command the game runs.
+		private static App.Callbacks.MenuItem EnterMarket()
+		{
+			Area(3);
+			Wait(() => GameScreen.ActivePopup as ItemListDialog);
+			Tap(100, 157);
+			return Wait(() => Current.Title != "AREA_SELECT_SCREEN" && App.Callbacks.MapScreen.portals[0] != null ? App.Callbacks.MapScreen.portals[0] : null);
+		}
+
+		// Presses a key until the game shows what is awaited (a key pressed while a screen slides in is lost).
+		private static void Press(int key, System.Func<bool> shown)
+		{
+			for (int i = 0; i < 8 && !shown(); i++)
+			{
+				Key(key);
+				System.Threading.Thread.Sleep(800);
+			}
+			Assert.True(shown());
+		}
+
+		private static void Price(string amount)
+		{
+			Press(-5, () => GameScreen.ActivePopup is SelectionPanel);
+			Type(amount);
+			Key(-5);
+			TestEmulator.Until(() => GameScreen.ActivePopup == null);
+		}
+
+		// Item n of the shop's options menu.
+		private static void Option(int n)
+		{
+			Press(-6, () => Current.OptionsMenu != null);
+			for (int i = 0; i < n; i++)
+			{
+				Key(-2);
+			}
+			Key(-5);
+		}
+
+		// The focused row's info, "Mua", the cost, the confirmation, until the server's answer shows.
+		private static void Buy(string answer)
+		{
+			Press(-5, () => Message() != null && Message().Contains(answer));
+		}
+
+		[Fact]
 		public void ServerNoticeAndAcceptPageAreShownAndTheAnswerIsSent()
 		{
 			LogIn("nongdan_an");

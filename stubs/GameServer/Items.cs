@@ -286,7 +286,7 @@ namespace GameServer
 				bool own = owner == me;
 				JavaWriter w = new JavaWriter().Int(owner.Id).Utf(st.Name);
 				foreach (OwnedItem it in owner.Items.Where(x => own ? !x.Worn : x.Price > 0))
-					w.Int(it.Id).Utf(it.Key).Utf(it.Goods.Name).Byte(it.Goods.Category).Bool(it.Price > 0).Byte(it.Goods.Gender).Int(it.Durability).Int(100).Int(0)
+					w.Int(it.Id).Utf(it.Key).Utf(it.Goods.Name).Byte(it.Goods.Category).Bool(it.Price > 0).Byte(it.Goods.Gender == 2 ? -1 : it.Goods.Gender).Int(it.Durability).Int(100).Int(0)
 						.Int(it.Price).Int(Remaining(it)).Int(it.Goods.Level).Utf(it.Goods.Description).Utf("goods_" + it.Goods.Id + ".png").Utf("goods_" + it.Goods.Id + "_icon.png");
 				Send108(9, 25, w);
 				break;
