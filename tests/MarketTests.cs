@@ -117,6 +117,28 @@ namespace Tests
 		}
 
 		[Fact]
+		public void RiversideRoomListGoesToARoomAndJumpsToRoomN()
+		{
+			LogIn("nongdan_an");
+			Area(4);
+			Wait(() => Current.Title == "PUBLIC_MAP" && GameState.SelectedId == -20001 ? Current : null);
+			// The map's "room list" option (MapScreen command 8).
+			TestEmulator.On(() => App.Client.GameClient.SendSelectRequest(-2));
+			Wait(() => GameScreen.ActivePopup as App.Buddy.Screens.TradeScreen);
+			Key(-2);
+			Key(-5);
+			TestEmulator.Until(() => GameState.SelectedId == -20002 && GameScreen.ActivePopup == null);
+			TestEmulator.On(() => App.Client.GameClient.SendSelectRequest(-2));
+			Wait(() => GameScreen.ActivePopup as App.Buddy.Screens.TradeScreen);
+			Press(-6, () => Current.OptionsMenu != null);
+			Key(-5);
+			Wait(() => GameScreen.ActivePopup as SelectionPanel);
+			Type("3");
+			Key(-5);
+			TestEmulator.Until(() => GameState.SelectedId == -20003);
+		}
+
+		[Fact]
 		public void ServerNoticeAndAcceptPageAreShownAndTheAnswerIsSent()
 		{
 			LogIn("nongdan_an");
