@@ -139,6 +139,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ArenaListsItsRoomsAndJoinsOne()
+		{
+			LogIn("nongdan_an");
+			Area(3);
+			Wait(() => GameScreen.ActivePopup as ItemListDialog);
+			Tap(200, 183);
+			Wait(() => Current.Title == "SHOP_SCREEN" ? Current : null);
+			Assert.Equal(5, Rows<OptionSelector>().Count);
+			Key(-5);
+			TestEmulator.Until(() => GameState.SelectedId / 10000 == -9 && App.Battle.BattleController.EffectsEnabled);
+		}
+
+		[Fact]
 		public void ServerNoticeAndAcceptPageAreShownAndTheAnswerIsSent()
 		{
 			LogIn("nongdan_an");
