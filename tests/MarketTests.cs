@@ -152,6 +152,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TopUpByPremiumSmsSendsTheSmsAndIsRefusedUnpaid()
+		{
+			LogIn("nongdan_an");
+			Area(6);
+			Wait(() => Current.Title == "MONEY" ? Current : null);
+			Key(-5);
+			TestEmulator.Until(() => Message() != null && Message().Contains("Gửi tin nhắn nạp"));
+			Key(-5);
+			TestEmulator.Until(() => Message() != null && Message().Contains("chưa được thanh toán"), 15000);
+			string log = TestEmulator.On(() => emulator.ui.swt.LogConsole.GetLogText((emulator.ui.swt.LogConsole)emulator.Emulator.getEmulator().getLogStream()).getText());
+			Assert.Contains("GF NAP Nông dân An", log);
+		}
+
+		[Fact]
 		public void ServerNoticeAndAcceptPageAreShownAndTheAnswerIsSent()
 		{
 			LogIn("nongdan_an");
