@@ -193,6 +193,26 @@ namespace Tests
 		}
 
 		[Fact]
+		public void NewVersionCheckFromTheMapMenuAnswers()
+		{
+			LogIn("nongdan_an");
+			Area(4);
+			Wait(() => Current.Title == "PUBLIC_MAP" ? Current : null);
+			Press(-6, () => Current.OptionsMenu != null);
+			Key(-2);
+			Key(-2);
+			Key(-2);
+			Key(-5);
+			System.Threading.Thread.Sleep(700);
+			Key(-2);
+			Key(-2);
+			Key(-2);
+			Key(-5);
+			TestEmulator.Until(() => Message() != null && Message().Contains("phiên bản mới nhất"));
+			Key(-5);
+		}
+
+		[Fact]
 		public void BetPaysTheOutcomeOfTheStakeAndRefusesAStakeAboveTheMoney()
 		{
 			LogIn("nongdan_an");
