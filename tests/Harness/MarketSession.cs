@@ -1,13 +1,11 @@
 using System;
-using System.IO;
 using System.Reflection;
 using App.Login;
 using vn.me.core;
 
 namespace Tests
 {
-	// The game against the stand-in server started in this process: a .jad beside the game's that names its ports,
-	// and a login as a user does it (fill the two fields, "Đăng nhập", confirm the server).
+	// The game against the stand-in server started in this process, logged in as a user; keys, taps and what the game shows.
 	public static class MarketSession
 	{
 		public static GameServer.Server Server;
