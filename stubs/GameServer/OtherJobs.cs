@@ -186,7 +186,7 @@ namespace GameServer
 			}
 			top = top.Take(10).ToList();
 			JavaWriter w = new JavaWriter().Utf(title).Int(top.Count);
-			for (int i = 0; i < top.Count; i++) w.Int(top[i].Id).Utf((i + 1) + ". " + top[i].DisplayName).Utf(value(top[i])).Utf(top[i].AvatarUrl);
+			for (int i = 0; i < top.Count; i++) w.Int(top[i].Id).Utf((i + 1) + ". " + top[i].DisplayName).Utf(top[i].AvatarUrl).Utf(value(top[i]));
 			Send108(7, 2, w);
 		}
 
@@ -463,7 +463,8 @@ namespace GameServer
 			w.Int(3);
 			foreach (int v in house) w.Int(v);
 			Send108(11, 3, w);
-			SendStats(me);
+			// The client adds a win to the money it shows when the reels stop (BetScreen); a loss comes as stats.
+			if (outcome < 0) SendStats(me);
 		}
 
 		// cmd 44 → cmd 44 `i32 n`, n × (`i8 kind, i8 slot, utf title, utf provider, utf region, utf summary`) = BuddyEntry fields
