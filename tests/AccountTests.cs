@@ -5,6 +5,7 @@ using App.Callbacks2;
 using App.Client;
 using App.Dialogs;
 using App.Login;
+using App.Game.Farm.Messages;
 using App.Game.Views;
 using App.Me.Screens;
 using App.Screens;
@@ -286,6 +287,54 @@ namespace Tests
 			Until(() => Popup() == GameClient.LookupText(322));
 			Shot("mismatch");
 			Assert.False(ClientNetwork.IsConnectedToServer());
+		}
+
+		// Farm > Menu > options > change password: the old one, the new one twice; the server's answer shows and the new one logs in.
+		[Fact]
+		public void ChangePasswordFromTheFarmMenu()
+		{
+			LogIn("nongdan_binh", fresh: true);
+			Area(1);
+			Until(() => Title == "FARM_SCREEN");
+			Pick(GameMessageHub.GetText(310));
+			Pick(GameMessageHub.GetText(62));
+			Until(() => GameScreen.ActivePopup is SelectionPanel);
+			Shot("password");
+			On(() =>
+			{
+				SelectionPanel panel = (SelectionPanel)GameScreen.ActivePopup;
+				panel.Options[0].SetText("123456");
+				panel.Options[1].SetText("matkhau2");
+				panel.Options[2].SetText("matkhau2");
+			});
+			GameSession.Key(-6);
+			Until(() => Popup() == "Đổi mật khẩu thành công.");
+			Shot("password-changed");
+			LogOut();
+			Type("nongdan_binh", "matkhau2");
+			Until(() => BaseCanvas.l is App.Buddy.Screens.AreaSelectScreen);
+		}
+
+		// Farm > Menu > mailbox, its last row: the text typed goes to the server.
+		[Fact]
+		public void FeedbackFromTheMailboxReachesTheServer()
+		{
+			LogIn("nongdan_an", fresh: true);
+			Area(1);
+			Until(() => Title == "FARM_SCREEN");
+			Pick(GameMessageHub.GetText(277));
+			Until(() => Title == "MESSAGE_SCREEN");
+			for (int i = 0; i < 6; i++)
+			{
+				GameSession.Key(-2);
+			}
+			GameSession.Key(-5);
+			Until(() => GameScreen.ActivePopup is SelectionPanel);
+			Shot("feedback");
+			On(() => ((SelectionPanel)GameScreen.ActivePopup).Input.SetText("rau mọc chậm quá"));
+			GameSession.Key(-6);
+			Until(() => Server.World.Find("nongdan_an").Feedback.Contains("rau mọc chậm quá"));
+			Shot("feedback-sent");
 		}
 	}
 }

@@ -1,9 +1,11 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using App.Buddy.Screens;
 using App.Callbacks2;
 using App.Dialogs;
 using App.Dispatch;
+using App.Game.Sprites;
 using App.Login;
 using App.Me.Screens;
 using emulator;
@@ -50,16 +52,34 @@ namespace Tests
 		}
 
 		// Logged in as user (in the hub unless the account has no character yet); does nothing if already so.
-		public static void LogIn(string user = "nongdan_an", string password = "123456", bool remember = false)
+		// Fresh: logged out first and logged in to a new stand-in, whose seeded accounts are as they start.
+		public static void LogIn(string user = "nongdan_an", string password = "123456", bool remember = false, bool fresh = false)
 		{
 			Open();
-			if (BaseCanvas.l is LoginScreen == false && GameState.CurrentPlayer != null && GameState.CurrentPlayer.Title == user && ClientNetwork.IsConnectedToServer())
+			if (fresh)
+			{
+				LogOut();
+				TestEmulator.On(() => ClientNetwork.Disconnect());
+				Server.Stop();
+				Server = null;
+				Open();
+			}
+			else if (BaseCanvas.l is LoginScreen == false && GameState.CurrentPlayer != null && GameState.CurrentPlayer.Title == user && ClientNetwork.IsConnectedToServer())
 			{
 				return;
 			}
 			LogOut();
 			Type(user, password, remember);
 			TestEmulator.Until(() => BaseCanvas.l is AreaSelectScreen, 20000);
+			// A notice left from the last session (its connection closed) is put away, as a user closes it.
+			System.Threading.Thread.Sleep(500);
+			TestEmulator.On(() =>
+			{
+				if (GameScreen.ActivePopup is MessageBox)
+				{
+					((GameScreen)BaseCanvas.l).ClearPopups();
+				}
+			});
 		}
 
 		// On the login screen: fills name and password, sets "remember me", presses the login soft key and picks the server.
@@ -181,11 +201,15 @@ namespace Tests
 			}
 			TestEmulator.On(() =>
 			{
+				if (GameMenu.IsMenuOpen)
+				{
+					GameMenu.SetMenuOpen(false);
+				}
 				App.Client.GameClient.SendTradeRequest(GameState.SelectedId, GameState.CurrentPlayer.Id);
 				GameScreen.ActivePopup = null;
 				new AreaSelectScreen().Navigate(0);
 			});
-			TestEmulator.Until(() => BaseCanvas.l is AreaSelectScreen);
+			TestEmulator.Until(() => BaseCanvas.l is AreaSelectScreen && Current.OptionsMenu == null);
 		}
 
 		// Area n of the hub chosen with the arrow keys and entered (0 home, 1 farm, 2 barn, 3 villages, 4 riverside, 5 rankings, 6 top-up).
@@ -194,6 +218,115 @@ namespace Tests
 			Hub();
 			FieldInfo selected = typeof(AreaSelectScreen).GetField("selectedIndex", BindingFlags.NonPublic | BindingFlags.Static);
 			while ((int)selected.GetValue(null) != n)
+			{
+				Key(-2);
+			}
+			Key(-5);
+		}
+
+		public static GameScreen Current
+		{
+			get { return (GameScreen)BaseCanvas.l; }
+		}
+
+		// The local player walks onto the thing, the scene marks it under him, fire opens its command slots.
+		public static void Choose(IsoTile thing)
+		{
+			TestEmulator.On(() =>
+			{
+				Actor.y.X = thing.X;
+				Actor.y.Y = thing.Y;
+				Actor.y.a();
+			});
+			TestEmulator.Until(() => FarmScene.HoveredEntity == thing || (thing is App.Barn.Animal && FarmScene.HoveredEntity is App.Barn.Animal a && a.Record.Text == ((App.Barn.Animal)thing).Record.Text));
+			Key(-5);
+			TestEmulator.Until(() => GameMenu.IsMenuOpen);
+		}
+
+		// Selects the open command slot with this label.
+		public static void Slot(string label)
+		{
+			TestEmulator.Until(() => GameMenu.IsMenuOpen && GameMenu.CommandSlots.Any(s => s.isActive && s.view != null && s.view.Label == label));
+			TestEmulator.On(() =>
+			{
+				vn.me.Ui.MenuCommand c = GameMenu.CommandSlots.First(s => s.isActive && s.view != null && s.view.Label == label).view;
+				c.Dispatch(new object[] { c, null });
+			});
+		}
+
+		// Waits until f gives something, and returns it.
+		public static T Wait<T>(Func<T> f, int millis = 10000) where T : class
+		{
+			T result = null;
+			TestEmulator.Until(() => (result = f()) != null, millis);
+			System.Threading.Thread.Sleep(700);
+			return result;
+		}
+
+		// The contents of the list rows the current screen shows.
+		public static System.Collections.Generic.List<T> Rows<T>()
+		{
+			var rows = new System.Collections.Generic.List<T>();
+			TestEmulator.On(() => Collect(Current.MainContainer, rows));
+			return rows;
+		}
+
+		private static void Collect<T>(Widget w, System.Collections.Generic.List<T> rows)
+		{
+			if (w is App.Me.Screens.MessageItem item && item.content is T t)
+			{
+				rows.Add(t);
+			}
+			if (w is Container c && c.Children != null)
+			{
+				foreach (Widget child in c.Children)
+				{
+					if (child != null)
+					{
+						Collect(child, rows);
+					}
+				}
+			}
+		}
+
+		// The texts of the message boxes shown (null while there is none).
+		public static string Message()
+		{
+			return TestEmulator.On(() =>
+			{
+				string text = null;
+				java.util.Vector popups = (java.util.Vector)typeof(GameScreen).GetField("popups", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+				for (int i = 0; popups != null && i < popups.size(); i++)
+				{
+					if (popups.elementAt(i) is MessageBox box)
+					{
+						text += string.Join(" ", (string[])typeof(MessageBox).GetField("lines", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box)) + " ";
+					}
+				}
+				return text == null ? null : System.Text.RegularExpressions.Regex.Replace(text, "\\s+", " ");
+			});
+		}
+
+		// Types text on the keypad of a phone with a keyboard (a key code is the character).
+		public static void TypeKeys(string text)
+		{
+			foreach (char c in text)
+			{
+				Key(c);
+			}
+		}
+
+		// The screen's options menu (left soft key) opened unless it is, and the item with this label picked with the arrow keys.
+		public static void Pick(string label)
+		{
+			FieldInfo items = typeof(ListMenu).GetField("items", BindingFlags.NonPublic | BindingFlags.Instance);
+			FieldInfo selected = typeof(ListMenu).GetField("selectedIndex", BindingFlags.NonPublic | BindingFlags.Instance);
+			if (Current.OptionsMenu == null)
+			{
+				Key(-6);
+			}
+			TestEmulator.Until(() => Current.OptionsMenu != null && items.GetValue(Current.OptionsMenu) != null);
+			while (((vn.me.Ui.MenuCommand)((java.util.Vector)items.GetValue(Current.OptionsMenu)).elementAt((int)selected.GetValue(Current.OptionsMenu))).Label != label)
 			{
 				Key(-2);
 			}

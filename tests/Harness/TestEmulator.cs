@@ -60,16 +60,35 @@ namespace Tests
 			ui = null;
 		}
 
+		// Runs f on the UI thread and waits for it (a UI thread that no longer answers fails the test, not the whole run).
 		public static T On<T>(Func<T> f)
 		{
 			T result = default(T);
-			RunnableDispatcher.a(new Run(() => result = f()));
+			Exception error = null;
+			ManualResetEvent done = new ManualResetEvent(false);
+			RunnableDispatcher.b(new Run(() =>
+			{
+				try
+				{
+					result = f();
+				}
+				catch (Exception e)
+				{
+					error = e;
+				}
+				done.Set();
+			}));
+			Assert(done.WaitOne(30000), "the UI thread did not answer");
+			if (error != null)
+			{
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+			}
 			return result;
 		}
 
 		public static void On(Action a)
 		{
-			RunnableDispatcher.a(new Run(a));
+			On(() => { a(); return 0; });
 		}
 
 		// Runs on the UI thread without waiting (for what opens a modal dialog).

@@ -1,0 +1,254 @@
+using System.Linq;
+using App.Buddy.Screens;
+using App.Dialogs;
+using App.Game.Views;
+using App.Me.Screens;
+using Xunit;
+using static Tests.GameSession;
+
+namespace Tests
+{
+	// Rankings, market, riverside rooms, fishing, archery, bet, arena, top-up and the server-driven dialogs,
+	// played through the game against the stand-in server.
+	public class MarketTests
+	{
+		[Fact]
+		public void RankingsListTheBoardsAndShowOneWithItsValues()
+		{
+			LogIn("nongdan_an", fresh: true);
+			Area(5);
+			Wait(() => GameScreen.ActivePopup as ItemListDialog);
+			Key(-5);
+			Wait(() => Current.StatusText == "Cấp độ" ? Current : null);
+			var rows = Rows<RemoteImage>();
+			Assert.Contains(rows, r => r.Name.EndsWith("Nông dân An") && r.Title == "Cấp 5");
+		}
+
+		[Fact]
+		public void TopUpListsTheWaysAndRefusesAnUnpaidCode()
+		{
+			LogIn("nongdan_an", fresh: true);
+			Area(6);
+			Wait(() => Current.Title == "MONEY" ? Current : null);
+			Assert.Equal(4, Rows<BuddyEntry>().Count);
+			Key(-2);
+			Key(-5);
+			Wait(() => GameScreen.ActivePopup as SelectionPanel);
+			TypeKeys("1379");
+			Key(-5);
+			TestEmulator.Until(() => Message() != null && Message().Contains("chưa được thanh toán"));
+		}
+
+		[Fact]
+		public void MarketStallIsRentedNamedPricedAndSoldAndABuyWithoutMoneyIsRefused()
+		{
+			LogIn("nongdan_an", fresh: true);
+			App.Callbacks.MenuItem stall = EnterMarket();
+			Press(-5, () => Message() != null && Message().Contains("thuê sạp"));
+			Key(-5);
+			TestEmulator.Until(() => stall.Mode == 11);
+			Press(-5, () => Current.Title == "SHOP_SCREEN");
+			Price("100");
+			Key(-2);
+			Price("9999999");
+			Option(2);
+			TestEmulator.Until(() => Message() != null && Message().Contains("Đã cập nhật giá bán"));
+			Key(-5);
+			Option(3);
+			Wait(() => GameScreen.ActivePopup as SelectionPanel);
+			TypeKeys("SapAn");
+			Key(-5);
+
+			LogIn("nongdan_binh");
+			stall = EnterMarket();
+			TestEmulator.Until(() => stall.Mode == 11);
+			Press(-5, () => Current.Title == "SHOP_SCREEN");
+			Assert.Equal("SapAn", ((App.Buddy.Screens.ShopScreen)Current).shopName);
+			Buy("Bạn đã mua Dép tổ ong");
+			Key(-5);
+			Tap(100, 40);
+			Buy("không đủ tiền");
+			Key(-5);
+		}
+
+		// Village list > market; the player stands by the first stall, whose command the game runs.
+		private static App.Callbacks.MenuItem EnterMarket()
+		{
+			Area(3);
+			Wait(() => GameScreen.ActivePopup as ItemListDialog);
+			Tap(100, 157);
+			return Wait(() => Current.Title != "AREA_SELECT_SCREEN" && App.Callbacks.MapScreen.portals[0] != null ? App.Callbacks.MapScreen.portals[0] : null);
+		}
+
+		// Presses a key until the game shows what is awaited (a key pressed while a screen slides in is lost).
+		private static void Press(int key, System.Func<bool> shown)
+		{
+			for (int i = 0; i < 8 && !shown(); i++)
+			{
+				Key(key);
+				System.Threading.Thread.Sleep(800);
+			}
+			Assert.True(shown());
+		}
+
+		private static void Price(string amount)
+		{
+			Press(-5, () => GameScreen.ActivePopup is SelectionPanel);
+			TypeKeys(amount);
+			Key(-5);
+			TestEmulator.Until(() => GameScreen.ActivePopup == null);
+		}
+
+		// Item n of the shop's options menu.
+		private static void Option(int n)
+		{
+			Press(-6, () => Current.OptionsMenu != null);
+			for (int i = 0; i < n; i++)
+			{
+				Key(-2);
+			}
+			Key(-5);
+		}
+
+		// The focused row's info, "Mua", the cost, the confirmation, until the server's answer shows.
+		private static void Buy(string answer)
+		{
+			Press(-5, () => Message() != null && Message().Contains(answer));
+		}
+
+		[Fact]
+		public void RiversideRoomListGoesToARoomAndJumpsToRoomN()
+		{
+			LogIn("nongdan_an", fresh: true);
+			Area(4);
+			Wait(() => Current.Title == "PUBLIC_MAP" && GameState.SelectedId == -20001 ? Current : null);
+			// The map's "room list" option (MapScreen command 8).
+			TestEmulator.On(() => App.Client.GameClient.SendSelectRequest(-2));
+			Wait(() => GameScreen.ActivePopup as App.Buddy.Screens.TradeScreen);
+			Key(-2);
+			Key(-5);
+			TestEmulator.Until(() => GameState.SelectedId == -20002 && GameScreen.ActivePopup == null);
+			TestEmulator.On(() => App.Client.GameClient.SendSelectRequest(-2));
+			Wait(() => GameScreen.ActivePopup as App.Buddy.Screens.TradeScreen);
+			Press(-6, () => Current.OptionsMenu != null);
+			Key(-5);
+			Wait(() => GameScreen.ActivePopup as SelectionPanel);
+			TypeKeys("3");
+			Key(-5);
+			TestEmulator.Until(() => GameState.SelectedId == -20003);
+		}
+
+		[Fact]
+		public void ArenaListsItsRoomsAndJoinsOne()
+		{
+			LogIn("nongdan_an", fresh: true);
+			Area(3);
+			Wait(() => GameScreen.ActivePopup as ItemListDialog);
+			Tap(200, 183);
+			Wait(() => Current.Title == "SHOP_SCREEN" ? Current : null);
+			Assert.Equal(5, Rows<OptionSelector>().Count);
+			Key(-5);
+			TestEmulator.Until(() => GameState.SelectedId / 10000 == -9 && App.Battle.BattleController.EffectsEnabled);
+		}
+
+		[Fact]
+		public void TopUpByPremiumSmsSendsTheSmsAndIsRefusedUnpaid()
+		{
+			LogIn("nongdan_an", fresh: true);
+			Area(6);
+			Wait(() => Current.Title == "MONEY" ? Current : null);
+			Key(-5);
+			TestEmulator.Until(() => Message() != null && Message().Contains("Gửi tin nhắn nạp"));
+			Key(-5);
+			TestEmulator.Until(() => Message() != null && Message().Contains("chưa được thanh toán"), 15000);
+			string log = TestEmulator.On(() => emulator.ui.swt.LogConsole.GetLogText((emulator.ui.swt.LogConsole)emulator.Emulator.getEmulator().getLogStream()).getText());
+			Assert.Contains("GF NAP Nông dân An", log);
+		}
+
+		[Fact]
+		public void ServerNoticeAndAcceptPageAreShownAndTheAnswerIsSent()
+		{
+			LogIn("nongdan_an", fresh: true);
+			Server.Show("nongdan_an", "notice");
+			TestEmulator.Until(() => Message() != null && Message().Contains("bảo trì"));
+			Key(-5);
+			Server.Show("nongdan_an", "accept");
+			TestEmulator.Until(() => Message() != null && Message().Contains("tham gia sự kiện"));
+			Key(-5);
+			TestEmulator.Until(() => Message() != null && Message().Contains("Bạn đã đồng ý (trang 7)"));
+			Key(-5);
+		}
+
+		[Fact]
+		public void GuideOpensThePagedTextAndTurnsAPage()
+		{
+			LogIn("nongdan_an", fresh: true);
+			Key(-6);
+			AlertBox first = Wait(() => GameScreen.ActivePopup is MessageBox ? null : GameScreen.ActivePopup);
+			Assert.Equal("TextPanel", first.GetType().Name);
+			AlertBox second = null;
+			Press(-5, () => (second = GameScreen.ActivePopup) != first && second != null && !(second is MessageBox));
+			Assert.Equal("TextPanel", second.GetType().Name);
+			Key(-7);
+		}
+
+		[Fact]
+		public void NewVersionCheckFromTheMapMenuAnswers()
+		{
+			LogIn("nongdan_an", fresh: true);
+			Area(4);
+			Wait(() => Current.Title == "PUBLIC_MAP" ? Current : null);
+			Press(-6, () => Current.OptionsMenu != null);
+			Key(-2);
+			Key(-2);
+			Key(-2);
+			Key(-5);
+			System.Threading.Thread.Sleep(700);
+			Key(-2);
+			Key(-2);
+			Key(-2);
+			Key(-5);
+			TestEmulator.Until(() => Message() != null && Message().Contains("phiên bản mới nhất"));
+			Key(-5);
+		}
+
+		[Fact]
+		public void BetPaysTheOutcomeOfTheStakeAndRefusesAStakeAboveTheMoney()
+		{
+			LogIn("nongdan_an", fresh: true);
+			long before = App.Dialogs.GameState.CurrentPlayer.Position;
+			// Bá hộ Tèo's "bet" action opens the bet screen (GameMenu 45).
+			TestEmulator.On(() => new App.Bet.Screens.BetScreen().PushScreen(1, true));
+			Wait(() => Current.Title == "BET_GAME_SCREEN" ? Current : null);
+			Stake("1000");
+			Key(-5);
+			TestEmulator.Until(() => App.Dialogs.GameState.CurrentPlayer.Position != before || Spun(), 15000);
+			long money;
+			lock (Server.World.Lock)
+			{
+				money = Server.World.Find("nongdan_an").Money;
+			}
+			Assert.Contains(money - before, new long[] { -1000, 0, 1000 });
+			TestEmulator.Until(() => Spun() && App.Dialogs.GameState.CurrentPlayer.Position == money, 15000);
+			Stake("99999999");
+			Key(-5);
+			TestEmulator.Until(() => Message() != null && Message().Contains("không đủ tiền"));
+			Key(-5);
+		}
+
+		private static void Stake(string amount)
+		{
+			Key(-6);
+			Wait(() => GameScreen.ActivePopup as SelectionPanel);
+			TypeKeys(amount);
+			Key(-5);
+			TestEmulator.Until(() => GameScreen.ActivePopup == null);
+		}
+
+		// The reels have stopped on the server's outcome.
+		private static bool Spun()
+		{
+			return TestEmulator.On(() => typeof(App.Bet.Screens.BetScreen).GetField("resultMessage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Current) != null);
+		}
+	}
+}
