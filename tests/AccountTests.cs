@@ -24,7 +24,7 @@ namespace Tests
 		// Login screen > options (left soft key), item n of the list, chosen with the arrow keys.
 		private static void Option(int n)
 		{
-			On(() => GameScreen.ActivePopup = null);
+			OnGame(() => GameScreen.ActivePopup = null);
 			GameSession.Key(-6);
 			for (int i = 0; i < n; i++)
 			{
@@ -42,7 +42,7 @@ namespace Tests
 			{
 				Option(0);
 			}
-			On(() =>
+			OnGame(() =>
 			{
 				GameScreen.ActivePopup = null;
 				Field("userNameField").SetText(user);
@@ -68,7 +68,7 @@ namespace Tests
 			Assert.Equal(19123, ((LabelEntry)ClientNetwork.ServerList.elementAt(0)).Count);
 			GameSession.Key(-6);
 			Until(() => ClientNetwork.ServerList.size() == 1 && ((LabelEntry)ClientNetwork.ServerList.elementAt(0)).Count == Server.GamePort);
-			Assert.NotNull(On(() => GameClient.ReadRecord("server_list")));
+			Assert.NotNull(OnGame(() => GameClient.ReadRecord("server_list")));
 			Shot("server-list");
 			GameSession.Key(-5);
 			Until(() => BaseCanvas.l is App.Buddy.Screens.AreaSelectScreen);
@@ -121,10 +121,10 @@ namespace Tests
 			Type("bahoteo", "123456", true);
 			Until(() => BaseCanvas.l is App.Buddy.Screens.AreaSelectScreen);
 			Restart(GameJad);
-			Assert.Equal("bahoteo", On(() => Field("userNameField").GetText()));
-			Assert.Equal("123456", On(() => Field("passwordField").GetText()));
+			Assert.Equal("bahoteo", OnGame(() => Field("userNameField").GetText()));
+			Assert.Equal("123456", OnGame(() => Field("passwordField").GetText()));
 			Assert.True(Private<BoardCell>(BaseCanvas.l, "optionToggle").toggled);
-			On(() => GameClient.SaveRecord("Hotline", new byte[] { 49 })); // a store the game keeps: the hotline it dialled
+			OnGame(() => GameClient.SaveRecord("Hotline", new byte[] { 49 })); // a store the game keeps: the hotline it dialled
 			Option(2);
 			GameSession.Key(-2);
 			GameSession.Key(-2);
@@ -133,8 +133,8 @@ namespace Tests
 			Shot("clear-data");
 			GameSession.Key(-5);
 			Until(() => Popup() == "Xóa bộ nhớ tạm thành công.");
-			Assert.Equal(new[] { "nick", "pass" }, On(() => game.platform.DriverManager.recordManager.listRecordStores()).OrderBy(s => s));
-			On(() =>
+			Assert.Equal(new[] { "nick", "pass" }, OnGame(() => game.platform.DriverManager.recordManager.listRecordStores()).OrderBy(s => s));
+			OnGame(() =>
 			{
 				GameClient.SaveStringRecord("nick", "");
 				GameClient.SaveStringRecord("pass", "");
@@ -147,7 +147,7 @@ namespace Tests
 			Open();
 			LogOut();
 			Option(1);
-			On(() => ((SelectionPanel)GameScreen.ActivePopup).Input.SetText("nongdan_an"));
+			OnGame(() => ((SelectionPanel)GameScreen.ActivePopup).Input.SetText("nongdan_an"));
 			GameSession.Key(-5);
 			Shot("forgot");
 			GameSession.Key(-6);
@@ -180,7 +180,7 @@ namespace Tests
 		private static void CharacterName(string text)
 		{
 			GameSession.Key(-5);
-			On(() => ((SelectionPanel)GameScreen.ActivePopup).Input.SetText(text));
+			OnGame(() => ((SelectionPanel)GameScreen.ActivePopup).Input.SetText(text));
 			GameSession.Key(-5);
 		}
 
@@ -204,7 +204,7 @@ namespace Tests
 			GameSession.Key(-2);
 			GameSession.Key(-5);
 			Until(() => GameSession.Log.Contains("platformRequest: tel:19000000"));
-			On(() =>
+			OnGame(() =>
 			{
 				GameScreen.ActivePopup = null;
 				GameClient.DeleteRecord("Hotline");
@@ -258,7 +258,7 @@ namespace Tests
 			closed.Start();
 			int port = ((System.Net.IPEndPoint)closed.LocalEndpoint).Port;
 			closed.Stop();
-			On(() => ClientNetwork.ServerPort = port);
+			OnGame(() => ClientNetwork.ServerPort = port);
 			Type("nongdan_an", "123456");
 			Until(() => Popup() == GameClient.LookupText(82));
 			Shot("unreachable");
@@ -271,11 +271,11 @@ namespace Tests
 		{
 			Open();
 			LogOut();
-			On(() => GameScreen.ActivePopup = null);
-			On(() => Field("userNameField").SetText(""));
+			OnGame(() => GameScreen.ActivePopup = null);
+			OnGame(() => Field("userNameField").SetText(""));
 			GameSession.Key(-5);
 			Until(() => Popup() == GameClient.LookupText(393));
-			On(() =>
+			OnGame(() =>
 			{
 				GameScreen.ActivePopup = null;
 				Field("userNameField").SetText("nongdan_an");
@@ -300,14 +300,14 @@ namespace Tests
 			Pick(GameMessageHub.GetText(62));
 			Until(() => GameScreen.ActivePopup is SelectionPanel);
 			Shot("password");
-			On(() =>
+			OnGame(() =>
 			{
 				SelectionPanel panel = (SelectionPanel)GameScreen.ActivePopup;
 				panel.Options[0].SetText("123456");
 				panel.Options[1].SetText("matkhau2");
 				panel.Options[2].SetText("matkhau2");
 			});
-			GameSession.Key(-6);
+			GameSession.Key(-5);
 			Until(() => Popup() == "Đổi mật khẩu thành công.");
 			Shot("password-changed");
 			LogOut();
@@ -331,8 +331,8 @@ namespace Tests
 			GameSession.Key(-5);
 			Until(() => GameScreen.ActivePopup is SelectionPanel);
 			Shot("feedback");
-			On(() => ((SelectionPanel)GameScreen.ActivePopup).Input.SetText("rau mọc chậm quá"));
-			GameSession.Key(-6);
+			OnGame(() => ((SelectionPanel)GameScreen.ActivePopup).Input.SetText("rau mọc chậm quá"));
+			GameSession.Key(-5);
 			Until(() => Server.World.Find("nongdan_an").Feedback.Contains("rau mọc chậm quá"));
 			Shot("feedback-sent");
 		}

@@ -194,7 +194,7 @@ namespace Tests
 			TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null);
 			GameDriver.Key(-5);
 			TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Me.Screens.SelectionPanel);
-			TestEmulator.On(() => ((App.Me.Screens.SelectionPanel)App.Me.Screens.GameScreen.ActivePopup).Input.SetText(quantity));
+			TestEmulator.OnGame(() => ((App.Me.Screens.SelectionPanel)App.Me.Screens.GameScreen.ActivePopup).Input.SetText(quantity));
 			for (int i = 0; i < 3; i++)
 			{
 				GameDriver.Key(-5);
@@ -271,7 +271,7 @@ namespace Tests
 			Pause();
 			GameDriver.Key(-5);
 			TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Me.Screens.SelectionPanel);
-			TestEmulator.On(() => ((App.Me.Screens.SelectionPanel)App.Me.Screens.GameScreen.ActivePopup).Input.SetText("4"));
+			TestEmulator.OnGame(() => ((App.Me.Screens.SelectionPanel)App.Me.Screens.GameScreen.ActivePopup).Input.SetText("4"));
 			Pause();
 			GameDriver.Key(-5);
 			TestEmulator.Until(() => GameState.CurrentPlayer.Position == 50024L);

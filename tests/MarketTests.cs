@@ -45,8 +45,7 @@ namespace Tests
 			LogIn("nongdan_an", fresh: true);
 			App.Callbacks.MenuItem stall = EnterMarket();
 			Press(-5, () => Message() != null && Message().Contains("thuê sạp"));
-			Key(-5);
-			TestEmulator.Until(() => stall.Mode == 11);
+			Press(-5, () => stall.Mode == 11);
 			Press(-5, () => Current.Title == "SHOP_SCREEN");
 			Price("100");
 			Key(-2);
@@ -123,12 +122,12 @@ namespace Tests
 			Area(4);
 			Wait(() => Current.Title == "PUBLIC_MAP" && GameState.SelectedId == -20001 ? Current : null);
 			// The map's "room list" option (MapScreen command 8).
-			TestEmulator.On(() => App.Client.GameClient.SendSelectRequest(-2));
+			TestEmulator.OnGame(() => App.Client.GameClient.SendSelectRequest(-2));
 			Wait(() => GameScreen.ActivePopup as App.Buddy.Screens.TradeScreen);
 			Key(-2);
 			Key(-5);
 			TestEmulator.Until(() => GameState.SelectedId == -20002 && GameScreen.ActivePopup == null);
-			TestEmulator.On(() => App.Client.GameClient.SendSelectRequest(-2));
+			TestEmulator.OnGame(() => App.Client.GameClient.SendSelectRequest(-2));
 			Wait(() => GameScreen.ActivePopup as App.Buddy.Screens.TradeScreen);
 			Press(-6, () => Current.OptionsMenu != null);
 			Key(-5);
@@ -218,7 +217,7 @@ namespace Tests
 			LogIn("nongdan_an", fresh: true);
 			long before = App.Dialogs.GameState.CurrentPlayer.Position;
 			// Bá hộ Tèo's "bet" action opens the bet screen (GameMenu 45).
-			TestEmulator.On(() => new App.Bet.Screens.BetScreen().PushScreen(1, true));
+			TestEmulator.OnGame(() => new App.Bet.Screens.BetScreen().PushScreen(1, true));
 			Wait(() => Current.Title == "BET_GAME_SCREEN" ? Current : null);
 			Stake("1000");
 			Key(-5);
@@ -248,7 +247,7 @@ namespace Tests
 		// The reels have stopped on the server's outcome.
 		private static bool Spun()
 		{
-			return TestEmulator.On(() => typeof(App.Bet.Screens.BetScreen).GetField("resultMessage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Current) != null);
+			return TestEmulator.OnGame(() => typeof(App.Bet.Screens.BetScreen).GetField("resultMessage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Current) != null);
 		}
 	}
 }

@@ -22,7 +22,7 @@ namespace Tests
 
 		private static Animal Find(string name)
 		{
-			return On(() => FarmScene.FindActorByName(name));
+			return OnGame(() => FarmScene.FindActorByName(name));
 		}
 
 		[Fact]
@@ -32,7 +32,7 @@ namespace Tests
 			Server.AdvanceClock(TimeSpan.FromHours(12));
 			Area(2);
 			Until(() => FarmScene.SceneId == 34 && FarmScene.ActorList != null && FarmScene.ActorList.size() >= 2);
-			Animal cow = On(() => All(FarmScene.ActorList).Cast<Animal>().First(a => a.GetKind() == 3));
+			Animal cow = OnGame(() => All(FarmScene.ActorList).Cast<Animal>().First(a => a.GetKind() == 3));
 			string cowName = cow.Record.Text;
 			Assert.True(cow.Record.PageSize < 1000, "a hungry night costs health");
 			long money = Money;
@@ -40,7 +40,7 @@ namespace Tests
 			Slot("Tiêm thuốc bổ");
 			Until(() => Find(cowName).Record.PageSize == 1000 && Money == money - 50);
 
-			Animal hen = On(() => All(FarmScene.ActorList).Cast<Animal>().First(a => a.GetKind() == 1));
+			Animal hen = OnGame(() => All(FarmScene.ActorList).Cast<Animal>().First(a => a.GetKind() == 1));
 			string henName = hen.Record.Text;
 			Choose(hen);
 			Slot("Cho ăn");
@@ -49,7 +49,7 @@ namespace Tests
 			Choose(hen);
 			Slot("Bán");
 			Until(() => Popup() == "Bạn muốn bán thú nuôi?");
-			On(() => { vn.me.Ui.MenuCommand ok = App.Me.Screens.GameScreen.ActivePopup.SelectCommand; ok.Dispatch(new object[] { ok, null }); });
+			OnGame(() => { vn.me.Ui.MenuCommand ok = App.Me.Screens.GameScreen.ActivePopup.SelectCommand; ok.Dispatch(new object[] { ok, null }); });
 			Until(() => Find(henName) == null && Money > money);
 		}
 		[Fact]
@@ -58,7 +58,7 @@ namespace Tests
 			LogIn(fresh: true);
 			Area(0);
 			Until(() => vn.me.core.BaseCanvas.l is HomeScreen && All(FarmScene.Entities).Any(e => e is ShopItem));
-			ShopItem palm = On(() => All(FarmScene.Entities).OfType<ShopItem>().First());
+			ShopItem palm = OnGame(() => All(FarmScene.Entities).OfType<ShopItem>().First());
 			Choose(palm);
 			Slot("Xóa");
 			Until(() => !All(FarmScene.Entities).OfType<ShopItem>().Any(e => e.ShopId == palm.ShopId));
@@ -70,20 +70,20 @@ namespace Tests
 			LogIn(fresh: true);
 			Area(0);
 			Until(() => vn.me.core.BaseCanvas.l is HomeScreen && Actor.y != null && Actor.y.r.size() > 0);
-			On(() => { Actor.y.X = 250; Actor.y.Y = 215; Actor.y.a(); });
+			OnGame(() => { Actor.y.X = 250; Actor.y.Y = 215; Actor.y.a(); });
 			Until(() => FarmScene.HoveredEntity == null);
 			Key(-5);
 			Slot("Nhà kho");
 			Slot("Thời trang");
 			Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Buddy.Screens.TradeScreen);
 			var wardrobe = (App.Buddy.Screens.TradeScreen)App.Me.Screens.GameScreen.ActivePopup;
-			ShopItem worn = On(() => (ShopItem)wardrobe.GetFocusedWidget(true).SelectCommand.Data);
+			ShopItem worn = OnGame(() => (ShopItem)wardrobe.GetFocusedWidget(true).SelectCommand.Data);
 			Assert.True(worn.ShowOverlay);
 			Key(-5);
 			Assert.False(worn.ShowOverlay);
-			On(() => wardrobe.RightCommand.Dispatch(new object[] { wardrobe.RightCommand, wardrobe }));
+			OnGame(() => wardrobe.RightCommand.Dispatch(new object[] { wardrobe.RightCommand, wardrobe }));
 			Until(() => Popup() == "Bạn có muốn lưu không?");
-			On(() => { vn.me.Ui.MenuCommand ok = App.Me.Screens.GameScreen.ActivePopup.SelectCommand; ok.Dispatch(new object[] { ok, null }); });
+			OnGame(() => { vn.me.Ui.MenuCommand ok = App.Me.Screens.GameScreen.ActivePopup.SelectCommand; ok.Dispatch(new object[] { ok, null }); });
 			Until(() => !All(Actor.y.r).Cast<ShopItem>().Any(i => i.Key == worn.Key));
 		}
 
@@ -97,8 +97,8 @@ namespace Tests
 			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
 			{
 				binh.Send108(9, 1, new GameServer.JavaWriter().Int(room));
-				Until(() => On(() => FarmScene.FindFarmEntityById(12)) != null);
-				Actor other = On(() => FarmScene.FindFarmEntityById(12));
+				Until(() => OnGame(() => FarmScene.FindFarmEntityById(12)) != null);
+				Actor other = OnGame(() => FarmScene.FindFarmEntityById(12));
 				int toX = other.L + 40;
 				binh.Send108(9, 5, new GameServer.JavaWriter().Int(room).Int(12).Byte(1).Int(1).Short(toX).Short(other.M));
 				Until(() => other.L == toX);
@@ -109,28 +109,28 @@ namespace Tests
 				Screen.KeyReleased(-4);
 				Until(() => binh.Got(9, 5).Any(r => r.Int() == room && r.Int() == 11));
 
-				On(() => GameMenu.SendMessage("Chào Bình"));
+				OnGame(() => GameMenu.SendMessage("Chào Bình"));
 				Until(() => binh.Got(9, 6).Any(r => { r.Int(); r.Int(); r.Utf(); return r.Utf() == "Chào Bình"; }));
 
-				On(() => { Actor.y.X = 700; Actor.y.a(); });
+				OnGame(() => { Actor.y.X = 700; Actor.y.a(); });
 				Until(() => FarmScene.HoveredEntity == null);
 				Key(-5);
 				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(176));
 				Until(() => GameMenu.CommandSlots[0].isActive);
-				On(() => GameMenu.CommandSlots[0].view.Dispatch(new object[] { GameMenu.CommandSlots[0].view, null }));
+				OnGame(() => GameMenu.CommandSlots[0].view.Dispatch(new object[] { GameMenu.CommandSlots[0].view, null }));
 				Until(() => binh.Got(9, 16).Any(r => r.Int() == 11));
 
 				Choose(other);
 				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(63));
 				Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Dialogs.TextPanel);
-				On(() => App.Me.Screens.GameScreen.ActivePopup.Dismiss());
+				OnGame(() => App.Me.Screens.GameScreen.ActivePopup.Dismiss());
 			}
 		}
 
 		// The chat channel's line: what the player wrote there, sent with its send command (the fire key's).
 		private static void Write(App.Screens.ChatScreen chat, string text)
 		{
-			On(() =>
+			OnGame(() =>
 			{
 				((App.Me.Screens.TextField)chat.GetChild(0)).SetText(text);
 				chat.SelectCommand.Dispatch(new object[] { chat.SelectCommand, chat });
@@ -144,8 +144,8 @@ namespace Tests
 			Hub();
 			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
 			{
-				On(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(40, "", App.Dialogs.MenuHandler.Instance) }));
-				App.Screens.ChatScreen chat = On(() =>
+				OnGame(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(40, "", App.Dialogs.MenuHandler.Instance) }));
+				App.Screens.ChatScreen chat = OnGame(() =>
 				{
 					App.Me.Screens.Container main = ((App.Me.Screens.GameScreen)vn.me.core.BaseCanvas.l).MainContainer;
 					return (App.Screens.ChatScreen)main.GetChild(main.GetChildCount() - 1);
@@ -155,7 +155,7 @@ namespace Tests
 
 				binh.Send108(9, 30, new GameServer.JavaWriter().Utf("Nông dân Bình>Nông dân An").Utf("chào An"));
 				Until(() => All(App.Screens.ChatScreen.entries).Cast<App.Screens.ChatEntry>().Any(e => e.sender == "Nông dân Bình>Nông dân An"));
-				On(() => chat.Receive(new object[] { new vn.me.Ui.MenuCommand(0, "", chat) }));
+				OnGame(() => chat.Receive(new object[] { new vn.me.Ui.MenuCommand(0, "", chat) }));
 			}
 		}
 
@@ -169,7 +169,7 @@ namespace Tests
 			{
 				binh.Send108(5, 5, new GameServer.JavaWriter().Utf("nongdan_an").Utf("mai đi chợ không?"));
 				Until(() => binh.Got(5, 5).Count == 1);
-				On(() => new App.Contacts.Items.MessageScreen().PushScreen(1, true));
+				OnGame(() => new App.Contacts.Items.MessageScreen().PushScreen(1, true));
 				Until(() => vn.me.core.BaseCanvas.l is App.Contacts.Items.MessageScreen);
 				Key(-2);
 				Key(-5);
@@ -179,9 +179,9 @@ namespace Tests
 				Until(() => ((App.Me.Screens.GameScreen)vn.me.core.BaseCanvas.l).OptionsMenu != null);
 				Key(-5);
 				Until(() => Popup() == "mai đi chợ không?");
-				On(() => { vn.me.Ui.MenuCommand reply = App.Me.Screens.GameScreen.ActivePopup.LeftCommand; reply.Dispatch(new object[] { reply, null }); });
+				OnGame(() => { vn.me.Ui.MenuCommand reply = App.Me.Screens.GameScreen.ActivePopup.LeftCommand; reply.Dispatch(new object[] { reply, null }); });
 				Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Me.Screens.SelectionPanel);
-				On(() =>
+				OnGame(() =>
 				{
 					var panel = (App.Me.Screens.SelectionPanel)App.Me.Screens.GameScreen.ActivePopup;
 					panel.Input.SetText("ừ, đi");
@@ -194,9 +194,9 @@ namespace Tests
 
 		private static void AddFriend(string name)
 		{
-			On(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(15, "", App.Dialogs.MenuHandler.Instance) }));
+			OnGame(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(15, "", App.Dialogs.MenuHandler.Instance) }));
 			Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Me.Screens.SelectionPanel);
-			On(() =>
+			OnGame(() =>
 			{
 				var panel = (App.Me.Screens.SelectionPanel)App.Me.Screens.GameScreen.ActivePopup;
 				(panel.Input ?? panel.Options[0]).SetText(name);
@@ -209,18 +209,18 @@ namespace Tests
 		{
 			LogIn(fresh: true);
 			Hub();
-			On(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(12, "", App.Dialogs.MenuHandler.Instance) }));
+			OnGame(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(12, "", App.Dialogs.MenuHandler.Instance) }));
 			Until(() => vn.me.core.BaseCanvas.l is App.Buddy.Screens.BuddyScreen && App.Me.Screens.GameScreen.ActivePopup == null);
 			var buddies = (App.Buddy.Screens.BuddyScreen)vn.me.core.BaseCanvas.l;
-			Until(() => On(() => buddies.GetActiveContainer().GetFocusedWidget(true)?.SelectCommand?.Code == 23));
+			Until(() => OnGame(() => buddies.GetActiveContainer().GetFocusedWidget(true)?.SelectCommand?.Code == 23));
 			Key(-5);
 			Until(() => buddies.OptionsMenu != null);
 			Key(-7);
 			Until(() => buddies.OptionsMenu == null);
-			On(() => buddies.Receive(new object[] { new vn.me.Ui.MenuCommand(13, "", buddies) }));
+			OnGame(() => buddies.Receive(new object[] { new vn.me.Ui.MenuCommand(13, "", buddies) }));
 			Until(() => (Popup() ?? "").EndsWith("?"));
 			string user = Popup().EndsWith("Nông dân Bình?") ? "nongdan_binh" : "bahoteo";
-			On(() => { vn.me.Ui.MenuCommand ok = App.Me.Screens.GameScreen.ActivePopup.SelectCommand; ok.Dispatch(new object[] { ok, null }); });
+			OnGame(() => { vn.me.Ui.MenuCommand ok = App.Me.Screens.GameScreen.ActivePopup.SelectCommand; ok.Dispatch(new object[] { ok, null }); });
 			Until(() => Popup() == "Xóa bạn thành công");
 
 			AddFriend("khongcoai");
@@ -237,7 +237,7 @@ namespace Tests
 			Until(() => App.Dialogs.GameState.State == 27 && vn.me.core.BaseCanvas.l is App.Client.FarmScreen && App.Me.Screens.GameScreen.ActivePopup == null);
 			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
 			{
-				On(() =>
+				OnGame(() =>
 				{
 					var panel = new App.Screens.ItemListPanel(null, null, null);
 					var seed = new ImagePanel { ImageId = 1 };
@@ -260,11 +260,11 @@ namespace Tests
 			{
 				binh.Send108(9, 29, new GameServer.JavaWriter().Int(0));
 				binh.Send108(9, 1, new GameServer.JavaWriter().Int(11));
-				Until(() => On(() => FarmScene.FindFarmEntityById(12)) != null);
-				Choose(On(() => FarmScene.FindFarmEntityById(12)));
+				Until(() => OnGame(() => FarmScene.FindFarmEntityById(12)) != null);
+				Choose(OnGame(() => FarmScene.FindFarmEntityById(12)));
 				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(518));
 				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(248));
-				Until(() => On(() => FarmScene.FindFarmEntityById(12)) == null);
+				Until(() => OnGame(() => FarmScene.FindFarmEntityById(12)) == null);
 				Assert.Contains(binh.Got(9, 4), r => r.Int() == 11 && r.Int() == 12);
 			}
 		}

@@ -32,7 +32,7 @@ namespace Tests
 			}
 			TestEmulator.Start(TestEmulator.GameJad);
 			TestEmulator.Until(() => Title != null, 20000);
-			TestEmulator.On(() =>
+			TestEmulator.OnGame(() =>
 			{
 				ClientNetwork.ServerHost = ClientNetwork.ConfiguredHost = ConnectionManager.ServerHost = "127.0.0.1";
 				ClientNetwork.ServerPort = ClientNetwork.ConfiguredPort = ConnectionManager.ServerPort = Server.GamePort;
@@ -45,7 +45,7 @@ namespace Tests
 		public static void Restart(string jad)
 		{
 			object old = BaseCanvas.l;
-			TestEmulator.On(() => ClientNetwork.Disconnect());
+			TestEmulator.OnGame(() => ClientNetwork.Disconnect());
 			TestEmulator.Exit();
 			TestEmulator.Start(jad);
 			TestEmulator.Until(() => BaseCanvas.l is LoginScreen && BaseCanvas.l != old, 20000);
@@ -59,7 +59,7 @@ namespace Tests
 			if (fresh)
 			{
 				LogOut();
-				TestEmulator.On(() => ClientNetwork.Disconnect());
+				TestEmulator.OnGame(() => ClientNetwork.Disconnect());
 				Server.Stop();
 				Server = null;
 				Open();
@@ -73,7 +73,7 @@ namespace Tests
 			TestEmulator.Until(() => BaseCanvas.l is AreaSelectScreen, 20000);
 			// A notice left from the last session (its connection closed) is put away, as a user closes it.
 			System.Threading.Thread.Sleep(500);
-			TestEmulator.On(() =>
+			TestEmulator.OnGame(() =>
 			{
 				if (GameScreen.ActivePopup is MessageBox)
 				{
@@ -92,13 +92,13 @@ namespace Tests
 		// On the login screen: fills name and password, sets "remember me" and presses the login soft key: the server list shows.
 		public static void Fill(string user, string password, bool remember = false)
 		{
-			TestEmulator.On(() => GameScreen.ActivePopup = null);
+			TestEmulator.OnGame(() => GameScreen.ActivePopup = null);
 			if (Private<byte>(BaseCanvas.l, "mode") != 0)
 			{
 				Key(-6);
 				Key(-5);
 			}
-			TestEmulator.On(() =>
+			TestEmulator.OnGame(() =>
 			{
 				Field("userNameField").SetText(user);
 				Field("passwordField").SetText(password);
@@ -114,7 +114,7 @@ namespace Tests
 			if (BaseCanvas.l is LoginScreen)
 			{
 				// A socket left logged in by an earlier start of the program in this process is not the login screen's.
-				TestEmulator.On(() =>
+				TestEmulator.OnGame(() =>
 				{
 					if (ClientNetwork.ActiveClient != null && ClientNetwork.ActiveClient.wk != LoginListener.GetInstance())
 					{
@@ -123,7 +123,7 @@ namespace Tests
 				});
 				return;
 			}
-			TestEmulator.On(() =>
+			TestEmulator.OnGame(() =>
 			{
 				GameScreen.ActivePopup = null;
 				ConnectionManager.Shutdown();
@@ -174,7 +174,7 @@ namespace Tests
 		// What the message box (or text dialog) on top says.
 		public static string Popup()
 		{
-			return TestEmulator.On(() =>
+			return TestEmulator.OnGame(() =>
 			{
 				FieldInfo lines = GameScreen.ActivePopup?.GetType().GetField("lines", BindingFlags.NonPublic | BindingFlags.Instance);
 				return lines == null ? null : string.Join(" ", (string[])lines.GetValue(GameScreen.ActivePopup));
@@ -199,7 +199,7 @@ namespace Tests
 			{
 				return;
 			}
-			TestEmulator.On(() =>
+			TestEmulator.OnGame(() =>
 			{
 				if (GameMenu.IsMenuOpen)
 				{
@@ -232,7 +232,7 @@ namespace Tests
 		// The local player walks onto the thing, the scene marks it under him, fire opens its command slots.
 		public static void Choose(IsoTile thing)
 		{
-			TestEmulator.On(() =>
+			TestEmulator.OnGame(() =>
 			{
 				Actor.y.X = thing.X;
 				Actor.y.Y = thing.Y;
@@ -247,7 +247,7 @@ namespace Tests
 		public static void Slot(string label)
 		{
 			TestEmulator.Until(() => GameMenu.IsMenuOpen && GameMenu.CommandSlots.Any(s => s.isActive && s.view != null && s.view.Label == label));
-			TestEmulator.On(() =>
+			TestEmulator.OnGame(() =>
 			{
 				vn.me.Ui.MenuCommand c = GameMenu.CommandSlots.First(s => s.isActive && s.view != null && s.view.Label == label).view;
 				c.Dispatch(new object[] { c, null });
@@ -267,7 +267,7 @@ namespace Tests
 		public static System.Collections.Generic.List<T> Rows<T>()
 		{
 			var rows = new System.Collections.Generic.List<T>();
-			TestEmulator.On(() => Collect(Current.MainContainer, rows));
+			TestEmulator.OnGame(() => Collect(Current.MainContainer, rows));
 			return rows;
 		}
 
@@ -292,7 +292,7 @@ namespace Tests
 		// The texts of the message boxes shown (null while there is none).
 		public static string Message()
 		{
-			return TestEmulator.On(() =>
+			return TestEmulator.OnGame(() =>
 			{
 				string text = null;
 				java.util.Vector popups = (java.util.Vector)typeof(GameScreen).GetField("popups", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);

@@ -63,10 +63,31 @@ namespace Tests
 		// Runs f on the UI thread and waits for it (a UI thread that no longer answers fails the test, not the whole run).
 		public static T On<T>(Func<T> f)
 		{
+			return Call(RunnableDispatcher.b, f);
+		}
+
+		public static void On(Action a)
+		{
+			On(() => { a(); return 0; });
+		}
+
+		// Runs f on the MIDlet's event thread, where the program hands the game its keys, commands and serial calls.
+		public static T OnGame<T>(Func<T> f)
+		{
+			return Call(Emulator.getEventQueue().callSerially, f);
+		}
+
+		public static void OnGame(Action a)
+		{
+			OnGame(() => { a(); return 0; });
+		}
+
+		private static T Call<T>(Action<java.lang.Runnable> post, Func<T> f)
+		{
 			T result = default(T);
 			Exception error = null;
 			ManualResetEvent done = new ManualResetEvent(false);
-			RunnableDispatcher.b(new Run(() =>
+			post(new Run(() =>
 			{
 				try
 				{
@@ -78,17 +99,12 @@ namespace Tests
 				}
 				done.Set();
 			}));
-			Assert(done.WaitOne(30000), "the UI thread did not answer");
+			Assert(done.WaitOne(30000), "the thread did not answer");
 			if (error != null)
 			{
 				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
 			}
 			return result;
-		}
-
-		public static void On(Action a)
-		{
-			On(() => { a(); return 0; });
 		}
 
 		// Runs on the UI thread without waiting (for what opens a modal dialog).
