@@ -268,5 +268,36 @@ namespace Tests
 				Assert.Contains(binh.Got(9, 4), r => r.Int() == 11 && r.Int() == 12);
 			}
 		}
+
+		// A board of one's own barn used (9/12): the server's list opens its shop screen.
+		private static App.Buddy.Screens.ShopScreen UseBoard(int id)
+		{
+			Until(() => All(FarmScene.Entities).OfType<ShopItem>().Any(e => e.ShopId == id));
+			Choose(On(() => All(FarmScene.Entities).OfType<ShopItem>().First(e => e.ShopId == id)));
+			Slot(App.Game.Farm.Messages.GameMessageHub.GetText(304));
+			return (App.Buddy.Screens.ShopScreen)Wait(() => vn.me.core.BaseCanvas.l as App.Buddy.Screens.ShopScreen);
+		}
+
+		[Fact]
+		public void BarnAnimalShopBuysAChick()
+		{
+			LogIn(fresh: true);
+			Area(2);
+			Until(() => FarmScene.SceneId == 34 && FarmScene.ActorList != null && FarmScene.ActorList.size() >= 2);
+			Func<int> chicks = () => FarmScene.Actors?.items == null ? 0 : FarmScene.Actors.items.size();
+			int before = chicks();
+			long money = Money;
+			UseBoard(9001);
+			Shot("animal-shop");
+			Key(-5);
+			Until(() => App.Me.Screens.GameScreen.ActivePopup != null);
+			Shot("animal-price");
+			Key(-5);
+			Key(-5);
+			Until(() => Money == money - 300);
+			Key(-7);
+			Until(() => vn.me.core.BaseCanvas.l is App.Callbacks.MapScreen && chicks() == before + 1);
+			Shot("animal-bought");
+		}
 	}
 }

@@ -135,6 +135,26 @@ namespace GameServer
 			Send108(4, 8, w);
 		}
 
+		// The barn's two boards (4/10, item record I): the animal shop and the products store; "use" (9/12 flag 1) opens them in one's own barn.
+		public const int ShopBoard = 9001, StoreBoard = 9002;
+
+		private void SendBarnBoards(Player owner)
+		{
+			int flags = owner == Player ? 1 : 0;
+			JavaWriter w = new JavaWriter().Int(2);
+			w.Int(ShopBoard).Utf("board_shop").Utf("Cửa hàng thú nuôi").Int(0).Int(330).Int(180).Int(-20).Int(-40).Int(40).Int(40).Utf("").Utf("Mua gà, heo, bò").Utf("board.png").Int(0).Byte(flags);
+			w.Int(StoreBoard).Utf("board_store").Utf("Kho sản phẩm").Int(0).Int(390).Int(220).Int(-20).Int(-40).Int(40).Int(40).Utf("").Utf("Trứng, sữa").Utf("board.png").Int(0).Byte(flags);
+			Send108(4, 10, w);
+		}
+
+		// 9/12 on a barn board: the animal shop list (4/1) or the products (4/11), as the requests 108/4/1 and 108/4/11 answer.
+		private bool BarnAction(int id, int flag)
+		{
+			if (scene == null || !scene.Barn || scene.OwnerId != Player.Id || flag != 1 || (id != ShopBoard && id != StoreBoard)) return false;
+			Animals(id == ShopBoard ? 1 : 11, null);
+			return true;
+		}
+
 		private void Animals(int sub, JavaReader r)
 		{
 			Player me = Player;
@@ -180,6 +200,7 @@ namespace GameServer
 				JavaWriter w = new JavaWriter().Int(owner.Animals.Count);
 				foreach (Animal a in owner.Animals) WriteAnimal(w, a, true);
 				Send108(4, 3, w);
+				SendBarnBoards(owner);
 				break;
 			}
 			case 8:
@@ -261,6 +282,7 @@ namespace GameServer
 				// 4/12 sell `i32 id, i32 qty`; 4/14 move `i32 id, i32 qty` to the farm barn. Reply `i32 id, i32 left`.
 				int id = r.Int(), qty = r.Int();
 				CatalogueItem it = Catalogue.Get(id);
+				if (qty == -1) qty = me.Count(me.Products, id);
 				if (it == null || qty <= 0 || me.Count(me.Products, id) < qty)
 				{
 					Notice("Không đủ " + (it != null ? it.Name : "sản phẩm") + ".");

@@ -342,8 +342,11 @@ namespace GameServer
 				Chat(r.Utf(), r.Utf());
 				break;
 			case 12:
-				HomeAction(r.Int(), r.Byte());
+			{
+				int id = r.Int(), flag = r.Byte();
+				if (!BarnAction(id, flag)) HomeAction(id, flag);
 				break;
+			}
 			case 23: case 24: case 25: case 26: case 27: case 31:
 				Market(sub, r);
 				break;
