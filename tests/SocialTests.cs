@@ -299,5 +299,30 @@ namespace Tests
 			Until(() => vn.me.core.BaseCanvas.l is App.Callbacks.MapScreen && chicks() == before + 1);
 			Shot("animal-bought");
 		}
+
+		[Fact]
+		public void BarnProductsListAndSell()
+		{
+			LogIn(fresh: true);
+			Server.AdvanceClock(TimeSpan.FromHours(3));
+			Area(2);
+			Until(() => FarmScene.SceneId == 34 && FarmScene.ActorList != null && FarmScene.ActorList.size() >= 2);
+			UseBoard(9002);
+			ShopItem eggs = Wait(() => Rows<ShopItem>().FirstOrDefault());
+			int count = eggs.Quantity;
+			long money = Money;
+			Shot("products");
+			Key(-5);
+			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(32));
+			Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Me.Screens.SelectionPanel);
+			On(() =>
+			{
+				var panel = (App.Me.Screens.SelectionPanel)App.Me.Screens.GameScreen.ActivePopup;
+				panel.Input.SetText("1");
+				panel.SelectCommand.Dispatch(new object[] { panel.SelectCommand, panel });
+			});
+			Until(() => eggs.Quantity == count - 1 && Money > money);
+			Shot("products-sold");
+		}
 	}
 }

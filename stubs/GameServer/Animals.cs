@@ -271,7 +271,7 @@ namespace GameServer
 				foreach (KeyValuePair<int, int> e in me.Products.OrderBy(e => e.Key))
 				{
 					CatalogueItem it = Catalogue.Get(e.Key);
-					w.Int(it.Id).Utf(it.Name).Utf(it.Description).Utf("product_" + it.Id + ".png").Int(e.Value).Int(it.SellPrice).Byte(0);
+					w.Int(it.Id).Utf(it.Name).Utf(it.Description).Utf("product_" + it.Id + ".png").Int(e.Value).Int(it.SellPrice).Byte(1 | 2 | (it.Id == 101 ? 16 : 4));
 				}
 				Send108(4, 11, w);
 				break;
@@ -279,7 +279,7 @@ namespace GameServer
 			case 12:
 			case 14:
 			{
-				// 4/12 sell `i32 id, i32 qty`; 4/14 move `i32 id, i32 qty` to the farm barn. Reply `i32 id, i32 left`.
+				// 4/12 sell `i32 id, i32 qty` (-1: all); 4/14 pack (flags 16 box, 4 bottle) and move `i32 id, i32 qty` to the farm barn. Reply `i32 id, i32 left`.
 				int id = r.Int(), qty = r.Int();
 				CatalogueItem it = Catalogue.Get(id);
 				if (qty == -1) qty = me.Count(me.Products, id);
