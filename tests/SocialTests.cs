@@ -324,5 +324,49 @@ namespace Tests
 			Until(() => eggs.Quantity == count - 1 && Money > money);
 			Shot("products-sold");
 		}
+
+		// The mailbox screen open on row n of its first menu (0 news, 1 inbox, 2 more: gifts, friend requests, notices).
+		private static App.Contacts.Items.MessageScreen Mailbox(int row)
+		{
+			On(() => new App.Contacts.Items.MessageScreen().PushScreen(1, true));
+			var mail = (App.Contacts.Items.MessageScreen)Wait(() => vn.me.core.BaseCanvas.l as App.Contacts.Items.MessageScreen);
+			for (int i = 0; i < row; i++)
+			{
+				Key(-2);
+			}
+			Key(-5);
+			return mail;
+		}
+
+		[Fact]
+		public void MailboxPagesAndDelete()
+		{
+			LogIn(fresh: true);
+			Hub();
+			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
+			{
+				for (int i = 1; i <= 13; i++)
+				{
+					binh.Send108(5, 5, new GameServer.JavaWriter().Utf("nongdan_an").Utf("thư " + i));
+				}
+				Until(() => binh.Got(5, 5).Count == 13);
+			}
+			Mailbox(1);
+			Until(() => Rows<App.Contacts.Items.ChatListItem>().Count == 10);
+
+			Shot("mail-page1");
+			for (int i = 0; i < 10; i++)
+			{
+				Key(-2);
+			}
+			Key(-5);
+			Until(() => Rows<App.Contacts.Items.ChatListItem>().Select(m => m.Preview).SequenceEqual(new[] { "thư 3", "thư 2", "thư 1" }));
+			Shot("mail-page2");
+			Key(-5);
+			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(282));
+			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(312));
+			Until(() => Rows<App.Contacts.Items.ChatListItem>().Select(m => m.Preview).SequenceEqual(new[] { "thư 2", "thư 1" }));
+			Shot("mail-deleted");
+		}
 	}
 }

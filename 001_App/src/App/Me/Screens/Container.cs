@@ -243,7 +243,7 @@ namespace App.Me.Screens
 				}
 				if (this.Children[i].Visible && this.Children[i].Focusable)
 				{
-					this.Children[i].Focus();
+					(this.Children[i] is Container ? ((Container)this.Children[i]).GetDefaultFocus() : this.Children[i]).Focus();
 					return true;
 				}
 			}
