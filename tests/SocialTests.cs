@@ -226,7 +226,7 @@ namespace Tests
 			AddFriend("khongcoai");
 			Until(() => Popup() == "Không tìm thấy người chơi khongcoai.");
 			AddFriend(user);
-			Until(() => (Popup() ?? "").StartsWith("Đã kết bạn với "));
+			Until(() => (Popup() ?? "").StartsWith("Đã gửi lời mời kết bạn tới "));
 		}
 
 		[Fact]
@@ -367,6 +367,39 @@ namespace Tests
 			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(312));
 			Until(() => Rows<App.Contacts.Items.ChatListItem>().Select(m => m.Preview).SequenceEqual(new[] { "thư 2", "thư 1" }));
 			Shot("mail-deleted");
+		}
+
+		[Fact]
+		public void FriendRequestAcceptedAndDeclined()
+		{
+			LogIn(fresh: true);
+			Hub();
+			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
+			using (OtherPlayer teo = new OtherPlayer(Server.GamePort, "bahoteo"))
+			{
+				foreach (OtherPlayer o in new[] { binh, teo })
+				{
+					o.Send108(6, 7, new GameServer.JavaWriter().Int(11));
+					o.Send108(6, 12, new GameServer.JavaWriter().Utf("nongdan_an"));
+					Until(() => o.Got(6, 12).Count == 1);
+				}
+				Mailbox(2);
+				Key(-2);
+				Key(-5);
+				Until(() => Rows<App.Contacts.Items.ChatListItem>().Count == 2);
+				Shot("friend-requests");
+				// Newest first: Tèo's request is declined (right soft key), then Bình's accepted (left).
+				foreach (string answer in new[] { "Đã từ chối lời mời của Bá hộ Tèo.", "Bạn và Nông dân Bình đã là bạn bè." })
+				{
+					Key(-5);
+					Pick(App.Game.Farm.Messages.GameMessageHub.GetText(27));
+					Until(() => (Popup() ?? "").EndsWith("muốn kết bạn với bạn."));
+					Shot("friend-request");
+					Key(answer.StartsWith("Đã") ? -7 : -6);
+					Until(() => Popup() == answer);
+					On(() => App.Me.Screens.GameScreen.ActivePopup.Dismiss());
+				}
+			}
 		}
 	}
 }

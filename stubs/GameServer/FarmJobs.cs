@@ -399,7 +399,14 @@ namespace GameServer
 				if (p == null) text = "Không tìm thấy người chơi " + name + ".";
 				else if (p == me) text = "Không thể tự kết bạn với mình.";
 				else if (me.Friends.Contains(p.Id)) text = p.DisplayName + " đã là bạn của bạn.";
-				else { me.Friends.Add(p.Id); if (!p.Friends.Contains(me.Id)) p.Friends.Add(me.Id); ok = true; text = "Đã kết bạn với " + p.DisplayName + "."; }
+				else if (p.Friends.Contains(me.Id)) { me.Friends.Add(p.Id); ok = true; text = "Đã kết bạn với " + p.DisplayName + "."; }
+				else
+				{
+					// Someone who does not list the player gets a friend request (mail kind 1) to accept or decline.
+					if (!p.Mailbox.Any(x => x.Kind == 1 && x.FromId == me.Id)) Deliver(p, world.AddMail(p, 1, me.Id, me.DisplayName, me.DisplayName + " muốn kết bạn với bạn."));
+					ok = true;
+					text = "Đã gửi lời mời kết bạn tới " + p.DisplayName + ".";
+				}
 				Send108(6, 12, new JavaWriter().Int(p != null ? p.Id : 0).Bool(ok).Utf(text));
 				break;
 			}
@@ -407,6 +414,7 @@ namespace GameServer
 			{
 				int id = r.Int();
 				bool ok = me.Friends.Remove(id);
+				world.Find(id)?.Friends.Remove(me.Id);
 				Send108(6, 7, new JavaWriter().Int(id).Byte(ok ? 1 : 0));
 				break;
 			}
