@@ -401,5 +401,40 @@ namespace Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void NeighbourRemovedAndAddedBack()
+		{
+			LogIn(fresh: true);
+			Area(1);
+			var farm = (App.Client.FarmScreen)Wait(() => App.Me.Screens.GameScreen.ActivePopup == null ? vn.me.core.BaseCanvas.l as App.Client.FarmScreen : null);
+			var tools = Private<App.Me.Screens.Container>(farm, "toolBar");
+			while (farm.MainContainer.FindFocusedIndex() < 0 || tools.FindFocusedIndex() < 5)
+			{
+				Key(-4);
+			}
+			Key(-5);
+			var neighbours = (App.Buddy.Screens.TradeScreen)Wait(() => App.Me.Screens.GameScreen.ActivePopup as App.Buddy.Screens.TradeScreen);
+			Assert.Equal(2, Private<java.util.Vector>(neighbours, "items").size());
+			Key(-5);
+			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(258));
+			Shot("neighbour-removed");
+			Key(-7);
+			Until(() => Popup() == App.Game.Farm.Messages.GameMessageHub.GetText(257));
+			Key(-5);
+			Until(() => App.Me.Screens.GameScreen.ActivePopup == null);
+
+			Hub();
+			On(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(12, "", App.Dialogs.MenuHandler.Instance) }));
+			var buddies = (App.Buddy.Screens.BuddyScreen)Wait(() => App.Me.Screens.GameScreen.ActivePopup == null ? vn.me.core.BaseCanvas.l as App.Buddy.Screens.BuddyScreen : null);
+			Until(() => On(() => buddies.GetActiveContainer().GetFocusedWidget(true)?.SelectCommand?.Code == 23));
+			Key(-5);
+			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(249));
+			Key(-7);
+			Until(() => Popup() == App.Game.Farm.Messages.GameMessageHub.GetText(257));
+			Key(-5);
+			Until(() => Popup() == "Đã thêm 1 hàng xóm.");
+			Shot("neighbour-added");
+		}
 	}
 }
