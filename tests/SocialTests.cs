@@ -436,5 +436,30 @@ namespace Tests
 			Until(() => Popup() == "Đã thêm 1 hàng xóm.");
 			Shot("neighbour-added");
 		}
+
+		[Fact]
+		public void TeamUpAndLeave()
+		{
+			LogIn(fresh: true);
+			Area(4);
+			Until(() => FarmScene.SceneId == 30 && Actor.y != null);
+			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
+			{
+				binh.Send108(9, 1, new GameServer.JavaWriter().Int(App.Dialogs.GameState.SelectedId));
+				Actor other = Wait(() => On(() => FarmScene.FindFarmEntityById(12)));
+				Choose(other);
+				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(518));
+				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(520));
+				Until(() => App.Dialogs.GameState.CurrentPlayer.IsVisible && binh.Got(9, 19).Any(r => r.Int() == 11));
+				Shot("team");
+				On(() => { Actor.y.X = 700; Actor.y.a(); });
+				Until(() => FarmScene.HoveredEntity == null);
+				Key(-5);
+				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(310).Substring(0, App.Game.Farm.Messages.GameMessageHub.GetText(310).Length - 2));
+				Slot("Khác");
+				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(521));
+				Until(() => !App.Dialogs.GameState.CurrentPlayer.IsVisible && binh.Got(9, 20).Any(r => r.Int() == 11));
+			}
+		}
 	}
 }

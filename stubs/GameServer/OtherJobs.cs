@@ -353,7 +353,8 @@ namespace GameServer
 			case 19:
 			{
 				// Team up with a player in the same scene: both get 9/19 `i32 partnerId`; 9/20 leaves the team (9/20 `i32 id` to both).
-				Session other = scene == null ? null : SceneMembers(scene).FirstOrDefault(o => o.Player.Id == r.Int());
+				int partner = r.Int();
+				Session other = scene == null ? null : SceneMembers(scene).FirstOrDefault(o => o.Player.Id == partner);
 				if (other == null || other == this) return;
 				team = other.Player.Id;
 				other.team = me.Id;
