@@ -399,6 +399,9 @@ namespace Tests
 					Until(() => Popup() == answer);
 					On(() => App.Me.Screens.GameScreen.ActivePopup.Dismiss());
 				}
+				// Back to the mailbox's menu (the emptied list cannot be left: MessageScreen.Hide focuses its first row).
+				Key(-7);
+				Until(() => Private<App.Me.Screens.Container>(Current, "list").GetChildCount() > 0);
 			}
 		}
 
