@@ -135,15 +135,15 @@ namespace GameServer
 			Send108(4, 8, w);
 		}
 
-		// The barn's two boards (4/10, item record I): the animal shop and the products store; "use" (9/12 flag 1) opens them in one's own barn.
+		// The barn's two boards (4/10, item record I), below the pens: the animal shop and the products store; "use" (9/12 flag 1) opens them in one's own barn.
 		public const int ShopBoard = 9001, StoreBoard = 9002;
 
 		private void SendBarnBoards(Player owner)
 		{
 			int flags = owner == Player ? 1 : 0;
 			JavaWriter w = new JavaWriter().Int(2);
-			w.Int(ShopBoard).Utf("board_shop").Utf("Cửa hàng thú nuôi").Int(0).Int(330).Int(180).Int(-20).Int(-40).Int(40).Int(40).Utf("").Utf("Mua gà, heo, bò").Utf("board.png").Int(0).Byte(flags);
-			w.Int(StoreBoard).Utf("board_store").Utf("Kho sản phẩm").Int(0).Int(390).Int(220).Int(-20).Int(-40).Int(40).Int(40).Utf("").Utf("Trứng, sữa").Utf("board.png").Int(0).Byte(flags);
+			w.Int(ShopBoard).Utf("board_shop").Utf("Cửa hàng thú nuôi").Int(0).Int(250).Int(320).Int(-20).Int(-40).Int(40).Int(40).Utf("").Utf("Mua gà, heo, bò").Utf("board.png").Int(0).Byte(flags);
+			w.Int(StoreBoard).Utf("board_store").Utf("Kho sản phẩm").Int(0).Int(330).Int(320).Int(-20).Int(-40).Int(40).Int(40).Utf("").Utf("Trứng, sữa").Utf("board.png").Int(0).Byte(flags);
 			Send108(4, 10, w);
 		}
 
