@@ -226,7 +226,7 @@ namespace Tests
 			AddFriend("khongcoai");
 			Until(() => Popup() == "Không tìm thấy người chơi khongcoai.");
 			AddFriend(user);
-			Until(() => (Popup() ?? "").StartsWith("Đã kết bạn với "));
+			Until(() => (Popup() ?? "").StartsWith("Đã gửi lời mời kết bạn tới "));
 		}
 
 		[Fact]
@@ -266,6 +266,202 @@ namespace Tests
 				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(248));
 				Until(() => OnGame(() => FarmScene.FindFarmEntityById(12)) == null);
 				Assert.Contains(binh.Got(9, 4), r => r.Int() == 11 && r.Int() == 12);
+			}
+		}
+
+		// A board of one's own barn used (9/12): the server's list opens its shop screen.
+		private static App.Buddy.Screens.ShopScreen UseBoard(int id)
+		{
+			Until(() => All(FarmScene.Entities).OfType<ShopItem>().Any(e => e.ShopId == id));
+			Choose(On(() => All(FarmScene.Entities).OfType<ShopItem>().First(e => e.ShopId == id)));
+			Slot(App.Game.Farm.Messages.GameMessageHub.GetText(304));
+			return (App.Buddy.Screens.ShopScreen)Wait(() => vn.me.core.BaseCanvas.l as App.Buddy.Screens.ShopScreen);
+		}
+
+		[Fact]
+		public void BarnAnimalShopBuysAChick()
+		{
+			LogIn(fresh: true);
+			Area(2);
+			Until(() => FarmScene.SceneId == 34 && FarmScene.ActorList != null && FarmScene.ActorList.size() >= 2);
+			Func<int> chicks = () => FarmScene.Actors?.items == null ? 0 : FarmScene.Actors.items.size();
+			int before = chicks();
+			long money = Money;
+			UseBoard(9001);
+			Shot("animal-shop");
+			Key(-5);
+			Until(() => App.Me.Screens.GameScreen.ActivePopup != null);
+			Shot("animal-price");
+			Key(-5);
+			Key(-5);
+			Until(() => Money == money - 300);
+			Key(-7);
+			Until(() => vn.me.core.BaseCanvas.l is App.Callbacks.MapScreen && chicks() == before + 1);
+			Shot("animal-bought");
+		}
+
+		[Fact]
+		public void BarnProductsListAndSell()
+		{
+			LogIn(fresh: true);
+			Server.AdvanceClock(TimeSpan.FromHours(3));
+			Area(2);
+			Until(() => FarmScene.SceneId == 34 && FarmScene.ActorList != null && FarmScene.ActorList.size() >= 2);
+			UseBoard(9002);
+			ShopItem eggs = Wait(() => Rows<ShopItem>().FirstOrDefault());
+			int count = eggs.Quantity;
+			long money = Money;
+			Shot("products");
+			Key(-5);
+			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(32));
+			Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Me.Screens.SelectionPanel);
+			On(() =>
+			{
+				var panel = (App.Me.Screens.SelectionPanel)App.Me.Screens.GameScreen.ActivePopup;
+				panel.Input.SetText("1");
+				panel.SelectCommand.Dispatch(new object[] { panel.SelectCommand, panel });
+			});
+			Until(() => eggs.Quantity == count - 1 && Money > money);
+			Shot("products-sold");
+		}
+
+		// The mailbox screen open on row n of its first menu (0 news, 1 inbox, 2 more: gifts, friend requests, notices).
+		private static App.Contacts.Items.MessageScreen Mailbox(int row)
+		{
+			On(() => new App.Contacts.Items.MessageScreen().PushScreen(1, true));
+			var mail = (App.Contacts.Items.MessageScreen)Wait(() => vn.me.core.BaseCanvas.l as App.Contacts.Items.MessageScreen);
+			for (int i = 0; i < row; i++)
+			{
+				Key(-2);
+			}
+			Key(-5);
+			return mail;
+		}
+
+		[Fact]
+		public void MailboxPagesAndDelete()
+		{
+			LogIn(fresh: true);
+			Hub();
+			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
+			{
+				for (int i = 1; i <= 13; i++)
+				{
+					binh.Send108(5, 5, new GameServer.JavaWriter().Utf("nongdan_an").Utf("thư " + i));
+				}
+				Until(() => binh.Got(5, 5).Count == 13);
+			}
+			Mailbox(1);
+			Until(() => Rows<App.Contacts.Items.ChatListItem>().Count == 10);
+
+			Shot("mail-page1");
+			for (int i = 0; i < 10; i++)
+			{
+				Key(-2);
+			}
+			Key(-5);
+			Until(() => Rows<App.Contacts.Items.ChatListItem>().Select(m => m.Preview).SequenceEqual(new[] { "thư 3", "thư 2", "thư 1" }));
+			Shot("mail-page2");
+			Key(-5);
+			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(282));
+			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(312));
+			Until(() => Rows<App.Contacts.Items.ChatListItem>().Select(m => m.Preview).SequenceEqual(new[] { "thư 2", "thư 1" }));
+			Shot("mail-deleted");
+		}
+
+		[Fact]
+		public void FriendRequestAcceptedAndDeclined()
+		{
+			LogIn(fresh: true);
+			Hub();
+			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
+			using (OtherPlayer teo = new OtherPlayer(Server.GamePort, "bahoteo"))
+			{
+				foreach (OtherPlayer o in new[] { binh, teo })
+				{
+					o.Send108(6, 7, new GameServer.JavaWriter().Int(11));
+					o.Send108(6, 12, new GameServer.JavaWriter().Utf("nongdan_an"));
+					Until(() => o.Got(6, 12).Count == 1);
+				}
+				Mailbox(2);
+				Key(-2);
+				Key(-5);
+				Until(() => Rows<App.Contacts.Items.ChatListItem>().Count == 2);
+				Shot("friend-requests");
+				// Newest first: Tèo's request is declined (right soft key), then Bình's accepted (left).
+				foreach (string answer in new[] { "Đã từ chối lời mời của Bá hộ Tèo.", "Bạn và Nông dân Bình đã là bạn bè." })
+				{
+					Key(-5);
+					Pick(App.Game.Farm.Messages.GameMessageHub.GetText(27));
+					Until(() => (Popup() ?? "").EndsWith("muốn kết bạn với bạn."));
+					Shot("friend-request");
+					Key(answer.StartsWith("Đã") ? -7 : -6);
+					Until(() => Popup() == answer);
+					On(() => App.Me.Screens.GameScreen.ActivePopup.Dismiss());
+				}
+				// Back to the mailbox's menu (the emptied list cannot be left: MessageScreen.Hide focuses its first row).
+				Key(-7);
+				Until(() => Private<App.Me.Screens.Container>(Current, "list").GetChildCount() > 0);
+			}
+		}
+
+		[Fact]
+		public void NeighbourRemovedAndAddedBack()
+		{
+			LogIn(fresh: true);
+			Area(1);
+			var farm = (App.Client.FarmScreen)Wait(() => App.Me.Screens.GameScreen.ActivePopup == null ? vn.me.core.BaseCanvas.l as App.Client.FarmScreen : null);
+			var tools = Private<App.Me.Screens.Container>(farm, "toolBar");
+			while (farm.MainContainer.FindFocusedIndex() < 0 || tools.FindFocusedIndex() < 5)
+			{
+				Key(-4);
+			}
+			Key(-5);
+			var neighbours = (App.Buddy.Screens.TradeScreen)Wait(() => App.Me.Screens.GameScreen.ActivePopup as App.Buddy.Screens.TradeScreen);
+			Assert.Equal(2, Private<java.util.Vector>(neighbours, "items").size());
+			Key(-5);
+			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(258));
+			Shot("neighbour-removed");
+			Key(-7);
+			Until(() => Popup() == App.Game.Farm.Messages.GameMessageHub.GetText(257));
+			Key(-5);
+			Until(() => App.Me.Screens.GameScreen.ActivePopup == null);
+
+			Hub();
+			On(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(12, "", App.Dialogs.MenuHandler.Instance) }));
+			var buddies = (App.Buddy.Screens.BuddyScreen)Wait(() => App.Me.Screens.GameScreen.ActivePopup == null ? vn.me.core.BaseCanvas.l as App.Buddy.Screens.BuddyScreen : null);
+			Until(() => On(() => buddies.GetActiveContainer().GetFocusedWidget(true)?.SelectCommand?.Code == 23));
+			Key(-5);
+			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(249));
+			Key(-7);
+			Until(() => Popup() == App.Game.Farm.Messages.GameMessageHub.GetText(257));
+			Key(-5);
+			Until(() => Popup() == "Đã thêm 1 hàng xóm.");
+			Shot("neighbour-added");
+		}
+
+		[Fact]
+		public void TeamUpAndLeave()
+		{
+			LogIn(fresh: true);
+			Area(4);
+			Until(() => FarmScene.SceneId == 30 && Actor.y != null);
+			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
+			{
+				binh.Send108(9, 1, new GameServer.JavaWriter().Int(App.Dialogs.GameState.SelectedId));
+				Actor other = Wait(() => On(() => FarmScene.FindFarmEntityById(12)));
+				Choose(other);
+				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(518));
+				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(520));
+				Until(() => App.Dialogs.GameState.CurrentPlayer.IsVisible && binh.Got(9, 19).Any(r => r.Int() == 11));
+				Shot("team");
+				On(() => { Actor.y.X = 700; Actor.y.a(); });
+				Until(() => FarmScene.HoveredEntity == null);
+				Key(-5);
+				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(310).Substring(0, App.Game.Farm.Messages.GameMessageHub.GetText(310).Length - 2));
+				Slot("Khác");
+				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(521));
+				Until(() => !App.Dialogs.GameState.CurrentPlayer.IsVisible && binh.Got(9, 20).Any(r => r.Int() == 11));
 			}
 		}
 	}

@@ -342,15 +342,19 @@ namespace GameServer
 				Chat(r.Utf(), r.Utf());
 				break;
 			case 12:
-				HomeAction(r.Int(), r.Byte());
+			{
+				int id = r.Int(), flag = r.Byte();
+				if (!BarnAction(id, flag)) HomeAction(id, flag);
 				break;
+			}
 			case 23: case 24: case 25: case 26: case 27: case 31:
 				Market(sub, r);
 				break;
 			case 19:
 			{
 				// Team up with a player in the same scene: both get 9/19 `i32 partnerId`; 9/20 leaves the team (9/20 `i32 id` to both).
-				Session other = scene == null ? null : SceneMembers(scene).FirstOrDefault(o => o.Player.Id == r.Int());
+				int partner = r.Int();
+				Session other = scene == null ? null : SceneMembers(scene).FirstOrDefault(o => o.Player.Id == partner);
 				if (other == null || other == this) return;
 				team = other.Player.Id;
 				other.team = me.Id;
