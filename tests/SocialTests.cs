@@ -273,7 +273,7 @@ namespace Tests
 		private static App.Buddy.Screens.ShopScreen UseBoard(int id)
 		{
 			Until(() => All(FarmScene.Entities).OfType<ShopItem>().Any(e => e.ShopId == id));
-			Choose(On(() => All(FarmScene.Entities).OfType<ShopItem>().First(e => e.ShopId == id)));
+			Choose(OnGame(() => All(FarmScene.Entities).OfType<ShopItem>().First(e => e.ShopId == id)));
 			Slot(App.Game.Farm.Messages.GameMessageHub.GetText(304));
 			return (App.Buddy.Screens.ShopScreen)Wait(() => vn.me.core.BaseCanvas.l as App.Buddy.Screens.ShopScreen);
 		}
@@ -315,7 +315,7 @@ namespace Tests
 			Key(-5);
 			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(32));
 			Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Me.Screens.SelectionPanel);
-			On(() =>
+			OnGame(() =>
 			{
 				var panel = (App.Me.Screens.SelectionPanel)App.Me.Screens.GameScreen.ActivePopup;
 				panel.Input.SetText("1");
@@ -328,7 +328,7 @@ namespace Tests
 		// The mailbox screen open on row n of its first menu (0 news, 1 inbox, 2 more: gifts, friend requests, notices).
 		private static App.Contacts.Items.MessageScreen Mailbox(int row)
 		{
-			On(() => new App.Contacts.Items.MessageScreen().PushScreen(1, true));
+			OnGame(() => new App.Contacts.Items.MessageScreen().PushScreen(1, true));
 			var mail = (App.Contacts.Items.MessageScreen)Wait(() => vn.me.core.BaseCanvas.l as App.Contacts.Items.MessageScreen);
 			for (int i = 0; i < row; i++)
 			{
@@ -397,7 +397,7 @@ namespace Tests
 					Shot("friend-request");
 					Key(answer.StartsWith("Đã") ? -7 : -6);
 					Until(() => Popup() == answer);
-					On(() => App.Me.Screens.GameScreen.ActivePopup.Dismiss());
+					OnGame(() => App.Me.Screens.GameScreen.ActivePopup.Dismiss());
 				}
 				// Back to the mailbox's menu (the emptied list cannot be left: MessageScreen.Hide focuses its first row).
 				Key(-7);
@@ -428,9 +428,9 @@ namespace Tests
 			Until(() => App.Me.Screens.GameScreen.ActivePopup == null);
 
 			Hub();
-			On(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(12, "", App.Dialogs.MenuHandler.Instance) }));
+			OnGame(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(12, "", App.Dialogs.MenuHandler.Instance) }));
 			var buddies = (App.Buddy.Screens.BuddyScreen)Wait(() => App.Me.Screens.GameScreen.ActivePopup == null ? vn.me.core.BaseCanvas.l as App.Buddy.Screens.BuddyScreen : null);
-			Until(() => On(() => buddies.GetActiveContainer().GetFocusedWidget(true)?.SelectCommand?.Code == 23));
+			Until(() => OnGame(() => buddies.GetActiveContainer().GetFocusedWidget(true)?.SelectCommand?.Code == 23));
 			Key(-5);
 			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(249));
 			Key(-7);
@@ -449,13 +449,13 @@ namespace Tests
 			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
 			{
 				binh.Send108(9, 1, new GameServer.JavaWriter().Int(App.Dialogs.GameState.SelectedId));
-				Actor other = Wait(() => On(() => FarmScene.FindFarmEntityById(12)));
+				Actor other = Wait(() => OnGame(() => FarmScene.FindFarmEntityById(12)));
 				Choose(other);
 				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(518));
 				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(520));
 				Until(() => App.Dialogs.GameState.CurrentPlayer.IsVisible && binh.Got(9, 19).Any(r => r.Int() == 11));
 				Shot("team");
-				On(() => { Actor.y.X = 700; Actor.y.a(); });
+				OnGame(() => { Actor.y.X = 700; Actor.y.a(); });
 				Until(() => FarmScene.HoveredEntity == null);
 				Key(-5);
 				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(310).Substring(0, App.Game.Farm.Messages.GameMessageHub.GetText(310).Length - 2));

@@ -769,7 +769,7 @@ namespace App.Contacts.Items {
                     }
                     category = this.CurrentCategory();
                     if (category > 0) {
-                        GameMessageHub.SendByteAndInt((byte)this.selectedRow, MessageScreen.PageCounts[category] * 10);
+                        GameMessageHub.SendByteAndInt((byte)category, MessageScreen.PageCounts[category] * 10);
                         App.Me.Screens.AlertBox.ShowNotice();
                     }
                     return;
