@@ -79,17 +79,6 @@ namespace Tests
 			return Wait(() => Current.Title != "AREA_SELECT_SCREEN" && App.Callbacks.MapScreen.portals[0] != null ? App.Callbacks.MapScreen.portals[0] : null);
 		}
 
-		// Presses a key until the game shows what is awaited (a key pressed while a screen slides in is lost).
-		private static void Press(int key, System.Func<bool> shown)
-		{
-			for (int i = 0; i < 8 && !shown(); i++)
-			{
-				Key(key);
-				System.Threading.Thread.Sleep(800);
-			}
-			Assert.True(shown());
-		}
-
 		private static void Price(string amount)
 		{
 			Press(-5, () => GameScreen.ActivePopup is SelectionPanel);

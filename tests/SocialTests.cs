@@ -422,10 +422,8 @@ namespace Tests
 			Key(-5);
 			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(258));
 			Shot("neighbour-removed");
-			Key(-7);
-			Until(() => Popup() == App.Game.Farm.Messages.GameMessageHub.GetText(257));
-			Key(-5);
-			Until(() => App.Me.Screens.GameScreen.ActivePopup == null);
+			Press(-7, () => Popup() == App.Game.Farm.Messages.GameMessageHub.GetText(257));
+			Press(-5, () => App.Me.Screens.GameScreen.ActivePopup == null);
 
 			Hub();
 			OnGame(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(12, "", App.Dialogs.MenuHandler.Instance) }));
@@ -433,10 +431,8 @@ namespace Tests
 			Until(() => OnGame(() => buddies.GetActiveContainer().GetFocusedWidget(true)?.SelectCommand?.Code == 23));
 			Key(-5);
 			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(249));
-			Key(-7);
-			Until(() => Popup() == App.Game.Farm.Messages.GameMessageHub.GetText(257));
-			Key(-5);
-			Until(() => Popup() == "Đã thêm 1 hàng xóm.");
+			Press(-7, () => Popup() == App.Game.Farm.Messages.GameMessageHub.GetText(257));
+			Press(-5, () => Popup() == "Đã thêm 1 hàng xóm.");
 			Shot("neighbour-added");
 		}
 

@@ -162,6 +162,17 @@ namespace Tests
 			System.Threading.Thread.Sleep(200);
 		}
 
+		// Presses a key until the game shows what is awaited (a key pressed while a screen slides in is lost).
+		public static void Press(int key, Func<bool> shown)
+		{
+			for (int i = 0; i < 8 && !shown(); i++)
+			{
+				Key(key);
+				System.Threading.Thread.Sleep(800);
+			}
+			Xunit.Assert.True(shown());
+		}
+
 		// A tap on the device's screen.
 		public static void Tap(int x, int y)
 		{
@@ -321,11 +332,7 @@ namespace Tests
 		{
 			FieldInfo items = typeof(ListMenu).GetField("items", BindingFlags.NonPublic | BindingFlags.Instance);
 			FieldInfo selected = typeof(ListMenu).GetField("selectedIndex", BindingFlags.NonPublic | BindingFlags.Instance);
-			if (Current.OptionsMenu == null)
-			{
-				Key(-6);
-			}
-			TestEmulator.Until(() => Current.OptionsMenu != null && items.GetValue(Current.OptionsMenu) != null);
+			Press(-6, () => Current.OptionsMenu != null && items.GetValue(Current.OptionsMenu) != null);
 			while (((vn.me.Ui.MenuCommand)((java.util.Vector)items.GetValue(Current.OptionsMenu)).elementAt((int)selected.GetValue(Current.OptionsMenu))).Label != label)
 			{
 				Key(-2);
