@@ -152,6 +152,36 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ArcheryShootsAtAnotherPlayerAndShowsTheShotsResult()
+		{
+			LogIn("nongdan_an", fresh: true);
+			Area(4);
+			TestEmulator.Until(() => App.Dispatch.FarmScene.SceneId == 30 && App.Game.Sprites.Actor.y != null);
+			int room = GameState.SelectedId;
+			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
+			{
+				binh.Send108(9, 1, new GameServer.JavaWriter().Int(room));
+				App.Game.Sprites.Actor other = Wait(() => TestEmulator.On(() => App.Dispatch.FarmScene.FindFarmEntityById(12)));
+				// The player stands 70 px left of Bình, where the bow aims first.
+				TestEmulator.On(() => { var me = App.Game.Sprites.Actor.y; me.X = other.X - 70; me.Y = other.Y; me.kz = 1; me.a(); });
+				TestEmulator.Until(() => App.Dispatch.FarmScene.HoveredEntity == null);
+				Key(-5);
+				string others = App.Game.Farm.Messages.GameMessageHub.GetText(310);
+				Slot(others.Substring(0, others.Length - 2));
+				Slot("Bắn cung");
+				TestEmulator.Until(() => App.Dispatch.FarmScene.PendingEntity == other);
+				Key(-5);
+				TestEmulator.Until(() => binh.Got(9, 33).Count > 0);
+				GameServer.JavaReader shot = binh.Got(9, 33)[0];
+				shot.Int();
+				shot.Int();
+				string text = shot.Utf();
+				GameSession.Shot("archery");
+				TestEmulator.Until(() => (Message() ?? "").Contains(text) || text == Private<string>(App.Game.Sprites.Actor.y.D, "message"));
+			}
+		}
+
+		[Fact]
 		public void TopUpByPremiumSmsSendsTheSmsAndIsRefusedUnpaid()
 		{
 			LogIn("nongdan_an", fresh: true);

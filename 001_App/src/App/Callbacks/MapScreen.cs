@@ -618,6 +618,7 @@ namespace App.Callbacks {
         public sealed override void Show() {
             base.Show();
             FarmScene.UpdateLayoutOffsets();
+            Hide();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -315,6 +315,14 @@ namespace App.Game.Sprites {
 			if (actionTicks > 0 && --actionTicks == 0) {
 				action = 0;
 			}
+			// The mini-game under way: the bow's aim and shot (archery), the rod and its catch (fishing).
+			if (D != null) {
+				D.Update();
+				D.Tick();
+			}
+			if (C != null) {
+				C.Update();
+			}
 			Follow();
 		}
 
@@ -359,6 +367,12 @@ namespace App.Game.Sprites {
 			}
 			if (actionTicks > 0 && g != null && g.Length > 0 && g[0] != null && g[0].Length > 0) {
 				gr.drawImage(g[0][(BaseCanvas.wb >> 1) % g[0].Length], L, top - 2, 33);
+			}
+			if (D != null) {
+				D.Draw();
+			}
+			if (C != null) {
+				C.Draw();
 			}
 		}
 
