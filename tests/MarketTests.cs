@@ -71,13 +71,22 @@ namespace Tests
 			Key(-5);
 		}
 
-		// Village list > market; the player stands by the first stall, whose command the game runs.
+		// Village list > market; the player walks to the first stall.
 		private static App.Callbacks.MenuItem EnterMarket()
 		{
 			Area(3);
 			Wait(() => GameScreen.ActivePopup as ItemListDialog);
 			Tap(100, 157);
-			return Wait(() => Current.Title != "AREA_SELECT_SCREEN" && App.Callbacks.MapScreen.portals[0] != null ? App.Callbacks.MapScreen.portals[0] : null);
+			App.Callbacks.MenuItem stall = Wait(() => Current.Title != "AREA_SELECT_SCREEN" && App.Callbacks.MapScreen.portals[0] != null ? App.Callbacks.MapScreen.portals[0] : null);
+			WalkOnto(stall);
+			return stall;
+		}
+
+		// The local player walks onto the thing; the scene marks it under him (fire runs its command).
+		private static void WalkOnto(App.Game.Sprites.IsoTile thing)
+		{
+			TestEmulator.On(() => { var me = App.Game.Sprites.Actor.y; me.X = thing.X; me.Y = thing.Y; me.a(); });
+			TestEmulator.Until(() => App.Dispatch.FarmScene.HoveredEntity == thing);
 		}
 
 		// Presses a key until the game shows what is awaited (a key pressed while a screen slides in is lost).
@@ -178,6 +187,40 @@ namespace Tests
 				string text = shot.Utf();
 				GameSession.Shot("archery");
 				TestEmulator.Until(() => (Message() ?? "").Contains(text) || text == Private<string>(App.Game.Sprites.Actor.y.D, "message"));
+			}
+		}
+
+		[Fact]
+		public void FishingFromThePondsSignCastsUntilACatchAndListsIt()
+		{
+			LogIn("nongdan_an", fresh: true);
+			Area(4);
+
+			TestEmulator.Until(() => App.Dispatch.FarmScene.SceneId == 30 && App.Game.Sprites.Actor.y != null);
+			App.Callbacks.SpeechBubble2 sign = Wait(() => TestEmulator.On(() => Enumerable.Range(0, App.Dispatch.FarmScene.Entities.size()).Select(App.Dispatch.FarmScene.Entities.elementAt).OfType<App.Callbacks.SpeechBubble2>().FirstOrDefault()));
+			WalkOnto(sign);
+			GameSession.Shot("pond-sign");
+			Key(-5);
+			TestEmulator.Until(() => App.Dispatch.FarmScene.SceneId == 32 && GameState.SelectedId / 10000 == -4 && GameScreen.ActivePopup == null);
+			GameSession.Shot("fishing-place");
+			Key(-5);
+			string others = App.Game.Farm.Messages.GameMessageHub.GetText(310);
+			Slot(others.Substring(0, others.Length - 2));
+			Slot("Câu cá");
+			for (int i = 0; i < 6 && App.Battle.GameScene.pendingMessages.isEmpty(); i++)
+			{
+				TestEmulator.Until(() => Current.MiddleCommand != null && Current.MiddleCommand.Label == "Thả câu", 20000);
+				Key(-5);
+				TestEmulator.Until(() => Current.MiddleCommand == null);
+				GameSession.Shot("fishing" + i);
+				TestEmulator.Until(() => Current.MiddleCommand != null, 20000);
+			}
+			Key(-6);
+			ItemListDialog list = Wait(() => GameScreen.ActivePopup as ItemListDialog);
+			GameSession.Shot("fish-list");
+			lock (Server.World.Lock)
+			{
+				Assert.Contains(Server.World.Find("nongdan_an").Barn, b => b.Key >= 31 && b.Key <= 33);
 			}
 		}
 

@@ -1158,6 +1158,12 @@ namespace App.Client
 							FarmScene.LoadScene((byte)30);
 						}
 						((MapScreen)(object)vn.me.core.BaseCanvas.l).InitSpawnTable();
+						// The pond's fishing sign: its command (ResetSettingsHandler) takes the player to the fishing place (-4).
+						App.Callbacks.SpeechBubble2 sign = new App.Callbacks.SpeechBubble2(736, 300, -50, -36, 103, 51, ImageLoader.a("/bg.dat", 46));
+						sign.SetText("Câu cá");
+						sign.Passable = 1;
+						sign.Command = new MenuCommand("Câu cá", new App.Callbacks.ResetSettingsHandler());
+						FarmScene.Entities.addElement(sign);
 						break;
 					}
 				}

@@ -315,13 +315,10 @@ namespace App.Game.Sprites {
 			if (actionTicks > 0 && --actionTicks == 0) {
 				action = 0;
 			}
-			// The mini-game under way: the bow's aim and shot (archery), the rod and its catch (fishing).
+			// The bow's aim and shot under way (archery; the fishing rod is driven by the boat, BoardCursor).
 			if (D != null) {
 				D.Update();
 				D.Tick();
-			}
-			if (C != null) {
-				C.Update();
 			}
 			Follow();
 		}
@@ -370,9 +367,6 @@ namespace App.Game.Sprites {
 			}
 			if (D != null) {
 				D.Draw();
-			}
-			if (C != null) {
-				C.Draw();
 			}
 		}
 

@@ -82,9 +82,6 @@ namespace App.Game.Sprites {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void OnTap() {
-			if (Command != null) {
-				Command.Dispatch(new object[] { Command, this });
-			}
 		}
 	}
 }

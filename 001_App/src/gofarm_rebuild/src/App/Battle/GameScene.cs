@@ -104,6 +104,7 @@ namespace App.Battle
 
 		public static void ClassInit()
 		{
+			LoadImages();
 		}
 
 		static GameScene()
