@@ -206,6 +206,7 @@ namespace Tests
 			Key(-5);
 			string others = App.Game.Farm.Messages.GameMessageHub.GetText(310);
 			Slot(others.Substring(0, others.Length - 2));
+			Slot("Khác");
 			Slot("Câu cá");
 			for (int i = 0; i < 6 && App.Battle.GameScene.pendingMessages.isEmpty(); i++)
 			{
