@@ -25,7 +25,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TopUpListsTheWaysAndRefusesAnUnpaidCode()
+		public void TopUpListsTheWaysAndRefusesAnUnpaidCodeAndCard()
 		{
 			LogIn("nongdan_an", fresh: true);
 			Area(6);
@@ -37,6 +37,20 @@ namespace Tests
 			TypeKeys("1379");
 			Key(-5);
 			TestEmulator.Until(() => Message() != null && Message().Contains("chưa được thanh toán"));
+			Key(-5);
+			// The scratch card: serial and PIN (text fields), sent with the fire key.
+			TestEmulator.Until(() => GameScreen.ActivePopup == null);
+			Key(-2);
+			Key(-5);
+			Wait(() => GameScreen.ActivePopup as SelectionPanel);
+			TypeKeys("1379013790");
+			Key(-2);
+			TypeKeys("913037");
+			GameSession.Shot("card");
+			Key(-5);
+			TestEmulator.Until(() => Message() != null && Message().Contains("chưa được thanh toán"));
+			GameSession.Shot("card-refused");
+			Key(-5);
 		}
 
 		[Fact]
