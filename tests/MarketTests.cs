@@ -240,6 +240,60 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ArenaFightIsStakedStartedPlayedWithAnItemAndAttacksToTheResultThenTheRivalIsKicked()
+		{
+			LogIn("nongdan_an", fresh: true);
+			lock (Server.World.Lock)
+			{
+				Server.World.NewItem(Server.World.Find("nongdan_an"), GameServer.Goods.Get(401));
+			}
+			Area(3);
+			Wait(() => GameScreen.ActivePopup as ItemListDialog);
+			Tap(200, 183);
+			Wait(() => Current.Title == "SHOP_SCREEN" ? Current : null);
+			Key(-5);
+			TestEmulator.Until(() => GameState.SelectedId / 10000 == -9 && App.Battle.BattleController.EffectsEnabled && App.Battle.BattleController.IsLocalTurn);
+			int room = GameState.SelectedId;
+			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
+			{
+				binh.Send108(9, 1, new GameServer.JavaWriter().Int(room));
+				TestEmulator.Until(() => TestEmulator.On(() => App.Dispatch.FarmScene.FindFarmEntityById(12)) != null);
+				Pick("Đặt cược");
+				Wait(() => GameScreen.ActivePopup as SelectionPanel);
+				TypeKeys("1000");
+				Key(-5);
+				TestEmulator.Until(() => App.Battle.BattleController.PendingCount == 1000);
+				binh.Send108(19, 1, new GameServer.JavaWriter().Int(room).Byte(1));
+				TestEmulator.Until(() => TestEmulator.On(() => App.Dispatch.FarmScene.FindFarmEntityById(12)).E);
+				GameSession.Shot("arena-ready");
+				Press(-5, () => App.Battle.BattleController.IsSelectingUnit && App.Battle.BattleController.IsPlayerTurn);
+				// The bag: the health potion used on the player's turn.
+				Press(-5, () => App.Game.Sprites.GameMenu.IsMenuOpen);
+				Slot("Túi đồ");
+				TestEmulator.Until(() => Private<object>(Current, "itemPanel") != null);
+				GameSession.Shot("arena-bag");
+				Key(-5);
+				TestEmulator.Until(() => binh.Got(19, 12).Count > 0);
+				for (int i = 0; i < 20 && binh.Got(19, 5).Count == 0; i++)
+				{
+					int turns = binh.Got(19, 3).Count;
+					binh.Send108(19, 4, new GameServer.JavaWriter());
+					TestEmulator.Until(() => App.Battle.BattleController.IsPlayerTurn && binh.Got(19, 3).Count > turns);
+					Press(-5, () => App.Game.Sprites.GameMenu.IsMenuOpen);
+					Slot("Đánh");
+					Slot("Chiêu cơ bản");
+					TestEmulator.Until(() => !App.Battle.BattleController.IsPlayerTurn || binh.Got(19, 5).Count > 0);
+				}
+				GameServer.JavaReader result = binh.Got(19, 5)[0];
+				Assert.Equal(11, result.Int());
+				GameSession.Shot("arena-result");
+				TestEmulator.Until(() => !App.Battle.BattleController.IsSelectingUnit);
+				Pick("Đuổi");
+				TestEmulator.Until(() => binh.Got(19, 9).Count > 0);
+			}
+		}
+
+		[Fact]
 		public void TopUpByPremiumSmsSendsTheSmsAndIsRefusedUnpaid()
 		{
 			LogIn("nongdan_an", fresh: true);

@@ -154,7 +154,18 @@ namespace GameServer
 			}
 		}
 
-		// After an action: the fight ends when the other side has no hp left (19/5 `i32 winner, utf text`, the stake changes hands), else it is his turn (19/3).
+		// 19/8 the arena room's state to its members: `i32 room, i32 host (the first in), i32 stake`, then per member
+		// `i32 id, i8 ready, i32 hp, i32 money, i32 mp, i32 level`.
+		private void RoomState(Scene s)
+		{
+			Fight f = FightOf(s.Id);
+			JavaWriter w = new JavaWriter().Int(s.Id).Int(s.Members.Count > 0 ? s.Members[0] : 0).Int(f.Stake);
+			foreach (Player p in s.Members.Select(world.Find))
+				w.Int(p.Id).Byte(f.Ready.Contains(p.Id) ? 1 : 0).Int(MaxHp).Int((int)Math.Min(p.Money, int.MaxValue)).Int(MaxMp).Int(p.Level);
+			ToRoom(s, 8, w);
+		}
+
+				// After an action: the fight ends when the other side has no hp left (19/5 `i32 winner, utf text`, the stake changes hands), else it is his turn (19/3).
 		private void NextTurn(Scene at, Fight fight, int other)
 		{
 			Player me = Player, rival = world.Find(other);

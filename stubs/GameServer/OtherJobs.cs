@@ -204,6 +204,7 @@ namespace GameServer
 			scene = null;
 			old.Members.Remove(Player.Id);
 			foreach (Session s in SceneMembers(old)) s.Send108(9, 4, new JavaWriter().Int(old.Id).Int(Player.Id));
+			if (old.Id / 10000 == -9) RoomState(old);
 			if (world.Fights.TryGetValue(old.Id, out Fight fight))
 			{
 				// Leaving the arena mid-fight loses it: the one left wins the stake.
@@ -272,6 +273,7 @@ namespace GameServer
 				JavaWriter w = new JavaWriter().Int(s.Id).Int(s.OwnerId);
 				foreach (int id in s.Members) Actor(w, world.Find(id));
 				Send108(9, 2, w);
+				if (s.Id / 10000 == -9) RoomState(s);
 				break;
 			}
 			case 3:
