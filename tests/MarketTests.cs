@@ -274,6 +274,7 @@ namespace Tests
 				GameSession.Shot("arena-bag");
 				Key(-5);
 				TestEmulator.Until(() => binh.Got(19, 12).Count > 0);
+				Key(-7);
 				for (int i = 0; i < 20 && binh.Got(19, 5).Count == 0; i++)
 				{
 					int turns = binh.Got(19, 3).Count;
