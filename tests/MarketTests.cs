@@ -287,8 +287,8 @@ namespace Tests
 				}
 				GameServer.JavaReader result = binh.Got(19, 5)[0];
 				Assert.Equal(11, result.Int());
-				GameSession.Shot("arena-result");
 				TestEmulator.Until(() => !App.Battle.BattleController.IsSelectingUnit);
+				GameSession.Shot("arena-result");
 				Pick("Đuổi");
 				TestEmulator.Until(() => binh.Got(19, 9).Count > 0);
 			}
@@ -319,6 +319,37 @@ namespace Tests
 			TestEmulator.Until(() => Message() != null && Message().Contains("tham gia sự kiện"));
 			Key(-5);
 			TestEmulator.Until(() => Message() != null && Message().Contains("Bạn đã đồng ý (trang 7)"));
+			Key(-5);
+		}
+
+		[Fact]
+		public void ServerQuestionFormVoteEventsAndTickerAreShownAndAnswered()
+		{
+			LogIn("nongdan_an", fresh: true);
+			Server.Show("nongdan_an", "question");
+			Wait(() => GameScreen.ActivePopup);
+			TypeKeys("3");
+			GameSession.Shot("question");
+			Key(-5);
+			TestEmulator.Until(() => Message() != null && Message().Contains("Chưa đúng"));
+			Key(-5);
+			TestEmulator.Until(() => GameScreen.ActivePopup == null);
+			Server.Show("nongdan_an", "form");
+			Wait(() => GameScreen.ActivePopup);
+			TypeKeys("3");
+			Key(-2);
+			TypeKeys("0913");
+			GameSession.Shot("form");
+			Key(-5);
+			TestEmulator.Until(() => Message() != null && Message().Contains("Đã nhận thông tin"));
+			Key(-5);
+			TestEmulator.Until(() => GameScreen.ActivePopup == null);
+			Server.Show("nongdan_an", "vote");
+			Wait(() => GameScreen.ActivePopup as ItemListDialog);
+			Key(-2);
+			GameSession.Shot("vote");
+			Key(-5);
+			TestEmulator.Until(() => Message() != null && Message().Contains("Cảm ơn bạn đã bình chọn (lựa chọn 2)"));
 			Key(-5);
 		}
 

@@ -581,10 +581,10 @@ namespace GameServer
 			case "scroll": Send(new Message(45, new JavaWriter().Byte(5).Utf("Sự kiện thu hoạch đang diễn ra.").ToArray())); break;
 			case "page": Guide(1); break;
 			case "accept": Send(new Message(122, new JavaWriter().Byte(1).Byte(1).Int(7).Byte(1).Utf("Bạn có đồng ý tham gia sự kiện thu hoạch?").ToArray())); break;
-			case "question": Send(new Message(122, new JavaWriter().Byte(1).Byte(9).Int(3).Byte(1).Byte(0).Utf("Câu đố").Utf("2 + 2 = ?").Int(3).Utf("3").Utf("4").Utf("5").ToArray())); break;
+			case "question": Send(new Message(122, new JavaWriter().Byte(1).Byte(9).Int(3).Byte(1).Byte(1).Utf("Câu đố").Utf("2 + 2 = ?").Int(3).Utf("3").Utf("4").Utf("5").ToArray())); break;
 			case "form": Send(new Message(122, new JavaWriter().Byte(2).Byte(4).Int(4).Byte(1).Utf("Thông tin liên hệ").Byte(2).Utf("Họ tên").Byte(0).Utf("Số điện thoại").Byte(1).ToArray())); break;
 			case "vote":
-				Send(new Message(122, new JavaWriter().Byte(1).Byte(5).Int(5).Byte(0).Byte(1).Utf("Bình chọn cây trồng yêu thích").Int(2)
+				Send(new Message(122, new JavaWriter().Byte(1).Byte(15).Int(5).Byte(0).Byte(1).Utf("Bình chọn cây trồng yêu thích").Int(2)
 					.Int(1).Utf("Cà rốt").Utf("Dễ trồng").Utf("").Utf("").Byte(1).Utf("")
 					.Int(2).Utf("Dâu tây").Utf("Giá cao").Utf("").Utf("").Byte(1).Utf("").ToArray()));
 				break;
