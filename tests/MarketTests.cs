@@ -323,7 +323,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ServerQuestionFormVoteEventsAndTickerAreShownAndAnswered()
+		public void ServerQuestionFormAndVoteAreAnsweredTickerShownEventsKept()
 		{
 			LogIn("nongdan_an", fresh: true);
 			Server.Show("nongdan_an", "question");
@@ -351,6 +351,26 @@ namespace Tests
 			Key(-5);
 			TestEmulator.Until(() => Message() != null && Message().Contains("Cảm ơn bạn đã bình chọn (lựa chọn 2)"));
 			Key(-5);
+			Server.Show("nongdan_an", "ticker");
+			TestEmulator.Until(() => GameScreen.StatusLabel != null && GameScreen.StatusLabel.Text.Contains("Chúc mừng Nông dân An"));
+			GameSession.Shot("ticker");
+			TestEmulator.On(() => App.Client.GameClient.DeleteRecord("event_list"));
+			Server.Show("nongdan_an", "events");
+			TestEmulator.Until(() => TestEmulator.On(() => App.Client.GameClient.ReadRecord("event_list")) != null);
+			TestEmulator.On(() => App.Client.GameClient.DeleteRecord("event_list"));
+		}
+
+		[Fact]
+		public void BarnMenuHidesThePlayerFromPublicChatAndShowsHimAgain()
+		{
+			LogIn("nongdan_an", fresh: true);
+			Area(2);
+			TestEmulator.Until(() => App.Dispatch.FarmScene.SceneId == 34);
+			Pick("Đóng cửa chuồng");
+			TestEmulator.Until(() => { lock (Server.World.Lock) return !Server.World.Find("nongdan_an").ChatOn; });
+			GameSession.Shot("barn-hidden");
+			Pick("Mở cửa chuồng");
+			TestEmulator.Until(() => { lock (Server.World.Lock) return Server.World.Find("nongdan_an").ChatOn; });
 		}
 
 		[Fact]

@@ -325,7 +325,8 @@ namespace GameServer
 				break;
 			}
 			case 8:
-				me.ChatOn = r.Byte() != 0;
+				// 108/9/8 `i8 hidden` (MenuHandler 42 sends 1 and marks the player hidden, 41 sends 0): a hidden player gets no public chat.
+				me.ChatOn = r.Byte() == 0;
 				break;
 			case 17:
 			{
