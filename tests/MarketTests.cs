@@ -25,7 +25,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TopUpListsTheWaysAndRefusesAnUnpaidCode()
+		public void TopUpListsTheWaysAndRefusesAnUnpaidCodeAndCard()
 		{
 			LogIn("nongdan_an", fresh: true);
 			Area(6);
@@ -37,6 +37,20 @@ namespace Tests
 			TypeKeys("1379");
 			Key(-5);
 			TestEmulator.Until(() => Message() != null && Message().Contains("chưa được thanh toán"));
+			Key(-5);
+			// The scratch card: serial and PIN (text fields), sent with the fire key.
+			TestEmulator.Until(() => GameScreen.ActivePopup == null);
+			Key(-2);
+			Key(-5);
+			Wait(() => GameScreen.ActivePopup as SelectionPanel);
+			TypeKeys("1379013790");
+			Key(-2);
+			TypeKeys("913037");
+			GameSession.Shot("card");
+			Key(-5);
+			TestEmulator.Until(() => Message() != null && Message().Contains("chưa được thanh toán"));
+			GameSession.Shot("card-refused");
+			Key(-5);
 		}
 
 		[Fact]
@@ -70,13 +84,22 @@ namespace Tests
 			Key(-5);
 		}
 
-		// Village list > market; the player stands by the first stall, whose command the game runs.
+		// Village list > market; the player walks to the first stall.
 		private static App.Callbacks.MenuItem EnterMarket()
 		{
 			Area(3);
 			Wait(() => GameScreen.ActivePopup as ItemListDialog);
 			Tap(100, 157);
-			return Wait(() => Current.Title != "AREA_SELECT_SCREEN" && App.Callbacks.MapScreen.portals[0] != null ? App.Callbacks.MapScreen.portals[0] : null);
+			App.Callbacks.MenuItem stall = Wait(() => Current.Title != "AREA_SELECT_SCREEN" && App.Callbacks.MapScreen.portals[0] != null ? App.Callbacks.MapScreen.portals[0] : null);
+			WalkOnto(stall);
+			return stall;
+		}
+
+		// The local player walks onto the thing; the scene marks it under him (fire runs its command).
+		private static void WalkOnto(App.Game.Sprites.IsoTile thing)
+		{
+			TestEmulator.On(() => { var me = App.Game.Sprites.Actor.y; me.X = thing.X; me.Y = thing.Y; me.a(); });
+			TestEmulator.Until(() => App.Dispatch.FarmScene.HoveredEntity == thing);
 		}
 
 		private static void Price(string amount)
@@ -140,6 +163,126 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ArcheryShootsAtAnotherPlayerAndShowsTheShotsResult()
+		{
+			LogIn("nongdan_an", fresh: true);
+			Area(4);
+			TestEmulator.Until(() => App.Dispatch.FarmScene.SceneId == 30 && App.Game.Sprites.Actor.y != null);
+			int room = GameState.SelectedId;
+			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
+			{
+				binh.Send108(9, 1, new GameServer.JavaWriter().Int(room));
+				App.Game.Sprites.Actor other = Wait(() => TestEmulator.On(() => App.Dispatch.FarmScene.FindFarmEntityById(12)));
+				// The player stands 70 px left of Bình, where the bow aims first.
+				TestEmulator.On(() => { var me = App.Game.Sprites.Actor.y; me.X = other.X - 70; me.Y = other.Y; me.kz = 1; me.a(); });
+				TestEmulator.Until(() => App.Dispatch.FarmScene.HoveredEntity == null);
+				Key(-5);
+				string others = App.Game.Farm.Messages.GameMessageHub.GetText(310);
+				Slot(others.Substring(0, others.Length - 2));
+				Slot("Bắn cung");
+				TestEmulator.Until(() => App.Dispatch.FarmScene.PendingEntity == other);
+				Key(-5);
+				TestEmulator.Until(() => binh.Got(9, 33).Count > 0);
+				GameServer.JavaReader shot = binh.Got(9, 33)[0];
+				shot.Int();
+				shot.Int();
+				string text = shot.Utf();
+				GameSession.Shot("archery");
+				TestEmulator.Until(() => (Message() ?? "").Contains(text) || text == Private<string>(App.Game.Sprites.Actor.y.D, "message"));
+			}
+		}
+
+		[Fact]
+		public void FishingFromThePondsSignCastsUntilACatchAndListsIt()
+		{
+			LogIn("nongdan_an", fresh: true);
+			Area(4);
+
+			TestEmulator.Until(() => App.Dispatch.FarmScene.SceneId == 30 && App.Game.Sprites.Actor.y != null);
+			App.Callbacks.SpeechBubble2 sign = Wait(() => TestEmulator.On(() => Enumerable.Range(0, App.Dispatch.FarmScene.Entities.size()).Select(App.Dispatch.FarmScene.Entities.elementAt).OfType<App.Callbacks.SpeechBubble2>().FirstOrDefault()));
+			WalkOnto(sign);
+			GameSession.Shot("pond-sign");
+			Key(-5);
+			TestEmulator.Until(() => App.Dispatch.FarmScene.SceneId == 32 && GameState.SelectedId / 10000 == -4 && GameScreen.ActivePopup == null);
+			GameSession.Shot("fishing-place");
+			Key(-5);
+			string others = App.Game.Farm.Messages.GameMessageHub.GetText(310);
+			Slot(others.Substring(0, others.Length - 2));
+			Slot("Khác");
+			Slot("Câu cá");
+			for (int i = 0; i < 6 && App.Battle.GameScene.pendingMessages.isEmpty(); i++)
+			{
+				TestEmulator.Until(() => Current.MiddleCommand != null && Current.MiddleCommand.Label == "Thả câu", 20000);
+				Key(-5);
+				TestEmulator.Until(() => Current.MiddleCommand == null);
+				GameSession.Shot("fishing" + i);
+				TestEmulator.Until(() => Current.MiddleCommand != null, 20000);
+			}
+			Key(-6);
+			ItemListDialog list = Wait(() => GameScreen.ActivePopup as ItemListDialog);
+			GameSession.Shot("fish-list");
+			lock (Server.World.Lock)
+			{
+				Assert.Contains(Server.World.Find("nongdan_an").Barn, b => b.Key >= 31 && b.Key <= 33);
+			}
+		}
+
+		[Fact]
+		public void ArenaFightIsStakedStartedPlayedWithAnItemAndAttacksToTheResultThenTheRivalIsKicked()
+		{
+			LogIn("nongdan_an", fresh: true);
+			lock (Server.World.Lock)
+			{
+				Server.World.NewItem(Server.World.Find("nongdan_an"), GameServer.Goods.Get(401));
+			}
+			Area(3);
+			Wait(() => GameScreen.ActivePopup as ItemListDialog);
+			Tap(200, 183);
+			Wait(() => Current.Title == "SHOP_SCREEN" ? Current : null);
+			Key(-5);
+			TestEmulator.Until(() => GameState.SelectedId / 10000 == -9 && App.Battle.BattleController.EffectsEnabled && App.Battle.BattleController.IsLocalTurn);
+			int room = GameState.SelectedId;
+			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
+			{
+				binh.Send108(9, 1, new GameServer.JavaWriter().Int(room));
+				TestEmulator.Until(() => TestEmulator.On(() => App.Dispatch.FarmScene.FindFarmEntityById(12)) != null);
+				Pick("Đặt cược");
+				Wait(() => GameScreen.ActivePopup as SelectionPanel);
+				TypeKeys("1000");
+				Key(-5);
+				TestEmulator.Until(() => App.Battle.BattleController.PendingCount == 1000);
+				binh.Send108(19, 1, new GameServer.JavaWriter().Int(room).Byte(1));
+				TestEmulator.Until(() => TestEmulator.On(() => App.Dispatch.FarmScene.FindFarmEntityById(12)).E);
+				GameSession.Shot("arena-ready");
+				Press(-5, () => App.Battle.BattleController.IsSelectingUnit && App.Battle.BattleController.IsPlayerTurn);
+				// The bag: the health potion used on the player's turn.
+				Press(-5, () => App.Game.Sprites.GameMenu.IsMenuOpen);
+				Slot("Túi đồ");
+				TestEmulator.Until(() => Private<object>(Current, "itemPanel") != null);
+				GameSession.Shot("arena-bag");
+				Key(-5);
+				TestEmulator.Until(() => binh.Got(19, 12).Count > 0);
+				Key(-7);
+				for (int i = 0; i < 20 && binh.Got(19, 5).Count == 0; i++)
+				{
+					int turns = binh.Got(19, 3).Count;
+					binh.Send108(19, 4, new GameServer.JavaWriter());
+					TestEmulator.Until(() => App.Battle.BattleController.IsPlayerTurn && binh.Got(19, 3).Count > turns);
+					Press(-5, () => App.Game.Sprites.GameMenu.IsMenuOpen);
+					Slot("Đánh");
+					Slot("Chiêu cơ bản");
+					TestEmulator.Until(() => !App.Battle.BattleController.IsPlayerTurn || binh.Got(19, 5).Count > 0);
+				}
+				GameServer.JavaReader result = binh.Got(19, 5)[0];
+				Assert.Equal(11, result.Int());
+				TestEmulator.Until(() => !App.Battle.BattleController.IsSelectingUnit);
+				GameSession.Shot("arena-result");
+				Pick("Đuổi");
+				TestEmulator.Until(() => binh.Got(19, 9).Count > 0);
+			}
+		}
+
+		[Fact]
 		public void TopUpByPremiumSmsSendsTheSmsAndIsRefusedUnpaid()
 		{
 			LogIn("nongdan_an", fresh: true);
@@ -165,6 +308,57 @@ namespace Tests
 			Key(-5);
 			TestEmulator.Until(() => Message() != null && Message().Contains("Bạn đã đồng ý (trang 7)"));
 			Key(-5);
+		}
+
+		[Fact]
+		public void ServerQuestionFormAndVoteAreAnsweredTickerShownEventsKept()
+		{
+			LogIn("nongdan_an", fresh: true);
+			Server.Show("nongdan_an", "question");
+			Wait(() => GameScreen.ActivePopup);
+			TypeKeys("3");
+			GameSession.Shot("question");
+			Key(-5);
+			TestEmulator.Until(() => Message() != null && Message().Contains("Chưa đúng"));
+			Key(-5);
+			TestEmulator.Until(() => GameScreen.ActivePopup == null);
+			Server.Show("nongdan_an", "form");
+			Wait(() => GameScreen.ActivePopup);
+			TypeKeys("3");
+			Key(-2);
+			TypeKeys("0913");
+			GameSession.Shot("form");
+			Key(-5);
+			TestEmulator.Until(() => Message() != null && Message().Contains("Đã nhận thông tin"));
+			Key(-5);
+			TestEmulator.Until(() => GameScreen.ActivePopup == null);
+			Server.Show("nongdan_an", "vote");
+			Wait(() => GameScreen.ActivePopup as ItemListDialog);
+			Key(-2);
+			GameSession.Shot("vote");
+			Key(-5);
+			TestEmulator.Until(() => Message() != null && Message().Contains("Cảm ơn bạn đã bình chọn (lựa chọn 2)"));
+			Key(-5);
+			Server.Show("nongdan_an", "ticker");
+			TestEmulator.Until(() => GameScreen.StatusLabel != null && GameScreen.StatusLabel.Text.Contains("Chúc mừng Nông dân An"));
+			GameSession.Shot("ticker");
+			TestEmulator.On(() => App.Client.GameClient.DeleteRecord("event_list"));
+			Server.Show("nongdan_an", "events");
+			TestEmulator.Until(() => TestEmulator.On(() => App.Client.GameClient.ReadRecord("event_list")) != null);
+			TestEmulator.On(() => App.Client.GameClient.DeleteRecord("event_list"));
+		}
+
+		[Fact]
+		public void BarnMenuHidesThePlayerFromPublicChatAndShowsHimAgain()
+		{
+			LogIn("nongdan_an", fresh: true);
+			Area(2);
+			TestEmulator.Until(() => App.Dispatch.FarmScene.SceneId == 34);
+			Pick("Đóng cửa chuồng");
+			TestEmulator.Until(() => { lock (Server.World.Lock) return !Server.World.Find("nongdan_an").ChatOn; });
+			GameSession.Shot("barn-hidden");
+			Pick("Mở cửa chuồng");
+			TestEmulator.Until(() => { lock (Server.World.Lock) return Server.World.Find("nongdan_an").ChatOn; });
 		}
 
 		[Fact]

@@ -204,6 +204,7 @@ namespace GameServer
 			scene = null;
 			old.Members.Remove(Player.Id);
 			foreach (Session s in SceneMembers(old)) s.Send108(9, 4, new JavaWriter().Int(old.Id).Int(Player.Id));
+			if (old.Id / 10000 == -9) RoomState(old);
 			if (world.Fights.TryGetValue(old.Id, out Fight fight))
 			{
 				// Leaving the arena mid-fight loses it: the one left wins the stake.
@@ -272,6 +273,7 @@ namespace GameServer
 				JavaWriter w = new JavaWriter().Int(s.Id).Int(s.OwnerId);
 				foreach (int id in s.Members) Actor(w, world.Find(id));
 				Send108(9, 2, w);
+				if (s.Id / 10000 == -9) RoomState(s);
 				break;
 			}
 			case 3:
@@ -323,7 +325,8 @@ namespace GameServer
 				break;
 			}
 			case 8:
-				me.ChatOn = r.Byte() != 0;
+				// 108/9/8 `i8 hidden` (MenuHandler 42 sends 1 and marks the player hidden, 41 sends 0): a hidden player gets no public chat.
+				me.ChatOn = r.Byte() == 0;
 				break;
 			case 17:
 			{
@@ -583,10 +586,10 @@ namespace GameServer
 			case "scroll": Send(new Message(45, new JavaWriter().Byte(5).Utf("Sự kiện thu hoạch đang diễn ra.").ToArray())); break;
 			case "page": Guide(1); break;
 			case "accept": Send(new Message(122, new JavaWriter().Byte(1).Byte(1).Int(7).Byte(1).Utf("Bạn có đồng ý tham gia sự kiện thu hoạch?").ToArray())); break;
-			case "question": Send(new Message(122, new JavaWriter().Byte(1).Byte(9).Int(3).Byte(1).Byte(0).Utf("Câu đố").Utf("2 + 2 = ?").Int(3).Utf("3").Utf("4").Utf("5").ToArray())); break;
+			case "question": Send(new Message(122, new JavaWriter().Byte(1).Byte(9).Int(3).Byte(1).Byte(1).Utf("Câu đố").Utf("2 + 2 = ?").Int(3).Utf("3").Utf("4").Utf("5").ToArray())); break;
 			case "form": Send(new Message(122, new JavaWriter().Byte(2).Byte(4).Int(4).Byte(1).Utf("Thông tin liên hệ").Byte(2).Utf("Họ tên").Byte(0).Utf("Số điện thoại").Byte(1).ToArray())); break;
 			case "vote":
-				Send(new Message(122, new JavaWriter().Byte(1).Byte(5).Int(5).Byte(0).Byte(1).Utf("Bình chọn cây trồng yêu thích").Int(2)
+				Send(new Message(122, new JavaWriter().Byte(1).Byte(15).Int(5).Byte(0).Byte(1).Utf("Bình chọn cây trồng yêu thích").Int(2)
 					.Int(1).Utf("Cà rốt").Utf("Dễ trồng").Utf("").Utf("").Byte(1).Utf("")
 					.Int(2).Utf("Dâu tây").Utf("Giá cao").Utf("").Utf("").Byte(1).Utf("").ToArray()));
 				break;

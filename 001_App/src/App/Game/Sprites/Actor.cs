@@ -315,6 +315,11 @@ namespace App.Game.Sprites {
 			if (actionTicks > 0 && --actionTicks == 0) {
 				action = 0;
 			}
+			// The bow's aim and shot under way (archery; the fishing rod is driven by the boat, BoardCursor).
+			if (D != null) {
+				D.Update();
+				D.Tick();
+			}
 			Follow();
 		}
 
@@ -359,6 +364,9 @@ namespace App.Game.Sprites {
 			}
 			if (actionTicks > 0 && g != null && g.Length > 0 && g[0] != null && g[0].Length > 0) {
 				gr.drawImage(g[0][(BaseCanvas.wb >> 1) % g[0].Length], L, top - 2, 33);
+			}
+			if (D != null) {
+				D.Draw();
 			}
 		}
 
