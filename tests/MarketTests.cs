@@ -98,7 +98,7 @@ namespace Tests
 		// The local player walks onto the thing; the scene marks it under him (fire runs its command).
 		private static void WalkOnto(App.Game.Sprites.IsoTile thing)
 		{
-			TestEmulator.On(() => { var me = App.Game.Sprites.Actor.y; me.X = thing.X; me.Y = thing.Y; me.a(); });
+			TestEmulator.OnGame(() => { var me = App.Game.Sprites.Actor.y; me.X = thing.X; me.Y = thing.Y; me.a(); });
 			TestEmulator.Until(() => App.Dispatch.FarmScene.HoveredEntity == thing);
 		}
 
@@ -172,9 +172,9 @@ namespace Tests
 			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
 			{
 				binh.Send108(9, 1, new GameServer.JavaWriter().Int(room));
-				App.Game.Sprites.Actor other = Wait(() => TestEmulator.On(() => App.Dispatch.FarmScene.FindFarmEntityById(12)));
+				App.Game.Sprites.Actor other = Wait(() => TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(12)));
 				// The player stands 70 px left of Bình, where the bow aims first.
-				TestEmulator.On(() => { var me = App.Game.Sprites.Actor.y; me.X = other.X - 70; me.Y = other.Y; me.kz = 1; me.a(); });
+				TestEmulator.OnGame(() => { var me = App.Game.Sprites.Actor.y; me.X = other.X - 70; me.Y = other.Y; me.kz = 1; me.a(); });
 				TestEmulator.Until(() => App.Dispatch.FarmScene.HoveredEntity == null);
 				Key(-5);
 				string others = App.Game.Farm.Messages.GameMessageHub.GetText(310);
@@ -199,7 +199,7 @@ namespace Tests
 			Area(4);
 
 			TestEmulator.Until(() => App.Dispatch.FarmScene.SceneId == 30 && App.Game.Sprites.Actor.y != null);
-			App.Callbacks.SpeechBubble2 sign = Wait(() => TestEmulator.On(() => Enumerable.Range(0, App.Dispatch.FarmScene.Entities.size()).Select(App.Dispatch.FarmScene.Entities.elementAt).OfType<App.Callbacks.SpeechBubble2>().FirstOrDefault()));
+			App.Callbacks.SpeechBubble2 sign = Wait(() => TestEmulator.OnGame(() => Enumerable.Range(0, App.Dispatch.FarmScene.Entities.size()).Select(App.Dispatch.FarmScene.Entities.elementAt).OfType<App.Callbacks.SpeechBubble2>().FirstOrDefault()));
 			WalkOnto(sign);
 			GameSession.Shot("pond-sign");
 			Key(-5);
@@ -245,14 +245,14 @@ namespace Tests
 			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
 			{
 				binh.Send108(9, 1, new GameServer.JavaWriter().Int(room));
-				TestEmulator.Until(() => TestEmulator.On(() => App.Dispatch.FarmScene.FindFarmEntityById(12)) != null);
+				TestEmulator.Until(() => TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(12)) != null);
 				Pick("Đặt cược");
 				Wait(() => GameScreen.ActivePopup as SelectionPanel);
 				TypeKeys("1000");
 				Key(-5);
 				TestEmulator.Until(() => App.Battle.BattleController.PendingCount == 1000);
 				binh.Send108(19, 1, new GameServer.JavaWriter().Int(room).Byte(1));
-				TestEmulator.Until(() => TestEmulator.On(() => App.Dispatch.FarmScene.FindFarmEntityById(12)).E);
+				TestEmulator.Until(() => TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(12)).E);
 				GameSession.Shot("arena-ready");
 				Press(-5, () => App.Battle.BattleController.IsSelectingUnit && App.Battle.BattleController.IsPlayerTurn);
 				// The bag: the health potion used on the player's turn.
@@ -342,10 +342,10 @@ namespace Tests
 			Server.Show("nongdan_an", "ticker");
 			TestEmulator.Until(() => GameScreen.StatusLabel != null && GameScreen.StatusLabel.Text.Contains("Chúc mừng Nông dân An"));
 			GameSession.Shot("ticker");
-			TestEmulator.On(() => App.Client.GameClient.DeleteRecord("event_list"));
+			TestEmulator.OnGame(() => App.Client.GameClient.DeleteRecord("event_list"));
 			Server.Show("nongdan_an", "events");
-			TestEmulator.Until(() => TestEmulator.On(() => App.Client.GameClient.ReadRecord("event_list")) != null);
-			TestEmulator.On(() => App.Client.GameClient.DeleteRecord("event_list"));
+			TestEmulator.Until(() => TestEmulator.OnGame(() => App.Client.GameClient.ReadRecord("event_list")) != null);
+			TestEmulator.OnGame(() => App.Client.GameClient.DeleteRecord("event_list"));
 		}
 
 		[Fact]
