@@ -172,6 +172,16 @@ namespace Tests
 			Assert.Equal(5, Rows<OptionSelector>().Count);
 			Key(-5);
 			TestEmulator.Until(() => GameState.SelectedId / 10000 == -9 && App.Battle.BattleController.EffectsEnabled);
+			LeaveArena();
+		}
+
+		// Out of the arena the game's way (the channel menu's exit, confirmed): the arena's state ends with it.
+		private static void LeaveArena()
+		{
+			Key(-7);
+			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(15));
+			Press(-5, () => !App.Battle.BattleController.EffectsEnabled);
+			TestEmulator.Until(() => Current.Title == "AREA_SELECT_SCREEN");
 		}
 
 		[Fact]
@@ -291,6 +301,7 @@ namespace Tests
 				GameSession.Shot("arena-result");
 				Pick("Đuổi");
 				TestEmulator.Until(() => binh.Got(19, 9).Count > 0);
+				LeaveArena();
 			}
 		}
 
