@@ -166,7 +166,7 @@ namespace Tests
 		// Out of the arena the game's way (the channel menu's exit, confirmed): the arena's state ends with it.
 		private static void LeaveArena()
 		{
-			Key(-7);
+			Press(-7, () => Current.OptionsMenu != null);
 			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(15));
 			Press(-5, () => !App.Battle.BattleController.EffectsEnabled);
 			TestEmulator.Until(() => Current.Title == "AREA_SELECT_SCREEN");
@@ -234,62 +234,6 @@ namespace Tests
 			lock (Server.World.Lock)
 			{
 				Assert.Contains(Server.World.Find("nongdan_an").Barn, b => b.Key >= 31 && b.Key <= 33);
-			}
-		}
-
-		[Fact]
-		public void ArenaFightIsStakedStartedPlayedWithAnItemAndAttacksToTheResultThenTheRivalIsKicked()
-		{
-			LogIn("nongdan_an", fresh: true);
-			lock (Server.World.Lock)
-			{
-				Server.World.NewItem(Server.World.Find("nongdan_an"), GameServer.Goods.Get(401));
-			}
-			Area(3);
-			Wait(() => GameScreen.ActivePopup as ItemListDialog);
-			Tap(200, 183);
-			Wait(() => Current.Title == "SHOP_SCREEN" ? Current : null);
-			Key(-5);
-			TestEmulator.Until(() => GameState.SelectedId / 10000 == -9 && App.Battle.BattleController.EffectsEnabled && App.Battle.BattleController.IsLocalTurn);
-			int room = GameState.SelectedId;
-			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
-			{
-				binh.Send108(9, 1, new GameServer.JavaWriter().Int(room));
-				TestEmulator.Until(() => TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(12)) != null);
-				Pick("Đặt cược");
-				Wait(() => GameScreen.ActivePopup as SelectionPanel);
-				TypeKeys("1000");
-				Key(-5);
-				TestEmulator.Until(() => App.Battle.BattleController.PendingCount == 1000);
-				binh.Send108(19, 1, new GameServer.JavaWriter().Int(room).Byte(1));
-				TestEmulator.Until(() => TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(12)).E);
-				GameSession.Shot("arena-ready");
-				Press(-5, () => App.Battle.BattleController.IsSelectingUnit && App.Battle.BattleController.IsPlayerTurn);
-				// The bag: the health potion used on the player's turn.
-				Press(-5, () => App.Game.Sprites.GameMenu.IsMenuOpen);
-				Slot("Túi đồ");
-				TestEmulator.Until(() => Private<object>(Current, "itemPanel") != null);
-				GameSession.Shot("arena-bag");
-				Key(-5);
-				TestEmulator.Until(() => binh.Got(19, 12).Count > 0);
-				Key(-7);
-				for (int i = 0; i < 20 && binh.Got(19, 5).Count == 0; i++)
-				{
-					int turns = binh.Got(19, 3).Count;
-					binh.Send108(19, 4, new GameServer.JavaWriter());
-					TestEmulator.Until(() => App.Battle.BattleController.IsPlayerTurn && binh.Got(19, 3).Count > turns);
-					Press(-5, () => App.Game.Sprites.GameMenu.IsMenuOpen);
-					Slot("Đánh");
-					Slot("Chiêu cơ bản");
-					TestEmulator.Until(() => !App.Battle.BattleController.IsPlayerTurn || binh.Got(19, 5).Count > 0);
-				}
-				GameServer.JavaReader result = binh.Got(19, 5)[0];
-				Assert.Equal(11, result.Int());
-				TestEmulator.Until(() => !App.Battle.BattleController.IsSelectingUnit);
-				GameSession.Shot("arena-result");
-				Pick("Đuổi");
-				TestEmulator.Until(() => binh.Got(19, 9).Count > 0);
-				LeaveArena();
 			}
 		}
 

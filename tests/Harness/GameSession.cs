@@ -333,8 +333,9 @@ namespace Tests
 			FieldInfo items = typeof(ListMenu).GetField("items", BindingFlags.NonPublic | BindingFlags.Instance);
 			FieldInfo selected = typeof(ListMenu).GetField("selectedIndex", BindingFlags.NonPublic | BindingFlags.Instance);
 			Press(-6, () => Current.OptionsMenu != null && items.GetValue(Current.OptionsMenu) != null);
-			while (((vn.me.Ui.MenuCommand)((java.util.Vector)items.GetValue(Current.OptionsMenu)).elementAt((int)selected.GetValue(Current.OptionsMenu))).Label != label)
+			for (int i = 0; ((vn.me.Ui.MenuCommand)((java.util.Vector)items.GetValue(Current.OptionsMenu)).elementAt((int)selected.GetValue(Current.OptionsMenu))).Label != label; i++)
 			{
+				Xunit.Assert.True(i < 20, label + " is not in the menu");
 				Key(-2);
 			}
 			Key(-5);
