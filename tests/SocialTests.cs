@@ -432,7 +432,8 @@ namespace Tests
 			Key(-5);
 			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(249));
 			Press(-7, () => Popup() == App.Game.Farm.Messages.GameMessageHub.GetText(257));
-			Press(-5, () => Popup() == "Đã thêm 1 hàng xóm.");
+			Key(-5);
+			Until(() => Popup() == "Đã thêm 1 hàng xóm.", 15000);
 			Shot("neighbour-added");
 		}
 

@@ -165,10 +165,14 @@ namespace Tests
 		// Presses a key until the game shows what is awaited (a key pressed while a screen slides in is lost).
 		public static void Press(int key, Func<bool> shown)
 		{
-			for (int i = 0; i < 8 && !shown(); i++)
+			for (int i = 0; i < 5 && !shown(); i++)
 			{
 				Key(key);
-				System.Threading.Thread.Sleep(800);
+				DateTime end = DateTime.UtcNow.AddSeconds(3);
+				while (!shown() && DateTime.UtcNow < end)
+				{
+					System.Threading.Thread.Sleep(100);
+				}
 			}
 			Xunit.Assert.True(shown());
 		}
