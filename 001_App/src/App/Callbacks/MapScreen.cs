@@ -618,7 +618,6 @@ namespace App.Callbacks {
         public sealed override void Show() {
             base.Show();
             FarmScene.UpdateLayoutOffsets();
-            Hide();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -71,12 +71,14 @@ namespace vn.me.core {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void a(IGameScreen screen) {
-			if (l != null && l != screen) {
-				l.Hide();
-			}
+			bool changed = l != screen;
 			l = screen;
 			if (screen != null) {
 				screen.Show();
+				// The screens' Hide is what they do on becoming current (LoginScreen starts its animation, MapScreen takes the game menu).
+				if (changed) {
+					screen.Hide();
+				}
 			}
 		}
 
