@@ -168,10 +168,11 @@ namespace GameServer
 			}
 			case 8:
 			{
-				// A public room (id < 0) has no home items.
-				Player owner = world.Find(r.Int());
+				// A public room (id < 0) has no home items, only its people (Map.cs).
+				int id = r.Int();
+				Player owner = world.Find(id);
 				if (owner != null) SendHome(owner);
-				else Send108(8, 8, new JavaWriter().Int(0));
+				else SendRoomPeople(id);
 				break;
 			}
 			case 9:

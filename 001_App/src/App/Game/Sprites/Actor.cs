@@ -77,6 +77,7 @@ namespace App.Game.Sprites {
 
 		public bool B;
 
+		// 0 a player; an NPC's kind otherwise (3 the one who takes bets).
 		public int z;
 
 		public int q;
@@ -135,9 +136,9 @@ namespace App.Game.Sprites {
 		private int level;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public Actor(int id, int look) : base((byte)1, 0, 0, -15, -60, 30, 60, null) {
+		public Actor(int id, int kind) : base((byte)1, 0, 0, -15, -60, 30, 60, null) {
 			n = id;
-			p = (byte)look;
+			z = kind;
 			kz = 1;
 			r = new Vector();
 			q = -1;
