@@ -37,6 +37,7 @@ namespace Tests
 				Emulator.getEventQueue().sendPointerEvent(0, 100, 150);
 				Emulator.getEventQueue().sendPointerEvent(2, 140, 152);
 				Until(() => Actor.y.L > x + 20);
+				Shot("map-drag");
 				Emulator.getEventQueue().sendPointerEvent(1, 140, 152);
 				Assert.Equal(y, Actor.y.M);
 				Until(() => binh.Got(9, 5).Any(r => r.Int() == room && r.Int() == 11 && r.Byte() == 1 && r.Int() > 1 && r.Short() > x));
@@ -53,10 +54,12 @@ namespace Tests
 			{
 				Actor other = OnGame(() => FarmScene.FindFarmEntityById(12));
 				Choose(other);
+				Shot("map-player-menu");
 				Slot(GameMessageHub.GetText(518));
 				Slot(GameMessageHub.GetText(505));
 				Until(() => binh.Got(9, 15).Any(r => r.Byte() == 0 && r.Int() == 11 && r.Int() == 12));
 				Until(() => !other.s && !Actor.y.s && !GameMenu.IsActive);
+				Shot("map-hit");
 				Until(() => other.s && Actor.y.s && GameMenu.IsActive, 6000);
 			}
 		}
@@ -69,8 +72,10 @@ namespace Tests
 				Actor head = Wait(() => OnGame(() => FarmScene.FindFarmEntityById(-10002)));
 				Assert.NotEqual(0, head.z);
 				Choose(head);
+				Shot("map-npc-menu");
 				Slot(GameMessageHub.GetText(516));
 				Until(() => Private<string>(head, "speech") == "Chào Nông dân An, cháu đang có 6 ô đất.");
+				Shot("map-npc-talk");
 				Choose(head);
 				Slot(GameMessageHub.GetText(307));
 				Until(() => Private<string>(head, "speech") == "Nhiệm vụ: thu hoạch đủ 50 nông sản (đã có 0).");

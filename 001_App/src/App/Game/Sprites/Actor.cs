@@ -71,6 +71,7 @@ namespace App.Game.Sprites {
 
 		public bool la;
 
+		// Shown on the map (a fight's cloud hides both fighters; FarmScene sets it).
 		public bool s;
 
 		public bool E;
@@ -379,7 +380,9 @@ namespace App.Game.Sprites {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void DrawImage() {
-			c();
+			if (s) {
+				c();
+			}
 		}
 
 		// Gets the images of the items ready (the look depends on the player's flags).
