@@ -47,20 +47,29 @@ namespace Tests
 			}
 		}
 
+		// Whether the screen shows an actor's body (a figure drawn without clothes) in the middle of this actor's.
+		private static bool BodyShown(Actor a)
+		{
+			int rgb = OnGame(() => GameDriver.Pixel(a.L + FarmScene.CameraX, a.M - 28 + FarmScene.CameraY));
+			return rgb == 0xE05A8A || rgb == 0x3A6FD8;
+		}
+
 		[Fact]
 		public void HitAnotherPlayer()
 		{
 			using (OtherPlayer binh = Riverside(out int room))
 			{
 				Actor other = OnGame(() => FarmScene.FindFarmEntityById(12));
+				binh.Send108(9, 5, new GameServer.JavaWriter().Int(room).Int(12).Byte(1).Int(1).Short(600).Short(160));
+				Until(() => other.L == 600 && other.M == 160);
 				Choose(other);
-				Shot("map-player-menu");
 				Slot(GameMessageHub.GetText(518));
+				Until(() => BodyShown(other));
 				Slot(GameMessageHub.GetText(505));
 				Until(() => binh.Got(9, 15).Any(r => r.Byte() == 0 && r.Int() == 11 && r.Int() == 12));
-				Until(() => !other.s && !Actor.y.s && !GameMenu.IsActive);
+				Until(() => !BodyShown(other) && !GameMenu.IsActive);
 				Shot("map-hit");
-				Until(() => other.s && Actor.y.s && GameMenu.IsActive, 6000);
+				Until(() => BodyShown(other) && GameMenu.IsActive, 6000);
 			}
 		}
 

@@ -6,7 +6,7 @@ namespace GameServer
 	{
 		// The village head of the riverside rooms: an 8/8 record of category -1 is an NPC to the client (id -10002: its kind 1);
 		// its action flags (1 talk, 2 quest) are the commands the client offers on him.
-		public const int VillageHead = -10002;
+		private const int VillageHead = -10002;
 
 		// 8/8 of a public room: the riverside rooms (-2xxxx) have the village head, the others nothing.
 		private void SendRoomPeople(int sceneId)
