@@ -47,11 +47,16 @@ namespace Tests
 			}
 		}
 
-		// Whether the screen shows an actor's body (a figure drawn without clothes) in the middle of this actor's.
-		private static bool BodyShown(Actor a)
+		// Whether the screen shows text where this actor's name is (above his head).
+		private static bool NameShown(Actor a)
 		{
-			int rgb = OnGame(() => GameDriver.Pixel(a.L + FarmScene.CameraX, a.M - 28 + FarmScene.CameraY));
-			return rgb == 0xE05A8A || rgb == 0x3A6FD8;
+			int[] rgb = new int[60 * 18];
+			OnGame(() =>
+			{
+				emulator.graphics2D.IImage img = Screen.getScreenImg();
+				lock (img) img.getRGB(rgb, 0, 60, a.L - 30 + FarmScene.CameraX, a.M - 78 + FarmScene.CameraY, 60, 18);
+			});
+			return rgb.Count(p => (p & 0xFF) < 0x60 && ((p >> 8) & 0xFF) < 0x60 && ((p >> 16) & 0xFF) < 0x60) > 5;
 		}
 
 		[Fact]
@@ -60,16 +65,18 @@ namespace Tests
 			using (OtherPlayer binh = Riverside(out int room))
 			{
 				Actor other = OnGame(() => FarmScene.FindFarmEntityById(12));
-				binh.Send108(9, 5, new GameServer.JavaWriter().Int(room).Int(12).Byte(1).Int(1).Short(600).Short(160));
-				Until(() => other.L == 600 && other.M == 160);
+				// Bình walks up (above where the village head stands: only the fighters are at the spot looked at).
+				int x = other.L;
+				binh.Send108(9, 5, new GameServer.JavaWriter().Int(room).Int(12).Byte(1).Int(1).Short(x).Short(150));
+				Until(() => other.L == x && other.M == 150);
 				Choose(other);
+				Until(() => NameShown(other));
 				Slot(GameMessageHub.GetText(518));
-				Until(() => BodyShown(other));
 				Slot(GameMessageHub.GetText(505));
 				Until(() => binh.Got(9, 15).Any(r => r.Byte() == 0 && r.Int() == 11 && r.Int() == 12));
-				Until(() => !BodyShown(other) && !GameMenu.IsActive);
+				Until(() => !NameShown(other) && !GameMenu.IsActive);
 				Shot("map-hit");
-				Until(() => BodyShown(other) && GameMenu.IsActive, 6000);
+				Until(() => NameShown(other) && GameMenu.IsActive, 6000);
 			}
 		}
 
