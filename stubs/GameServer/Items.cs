@@ -157,12 +157,11 @@ namespace GameServer
 			case 7:
 			{
 				Goods g = Goods.Get(r.Int());
-				r.Byte();
+				int currency = r.Byte();
 				if (g == null || !g.Home) return;
-				OwnedItem it = Buy(me, g, g.PriceMoney > 0 ? 0 : 1);
+				OwnedItem it = Buy(me, g, currency);
 				if (it == null) return;
-				it.X = 60 + world.Rng.Next(200);
-				it.Y = 60 + world.Rng.Next(120);
+				Home.Place(it);
 				Send108(8, 7, WriteHomeItem(new JavaWriter(), it, me));
 				break;
 			}
@@ -198,7 +197,8 @@ namespace GameServer
 		private void SendHome(Player owner)
 		{
 			List<OwnedItem> placed = owner.Items.Where(x => x.Goods.Home).ToList();
-			JavaWriter w = new JavaWriter().Int(placed.Count);
+			JavaWriter w = new JavaWriter().Int(placed.Count + 1);
+			WriteDecoBoard(w, owner);
 			foreach (OwnedItem it in placed) WriteHomeItem(w, it, owner);
 			Send108(8, 8, w);
 		}

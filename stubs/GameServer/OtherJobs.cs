@@ -347,7 +347,7 @@ namespace GameServer
 			case 12:
 			{
 				int id = r.Int(), flag = r.Byte();
-				if (!BarnAction(id, flag)) HomeAction(id, flag);
+				if (!BarnAction(id, flag) && !DecoBoardAction(id, flag)) HomeAction(id, flag);
 				break;
 			}
 			case 23: case 24: case 25: case 26: case 27: case 31:

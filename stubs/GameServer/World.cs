@@ -338,6 +338,7 @@ namespace GameServer
 				NewItem(p, Goods.Get(211)).Worn = true;
 				NewItem(p, Goods.Get(221)).Price = 150;
 				NewItem(p, Goods.Get(311));
+				Home.Place(NewItem(p, Goods.Get(302))).ExpiresMs = now + 86400000L;
 				NewAnimal(p, Species.Get(30001), now - 3600000L);
 			}
 			foreach (Player p in ById.Values)

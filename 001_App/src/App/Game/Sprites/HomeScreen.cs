@@ -45,12 +45,14 @@ namespace App.Game.Sprites {
 			UpdateLockCommand();
 		}
 
-		// The right soft key locks or unlocks the door, as it stands now.
+		// The right soft key locks or unlocks the door, as it stands now, in one's own home (the owner of 9/2);
+		// in another's home it takes the player back to his own.
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void UpdateLockCommand() {
 			MenuCommand.StaticInit();
-			lockCommand = new MenuCommand(1, locked ? "Mở cửa" : "Khóa cửa", this);
+			lockCommand = GameState.PendingCount != GameState.CurrentPlayer.Id ? new MenuCommand(2, GameMessageHub.GetText(319), this) : new MenuCommand(1, locked ? "Mở cửa" : "Khóa cửa", this);
 			RightCommand = lockCommand;
+			GameMenu.DefaultRightCommand = lockCommand;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -58,6 +60,14 @@ namespace App.Game.Sprites {
 			MenuCommand command = (MenuCommand)((object[])obj)[0];
 			if (command == menuCommand) {
 				GameMenu.SetMenuOpen(!GameMenu.IsMenuOpen);
+				return;
+			}
+			if (command == lockCommand && command.Code == 2) {
+				AlertBox.ShowWithActions(GameMessageHub.GetText(325), new MenuCommand(3, GameMessageHub.GetText(59), this), MenuCommand.CancelInstance);
+				return;
+			}
+			if (command.Code == 3) {
+				MenuHandler.ProcessEvent(GameState.CurrentPlayer);
 				return;
 			}
 			if (command == lockCommand) {
