@@ -11,7 +11,7 @@ namespace GameServer
 
 		private void WriteDecoBoard(JavaWriter w, Player owner)
 		{
-			w.Int(DecoBoard).Utf("board_deco").Utf("Shop trang trí").Int(0).Int(250).Int(130).Int(-20).Int(-40).Int(40).Int(40)
+			w.Int(DecoBoard).Utf("board_deco").Utf("Shop trang trí").Int(0).Int(250).Int(90).Int(-20).Int(-40).Int(40).Int(40)
 				.Utf("").Utf("Giường, ti vi, cây cảnh").Utf("board.png").Int(0).Byte(owner == Player ? 1 : 0);
 		}
 
