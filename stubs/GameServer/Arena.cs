@@ -105,7 +105,7 @@ namespace GameServer
 				{
 					fight.Hp[p.Id] = MaxHp;
 					fight.Mp[p.Id] = MaxMp;
-					w.Int(p.Id).Long(0).Int(MaxHp).Int(MaxHp).Int(MaxMp).Int(MaxMp).Int(p.Level);
+					w.Int(p.Id).Long(0).Int(MaxHp).Int(MaxHp).Int(MaxMp).Int(MaxMp).Int(1);
 				}
 				ToRoom(at, 7, w);
 				ToRoom(at, 3, new JavaWriter().Int(at.Id).Int(me.Id));
@@ -155,13 +155,13 @@ namespace GameServer
 		}
 
 		// 19/8 the arena room's state to its members: `i32 room, i32 host (the first in), i32 stake`, then per member
-		// `i32 id, i8 ready, i32 hp, i32 money, i32 mp, i32 level`.
+		// `i32 id, i8 ready, i32 max hp, i32 hp, i32 max mp, i32 mp` (19/7: the same after `i64`, then the advanced skill, 1).
 		private void RoomState(Scene s)
 		{
 			Fight f = FightOf(s.Id);
 			JavaWriter w = new JavaWriter().Int(s.Id).Int(s.Members.Count > 0 ? s.Members[0] : 0).Int(f.Stake);
 			foreach (Player p in s.Members.Select(world.Find))
-				w.Int(p.Id).Byte(f.Ready.Contains(p.Id) ? 1 : 0).Int(MaxHp).Int((int)Math.Min(p.Money, int.MaxValue)).Int(MaxMp).Int(p.Level);
+				w.Int(p.Id).Byte(f.Ready.Contains(p.Id) ? 1 : 0).Int(MaxHp).Int(f.Hp.TryGetValue(p.Id, out int hp) ? hp : MaxHp).Int(MaxMp).Int(f.Mp.TryGetValue(p.Id, out int mp) ? mp : MaxMp);
 			ToRoom(s, 8, w);
 		}
 

@@ -1800,10 +1800,10 @@ namespace App.Client
 						Actor target;
 						if ((object)(target = FarmScene.FindFarmEntityById(num22)) != null)
 						{
-							target.H = message.b().readInt();
-							target.G = message.b().readInt();
-							target.J = message.b().readInt();
-							target.I = message.b().readInt();
+							target.MaxHp = message.b().readInt();
+							target.Hp = message.b().readInt();
+							target.MaxMp = message.b().readInt();
+							target.Mp = message.b().readInt();
 							target.F = message.b().readInt();
 						}
 					}
@@ -1831,8 +1831,8 @@ namespace App.Client
 							target.E = num20 == 1;
 							target.c(num30);
 							target.b(num28);
-							target.J = num29;
-							target.H = num27;
+							target.MaxMp = num29;
+							target.MaxHp = num27;
 							if (!target.lb)
 							{
 								BattleController.SpareCounter = target.n;

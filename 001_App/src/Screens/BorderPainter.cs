@@ -82,14 +82,14 @@ public sealed class BorderPainter : Object
 			{
 				barWidth = 35;
 			}
-			DrawProgressBar(16744192, 3, 3, barWidth, 6, Actor.Player.Hp, Actor.Player.MaxHp);
-			DrawProgressBar(3398399, 3, 13, barWidth, 6, Actor.Player.Mp, Actor.Player.MaxMp);
-			Assets.TextPainter.Draw(BaseCanvas.o, new StringBuilder().append(Actor.Player.Hp).append("/").append(Actor.Player.MaxHp).toString(), barWidth + 3 + 5, -1, 0);
-			Assets.TextPainter.Draw(BaseCanvas.o, new StringBuilder().append(Actor.Player.Mp).append("/").append(Actor.Player.MaxMp).toString(), barWidth + 3 + 5, 11, 0);
-			Assets.TextPainter.Draw(BaseCanvas.o, Actor.Player.Name, 3, 21, 0);
-			if (Actor.Player != null && Actor.Player.HasMark && !BattleController.IsSelectingUnit)
+			DrawProgressBar(16744192, 3, 3, barWidth, 6, Actor.y.Hp, Actor.y.MaxHp);
+			DrawProgressBar(3398399, 3, 13, barWidth, 6, Actor.y.Mp, Actor.y.MaxMp);
+			Assets.TextPainter.Draw(BaseCanvas.o, new StringBuilder().append(Actor.y.Hp).append("/").append(Actor.y.MaxHp).toString(), barWidth + 3 + 5, -1, 0);
+			Assets.TextPainter.Draw(BaseCanvas.o, new StringBuilder().append(Actor.y.Mp).append("/").append(Actor.y.MaxMp).toString(), barWidth + 3 + 5, 11, 0);
+			Assets.TextPainter.Draw(BaseCanvas.o, Actor.y.o, 3, 21, 0);
+			if (Actor.y != null && Actor.y.E && !BattleController.IsSelectingUnit)
 			{
-				BaseCanvas.o.drawImage(Actor.MarkImage, 3 + Assets.TextPainter.MeasureWidth(Actor.Player.Name) + 2, 21, 0);
+				BaseCanvas.o.drawImage(Actor.MarkImage, 3 + Assets.TextPainter.MeasureWidth(Actor.y.o) + 2, 21, 0);
 			}
 			long money;
 			if (animating)

@@ -19,9 +19,6 @@ namespace App.Game.Sprites {
 		// The local player's actor.
 		public static Actor y;
 
-		// Stats of the player shown by the battle HUD.
-		public static PlayerStats Player;
-
 		public static IImage[] kv;
 
 		public static IImage PageIcon;
@@ -87,15 +84,16 @@ namespace App.Game.Sprites {
 
 		public int kw;
 
+		// Arena: the advanced skill (0 none), hit points and energy (19/7, 19/8; b and c set the current ones).
 		public int F;
 
-		public int G;
+		public int Hp;
 
-		public int H;
+		public int MaxHp;
 
-		public int I;
+		public int Mp;
 
-		public int J;
+		public int MaxMp;
 
 		public int u;
 
@@ -129,10 +127,6 @@ namespace App.Game.Sprites {
 		private int speechTicks;
 
 		private string status;
-
-		private int points;
-
-		private int level;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Actor(int id, int look) : base((byte)1, 0, 0, -15, -60, 30, 60, null) {
@@ -259,12 +253,12 @@ namespace App.Game.Sprites {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void b(int value) {
-			points = value;
+			Hp = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void c(int value) {
-			level = value;
+			Mp = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -422,7 +416,6 @@ namespace App.Game.Sprites {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		static Actor() {
-			Player = new PlayerStats();
 			kv = new IImage[] { ImageLoader.a("/profile.dat", 11), ImageLoader.a("/profile.dat", 12) };
 			PageIcon = ImageLoader.a("/profile.dat", 13);
 			MarkIcons = new IImage[] { ImageLoader.a("/profile.dat", 14), ImageLoader.a("/profile.dat", 15) };

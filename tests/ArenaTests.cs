@@ -1,0 +1,89 @@
+using System.Linq;
+using App.Buddy.Screens;
+using App.Dialogs;
+using App.Game.Views;
+using App.Me.Screens;
+using Xunit;
+using static Tests.GameSession;
+
+namespace Tests
+{
+	// The arena fight (Lôi đài), top-up conversion and chat reception, played through the game against the stand-in server.
+	public class ArenaTests
+	{
+		[Fact]
+		public void ArenaFightIsStakedStartedPlayedWithAnItemAndAttacksToTheResultThenTheRivalIsKicked()
+		{
+			LogIn("nongdan_an", fresh: true);
+			lock (Server.World.Lock)
+			{
+				Server.World.NewItem(Server.World.Find("nongdan_an"), GameServer.Goods.Get(401));
+				Server.World.NewItem(Server.World.Find("nongdan_an"), GameServer.Goods.Get(401));
+			}
+			Area(3);
+			Wait(() => GameScreen.ActivePopup as ItemListDialog);
+			Tap(200, 183);
+			Wait(() => Current.Title == "SHOP_SCREEN" ? Current : null);
+			Key(-5);
+			TestEmulator.Until(() => GameState.SelectedId / 10000 == -9 && App.Battle.BattleController.EffectsEnabled && App.Battle.BattleController.IsLocalTurn);
+			int room = GameState.SelectedId;
+			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
+			{
+				binh.Send108(9, 1, new GameServer.JavaWriter().Int(room));
+				TestEmulator.Until(() => TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(12)) != null);
+				Pick("Đặt cược");
+				Wait(() => GameScreen.ActivePopup as SelectionPanel);
+				TypeKeys("1000");
+				Key(-5);
+				TestEmulator.Until(() => App.Battle.BattleController.PendingCount == 1000);
+				binh.Send108(19, 1, new GameServer.JavaWriter().Int(room).Byte(1));
+				TestEmulator.Until(() => TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(12)).E);
+				GameSession.Shot("arena-ready");
+				Press(-5, () => App.Battle.BattleController.IsSelectingUnit && App.Battle.BattleController.IsPlayerTurn);
+				// The bag: the health potion used on the player's turn.
+				Press(-5, () => App.Game.Sprites.GameMenu.IsMenuOpen);
+				Slot("Túi đồ");
+				TestEmulator.Until(() => Private<object>(Current, "itemPanel") != null);
+				GameSession.Shot("arena-bag");
+				Key(-5);
+				TestEmulator.Until(() => binh.Got(19, 12).Count > 0);
+				// The bag (one potion left) closed with its right soft key.
+				Press(-7, () => TestEmulator.OnGame(() => !Current.MainContainer.Children.Contains(Private<App.Screens.ItemListPanel>(Current, "itemPanel"))));
+				for (int i = 0; i < 20 && binh.Got(19, 5).Count == 0; i++)
+				{
+					int turns = binh.Got(19, 3).Count;
+					binh.Send108(19, 4, new GameServer.JavaWriter());
+					TestEmulator.Until(() => App.Battle.BattleController.IsPlayerTurn && binh.Got(19, 3).Count > turns);
+					Press(-5, () => App.Game.Sprites.GameMenu.IsMenuOpen);
+					Slot("Đánh");
+					Slot("Chiêu cơ bản");
+					TestEmulator.Until(() => !App.Battle.BattleController.IsPlayerTurn || binh.Got(19, 5).Count > 0);
+				}
+				GameServer.JavaReader result = binh.Got(19, 5)[0];
+				Assert.Equal(11, result.Int());
+				TestEmulator.Until(() => !App.Battle.BattleController.IsSelectingUnit);
+				GameSession.Shot("arena-result");
+				// The fight's hit points and energy on the HUD (top left) as the server counted them: the frame is drawn whole.
+				lock (Server.World.Lock)
+				{
+					GameServer.Fight fight = Server.World.Fights[room];
+					Assert.Equal(fight.Hp[11], TestEmulator.OnGame(() => App.Game.Sprites.Actor.y.Hp));
+					Assert.Equal(0, TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(12).Hp));
+				}
+				TestEmulator.Until(() => GameDriver.Pixel(10, 7) == 0xFF7F00 && GameDriver.Pixel(10, 16) == 0x33DAFF);
+				Pick("Đuổi");
+				TestEmulator.Until(() => binh.Got(19, 9).Count > 0);
+				LeaveArena();
+			}
+		}
+
+		// Out of the arena the game's way (the channel menu's exit, confirmed): the arena's state ends with it.
+		private static void LeaveArena()
+		{
+			Press(-7, () => Current.OptionsMenu != null);
+			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(15));
+			Press(-5, () => !App.Battle.BattleController.EffectsEnabled);
+			TestEmulator.Until(() => Current.Title == "AREA_SELECT_SCREEN");
+		}
+	}
+}
