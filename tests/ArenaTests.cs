@@ -1,14 +1,12 @@
 using System.Linq;
-using App.Buddy.Screens;
 using App.Dialogs;
-using App.Game.Views;
 using App.Me.Screens;
 using Xunit;
 using static Tests.GameSession;
 
 namespace Tests
 {
-	// The arena fight (Lôi đài), top-up conversion and chat reception, played through the game against the stand-in server.
+	// The arena (Lôi đài) fight, played through the game against the stand-in server and a second player on the wire.
 	public class ArenaTests
 	{
 		[Fact]
@@ -64,12 +62,13 @@ namespace Tests
 				TestEmulator.Until(() => !App.Battle.BattleController.IsSelectingUnit);
 				GameSession.Shot("arena-result");
 				// The fight's hit points and energy on the HUD (top left) as the server counted them: the frame is drawn whole.
+				int hp;
 				lock (Server.World.Lock)
 				{
-					GameServer.Fight fight = Server.World.Fights[room];
-					Assert.Equal(fight.Hp[11], TestEmulator.OnGame(() => App.Game.Sprites.Actor.y.Hp));
-					Assert.Equal(0, TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(12).Hp));
+					hp = Server.World.Fights[room].Hp[11];
 				}
+				Assert.Equal(hp, TestEmulator.OnGame(() => App.Game.Sprites.Actor.y.Hp));
+				Assert.Equal(0, TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(12).Hp));
 				TestEmulator.Until(() => GameDriver.Pixel(10, 7) == 0xFF7F00 && GameDriver.Pixel(10, 16) == 0x33DAFF);
 				Pick("Đuổi");
 				TestEmulator.Until(() => binh.Got(19, 9).Count > 0);

@@ -224,13 +224,13 @@ namespace App.Callbacks {
             if (cloudImages == null) {
                 cloudImages = new IImage[3];
                 propImages = new IImage[2];
+                GameScene.LoadImages();
                 ImageLoader.a("/bg.dat");
                 cloudImages[0] = ImageLoader.a(46);
                 cloudImages[1] = ImageLoader.a(47);
                 cloudImages[2] = ImageLoader.a(48);
                 propImages[0] = ImageLoader.a(43);
                 propImages[1] = ImageLoader.a(54);
-                GameScene.LoadImages();
             }
 
             slotAllocator = new SlotAllocator();
