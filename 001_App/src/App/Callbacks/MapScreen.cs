@@ -224,6 +224,7 @@ namespace App.Callbacks {
             if (cloudImages == null) {
                 cloudImages = new IImage[3];
                 propImages = new IImage[2];
+                GameScene.LoadImages();
                 ImageLoader.a("/bg.dat");
                 cloudImages[0] = ImageLoader.a(46);
                 cloudImages[1] = ImageLoader.a(47);
