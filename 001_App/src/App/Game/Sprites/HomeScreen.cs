@@ -184,11 +184,17 @@ namespace App.Game.Sprites {
 			}
 		}
 
-		// The wardrobe (8/3): the items the server listed in the trade screen's wardrobe mode; what the player
-		// wears is the list it toggles (saved with 108/8/4, put back on cancel), an item can be thrown away (108/8/9).
+		// The wardrobe (8/3): in the warehouse (its Thời trang / Vật phẩm tabs) the items are its rows; at home the trade screen
+		// shows them, in its wardrobe mode for Thời trang (ProfileOpen): what the player wears is the list it toggles (saved with
+		// 108/8/4, put back on cancel); in its items mode for Vật phẩm (an item used with 108/8/4); an item can be thrown away (108/8/9).
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void OpenPanel(Vector items) {
-			App.Buddy.Screens.TradeScreen wardrobe = new App.Buddy.Screens.TradeScreen((byte)1);
+			if (BaseCanvas.l is App.Buddy.Screens.ShopScreen) {
+				App.Buddy.Screens.ShopScreen.itemLists[0] = items;
+				((App.Buddy.Screens.ShopScreen)BaseCanvas.l).RefreshView();
+				return;
+			}
+			App.Buddy.Screens.TradeScreen wardrobe = new App.Buddy.Screens.TradeScreen(GameMenu.ProfileOpen ? (byte)1 : (byte)5);
 			wardrobe.SetItems(items);
 			wardrobe.SetAllItems(Actor.y.r);
 			((AlertBox)wardrobe).Activate(true);
