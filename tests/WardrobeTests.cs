@@ -9,10 +9,11 @@ using static Tests.TestEmulator;
 
 namespace Tests
 {
-	// GoFarm's wardrobe and fashion, played against the stand-in server.
+	// GoFarm's wardrobe, played against the stand-in server: the home's warehouse (menu > Nhà kho > Nhà kho > Thời trang).
 	public class WardrobeTests
 	{
-		private static void HomeMenu(string slot)
+		// Logged in afresh (nongdan_an wears Mũ rơm and Áo bà ba, owns Dép tổ ong), the warehouse's Thời trang rows shown.
+		private static void Warehouse()
 		{
 			LogIn(fresh: true);
 			Area(0);
@@ -21,26 +22,69 @@ namespace Tests
 			Until(() => FarmScene.HoveredEntity == null);
 			Key(-5);
 			Slot("Nhà kho");
-			Slot(slot);
+			Slot("Nhà kho");
+			Until(() => Rows<ShopItem>().Any(r => r.Name == "Vật phẩm"));
+			Key(-2);
+			Key(-2);
+			Key(-5);
+			Until(() => Rows<ShopItem>().Any(r => r.Name == "Dép tổ ong"));
+		}
+
+		// The row with this name focused with the arrow keys.
+		private static void Focus(string name)
+		{
+			int at = Rows<ShopItem>().FindIndex(r => r.Name == name);
+			App.Me.Screens.Container list = Private<App.Me.Screens.Container>(Current, "list");
+			while (OnGame(() => list.FindFocusedIndex()) != at)
+			{
+				Key(OnGame(() => list.FindFocusedIndex()) < at ? -2 : -1);
+			}
+		}
+
+		private static OwnedItemView Owned(string name)
+		{
+			lock (Server.World.Lock)
+			{
+				GameServer.OwnedItem it = Server.World.Find("nongdan_an").Items.FirstOrDefault(i => i.Goods.Name == name);
+				return it == null ? null : new OwnedItemView { Worn = it.Worn };
+			}
+		}
+
+		private sealed class OwnedItemView
+		{
+			public bool Worn;
 		}
 
 		[Fact]
-		public void Explore()
+		public void WearAPieceAndClose()
 		{
-			HomeMenu("Nhà kho");
-			Until(() => Title == "SHOP_SCREEN");
-			Key(-2); Key(-2);
+			Warehouse();
+			Focus("Dép tổ ong");
 			Key(-5);
-			System.Threading.Thread.Sleep(2000);
-			Shot("w3");
-			Console.WriteLine("popup " + App.Me.Screens.GameScreen.ActivePopup + " title " + Title + " rows " + string.Join(",", Rows<ShopItem>().Select(r => r.Name + ":" + r.ShowOverlay)));
-			Key(-2);
+			Until(() => OnGame(() => Private<App.Me.Screens.Container>(Current, "list").GetFocusedWidget(true).SelectCommand.Label) == "Cất");
+			Shot("wear");
+			Press(-7, () => Rows<ShopItem>().Any(r => r.Name == "Vật phẩm"));
+			Press(-7, () => Title != "SHOP_SCREEN");
+			Until(() => Owned("Dép tổ ong").Worn && Owned("Mũ rơm").Worn);
+		}
+
+		[Fact]
+		public void DiscardRefusedWhileWorn()
+		{
+			Warehouse();
+			Focus("Mũ rơm");
+			Pick("Hủy");
+			Until(() => Popup() == "Bạn muốn hủy");
 			Key(-5);
-			System.Threading.Thread.Sleep(500);
-			Shot("w4");
-			Key(-6);
-			System.Threading.Thread.Sleep(500);
-			Shot("w5");
+			Until(() => Message() != null && Message().Contains("Không thể hủy đồ đang sử dụng"));
+			Shot("refused");
+			Press(-5, () => Message() == null);
+			Focus("Dép tổ ong");
+			Pick("Hủy");
+			Until(() => Popup() == "Bạn muốn hủy");
+			Key(-5);
+			Until(() => !Rows<ShopItem>().Any(r => r.Name == "Dép tổ ong") && Owned("Dép tổ ong") == null);
+			Assert.NotNull(Owned("Mũ rơm"));
 		}
 	}
 }
