@@ -41,18 +41,13 @@ namespace Tests
 			}
 		}
 
-		private static OwnedItemView Owned(string name)
+		// Whether the stand-in's nongdan_an wears the piece (null: he no longer owns it).
+		private static bool? Worn(string name)
 		{
 			lock (Server.World.Lock)
 			{
-				GameServer.OwnedItem it = Server.World.Find("nongdan_an").Items.FirstOrDefault(i => i.Goods.Name == name);
-				return it == null ? null : new OwnedItemView { Worn = it.Worn };
+				return Server.World.Find("nongdan_an").Items.FirstOrDefault(i => i.Goods.Name == name)?.Worn;
 			}
-		}
-
-		private sealed class OwnedItemView
-		{
-			public bool Worn;
 		}
 
 		[Fact]
@@ -65,7 +60,7 @@ namespace Tests
 			Shot("wear");
 			Press(-7, () => Rows<ShopItem>().Any(r => r.Name == "Vật phẩm"));
 			Press(-7, () => Title != "SHOP_SCREEN");
-			Until(() => Owned("Dép tổ ong").Worn && Owned("Mũ rơm").Worn);
+			Until(() => Worn("Dép tổ ong") == true && Worn("Mũ rơm") == true);
 		}
 
 		[Fact]
@@ -83,8 +78,8 @@ namespace Tests
 			Pick("Hủy");
 			Until(() => Popup() == "Bạn muốn hủy");
 			Key(-5);
-			Until(() => !Rows<ShopItem>().Any(r => r.Name == "Dép tổ ong") && Owned("Dép tổ ong") == null);
-			Assert.NotNull(Owned("Mũ rơm"));
+			Until(() => !Rows<ShopItem>().Any(r => r.Name == "Dép tổ ong") && Worn("Dép tổ ong") == null);
+			Assert.True(Worn("Mũ rơm"));
 		}
 	}
 }
