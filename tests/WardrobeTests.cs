@@ -80,6 +80,8 @@ namespace Tests
 			Key(-5);
 			Until(() => !Rows<ShopItem>().Any(r => r.Name == "Dép tổ ong") && Worn("Dép tổ ong") == null);
 			Assert.True(Worn("Mũ rơm"));
+			Press(-7, () => Rows<ShopItem>().Any(r => r.Name == "Vật phẩm"));
+			Press(-7, () => Title != "SHOP_SCREEN");
 		}
 	}
 }
