@@ -1,0 +1,87 @@
+using System;
+using System.Linq;
+using App.Dispatch;
+using App.Game.Sprites;
+using App.Game.Views;
+using Xunit;
+using static Tests.GameSession;
+using static Tests.TestEmulator;
+
+namespace Tests
+{
+	// GoFarm's wardrobe, played against the stand-in server: the home's warehouse (menu > Nhà kho > Nhà kho > Thời trang).
+	public class WardrobeTests
+	{
+		// Logged in afresh (nongdan_an wears Mũ rơm and Áo bà ba, owns Dép tổ ong), the warehouse's Thời trang rows shown.
+		private static void Warehouse()
+		{
+			LogIn(fresh: true);
+			Area(0);
+			Until(() => vn.me.core.BaseCanvas.l is HomeScreen && Actor.y != null && Actor.y.r.size() > 0);
+			OnGame(() => { Actor.y.X = 250; Actor.y.Y = 215; Actor.y.a(); });
+			Until(() => FarmScene.HoveredEntity == null);
+			Key(-5);
+			Slot("Nhà kho");
+			Slot("Nhà kho");
+			Until(() => Rows<ShopItem>().Any(r => r.Name == "Vật phẩm"));
+			Key(-2);
+			Key(-2);
+			Key(-5);
+			Until(() => Rows<ShopItem>().Any(r => r.Name == "Dép tổ ong"));
+		}
+
+		// The row with this name focused with the arrow keys.
+		private static void Focus(string name)
+		{
+			int at = Rows<ShopItem>().FindIndex(r => r.Name == name);
+			App.Me.Screens.Container list = Private<App.Me.Screens.Container>(Current, "list");
+			while (OnGame(() => list.FindFocusedIndex()) != at)
+			{
+				Key(OnGame(() => list.FindFocusedIndex()) < at ? -2 : -1);
+			}
+		}
+
+		// Whether the stand-in's nongdan_an wears the piece (null: he no longer owns it).
+		private static bool? Worn(string name)
+		{
+			lock (Server.World.Lock)
+			{
+				return Server.World.Find("nongdan_an").Items.FirstOrDefault(i => i.Goods.Name == name)?.Worn;
+			}
+		}
+
+		[Fact]
+		public void WearAPieceAndClose()
+		{
+			Warehouse();
+			Focus("Dép tổ ong");
+			Key(-5);
+			Until(() => OnGame(() => Private<App.Me.Screens.Container>(Current, "list").GetFocusedWidget(true).SelectCommand.Label) == "Cất");
+			Shot("wear");
+			Press(-7, () => Rows<ShopItem>().Any(r => r.Name == "Vật phẩm"));
+			Press(-7, () => Title != "SHOP_SCREEN");
+			Until(() => Worn("Dép tổ ong") == true && Worn("Mũ rơm") == true);
+		}
+
+		[Fact]
+		public void DiscardRefusedWhileWorn()
+		{
+			Warehouse();
+			Focus("Mũ rơm");
+			Pick("Hủy");
+			Until(() => Popup() == "Bạn muốn hủy");
+			Key(-5);
+			Until(() => Message() != null && Message().Contains("Không thể hủy đồ đang sử dụng"));
+			Shot("refused");
+			Press(-5, () => Message() == null);
+			Focus("Dép tổ ong");
+			Pick("Hủy");
+			Until(() => Popup() == "Bạn muốn hủy");
+			Key(-5);
+			Until(() => !Rows<ShopItem>().Any(r => r.Name == "Dép tổ ong") && Worn("Dép tổ ong") == null);
+			Assert.True(Worn("Mũ rơm"));
+			Press(-7, () => Rows<ShopItem>().Any(r => r.Name == "Vật phẩm"));
+			Press(-7, () => Title != "SHOP_SCREEN");
+		}
+	}
+}
