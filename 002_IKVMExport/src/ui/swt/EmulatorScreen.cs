@@ -570,7 +570,13 @@ namespace emulator.ui.swt
 
 		public void paintControl(PaintEvent e)
 		{
-			lock (this.screenImg)
+			// The MIDlet's event thread holds the image while it paints, and may itself wait for this thread (a println's
+			// syncExec from a thread it waits for): no endless wait here; its repaint() afterwards paints the frame.
+			if (!System.Threading.Monitor.TryEnter(this.screenImg, 100))
+			{
+				return;
+			}
+			try
 			{
 				if (EmulatorState.a == 1)
 				{
@@ -580,6 +586,10 @@ namespace emulator.ui.swt
 				{
 					((emulator.graphics2D.swt.SwtRenderer)this.screenImg).Paint(e.gc, 0, 0);
 				}
+			}
+			finally
+			{
+				System.Threading.Monitor.Exit(this.screenImg);
 			}
 		}
 

@@ -1,0 +1,116 @@
+using System;
+using System.Linq;
+using App.Barn;
+using App.Buddy.Screens;
+using App.Dispatch;
+using App.Game.Sprites;
+using App.Game.Views;
+using Xunit;
+using static App.Game.Farm.Messages.GameMessageHub;
+using static Tests.GameSession;
+using static Tests.TestEmulator;
+
+namespace Tests
+{
+	// Issue 9: the barn's products boxed and a friend's animal teased (job 16); the friend list's pages and a friend visited (job 22).
+	public class FriendsTests
+	{
+		private static object[] All(java.util.Vector v)
+		{
+			object[] a = new object[v.size()];
+			v.copyInto(a);
+			return a;
+		}
+
+		private static bool InBarn(int owner)
+		{
+			return FarmScene.SceneId == 34 && App.Dialogs.GameState.SelectedId == owner && FarmScene.ActorList != null && FarmScene.ActorList.size() >= 2;
+		}
+
+		// The friend list as "Bạn bè tôi" opens it: the mailbox's menu, its last row (friends).
+		private static BuddyScreen Buddies()
+		{
+			var mail = (App.Contacts.Items.MessageScreen)Wait(() => vn.me.core.BaseCanvas.l as App.Contacts.Items.MessageScreen);
+			for (int i = 0; i < 3; i++)
+			{
+				Key(-2);
+			}
+			Key(-5);
+			return (BuddyScreen)Wait(() => App.Me.Screens.GameScreen.ActivePopup == null ? vn.me.core.BaseCanvas.l as BuddyScreen : null);
+		}
+
+		// Fire on the focused friend, "Thăm bạn" in its menu.
+		private static void Visit(BuddyScreen buddies)
+		{
+			Until(() => OnGame(() => buddies.GetActiveContainer().GetFocusedWidget(true)?.SelectCommand?.Code == 23));
+			Key(-5);
+			Until(() => buddies.OptionsMenu != null);
+			Pick(GetText(53));
+		}
+
+		[Fact]
+		public void BarnBoxEggsAndTeaseAFriendsCow()
+		{
+			LogIn(fresh: true);
+			Server.AdvanceClock(TimeSpan.FromHours(3));
+			Area(2);
+			Until(() => InBarn(11));
+			Choose(OnGame(() => All(FarmScene.Entities).OfType<ShopItem>().First(e => e.ShopId == 9002)));
+			Slot(GetText(304));
+			ShopItem eggs = Wait(() => Rows<ShopItem>().FirstOrDefault());
+			int count = eggs.Quantity;
+			Key(-5);
+			Pick(GetText(569));
+			Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Me.Screens.SelectionPanel);
+			OnGame(() =>
+			{
+				var panel = (App.Me.Screens.SelectionPanel)App.Me.Screens.GameScreen.ActivePopup;
+				panel.Input.SetText("1");
+				panel.SelectCommand.Dispatch(new object[] { panel.SelectCommand, panel });
+			});
+			Until(() => eggs.Quantity == count - 1);
+			Shot("eggs-boxed");
+			Press(-7, () => vn.me.core.BaseCanvas.l is App.Callbacks.MapScreen);
+
+			Pick(GetText(23));
+			Visit(Buddies());
+			Until(() => InBarn(12));
+			Animal cow = OnGame(() => All(FarmScene.ActorList).Cast<Animal>().First(a => a.GetKind() == 3));
+			Choose(cow);
+			Slot("Chọc phá");
+			Until(() => Private<SpeechBubble>(cow, "bubble") != null);
+			Shot("cow-teased");
+		}
+
+		[Fact]
+		public void FriendListPagesAndVisitAFriendsHome()
+		{
+			LogIn(fresh: true);
+			lock (Server.World.Lock)
+			{
+				for (int i = 1; i <= 20; i++)
+				{
+					GameServer.Player p = Server.World.Create("ban" + i, "123456");
+					p.CharacterName = "Bạn " + i;
+					Server.World.Find(11).Friends.Add(p.Id);
+				}
+			}
+			Hub();
+			OnGame(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(12, "", App.Dialogs.MenuHandler.Instance) }));
+			var buddies = (BuddyScreen)Wait(() => App.Me.Screens.GameScreen.ActivePopup == null ? vn.me.core.BaseCanvas.l as BuddyScreen : null);
+			Until(() => Rows<App.Client.LazyImage>().Count == 20);
+			Shot("friends-page1");
+			for (int i = 0; i < 20; i++)
+			{
+				Key(-2);
+			}
+			Key(-5);
+			Until(() => Rows<App.Client.LazyImage>().Select(f => f.Key).SequenceEqual(new[] { "Bạn 19", "Bạn 20" }));
+			Shot("friends-page2");
+			Key(-2);
+			Visit(buddies);
+			Until(() => vn.me.core.BaseCanvas.l is HomeScreen && App.Dialogs.GameState.SelectedId == Server.World.Find("ban19").Id);
+			Shot("friend-home");
+		}
+	}
+}
