@@ -22,15 +22,10 @@ namespace Tests
 			return a;
 		}
 
-		private static bool InBarn(int owner)
-		{
-			return FarmScene.SceneId == 34 && App.Dialogs.GameState.SelectedId == owner && FarmScene.ActorList != null && FarmScene.ActorList.size() >= 2;
-		}
-
 		// The friend list as "Bạn bè tôi" opens it: the mailbox's menu, its last row (friends).
 		private static BuddyScreen Buddies()
 		{
-			var mail = (App.Contacts.Items.MessageScreen)Wait(() => vn.me.core.BaseCanvas.l as App.Contacts.Items.MessageScreen);
+			Wait(() => vn.me.core.BaseCanvas.l as App.Contacts.Items.MessageScreen);
 			for (int i = 0; i < 3; i++)
 			{
 				Key(-2);
@@ -49,13 +44,12 @@ namespace Tests
 		}
 
 		[Fact]
-		public void BarnBoxEggsAndTeaseAFriendsCow()
+		public void BarnBoxEggsAndTeaseAFriendsAnimal()
 		{
 			LogIn(fresh: true);
 			Server.AdvanceClock(TimeSpan.FromHours(3));
 			Area(2);
-			Until(() => InBarn(11));
-			Choose(OnGame(() => All(FarmScene.Entities).OfType<ShopItem>().First(e => e.ShopId == 9002)));
+			Choose(Wait(() => OnGame(() => FarmScene.SceneId == 34 ? All(FarmScene.Entities).OfType<ShopItem>().FirstOrDefault(e => e.ShopId == 9002) : null)));
 			Slot(GetText(304));
 			ShopItem eggs = Wait(() => Rows<ShopItem>().FirstOrDefault());
 			int count = eggs.Quantity;
@@ -74,12 +68,11 @@ namespace Tests
 
 			Pick(GetText(23));
 			Visit(Buddies());
-			Until(() => InBarn(12));
-			Animal cow = OnGame(() => All(FarmScene.ActorList).Cast<Animal>().First(a => a.GetKind() == 3));
-			Choose(cow);
+			Animal animal = Wait(() => OnGame(() => App.Dialogs.GameState.SelectedId == 12 ? All(FarmScene.ActorList).Cast<Animal>().FirstOrDefault(a => (a.Record.Flags & 8) != 0) : null));
+			Choose(animal);
 			Slot("Chọc phá");
-			Until(() => Private<SpeechBubble>(cow, "bubble") != null);
-			Shot("cow-teased");
+			Until(() => Private<SpeechBubble>(OnGame(() => FarmScene.FindActorByName(animal.Record.Text)), "bubble") != null);
+			Shot("animal-teased");
 		}
 
 		[Fact]
