@@ -231,7 +231,6 @@ namespace App.Callbacks {
                 cloudImages[2] = ImageLoader.a(48);
                 propImages[0] = ImageLoader.a(43);
                 propImages[1] = ImageLoader.a(54);
-                GameScene.ClassInit();
             }
 
             slotAllocator = new SlotAllocator();
