@@ -10,7 +10,7 @@ namespace Tests
 	public class ArenaTests
 	{
 		[Fact]
-		public void ArenaFightIsStakedStartedPlayedWithAnItemAndAttacksToTheResultThenTheRivalIsKicked()
+		public void ArenaRoomIsJoinedStakedStartedPlayedWithAnItemAndAttacksToTheResultThenTheRivalIsKicked()
 		{
 			LogIn("nongdan_an", fresh: true);
 			lock (Server.World.Lock)
@@ -22,6 +22,7 @@ namespace Tests
 			Wait(() => GameScreen.ActivePopup as ItemListDialog);
 			Tap(200, 183);
 			Wait(() => Current.Title == "SHOP_SCREEN" ? Current : null);
+			Assert.Equal(5, Rows<App.Game.Views.OptionSelector>().Count);
 			Key(-5);
 			TestEmulator.Until(() => GameState.SelectedId / 10000 == -9 && App.Battle.BattleController.EffectsEnabled && App.Battle.BattleController.IsLocalTurn);
 			int room = GameState.SelectedId;

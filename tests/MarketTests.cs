@@ -150,29 +150,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ArenaListsItsRoomsAndJoinsOne()
-		{
-			LogIn("nongdan_an", fresh: true);
-			Area(3);
-			Wait(() => GameScreen.ActivePopup as ItemListDialog);
-			Tap(200, 183);
-			Wait(() => Current.Title == "SHOP_SCREEN" ? Current : null);
-			Assert.Equal(5, Rows<OptionSelector>().Count);
-			Key(-5);
-			TestEmulator.Until(() => GameState.SelectedId / 10000 == -9 && App.Battle.BattleController.EffectsEnabled);
-			LeaveArena();
-		}
-
-		// Out of the arena the game's way (the channel menu's exit, confirmed): the arena's state ends with it.
-		private static void LeaveArena()
-		{
-			Press(-7, () => Current.OptionsMenu != null);
-			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(15));
-			Press(-5, () => !App.Battle.BattleController.EffectsEnabled);
-			TestEmulator.Until(() => Current.Title == "AREA_SELECT_SCREEN");
-		}
-
-		[Fact]
 		public void ArcheryShootsAtAnotherPlayerAndShowsTheShotsResult()
 		{
 			LogIn("nongdan_an", fresh: true);
