@@ -22,18 +22,6 @@ namespace Tests
 			return a;
 		}
 
-		// The friend list as "Bạn bè tôi" opens it: the mailbox's menu, its last row (friends).
-		private static BuddyScreen Buddies()
-		{
-			Wait(() => vn.me.core.BaseCanvas.l as App.Contacts.Items.MessageScreen);
-			for (int i = 0; i < 3; i++)
-			{
-				Key(-2);
-			}
-			Key(-5);
-			return (BuddyScreen)Wait(() => App.Me.Screens.GameScreen.ActivePopup == null ? vn.me.core.BaseCanvas.l as BuddyScreen : null);
-		}
-
 		// Fire on the focused friend, "Thăm bạn" in its menu.
 		private static void Visit(BuddyScreen buddies)
 		{
@@ -66,8 +54,7 @@ namespace Tests
 			Shot("eggs-boxed");
 			Press(-7, () => vn.me.core.BaseCanvas.l is App.Callbacks.MapScreen);
 
-			Pick(GetText(23));
-			Visit(Buddies());
+			Visit(Friends());
 			Animal animal = Wait(() => OnGame(() => App.Dialogs.GameState.SelectedId == 12 ? All(FarmScene.ActorList).Cast<Animal>().FirstOrDefault(a => (a.Record.Flags & 8) != 0) : null));
 			Choose(animal);
 			Slot("Chọc phá");
@@ -88,9 +75,7 @@ namespace Tests
 					Server.World.Find(11).Friends.Add(p.Id);
 				}
 			}
-			Hub();
-			OnGame(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(12, "", App.Dialogs.MenuHandler.Instance) }));
-			var buddies = (BuddyScreen)Wait(() => App.Me.Screens.GameScreen.ActivePopup == null ? vn.me.core.BaseCanvas.l as BuddyScreen : null);
+			var buddies = Friends();
 			Until(() => Rows<App.Client.LazyImage>().Count == 20);
 			Shot("friends-page1");
 			for (int i = 0; i < 20; i++)

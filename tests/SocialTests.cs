@@ -107,7 +107,7 @@ namespace Tests
 				Screen.KeyPressed(-4);
 				Until(() => Actor.y.L != x);
 				Screen.KeyReleased(-4);
-				Until(() => binh.Got(9, 5).Any(r => r.Int() == room && r.Int() == 11));
+				Until(() => binh.Got(9, 5).Any(r => r.Int() == room && r.Int() == 11 && r.Byte() == 1 && r.Int() > 0 && r.Short() > x));
 
 				OnGame(() => GameMenu.SendMessage("Chào Bình"));
 				Until(() => binh.Got(9, 6).Any(r => { r.Int(); r.Int(); r.Utf(); return r.Utf() == "Chào Bình"; }));
@@ -208,10 +208,7 @@ namespace Tests
 		public void FriendsDeleteRefuseAnUnknownNameAndAddByName()
 		{
 			LogIn(fresh: true);
-			Hub();
-			OnGame(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(12, "", App.Dialogs.MenuHandler.Instance) }));
-			Until(() => vn.me.core.BaseCanvas.l is App.Buddy.Screens.BuddyScreen && App.Me.Screens.GameScreen.ActivePopup == null);
-			var buddies = (App.Buddy.Screens.BuddyScreen)vn.me.core.BaseCanvas.l;
+			var buddies = Friends();
 			Until(() => OnGame(() => buddies.GetActiveContainer().GetFocusedWidget(true)?.SelectCommand?.Code == 23));
 			Key(-5);
 			Until(() => buddies.OptionsMenu != null);
@@ -425,9 +422,7 @@ namespace Tests
 			Press(-7, () => Popup() == App.Game.Farm.Messages.GameMessageHub.GetText(257));
 			Press(-5, () => App.Me.Screens.GameScreen.ActivePopup == null);
 
-			Hub();
-			OnGame(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(12, "", App.Dialogs.MenuHandler.Instance) }));
-			var buddies = (App.Buddy.Screens.BuddyScreen)Wait(() => App.Me.Screens.GameScreen.ActivePopup == null ? vn.me.core.BaseCanvas.l as App.Buddy.Screens.BuddyScreen : null);
+			var buddies = Friends();
 			Until(() => OnGame(() => buddies.GetActiveContainer().GetFocusedWidget(true)?.SelectCommand?.Code == 23));
 			Key(-5);
 			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(249));

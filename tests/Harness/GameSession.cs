@@ -239,6 +239,25 @@ namespace Tests
 			Key(-5);
 		}
 
+		// The friend list as a user opens it in a scene (from the hub: the riverside, whence "Thăm bạn" visits homes):
+		// Menu > "Bạn bè tôi", the mailbox's friends row.
+		public static BuddyScreen Friends()
+		{
+			if (BaseCanvas.l is AreaSelectScreen)
+			{
+				Area(4);
+				Wait(() => GameScreen.ActivePopup == null ? BaseCanvas.l as App.Callbacks.MapScreen : null);
+			}
+			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(23));
+			Wait(() => BaseCanvas.l as App.Contacts.Items.MessageScreen);
+			for (int i = 0; i < 3; i++)
+			{
+				Key(-2);
+			}
+			Key(-5);
+			return (BuddyScreen)Wait(() => GameScreen.ActivePopup == null ? BaseCanvas.l as BuddyScreen : null);
+		}
+
 		public static GameScreen Current
 		{
 			get { return (GameScreen)BaseCanvas.l; }
