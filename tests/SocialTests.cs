@@ -194,7 +194,8 @@ namespace Tests
 
 		private static void AddFriend(string name)
 		{
-			OnGame(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(15, "", App.Dialogs.MenuHandler.Instance) }));
+			Press(-5, () => App.Me.Screens.GameScreen.ActivePopup == null);
+			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(54));
 			Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Me.Screens.SelectionPanel);
 			OnGame(() =>
 			{
@@ -214,7 +215,7 @@ namespace Tests
 			Until(() => buddies.OptionsMenu != null);
 			Key(-7);
 			Until(() => buddies.OptionsMenu == null);
-			OnGame(() => buddies.Receive(new object[] { new vn.me.Ui.MenuCommand(13, "", buddies) }));
+			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(169));
 			Until(() => (Popup() ?? "").EndsWith("?"));
 			string user = Popup().EndsWith("Nông dân Bình?") ? "nongdan_binh" : "bahoteo";
 			OnGame(() => { vn.me.Ui.MenuCommand ok = App.Me.Screens.GameScreen.ActivePopup.SelectCommand; ok.Dispatch(new object[] { ok, null }); });
