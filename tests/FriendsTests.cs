@@ -15,13 +15,6 @@ namespace Tests
 	// Issue 9: the barn's products boxed and a friend's animal teased (job 16); the friend list's pages and a friend visited (job 22).
 	public class FriendsTests
 	{
-		private static object[] All(java.util.Vector v)
-		{
-			object[] a = new object[v.size()];
-			v.copyInto(a);
-			return a;
-		}
-
 		// Fire on the focused friend, "Thăm bạn" in its menu.
 		private static void Visit(BuddyScreen buddies)
 		{

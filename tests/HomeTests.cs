@@ -17,12 +17,7 @@ namespace Tests
 	{
 		private static ShopItem Item(Func<ShopItem, bool> which)
 		{
-			return OnGame(() =>
-			{
-				object[] all = new object[FarmScene.Entities.size()];
-				FarmScene.Entities.copyInto(all);
-				return all.OfType<ShopItem>().FirstOrDefault(which);
-			});
+			return OnGame(() => All(FarmScene.Entities).OfType<ShopItem>().FirstOrDefault(which));
 		}
 
 		private static void AtHome()

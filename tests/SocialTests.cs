@@ -13,13 +13,6 @@ namespace Tests
 	// GoFarm's animals, home, wardrobe, public maps, chat, mailbox, friends and gifts, played against the stand-in server.
 	public class SocialTests
 	{
-		private static object[] All(java.util.Vector v)
-		{
-			object[] a = new object[v.size()];
-			v.copyInto(a);
-			return a;
-		}
-
 		private static Animal Find(string name)
 		{
 			return OnGame(() => FarmScene.FindActorByName(name));
@@ -211,10 +204,6 @@ namespace Tests
 			LogIn(fresh: true);
 			var buddies = Friends();
 			Until(() => OnGame(() => buddies.GetActiveContainer().GetFocusedWidget(true)?.SelectCommand?.Code == 23));
-			Key(-5);
-			Until(() => buddies.OptionsMenu != null);
-			Key(-7);
-			Until(() => buddies.OptionsMenu == null);
 			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(169));
 			Until(() => (Popup() ?? "").EndsWith("?"));
 			string user = Popup().EndsWith("Nông dân Bình?") ? "nongdan_binh" : "bahoteo";

@@ -364,6 +364,14 @@ namespace Tests
 			Key(-5);
 		}
 
+		// A Vector's elements, for LINQ.
+		public static object[] All(java.util.Vector v)
+		{
+			object[] a = new object[v.size()];
+			v.copyInto(a);
+			return a;
+		}
+
 		// Saves the X screen to $GAME_SHOTS/name.png (for looking at while writing tests).
 		public static void Shot(string name)
 		{
