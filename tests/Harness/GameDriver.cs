@@ -78,10 +78,16 @@ namespace Tests
 			return rgb[0] & 0xFFFFFF;
 		}
 
-		// Lets the event queue and a few game frames run.
+		// Lets the event queue handle what was sent, then a few game frames run (however slow the machine).
 		public static void Settle()
 		{
-			System.Threading.Thread.Sleep(300);
+			OnGame(() => 0);
+			int frame = BaseCanvas.wb;
+			for (int i = 0; i < 100 && BaseCanvas.wb < frame + 4; i++)
+			{
+				System.Threading.Thread.Sleep(20);
+			}
+			System.Threading.Thread.Sleep(100);
 		}
 	}
 }

@@ -141,12 +141,12 @@ namespace Tests
 			}));
 		}
 
-		public static void Until(Func<bool> condition, int millis = 10000)
+		public static void Until(Func<bool> condition, int millis = 10000, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0)
 		{
 			DateTime end = DateTime.UtcNow.AddMilliseconds(millis);
 			while (!condition())
 			{
-				Assert(DateTime.UtcNow < end, "timed out");
+				Assert(DateTime.UtcNow < end, "timed out at line " + line);
 				Thread.Sleep(50);
 			}
 		}
