@@ -159,7 +159,7 @@ namespace Tests
 			TestEmulator.Screen.KeyPressed(code);
 			System.Threading.Thread.Sleep(60);
 			TestEmulator.Screen.KeyReleased(code);
-			System.Threading.Thread.Sleep(200);
+			GameDriver.Settle();
 		}
 
 		// Presses a key until the game shows what is awaited (a key pressed while a screen slides in is lost).
@@ -183,7 +183,7 @@ namespace Tests
 			Emulator.getEventQueue().sendPointerEvent(0, x, y);
 			System.Threading.Thread.Sleep(60);
 			Emulator.getEventQueue().sendPointerEvent(1, x, y);
-			System.Threading.Thread.Sleep(200);
+			GameDriver.Settle();
 		}
 
 		// What the message box (or text dialog) on top says.

@@ -31,6 +31,7 @@ namespace Tests
 				}
 				catch (Exception) { }
 			}) { IsBackground = true }.Start();
+			TestEmulator.Until(() => { lock (received) return received.Any(m => m.Command == 1); });
 		}
 
 		public void Send(int command, JavaWriter payload)
