@@ -35,9 +35,10 @@ namespace Tests
 
 			Animal hen = OnGame(() => All(FarmScene.ActorList).Cast<Animal>().First(a => a.GetKind() == 1));
 			string henName = hen.Record.Text;
+			money = Money;
 			Choose(hen);
 			Slot("Cho ăn");
-			Until(() => Find(henName).Record.Page == 1000);
+			Until(() => Find(henName).Record.Page == 1000 && Money == money - 10);
 			money = Money;
 			Choose(hen);
 			Slot("Bán");
