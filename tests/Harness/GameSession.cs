@@ -263,16 +263,21 @@ namespace Tests
 			get { return (GameScreen)BaseCanvas.l; }
 		}
 
-		// The local player walks onto the thing, the scene marks it under him, fire opens its command slots.
+		// The local player walks onto the thing (again while an animal wanders off), the scene marks it under him, fire opens its command slots.
 		public static void Choose(IsoTile thing)
 		{
-			TestEmulator.OnGame(() =>
+			TestEmulator.Until(() =>
 			{
-				Actor.y.X = thing.X;
-				Actor.y.Y = thing.Y;
-				Actor.y.a();
+				TestEmulator.OnGame(() =>
+				{
+					IsoTile now = thing is App.Barn.Animal animal ? FarmScene.FindActorByName(animal.Record.Text) ?? thing : thing;
+					Actor.y.X = now.X;
+					Actor.y.Y = now.Y;
+					Actor.y.a();
+				});
+				GameDriver.Settle();
+				return FarmScene.HoveredEntity == thing || (thing is App.Barn.Animal && FarmScene.HoveredEntity is App.Barn.Animal a && a.Record.Text == ((App.Barn.Animal)thing).Record.Text);
 			});
-			TestEmulator.Until(() => FarmScene.HoveredEntity == thing || (thing is App.Barn.Animal && FarmScene.HoveredEntity is App.Barn.Animal a && a.Record.Text == ((App.Barn.Animal)thing).Record.Text));
 			Key(-5);
 			TestEmulator.Until(() => GameMenu.IsMenuOpen);
 		}
