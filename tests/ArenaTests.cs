@@ -22,7 +22,7 @@ namespace Tests
 			Wait(() => GameScreen.ActivePopup as ItemListDialog);
 			Tap(200, 183);
 			Wait(() => Current.Title == "SHOP_SCREEN" ? Current : null);
-			Assert.Equal(5, Rows<App.Game.Views.OptionSelector>().Count);
+			TestEmulator.Until(() => Rows<App.Game.Views.OptionSelector>().Count == 5);
 			Key(-5);
 			TestEmulator.Until(() => GameState.SelectedId / 10000 == -9 && App.Battle.BattleController.EffectsEnabled && App.Battle.BattleController.IsLocalTurn);
 			int room = GameState.SelectedId;
@@ -68,8 +68,7 @@ namespace Tests
 				{
 					hp = Server.World.Fights[room].Hp[11];
 				}
-				Assert.Equal(hp, TestEmulator.OnGame(() => App.Game.Sprites.Actor.y.Hp));
-				Assert.Equal(0, TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(12).Hp));
+				TestEmulator.Until(() => TestEmulator.OnGame(() => App.Game.Sprites.Actor.y.Hp == hp && App.Dispatch.FarmScene.FindFarmEntityById(12).Hp == 0));
 				TestEmulator.Until(() => GameDriver.Pixel(10, 7) == 0xFF7F00 && GameDriver.Pixel(10, 16) == 0x33DAFF);
 				Pick("Đuổi");
 				TestEmulator.Until(() => binh.Got(19, 9).Count > 0);

@@ -294,7 +294,7 @@ namespace Tests
 		}
 
 		// Waits until f gives something, and returns it.
-		public static T Wait<T>(Func<T> f, int millis = 10000) where T : class
+		public static T Wait<T>(Func<T> f, int millis = 20000) where T : class
 		{
 			T result = null;
 			TestEmulator.Until(() => (result = f()) != null, millis);

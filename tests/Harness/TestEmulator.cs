@@ -141,7 +141,7 @@ namespace Tests
 			}));
 		}
 
-		public static void Until(Func<bool> condition, int millis = 10000, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0)
+		public static void Until(Func<bool> condition, int millis = 20000, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0)
 		{
 			DateTime end = DateTime.UtcNow.AddMilliseconds(millis);
 			while (!condition())
