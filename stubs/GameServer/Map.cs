@@ -11,8 +11,9 @@ namespace GameServer
 		// 8/8 of a public room: the riverside rooms (-2xxxx) have the village head, the others nothing.
 		private void SendRoomPeople(int sceneId)
 		{
-			JavaWriter w = new JavaWriter().Int(sceneId / 10000 == -2 ? 1 : 0);
-			if (sceneId / 10000 == -2)
+			bool riverside = sceneId / 10000 == -2;
+			JavaWriter w = new JavaWriter().Int(riverside ? 1 : 0);
+			if (riverside)
 				w.Int(VillageHead).Utf("npc_head").Utf("Trưởng làng").Int(-1).Int(0).Int(0).Int(-15).Int(-60).Int(30).Int(60).Utf("").Utf("").Utf("").Int(0).Byte(1 | 2);
 			Send108(8, 8, w);
 		}
