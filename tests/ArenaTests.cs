@@ -42,7 +42,8 @@ namespace Tests
 				// The bag: the health potion used on the player's turn.
 				Press(-5, () => App.Game.Sprites.GameMenu.IsMenuOpen);
 				Slot("Túi đồ");
-				TestEmulator.Until(() => Private<object>(Current, "itemPanel") != null);
+				// The server's answer fills the bag on the reader thread: the panel is set, then filled and added.
+				TestEmulator.Until(() => TestEmulator.OnGame(() => Private<App.Screens.ItemListPanel>(Current, "itemPanel") is App.Screens.ItemListPanel panel && Current.MainContainer.Children.Contains(panel)));
 				GameSession.Shot("arena-bag");
 				Key(-5);
 				TestEmulator.Until(() => binh.Got(19, 12).Count > 0);

@@ -38,8 +38,7 @@ namespace Tests
 		{
 			AtHome();
 			OnGame(() => { Actor.y.X = 250; Actor.y.Y = 215; Actor.y.a(); });
-			Until(() => FarmScene.HoveredEntity == null);
-			Key(-5);
+			OpenProfileMenu();
 			Slot(App.Game.Farm.Messages.GameMessageHub.GetText(249));
 			Wait(() => GameScreen.ActivePopup as TradeScreen);
 			Press(-5, () => Current.OptionsMenu != null);

@@ -162,8 +162,7 @@ namespace Tests
 				App.Game.Sprites.Actor other = Wait(() => TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(12)));
 				// The player stands 70 px left of Bình, where the bow aims first.
 				TestEmulator.OnGame(() => { var me = App.Game.Sprites.Actor.y; me.X = other.X - 70; me.Y = other.Y; me.kz = 1; me.a(); });
-				TestEmulator.Until(() => App.Dispatch.FarmScene.HoveredEntity == null);
-				Key(-5);
+				OpenProfileMenu();
 				string others = App.Game.Farm.Messages.GameMessageHub.GetText(310);
 				Slot(others.Substring(0, others.Length - 2));
 				Slot("Bắn cung");

@@ -65,8 +65,7 @@ namespace Tests
 			Area(0);
 			Until(() => vn.me.core.BaseCanvas.l is HomeScreen && Actor.y != null && Actor.y.r.size() > 0);
 			OnGame(() => { Actor.y.X = 250; Actor.y.Y = 215; Actor.y.a(); });
-			Until(() => FarmScene.HoveredEntity == null);
-			Key(-5);
+			OpenProfileMenu();
 			Slot("Nhà kho");
 			Slot("Thời trang");
 			Until(() => App.Me.Screens.GameScreen.ActivePopup is App.Buddy.Screens.TradeScreen);
@@ -107,8 +106,7 @@ namespace Tests
 				Until(() => binh.Got(9, 6).Any(r => { r.Int(); r.Int(); r.Utf(); return r.Utf() == "Chào Bình"; }));
 
 				OnGame(() => { Actor.y.X = 700; Actor.y.a(); });
-				Until(() => FarmScene.HoveredEntity == null);
-				Key(-5);
+				OpenProfileMenu();
 				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(176));
 				Until(() => GameMenu.CommandSlots[0].isActive);
 				OnGame(() => GameMenu.CommandSlots[0].view.Dispatch(new object[] { GameMenu.CommandSlots[0].view, null }));
@@ -439,8 +437,7 @@ namespace Tests
 				Until(() => App.Dialogs.GameState.CurrentPlayer.IsVisible && binh.Got(9, 19).Any(r => r.Int() == 11));
 				Shot("team");
 				OnGame(() => { Actor.y.X = 700; Actor.y.a(); });
-				Until(() => FarmScene.HoveredEntity == null);
-				Key(-5);
+				OpenProfileMenu();
 				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(310).Substring(0, App.Game.Farm.Messages.GameMessageHub.GetText(310).Length - 2));
 				Slot("Khác");
 				Slot(App.Game.Farm.Messages.GameMessageHub.GetText(521));

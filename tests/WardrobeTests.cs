@@ -19,8 +19,7 @@ namespace Tests
 			Area(0);
 			Until(() => vn.me.core.BaseCanvas.l is HomeScreen && Actor.y != null && Actor.y.r.size() > 0);
 			OnGame(() => { Actor.y.X = 250; Actor.y.Y = 215; Actor.y.a(); });
-			Until(() => FarmScene.HoveredEntity == null);
-			Key(-5);
+			OpenProfileMenu();
 			Slot("Nhà kho");
 			Slot("Nhà kho");
 			Until(() => Rows<ShopItem>().Any(r => r.Name == "Vật phẩm"));
@@ -30,14 +29,15 @@ namespace Tests
 			Until(() => Rows<ShopItem>().Any(r => r.Name == "Dép tổ ong"));
 		}
 
-		// The row with this name focused with the arrow keys.
+		// The row with this name focused with the arrow keys: its place in the screen's own list (the rows of the list before may still stand beside it).
 		private static void Focus(string name)
 		{
-			int at = Rows<ShopItem>().FindIndex(r => r.Name == name);
 			App.Me.Screens.Container list = Private<App.Me.Screens.Container>(Current, "list");
-			while (OnGame(() => list.FindFocusedIndex()) != at)
+			Func<int> at = () => OnGame(() => Array.FindIndex(list.Children, w => w is App.Me.Screens.MessageItem m && m.content is ShopItem s && s.Name == name));
+			for (int i = 0; OnGame(() => list.FindFocusedIndex()) != at(); i++)
 			{
-				Key(OnGame(() => list.FindFocusedIndex()) < at ? -2 : -1);
+				Assert.True(i < 20, name + " is not focused");
+				Key(OnGame(() => list.FindFocusedIndex()) < at() ? -2 : -1);
 			}
 		}
 

@@ -264,22 +264,33 @@ namespace Tests
 		}
 
 		// The local player walks onto the thing (again while an animal wanders off), the scene marks it under him, fire opens its command slots.
+		// A server's update puts a new copy of an animal (same name) or a board or good (same id, as the scene's SyncEntities keeps it) in the scene.
 		public static void Choose(IsoTile thing)
 		{
 			TestEmulator.Until(() =>
 			{
 				TestEmulator.OnGame(() =>
 				{
-					IsoTile now = thing is App.Barn.Animal animal ? FarmScene.FindActorByName(animal.Record.Text) ?? thing : thing;
+					IsoTile now = thing is App.Barn.Animal animal ? FarmScene.FindActorByName(animal.Record.Text) ?? thing
+						: thing is App.Game.Views.ShopItem item ? All(FarmScene.Entities).OfType<App.Game.Views.ShopItem>().FirstOrDefault(e => e.ShopId == item.ShopId) ?? thing : thing;
 					Actor.y.X = now.X;
 					Actor.y.Y = now.Y;
 					Actor.y.a();
 				});
 				GameDriver.Settle();
-				return FarmScene.HoveredEntity == thing || (thing is App.Barn.Animal && FarmScene.HoveredEntity is App.Barn.Animal a && a.Record.Text == ((App.Barn.Animal)thing).Record.Text);
+				IsoTile hovered = FarmScene.HoveredEntity;
+				return hovered == thing || (thing is App.Barn.Animal && hovered is App.Barn.Animal a && a.Record.Text == ((App.Barn.Animal)thing).Record.Text)
+					|| (thing is App.Game.Views.ShopItem && hovered is App.Game.Views.ShopItem s && s.ShopId == ((App.Game.Views.ShopItem)thing).ShopId);
 			});
 			Key(-5);
 			TestEmulator.Until(() => GameMenu.IsMenuOpen);
+		}
+
+		// Fire where the player stands on nothing: once a frame has offered the profile menu, with no message on top.
+		public static void OpenProfileMenu()
+		{
+			TestEmulator.Until(() => Current.MiddleCommand == GameMenu.ProfileMenuCommand && GameScreen.ActivePopup == null);
+			Key(-5);
 		}
 
 		// Selects the open command slot with this label.
