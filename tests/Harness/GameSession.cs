@@ -265,7 +265,7 @@ namespace Tests
 
 		// The local player walks onto the thing (again while an animal wanders off), the scene marks it under him, fire opens its command slots.
 		// A server's update puts a new copy of an animal (same name) or a board or good (same id, as the scene's SyncEntities keeps it) in the scene.
-		public static void Choose(IsoTile thing)
+		public static void Choose(IsoTile thing, int tries = 3)
 		{
 			TestEmulator.Until(() =>
 			{
@@ -284,6 +284,14 @@ namespace Tests
 			});
 			Key(-5);
 			TestEmulator.Until(() => GameMenu.IsMenuOpen);
+			// An animal that walked off before the fire key leaves its neighbour's slots open (the game holds the one it opened for): closed, and chosen again.
+			if (thing is App.Barn.Animal wanted && FarmScene.HeroActor?.Record.Text != wanted.Record.Text)
+			{
+				Xunit.Assert.True(tries > 1, wanted.Record.Text + " walked off each time");
+				Key(-7);
+				TestEmulator.Until(() => !GameMenu.IsMenuOpen);
+				Choose(thing, tries - 1);
+			}
 		}
 
 		// Fire where the player stands on nothing: once a frame has offered the profile menu, with no message on top.
