@@ -71,8 +71,13 @@ namespace Tests
 			LogOut();
 			Type(user, password, remember);
 			TestEmulator.Until(() => BaseCanvas.l is AreaSelectScreen, 20000);
-			// A notice left from the last session (its connection closed) is put away, as a user closes it.
 			System.Threading.Thread.Sleep(500);
+			PutAwayNotice();
+		}
+
+		// A notice left from the last session (its connection closed) is put away, as a user closes it.
+		private static void PutAwayNotice()
+		{
 			TestEmulator.OnGame(() =>
 			{
 				if (GameScreen.ActivePopup is MessageBox)
@@ -232,8 +237,10 @@ namespace Tests
 		{
 			Hub();
 			FieldInfo selected = typeof(AreaSelectScreen).GetField("selectedIndex", BindingFlags.NonPublic | BindingFlags.Static);
-			while ((int)selected.GetValue(null) != n)
+			for (int i = 0; (int)selected.GetValue(null) != n; i++)
 			{
+				Xunit.Assert.True(i < 20, "area " + n + " is not selected");
+				PutAwayNotice();
 				Key(-2);
 			}
 			Key(-5);
