@@ -32,12 +32,17 @@ namespace Tests
 		// The row with this name focused with the arrow keys: its place in the screen's own list (the rows of the list before may still stand beside it).
 		private static void Focus(string name)
 		{
-			App.Me.Screens.Container list = Private<App.Me.Screens.Container>(Current, "list");
-			Func<int> at = () => OnGame(() => Array.FindIndex(list.Children, w => w is App.Me.Screens.MessageItem m && m.content is ShopItem s && s.Name == name));
-			for (int i = 0; OnGame(() => list.FindFocusedIndex()) != at(); i++)
+			for (int i = 0; ; i++)
 			{
+				App.Me.Screens.Container list = Private<App.Me.Screens.Container>(Current, "list");
+				int focused = OnGame(() => list.FindFocusedIndex());
+				int at = OnGame(() => Array.FindIndex(list.Children, w => w is App.Me.Screens.MessageItem m && m.content is ShopItem s && s.Name == name));
+				if (focused == at)
+				{
+					return;
+				}
 				Assert.True(i < 20, name + " is not focused");
-				Key(OnGame(() => list.FindFocusedIndex()) < at() ? -2 : -1);
+				Key(focused < at ? -2 : -1);
 			}
 		}
 

@@ -274,20 +274,19 @@ namespace Tests
 		// A server's update puts a new copy of an animal (same name) or a board or good (same id, as the scene's SyncEntities keeps it) in the scene.
 		public static void Choose(IsoTile thing, int tries = 3)
 		{
+			IsoTile now = thing;
 			TestEmulator.Until(() =>
 			{
 				TestEmulator.OnGame(() =>
 				{
-					IsoTile now = thing is App.Barn.Animal animal ? FarmScene.FindActorByName(animal.Record.Text) ?? thing
+					now = thing is App.Barn.Animal animal ? FarmScene.FindActorByName(animal.Record.Text) ?? thing
 						: thing is App.Game.Views.ShopItem item ? All(FarmScene.Entities).OfType<App.Game.Views.ShopItem>().FirstOrDefault(e => e.ShopId == item.ShopId) ?? thing : thing;
 					Actor.y.X = now.X;
 					Actor.y.Y = now.Y;
 					Actor.y.a();
 				});
 				GameDriver.Settle();
-				IsoTile hovered = FarmScene.HoveredEntity;
-				return hovered == thing || (thing is App.Barn.Animal && hovered is App.Barn.Animal a && a.Record.Text == ((App.Barn.Animal)thing).Record.Text)
-					|| (thing is App.Game.Views.ShopItem && hovered is App.Game.Views.ShopItem s && s.ShopId == ((App.Game.Views.ShopItem)thing).ShopId);
+				return FarmScene.HoveredEntity == now;
 			});
 			Key(-5);
 			TestEmulator.Until(() => GameMenu.IsMenuOpen);
