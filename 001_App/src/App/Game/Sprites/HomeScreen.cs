@@ -127,7 +127,8 @@ namespace App.Game.Sprites {
 			}
 		}
 
-		// The chat line of a map screen: -6 sends what was typed (or closes the empty line), -5 opens the smileys.
+		// The chat line of a map screen: -6 (its text changed) shows the line once it holds text and takes the emptied line away,
+		// as GameScreen does; -5 opens the smileys. The line's own fire (-2, GameScreen) sends it.
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void HandleSubmit(GameScreen screen, int code) {
 			TextField input = screen.InputBox;
@@ -139,13 +140,15 @@ namespace App.Game.Sprites {
 				screen.ShowPopup(new ChooserScreen(input));
 				return;
 			}
-			string text = java.lang.String.instancehelper_trim(input.GetText());
-			if (java.lang.String.instancehelper_length(text) > 0) {
-				GameMenu.SendMessage(text);
+			bool shown = screen.MainContainer.ContainsChild(input);
+			if (java.lang.String.instancehelper_length(input.GetText()) == 0 && shown) {
+				input.Visible = false;
+				screen.RemoveWidget(input);
+			} else if (java.lang.String.instancehelper_length(input.GetText()) > 0 && !shown) {
+				input.Visible = true;
+				screen.AddWidget(input);
+				input.Focus();
 			}
-			input.SetText("");
-			input.Visible = false;
-			screen.RemoveWidget(input);
 		}
 
 		// Adds the item to the list, or takes it out when it is there (the same item or one with its key); one item

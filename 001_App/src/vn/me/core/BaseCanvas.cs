@@ -49,6 +49,9 @@ namespace vn.me.core {
 
 		private const long FrameTime = 50L;
 
+		// The key whose press a text field took: its release is the field's too (a typed 5 is no fire).
+		private int typedKey;
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public BaseCanvas(GameApp app) {
 			Instance = this;
@@ -171,7 +174,8 @@ namespace vn.me.core {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void keyPressed(int keyCode) {
 			IGameScreen screen = l;
-			if (screen != null && !screen.IsKeyPressed(keyCode)) {
+			typedKey = (screen != null && screen.IsKeyPressed(keyCode)) ? keyCode : 0;
+			if (screen != null && typedKey == 0) {
 				screen.HandleKey(0, GameKey(keyCode));
 			}
 		}
@@ -179,7 +183,7 @@ namespace vn.me.core {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void keyReleased(int keyCode) {
 			IGameScreen screen = l;
-			if (screen != null) {
+			if (screen != null && keyCode != typedKey) {
 				screen.HandleKey(1, GameKey(keyCode));
 			}
 		}
