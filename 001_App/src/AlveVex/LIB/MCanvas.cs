@@ -281,7 +281,7 @@ namespace App.Me.Screens
 				{
 					es.Armed = false;
 					MenuCommand ew;
-					if ((ew = es.LeftCommand) != null)
+					if ((ew = es.GetLeftCommand()) != null)
 					{
 						ew.Dispatch(new object[]
 						{
@@ -368,7 +368,7 @@ namespace App.Me.Screens
 				{
 					es.Armed = false;
 					MenuCommand ew;
-					if ((ew = es.SelectCommand) != null)
+					if ((ew = es.GetSelectCommand()) != null)
 					{
 						if (this.OptionsMenu != null)
 						{
@@ -432,7 +432,7 @@ namespace App.Me.Screens
 				{
 					es.Armed = false;
 					MenuCommand ew;
-					if ((ew = es.RightCommand) != null)
+					if ((ew = es.GetRightCommand()) != null)
 					{
 						ew.Dispatch(new object[]
 						{

@@ -227,6 +227,22 @@ namespace App.Me.Screens
 			this.Focused = focused;
 		}
 
+		// The soft keys' and fire's commands of a focused widget: its own, else those of the nearest container holding it that has one.
+		public MenuCommand GetLeftCommand()
+		{
+			return this.LeftCommand != null || this.Parent == null ? this.LeftCommand : this.Parent.GetLeftCommand();
+		}
+
+		public MenuCommand GetSelectCommand()
+		{
+			return this.SelectCommand != null || this.Parent == null ? this.SelectCommand : this.Parent.GetSelectCommand();
+		}
+
+		public MenuCommand GetRightCommand()
+		{
+			return this.RightCommand != null || this.Parent == null ? this.RightCommand : this.Parent.GetRightCommand();
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Widget()
 		{

@@ -79,9 +79,9 @@ namespace App.Widgets.Animation {
 			Container container = screen.GetActiveContainer();
 			Widget focused = (container != null) ? container.GetFocusedWidget(true) : null;
 			bool topLevel = GameScreen.ActivePopup == null && screen.OptionsMenu == null;
-			MenuCommand left = SoftCommand(focused, container, (focused != null) ? focused.LeftCommand : null, (container != null) ? container.LeftCommand : null, topLevel ? screen.LeftCommand : null);
-			MenuCommand middle = SoftCommand(focused, container, (focused != null) ? focused.SelectCommand : null, (container != null) ? container.SelectCommand : null, topLevel ? screen.MiddleCommand : null);
-			MenuCommand right = SoftCommand(focused, container, (focused != null) ? focused.RightCommand : null, (container != null) ? container.RightCommand : null, topLevel ? screen.RightCommand : null);
+			MenuCommand left = SoftCommand(focused, container, (focused != null) ? focused.GetLeftCommand() : null, (container != null) ? container.LeftCommand : null, topLevel ? screen.LeftCommand : null);
+			MenuCommand middle = SoftCommand(focused, container, (focused != null) ? focused.GetSelectCommand() : null, (container != null) ? container.SelectCommand : null, topLevel ? screen.MiddleCommand : null);
+			MenuCommand right = SoftCommand(focused, container, (focused != null) ? focused.GetRightCommand() : null, (container != null) ? container.RightCommand : null, topLevel ? screen.RightCommand : null);
 			RichText font = Assets.OverlayTextPainter;
 			int textY = y + ((FooterHeight - font.GetHeight()) >> 1);
 			if (left != null && left.Label != null) {
