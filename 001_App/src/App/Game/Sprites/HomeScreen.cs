@@ -2,6 +2,7 @@ using System.Runtime.CompilerServices;
 using App.Client;
 using App.Dialogs;
 using App.Dispatch;
+using App.Effects;
 using App.Game.Farm.Messages;
 using App.Game.Views;
 using App.Me.Screens;
@@ -13,7 +14,7 @@ using vn.me.Ui;
 #pragma warning disable CS0109
 
 namespace App.Game.Sprites {
-	// The player's home (PROFILE_SCREEN, scene 29): the home scene with the people in it, the game menu,
+	// The player's home (PROFILE_SCREEN, scene 29): the home scene with the people in it, the Menu (Thoát: back to the hub),
 	// the door lock (visitors in or out) and the wardrobe (OpenPanel). Its static helpers keep the lists of
 	// items chosen in the shop and trade screens.
 	[SourceFile(null)]
@@ -59,7 +60,28 @@ namespace App.Game.Sprites {
 		public override void Receive(object obj) {
 			MenuCommand command = (MenuCommand)((object[])obj)[0];
 			if (command == menuCommand) {
-				GameMenu.SetMenuOpen(!GameMenu.IsMenuOpen);
+				Vector items = new Vector();
+				items.addElement(new MenuCommand(4, GameMessageHub.GetText(15), this));
+				ShowOptions(items, 0);
+				return;
+			}
+			if (command.Code == 4) {
+				AlertBox.ShowWithActions(GameMessageHub.GetText(86), new MenuCommand(5, GameMessageHub.GetText(59), this), MenuCommand.CancelInstance);
+				return;
+			}
+			// Out to the hub as the map's Thoát does (MapScreen): the room left (9/3), the scene let go.
+			if (command.Code == 5) {
+				AlertBox.ShowDefaultNotice();
+				GameClient.SendTradeRequest(GameState.SelectedId, GameState.CurrentPlayer.Id);
+				GameState.State = 0;
+				StripeBackdrop backdrop = new StripeBackdrop();
+				backdrop.Stop();
+				Animations.addElement(backdrop);
+				FarmScene.ResetSelections();
+				App.Buddy.Screens.ShopScreen.ClearAll();
+				FarmScene.ClearEntities();
+				FarmScene.ResetScene();
+				new App.Buddy.Screens.AreaSelectScreen().Navigate(0);
 				return;
 			}
 			if (command == lockCommand && command.Code == 2) {
