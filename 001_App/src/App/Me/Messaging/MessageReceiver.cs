@@ -9,7 +9,8 @@ namespace App.Me.Messaging {
 	// Reader thread of a NetworkClient. Frame: int32 length (flag byte + body), int8 encrypted flag, body;
 	// body = int8 command + payload, XTEA-wrapped when encrypted (as MessageSender writes it).
 	// The first frame is the server's key (cmd -27, i64 seed): it sets the client's Cipher and the listener hears
-	// Refresh (connection open). Each later message goes to the client's listener; when the stream ends while
+	// Refresh (connection open). Each later message goes to the client's listener on the MIDlet's event thread, in turn with
+	// the keys and commands (a reply is not handled before the command that sent it has run); when the stream ends while
 	// still connected, the listener hears Close (connection lost) before the client closes.
 	[SourceFile(null)]
 	public sealed class MessageReceiver : java.lang.Object, java.lang.Runnable {
@@ -45,7 +46,7 @@ namespace App.Me.Messaging {
 							client.wk.Refresh();
 						}
 					} else if (client.wk != null) {
-						client.wk.DispatchIncoming(message);
+						javax.microedition.lcdui.Display.getDisplay(vn.me.core.BaseCanvas.n.m).callSerially(new Delivery(client, message));
 					}
 				}
 			} catch (System.Exception) {
@@ -56,6 +57,27 @@ namespace App.Me.Messaging {
 					listener.Close();
 				}
 				client.a();
+			}
+		}
+
+		// A message handed to the event thread: the client's listener then hears it (a login answer changes the listener).
+		private sealed class Delivery : java.lang.Object, java.lang.Runnable {
+			private NetworkClient client;
+
+			private MessageWriter message;
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public Delivery(NetworkClient client, MessageWriter message) {
+				this.client = client;
+				this.message = message;
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			public void run() {
+				IScreenListener listener = client.wk;
+				if (listener != null) {
+					listener.DispatchIncoming(message);
+				}
 			}
 		}
 	}
