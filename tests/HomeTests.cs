@@ -54,6 +54,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void MenuThoatLeavesTheHomeForTheHub()
+		{
+			AtHome();
+			Pick("Thoát");
+			Until(() => Popup() == "Bạn muốn thoát?");
+			Key(-5);
+			Until(() => vn.me.core.BaseCanvas.l is AreaSelectScreen && Current.OptionsMenu == null);
+			lock (Server.World.Lock)
+			{
+				Assert.DoesNotContain(11, Server.World.Scenes["home:11"].Members);
+			}
+			Shot("home-left");
+		}
+
+		[Fact]
 		public void BuyAndPlaceADecoration()
 		{
 			AtHome();

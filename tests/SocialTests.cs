@@ -102,8 +102,15 @@ namespace Tests
 				Screen.KeyReleased(-4);
 				Until(() => binh.Got(9, 5).Any(r => r.Int() == room && r.Int() == 11 && r.Byte() == 1 && r.Int() > 0 && r.Short() > x));
 
-				OnGame(() => GameMenu.SendMessage("Chào Bình"));
-				Until(() => binh.Got(9, 6).Any(r => { r.Int(); r.Int(); r.Utf(); return r.Utf() == "Chào Bình"; }));
+				// Said on the keypad ("alo": 2, 555, 666; a typed 5 is no fire): the map's chat line shows it, fire sends it once.
+				TypeKeys("2555666");
+				Until(() => Current.InputBox.GetText() == "alo" && Current.MainContainer.ContainsChild(Current.InputBox));
+				Assert.Empty(binh.Got(9, 6));
+				Key(-5);
+				Until(() => Private<string>(Actor.y, "speech") == "alo" && binh.Got(9, 6).Any(r => { r.Int(); r.Int(); r.Utf(); return r.Utf() == "alo"; }));
+				Assert.Single(binh.Got(9, 6));
+				binh.Send108(9, 6, new GameServer.JavaWriter().Int(room).Utf("chào An"));
+				Until(() => Private<string>(other, "speech") == "chào An");
 
 				OnGame(() => { Actor.y.X = 700; Actor.y.a(); });
 				OpenProfileMenu();
@@ -119,35 +126,27 @@ namespace Tests
 			}
 		}
 
-		// The chat channel's line: what the player wrote there, sent with its send command (the fire key's).
-		private static void Write(App.Screens.ChatScreen chat, string text)
-		{
-			OnGame(() =>
-			{
-				((App.Me.Screens.TextField)chat.GetChild(0)).SetText(text);
-				chat.SelectCommand.Dispatch(new object[] { chat.SelectCommand, chat });
-			});
-		}
-
 		[Fact]
 		public void PublicChatAndAPrivateMessage()
 		{
 			LogIn(fresh: true);
-			Hub();
+			Area(4);
+			Until(() => FarmScene.SceneId == 30 && Actor.y != null);
 			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
 			{
-				OnGame(() => App.Dialogs.MenuHandler.Instance.Receive(new object[] { new vn.me.Ui.MenuCommand(40, "", App.Dialogs.MenuHandler.Instance) }));
-				App.Screens.ChatScreen chat = OnGame(() =>
-				{
-					App.Me.Screens.Container main = ((App.Me.Screens.GameScreen)vn.me.core.BaseCanvas.l).MainContainer;
-					return (App.Screens.ChatScreen)main.GetChild(main.GetChildCount() - 1);
-				});
-				Write(chat, "ok");
-				Until(() => binh.Got(9, 30).Any(r => r.Int() == 1 && r.Utf() == "Nông dân An" && r.Utf() == "ok"));
+				// Kênh > Kênh chat c.cộng: the chat box, the keys typing in its field.
+				Press(-7, () => Current.OptionsMenu != null);
+				Key(-5);
+				App.Screens.ChatScreen chat = Wait(() => OnGame(() => Current.MainContainer.Children.OfType<App.Screens.ChatScreen>().FirstOrDefault()));
+				TypeKeys("2555666");
+				Key(-5);
+				Until(() => binh.Got(9, 30).Any(r => r.Int() == 1 && r.Utf() == "Nông dân An" && r.Utf() == "alo"));
 
 				binh.Send108(9, 30, new GameServer.JavaWriter().Utf("Nông dân Bình>Nông dân An").Utf("chào An"));
 				Until(() => All(App.Screens.ChatScreen.entries).Cast<App.Screens.ChatEntry>().Any(e => e.sender == "Nông dân Bình>Nông dân An"));
-				OnGame(() => chat.Receive(new object[] { new vn.me.Ui.MenuCommand(0, "", chat) }));
+				// Closed with its left soft key (Đóng).
+				Key(-6);
+				Until(() => OnGame(() => !Current.MainContainer.Children.Contains(chat)));
 			}
 		}
 
