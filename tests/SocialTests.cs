@@ -102,12 +102,12 @@ namespace Tests
 				Screen.KeyReleased(-4);
 				Until(() => binh.Got(9, 5).Any(r => r.Int() == room && r.Int() == 11 && r.Byte() == 1 && r.Int() > 0 && r.Short() > x));
 
-				// Said on the keypad ("alo": 2, 555, 666; a typed 5 is no fire): the map's chat line shows it, fire sends it once.
-				TypeKeys("2555666");
-				Until(() => Current.InputBox.GetText() == "alo" && Current.MainContainer.ContainsChild(Current.InputBox));
+				// Typed on the phone's keys (a typed 5 is no fire): the map's chat line shows it, fire sends it once.
+				TypeKeys("alo 5");
+				Until(() => Current.InputBox.GetText() == "alo 5" && Current.MainContainer.ContainsChild(Current.InputBox));
 				Assert.Empty(binh.Got(9, 6));
 				Key(-5);
-				Until(() => Private<string>(Actor.y, "speech") == "alo" && binh.Got(9, 6).Any(r => { r.Int(); r.Int(); r.Utf(); return r.Utf() == "alo"; }));
+				Until(() => Private<string>(Actor.y, "speech") == "alo 5" && binh.Got(9, 6).Any(r => { r.Int(); r.Int(); r.Utf(); return r.Utf() == "alo 5"; }));
 				Assert.Single(binh.Got(9, 6));
 				binh.Send108(9, 6, new GameServer.JavaWriter().Int(room).Utf("chào An"));
 				Until(() => Private<string>(other, "speech") == "chào An");
@@ -138,9 +138,10 @@ namespace Tests
 				Press(-7, () => Current.OptionsMenu != null);
 				Key(-5);
 				App.Screens.ChatScreen chat = Wait(() => OnGame(() => Current.MainContainer.Children.OfType<App.Screens.ChatScreen>().FirstOrDefault()));
-				TypeKeys("2555666");
+				TypeKeys("alo 5");
 				Key(-5);
-				Until(() => binh.Got(9, 30).Any(r => r.Int() == 1 && r.Utf() == "Nông dân An" && r.Utf() == "alo"));
+				Until(() => binh.Got(9, 30).Any(r => r.Int() == 1 && r.Utf() == "Nông dân An" && r.Utf() == "alo 5"));
+				Assert.Single(binh.Got(9, 30));
 
 				binh.Send108(9, 30, new GameServer.JavaWriter().Utf("Nông dân Bình>Nông dân An").Utf("chào An"));
 				Until(() => All(App.Screens.ChatScreen.entries).Cast<App.Screens.ChatEntry>().Any(e => e.sender == "Nông dân Bình>Nông dân An"));
