@@ -47,18 +47,6 @@ namespace Tests
 			}
 		}
 
-		// Whether the screen shows text where this actor's name is (above his head).
-		private static bool NameShown(Actor a)
-		{
-			int[] rgb = new int[60 * 18];
-			OnGame(() =>
-			{
-				emulator.graphics2D.IImage img = Screen.getScreenImg();
-				lock (img) img.getRGB(rgb, 0, 60, a.L - 30 + FarmScene.CameraX, a.M - 78 + FarmScene.CameraY, 60, 18);
-			});
-			return rgb.Count(p => (p & 0xFF) < 0x60 && ((p >> 8) & 0xFF) < 0x60 && ((p >> 16) & 0xFF) < 0x60) > 5;
-		}
-
 		[Fact]
 		public void HitAnotherPlayer()
 		{
@@ -70,13 +58,13 @@ namespace Tests
 				binh.Send108(9, 5, new GameServer.JavaWriter().Int(room).Int(12).Byte(1).Int(1).Short(x).Short(150));
 				Until(() => other.L == x && other.M == 150);
 				Choose(other);
-				Until(() => NameShown(other));
+				Until(() => TextAbove(other, 78));
 				Slot(GameMessageHub.GetText(518));
 				Slot(GameMessageHub.GetText(505));
 				Until(() => binh.Got(9, 15).Any(r => r.Byte() == 0 && r.Int() == 11 && r.Int() == 12));
-				Until(() => !NameShown(other) && !GameMenu.IsActive);
+				Until(() => !TextAbove(other, 78) && !GameMenu.IsActive);
 				Shot("map-hit");
-				Until(() => NameShown(other) && GameMenu.IsActive, 6000);
+				Until(() => TextAbove(other, 78) && GameMenu.IsActive, 6000);
 			}
 		}
 

@@ -87,6 +87,8 @@ namespace Tests
 			Assert.True(Worn("Mũ rơm"));
 			Press(-7, () => Rows<ShopItem>().Any(r => r.Name == "Vật phẩm"));
 			Press(-7, () => Title != "SHOP_SCREEN");
+			// At home the name stands alone above the player (the discarded piece's key was written over it).
+			Until(() => TextAbove(Actor.y, 78) && !TextAbove(Actor.y, 96));
 		}
 	}
 }

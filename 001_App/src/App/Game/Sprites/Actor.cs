@@ -128,8 +128,6 @@ namespace App.Game.Sprites {
 
 		private int speechTicks;
 
-		private string status;
-
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Actor(int id, int kind) : base((byte)1, 0, 0, -15, -60, 30, 60, null) {
 			n = id;
@@ -263,9 +261,14 @@ namespace App.Game.Sprites {
 			Mp = value;
 		}
 
+		// The item with this key is gone (discarded, 8/9; sold from a stall, 9/28): it is worn no more.
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void c(string text) {
-			status = text;
+		public void c(string key) {
+			for (int i = r.size() - 1; i >= 0; i--) {
+				if (java.lang.String.instancehelper_equals(((ShopItem)r.elementAt(i)).Key, key)) {
+					r.removeElementAt(i);
+				}
+			}
 		}
 
 		// One step towards the target; moving tells whether the walk animation runs.
@@ -326,7 +329,7 @@ namespace App.Game.Sprites {
 			Bottom = M;
 		}
 
-		// Draws the actor at (L, M): its items, its name, its status and what it says.
+		// Draws the actor at (L, M): its items, its name and what it says.
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void c() {
 			IGraphics gr = BaseCanvas.o;
@@ -343,10 +346,6 @@ namespace App.Game.Sprites {
 			int top = M - 60;
 			if (o != null) {
 				Assets.MetricsProvider.Draw(gr, o, L, top - Assets.MetricsProvider.GetHeight(), 17);
-				top -= Assets.MetricsProvider.GetHeight();
-			}
-			if (status != null && java.lang.String.instancehelper_length(status) > 0) {
-				Assets.MetricsProvider.Draw(gr, status, L, top - Assets.MetricsProvider.GetHeight(), 17);
 				top -= Assets.MetricsProvider.GetHeight();
 			}
 			if (speech != null) {
