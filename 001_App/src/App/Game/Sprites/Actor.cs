@@ -335,7 +335,7 @@ namespace App.Game.Sprites {
 			IGraphics gr = BaseCanvas.o;
 			int bob = (walking && (BaseCanvas.wb & 2) != 0) ? 1 : 0;
 			if (r == null || r.size() == 0 || !a(r, p, L, M - bob, 1, kz < 0, action, 0, this)) {
-				gr.setColor((p & 1) != 0 ? 0xE05A8A : 0x3A6FD8);
+				gr.setColor((p & 1) != 0 ? 0x3A6FD8 : 0xE05A8A);
 				gr.fillRoundRect(L - 8, M - 40 - bob, 16, 26, 6, 6);
 				gr.setColor(0xF2C9A0);
 				gr.fillArc(L - 8, M - 56 - bob, 16, 16, 0, 360);
