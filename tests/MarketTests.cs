@@ -22,6 +22,9 @@ namespace Tests
 			Wait(() => Current.StatusText == "Cấp độ" ? Current : null);
 			var rows = Rows<RemoteImage>();
 			Assert.Contains(rows, r => r.Name.EndsWith("Nông dân An") && r.Title == "Cấp 5");
+			// A row draws its second line 10 pixels above its bottom (GrainPanel): below its name, not over it.
+			Container list = Private<Container>(Current, "list");
+			Assert.All(list.Children.OfType<App.Me.Screens.MessageItem>(), r => Assert.True(r.Height - r.WideBodyRenderer.GetHeight() - r.Margin - 10 >= r.Margin + r.TitleRenderer.GetHeight()));
 		}
 
 		[Fact]

@@ -128,6 +128,8 @@ namespace App.Game.Sprites {
 
 		private int speechTicks;
 
+		private SpeechBubble bubble = new SpeechBubble();
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Actor(int id, int kind) : base((byte)1, 0, 0, -15, -60, 30, 60, null) {
 			n = id;
@@ -222,11 +224,12 @@ namespace App.Game.Sprites {
 			a(text);
 		}
 
-		// Says something: the text shows above the head for a while.
+		// Says something: the text shows above the head for a while, in a bubble that wraps it.
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void a(string text) {
 			speech = text;
 			speechTicks = 80;
+			bubble.SetText(text);
 		}
 
 		// Puts on an item (or takes it off when worn).
@@ -349,13 +352,7 @@ namespace App.Game.Sprites {
 				top -= Assets.MetricsProvider.GetHeight();
 			}
 			if (speech != null) {
-				int width = Assets.MetricsProvider.MeasureWidth(speech) + (Theme.IconPadding << 2);
-				int height = Assets.MetricsProvider.GetHeight() + (Theme.IconPadding << 1);
-				gr.setColor(0xFFFFFF);
-				gr.fillRoundRect(L - (width >> 1), top - height - 4, width, height, 8, 8);
-				gr.setColor(0x3A2A10);
-				gr.drawRoundRect(L - (width >> 1), top - height - 4, width, height, 8, 8);
-				Assets.MetricsProvider.Draw(gr, speech, L, top - height - 4 + Theme.IconPadding, 17);
+				bubble.DrawAt(L, top, true);
 			}
 			if (actionTicks > 0 && g != null && g.Length > 0 && g[0] != null && g[0].Length > 0) {
 				gr.drawImage(g[0][(BaseCanvas.wb >> 1) % g[0].Length], L, top - 2, 33);

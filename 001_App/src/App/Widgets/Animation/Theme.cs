@@ -217,7 +217,8 @@ namespace App.Widgets.Animation {
 			CornerRadius = 6;
 			FooterHeight = 22;
 			TitleBarHeight = 22;
-			ItemHeight = 26;
+			// A list row holds its name and, 10 pixels above its bottom, its second line (MessageItem): two lines of the widgets' fonts.
+			ItemHeight = Fonts.TextRenderer.GetHeight() + Fonts.TextRenderer2.GetHeight() + 10;
 			RowHeight = 22;
 			StyleVariant = 0;
 			PanelColor = 0xF4EBCB;
