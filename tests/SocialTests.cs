@@ -311,6 +311,20 @@ namespace Tests
 			Shot("products-sold");
 		}
 
+		// The products' "Quay lại" shows the barn's pens (Quản lý); fire on the hens' pen lists the hens.
+		[Fact]
+		public void BarnPenListsItsAnimals()
+		{
+			LogIn(fresh: true);
+			Area(2);
+			Until(() => FarmScene.SceneId == 34 && FarmScene.ActorList != null && FarmScene.ActorList.size() >= 2);
+			UseBoard(9002);
+			Press(-7, () => Current.StatusText == App.Game.Farm.Messages.GameMessageHub.GetText(542));
+			Press(-5, () => App.Me.Screens.GameScreen.ActivePopup is App.Dialogs.ItemListDialog);
+			Shot("barn-pen");
+			Press(-7, () => App.Me.Screens.GameScreen.ActivePopup == null);
+		}
+
 		// The mailbox screen open on row n of its first menu (0 news, 1 inbox, 2 more: gifts, friend requests, notices).
 		private static App.Contacts.Items.MessageScreen Mailbox(int row)
 		{

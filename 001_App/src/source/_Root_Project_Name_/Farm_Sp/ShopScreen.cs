@@ -156,6 +156,10 @@ namespace App.Buddy.Screens
                         openCommand = new MenuCommand(6, GameMessageHub.GetText(10), this);
                         ShowCategories();
                         break;
+                    case 3:
+                        // The barn's products (4/11): "Quay lại" turns the screen into the barn's pens (shopType 2), whose rows open with this.
+                        openCommand = new MenuCommand(6, GameMessageHub.GetText(10), this);
+                        break;
                     case 4:
                         commonImage = ImageLoader.a("/common.dat", 23);
                         openCommand = new MenuCommand(6, GameMessageHub.GetText(10), this);
