@@ -1114,8 +1114,8 @@ namespace App.Client
 							}
 							else
 							{
-								// The market's stalls stand by the road, free until 9/23 names their renters.
-								obj2 = MapScreen.portals[i] = new App.Callbacks.MenuItem(224 + (i << 8), 200, i, GameMessageHub.GetText(536), ImageLoader.a("/bg.dat", 46));
+								// The market's stalls stand on the road, below where players appear (y 120-180, FarmScene.AddFarmEntity), free until 9/23 names their renters.
+								obj2 = MapScreen.portals[i] = new App.Callbacks.MenuItem(224 + (i << 8), 240, i, GameMessageHub.GetText(536), ImageLoader.a("/bg.dat", 46));
 							}
 							FarmScene.Entities.addElement(obj2);
 						}
