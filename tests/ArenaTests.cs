@@ -20,7 +20,9 @@ namespace Tests
 			}
 			Area(3);
 			Wait(() => GameScreen.ActivePopup as ItemListDialog);
-			Tap(200, 183);
+			Key(-2);
+			Key(-2);
+			Key(-5);
 			Wait(() => Current.Title == "SHOP_SCREEN" ? Current : null);
 			TestEmulator.Until(() => Rows<App.Game.Views.OptionSelector>().Count == 5);
 			Key(-5);

@@ -92,7 +92,8 @@ namespace Tests
 		{
 			Area(3);
 			Wait(() => GameScreen.ActivePopup as ItemListDialog);
-			Tap(100, 157);
+			Key(-2);
+			Key(-5);
 			App.Callbacks.MenuItem stall = Wait(() => Current.Title != "AREA_SELECT_SCREEN" && App.Callbacks.MapScreen.portals[0] != null ? App.Callbacks.MapScreen.portals[0] : null);
 			WalkOnto(stall);
 			return stall;
