@@ -128,7 +128,7 @@ namespace App.Game.Sprites {
 
 		private int speechTicks;
 
-		private string status;
+		private SpeechBubble bubble = new SpeechBubble();
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Actor(int id, int kind) : base((byte)1, 0, 0, -15, -60, 30, 60, null) {
@@ -224,11 +224,12 @@ namespace App.Game.Sprites {
 			a(text);
 		}
 
-		// Says something: the text shows above the head for a while.
+		// Says something: the text shows above the head for a while, in a bubble that wraps it.
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void a(string text) {
 			speech = text;
 			speechTicks = 80;
+			bubble.SetText(text);
 		}
 
 		// Puts on an item (or takes it off when worn).
@@ -263,9 +264,14 @@ namespace App.Game.Sprites {
 			Mp = value;
 		}
 
+		// The item with this key is gone (discarded, 8/9; sold from a stall, 9/28): it is worn no more.
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void c(string text) {
-			status = text;
+		public void c(string key) {
+			for (int i = r.size() - 1; i >= 0; i--) {
+				if (java.lang.String.instancehelper_equals(((ShopItem)r.elementAt(i)).Key, key)) {
+					r.removeElementAt(i);
+				}
+			}
 		}
 
 		// One step towards the target; moving tells whether the walk animation runs.
@@ -326,13 +332,13 @@ namespace App.Game.Sprites {
 			Bottom = M;
 		}
 
-		// Draws the actor at (L, M): its items, its name, its status and what it says.
+		// Draws the actor at (L, M): its items, its name and what it says.
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void c() {
 			IGraphics gr = BaseCanvas.o;
 			int bob = (walking && (BaseCanvas.wb & 2) != 0) ? 1 : 0;
 			if (r == null || r.size() == 0 || !a(r, p, L, M - bob, 1, kz < 0, action, 0, this)) {
-				gr.setColor((p & 1) != 0 ? 0xE05A8A : 0x3A6FD8);
+				gr.setColor((p & 1) != 0 ? 0x3A6FD8 : 0xE05A8A);
 				gr.fillRoundRect(L - 8, M - 40 - bob, 16, 26, 6, 6);
 				gr.setColor(0xF2C9A0);
 				gr.fillArc(L - 8, M - 56 - bob, 16, 16, 0, 360);
@@ -345,18 +351,8 @@ namespace App.Game.Sprites {
 				Assets.MetricsProvider.Draw(gr, o, L, top - Assets.MetricsProvider.GetHeight(), 17);
 				top -= Assets.MetricsProvider.GetHeight();
 			}
-			if (status != null && java.lang.String.instancehelper_length(status) > 0) {
-				Assets.MetricsProvider.Draw(gr, status, L, top - Assets.MetricsProvider.GetHeight(), 17);
-				top -= Assets.MetricsProvider.GetHeight();
-			}
 			if (speech != null) {
-				int width = Assets.MetricsProvider.MeasureWidth(speech) + (Theme.IconPadding << 2);
-				int height = Assets.MetricsProvider.GetHeight() + (Theme.IconPadding << 1);
-				gr.setColor(0xFFFFFF);
-				gr.fillRoundRect(L - (width >> 1), top - height - 4, width, height, 8, 8);
-				gr.setColor(0x3A2A10);
-				gr.drawRoundRect(L - (width >> 1), top - height - 4, width, height, 8, 8);
-				Assets.MetricsProvider.Draw(gr, speech, L, top - height - 4 + Theme.IconPadding, 17);
+				bubble.DrawAt(L, top, true);
 			}
 			if (actionTicks > 0 && g != null && g.Length > 0 && g[0] != null && g[0].Length > 0) {
 				gr.drawImage(g[0][(BaseCanvas.wb >> 1) % g[0].Length], L, top - 2, 33);
