@@ -299,9 +299,11 @@ namespace Tests
 			Key(-6);
 			AlertBox first = Wait(() => GameScreen.ActivePopup is MessageBox ? null : GameScreen.ActivePopup);
 			Assert.Equal("TextPanel", first.GetType().Name);
+			Assert.Contains("Mua hạt giống", Popup());
 			AlertBox second = null;
 			Press(-5, () => (second = GameScreen.ActivePopup) != first && second != null && !(second is MessageBox));
 			Assert.Equal("TextPanel", second.GetType().Name);
+			Assert.Contains("Tưới nước", Popup());
 			Key(-7);
 		}
 

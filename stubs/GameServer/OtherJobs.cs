@@ -564,14 +564,14 @@ namespace GameServer
 			new[] { "Thu hoạch", "Cây chín thì thu hoạch vào nhà kho, rồi bán để có tiền." },
 		};
 
-		// 122/2/3 paged text: `i32 page, i8 modal, i32 targetPage (next, or previous on the last page), utf title, utf body, i32 n, n × utf`.
+		// 122/2/3 paged text: `i32 page, i8 modal, i32 targetPage (next, or previous on the last page), utf title, utf imageName, i32 n, n × utf line`.
 		private void Guide(int page)
 		{
 			page = Math.Max(1, Math.Min(GuidePages.Length, page));
 			guidePage = page;
 			int target = page < GuidePages.Length ? page + 1 : page - 1;
 			Send(new Message(122, new JavaWriter().Byte(2).Byte(3).Int(page).Byte(0).Int(target).Utf("Hướng dẫn " + page + "/" + GuidePages.Length + ": " + GuidePages[page - 1][0])
-				.Utf(GuidePages[page - 1][1]).Int(0).ToArray()));
+				.Utf("").Int(1).Utf(GuidePages[page - 1][1]).ToArray()));
 		}
 
 		private void Notice(string text) { Send(new Message(45, new JavaWriter().Byte(0).Byte(0).Utf(text).ToArray())); }
