@@ -332,8 +332,19 @@ namespace Tests
 		{
 			LogIn("nongdan_an", fresh: true);
 			long before = App.Dialogs.GameState.CurrentPlayer.Position;
-			// Bá hộ Tèo's "bet" action opens the bet screen (GameMenu 45).
-			TestEmulator.OnGame(() => new App.Bet.Screens.BetScreen().PushScreen(1, true));
+			// Ông Năm nổ in Bá hộ Tèo's house (the village list's first row): walked to with the arrow keys; fire, "Hành động" (right),
+			// "Thách đấu" (right) open the bet screen.
+			Area(3);
+			Wait(() => GameScreen.ActivePopup as ItemListDialog);
+			Key(-5);
+			App.Game.Sprites.Actor keeper = Wait(() => App.Dispatch.FarmScene.SceneId == 31 && App.Game.Sprites.Actor.y != null ? TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(-10003)) : null);
+			WalkTo(keeper);
+			Key(-5);
+			TestEmulator.Until(() => App.Game.Sprites.GameMenu.IsMenuOpen);
+			Key(-4);
+			Key(-5);
+			Key(-4);
+			Key(-5);
 			Wait(() => Current.Title == "BET_GAME_SCREEN" ? Current : null);
 			Stake("1000");
 			Key(-5);
@@ -349,6 +360,22 @@ namespace Tests
 			Key(-5);
 			TestEmulator.Until(() => Message() != null && Message().Contains("không đủ tiền"));
 			Key(-5);
+		}
+
+		// Holds the arrow key towards him, across then up or down, until the scene marks him under the player.
+		private static void WalkTo(App.Game.Sprites.Actor him)
+		{
+			App.Game.Sprites.Actor me = App.Game.Sprites.Actor.y;
+			foreach (bool across in new[] { true, false })
+			{
+				System.Func<int> gap = () => across ? him.X - me.X : him.Y - me.Y;
+				int sign = gap() > 0 ? 1 : -1;
+				int key = across ? (sign > 0 ? -4 : -3) : (sign > 0 ? -2 : -1);
+				TestEmulator.Screen.KeyPressed(key);
+				TestEmulator.Until(() => gap() * sign <= 4 || App.Dispatch.FarmScene.HoveredEntity == him);
+				TestEmulator.Screen.KeyReleased(key);
+			}
+			TestEmulator.Until(() => App.Dispatch.FarmScene.HoveredEntity == him);
 		}
 
 		private static void Stake(string amount)

@@ -8,13 +8,19 @@ namespace GameServer
 		// its action flags (1 talk, 2 quest) are the commands the client offers on him.
 		private const int VillageHead = -10002;
 
-		// 8/8 of a public room: the riverside rooms (-2xxxx) have the village head, the others nothing.
+		// Ông Năm nổ of Bá hộ Tèo's rooms, who takes bets: id -10003 is kind 3 to the client, on whom it offers the bet screen
+		// (GameMenu 45, which his flag 8 names too); the bet itself goes by 11/1.
+		private const int BetKeeper = -10003;
+
+		// 8/8 of a public room: the riverside rooms (-2xxxx) have the village head, Bá hộ Tèo's (-3xxxx) ông Năm nổ, the others nothing.
 		private void SendRoomPeople(int sceneId)
 		{
-			bool riverside = sceneId / 10000 == -2;
-			JavaWriter w = new JavaWriter().Int(riverside ? 1 : 0);
+			bool riverside = sceneId / 10000 == -2, landlord = sceneId / 10000 == -3;
+			JavaWriter w = new JavaWriter().Int(riverside || landlord ? 1 : 0);
 			if (riverside)
 				w.Int(VillageHead).Utf("npc_head").Utf("Trưởng làng").Int(-1).Int(0).Int(0).Int(-15).Int(-60).Int(30).Int(60).Utf("").Utf("").Utf("").Int(0).Byte(1 | 2);
+			if (landlord)
+				w.Int(BetKeeper).Utf("npc_bet").Utf("Ông Năm nổ").Int(-1).Int(0).Int(0).Int(-15).Int(-60).Int(30).Int(60).Utf("").Utf("").Utf("").Int(0).Byte(8);
 			Send108(8, 8, w);
 		}
 
