@@ -41,7 +41,7 @@ namespace GameServer
 			Player me = Player;
 			if (sub == 6)
 			{
-				// 19/6 room list: n × (`i32 room, i32 0, i32 stake, i32 m, m × (i32 id, utf name, utf url), i8 fighting, i32 2 (seats)`).
+				// 19/6 room list: n × (`i32 room, i32 0, i32 2 (seats), i32 m, m × (i32 id, utf name, utf url), i8 fighting, i32 stake`).
 				JavaWriter w = new JavaWriter().Int(ArenaRooms);
 				for (int n = 1; n <= ArenaRooms; n++)
 				{
@@ -49,9 +49,9 @@ namespace GameServer
 					Scene s = Room(room);
 					Fight f = FightOf(room);
 					List<Player> ps = s == null ? new List<Player>() : s.Members.Select(world.Find).ToList();
-					w.Int(room).Int(0).Int(f.Stake).Int(ps.Count);
+					w.Int(room).Int(0).Int(2).Int(ps.Count);
 					foreach (Player p in ps) w.Int(p.Id).Utf(p.DisplayName).Utf(p.AvatarUrl);
-					w.Byte(f.Fighting ? 1 : 0).Int(2);
+					w.Byte(f.Fighting ? 1 : 0).Int(f.Stake);
 				}
 				Send108(19, 6, w);
 				return;
@@ -90,6 +90,7 @@ namespace GameServer
 				fight.Stake = amount;
 				fight.Ready.Clear();
 				ToRoom(at, 2, new JavaWriter().Int(at.Id).Int(amount));
+				RoomState(at);
 				break;
 			}
 			case 7:
