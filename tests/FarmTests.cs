@@ -92,6 +92,8 @@ namespace Tests
 			Use(0);
 			TestEmulator.Until(() => Plot(0).Kind == 0);
 			Assert.True(GameState.CurrentPlayer.Width > xp);
+			// The title's "Lv.5 : n%" is the way to the next level, in hundredths of a percent.
+			TestEmulator.Until(() => GameState.CurrentPlayer.Version == GameState.CurrentPlayer.Width * 10000 / GameState.CurrentPlayer.Scale);
 		}
 	
 

@@ -18,7 +18,7 @@ namespace GameServer
 	//    ones are plain. The second argument is not written into the payload. The server's reply to an encrypted request is
 	//    encrypted too; everything else travels plain (flag 0).
 	//  * 1 login reply: `bool ok`; false: `utf message`; true: `i32 playerId, utf userName, bool hasCharacter, i8 gender, i32 level,
-	//    i32 version, i64 money, i64 gold, i32 xp, i32 xpMax, utf characterName` (the 1/88 stats fields, without bonus).
+	//    i32 progress, i64 money, i64 gold, i32 xp, i32 xpMax, utf characterName` (the 1/88 stats fields, without bonus).
 	//  * 35 register reply: `utf title, bool sendSms, utf smsText, utf number` = HotlineManager.ReceiveMessage(title, sendSms, smsText, number).
 	//    A taken name: title = the name, sendSms false, "" , "". Otherwise the account exists but is not activated until cmd 57.
 	//  * 57 (SMS sent: utf smsText, utf number) reply: `bool ok, utf message`; ok activates the account named in the register SMS.
@@ -178,7 +178,7 @@ namespace GameServer
 			Player = p;
 			ViewedOwnerId = p.Id;
 			server.Trace("login " + p.UserName + " id " + p.Id);
-			Reply(m, 1, w.Bool(true).Int(p.Id).Utf(p.UserName).Bool(p.HasCharacter).Byte(p.Gender).Int(p.Level).Int(p.StatsVersion)
+			Reply(m, 1, w.Bool(true).Int(p.Id).Utf(p.UserName).Bool(p.HasCharacter).Byte(p.Gender).Int(p.Level).Int(p.Progress)
 				.Long(p.Money).Long(p.Gold).Int(p.Xp).Int(p.XpMax).Utf(p.DisplayName));
 		}
 
@@ -253,8 +253,7 @@ namespace GameServer
 		// The stats the client shows in the title (108/1/88).
 		public void SendStats(Player p, int bonus = 0)
 		{
-			p.StatsVersion++;
-			Send108(1, 88, new JavaWriter().Byte(p.Gender).Int(p.Level).Int(p.StatsVersion).Int(bonus).Long(p.Money).Long(p.Gold)
+			Send108(1, 88, new JavaWriter().Byte(p.Gender).Int(p.Level).Int(p.Progress).Int(bonus).Long(p.Money).Long(p.Gold)
 				.Int(p.Xp).Int(p.XpMax).Utf(p.DisplayName));
 		}
 	}

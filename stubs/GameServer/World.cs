@@ -164,7 +164,6 @@ namespace GameServer
 		public int Xp;
 		public long Money = 2000;
 		public long Gold = 5;
-		public int StatsVersion;
 		public string AvatarUrl = "";
 		public readonly List<Plot> Plots = new List<Plot>();
 		public readonly Dictionary<int, int> SeedBag = new Dictionary<int, int>();
@@ -183,6 +182,8 @@ namespace GameServer
 		public bool HasCharacter { get { return CharacterName.Length > 0; } }
 		public string DisplayName { get { return HasCharacter ? CharacterName : UserName; } }
 		public int XpMax { get { return Level * 100; } }
+		// The way to the next level in hundredths of a percent (the client shows 1234 as "Lv.5 : 12.34%").
+		public int Progress { get { return Xp * 10000 / XpMax; } }
 
 		public void AddXp(int xp)
 		{
