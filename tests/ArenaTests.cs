@@ -18,13 +18,7 @@ namespace Tests
 				Server.World.NewItem(Server.World.Find("nongdan_an"), GameServer.Goods.Get(401));
 				Server.World.NewItem(Server.World.Find("nongdan_an"), GameServer.Goods.Get(401));
 			}
-			Area(3);
-			Wait(() => GameScreen.ActivePopup as ItemListDialog);
-			Key(-2);
-			Key(-2);
-			Key(-5);
-			Wait(() => Current.Title == "SHOP_SCREEN" ? Current : null);
-			TestEmulator.Until(() => Rows<App.Game.Views.OptionSelector>().Count == 5);
+			OpenRoomList();
 			Key(-5);
 			TestEmulator.Until(() => GameState.SelectedId / 10000 == -9 && App.Battle.BattleController.EffectsEnabled && App.Battle.BattleController.IsLocalTurn);
 			int room = GameState.SelectedId;
@@ -88,11 +82,7 @@ namespace Tests
 				// Bình opens the first arena room and stakes 700.
 				binh.Send108(9, 1, new GameServer.JavaWriter().Int(-90001));
 				binh.Send108(19, 2, new GameServer.JavaWriter().Int(-90001).Int(700));
-				Area(3);
-				Wait(() => GameScreen.ActivePopup as ItemListDialog);
-				Tap(200, 183);
-				Wait(() => Current.Title == "SHOP_SCREEN" ? Current : null);
-				TestEmulator.Until(() => Rows<App.Game.Views.OptionSelector>().Count == 5);
+				OpenRoomList();
 				Assert.Equal("700", Rows<App.Game.Views.OptionSelector>()[0].GetSelectionText());
 				GameSession.Shot("arena-list");
 				Key(-5);
@@ -102,6 +92,18 @@ namespace Tests
 				binh.Send108(19, 2, new GameServer.JavaWriter().Int(-90001).Int(300));
 				TestEmulator.Until(() => App.Battle.BattleController.PendingCount == 300 && !App.Game.Sprites.Actor.y.E);
 			}
+		}
+
+		// The arena's room list, opened from the hub's village list (its third row, Lôi đài).
+		private static void OpenRoomList()
+		{
+			Area(3);
+			Wait(() => GameScreen.ActivePopup as ItemListDialog);
+			Key(-2);
+			Key(-2);
+			Key(-5);
+			Wait(() => Current.Title == "SHOP_SCREEN" ? Current : null);
+			TestEmulator.Until(() => Rows<App.Game.Views.OptionSelector>().Count == 5);
 		}
 
 		// Out of the arena the game's way (the channel menu's exit, confirmed): the arena's state ends with it.
