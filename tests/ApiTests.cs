@@ -246,7 +246,7 @@ namespace Tests
 			com.sprintpcs.media.Player.drd = "theme";
 			com.sprintpcs.media.Player.a("beep");
 			com.sprintpcs.media.Player.a(1);
-			clip.listener.playerUpdate(clip, "started", new java.lang.Long(0L));
+			clip.listener.playerUpdate(clip, "started", 0L);
 			clip.listener.playerUpdate(clip, "endOfMedia", null);
 			Assert.Equal(new[] { "3 beep", "1 beep" }, listener.events);
 			Assert.Equal("closed ", clip.state);

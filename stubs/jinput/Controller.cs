@@ -19,8 +19,6 @@ namespace net.java.games.input
 
 			public static readonly Type KEYBOARD = new Type("Keyboard");
 
-			public static readonly Type GAMEPAD = new Type("Gamepad");
-
 			private readonly string name;
 
 			protected Type(string name)

@@ -1,4 +1,4 @@
-// Replaces SWT's org.eclipse.swt.widgets controls (Button, Label, Text, Combo, Spinner, Scale, Link, Group, Table, TableColumn, TableItem, Tree, TreeColumn, TreeItem), on Windows Forms.
+// Replaces SWT's org.eclipse.swt.widgets controls (Button, Text, Combo, Spinner, Scale, Link, Group, Table, TableColumn, TableItem, Tree, TreeColumn, TreeItem), on Windows Forms.
 using System.Collections.Generic;
 using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
@@ -9,8 +9,6 @@ namespace org.eclipse.swt.widgets
 {
 	public class Button : Control
 	{
-		private Image image;
-
 		public Button(Composite parent, int style)
 			: base(parent, style, NewButton(style))
 		{
@@ -104,17 +102,6 @@ namespace org.eclipse.swt.widgets
 			return handle.Text;
 		}
 
-		public void setImage(Image image)
-		{
-			this.image = image;
-			((WF.ButtonBase)handle).Image = image == null ? null : image.handle;
-		}
-
-		public Image getImage()
-		{
-			return image;
-		}
-
 		public void setSelection(bool selected)
 		{
 			WF.CheckBox check = handle as WF.CheckBox;
@@ -152,74 +139,11 @@ namespace org.eclipse.swt.widgets
 				return new Point(17, 17);
 			}
 			SD.Size text = Measure(handle.Text, handle.Font);
-			if (image != null)
-			{
-				text.Width += image.handle.Width + (text.Width > 0 ? 4 : 0);
-				text.Height = System.Math.Max(text.Height, image.handle.Height);
-			}
 			if ((style & (SWT.CHECK | SWT.RADIO)) != 0)
 			{
 				return new Point(text.Width + 22, System.Math.Max(text.Height + 4, 17));
 			}
 			return new Point(text.Width + 16, text.Height + 10);
-		}
-	}
-
-	public class Label : Control
-	{
-		private Image image;
-
-		public Label(Composite parent, int style)
-			: base(parent, style, NewLabel(style))
-		{
-		}
-
-		private static WF.Control NewLabel(int style)
-		{
-			WF.Label label = new WF.Label();
-			label.AutoSize = false;
-			if ((style & SWT.SEPARATOR) != 0)
-			{
-				label.BorderStyle = WF.BorderStyle.Fixed3D;
-				label.Height = 2;
-			}
-			else if ((style & SWT.BORDER) != 0)
-			{
-				label.BorderStyle = WF.BorderStyle.FixedSingle;
-			}
-			label.TextAlign = (style & SWT.CENTER) != 0 ? SD.ContentAlignment.TopCenter : (style & SWT.RIGHT) != 0 ? SD.ContentAlignment.TopRight : SD.ContentAlignment.TopLeft;
-			return label;
-		}
-
-		public void setText(string text)
-		{
-			handle.Text = text;
-		}
-
-		public string getText()
-		{
-			return handle.Text;
-		}
-
-		public void setImage(Image image)
-		{
-			this.image = image;
-			((WF.Label)handle).Image = image == null ? null : image.handle;
-		}
-
-		public Image getImage()
-		{
-			return image;
-		}
-
-		internal override Point Preferred(int wHint, int hHint)
-		{
-			if ((style & SWT.SEPARATOR) != 0)
-			{
-				return (style & SWT.VERTICAL) != 0 ? new Point(2, 64) : new Point(64, 2);
-			}
-			SD.Size text = image != null && handle.Text.Length == 0 ? image.handle.Size : Measure(handle.Text, handle.Font);
-			return new Point(text.Width + 2, text.Height + 2);
 		}
 	}
 
@@ -281,11 +205,6 @@ namespace org.eclipse.swt.widgets
 			Box.ReadOnly = !editable;
 		}
 
-		public bool getEditable()
-		{
-			return !Box.ReadOnly;
-		}
-
 		public int getLineCount()
 		{
 			if (!Box.Multiline)
@@ -299,11 +218,6 @@ namespace org.eclipse.swt.widgets
 				count++;
 			}
 			return count;
-		}
-
-		public int getCharCount()
-		{
-			return Box.TextLength;
 		}
 
 		public void setTopIndex(int index)
@@ -320,11 +234,6 @@ namespace org.eclipse.swt.widgets
 			Box.ScrollToCaret();
 		}
 
-		public void setTextLimit(int limit)
-		{
-			Box.MaxLength = limit;
-		}
-
 		public void selectAll()
 		{
 			Box.SelectAll();
@@ -333,18 +242,6 @@ namespace org.eclipse.swt.widgets
 		public void addModifyListener(ModifyListener listener)
 		{
 			AddTyped(listener, SWT.Modify);
-		}
-
-		public void addSelectionListener(SelectionListener listener)
-		{
-			AddTyped(listener, SWT.DefaultSelection);
-			handle.KeyDown += delegate(object s, WF.KeyEventArgs a)
-			{
-				if (a.KeyCode == WF.Keys.Return && !Box.Multiline)
-				{
-					Send(SWT.DefaultSelection);
-				}
-			};
 		}
 
 		internal override Point Preferred(int wHint, int hHint)
@@ -402,11 +299,6 @@ namespace org.eclipse.swt.widgets
 			Box.Items.Add(item);
 		}
 
-		public void add(string item, int index)
-		{
-			Box.Items.Insert(index, item);
-		}
-
 		public void removeAll()
 		{
 			programmatic = true;
@@ -414,34 +306,11 @@ namespace org.eclipse.swt.widgets
 			programmatic = false;
 		}
 
-		public void remove(int index)
-		{
-			programmatic = true;
-			Box.Items.RemoveAt(index);
-			programmatic = false;
-		}
-
-		public int getItemCount()
-		{
-			return Box.Items.Count;
-		}
-
-		public string getItem(int index)
-		{
-			return (string)Box.Items[index];
-		}
-
 		public string[] getItems()
 		{
 			string[] items = new string[Box.Items.Count];
 			Box.Items.CopyTo(items, 0);
 			return items;
-		}
-
-		public void setItems(string[] items)
-		{
-			removeAll();
-			Box.Items.AddRange(items);
 		}
 
 		public void select(int index)
@@ -488,11 +357,6 @@ namespace org.eclipse.swt.widgets
 			AddTyped(listener, SWT.Modify);
 		}
 
-		public void addSelectionListener(SelectionListener listener)
-		{
-			AddTyped(listener, SWT.Selection, SWT.DefaultSelection);
-		}
-
 		internal override Point Preferred(int wHint, int hHint)
 		{
 			int width = Measure(handle.Text, handle.Font).Width;
@@ -533,18 +397,6 @@ namespace org.eclipse.swt.widgets
 			programmatic = false;
 		}
 
-		public void setMaximum(int value)
-		{
-			programmatic = true;
-			Box.Maximum = value;
-			programmatic = false;
-		}
-
-		public void setIncrement(int value)
-		{
-			Box.Increment = value;
-		}
-
 		public void setSelection(int value)
 		{
 			programmatic = true;
@@ -560,11 +412,6 @@ namespace org.eclipse.swt.widgets
 		public void addModifyListener(ModifyListener listener)
 		{
 			AddTyped(listener, SWT.Modify);
-		}
-
-		public void addSelectionListener(SelectionListener listener)
-		{
-			AddTyped(listener, SWT.Selection, SWT.DefaultSelection);
 		}
 
 		internal override Point Preferred(int wHint, int hHint)
@@ -641,7 +488,6 @@ namespace org.eclipse.swt.widgets
 			((WF.LinkLabel)handle).LinkClicked += delegate(object s, WF.LinkLabelLinkClickedEventArgs a)
 			{
 				Event e = new Event();
-				e.text = (string)a.Link.LinkData;
 				notifyListeners(SWT.Selection, e);
 			};
 		}
@@ -683,11 +529,6 @@ namespace org.eclipse.swt.widgets
 			}
 		}
 
-		public string getText()
-		{
-			return text;
-		}
-
 		public void addSelectionListener(SelectionListener listener)
 		{
 			AddTyped(listener, SWT.Selection, SWT.DefaultSelection);
@@ -710,11 +551,6 @@ namespace org.eclipse.swt.widgets
 		public void setText(string text)
 		{
 			handle.Text = text;
-		}
-
-		public string getText()
-		{
-			return handle.Text;
 		}
 
 		public override Point computeSize(int wHint, int hHint, bool changed)
@@ -749,7 +585,6 @@ namespace org.eclipse.swt.widgets
 			View.ItemChecked += delegate(object s, WF.ItemCheckedEventArgs a)
 			{
 				Event e = new Event();
-				e.detail = SWT.CHECK;
 				e.item = (Widget)a.Item.Tag;
 				notifyListeners(SWT.Selection, e);
 			};
@@ -802,47 +637,9 @@ namespace org.eclipse.swt.widgets
 			return items.ToArray();
 		}
 
-		public TableColumn[] getColumns()
-		{
-			return columns.ToArray();
-		}
-
 		public void remove(int index)
 		{
 			items[index].dispose();
-		}
-
-		public void removeAll()
-		{
-			foreach (TableItem item in items.ToArray())
-			{
-				item.dispose();
-			}
-		}
-
-		public int getSelectionIndex()
-		{
-			return View.SelectedIndices.Count == 0 ? -1 : View.SelectedIndices[0];
-		}
-
-		public TableItem[] getSelection()
-		{
-			List<TableItem> list = new List<TableItem>();
-			foreach (int index in View.SelectedIndices)
-			{
-				list.Add(items[index]);
-			}
-			return list.ToArray();
-		}
-
-		public void select(int index)
-		{
-			View.Items[index].Selected = true;
-		}
-
-		public void addSelectionListener(SelectionListener listener)
-		{
-			AddTyped(listener, SWT.Selection, SWT.DefaultSelection);
 		}
 	}
 
@@ -870,11 +667,6 @@ namespace org.eclipse.swt.widgets
 		public void setWidth(int width)
 		{
 			handle.Width = width;
-		}
-
-		public int getWidth()
-		{
-			return handle.Width;
 		}
 
 		internal override void Release()
@@ -1006,11 +798,6 @@ namespace org.eclipse.swt.widgets
 			return items[index];
 		}
 
-		public TreeItem[] getSelection()
-		{
-			return View.SelectedNode == null ? new TreeItem[0] : new TreeItem[] { (TreeItem)View.SelectedNode.Tag };
-		}
-
 		public void setSelection(TreeItem item)
 		{
 			View.SelectedNode = item.handle;
@@ -1054,11 +841,6 @@ namespace org.eclipse.swt.widgets
 		{
 			this.width = width;
 		}
-
-		public int getWidth()
-		{
-			return width;
-		}
 	}
 
 	// A tree row; the texts of columns after the first are drawn at their column offsets.
@@ -1095,16 +877,6 @@ namespace org.eclipse.swt.widgets
 			parentItem.handle.Nodes.Add(handle);
 		}
 
-		public Tree getParent()
-		{
-			return tree;
-		}
-
-		public TreeItem getParentItem()
-		{
-			return parentItem;
-		}
-
 		public override void setText(string text)
 		{
 			setText(0, text);
@@ -1139,28 +911,6 @@ namespace org.eclipse.swt.widgets
 		public TreeItem[] getItems()
 		{
 			return items.ToArray();
-		}
-
-		public int getItemCount()
-		{
-			return items.Count;
-		}
-
-		public void setExpanded(bool expanded)
-		{
-			if (expanded)
-			{
-				handle.Expand();
-			}
-			else
-			{
-				handle.Collapse();
-			}
-		}
-
-		public bool getExpanded()
-		{
-			return handle.IsExpanded;
 		}
 
 		public Rectangle getBounds()

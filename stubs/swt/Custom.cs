@@ -10,8 +10,6 @@ namespace org.eclipse.swt.custom
 {
 	public class CLabel : Canvas
 	{
-		private Image image;
-
 		public CLabel(Composite parent, int style)
 			: base(parent, style, new WF.Label
 			{
@@ -33,34 +31,11 @@ namespace org.eclipse.swt.custom
 			return handle.Text;
 		}
 
-		public void setImage(Image image)
-		{
-			this.image = image;
-			WF.Label label = (WF.Label)handle;
-			label.Image = image == null ? null : image.handle;
-			label.ImageAlign = SD.ContentAlignment.MiddleLeft;
-		}
-
-		public Image getImage()
-		{
-			return image;
-		}
-
-		public void setAlignment(int align)
-		{
-			((WF.Label)handle).TextAlign = align == SWT.CENTER ? SD.ContentAlignment.MiddleCenter : align == SWT.RIGHT ? SD.ContentAlignment.MiddleRight : SD.ContentAlignment.MiddleLeft;
-		}
-
 		public override Point computeSize(int wHint, int hHint, bool changed)
 		{
 			SD.Size text = Measure(handle.Text, handle.Font);
 			int width = text.Width + 8;
 			int height = text.Height + 6;
-			if (image != null)
-			{
-				width += image.handle.Width + 5;
-				height = System.Math.Max(height, image.handle.Height + 6);
-			}
 			return new Point(wHint != SWT.DEFAULT ? wHint : width, hHint != SWT.DEFAULT ? hHint : height);
 		}
 	}
@@ -74,8 +49,6 @@ namespace org.eclipse.swt.custom
 		public Color foreground;
 
 		public Color background;
-
-		public int fontStyle;
 
 		public StyleRange(int start, int length, Color foreground, Color background)
 		{
@@ -108,11 +81,6 @@ namespace org.eclipse.swt.custom
 		private WF.RichTextBox Box
 		{
 			get { return (WF.RichTextBox)handle; }
-		}
-
-		public void setText(string text)
-		{
-			Box.Text = text;
 		}
 
 		public string getText()
@@ -163,11 +131,6 @@ namespace org.eclipse.swt.custom
 			Box.Select(selectionStart, selectionLength);
 		}
 
-		public void addModifyListener(ModifyListener listener)
-		{
-			AddTyped(listener, SWT.Modify);
-		}
-
 		public override Point computeSize(int wHint, int hHint, bool changed)
 		{
 			return new Point(wHint != SWT.DEFAULT ? wHint : 64, hHint != SWT.DEFAULT ? hHint : 64);
@@ -177,16 +140,6 @@ namespace org.eclipse.swt.custom
 	public class CTabFolder : Composite
 	{
 		internal readonly List<CTabItem> items = new List<CTabItem>();
-
-		private bool simple = true;
-
-		private bool mruVisible;
-
-		private bool unselectedCloseVisible = true;
-
-		private bool unselectedImageVisible = true;
-
-		private Color selectionBackground;
 
 		public CTabFolder(Composite parent, int style)
 			: base(parent, style, new WF.TabControl())
@@ -211,67 +164,27 @@ namespace org.eclipse.swt.custom
 
 		public void setSimple(bool simple)
 		{
-			this.simple = simple;
 		}
 
 		public void setMRUVisible(bool show)
 		{
-			mruVisible = show;
 		}
 
 		public void setUnselectedCloseVisible(bool visible)
 		{
-			unselectedCloseVisible = visible;
 		}
 
 		public void setUnselectedImageVisible(bool visible)
 		{
-			unselectedImageVisible = visible;
 		}
 
 		public void setSelectionBackground(Color color)
 		{
-			selectionBackground = color;
 		}
 
 		public CTabItem[] getItems()
 		{
 			return items.ToArray();
-		}
-
-		public int getItemCount()
-		{
-			return items.Count;
-		}
-
-		public CTabItem getItem(int index)
-		{
-			return items[index];
-		}
-
-		public int getSelectionIndex()
-		{
-			return Tabs.SelectedIndex;
-		}
-
-		public CTabItem getSelection()
-		{
-			return Tabs.SelectedIndex < 0 ? null : items[Tabs.SelectedIndex];
-		}
-
-		public void setSelection(int index)
-		{
-			Tabs.SelectedIndex = index;
-		}
-
-		public void setSelection(CTabItem item)
-		{
-			Tabs.SelectedIndex = items.IndexOf(item);
-		}
-
-		public void addSelectionListener(SelectionListener listener)
-		{
-			AddTyped(listener, SWT.Selection, SWT.DefaultSelection);
 		}
 
 		public override Point computeSize(int wHint, int hHint, bool changed)
@@ -332,11 +245,6 @@ namespace org.eclipse.swt.custom
 			}
 		}
 
-		public Control getControl()
-		{
-			return control;
-		}
-
 		internal override void Release()
 		{
 			parent.items.Remove(this);
@@ -352,12 +260,6 @@ namespace org.eclipse.swt.custom
 
 		private Control editor;
 
-		private TreeItem item;
-
-		private int column;
-
-		public int horizontalAlignment = SWT.CENTER;
-
 		public bool grabHorizontal;
 
 		public int minimumWidth;
@@ -370,8 +272,6 @@ namespace org.eclipse.swt.custom
 		public void setEditor(Control editor, TreeItem item, int column)
 		{
 			this.editor = editor;
-			this.item = item;
-			this.column = column;
 			if (editor == null || item == null)
 			{
 				return;
@@ -400,22 +300,6 @@ namespace org.eclipse.swt.custom
 		public Control getEditor()
 		{
 			return editor;
-		}
-
-		public TreeItem getItem()
-		{
-			return item;
-		}
-
-		public int getColumn()
-		{
-			return column;
-		}
-
-		public void dispose()
-		{
-			editor = null;
-			item = null;
 		}
 	}
 }

@@ -7,20 +7,11 @@ namespace org.eclipse.swt.events
 {
 	public class TypedEvent : java.lang.Object
 	{
-		public Display display;
-
 		public Widget widget;
-
-		public int time;
-
-		public object data;
 
 		public TypedEvent(Event e)
 		{
-			display = e.display;
 			widget = e.widget;
-			time = e.time;
-			data = e.data;
 		}
 	}
 
@@ -53,19 +44,13 @@ namespace org.eclipse.swt.events
 
 	public sealed class KeyEvent : TypedEvent
 	{
-		public char character;
-
 		public int keyCode;
-
-		public int stateMask;
 
 		public bool doit;
 
 		public KeyEvent(Event e) : base(e)
 		{
-			character = e.character;
 			keyCode = e.keyCode;
-			stateMask = e.stateMask;
 			doit = e.doit;
 		}
 	}
@@ -74,21 +59,15 @@ namespace org.eclipse.swt.events
 	{
 		public int button;
 
-		public int stateMask;
-
 		public int x;
 
 		public int y;
 
-		public int count;
-
 		public MouseEvent(Event e) : base(e)
 		{
 			button = e.button;
-			stateMask = e.stateMask;
 			x = e.x;
 			y = e.y;
-			count = e.count;
 		}
 	}
 
@@ -96,24 +75,9 @@ namespace org.eclipse.swt.events
 	{
 		public GC gc;
 
-		public int x;
-
-		public int y;
-
-		public int width;
-
-		public int height;
-
-		public int count;
-
 		public PaintEvent(Event e) : base(e)
 		{
 			gc = e.gc;
-			x = e.x;
-			y = e.y;
-			width = e.width;
-			height = e.height;
-			count = e.count;
 		}
 	}
 
@@ -121,33 +85,9 @@ namespace org.eclipse.swt.events
 	{
 		public Widget item;
 
-		public int detail;
-
-		public int x;
-
-		public int y;
-
-		public int width;
-
-		public int height;
-
-		public int stateMask;
-
-		public string text;
-
-		public bool doit;
-
 		public SelectionEvent(Event e) : base(e)
 		{
 			item = e.item;
-			detail = e.detail;
-			x = e.x;
-			y = e.y;
-			width = e.width;
-			height = e.height;
-			stateMask = e.stateMask;
-			text = e.text;
-			doit = e.doit;
 		}
 	}
 
@@ -219,20 +159,6 @@ namespace org.eclipse.swt.events
 		void shellDeiconified(ShellEvent e);
 
 		void shellIconified(ShellEvent e);
-	}
-
-	public abstract class ControlAdapter : java.lang.Object, ControlListener
-	{
-		public virtual void controlMoved(ControlEvent e) { }
-
-		public virtual void controlResized(ControlEvent e) { }
-	}
-
-	public abstract class FocusAdapter : java.lang.Object, FocusListener
-	{
-		public virtual void focusGained(FocusEvent e) { }
-
-		public virtual void focusLost(FocusEvent e) { }
 	}
 
 	public abstract class KeyAdapter : java.lang.Object, KeyListener

@@ -1,4 +1,4 @@
-// Replaces SWT's org.eclipse.swt.graphics (Device, Drawable, Resource, Color, RGB, Font, FontData, FontMetrics, GC, Image, Point, Rectangle), on System.Drawing.
+// Replaces SWT's org.eclipse.swt.graphics (Device, Drawable, Resource, Color, Font, FontData, GC, Image, Point, Rectangle), on System.Drawing.
 using System.Collections.Generic;
 using SD = System.Drawing;
 using SD2 = System.Drawing.Drawing2D;
@@ -13,8 +13,6 @@ namespace org.eclipse.swt.graphics
 	public abstract class Device : java.lang.Object, Drawable
 	{
 		private readonly Dictionary<int, Color> systemColors = new Dictionary<int, Color>();
-
-		internal Font systemFont;
 
 		public virtual Color getSystemColor(int id)
 		{
@@ -76,15 +74,6 @@ namespace org.eclipse.swt.graphics
 			}
 			return list.ToArray();
 		}
-
-		public virtual Font getSystemFont()
-		{
-			if (systemFont == null)
-			{
-				systemFont = new Font(this, System.Windows.Forms.Control.DefaultFont);
-			}
-			return systemFont;
-		}
 	}
 
 	public abstract class Resource : java.lang.Object
@@ -93,35 +82,9 @@ namespace org.eclipse.swt.graphics
 
 		internal bool disposed;
 
-		public virtual Device getDevice()
-		{
-			return device;
-		}
-
 		public virtual void dispose()
 		{
 			disposed = true;
-		}
-
-		public virtual bool isDisposed()
-		{
-			return disposed;
-		}
-	}
-
-	public sealed class RGB : java.lang.Object
-	{
-		public int red;
-
-		public int green;
-
-		public int blue;
-
-		public RGB(int red, int green, int blue)
-		{
-			this.red = red;
-			this.green = green;
-			this.blue = blue;
 		}
 	}
 
@@ -134,81 +97,20 @@ namespace org.eclipse.swt.graphics
 			this.device = device;
 			handle = SD.Color.FromArgb(red & 0xFF, green & 0xFF, blue & 0xFF);
 		}
-
-		public Color(Device device, RGB rgb)
-			: this(device, rgb.red, rgb.green, rgb.blue)
-		{
-		}
-
-		public int getRed()
-		{
-			return handle.R;
-		}
-
-		public int getGreen()
-		{
-			return handle.G;
-		}
-
-		public int getBlue()
-		{
-			return handle.B;
-		}
-
-		public RGB getRGB()
-		{
-			return new RGB(handle.R, handle.G, handle.B);
-		}
 	}
 
 	public sealed class FontData : java.lang.Object
 	{
 		internal string name;
 
-		internal int height;
-
-		internal int style;
-
-		public FontData()
-			: this("", 12, 0)
-		{
-		}
-
 		public FontData(string name, int height, int style)
 		{
 			this.name = name;
-			this.height = height;
-			this.style = style;
 		}
 
 		public string getName()
 		{
 			return name;
-		}
-
-		public int getHeight()
-		{
-			return height;
-		}
-
-		public int getStyle()
-		{
-			return style;
-		}
-
-		public void setName(string name)
-		{
-			this.name = name;
-		}
-
-		public void setHeight(int height)
-		{
-			this.height = height;
-		}
-
-		public void setStyle(int style)
-		{
-			this.style = style;
 		}
 	}
 
@@ -231,23 +133,6 @@ namespace org.eclipse.swt.graphics
 			handle = new SD.Font(name ?? "", System.Math.Max(1, height), fs, SD.GraphicsUnit.Point);
 		}
 
-		public Font(Device device, FontData fd)
-			: this(device, fd.name, fd.height, fd.style)
-		{
-		}
-
-		internal Font(Device device, SD.Font font)
-		{
-			this.device = device;
-			handle = font;
-		}
-
-		public FontData[] getFontData()
-		{
-			int style = (handle.Bold ? SWT.BOLD : 0) | (handle.Italic ? SWT.ITALIC : 0);
-			return new FontData[] { new FontData(handle.Name, (int)System.Math.Round(handle.SizeInPoints), style) };
-		}
-
 		public override void dispose()
 		{
 			if (!disposed)
@@ -255,42 +140,6 @@ namespace org.eclipse.swt.graphics
 				handle.Dispose();
 			}
 			base.dispose();
-		}
-	}
-
-	public sealed class FontMetrics : java.lang.Object
-	{
-		internal int ascent;
-
-		internal int descent;
-
-		internal int height;
-
-		internal int averageCharWidth;
-
-		public int getAscent()
-		{
-			return ascent;
-		}
-
-		public int getDescent()
-		{
-			return descent;
-		}
-
-		public int getHeight()
-		{
-			return height;
-		}
-
-		public int getLeading()
-		{
-			return height - ascent - descent;
-		}
-
-		public int getAverageCharWidth()
-		{
-			return averageCharWidth;
 		}
 	}
 
@@ -361,11 +210,6 @@ namespace org.eclipse.swt.graphics
 			}
 		}
 
-		public Rectangle getBounds()
-		{
-			return new Rectangle(0, 0, handle.Width, handle.Height);
-		}
-
 		public override void dispose()
 		{
 			if (!disposed)
@@ -384,17 +228,7 @@ namespace org.eclipse.swt.graphics
 
 		private readonly bool ownsHandle;
 
-		private Color foreground;
-
 		private Color background;
-
-		private Font font;
-
-		private int alpha = 255;
-
-		private Rectangle clipping;
-
-		private static readonly SD.StringFormat format = CreateFormat();
 
 		public GC(Drawable drawable)
 		{
@@ -446,136 +280,22 @@ namespace org.eclipse.swt.graphics
 			widgets.Control control = drawable as widgets.Control;
 			if (control != null)
 			{
-				foreground = control.getForeground();
 				background = control.getBackground();
-				font = control.getFont();
 			}
 			else
 			{
-				foreground = device.getSystemColor(SWT.COLOR_BLACK);
 				background = device.getSystemColor(SWT.COLOR_WHITE);
-				font = device.getSystemFont();
 			}
-		}
-
-		private static SD.StringFormat CreateFormat()
-		{
-			SD.StringFormat f = (SD.StringFormat)SD.StringFormat.GenericTypographic.Clone();
-			f.FormatFlags |= SD.StringFormatFlags.MeasureTrailingSpaces | SD.StringFormatFlags.NoWrap;
-			return f;
-		}
-
-		private SD.Color Fg
-		{
-			get { return SD.Color.FromArgb(alpha, foreground.handle); }
 		}
 
 		private SD.Color Bg
 		{
-			get { return SD.Color.FromArgb(alpha, background.handle); }
-		}
-
-		public void setForeground(Color color)
-		{
-			foreground = color;
-		}
-
-		public Color getForeground()
-		{
-			return foreground;
+			get { return background.handle; }
 		}
 
 		public void setBackground(Color color)
 		{
 			background = color;
-		}
-
-		public Color getBackground()
-		{
-			return background;
-		}
-
-		public void setAlpha(int alpha)
-		{
-			this.alpha = alpha & 0xFF;
-		}
-
-		public int getAlpha()
-		{
-			return alpha;
-		}
-
-		public void setFont(Font font)
-		{
-			this.font = font ?? device.getSystemFont();
-		}
-
-		public Font getFont()
-		{
-			return font;
-		}
-
-		public void setClipping(int x, int y, int width, int height)
-		{
-			clipping = new Rectangle(x, y, width, height);
-			handle.SetClip(new SD.Rectangle(x, y, width, height));
-		}
-
-		public void setClipping(Rectangle rect)
-		{
-			if (rect == null)
-			{
-				clipping = null;
-				handle.ResetClip();
-			}
-			else
-			{
-				setClipping(rect.x, rect.y, rect.width, rect.height);
-			}
-		}
-
-		public Rectangle getClipping()
-		{
-			if (clipping != null)
-			{
-				return new Rectangle(clipping.x, clipping.y, clipping.width, clipping.height);
-			}
-			Image image = drawable as Image;
-			if (image != null)
-			{
-				return image.getBounds();
-			}
-			SD.Size size = ((widgets.Control)drawable).handle.ClientSize;
-			return new Rectangle(0, 0, size.Width, size.Height);
-		}
-
-		public void drawLine(int x1, int y1, int x2, int y2)
-		{
-			using (SD.Pen pen = new SD.Pen(Fg))
-			{
-				if (x1 == x2 && y1 == y2)
-				{
-					using (SD.SolidBrush brush = new SD.SolidBrush(Fg))
-					{
-						handle.FillRectangle(brush, x1, y1, 1, 1);
-					}
-					return;
-				}
-				handle.DrawLine(pen, x1, y1, x2, y2);
-			}
-		}
-
-		public void drawRectangle(int x, int y, int width, int height)
-		{
-			using (SD.Pen pen = new SD.Pen(Fg))
-			{
-				handle.DrawRectangle(pen, x, y, width, height);
-			}
-		}
-
-		public void drawRectangle(Rectangle rect)
-		{
-			drawRectangle(rect.x, rect.y, rect.width, rect.height);
 		}
 
 		public void fillRectangle(int x, int y, int width, int height)
@@ -589,153 +309,6 @@ namespace org.eclipse.swt.graphics
 		public void fillRectangle(Rectangle rect)
 		{
 			fillRectangle(rect.x, rect.y, rect.width, rect.height);
-		}
-
-		private static SD2.GraphicsPath RoundRect(int x, int y, int width, int height, int arcWidth, int arcHeight)
-		{
-			SD2.GraphicsPath path = new SD2.GraphicsPath();
-			int aw = System.Math.Min(System.Math.Abs(arcWidth), width);
-			int ah = System.Math.Min(System.Math.Abs(arcHeight), height);
-			if (aw <= 0 || ah <= 0)
-			{
-				path.AddRectangle(new SD.Rectangle(x, y, width, height));
-				return path;
-			}
-			path.AddArc(x, y, aw, ah, 180, 90);
-			path.AddArc(x + width - aw, y, aw, ah, 270, 90);
-			path.AddArc(x + width - aw, y + height - ah, aw, ah, 0, 90);
-			path.AddArc(x, y + height - ah, aw, ah, 90, 90);
-			path.CloseFigure();
-			return path;
-		}
-
-		public void drawRoundRectangle(int x, int y, int width, int height, int arcWidth, int arcHeight)
-		{
-			using (SD.Pen pen = new SD.Pen(Fg))
-			using (SD2.GraphicsPath path = RoundRect(x, y, width, height, arcWidth, arcHeight))
-			{
-				handle.DrawPath(pen, path);
-			}
-		}
-
-		public void fillRoundRectangle(int x, int y, int width, int height, int arcWidth, int arcHeight)
-		{
-			using (SD.SolidBrush brush = new SD.SolidBrush(Bg))
-			using (SD2.GraphicsPath path = RoundRect(x, y, width, height, arcWidth, arcHeight))
-			{
-				handle.FillPath(brush, path);
-			}
-		}
-
-		public void drawArc(int x, int y, int width, int height, int startAngle, int arcAngle)
-		{
-			if (width <= 0 || height <= 0 || arcAngle == 0)
-			{
-				return;
-			}
-			using (SD.Pen pen = new SD.Pen(Fg))
-			{
-				handle.DrawArc(pen, x, y, width, height, -startAngle, -arcAngle);
-			}
-		}
-
-		public void fillArc(int x, int y, int width, int height, int startAngle, int arcAngle)
-		{
-			if (width <= 0 || height <= 0 || arcAngle == 0)
-			{
-				return;
-			}
-			using (SD.SolidBrush brush = new SD.SolidBrush(Bg))
-			{
-				handle.FillPie(brush, x, y, width, height, -startAngle, -arcAngle);
-			}
-		}
-
-		public void drawOval(int x, int y, int width, int height)
-		{
-			using (SD.Pen pen = new SD.Pen(Fg))
-			{
-				handle.DrawEllipse(pen, x, y, width, height);
-			}
-		}
-
-		public void fillOval(int x, int y, int width, int height)
-		{
-			using (SD.SolidBrush brush = new SD.SolidBrush(Bg))
-			{
-				handle.FillEllipse(brush, x, y, width, height);
-			}
-		}
-
-		private static SD.Point[] Points(int[] pointArray)
-		{
-			SD.Point[] points = new SD.Point[pointArray.Length / 2];
-			for (int i = 0; i < points.Length; i++)
-			{
-				points[i] = new SD.Point(pointArray[i * 2], pointArray[i * 2 + 1]);
-			}
-			return points;
-		}
-
-		public void drawPolygon(int[] pointArray)
-		{
-			if (pointArray.Length < 4)
-			{
-				return;
-			}
-			using (SD.Pen pen = new SD.Pen(Fg))
-			{
-				handle.DrawPolygon(pen, Points(pointArray));
-			}
-		}
-
-		public void fillPolygon(int[] pointArray)
-		{
-			if (pointArray.Length < 6)
-			{
-				return;
-			}
-			using (SD.SolidBrush brush = new SD.SolidBrush(Bg))
-			{
-				handle.FillPolygon(brush, Points(pointArray));
-			}
-		}
-
-		public void drawString(string str, int x, int y)
-		{
-			drawString(str, x, y, false);
-		}
-
-		public void drawString(string str, int x, int y, bool isTransparent)
-		{
-			if (!isTransparent)
-			{
-				Point extent = stringExtent(str);
-				fillRectangle(x, y, extent.x, extent.y);
-			}
-			using (SD.SolidBrush brush = new SD.SolidBrush(Fg))
-			{
-				handle.DrawString(str, font.handle, brush, x, y, format);
-			}
-		}
-
-		public void drawText(string str, int x, int y)
-		{
-			drawText(str, x, y, false);
-		}
-
-		public void drawText(string str, int x, int y, bool isTransparent)
-		{
-			string text = str.Replace("\t", "    ");
-			if (!isTransparent)
-			{
-				Point extent = textExtent(text);
-				fillRectangle(x, y, extent.x, extent.y);
-			}
-			using (SD.SolidBrush brush = new SD.SolidBrush(Fg))
-			{
-				handle.DrawString(text, font.handle, brush, x, y, format);
-			}
 		}
 
 		public void drawImage(Image image, int x, int y)
@@ -757,60 +330,11 @@ namespace org.eclipse.swt.graphics
 			{
 				handle.PixelOffsetMode = SD2.PixelOffsetMode.Half;
 			}
-			if (alpha == 255)
-			{
-				handle.DrawImage(image.handle, dest, srcX, srcY, srcWidth, srcHeight, SD.GraphicsUnit.Pixel);
-			}
-			else
-			{
-				SDI.ColorMatrix matrix = new SDI.ColorMatrix();
-				matrix.Matrix33 = alpha / 255f;
-				using (SDI.ImageAttributes attributes = new SDI.ImageAttributes())
-				{
-					attributes.SetColorMatrix(matrix);
-					handle.DrawImage(image.handle, dest, srcX, srcY, srcWidth, srcHeight, SD.GraphicsUnit.Pixel, attributes);
-				}
-			}
+			handle.DrawImage(image.handle, dest, srcX, srcY, srcWidth, srcHeight, SD.GraphicsUnit.Pixel);
 			if (scaled)
 			{
 				handle.PixelOffsetMode = offsetMode;
 			}
-		}
-
-		private SD.SizeF Measure(string str)
-		{
-			return handle.MeasureString(str.Length == 0 ? " " : str, font.handle, new SD.PointF(0, 0), format);
-		}
-
-		public Point stringExtent(string str)
-		{
-			SD.SizeF size = Measure(str);
-			int height = (int)System.Math.Ceiling(font.handle.GetHeight(handle));
-			return new Point(str.Length == 0 ? 0 : (int)System.Math.Ceiling(size.Width), height);
-		}
-
-		public Point textExtent(string str)
-		{
-			string text = str.Replace("\t", "    ");
-			SD.SizeF size = Measure(text);
-			int lines = text.Split('\n').Length;
-			int height = (int)System.Math.Ceiling(font.handle.GetHeight(handle) * lines);
-			return new Point(text.Length == 0 ? 0 : (int)System.Math.Ceiling(size.Width), height);
-		}
-
-		public FontMetrics getFontMetrics()
-		{
-			SD.Font f = font.handle;
-			SD.FontFamily family = f.FontFamily;
-			float em = family.GetEmHeight(f.Style);
-			float pixels = f.SizeInPoints * handle.DpiY / 72f;
-			FontMetrics metrics = new FontMetrics();
-			metrics.ascent = (int)System.Math.Round(family.GetCellAscent(f.Style) * pixels / em);
-			metrics.descent = (int)System.Math.Round(family.GetCellDescent(f.Style) * pixels / em);
-			metrics.height = System.Math.Max((int)System.Math.Ceiling(f.GetHeight(handle)), metrics.ascent + metrics.descent);
-			const string sample = "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ";
-			metrics.averageCharWidth = (int)System.Math.Round(Measure(sample).Width / sample.Length);
-			return metrics;
 		}
 
 		public override void dispose()

@@ -1,4 +1,4 @@
-// Replaces SWT's org.eclipse.swt.layout (GridLayout, GridData, FillLayout): the same sizing rules, placing WinForms controls.
+// Replaces SWT's org.eclipse.swt.layout (GridLayout, GridData): the same sizing rules, placing WinForms controls.
 using System.Collections.Generic;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.widgets;
@@ -11,8 +11,7 @@ namespace org.eclipse.swt.layout
 
 		public const int VERTICAL_ALIGN_BEGINNING = 2, VERTICAL_ALIGN_CENTER = 4, VERTICAL_ALIGN_END = 8, VERTICAL_ALIGN_FILL = 16,
 			HORIZONTAL_ALIGN_BEGINNING = 32, HORIZONTAL_ALIGN_CENTER = 64, HORIZONTAL_ALIGN_END = 128, HORIZONTAL_ALIGN_FILL = 256,
-			GRAB_HORIZONTAL = 512, GRAB_VERTICAL = 1024, FILL_VERTICAL = VERTICAL_ALIGN_FILL | GRAB_VERTICAL,
-			FILL_HORIZONTAL = HORIZONTAL_ALIGN_FILL | GRAB_HORIZONTAL, FILL_BOTH = FILL_VERTICAL | FILL_HORIZONTAL;
+			GRAB_HORIZONTAL = 512, GRAB_VERTICAL = 1024;
 
 		public int verticalAlignment = CENTER;
 
@@ -64,12 +63,6 @@ namespace org.eclipse.swt.layout
 			this.verticalAlignment = verticalAlignment;
 			this.grabExcessHorizontalSpace = grabExcessHorizontalSpace;
 			this.grabExcessVerticalSpace = grabExcessVerticalSpace;
-		}
-
-		public GridData(int width, int height)
-		{
-			widthHint = width;
-			heightHint = height;
 		}
 
 		// SWT accepts both GridData and SWT alignment constants: 1 begin, 2 center, 3 end, 4 fill.
@@ -373,76 +366,6 @@ namespace org.eclipse.swt.layout
 				case GridData.FILL: h = cellH; break;
 				}
 				cell.control.setBounds(x, y, w, h);
-			}
-		}
-	}
-
-	public sealed class FillLayout : Layout
-	{
-		public int type = SWT.HORIZONTAL;
-
-		public int marginWidth;
-
-		public int marginHeight;
-
-		public int spacing;
-
-		public FillLayout()
-		{
-		}
-
-		public FillLayout(int type)
-		{
-			this.type = type;
-		}
-
-		protected internal override Point computeSize(Composite composite, int wHint, int hHint, bool flushCache)
-		{
-			Control[] children = composite.getChildren();
-			int maxW = 0;
-			int maxH = 0;
-			foreach (Control child in children)
-			{
-				Point size = child.computeSize(SWT.DEFAULT, SWT.DEFAULT, flushCache);
-				maxW = System.Math.Max(maxW, size.x);
-				maxH = System.Math.Max(maxH, size.y);
-			}
-			int n = children.Length;
-			int width = type == SWT.HORIZONTAL ? n * maxW + System.Math.Max(0, n - 1) * spacing : maxW;
-			int height = type == SWT.HORIZONTAL ? maxH : n * maxH + System.Math.Max(0, n - 1) * spacing;
-			width += 2 * marginWidth;
-			height += 2 * marginHeight;
-			return new Point(wHint != SWT.DEFAULT ? wHint : width, hHint != SWT.DEFAULT ? hHint : height);
-		}
-
-		protected internal override void layout(Composite composite, bool flushCache)
-		{
-			Rectangle area = composite.getClientArea();
-			Control[] children = composite.getChildren();
-			int n = children.Length;
-			if (n == 0)
-			{
-				return;
-			}
-			int x = area.x + marginWidth;
-			int y = area.y + marginHeight;
-			int width = area.width - 2 * marginWidth;
-			int height = area.height - 2 * marginHeight;
-			if (type == SWT.HORIZONTAL)
-			{
-				int each = (width - (n - 1) * spacing) / n;
-				for (int i = 0; i < n; i++)
-				{
-					children[i].setBounds(x + i * (each + spacing), y, i == n - 1 ? width - i * (each + spacing) : each, height);
-				}
-			}
-			else
-			{
-				int each = (height - (n - 1) * spacing) / n;
-				for (int i = 0; i < n; i++)
-				{
-					children[i].setBounds(x, y + i * (each + spacing), width, i == n - 1 ? height - i * (each + spacing) : each);
-				}
 			}
 		}
 	}

@@ -13,30 +13,8 @@ namespace org.eclipse.swt.widgets
 
 		private bool releasing;
 
-		private WF.ToolTip toolTip;
-
-		public Shell()
-			: this((Display)null, null, SWT.SHELL_TRIM)
-		{
-		}
-
 		public Shell(int style)
 			: this((Display)null, null, style)
-		{
-		}
-
-		public Shell(Display display)
-			: this(display, null, SWT.SHELL_TRIM)
-		{
-		}
-
-		public Shell(Display display, int style)
-			: this(display, null, style)
-		{
-		}
-
-		public Shell(Shell parent)
-			: this(parent, SWT.DIALOG_TRIM)
 		{
 		}
 
@@ -100,16 +78,6 @@ namespace org.eclipse.swt.widgets
 			return form;
 		}
 
-		internal WF.ToolTip ToolTip
-		{
-			get { return toolTip ?? (toolTip = new WF.ToolTip()); }
-		}
-
-		public override Shell getShell()
-		{
-			return this;
-		}
-
 		internal override SD.Size Trim
 		{
 			get
@@ -158,16 +126,6 @@ namespace org.eclipse.swt.widgets
 			base.setVisible(visible);
 		}
 
-		public void setMaximized(bool maximized)
-		{
-			((WF.Form)handle).WindowState = maximized ? WF.FormWindowState.Maximized : WF.FormWindowState.Normal;
-		}
-
-		public void setMinimized(bool minimized)
-		{
-			((WF.Form)handle).WindowState = minimized ? WF.FormWindowState.Minimized : WF.FormWindowState.Normal;
-		}
-
 		public Shell[] getShells()
 		{
 			List<Shell> list = new List<Shell>();
@@ -197,8 +155,6 @@ namespace org.eclipse.swt.widgets
 	{
 		internal string text = "";
 
-		internal Image image;
-
 		internal Item(Widget parent, int style)
 			: base(parent, style)
 		{
@@ -213,24 +169,12 @@ namespace org.eclipse.swt.widgets
 		{
 			return text;
 		}
-
-		public virtual void setImage(Image image)
-		{
-			this.image = image;
-		}
-
-		public Image getImage()
-		{
-			return image;
-		}
 	}
 
 	public class Menu : Widget
 	{
 		// MainMenu for a bar, ContextMenu for a pop-up (and for a drop-down until a cascade item takes it).
 		internal WF.Menu holder;
-
-		internal Decorations parentShell;
 
 		internal MenuItem cascade;
 
@@ -239,18 +183,7 @@ namespace org.eclipse.swt.widgets
 		public Menu(Decorations parent, int style)
 			: base(parent, style)
 		{
-			parentShell = parent;
 			holder = (style & SWT.BAR) != 0 ? (WF.Menu)new WF.MainMenu() : new WF.ContextMenu();
-		}
-
-		public Menu(Control parent)
-			: this(parent.getShell(), SWT.POP_UP)
-		{
-		}
-
-		public Menu(Menu parentMenu)
-			: this(parentMenu.parentShell, SWT.DROP_DOWN)
-		{
 		}
 
 		internal WF.Menu.MenuItemCollection Owner
@@ -261,26 +194,6 @@ namespace org.eclipse.swt.widgets
 		public MenuItem[] getItems()
 		{
 			return items.ToArray();
-		}
-
-		public int getItemCount()
-		{
-			return items.Count;
-		}
-
-		public MenuItem getItem(int index)
-		{
-			return items[index];
-		}
-
-		public void setVisible(bool visible)
-		{
-			WF.ContextMenu context = holder as WF.ContextMenu;
-			if (visible && context != null)
-			{
-				WF.Control owner = parentShell.handle;
-				context.Show(owner, owner.PointToClient(WF.Cursor.Position));
-			}
 		}
 
 		internal override void Release()
@@ -300,8 +213,6 @@ namespace org.eclipse.swt.widgets
 		internal Menu parent;
 
 		private Menu menu;
-
-		private int accelerator;
 
 		public MenuItem(Menu parent, int style)
 			: base(parent, style)
@@ -335,11 +246,6 @@ namespace org.eclipse.swt.widgets
 			};
 		}
 
-		public Menu getParent()
-		{
-			return parent;
-		}
-
 		public override void setText(string text)
 		{
 			base.setText(text);
@@ -347,53 +253,6 @@ namespace org.eclipse.swt.widgets
 			{
 				handle.Text = this.text;
 			}
-		}
-
-		public void setAccelerator(int accelerator)
-		{
-			this.accelerator = accelerator;
-			int key = accelerator & ~SWT.MODIFIER_MASK;
-			WF.Keys keys;
-			if (key >= 'a' && key <= 'z')
-			{
-				keys = WF.Keys.A + (key - 'a');
-			}
-			else if (key >= 'A' && key <= 'Z' || key >= '0' && key <= '9')
-			{
-				keys = (WF.Keys)key;
-			}
-			else if (key >= SWT.F1 && key <= SWT.F12)
-			{
-				keys = WF.Keys.F1 + (key - SWT.F1);
-			}
-			else if (key == SWT.DEL)
-			{
-				keys = WF.Keys.Delete;
-			}
-			else
-			{
-				handle.Shortcut = WF.Shortcut.None;
-				return;
-			}
-			if ((accelerator & SWT.CTRL) != 0)
-			{
-				keys |= WF.Keys.Control;
-			}
-			if ((accelerator & SWT.SHIFT) != 0)
-			{
-				keys |= WF.Keys.Shift;
-			}
-			if ((accelerator & SWT.ALT) != 0)
-			{
-				keys |= WF.Keys.Alt;
-			}
-			handle.Shortcut = (WF.Shortcut)(int)keys;
-			handle.ShowShortcut = text.IndexOf('\t') < 0;
-		}
-
-		public int getAccelerator()
-		{
-			return accelerator;
 		}
 
 		public void setMenu(Menu menu)
@@ -431,11 +290,6 @@ namespace org.eclipse.swt.widgets
 			handle.Enabled = enabled;
 		}
 
-		public bool getEnabled()
-		{
-			return handle.Enabled;
-		}
-
 		public void addSelectionListener(SelectionListener listener)
 		{
 			AddTyped(listener, SWT.Selection, SWT.DefaultSelection);
@@ -459,11 +313,6 @@ namespace org.eclipse.swt.widgets
 		private readonly int dialogStyle;
 
 		private string title = "";
-
-		public Dialog(Shell parent)
-			: this(parent, SWT.PRIMARY_MODAL)
-		{
-		}
 
 		public Dialog(Shell parent, int style)
 		{
@@ -514,11 +363,6 @@ namespace org.eclipse.swt.widgets
 		public void setMessage(string message)
 		{
 			this.message = message ?? "";
-		}
-
-		public string getMessage()
-		{
-			return message;
 		}
 
 		public int open()
@@ -579,16 +423,9 @@ namespace org.eclipse.swt.widgets
 	{
 		private string[] filterExtensions;
 
-		private string[] filterNames;
-
 		private string filterPath = "";
 
 		private string fileName = "";
-
-		public FileDialog(Shell parent)
-			: this(parent, SWT.APPLICATION_MODAL)
-		{
-		}
 
 		public FileDialog(Shell parent, int style)
 			: base(parent, style)
@@ -600,29 +437,9 @@ namespace org.eclipse.swt.widgets
 			filterExtensions = extensions;
 		}
 
-		public void setFilterNames(string[] names)
-		{
-			filterNames = names;
-		}
-
 		public void setFilterPath(string path)
 		{
 			filterPath = path ?? "";
-		}
-
-		public string getFilterPath()
-		{
-			return filterPath;
-		}
-
-		public void setFileName(string name)
-		{
-			fileName = name ?? "";
-		}
-
-		public string getFileName()
-		{
-			return fileName;
 		}
 
 		public string open()
@@ -638,8 +455,7 @@ namespace org.eclipse.swt.widgets
 					List<string> parts = new List<string>();
 					for (int i = 0; i < filterExtensions.Length; i++)
 					{
-						string name = filterNames != null && i < filterNames.Length ? filterNames[i] : filterExtensions[i];
-						parts.Add(name + "|" + filterExtensions[i]);
+						parts.Add(filterExtensions[i] + "|" + filterExtensions[i]);
 					}
 					dialog.Filter = string.Join("|", parts.ToArray());
 				}
@@ -670,19 +486,9 @@ namespace org.eclipse.swt.widgets
 		{
 		}
 
-		public void setMessage(string message)
-		{
-			this.message = message ?? "";
-		}
-
 		public void setFilterPath(string path)
 		{
 			filterPath = path ?? "";
-		}
-
-		public string getFilterPath()
-		{
-			return filterPath;
 		}
 
 		public string open()

@@ -11,17 +11,11 @@ namespace org.eclipse.swt.widgets
 {
 	public class Event : java.lang.Object
 	{
-		public Display display;
-
 		public Widget widget;
 
 		public int type;
 
-		public int detail;
-
 		public Widget item;
-
-		public int index;
 
 		public GC gc;
 
@@ -29,27 +23,15 @@ namespace org.eclipse.swt.widgets
 
 		public int y;
 
-		public int width;
-
-		public int height;
-
 		public int count;
 
 		public int time;
 
 		public int button;
 
-		public char character;
-
 		public int keyCode;
 
-		public int stateMask;
-
-		public string text;
-
 		public bool doit = true;
-
-		public object data;
 	}
 
 	public interface Listener
@@ -214,11 +196,6 @@ namespace org.eclipse.swt.widgets
 			return current;
 		}
 
-		public Thread getThread()
-		{
-			return thread;
-		}
-
 		public Shell[] getShells()
 		{
 			return shells.ToArray();
@@ -315,11 +292,6 @@ namespace org.eclipse.swt.widgets
 			return true;
 		}
 
-		public void wake()
-		{
-			wakeEvent.Set();
-		}
-
 		public void asyncExec(java.lang.Runnable runnable)
 		{
 			RunnableItem item = new RunnableItem();
@@ -369,12 +341,6 @@ namespace org.eclipse.swt.widgets
 			};
 			timers[runnable] = timer;
 			timer.Start();
-		}
-
-		public Rectangle getBounds()
-		{
-			SD.Rectangle r = WF.Screen.PrimaryScreen.Bounds;
-			return new Rectangle(r.X, r.Y, r.Width, r.Height);
 		}
 
 		public void dispose()
@@ -484,15 +450,6 @@ namespace org.eclipse.swt.widgets
 			list.Add(listener);
 		}
 
-		public void removeListener(int eventType, Listener listener)
-		{
-			List<Listener> list;
-			if (table != null && table.TryGetValue(eventType, out list))
-			{
-				list.Remove(listener);
-			}
-		}
-
 		internal void AddTyped(SWTEventListener listener, params int[] eventTypes)
 		{
 			TypedListener typed = new TypedListener(listener);
@@ -515,7 +472,6 @@ namespace org.eclipse.swt.widgets
 				e = new Event();
 			}
 			e.type = eventType;
-			e.display = display;
 			e.widget = this;
 			if (e.time == 0)
 			{
@@ -576,11 +532,7 @@ namespace org.eclipse.swt.widgets
 
 		private object layoutData;
 
-		private Color foreground;
-
 		private Color background;
-
-		private Font font;
 
 		internal Control(Composite parent, int style, WF.Control handle)
 			: base(parent, style)
@@ -593,38 +545,6 @@ namespace org.eclipse.swt.widgets
 				parent.AddChildHandle(this);
 			}
 			Hook();
-		}
-
-		private static int StateMask()
-		{
-			int mask = 0;
-			WF.Keys keys = WF.Control.ModifierKeys;
-			if ((keys & WF.Keys.Shift) != 0)
-			{
-				mask |= SWT.SHIFT;
-			}
-			if ((keys & WF.Keys.Control) != 0)
-			{
-				mask |= SWT.CTRL;
-			}
-			if ((keys & WF.Keys.Alt) != 0)
-			{
-				mask |= SWT.ALT;
-			}
-			WF.MouseButtons buttons = WF.Control.MouseButtons;
-			if ((buttons & WF.MouseButtons.Left) != 0)
-			{
-				mask |= SWT.BUTTON1;
-			}
-			if ((buttons & WF.MouseButtons.Middle) != 0)
-			{
-				mask |= SWT.BUTTON2;
-			}
-			if ((buttons & WF.MouseButtons.Right) != 0)
-			{
-				mask |= SWT.BUTTON3;
-			}
-			return mask;
 		}
 
 		private static int Button(WF.MouseButtons button)
@@ -644,33 +564,26 @@ namespace org.eclipse.swt.widgets
 			e.x = a.X;
 			e.y = a.Y;
 			e.button = Button(a.Button);
-			e.stateMask = StateMask();
 			e.count = count;
 			return e;
 		}
 
-		// WinForms key to SWT keyCode and character.
+		// WinForms key to SWT keyCode.
 		internal static void TranslateKey(WF.KeyEventArgs a, Event e)
 		{
 			WF.Keys k = a.KeyCode;
-			bool shift = a.Shift;
 			int code = 0;
-			char ch = '\0';
 			if (k >= WF.Keys.A && k <= WF.Keys.Z)
 			{
 				code = 'a' + (k - WF.Keys.A);
-				bool upper = shift ^ WF.Control.IsKeyLocked(WF.Keys.CapsLock);
-				ch = a.Control ? (char)(k - WF.Keys.A + 1) : (char)((upper ? 'A' : 'a') + (k - WF.Keys.A));
 			}
 			else if (k >= WF.Keys.D0 && k <= WF.Keys.D9)
 			{
 				code = '0' + (k - WF.Keys.D0);
-				ch = shift ? ")!@#$%^&*("[k - WF.Keys.D0] : (char)code;
 			}
 			else if (k >= WF.Keys.NumPad0 && k <= WF.Keys.NumPad9)
 			{
 				code = SWT.KEYPAD_0 + (k - WF.Keys.NumPad0);
-				ch = (char)('0' + (k - WF.Keys.NumPad0));
 			}
 			else if (k >= WF.Keys.F1 && k <= WF.Keys.F12)
 			{
@@ -689,17 +602,17 @@ namespace org.eclipse.swt.widgets
 				case WF.Keys.Home: code = SWT.HOME; break;
 				case WF.Keys.End: code = SWT.END; break;
 				case WF.Keys.Insert: code = SWT.INSERT; break;
-				case WF.Keys.Multiply: code = SWT.KEYPAD_MULTIPLY; ch = '*'; break;
-				case WF.Keys.Add: code = SWT.KEYPAD_ADD; ch = '+'; break;
-				case WF.Keys.Subtract: code = SWT.KEYPAD_SUBTRACT; ch = '-'; break;
-				case WF.Keys.Decimal: code = SWT.KEYPAD_DECIMAL; ch = '.'; break;
-				case WF.Keys.Divide: code = SWT.KEYPAD_DIVIDE; ch = '/'; break;
-				case WF.Keys.Return: code = ch = SWT.CR; break;
-				case WF.Keys.Escape: code = ch = SWT.ESC; break;
-				case WF.Keys.Back: code = ch = SWT.BS; break;
-				case WF.Keys.Tab: code = ch = SWT.TAB; break;
-				case WF.Keys.Delete: code = ch = SWT.DEL; break;
-				case WF.Keys.Space: code = ch = ' '; break;
+				case WF.Keys.Multiply: code = SWT.KEYPAD_MULTIPLY; break;
+				case WF.Keys.Add: code = SWT.KEYPAD_ADD; break;
+				case WF.Keys.Subtract: code = SWT.KEYPAD_SUBTRACT; break;
+				case WF.Keys.Decimal: code = SWT.KEYPAD_DECIMAL; break;
+				case WF.Keys.Divide: code = SWT.KEYPAD_DIVIDE; break;
+				case WF.Keys.Return: code = SWT.CR; break;
+				case WF.Keys.Escape: code = SWT.ESC; break;
+				case WF.Keys.Back: code = SWT.BS; break;
+				case WF.Keys.Tab: code = SWT.TAB; break;
+				case WF.Keys.Delete: code = SWT.DEL; break;
+				case WF.Keys.Space: code = ' '; break;
 				case WF.Keys.ShiftKey: code = SWT.SHIFT; break;
 				case WF.Keys.ControlKey: code = SWT.CTRL; break;
 				case WF.Keys.Menu: code = SWT.ALT; break;
@@ -708,22 +621,20 @@ namespace org.eclipse.swt.widgets
 				case WF.Keys.Scroll: code = SWT.SCROLL_LOCK; break;
 				case WF.Keys.Pause: code = SWT.PAUSE; break;
 				case WF.Keys.PrintScreen: code = SWT.PRINT_SCREEN; break;
-				case WF.Keys.OemMinus: code = '-'; ch = shift ? '_' : '-'; break;
-				case WF.Keys.Oemplus: code = '='; ch = shift ? '+' : '='; break;
-				case WF.Keys.Oemcomma: code = ','; ch = shift ? '<' : ','; break;
-				case WF.Keys.OemPeriod: code = '.'; ch = shift ? '>' : '.'; break;
-				case WF.Keys.OemQuestion: code = '/'; ch = shift ? '?' : '/'; break;
-				case WF.Keys.OemSemicolon: code = ';'; ch = shift ? ':' : ';'; break;
-				case WF.Keys.OemQuotes: code = '\''; ch = shift ? '"' : '\''; break;
-				case WF.Keys.OemOpenBrackets: code = '['; ch = shift ? '{' : '['; break;
-				case WF.Keys.OemCloseBrackets: code = ']'; ch = shift ? '}' : ']'; break;
-				case WF.Keys.OemPipe: code = '\\'; ch = shift ? '|' : '\\'; break;
-				case WF.Keys.Oemtilde: code = '`'; ch = shift ? '~' : '`'; break;
+				case WF.Keys.OemMinus: code = '-'; break;
+				case WF.Keys.Oemplus: code = '='; break;
+				case WF.Keys.Oemcomma: code = ','; break;
+				case WF.Keys.OemPeriod: code = '.'; break;
+				case WF.Keys.OemQuestion: code = '/'; break;
+				case WF.Keys.OemSemicolon: code = ';'; break;
+				case WF.Keys.OemQuotes: code = '\''; break;
+				case WF.Keys.OemOpenBrackets: code = '['; break;
+				case WF.Keys.OemCloseBrackets: code = ']'; break;
+				case WF.Keys.OemPipe: code = '\\'; break;
+				case WF.Keys.Oemtilde: code = '`'; break;
 				}
 			}
 			e.keyCode = code;
-			e.character = ch;
-			e.stateMask = StateMask();
 		}
 
 		private void Hook()
@@ -771,8 +682,6 @@ namespace org.eclipse.swt.widgets
 				e.gc = gc;
 				e.x = a.ClipRectangle.X;
 				e.y = a.ClipRectangle.Y;
-				e.width = a.ClipRectangle.Width;
-				e.height = a.ClipRectangle.Height;
 				notifyListeners(SWT.Paint, e);
 				gc.dispose();
 			};
@@ -801,11 +710,6 @@ namespace org.eclipse.swt.widgets
 			return parent;
 		}
 
-		public virtual Shell getShell()
-		{
-			return parent.getShell();
-		}
-
 		public void addControlListener(ControlListener listener)
 		{
 			AddTyped(listener, SWT.Move, SWT.Resize);
@@ -831,11 +735,6 @@ namespace org.eclipse.swt.widgets
 			AddTyped(listener, SWT.Paint);
 		}
 
-		public void addFocusListener(FocusListener listener)
-		{
-			AddTyped(listener, SWT.FocusIn, SWT.FocusOut);
-		}
-
 		public object getLayoutData()
 		{
 			return layoutData;
@@ -854,11 +753,6 @@ namespace org.eclipse.swt.widgets
 		public virtual void setLocation(int x, int y)
 		{
 			handle.Location = new SD.Point(x, y);
-		}
-
-		public void setLocation(Point location)
-		{
-			setLocation(location.x, location.y);
 		}
 
 		public virtual Point getSize()
@@ -896,16 +790,8 @@ namespace org.eclipse.swt.widgets
 			return handle.Visible;
 		}
 
-		public virtual bool getVisible()
-		{
-			return visible;
-		}
-
-		private bool visible = true;
-
 		public virtual void setVisible(bool visible)
 		{
-			this.visible = visible;
 			handle.Visible = visible;
 		}
 
@@ -914,22 +800,7 @@ namespace org.eclipse.swt.widgets
 			handle.Enabled = enabled;
 		}
 
-		public bool getEnabled()
-		{
-			return handle.Enabled;
-		}
-
-		public bool isEnabled()
-		{
-			return handle.Enabled;
-		}
-
 		public virtual bool setFocus()
-		{
-			return handle.Focus();
-		}
-
-		public bool forceFocus()
 		{
 			return handle.Focus();
 		}
@@ -955,66 +826,9 @@ namespace org.eclipse.swt.widgets
 			return new Color(display, c.R, c.G, c.B);
 		}
 
-		public virtual void setForeground(Color color)
-		{
-			foreground = color;
-			handle.ForeColor = color == null ? SD.Color.Empty : color.handle;
-		}
-
-		public Color getForeground()
-		{
-			if (foreground != null)
-			{
-				return foreground;
-			}
-			SD.Color c = handle.ForeColor;
-			return new Color(display, c.R, c.G, c.B);
-		}
-
-		public virtual void setFont(Font font)
-		{
-			this.font = font;
-			handle.Font = font == null ? null : font.handle;
-		}
-
-		public Font getFont()
-		{
-			if (font == null)
-			{
-				font = new Font(display, handle.Font);
-			}
-			return font;
-		}
-
-		public void setToolTipText(string text)
-		{
-			getShell().ToolTip.SetToolTip(handle, text);
-		}
-
-		public void setMenu(Menu menu)
-		{
-			handle.ContextMenu = menu == null ? null : (WF.ContextMenu)menu.holder;
-		}
-
 		public void redraw()
 		{
 			handle.Invalidate();
-		}
-
-		public void redraw(int x, int y, int width, int height, bool all)
-		{
-			handle.Invalidate(new SD.Rectangle(x, y, width, height), all);
-		}
-
-		public void update()
-		{
-			handle.Update();
-		}
-
-		public Point toDisplay(int x, int y)
-		{
-			SD.Point p = handle.PointToScreen(new SD.Point(x, y));
-			return new Point(p.X, p.Y);
 		}
 
 		// Size that fits the content, without trim; hints are honoured by computeSize.
@@ -1145,20 +959,10 @@ namespace org.eclipse.swt.widgets
 			layout_ = layout;
 		}
 
-		public Layout getLayout()
-		{
-			return layout_;
-		}
-
 		public Rectangle getClientArea()
 		{
 			SD.Rectangle r = ClientHandle.DisplayRectangle;
 			return new Rectangle(r.X, r.Y, r.Width, r.Height);
-		}
-
-		public void layout()
-		{
-			layout(true);
 		}
 
 		public void layout(bool changed)
@@ -1266,11 +1070,6 @@ namespace org.eclipse.swt.widgets
 			blink.Tick += delegate { bar.Visible = visible && !bar.Visible; };
 		}
 
-		public void setBounds(int x, int y, int width, int height)
-		{
-			bar.SetBounds(x, y, System.Math.Max(1, width), System.Math.Max(1, height));
-		}
-
 		public void setLocation(int x, int y)
 		{
 			bar.Location = new SD.Point(x, y);
@@ -1289,16 +1088,6 @@ namespace org.eclipse.swt.widgets
 			blink.Enabled = visible;
 		}
 
-		public bool getVisible()
-		{
-			return visible;
-		}
-
-		public bool isVisible()
-		{
-			return visible && bar.Parent != null && bar.Parent.Visible;
-		}
-
 		internal override void Release()
 		{
 			blink.Dispose();
@@ -1309,8 +1098,6 @@ namespace org.eclipse.swt.widgets
 	public class Decorations : Canvas
 	{
 		internal Menu menuBar;
-
-		private Image image;
 
 		internal Decorations(int style, WF.Form form)
 			: base(null, style, form)
@@ -1329,13 +1116,7 @@ namespace org.eclipse.swt.widgets
 
 		public void setImage(Image image)
 		{
-			this.image = image;
 			((WF.Form)handle).Icon = image == null ? null : SD.Icon.FromHandle(image.handle.GetHicon());
-		}
-
-		public Image getImage()
-		{
-			return image;
 		}
 
 		public void setMenuBar(Menu menu)

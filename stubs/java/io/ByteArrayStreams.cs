@@ -48,20 +48,6 @@ namespace java.io
 			}
 		}
 
-		public override long skip(long n)
-		{
-			lock (this)
-			{
-				long k = count - pos;
-				if (n < k)
-				{
-					k = n < 0 ? 0 : n;
-				}
-				pos += (int)k;
-				return k;
-			}
-		}
-
 		public override int available()
 		{
 			lock (this)
@@ -123,14 +109,6 @@ namespace java.io
 			}
 		}
 
-		public virtual void reset()
-		{
-			lock (this)
-			{
-				count = 0;
-			}
-		}
-
 		public virtual byte[] toByteArray()
 		{
 			lock (this)
@@ -138,14 +116,6 @@ namespace java.io
 				byte[] copy = new byte[count];
 				global::System.Array.Copy(buf, copy, count);
 				return copy;
-			}
-		}
-
-		public virtual int size()
-		{
-			lock (this)
-			{
-				return count;
 			}
 		}
 	}

@@ -63,11 +63,6 @@ namespace java.io
 			return (byte)ReadUnsigned();
 		}
 
-		public int readUnsignedByte()
-		{
-			return ReadUnsigned();
-		}
-
 		public short readShort()
 		{
 			int ch1 = ReadUnsigned();
@@ -80,11 +75,6 @@ namespace java.io
 			int ch1 = ReadUnsigned();
 			int ch2 = ReadUnsigned();
 			return (ch1 << 8) + ch2;
-		}
-
-		public char readChar()
-		{
-			return (char)readUnsignedShort();
 		}
 
 		public int readInt()

@@ -46,11 +46,6 @@ namespace java.io
 			write(writeBuffer, 0, 2);
 		}
 
-		public void writeChar(int v)
-		{
-			writeShort(v);
-		}
-
 		public void writeInt(int v)
 		{
 			writeBuffer[0] = (byte)(v >> 24);
@@ -106,11 +101,6 @@ namespace java.io
 				}
 			}
 			write(bytes, 0, utflen + 2);
-		}
-
-		public int size()
-		{
-			return written;
 		}
 	}
 }

@@ -25,11 +25,6 @@ namespace java.io
 			return @in.read(b, off, len);
 		}
 
-		public override long skip(long n)
-		{
-			return @in.skip(n);
-		}
-
 		public override int available()
 		{
 			return @in.available();

@@ -33,42 +33,13 @@ namespace java.io
 		public EOFException()
 		{
 		}
-
-		public EOFException(string message)
-			: base(message)
-		{
-		}
-
-		public EOFException(string message, System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected EOFException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
-		{
-		}
 	}
 
 	[Serializable]
 	public class UTFDataFormatException : IOException
 	{
-		public UTFDataFormatException()
-		{
-		}
-
 		public UTFDataFormatException(string message)
 			: base(message)
-		{
-		}
-
-		public UTFDataFormatException(string message, System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected UTFDataFormatException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
 		{
 		}
 	}
@@ -76,22 +47,8 @@ namespace java.io
 	[Serializable]
 	public class FileNotFoundException : IOException
 	{
-		public FileNotFoundException()
-		{
-		}
-
 		public FileNotFoundException(string message)
 			: base(message)
-		{
-		}
-
-		public FileNotFoundException(string message, System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected FileNotFoundException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
 		{
 		}
 	}
@@ -99,22 +56,8 @@ namespace java.io
 	[Serializable]
 	public class UnsupportedEncodingException : IOException
 	{
-		public UnsupportedEncodingException()
-		{
-		}
-
 		public UnsupportedEncodingException(string message)
 			: base(message)
-		{
-		}
-
-		public UnsupportedEncodingException(string message, System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected UnsupportedEncodingException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
 		{
 		}
 	}

@@ -49,22 +49,6 @@ namespace java.io
 			return i;
 		}
 
-		public virtual long skip(long n)
-		{
-			long remaining = n;
-			byte[] buffer = new byte[(int)global::System.Math.Min(2048, global::System.Math.Max(n, 1))];
-			while (remaining > 0)
-			{
-				int nr = read(buffer, 0, (int)global::System.Math.Min(buffer.Length, remaining));
-				if (nr < 0)
-				{
-					break;
-				}
-				remaining -= nr;
-			}
-			return n - remaining;
-		}
-
 		public virtual int available()
 		{
 			return 0;

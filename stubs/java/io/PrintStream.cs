@@ -1,10 +1,9 @@
-// Replaces java.io.PrintStream (Java class library as IKVM exposes it): Java's print/println overload set, virtual so System.out dispatches to subclasses.
+// Replaces java.io.PrintStream (Java class library as IKVM exposes it): Java's print/println, virtual so System.out dispatches to subclasses.
 namespace java.io
 {
 	public class PrintStream : FilterOutputStream
 	{
 		private readonly bool autoFlush;
-		private bool trouble;
 
 		public PrintStream(OutputStream @out)
 			: this(@out, false)
@@ -40,7 +39,6 @@ namespace java.io
 				}
 				catch (IOException)
 				{
-					trouble = true;
 				}
 			}
 		}
@@ -59,7 +57,6 @@ namespace java.io
 				}
 				catch (IOException)
 				{
-					trouble = true;
 				}
 			}
 		}
@@ -78,7 +75,6 @@ namespace java.io
 				}
 				catch (IOException)
 				{
-					trouble = true;
 				}
 			}
 		}
@@ -93,7 +89,6 @@ namespace java.io
 				}
 				catch (IOException)
 				{
-					trouble = true;
 				}
 			}
 		}
@@ -108,15 +103,8 @@ namespace java.io
 				}
 				catch (IOException)
 				{
-					trouble = true;
 				}
 			}
-		}
-
-		public virtual bool checkError()
-		{
-			flush();
-			return trouble;
 		}
 
 		public virtual void print(string s)
@@ -127,41 +115,6 @@ namespace java.io
 		public virtual void print(object obj)
 		{
 			Write(java.lang.String.valueOf(obj), false);
-		}
-
-		public virtual void print(bool b)
-		{
-			print(java.lang.String.valueOf(b));
-		}
-
-		public virtual void print(char c)
-		{
-			print(java.lang.String.valueOf(c));
-		}
-
-		public virtual void print(int i)
-		{
-			print(java.lang.String.valueOf(i));
-		}
-
-		public virtual void print(long l)
-		{
-			print(java.lang.String.valueOf(l));
-		}
-
-		public virtual void print(float f)
-		{
-			print(java.lang.String.valueOf(f));
-		}
-
-		public virtual void print(double d)
-		{
-			print(java.lang.String.valueOf(d));
-		}
-
-		public virtual void print(char[] s)
-		{
-			print(new string(s));
 		}
 
 		public virtual void println()
@@ -179,39 +132,9 @@ namespace java.io
 			Write(java.lang.String.valueOf(x), true);
 		}
 
-		public virtual void println(bool x)
-		{
-			println(java.lang.String.valueOf(x));
-		}
-
-		public virtual void println(char x)
-		{
-			println(java.lang.String.valueOf(x));
-		}
-
-		public virtual void println(int x)
-		{
-			println(java.lang.String.valueOf(x));
-		}
-
 		public virtual void println(long x)
 		{
 			println(java.lang.String.valueOf(x));
-		}
-
-		public virtual void println(float x)
-		{
-			println(java.lang.String.valueOf(x));
-		}
-
-		public virtual void println(double x)
-		{
-			println(java.lang.String.valueOf(x));
-		}
-
-		public virtual void println(char[] x)
-		{
-			println(new string(x));
 		}
 	}
 }

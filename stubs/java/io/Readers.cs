@@ -3,12 +3,6 @@ namespace java.io
 {
 	public abstract class Reader : java.lang.Object
 	{
-		public virtual int read()
-		{
-			char[] cb = new char[1];
-			return read(cb, 0, 1) == -1 ? -1 : cb[0];
-		}
-
 		public abstract int read(char[] cbuf, int off, int len);
 
 		public abstract void close();
@@ -53,11 +47,6 @@ namespace java.io
 	{
 		public FileReader(string fileName)
 			: base(new FileInputStream(fileName))
-		{
-		}
-
-		public FileReader(File file)
-			: base(new FileInputStream(file))
 		{
 		}
 	}

@@ -32,24 +32,6 @@ namespace java.lang
 			return (T)this;
 		}
 
-		public T append(T other)
-		{
-			sb.Append(other == null ? "null" : other.toString());
-			return (T)this;
-		}
-
-		public T append(char[] str)
-		{
-			sb.Append(str);
-			return (T)this;
-		}
-
-		public T append(char[] str, int offset, int len)
-		{
-			sb.Append(str, offset, len);
-			return (T)this;
-		}
-
 		public T append(bool b)
 		{
 			sb.Append(b ? "true" : "false");
@@ -72,23 +54,6 @@ namespace java.lang
 		{
 			sb.Append(Long.toString(l));
 			return (T)this;
-		}
-
-		public T append(float f)
-		{
-			sb.Append(Float.toString(f));
-			return (T)this;
-		}
-
-		public T append(double d)
-		{
-			sb.Append(Double.toString(d));
-			return (T)this;
-		}
-
-		public int length()
-		{
-			return sb.Length;
 		}
 
 		public void setLength(int newLength)

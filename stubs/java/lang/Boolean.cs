@@ -18,11 +18,6 @@ namespace java.lang
 			return s != null && String.instancehelper_equalsIgnoreCase(s, "true") ? TRUE : FALSE;
 		}
 
-		public static Boolean valueOf(bool b)
-		{
-			return b ? TRUE : FALSE;
-		}
-
 		public bool booleanValue()
 		{
 			return value;

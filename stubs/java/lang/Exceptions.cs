@@ -38,16 +38,6 @@ namespace java.lang
 			: base(message)
 		{
 		}
-
-		public RuntimeException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected RuntimeException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
-		{
-		}
 	}
 
 	[Serializable]
@@ -61,37 +51,13 @@ namespace java.lang
 			: base(message)
 		{
 		}
-
-		public IllegalArgumentException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected IllegalArgumentException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
-		{
-		}
 	}
 
 	[Serializable]
 	public class NumberFormatException : IllegalArgumentException
 	{
-		public NumberFormatException()
-		{
-		}
-
 		public NumberFormatException(string message)
 			: base(message)
-		{
-		}
-
-		public NumberFormatException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected NumberFormatException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
 		{
 		}
 	}
@@ -107,16 +73,6 @@ namespace java.lang
 			: base(message)
 		{
 		}
-
-		public IllegalStateException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected IllegalStateException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
-		{
-		}
 	}
 
 	[Serializable]
@@ -128,16 +84,6 @@ namespace java.lang
 
 		public NullPointerException(string message)
 			: base(message)
-		{
-		}
-
-		public NullPointerException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected NullPointerException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
 		{
 		}
 	}
@@ -153,16 +99,6 @@ namespace java.lang
 			: base(message)
 		{
 		}
-
-		public ArithmeticException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected ArithmeticException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
-		{
-		}
 	}
 
 	[Serializable]
@@ -174,16 +110,6 @@ namespace java.lang
 
 		public IndexOutOfBoundsException(string message)
 			: base(message)
-		{
-		}
-
-		public IndexOutOfBoundsException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected IndexOutOfBoundsException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
 		{
 		}
 	}
@@ -199,37 +125,13 @@ namespace java.lang
 			: base(message)
 		{
 		}
-
-		public ArrayIndexOutOfBoundsException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected ArrayIndexOutOfBoundsException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
-		{
-		}
 	}
 
 	[Serializable]
 	public class StringIndexOutOfBoundsException : IndexOutOfBoundsException
 	{
-		public StringIndexOutOfBoundsException()
-		{
-		}
-
 		public StringIndexOutOfBoundsException(string message)
 			: base(message)
-		{
-		}
-
-		public StringIndexOutOfBoundsException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected StringIndexOutOfBoundsException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
 		{
 		}
 	}
@@ -245,37 +147,12 @@ namespace java.lang
 			: base(message)
 		{
 		}
-
-		public ClassCastException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected ClassCastException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
-		{
-		}
 	}
 
 	[Serializable]
 	public class ArrayStoreException : RuntimeException
 	{
 		public ArrayStoreException()
-		{
-		}
-
-		public ArrayStoreException(string message)
-			: base(message)
-		{
-		}
-
-		public ArrayStoreException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected ArrayStoreException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
 		{
 		}
 	}
@@ -286,42 +163,13 @@ namespace java.lang
 		public NegativeArraySizeException()
 		{
 		}
-
-		public NegativeArraySizeException(string message)
-			: base(message)
-		{
-		}
-
-		public NegativeArraySizeException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected NegativeArraySizeException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
-		{
-		}
 	}
 
 	[Serializable]
 	public class UnsupportedOperationException : RuntimeException
 	{
-		public UnsupportedOperationException()
-		{
-		}
-
 		public UnsupportedOperationException(string message)
 			: base(message)
-		{
-		}
-
-		public UnsupportedOperationException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected UnsupportedOperationException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
 		{
 		}
 	}
@@ -332,42 +180,12 @@ namespace java.lang
 		public IllegalMonitorStateException()
 		{
 		}
-
-		public IllegalMonitorStateException(string message)
-			: base(message)
-		{
-		}
-
-		public IllegalMonitorStateException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected IllegalMonitorStateException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
-		{
-		}
 	}
 
 	[Serializable]
 	public class InterruptedException : Exception
 	{
 		public InterruptedException()
-		{
-		}
-
-		public InterruptedException(string message)
-			: base(message)
-		{
-		}
-
-		public InterruptedException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected InterruptedException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
 		{
 		}
 	}

@@ -3,15 +3,8 @@ using System.Globalization;
 
 namespace java.lang
 {
-	public sealed class Float : Number
+	public sealed class Float : Object
 	{
-		private readonly float value;
-
-		public Float(float value)
-		{
-			this.value = value;
-		}
-
 		public static float parseFloat(string s)
 		{
 			return (float)Double.ParseJava(s);
@@ -34,57 +27,10 @@ namespace java.lang
 			}
 			return Double.FormatJava(f.ToString("E8", CultureInfo.InvariantCulture), global::System.Math.Abs(f));
 		}
-
-		public override int intValue()
-		{
-			return (int)value;
-		}
-
-		public override long longValue()
-		{
-			return (long)value;
-		}
-
-		public override float floatValue()
-		{
-			return value;
-		}
-
-		public override double doubleValue()
-		{
-			return value;
-		}
-
-		public override bool equals(object obj)
-		{
-			return obj is Float && ((Float)obj).value.Equals(value);
-		}
-
-		public override int hashCode()
-		{
-			return global::System.BitConverter.ToInt32(global::System.BitConverter.GetBytes(value), 0);
-		}
-
-		public override string toString()
-		{
-			return toString(value);
-		}
 	}
 
-	public sealed class Double : Number
+	public sealed class Double : Object
 	{
-		private readonly double value;
-
-		public Double(double value)
-		{
-			this.value = value;
-		}
-
-		public static double parseDouble(string s)
-		{
-			return ParseJava(s);
-		}
-
 		internal static double ParseJava(string s)
 		{
 			if (s == null)
@@ -179,42 +125,6 @@ namespace java.lang
 				sb.Append(digits[0]).Append('.').Append(digits.Length > 1 ? digits.Substring(1) : "0").Append('E').Append(exp);
 			}
 			return sb.ToString();
-		}
-
-		public override int intValue()
-		{
-			return (int)value;
-		}
-
-		public override long longValue()
-		{
-			return (long)value;
-		}
-
-		public override float floatValue()
-		{
-			return (float)value;
-		}
-
-		public override double doubleValue()
-		{
-			return value;
-		}
-
-		public override bool equals(object obj)
-		{
-			return obj is Double && ((Double)obj).value.Equals(value);
-		}
-
-		public override int hashCode()
-		{
-			long bits = global::System.BitConverter.DoubleToInt64Bits(value);
-			return (int)(bits ^ (long)((ulong)bits >> 32));
-		}
-
-		public override string toString()
-		{
-			return toString(value);
 		}
 	}
 }

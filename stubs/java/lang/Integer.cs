@@ -3,9 +3,6 @@ namespace java.lang
 {
 	public sealed class Integer : Number
 	{
-		public const int MIN_VALUE = int.MinValue;
-		public const int MAX_VALUE = int.MaxValue;
-
 		private readonly int value;
 
 		public Integer(int value)
@@ -16,11 +13,6 @@ namespace java.lang
 		public static Integer valueOf(int i)
 		{
 			return new Integer(i);
-		}
-
-		public static Integer valueOf(string s)
-		{
-			return new Integer(parseInt(s, 10));
 		}
 
 		public static int parseInt(string s)
@@ -45,21 +37,6 @@ namespace java.lang
 		}
 
 		public override int intValue()
-		{
-			return value;
-		}
-
-		public override long longValue()
-		{
-			return value;
-		}
-
-		public override float floatValue()
-		{
-			return value;
-		}
-
-		public override double doubleValue()
 		{
 			return value;
 		}

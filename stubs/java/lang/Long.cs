@@ -1,15 +1,8 @@
 // Replaces java.lang.Long (Java class library as IKVM exposes it): strict, culture-invariant parsing throwing NumberFormatException.
 namespace java.lang
 {
-	public sealed class Long : Number
+	public sealed class Long : Object
 	{
-		private readonly long value;
-
-		public Long(long value)
-		{
-			this.value = value;
-		}
-
 		public static long parseLong(string s)
 		{
 			return ParseStrict(s, 10, long.MinValue, long.MaxValue);
@@ -76,41 +69,6 @@ namespace java.lang
 				return -1;
 			}
 			return d < radix ? d : -1;
-		}
-
-		public override int intValue()
-		{
-			return (int)value;
-		}
-
-		public override long longValue()
-		{
-			return value;
-		}
-
-		public override float floatValue()
-		{
-			return value;
-		}
-
-		public override double doubleValue()
-		{
-			return value;
-		}
-
-		public override bool equals(object obj)
-		{
-			return obj is Long && ((Long)obj).value == value;
-		}
-
-		public override int hashCode()
-		{
-			return (int)(value ^ (long)((ulong)value >> 32));
-		}
-
-		public override string toString()
-		{
-			return toString(value);
 		}
 	}
 }

@@ -18,49 +18,14 @@ namespace java.lang
 			return a <= 0f ? 0f - a : a;
 		}
 
-		public static double abs(double a)
-		{
-			return a <= 0.0 ? 0.0 - a : a;
-		}
-
 		public static int max(int a, int b)
 		{
 			return a >= b ? a : b;
 		}
 
-		public static long max(long a, long b)
-		{
-			return a >= b ? a : b;
-		}
-
-		public static float max(float a, float b)
-		{
-			return global::System.Math.Max(a, b);
-		}
-
-		public static double max(double a, double b)
-		{
-			return global::System.Math.Max(a, b);
-		}
-
 		public static int min(int a, int b)
 		{
 			return a <= b ? a : b;
-		}
-
-		public static long min(long a, long b)
-		{
-			return a <= b ? a : b;
-		}
-
-		public static float min(float a, float b)
-		{
-			return global::System.Math.Min(a, b);
-		}
-
-		public static double min(double a, double b)
-		{
-			return global::System.Math.Min(a, b);
 		}
 	}
 }

@@ -5,20 +5,9 @@ namespace java.lang
 	{
 		public abstract int intValue();
 
-		public abstract long longValue();
-
-		public abstract float floatValue();
-
-		public abstract double doubleValue();
-
 		public virtual byte byteValue()
 		{
 			return (byte)intValue();
-		}
-
-		public virtual short shortValue()
-		{
-			return (short)intValue();
 		}
 	}
 }

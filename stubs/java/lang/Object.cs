@@ -1,4 +1,4 @@
-// Replaces java.lang.Object (Java class library as IKVM exposes it): Java virtuals bridged to .NET, instancehelper_* on any object, wait/notify on the Monitor.
+// Replaces java.lang.Object (Java class library as IKVM exposes it): Java virtuals bridged to .NET, instancehelper_* on any object, wait/notifyAll on the Monitor.
 using System;
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -102,18 +102,6 @@ namespace java.lang
 			catch (ThreadInterruptedException)
 			{
 				throw new InterruptedException();
-			}
-		}
-
-		public static void instancehelper_notify(object obj)
-		{
-			try
-			{
-				Monitor.Pulse(obj);
-			}
-			catch (SynchronizationLockException)
-			{
-				throw new IllegalMonitorStateException();
 			}
 		}
 

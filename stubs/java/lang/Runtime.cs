@@ -30,7 +30,8 @@ namespace java.lang
 			info.UseShellExecute = false;
 			try
 			{
-				return new Process(global::System.Diagnostics.Process.Start(info));
+				global::System.Diagnostics.Process.Start(info);
+				return new Process();
 			}
 			catch (global::System.Exception ex)
 			{
@@ -41,11 +42,8 @@ namespace java.lang
 
 	public class Process : Object
 	{
-		private readonly global::System.Diagnostics.Process process;
-
-		internal Process(global::System.Diagnostics.Process process)
+		internal Process()
 		{
-			this.process = process;
 		}
 	}
 }

@@ -228,11 +228,6 @@ namespace java.lang
 			return obj.ToString();
 		}
 
-		public static string valueOf(char[] data)
-		{
-			return new string(data);
-		}
-
 		public static string valueOf(bool b)
 		{
 			return b ? "true" : "false";

@@ -8,11 +8,6 @@ namespace java.lang
 		{
 		}
 
-		public StringBuffer(int capacity)
-			: base(capacity)
-		{
-		}
-
 		public StringBuffer(string str)
 			: base(str)
 		{

@@ -8,11 +8,6 @@ namespace java.lang
 		{
 		}
 
-		public StringBuilder(int capacity)
-			: base(capacity)
-		{
-		}
-
 		public StringBuilder(string str)
 			: base(str)
 		{

@@ -55,11 +55,6 @@ namespace java.lang
 			return props.getProperty(key);
 		}
 
-		public static string getProperty(string key, string def)
-		{
-			return props.getProperty(key, def);
-		}
-
 		public static string setProperty(string key, string value)
 		{
 			return (string)props.setProperty(key, value);

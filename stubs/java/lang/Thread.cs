@@ -14,11 +14,6 @@ namespace java.lang
 		private readonly string name;
 		private global::System.Threading.Thread thread;
 
-		public Thread()
-			: this(null)
-		{
-		}
-
 		public Thread(Runnable target)
 		{
 			this.target = target;
@@ -91,11 +86,6 @@ namespace java.lang
 			{
 				target.run();
 			}
-		}
-
-		public string getName()
-		{
-			return name;
 		}
 
 		public override string toString()

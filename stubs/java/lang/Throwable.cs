@@ -27,13 +27,6 @@ namespace java.lang
 			this.cause = cause;
 		}
 
-		public Throwable(global::System.Exception cause)
-			: base(cause == null ? null : instancehelper_toString(cause), cause)
-		{
-			detailMessage = cause == null ? null : instancehelper_toString(cause);
-			this.cause = cause;
-		}
-
 		protected Throwable(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{
@@ -44,29 +37,9 @@ namespace java.lang
 			this.cause = cause;
 		}
 
-		internal global::System.Exception CauseInternal
-		{
-			get { return cause; }
-		}
-
-		internal string DetailMessage
-		{
-			get { return detailMessage; }
-		}
-
 		public virtual string getMessage()
 		{
 			return detailMessage;
-		}
-
-		public virtual void printStackTrace()
-		{
-			instancehelper_printStackTrace(this);
-		}
-
-		public virtual string toString()
-		{
-			return instancehelper_toString(this);
 		}
 
 		public static string instancehelper_getMessage(global::System.Exception ex)

@@ -18,11 +18,6 @@ namespace java.nio
 			return cap;
 		}
 
-		public int position()
-		{
-			return pos;
-		}
-
 		public Buffer position(int newPosition)
 		{
 			if (newPosition > lim || newPosition < 0)
@@ -31,16 +26,6 @@ namespace java.nio
 			}
 			pos = newPosition;
 			return this;
-		}
-
-		public int limit()
-		{
-			return lim;
-		}
-
-		public int remaining()
-		{
-			return lim - pos;
 		}
 
 		internal int NextPutIndex(int count)

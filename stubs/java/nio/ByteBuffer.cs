@@ -26,12 +26,6 @@ namespace java.nio
 			return allocate(capacity);
 		}
 
-		// The backing array (heap buffers always have one).
-		public byte[] array()
-		{
-			return hb;
-		}
-
 		public new ByteBuffer position(int newPosition)
 		{
 			base.position(newPosition);
@@ -53,15 +47,6 @@ namespace java.nio
 		{
 			global::System.Array.Copy(src, offset, hb, NextPutIndex(length), length);
 			return this;
-		}
-
-		public byte get(int index)
-		{
-			if (index < 0 || index >= limit())
-			{
-				throw new java.lang.IndexOutOfBoundsException();
-			}
-			return hb[index];
 		}
 	}
 }

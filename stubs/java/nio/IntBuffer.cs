@@ -20,12 +20,6 @@ namespace java.nio
 			return new IntBuffer(capacity);
 		}
 
-		// The backing array (heap buffers always have one).
-		public int[] array()
-		{
-			return hb;
-		}
-
 		public new IntBuffer position(int newPosition)
 		{
 			base.position(newPosition);
@@ -47,15 +41,6 @@ namespace java.nio
 		{
 			global::System.Array.Copy(src, offset, hb, NextPutIndex(length), length);
 			return this;
-		}
-
-		public int get(int index)
-		{
-			if (index < 0 || index >= limit())
-			{
-				throw new java.lang.IndexOutOfBoundsException();
-			}
-			return hb[index];
 		}
 	}
 }

@@ -22,15 +22,6 @@ namespace java.util
 			return true;
 		}
 
-		public virtual void add(int index, object element)
-		{
-			if (index > items.Count || index < 0)
-			{
-				throw new java.lang.IndexOutOfBoundsException("Index: " + index + ", Size: " + items.Count);
-			}
-			items.Insert(index, element);
-		}
-
 		public virtual object get(int index)
 		{
 			CheckIndex(index);

@@ -17,11 +17,6 @@ namespace java.util
 			this.time = time;
 		}
 
-		public virtual long getTime()
-		{
-			return (long)(time.ToUniversalTime() - new global::System.DateTime(1970, 1, 1, 0, 0, 0, global::System.DateTimeKind.Utc)).TotalMilliseconds;
-		}
-
 		// Java's "EEE MMM dd HH:mm:ss zzz yyyy".
 		public override string toString()
 		{

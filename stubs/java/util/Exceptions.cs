@@ -15,37 +15,12 @@ namespace java.util
 			: base(message)
 		{
 		}
-
-		public NoSuchElementException(string message, System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected NoSuchElementException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
-		{
-		}
 	}
 
 	[Serializable]
 	public class EmptyStackException : java.lang.RuntimeException
 	{
 		public EmptyStackException()
-		{
-		}
-
-		public EmptyStackException(string message)
-			: base(message)
-		{
-		}
-
-		public EmptyStackException(string message, System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected EmptyStackException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
 		{
 		}
 	}

@@ -58,14 +58,6 @@ namespace java.util
 			}
 		}
 
-		public virtual bool containsKey(object key)
-		{
-			lock (this)
-			{
-				return Find(key) != null;
-			}
-		}
-
 		public virtual object get(object key)
 		{
 			lock (this)

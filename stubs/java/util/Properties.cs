@@ -12,11 +12,6 @@ namespace java.util
 		{
 		}
 
-		public Properties(Properties defaults)
-		{
-			this.defaults = defaults;
-		}
-
 		protected Properties(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

@@ -57,26 +57,5 @@ namespace java.util
 		{
 			return next(32);
 		}
-
-		public virtual int nextInt(int bound)
-		{
-			if (bound <= 0)
-			{
-				throw new java.lang.IllegalArgumentException("bound must be positive");
-			}
-			if ((bound & -bound) == bound)
-			{
-				return (int)((bound * (long)next(31)) >> 31);
-			}
-			int bits;
-			int val;
-			do
-			{
-				bits = next(31);
-				val = bits % bound;
-			}
-			while (bits - val + (bound - 1) < 0);
-			return val;
-		}
 	}
 }

@@ -8,7 +8,6 @@ namespace java.util
 	{
 		internal long nextExecutionTime;
 		internal long period;
-		internal bool cancelled;
 		internal bool scheduled;
 
 		protected TimerTask()
@@ -16,16 +15,6 @@ namespace java.util
 		}
 
 		public abstract void run();
-
-		public virtual bool cancel()
-		{
-			lock (this)
-			{
-				bool result = scheduled && !cancelled;
-				cancelled = true;
-				return result;
-			}
-		}
 	}
 
 	public class Timer : java.lang.Object
@@ -69,7 +58,7 @@ namespace java.util
 				}
 				lock (task)
 				{
-					if (task.scheduled || task.cancelled)
+					if (task.scheduled)
 					{
 						throw new java.lang.IllegalStateException("Task already scheduled or cancelled");
 					}
@@ -99,7 +88,6 @@ namespace java.util
 				TimerTask task;
 				lock (queue)
 				{
-					queue.RemoveAll(t => t.cancelled);
 					if (cancelled)
 					{
 						return;

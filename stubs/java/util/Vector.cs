@@ -91,18 +91,6 @@ namespace java.util
 			return elementAt(index);
 		}
 
-		public virtual object firstElement()
-		{
-			lock (this)
-			{
-				if (items.Count == 0)
-				{
-					throw new NoSuchElementException();
-				}
-				return items[0];
-			}
-		}
-
 		public virtual object lastElement()
 		{
 			lock (this)
@@ -169,12 +157,6 @@ namespace java.util
 			}
 		}
 
-		public virtual bool add(object o)
-		{
-			addElement(o);
-			return true;
-		}
-
 		public virtual void add(int index, object element)
 		{
 			insertElementAt(element, index);
@@ -199,27 +181,12 @@ namespace java.util
 			return removeElement(o);
 		}
 
-		public virtual object remove(int index)
-		{
-			lock (this)
-			{
-				object old = elementAt(index);
-				items.RemoveAt(index);
-				return old;
-			}
-		}
-
 		public virtual void removeAllElements()
 		{
 			lock (this)
 			{
 				items.Clear();
 			}
-		}
-
-		public virtual void clear()
-		{
-			removeAllElements();
 		}
 
 		public virtual Enumeration elements()
