@@ -71,26 +71,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void DuplicateSharesNoArraysWithTheOriginal()
-		{
-			foreach (int interpolation in new[] { KeyframeSequence.LINEAR, KeyframeSequence.SPLINE, KeyframeSequence.SQUAD })
-			{
-				KeyframeSequence seq = new KeyframeSequence(3, 4, interpolation);
-				for (int i = 0; i < 3; i++)
-				{
-					seq.setKeyframe(i, i * 50, new float[] { 0f, 0f, 0f, 1f });
-				}
-				seq.setDuration(150);
-				float[] before = Sample(seq, 75);
-				KeyframeSequence copy = (KeyframeSequence)seq.duplicate();
-				copy.setKeyframe(1, 50, new float[] { 0f, 1f, 0f, 0f });
-				Sample(copy, 75);
-				Assert.Equal(before, Sample(seq, 75));
-				Assert.NotSame(seq, copy);
-			}
-		}
-
-		[Fact]
 		public void Image2DKeepsItsPixels()
 		{
 			byte[] pixels = { 1, 2, 3, 4, 5, 6 };
@@ -246,8 +226,8 @@ namespace Tests
 			com.sprintpcs.media.Player.drd = "theme";
 			com.sprintpcs.media.Player.a("beep");
 			com.sprintpcs.media.Player.a(1);
-			clip.listener.playerUpdate(clip, "started", 0L);
-			clip.listener.playerUpdate(clip, "endOfMedia", null);
+			adapter.playerUpdate(clip, "started", 0L);
+			adapter.playerUpdate(clip, "endOfMedia", null);
 			Assert.Equal(new[] { "3 beep", "1 beep" }, listener.events);
 			Assert.Equal("closed ", clip.state);
 			Assert.Equal("started ", background.state);

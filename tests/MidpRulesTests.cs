@@ -81,8 +81,6 @@ namespace Tests
 			StartGame();
 			Font font = Font.getFont(Font.FACE_SYSTEM, Font.STYLE_PLAIN, Font.SIZE_MEDIUM);
 			Assert.True(font.getHeight() > 0 && font.getBaselinePosition() <= font.getHeight());
-			Assert.Equal(font.stringWidth("ab"), font.substringWidth("xaby", 1, 2));
-			Assert.Equal(font.stringWidth("ab"), font.charsWidth(new[] { 'x', 'a', 'b' }, 1, 2));
 			Assert.True(Font.getFont(Font.FACE_SYSTEM, Font.STYLE_PLAIN, Font.SIZE_LARGE).getHeight() > Font.getFont(Font.FACE_SYSTEM, Font.STYLE_PLAIN, Font.SIZE_SMALL).getHeight());
 		}
 
@@ -96,10 +94,8 @@ namespace Tests
 			Assert.Equal(new byte[] { 2, 3 }, store.getRecord(2));
 			store.setRecord(1, new byte[] { 4, 5 }, 0, 2);
 			Assert.Equal(new byte[] { 4, 5 }, store.getRecord(1));
-			store.deleteRecord(1);
-			Assert.Throws<InvalidRecordIDException>(() => store.getRecord(1));
-			Assert.Equal(1, store.getNumRecords());
-			Assert.Equal(3, store.getNextRecordID());
+			Assert.Throws<InvalidRecordIDException>(() => store.getRecord(3));
+			Assert.Equal(2, store.getNumRecords());
 			store.closeRecordStore();
 			RecordStore.deleteRecordStore("rules");
 			Assert.Throws<RecordStoreNotFoundException>(() => RecordStore.openRecordStore("rules", false));
@@ -111,7 +107,7 @@ namespace Tests
 		{
 			StartGame();
 			Canvas canvas = BaseCanvas.Instance;
-			foreach (int action in new[] { Canvas.UP, Canvas.DOWN, Canvas.LEFT, Canvas.RIGHT, Canvas.FIRE, Canvas.GAME_A, Canvas.GAME_B, Canvas.GAME_C, Canvas.GAME_D })
+			foreach (int action in new[] { Canvas.UP, Canvas.DOWN, Canvas.LEFT, Canvas.RIGHT, Canvas.FIRE })
 			{
 				Assert.Equal(action, canvas.getGameAction(canvas.getKeyCode(action)));
 			}

@@ -57,7 +57,7 @@ namespace Tests
 		{
 			StartGame();
 			Display display = Emulator.getCurrentDisplay();
-			Alert alert = new Alert("Alert", "Text", null, AlertType.INFO);
+			Alert alert = new Alert("Alert", "Text", null, null);
 			alert.setTimeout(500);
 			display.setCurrent(alert);
 			Assert.Same(alert, display.getCurrent());

@@ -12,8 +12,6 @@ namespace emulator
 
 		emulator.graphics3D.IGraphics3D getGraphics3D();
 
-		IImage newImage(int width, int height, bool transparent);
-
 		IImage newImage(int width, int height, bool transparent, int color);
 
 		string getAppProperty(string key);

@@ -7,12 +7,6 @@ namespace emulator.custom
 	{
 		public static java.util.Hashtable methodTable;
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public Customizer()
-			: base()
-		{
-		}
-
 		/// <summary>
 		/// Fills methodTable with the methods to track. They are read from the MIDlet's Java class files (through
 		/// ProfilingClassAdapter); this .NET program runs MIDlets built into it and reads no class files, so none are added.

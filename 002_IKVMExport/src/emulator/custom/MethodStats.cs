@@ -16,11 +16,5 @@ namespace emulator.custom
 
 		/// <summary>when the current call began (ms)</summary>
 		public long currentTimeMillis;
-
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public MethodStats()
-			: base()
-		{
-		}
 	}
 }

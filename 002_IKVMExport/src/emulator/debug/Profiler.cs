@@ -8,11 +8,5 @@ namespace emulator.debug
 		public static int gcCallCount;
 
 		public static int currentTimeMillisCallCount;
-
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public Profiler()
-			: base()
-		{
-		}
 	}
 }

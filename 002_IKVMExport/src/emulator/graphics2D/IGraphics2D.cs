@@ -30,7 +30,5 @@ namespace emulator.graphics2D
 		void fillPolygon(int[] xPoints, int[] yPoints);
 
 		void drawImage(IImage image, int srcX, int srcY, int width, int height, int transform, int x, int y);
-
-		void drawRGB(int[] rgb, int offset, int scanlength, int x, int y, int width, int height, bool processAlpha);
 	}
 }

@@ -2,12 +2,6 @@ namespace emulator.graphics3D
 {
 	public sealed class G3DUtils : java.lang.Object
 	{
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public G3DUtils()
-			: base()
-		{
-		}
-
 		/// <summary>
 		/// Inverts the 4x4 matrix m (16 floats) in place by its cofactors. Returns false, leaving m as it was,
 		/// when the determinant is zero or smaller in size than epsilon.

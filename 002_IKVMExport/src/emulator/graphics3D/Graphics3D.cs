@@ -1,4 +1,4 @@
-// Plain stand-in for KEmulator's micro3d renderer (not rebuilt): it keeps the bound Graphics; nothing is drawn into it.
+// Plain stand-in for KEmulator's micro3d renderer (not rebuilt): nothing is drawn.
 namespace emulator.graphics3D
 {
 	/// <summary>
@@ -6,8 +6,6 @@ namespace emulator.graphics3D
 	/// </summary>
 	public sealed class Graphics3D : java.lang.Object, IGraphics3D
 	{
-		private javax.microedition.lcdui.Graphics target;
-
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public Graphics3D()
 			: base()
@@ -16,7 +14,6 @@ namespace emulator.graphics3D
 
 		public void v3bind(javax.microedition.lcdui.Graphics g)
 		{
-			this.target = g;
 		}
 
 		public void v3flush()
@@ -25,7 +22,6 @@ namespace emulator.graphics3D
 
 		public void v3release(javax.microedition.lcdui.Graphics g)
 		{
-			this.target = null;
 		}
 	}
 }

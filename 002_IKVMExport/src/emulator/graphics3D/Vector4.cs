@@ -12,11 +12,5 @@ namespace emulator.graphics3D
 		public float dwi;
 
 		public float dwj;
-
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public Vector4()
-			: base()
-		{
-		}
 	}
 }

@@ -2,8 +2,5 @@ namespace emulator.ui.swt
 {
     internal sealed class ConsoleOutputAccessor : java.lang.Object
     {
-        private ConsoleOutputAccessor()
-        {
-        }
     }
 }

@@ -59,8 +59,6 @@ namespace emulator.ui.swt
 
 		private PositionInfoWindow infoWindow;
 
-		private ad caret;
-
 		private IImage screenImg;
 
 		private int screenWidth;
@@ -327,7 +325,6 @@ namespace emulator.ui.swt
 			this.canvas.addMouseListener(this);
 			this.canvas.addMouseListener(new ThreadStarterMouseListener(this));
 			this.canvas.addMouseMoveListener(this);
-			this.caret = new ad(this.canvas);
 			this.statusLabel = new CLabel(this.shell, 0);
 			this.statusLabel.setLayoutData(new GridData(768));
 			this.statusLabel.setText(this.statusText);

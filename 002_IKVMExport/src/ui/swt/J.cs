@@ -6,12 +6,9 @@ namespace emulator.ui.swt
 	// "Author" link. The code names no address: a reserved .example address stands in.
 	internal sealed class J : SelectionAdapter
 	{
-		private AboutDialog dialog;
-
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal J(AboutDialog dialog)
 		{
-			this.dialog = dialog;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -7,12 +7,9 @@ namespace emulator.ui.swt
 	{
 		internal const string PREFIX = "#";
 
-		private OptionsDialog dialog;
-
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal RecordFileFilter(OptionsDialog dialog)
 		{
-			this.dialog = dialog;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

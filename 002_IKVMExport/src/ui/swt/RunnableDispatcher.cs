@@ -66,11 +66,6 @@ namespace emulator.ui.swt
 			return this.graphics3D;
 		}
 
-		public IImage newImage(int width, int height, bool transparent)
-		{
-			return this.newImage(width, height, transparent, 0xFFFFFF);
-		}
-
 		public IImage newImage(int width, int height, bool transparent, int color)
 		{
 			if (EmulatorState.a == 1)

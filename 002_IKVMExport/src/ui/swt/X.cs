@@ -2,11 +2,8 @@ namespace emulator.ui.swt
 {
 	internal sealed class X : java.lang.Object, java.lang.Runnable
 	{
-		private ThreadStarterMouseListener listener;
-
 		internal X(ThreadStarterMouseListener listener)
 		{
-			this.listener = listener;
 		}
 
 		public void run()

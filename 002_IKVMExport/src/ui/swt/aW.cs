@@ -6,12 +6,9 @@ namespace emulator.ui.swt
 	// "Check new version" link. The code names no address: a reserved .example address stands in.
 	internal sealed class aW : SelectionAdapter
 	{
-		private AboutDialog dialog;
-
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal aW(AboutDialog dialog)
 		{
-			this.dialog = dialog;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

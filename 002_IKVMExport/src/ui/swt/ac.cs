@@ -6,12 +6,9 @@ namespace emulator.ui.swt
 	// "Online Manual" button: there is no online manual, so the help file shipped beside the program opens.
 	internal sealed class ac : SelectionAdapter
 	{
-		private AboutDialog dialog;
-
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal ac(AboutDialog dialog)
 		{
-			this.dialog = dialog;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

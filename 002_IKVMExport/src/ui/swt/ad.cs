@@ -12,13 +12,6 @@ namespace emulator.ui.swt
 
 		private float scale;
 
-		internal ad(Canvas canvas)
-		{
-			this.caret = new Caret(canvas, 0);
-			this.caret.setVisible(false);
-			this.scale = 1f;
-		}
-
 		internal static Caret ivp(ad caret)
 		{
 			return caret.caret;

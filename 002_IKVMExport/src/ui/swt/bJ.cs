@@ -6,12 +6,9 @@ namespace emulator.ui.swt
 	// "Suggestions" link. The code names no address: a reserved .example address stands in.
 	internal sealed class bJ : SelectionAdapter
 	{
-		private AboutDialog dialog;
-
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal bJ(AboutDialog dialog)
 		{
-			this.dialog = dialog;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -17,8 +17,6 @@ namespace javax.microedition.lcdui
 
 		private Image image;
 
-		private AlertType type;
-
 		private int timeout;
 
 		public Alert(string title) : this(title, null, null, null)
@@ -29,7 +27,6 @@ namespace javax.microedition.lcdui
 		{
 			this.text = alertText;
 			this.image = alertImage;
-			this.type = alertType;
 			this.timeout = this.getDefaultTimeout();
 			this.commands.addElement(DISMISS_COMMAND);
 			this.updateCommands();
@@ -54,35 +51,9 @@ namespace javax.microedition.lcdui
 			this.timeout = time;
 		}
 
-		public virtual AlertType getType()
-		{
-			return this.type;
-		}
-
-		public virtual void setType(AlertType type)
-		{
-			this.type = type;
-		}
-
-		public virtual string getString()
-		{
-			return this.text;
-		}
-
 		public virtual void setString(string str)
 		{
 			this.text = str;
-			this.refreshSoftMenu();
-		}
-
-		public virtual Image getImage()
-		{
-			return this.image;
-		}
-
-		public virtual void setImage(Image img)
-		{
-			this.image = img;
 			this.refreshSoftMenu();
 		}
 

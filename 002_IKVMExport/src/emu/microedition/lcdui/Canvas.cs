@@ -16,29 +16,17 @@ namespace javax.microedition.lcdui
 
 		public const int FIRE = 8;
 
-		public const int GAME_A = 9;
-
-		public const int GAME_B = 10;
-
-		public const int GAME_C = 11;
-
-		public const int GAME_D = 12;
-
 		public const int KEY_NUM0 = 48;
 
 		public const int KEY_NUM1 = 49;
 
 		public const int KEY_NUM2 = 50;
 
-		public const int KEY_NUM3 = 51;
-
 		public const int KEY_NUM4 = 52;
 
 		public const int KEY_NUM5 = 53;
 
 		public const int KEY_NUM6 = 54;
-
-		public const int KEY_NUM7 = 55;
 
 		public const int KEY_NUM8 = 56;
 
@@ -92,11 +80,6 @@ namespace javax.microedition.lcdui
 			Emulator.getEventQueue().queueRepaint();
 		}
 
-		public void repaint(int x, int y, int width, int height)
-		{
-			Emulator.getEventQueue().queueRepaint();
-		}
-
 		public void serviceRepaints()
 		{
 			Emulator.getEventQueue().serviceRepaints();
@@ -112,26 +95,6 @@ namespace javax.microedition.lcdui
 			this.updateSize();
 			this.sizeChanged(this.width, this.height);
 			this.repaint();
-		}
-
-		public virtual bool hasPointerEvents()
-		{
-			return true;
-		}
-
-		public virtual bool hasPointerMotionEvents()
-		{
-			return true;
-		}
-
-		public virtual bool hasRepeatEvents()
-		{
-			return true;
-		}
-
-		public virtual bool isDoubleBuffered()
-		{
-			return true;
 		}
 
 		public virtual int getKeyCode(int gameAction)
@@ -168,15 +131,6 @@ namespace javax.microedition.lcdui
 			default:
 				return 0;
 			}
-		}
-
-		public virtual string getKeyName(int keyCode)
-		{
-			if (keyCode >= 32)
-			{
-				return String.valueOf((char)keyCode);
-			}
-			return new StringBuilder().append("Key ").append(keyCode).toString();
 		}
 
 		internal override void invokeShowNotify()

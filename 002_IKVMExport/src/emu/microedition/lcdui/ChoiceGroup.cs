@@ -28,14 +28,6 @@ namespace javax.microedition.lcdui
 
 		private int firstVisible;
 
-		public ChoiceGroup(string label, int choiceType) : this(label, choiceType, new string[0], null)
-		{
-		}
-
-		public ChoiceGroup(string label, int choiceType, string[] stringElements, Image[] imageElements) : this(label, choiceType, stringElements, imageElements, false)
-		{
-		}
-
 		internal ChoiceGroup(string label, int choiceType, string[] stringElements, Image[] imageElements, bool listMode) : base(label)
 		{
 			if (choiceType < Choice.__Fields.EXCLUSIVE || choiceType > Choice.__Fields.POPUP || (choiceType == Choice.__Fields.IMPLICIT && !listMode))

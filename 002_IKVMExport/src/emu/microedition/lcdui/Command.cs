@@ -12,8 +12,6 @@ namespace javax.microedition.lcdui
 
 		public const int OK = 4;
 
-		public const int HELP = 5;
-
 		public const int STOP = 6;
 
 		public const int EXIT = 7;
@@ -21,8 +19,6 @@ namespace javax.microedition.lcdui
 		public const int ITEM = 8;
 
 		private readonly string label;
-
-		private readonly string longLabel;
 
 		private readonly int commandType;
 
@@ -43,7 +39,6 @@ namespace javax.microedition.lcdui
 				throw new IllegalArgumentException();
 			}
 			this.label = shortLabel;
-			this.longLabel = longLabel;
 			this.commandType = commandType;
 			this.priority = priority;
 		}
@@ -51,11 +46,6 @@ namespace javax.microedition.lcdui
 		public virtual string getLabel()
 		{
 			return this.label;
-		}
-
-		public virtual string getLongLabel()
-		{
-			return this.longLabel;
 		}
 
 		public virtual int getCommandType()

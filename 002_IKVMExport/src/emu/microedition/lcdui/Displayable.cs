@@ -28,8 +28,6 @@ namespace javax.microedition.lcdui
 
 		internal int selectedCommandIndex;
 
-		internal Ticker ticker;
-
 		internal bool fullScreen;
 
 		private Item commandItem;
@@ -66,28 +64,6 @@ namespace javax.microedition.lcdui
 			this.bounds[1] = SoftBarHeight();
 			this.bounds[2] = this.width - 4;
 			this.bounds[3] = this.height - SoftBarHeight();
-		}
-
-		public virtual string getTitle()
-		{
-			return this.title;
-		}
-
-		public virtual void setTitle(string s)
-		{
-			this.title = s;
-			this.refreshSoftMenu();
-		}
-
-		public virtual Ticker getTicker()
-		{
-			return this.ticker;
-		}
-
-		public virtual void setTicker(Ticker ticker)
-		{
-			this.ticker = ticker;
-			this.refreshSoftMenu();
 		}
 
 		public virtual bool isShown()
@@ -267,18 +243,9 @@ namespace javax.microedition.lcdui
 		{
 		}
 
+		// No ticker is set on a screen here: nothing to draw.
 		internal virtual void paintTicker(Graphics g)
 		{
-			if (this.ticker == null)
-			{
-				return;
-			}
-			int h = SoftBarHeight();
-			int y = this.height - h;
-			g.setColor(0xFFFFC0);
-			g.fillRect(0, y, this.width, h);
-			g.setColor(0);
-			g.drawString(this.ticker.getString(), 2, y + 2, Graphics.TOP | Graphics.LEFT);
 		}
 
 		internal virtual void paintSoftMenu(Graphics g)

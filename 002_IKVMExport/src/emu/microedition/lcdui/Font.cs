@@ -17,37 +17,18 @@ namespace javax.microedition.lcdui
 
 		public const int STYLE_PLAIN = 0;
 
-		public const int STYLE_BOLD = 1;
-
-		public const int STYLE_ITALIC = 2;
-
-		public const int STYLE_UNDERLINED = 4;
-
 		public const int SIZE_SMALL = 8;
 
 		public const int SIZE_MEDIUM = 0;
 
 		public const int SIZE_LARGE = 16;
 
-		public const int FONT_STATIC_TEXT = 0;
-
-		public const int FONT_INPUT_TEXT = 1;
-
 		private static readonly java.util.Hashtable fonts = new java.util.Hashtable();
-
-		private readonly int face;
-
-		private readonly int style;
-
-		private readonly int size;
 
 		private readonly IFont impl;
 
 		private Font(int face, int style, int size)
 		{
-			this.face = face;
-			this.style = style;
-			this.size = size;
 			IProperty options = Emulator.getEmulator().getProperty();
 			int pixels = (size == SIZE_SMALL) ? options.getFontSmallSize() : ((size == SIZE_LARGE) ? options.getFontLargeSize() : options.getFontMediumSize());
 			if (EmulatorState.a == 1)
@@ -79,15 +60,6 @@ namespace javax.microedition.lcdui
 			}
 		}
 
-		public static Font getFont(int fontSpecifier)
-		{
-			if (fontSpecifier != FONT_STATIC_TEXT && fontSpecifier != FONT_INPUT_TEXT)
-			{
-				throw new IllegalArgumentException();
-			}
-			return getDefaultFont();
-		}
-
 		public static Font getDefaultFont()
 		{
 			return getFont(FACE_SYSTEM, STYLE_PLAIN, SIZE_MEDIUM);
@@ -96,41 +68,6 @@ namespace javax.microedition.lcdui
 		public IFont getImpl()
 		{
 			return this.impl;
-		}
-
-		public int getFace()
-		{
-			return this.face;
-		}
-
-		public int getStyle()
-		{
-			return this.style;
-		}
-
-		public int getSize()
-		{
-			return this.size;
-		}
-
-		public bool isPlain()
-		{
-			return this.style == STYLE_PLAIN;
-		}
-
-		public bool isBold()
-		{
-			return (this.style & STYLE_BOLD) != 0;
-		}
-
-		public bool isItalic()
-		{
-			return (this.style & STYLE_ITALIC) != 0;
-		}
-
-		public bool isUnderlined()
-		{
-			return (this.style & STYLE_UNDERLINED) != 0;
 		}
 
 		public int getHeight()
@@ -143,16 +80,6 @@ namespace javax.microedition.lcdui
 			return this.impl.getAscent();
 		}
 
-		public int charWidth(char ch)
-		{
-			return this.impl.stringWidth(String.valueOf(ch));
-		}
-
-		public int charsWidth(char[] ch, int offset, int length)
-		{
-			return this.impl.stringWidth(new string(ch, offset, length));
-		}
-
 		public int stringWidth(string str)
 		{
 			if (str == null)
@@ -160,11 +87,6 @@ namespace javax.microedition.lcdui
 				throw new NullPointerException();
 			}
 			return this.impl.stringWidth(str);
-		}
-
-		public int substringWidth(string str, int offset, int len)
-		{
-			return this.impl.stringWidth(String.instancehelper_substring(str, offset, offset + len));
 		}
 	}
 }

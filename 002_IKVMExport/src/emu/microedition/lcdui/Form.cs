@@ -11,14 +11,6 @@ namespace javax.microedition.lcdui
 		{
 		}
 
-		public Form(string title, Item[] items) : this(title)
-		{
-			for (int i = 0; i < items.Length; i++)
-			{
-				this.append(items[i]);
-			}
-		}
-
 		public virtual int append(Item item)
 		{
 			this.insert(this.items.size(), item);
@@ -43,52 +35,6 @@ namespace javax.microedition.lcdui
 				item.focus();
 			}
 			this.refreshSoftMenu();
-		}
-
-		public virtual void delete(int itemNum)
-		{
-			Item item = this.get(itemNum);
-			if (item == this.focusedItem)
-			{
-				item.defocus();
-				this.focusedItem = null;
-			}
-			item.owner = null;
-			this.items.removeElementAt(itemNum);
-			this.refreshSoftMenu();
-		}
-
-		public virtual void deleteAll()
-		{
-			while (this.items.size() > 0)
-			{
-				this.delete(this.items.size() - 1);
-			}
-		}
-
-		public virtual void set(int itemNum, Item item)
-		{
-			this.delete(itemNum);
-			this.insert(itemNum, item);
-		}
-
-		public virtual Item get(int itemNum)
-		{
-			if (itemNum < 0 || itemNum >= this.items.size())
-			{
-				throw new IndexOutOfBoundsException();
-			}
-			return (Item)this.items.get(itemNum);
-		}
-
-		public virtual int size()
-		{
-			return this.items.size();
-		}
-
-		public virtual void setItemStateListener(ItemStateListener iListener)
-		{
-			this.itemStateListener = iListener;
 		}
 
 		protected internal override void paint(Graphics g)

@@ -64,11 +64,6 @@ namespace javax.microedition.lcdui
 			this.setStrokeStyle(SOLID);
 		}
 
-		public virtual IImage getImage()
-		{
-			return this.image;
-		}
-
 		public virtual void translate(int x, int y)
 		{
 			this.translateX += x;
@@ -90,26 +85,6 @@ namespace javax.microedition.lcdui
 			return this.color;
 		}
 
-		public virtual int getRedComponent()
-		{
-			return (this.color >> 16) & 0xFF;
-		}
-
-		public virtual int getGreenComponent()
-		{
-			return (this.color >> 8) & 0xFF;
-		}
-
-		public virtual int getBlueComponent()
-		{
-			return this.color & 0xFF;
-		}
-
-		public virtual int getGrayScale()
-		{
-			return (this.getRedComponent() + this.getGreenComponent() + this.getBlueComponent()) / 3;
-		}
-
 		public virtual void setColor(int red, int green, int blue)
 		{
 			if ((red & ~0xFF) != 0 || (green & ~0xFF) != 0 || (blue & ~0xFF) != 0)
@@ -123,11 +98,6 @@ namespace javax.microedition.lcdui
 		{
 			this.color = rgb & 0xFFFFFF;
 			this.impl.setColor(this.color, false);
-		}
-
-		public virtual void setGrayScale(int value)
-		{
-			this.setColor(value, value, value);
 		}
 
 		public virtual Font getFont()
@@ -265,21 +235,6 @@ namespace javax.microedition.lcdui
 			this.impl.drawString(str, x + this.translateX, y + this.translateY);
 		}
 
-		public virtual void drawSubstring(string str, int offset, int len, int x, int y, int anchor)
-		{
-			this.drawString(String.instancehelper_substring(str, offset, offset + len), x, y, anchor);
-		}
-
-		public virtual void drawChar(char character, int x, int y, int anchor)
-		{
-			this.drawString(String.valueOf(character), x, y, anchor);
-		}
-
-		public virtual void drawChars(char[] data, int offset, int length, int x, int y, int anchor)
-		{
-			this.drawString(new string(data, offset, length), x, y, anchor);
-		}
-
 		public virtual void drawImage(Image img, int x, int y, int anchor)
 		{
 			if (img == null)
@@ -318,15 +273,6 @@ namespace javax.microedition.lcdui
 				y_dest -= h;
 			}
 			this.impl.drawImage(src.getImpl(), x_src, y_src, width, height, transform, x_dest + this.translateX, y_dest + this.translateY);
-		}
-
-		public virtual void drawRGB(int[] rgbData, int offset, int scanlength, int x, int y, int width, int height, bool processAlpha)
-		{
-			if (rgbData == null)
-			{
-				throw new NullPointerException();
-			}
-			this.impl.drawRGB(rgbData, offset, scanlength, x + this.translateX, y + this.translateY, width, height, processAlpha);
 		}
 	}
 }

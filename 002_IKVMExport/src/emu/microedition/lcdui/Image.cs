@@ -54,23 +54,6 @@ namespace javax.microedition.lcdui
 			}
 		}
 
-		public static Image createImage(string name)
-		{
-			InputStream stream = emulator.custom.CustomMethod.getResourceAsStream(null, name);
-			if (stream == null)
-			{
-				throw new IOException(new StringBuilder().append("Resource not found: ").append(name).toString());
-			}
-			try
-			{
-				return createImage(stream);
-			}
-			finally
-			{
-				stream.close();
-			}
-		}
-
 		public static Image createImage(byte[] imageData, int imageOffset, int imageLength)
 		{
 			try
@@ -83,15 +66,6 @@ namespace javax.microedition.lcdui
 			{
 				throw new IllegalArgumentException();
 			}
-		}
-
-		public static Image createImage(Image source)
-		{
-			if (!source.mutable)
-			{
-				return source;
-			}
-			return createImage(source, 0, 0, source.getWidth(), source.getHeight(), 0);
 		}
 
 		public static Image createImage(Image image, int x, int y, int width, int height, int transform)

@@ -27,24 +27,9 @@ namespace javax.microedition.lcdui
 			this.textField.setString(text);
 		}
 
-		public virtual int size()
-		{
-			return this.textField.size();
-		}
-
-		public virtual int getMaxSize()
-		{
-			return this.textField.getMaxSize();
-		}
-
 		public virtual int setMaxSize(int maxSize)
 		{
 			return this.textField.setMaxSize(maxSize);
-		}
-
-		public virtual int getConstraints()
-		{
-			return this.textField.getConstraints();
 		}
 
 		public virtual void setConstraints(int constraints)

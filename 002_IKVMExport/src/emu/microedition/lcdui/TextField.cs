@@ -7,29 +7,15 @@ namespace javax.microedition.lcdui
 	// An editable text: keypad keys type as on a phone (multi-tap letters, or digits for numeric input), '#' deletes.
 	public class TextField : Item
 	{
-		public const int ANY = 0;
-
-		public const int EMAILADDR = 1;
-
 		public const int NUMERIC = 2;
 
 		public const int PHONENUMBER = 3;
-
-		public const int URL = 4;
 
 		public const int DECIMAL = 5;
 
 		public const int PASSWORD = 65536;
 
 		public const int UNEDITABLE = 131072;
-
-		public const int SENSITIVE = 262144;
-
-		public const int NON_PREDICTIVE = 524288;
-
-		public const int INITIAL_CAPS_WORD = 1048576;
-
-		public const int INITIAL_CAPS_SENTENCE = 2097152;
 
 		public const int CONSTRAINT_MASK = 65535;
 
@@ -78,16 +64,6 @@ namespace javax.microedition.lcdui
 			this.repaintOwner();
 		}
 
-		public virtual int size()
-		{
-			return this.text.Length;
-		}
-
-		public virtual int getMaxSize()
-		{
-			return this.maxSize;
-		}
-
 		public virtual int setMaxSize(int maxSize)
 		{
 			if (maxSize <= 0)
@@ -100,11 +76,6 @@ namespace javax.microedition.lcdui
 				this.text = this.text.Substring(0, maxSize);
 			}
 			return maxSize;
-		}
-
-		public virtual int getConstraints()
-		{
-			return this.constraints;
 		}
 
 		public virtual void setConstraints(int constraints)

@@ -5,11 +5,8 @@ namespace emulator.graphics3D.egl;
 /// </summary>
 public sealed class f : java.lang.Object, javax.microedition.khronos.opengles.GL
 {
-    private EglContextImpl context;
-
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public f(EglContextImpl context)
     {
-        this.context = context;
     }
 }

@@ -5,8 +5,4 @@ namespace emulator.graphics3D.egl;
 /// </summary>
 public sealed class h : java.lang.Object
 {
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    public h()
-    {
-    }
 }

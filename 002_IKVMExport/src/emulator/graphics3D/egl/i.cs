@@ -5,8 +5,4 @@ namespace emulator.graphics3D.egl;
 /// </summary>
 public sealed class i : javax.microedition.khronos.egl.EGLSurface
 {
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    public i()
-    {
-    }
 }

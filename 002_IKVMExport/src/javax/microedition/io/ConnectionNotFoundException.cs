@@ -2,10 +2,6 @@ namespace javax.microedition.io
 {
 	public class ConnectionNotFoundException : java.io.IOException
 	{
-		public ConnectionNotFoundException()
-		{
-		}
-
 		public ConnectionNotFoundException(string message) : base(message)
 		{
 		}

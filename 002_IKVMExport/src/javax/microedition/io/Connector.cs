@@ -5,24 +5,11 @@ namespace javax.microedition.io
 	// socket://host:port, http:// (and https://) and sms:// connections.
 	public class Connector : Object
 	{
-		public const int READ = 1;
-
-		public const int WRITE = 2;
-
 		public const int READ_WRITE = 3;
-
-		private Connector()
-		{
-		}
 
 		public static Connection open(string name)
 		{
 			return open(name, READ_WRITE, false);
-		}
-
-		public static Connection open(string name, int mode)
-		{
-			return open(name, mode, false);
 		}
 
 		public static Connection open(string name, int mode, bool timeouts)

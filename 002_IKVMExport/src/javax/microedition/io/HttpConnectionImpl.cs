@@ -5,8 +5,6 @@ namespace javax.microedition.io
 	// http:// over HttpWebRequest: the request goes out when the response is first asked for.
 	internal sealed class HttpConnectionImpl : java.lang.Object, HttpConnection
 	{
-		private readonly string url;
-
 		private readonly System.Net.HttpWebRequest request;
 
 		private System.Net.HttpWebResponse response;
@@ -15,7 +13,6 @@ namespace javax.microedition.io
 
 		internal HttpConnectionImpl(string url)
 		{
-			this.url = url;
 			try
 			{
 				this.request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(url);
@@ -28,16 +25,6 @@ namespace javax.microedition.io
 			this.request.AllowAutoRedirect = true;
 		}
 
-		public string getURL()
-		{
-			return this.url;
-		}
-
-		public string getRequestMethod()
-		{
-			return this.request.Method;
-		}
-
 		public void setRequestMethod(string method)
 		{
 			if (this.response != null)
@@ -45,11 +32,6 @@ namespace javax.microedition.io
 				throw new IOException("Already connected");
 			}
 			this.request.Method = method;
-		}
-
-		public string getRequestProperty(string key)
-		{
-			return this.request.Headers[key];
 		}
 
 		public void setRequestProperty(string key, string value)
@@ -113,26 +95,6 @@ namespace javax.microedition.io
 		public int getResponseCode()
 		{
 			return (int)this.connect().StatusCode;
-		}
-
-		public string getResponseMessage()
-		{
-			return this.connect().StatusDescription;
-		}
-
-		public string getHeaderField(string name)
-		{
-			return this.connect().Headers[name];
-		}
-
-		public string getType()
-		{
-			return this.connect().ContentType;
-		}
-
-		public string getEncoding()
-		{
-			return this.connect().ContentEncoding;
 		}
 
 		public long getLength()

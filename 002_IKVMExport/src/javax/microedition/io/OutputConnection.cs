@@ -4,8 +4,6 @@ namespace javax.microedition.io
 {
 	public interface OutputConnection : Connection
 	{
-		OutputStream openOutputStream();
-
 		DataOutputStream openDataOutputStream();
 	}
 }

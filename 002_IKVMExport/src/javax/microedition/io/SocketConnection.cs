@@ -2,8 +2,5 @@ namespace javax.microedition.io
 {
 	public interface SocketConnection : StreamConnection
 	{
-		string getAddress();
-
-		int getPort();
 	}
 }

@@ -7,14 +7,8 @@ namespace javax.microedition.io
 	{
 		private readonly System.Net.Sockets.TcpClient client;
 
-		private readonly string host;
-
-		private readonly int port;
-
 		internal SocketConnectionImpl(string host, int port)
 		{
-			this.host = host;
-			this.port = port;
 			try
 			{
 				this.client = new System.Net.Sockets.TcpClient(host, port);
@@ -24,16 +18,6 @@ namespace javax.microedition.io
 			{
 				throw new ConnectionNotFoundException(ex.Message);
 			}
-		}
-
-		public string getAddress()
-		{
-			return this.host;
-		}
-
-		public int getPort()
-		{
-			return this.port;
 		}
 
 		public InputStream openInputStream()

@@ -5,16 +5,5 @@ namespace javax.microedition.media
 	/// </summary>
 	public class MediaException : java.lang.Exception
 	{
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public MediaException()
-			: base()
-		{
-		}
-
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public MediaException(string reason)
-			: base(reason)
-		{
-		}
 	}
 }

@@ -5,6 +5,5 @@ namespace javax.microedition.media
 	/// </summary>
 	public interface PlayerListener
 	{
-		void playerUpdate(Player player, string @event, object eventData);
 	}
 }

@@ -57,13 +57,5 @@ namespace javax.microedition.midlet
 				emulator.ui.swt.EmulatorScreen.ivw(((emulator.ui.swt.RunnableDispatcher)Emulator.getEmulator()).GetScreen()).close();
 			}
 		}
-
-		public void notifyPaused()
-		{
-		}
-
-		public void resumeRequest()
-		{
-		}
 	}
 }

@@ -9,10 +9,6 @@ namespace javax.microedition.rms
 	// written on every change so that it survives a restart.
 	public class RecordStore : Object
 	{
-		public const int AUTHMODE_PRIVATE = 0;
-
-		public const int AUTHMODE_ANY = 1;
-
 		private const string Prefix = "#";
 
 		private static readonly java.util.Hashtable openStores = new java.util.Hashtable();
@@ -78,11 +74,6 @@ namespace javax.microedition.rms
 				store.openCount++;
 				return store;
 			}
-		}
-
-		public static RecordStore openRecordStore(string recordStoreName, bool createIfNecessary, int authmode, bool writable)
-		{
-			return openRecordStore(recordStoreName, createIfNecessary);
 		}
 
 		public static void deleteRecordStore(string recordStoreName)
@@ -213,24 +204,6 @@ namespace javax.microedition.rms
 			}
 		}
 
-		public virtual string getName()
-		{
-			this.checkOpen();
-			return this.name;
-		}
-
-		public virtual int getVersion()
-		{
-			this.checkOpen();
-			return this.version;
-		}
-
-		public virtual long getLastModified()
-		{
-			this.checkOpen();
-			return this.lastModified;
-		}
-
 		public virtual int getNumRecords()
 		{
 			lock (this)
@@ -238,35 +211,6 @@ namespace javax.microedition.rms
 				this.checkOpen();
 				return this.records.Count;
 			}
-		}
-
-		public virtual int getNextRecordID()
-		{
-			lock (this)
-			{
-				this.checkOpen();
-				return this.nextRecordId;
-			}
-		}
-
-		public virtual int getSize()
-		{
-			lock (this)
-			{
-				this.checkOpen();
-				int size = 0;
-				foreach (byte[] data in this.records.Values)
-				{
-					size += data.Length + 8;
-				}
-				return size;
-			}
-		}
-
-		public virtual int getSizeAvailable()
-		{
-			this.checkOpen();
-			return 1048576;
 		}
 
 		public virtual int addRecord(byte[] data, int offset, int numBytes)
@@ -301,16 +245,6 @@ namespace javax.microedition.rms
 			}
 		}
 
-		public virtual void deleteRecord(int recordId)
-		{
-			lock (this)
-			{
-				this.record(recordId);
-				this.records.Remove(recordId);
-				this.changed();
-			}
-		}
-
 		public virtual byte[] getRecord(int recordId)
 		{
 			lock (this)
@@ -321,24 +255,6 @@ namespace javax.microedition.rms
 					return null;
 				}
 				return (byte[])data.Clone();
-			}
-		}
-
-		public virtual int getRecord(int recordId, byte[] buffer, int offset)
-		{
-			lock (this)
-			{
-				byte[] data = this.record(recordId);
-				global::System.Array.Copy(data, 0, buffer, offset, data.Length);
-				return data.Length;
-			}
-		}
-
-		public virtual int getRecordSize(int recordId)
-		{
-			lock (this)
-			{
-				return this.record(recordId).Length;
 			}
 		}
 	}

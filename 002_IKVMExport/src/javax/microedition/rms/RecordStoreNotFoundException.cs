@@ -2,10 +2,6 @@ namespace javax.microedition.rms
 {
 	public class RecordStoreNotFoundException : RecordStoreException
 	{
-		public RecordStoreNotFoundException()
-		{
-		}
-
 		public RecordStoreNotFoundException(string message) : base(message)
 		{
 		}

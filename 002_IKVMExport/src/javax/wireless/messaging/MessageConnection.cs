@@ -6,12 +6,9 @@ namespace javax.wireless.messaging
 		public static class __Fields
 		{
 			public const string TEXT_MESSAGE = "text";
-			public const string BINARY_MESSAGE = "binary";
 		}
 
 		Message newMessage(string type);
-
-		Message newMessage(string type, string address);
 
 		void send(Message msg);
 	}

@@ -5,10 +5,5 @@ namespace javax.microedition.khronos.egl
 	/// </summary>
 	public abstract class EGLDisplay : java.lang.Object
 	{
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public EGLDisplay()
-			: base()
-		{
-		}
 	}
 }

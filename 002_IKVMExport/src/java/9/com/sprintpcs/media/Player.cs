@@ -33,11 +33,6 @@ namespace com.sprintpcs.media
 
 		private static int otherRepeat;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public Player()
-		{
-		}
-
 		internal static void a(PlayerListener l)
 		{
 			listener = l;

@@ -46,15 +46,6 @@ namespace javax.microedition.m3g
 		}
 
 		/// <summary>
-		/// A copy of this object (JSR-184 Object3D.duplicate).
-		/// </summary>
-		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public Object3D duplicate()
-		{
-			return duplicateObject();
-		}
-
-		/// <summary>
 		/// A field-by-field copy whose array fields are new arrays holding the same elements, so that a subclass
 		/// filling the copy's arrays (KeyframeSequence's squadA/squadB, keyframes) never writes into the original's.
 		/// </summary>
