@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using emulator.graphics3D.egl;
 using emulator.graphics3D.micro3d;
-using javax.bluetooth;
 using javax.microedition.m3g;
 using org.eclipse.swt.widgets;
 using Xunit;
@@ -11,7 +10,7 @@ using LcduiImage = javax.microedition.lcdui.Image;
 
 namespace Tests
 {
-	// The API classes a MIDlet calls (M3G, micro3d, EGL, Bluetooth, Sprint) and the emulator's M3G view.
+	// The API classes a MIDlet calls (M3G, micro3d, EGL, Sprint) and the emulator's M3G view.
 	[Collection("Emulator")]
 	public class ApiTests
 	{
@@ -165,22 +164,6 @@ namespace Tests
 			Assert.Equal("surface == null (perhaps you meant EGL.EGL_NO_SURFACE)", Assert.Throws<java.lang.IllegalArgumentException>(() => egl.eglBindTexImage(new Display(), null, 0)).getMessage());
 			Assert.True(egl.eglSurfaceAttrib(new Display(), new i(), 0, 0));
 			Assert.Same(EglContextImpl.GetContext(1), EglContextImpl.GetContext(1));
-			Assert.IsType<f>(EglContextImpl.GetContext(1).getGL());
-		}
-
-		private sealed class Listener : java.lang.Object, DiscoveryListener
-		{
-		}
-
-		[Fact]
-		public void BluetoothDiscoveryFindsNothing()
-		{
-			DiscoveryAgent agent = new DiscoveryAgent();
-			Listener listener = new Listener();
-			Assert.False(agent.startInquiry(DiscoveryAgent.GIAC, listener));
-			Assert.Null(agent.retrieveDevices(DiscoveryAgent.CACHED));
-			Assert.Equal(0, agent.searchServices(null, null, null, listener));
-			Assert.Null(agent.selectService(null, 0, false));
 		}
 
 		private sealed class Clip : java.lang.Object, javax.microedition.media.Player

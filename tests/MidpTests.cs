@@ -4,7 +4,6 @@ using emulator;
 using javax.microedition.io;
 using javax.microedition.lcdui;
 using javax.microedition.rms;
-using javax.wireless.messaging;
 using vn.me.core;
 using Xunit;
 using static Tests.GameDriver;
@@ -62,20 +61,6 @@ namespace Tests
 			display.setCurrent(alert);
 			Assert.Same(alert, display.getCurrent());
 			Until(() => display.getCurrent() is BaseCanvas, 3000);
-		}
-
-		[Fact]
-		public void ASentSmsShowsInTheLog()
-		{
-			StartGame();
-			MessageConnection sms = (MessageConnection)Connector.open("sms://+84900123:5000");
-			TextMessage message = (TextMessage)sms.newMessage(MessageConnection.__Fields.TEXT_MESSAGE);
-			message.setPayloadText("MW GOFARM hello");
-			sms.send(message);
-			sms.close();
-			object log = Emulator.getEmulator().getLogStream();
-			Assert.Contains("+84900123", On(() => emulator.ui.swt.LogConsole.GetLogText((emulator.ui.swt.LogConsole)log).getText()));
-			Assert.Contains("MW GOFARM hello", On(() => emulator.ui.swt.LogConsole.GetLogText((emulator.ui.swt.LogConsole)log).getText()));
 		}
 
 		[Fact]

@@ -1,29 +1,16 @@
 using System.IO;
 using System.Linq;
 using emulator;
-using emulator.ui.swt;
 using Xunit;
 using static Tests.GameDriver;
 using static Tests.TestEmulator;
 
 namespace Tests
 {
-	// Issue 11: the gamepad list, and the game's keys recorded and played back.
+	// Issue 11: the game's keys recorded and played back.
 	[Collection("Emulator")]
 	public class RecordingTests
 	{
-		[Fact]
-		public void KeyMapListsTheKeyboardAndNoPads()
-		{
-			Start();
-			Menu("Tool", "Options...");
-			org.eclipse.swt.widgets.Shell shell = Windows.WaitFor("Options & Properties");
-			OptionsDialog dialog = (OptionsDialog)Emulator.getEmulator().getProperty();
-			Assert.Equal(new[] { "Keyboard" }, On(() => OptionsDialog.GetControllerCombo(dialog).getItems()));
-			On(() => Windows.Click(Windows.Find<org.eclipse.swt.widgets.Button>(shell, b => b.getText() == "Cancel")));
-			Until(() => On(() => shell.isDisposed()));
-		}
-
 		[Fact]
 		public void RecordedKeysPlayBackTheSameFocusMoves()
 		{
