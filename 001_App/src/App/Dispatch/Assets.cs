@@ -1332,12 +1332,6 @@ namespace App.Dispatch {
 				IImage strip = ImageLoader.a(63);
 				oz = new SpriteStrip(strip, strip.getWidth() / 4, strip.getHeight(), true);
 			}
-
-			private Images() {
-			}
-		}
-
-		private Assets() {
 		}
 	}
 }

@@ -112,8 +112,5 @@ namespace App.Dispatch {
 				";;;;;;;;;;;;;;"
 			});
 		}
-
-		private Bootstrap() {
-		}
 	}
 }

@@ -31,8 +31,5 @@ namespace game.platform {
 			socketConnector = new MidpSocketConnector();
 			fileAssets = new MidpFileAssets(midlet);
 		}
-
-		private DriverManager() {
-		}
 	}
 }

@@ -91,8 +91,5 @@ namespace App.Widgets.Animation {
 			FillCacheEnabled = true;
 			cache = new Hashtable();
 		}
-
-		private CachedDrawing() {
-		}
 	}
 }

@@ -27,8 +27,5 @@ namespace App.Widgets.Animation {
 			FontStyle = new SpriteStrip(spinner, spinner.getWidth() / 6, spinner.getHeight(), true);
 			d = ImageLoader.a("/basic.dat", 2);
 		}
-
-		private Fonts() {
-		}
 	}
 }

@@ -82,8 +82,5 @@ namespace App.Widgets.Animation {
 			packs = new Hashtable();
 			images = new Hashtable();
 		}
-
-		private ImageLoader() {
-		}
 	}
 }

@@ -233,8 +233,5 @@ namespace App.Widgets.Animation {
 			WhiteColor = 0xFFFFFF;
 			MutedColor = 0x8A8A8A;
 		}
-
-		private Theme() {
-		}
 	}
 }
