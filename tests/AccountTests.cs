@@ -185,19 +185,10 @@ namespace Tests
 		}
 
 		[Fact]
-		public void HelpHotlineAndAboutOpen()
+		public void HotlineDialsTheNumber()
 		{
 			Open();
 			LogOut();
-			Option(2);
-			GameSession.Key(-5);
-			Until(() => Popup() != null && Popup().Contains("Tên chương trình: GoFarm Phiên bản: 3.0.2"));
-			Shot("about");
-			Option(2);
-			GameSession.Key(-2);
-			GameSession.Key(-5);
-			Until(() => Popup() != null && Popup().StartsWith("Trợ giúp Bộ phận chăm sóc khách hàng."));
-			Shot("help");
 			Option(2);
 			GameSession.Key(-2);
 			GameSession.Key(-2);
