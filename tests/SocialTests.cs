@@ -10,7 +10,7 @@ using static Tests.TestEmulator;
 
 namespace Tests
 {
-	// GoFarm's animals, home, wardrobe, public maps, chat, mailbox, friends and gifts, played against the stand-in server.
+	// GoFarm's animals, home, wardrobe, public maps, chat, mailbox and friends, played against the stand-in server.
 	public class SocialTests
 	{
 		private static Animal Find(string name)
@@ -213,27 +213,6 @@ namespace Tests
 			Until(() => Popup() == "Không tìm thấy người chơi khongcoai.");
 			AddFriend(user);
 			Until(() => (Popup() ?? "").StartsWith("Đã gửi lời mời kết bạn tới "));
-		}
-
-		[Fact]
-		public void GiftASeedToAFriend()
-		{
-			LogIn(fresh: true);
-			Area(1);
-			Until(() => App.Dialogs.GameState.State == 27 && vn.me.core.BaseCanvas.l is App.Client.FarmScreen && App.Me.Screens.GameScreen.ActivePopup == null);
-			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
-			{
-				OnGame(() =>
-				{
-					var panel = new App.Screens.ItemListPanel(null, null, null);
-					var seed = new ImagePanel { ImageId = 1 };
-					var friend = new App.Client.LazyImage { Id = 12 };
-					var give = new vn.me.Ui.MenuCommand(3, "", panel) { Data = new object[] { seed, friend } };
-					panel.Receive(new object[] { give, panel });
-				});
-				Until(() => (Popup() ?? "").StartsWith("Đã tặng 1 "));
-				Until(() => binh.Got(5, 1).Any(r => r.Byte() == 3));
-			}
 		}
 
 		[Fact]

@@ -23,7 +23,6 @@ namespace GameServer
 			case 8: Items8(sub, r); break;
 			case 15:
 				if (sub == 120) SeedBag();
-				else Catalog15(sub, r);
 				break;
 			case 18: Barn(sub, r); break;
 			case 19: Arena(sub, r); break;

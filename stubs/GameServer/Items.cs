@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace GameServer
 {
-	// Category: 2 hats, 3 shirts, 4 trousers (gendered), 5 shoes = fashion (8/1 tabs 1-3); 1, 20-22 usable home items, 30+ decorations (tab 4); 40, 41 arena potions (tab 5).
+	// Category: 2 hats, 3 shirts, 4 trousers (gendered), 5 shoes = fashion (tabs 1-3); 1, 20-22 usable home items, 30+ decorations (tab 4); 40, 41 arena potions (tab 5).
 	public sealed class Goods
 	{
 		public int Id;
@@ -89,7 +89,6 @@ namespace GameServer
 			string refusal = null;
 			if (price <= 0) refusal = "Không mua được món hàng này.";
 			else if (me.Level < g.Level) refusal = "Bạn cần đạt cấp " + g.Level + " để mua " + g.Name + ".";
-			else if (g.Fashion && g.Gender != -1 && g.Gender != me.Gender) refusal = g.Name + " không hợp với giới tính của bạn.";
 			else if ((currency == 1 ? me.Gold : me.Money) < price) refusal = "Bạn không đủ tiền để mua " + g.Name + ".";
 			if (refusal != null)
 			{
@@ -108,25 +107,6 @@ namespace GameServer
 			Player me = Player;
 			switch (sub)
 			{
-			case 1:
-			{
-				int tab = r.Byte();
-				JavaWriter w = new JavaWriter().Byte(tab);
-				foreach (Goods g in Goods.All.Where(g => g.Tab == tab))
-					w.Int(g.Id).Utf(g.Name).Byte(g.Category).Byte(g.Gender).Int(0).Int(0).Int(0).Int(g.PriceGold).Int(g.PriceMoney)
-						.Int(g.DurationSeconds).Int(g.Level).Utf(g.Description).Utf("goods_" + g.Id + ".png").Utf("goods_" + g.Id + "_icon.png");
-				Send108(8, 1, w);
-				break;
-			}
-			case 2:
-			{
-				Goods g = Goods.Get(r.Int());
-				int currency = r.Byte();
-				OwnedItem it = g != null ? Buy(me, g, currency) : null;
-				if (it == null) return;
-				Send108(8, 2, WriteOwned(new JavaWriter(), it).Utf("goods_" + g.Id + ".png").Utf("goods_" + g.Id + "_icon.png"));
-				break;
-			}
 			case 3:
 			{
 				JavaWriter w = new JavaWriter().Int(me.Items.Count);

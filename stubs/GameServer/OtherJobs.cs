@@ -1,4 +1,4 @@
-// Stand-in for the GoFarm game server: the game jobs beyond the farm (scenes, chat, mail, rankings, gifts, fishing, archery, bet, top-up, server-driven dialogs).
+// Stand-in for the GoFarm game server: the game jobs beyond the farm (scenes, chat, mail, rankings, fishing, archery, bet, top-up, server-driven dialogs).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,27 +29,6 @@ namespace GameServer
 					.Utf("Số ô đất: " + p.Plots.Count).Utf(Online(p.Id) ? "Đang trực tuyến" : "Không trực tuyến");
 				Send108(8, 10, w);
 			}
-		}
-
-		// 15/91 gift: `i32 itemId, i32 n, n × i32 friendId` — one of the item from the bag to each friend, as a gift mail.
-		private void Catalog15(int sub, JavaReader r)
-		{
-			if (sub != 91) return;
-			Player me = Player;
-			int item = r.Int(), n = r.Int();
-			CatalogueItem it = Catalogue.Get(item);
-			int given = 0;
-			for (int i = 0; i < n; i++)
-			{
-				Player to = world.Find(r.Int());
-				if (it == null || to == null || !me.Friends.Contains(to.Id) || me.Count(me.SeedBag, item) <= 0) continue;
-				me.Add(me.SeedBag, item, -1);
-				to.Add(to.SeedBag, item, 1);
-				Deliver(to, world.AddMail(to, 3, me.Id, me.DisplayName, me.DisplayName + " tặng bạn 1 " + it.Name + "."));
-				given++;
-			}
-			string text = given > 0 ? "Đã tặng " + given + " " + it.Name + "." : "Không tặng được (hết vật phẩm hoặc không phải bạn bè).";
-			Send108(15, 91, new JavaWriter().Utf(text));
 		}
 
 		// Groups 5 (mail), 7 (rankings), 9 (scenes, chat, archery), 10 (fishing), 11 (bet).
