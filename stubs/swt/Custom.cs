@@ -1,6 +1,5 @@
 // Replaces SWT's org.eclipse.swt.custom (CLabel, StyledText, StyleRange, CTabFolder, CTabItem, TreeEditor), on Windows Forms.
 using System.Collections.Generic;
-using org.eclipse.swt.events;
 using org.eclipse.swt.graphics;
 using org.eclipse.swt.widgets;
 using SD = System.Drawing;

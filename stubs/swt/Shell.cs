@@ -1,7 +1,6 @@
 // Replaces SWT's org.eclipse.swt.widgets Shell, Item, Menu, MenuItem and the dialogs (Dialog, MessageBox, FileDialog, DirectoryDialog), on Windows Forms.
 using System.Collections.Generic;
 using org.eclipse.swt.events;
-using org.eclipse.swt.graphics;
 using SD = System.Drawing;
 using WF = System.Windows.Forms;
 

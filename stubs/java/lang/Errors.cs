@@ -1,6 +1,5 @@
 // Replaces java.lang.Error and its subclasses (Java class library as IKVM exposes it), as .NET exceptions.
 using System;
-using System.Runtime.Serialization;
 
 namespace java.lang
 {

@@ -1,6 +1,5 @@
 // Replaces java.util.NoSuchElementException and java.util.EmptyStackException (Java class library as IKVM exposes it), as .NET exceptions.
 using System;
-using System.Runtime.Serialization;
 
 namespace java.util
 {
