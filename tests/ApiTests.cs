@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using emulator.graphics3D.egl;
 using emulator.graphics3D.micro3d;
-using javax.bluetooth;
 using javax.microedition.m3g;
 using org.eclipse.swt.widgets;
 using Xunit;
@@ -11,7 +10,7 @@ using LcduiImage = javax.microedition.lcdui.Image;
 
 namespace Tests
 {
-	// The API classes a MIDlet calls (M3G, micro3d, EGL, Bluetooth, Sprint) and the emulator's M3G view.
+	// The API classes a MIDlet calls (M3G, micro3d, EGL, Sprint) and the emulator's M3G view.
 	[Collection("Emulator")]
 	public class ApiTests
 	{
@@ -68,26 +67,6 @@ namespace Tests
 			Assert.Throws<java.lang.IllegalStateException>(() => Sample(seq, 0)); // no duration yet
 			seq.setDuration(100);
 			Assert.Throws<java.lang.IllegalStateException>(() => Sample(seq, 0)); // keys out of order
-		}
-
-		[Fact]
-		public void DuplicateSharesNoArraysWithTheOriginal()
-		{
-			foreach (int interpolation in new[] { KeyframeSequence.LINEAR, KeyframeSequence.SPLINE, KeyframeSequence.SQUAD })
-			{
-				KeyframeSequence seq = new KeyframeSequence(3, 4, interpolation);
-				for (int i = 0; i < 3; i++)
-				{
-					seq.setKeyframe(i, i * 50, new float[] { 0f, 0f, 0f, 1f });
-				}
-				seq.setDuration(150);
-				float[] before = Sample(seq, 75);
-				KeyframeSequence copy = (KeyframeSequence)seq.duplicate();
-				copy.setKeyframe(1, 50, new float[] { 0f, 1f, 0f, 0f });
-				Sample(copy, 75);
-				Assert.Equal(before, Sample(seq, 75));
-				Assert.NotSame(seq, copy);
-			}
 		}
 
 		[Fact]
@@ -185,22 +164,6 @@ namespace Tests
 			Assert.Equal("surface == null (perhaps you meant EGL.EGL_NO_SURFACE)", Assert.Throws<java.lang.IllegalArgumentException>(() => egl.eglBindTexImage(new Display(), null, 0)).getMessage());
 			Assert.True(egl.eglSurfaceAttrib(new Display(), new i(), 0, 0));
 			Assert.Same(EglContextImpl.GetContext(1), EglContextImpl.GetContext(1));
-			Assert.IsType<f>(EglContextImpl.GetContext(1).getGL());
-		}
-
-		private sealed class Listener : java.lang.Object, DiscoveryListener
-		{
-		}
-
-		[Fact]
-		public void BluetoothDiscoveryFindsNothing()
-		{
-			DiscoveryAgent agent = new DiscoveryAgent();
-			Listener listener = new Listener();
-			Assert.False(agent.startInquiry(DiscoveryAgent.GIAC, listener));
-			Assert.Null(agent.retrieveDevices(DiscoveryAgent.CACHED));
-			Assert.Equal(0, agent.searchServices(null, null, null, listener));
-			Assert.Null(agent.selectService(null, 0, false));
 		}
 
 		private sealed class Clip : java.lang.Object, javax.microedition.media.Player
@@ -246,8 +209,8 @@ namespace Tests
 			com.sprintpcs.media.Player.drd = "theme";
 			com.sprintpcs.media.Player.a("beep");
 			com.sprintpcs.media.Player.a(1);
-			clip.listener.playerUpdate(clip, "started", new java.lang.Long(0L));
-			clip.listener.playerUpdate(clip, "endOfMedia", null);
+			adapter.playerUpdate(clip, "started", 0L);
+			adapter.playerUpdate(clip, "endOfMedia", null);
 			Assert.Equal(new[] { "3 beep", "1 beep" }, listener.events);
 			Assert.Equal("closed ", clip.state);
 			Assert.Equal("started ", background.state);

@@ -1,6 +1,5 @@
 // Replaces java.util.NoSuchElementException and java.util.EmptyStackException (Java class library as IKVM exposes it), as .NET exceptions.
 using System;
-using System.Runtime.Serialization;
 
 namespace java.util
 {
@@ -15,37 +14,12 @@ namespace java.util
 			: base(message)
 		{
 		}
-
-		public NoSuchElementException(string message, System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected NoSuchElementException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
-		{
-		}
 	}
 
 	[Serializable]
 	public class EmptyStackException : java.lang.RuntimeException
 	{
 		public EmptyStackException()
-		{
-		}
-
-		public EmptyStackException(string message)
-			: base(message)
-		{
-		}
-
-		public EmptyStackException(string message, System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		protected EmptyStackException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
 		{
 		}
 	}

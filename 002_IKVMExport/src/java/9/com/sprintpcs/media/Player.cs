@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using IKVM.Attributes;
 using java.lang;
 namespace com.sprintpcs.media
@@ -32,11 +31,6 @@ namespace com.sprintpcs.media
 		private static int clipRepeat;
 
 		private static int otherRepeat;
-
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public Player()
-		{
-		}
 
 		internal static void a(PlayerListener l)
 		{
