@@ -88,6 +88,11 @@ namespace javax.microedition.lcdui
 			return true;
 		}
 
+		public virtual void callSerially(Runnable r)
+		{
+			Emulator.getEventQueue().callSerially(r);
+		}
+
 		private sealed class AlertTimeout : TimerTask
 		{
 			private readonly Display display;
