@@ -15,14 +15,16 @@ namespace Tests
 	[Collection("Emulator")]
 	public class MainWindowTests
 	{
-		// A MIDlet's canvas: paints red, remembers its keys.
+		// A MIDlet's canvas: paints its colour (red), remembers its keys.
 		private sealed class KeyCanvas : Canvas
 		{
 			public string keys = "";
 
+			public int color = 0xFF0000;
+
 			protected override void paint(Graphics g)
 			{
-				g.setColor(0xFF0000);
+				g.setColor(color);
 				g.fillRect(0, 0, getWidth(), getHeight());
 			}
 
@@ -95,15 +97,22 @@ namespace Tests
 		}
 
 		[Fact]
-		public void InfoWindowFollowsTheMouseWithPositionAndColour()
+		public void InfoWindowFollowsTheMouseWithPositionAndColourAndTheScreenGoesOnDrawing()
 		{
 			Start();
-			Show();
+			KeyCanvas canvas = Show();
 			Menu("Tool", "Info");
 			CLabel info = null;
 			Until(() => (info = On(() => Windows.Main.getDisplay().getShells().Select(s => Windows.Find<CLabel>(s, l => l.getText().StartsWith("Pos("))).FirstOrDefault(l => l != null))) != null);
-			On(() => Windows.Find<SwtCanvas>(Windows.Main, c => true).notifyListeners(SWT.MouseMove, new SwtEvent { x = 12, y = 34 }));
+			SwtCanvas screen = On(() => Windows.Find<SwtCanvas>(Windows.Main, c => true));
+			On(() => screen.notifyListeners(SWT.MouseMove, new SwtEvent { x = 12, y = 34 }));
 			Assert.StartsWith("Pos(12,34)\nColr(0xff0000)", On(() => info.getText()));
+			// the MIDlet draws blue; the window shows it (it paints), and the next move reads it
+			canvas.color = 0x0000FF;
+			canvas.repaint();
+			Until(() => GameDriver.Pixel(12, 34) == 0x0000FF);
+			On(() => { screen.redraw(); screen.update(); screen.notifyListeners(SWT.MouseMove, new SwtEvent { x = 12, y = 34 }); });
+			Assert.StartsWith("Pos(12,34)\nColr(0xff)", On(() => info.getText()));
 			Menu("Tool", "Info");
 			Until(() => On(() => info.isDisposed()));
 		}

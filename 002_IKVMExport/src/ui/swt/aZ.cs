@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
+using emulator.graphics2D.swt;
 
 namespace emulator.ui.swt
 {
@@ -23,7 +24,9 @@ namespace emulator.ui.swt
 				AboutDialog.SetEffect(dialog, null);
 				return;
 			}
-			AboutDialog.GetTargetImage(dialog).Paint(dialog.canvasGc, 0, 0);
+			SwtRenderer image = AboutDialog.GetTargetImage(dialog);
+			image.setRGB(dialog.targetPixels, 0, image.getWidth(), 0, 0, image.getWidth(), image.getHeight(), true);
+			image.Paint(dialog.canvasGc, 0, 0);
 		}
 	}
 }

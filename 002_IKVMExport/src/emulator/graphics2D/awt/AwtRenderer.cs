@@ -9,8 +9,6 @@ namespace emulator.graphics2D.awt
 	{
 		private Bitmap bitmap;
 
-		private int[] data;
-
 		public AwtRenderer(java.io.InputStream input)
 		{
 			java.io.ByteArrayOutputStream bytes = new java.io.ByteArrayOutputStream();
@@ -63,12 +61,9 @@ namespace emulator.graphics2D.awt
 		{
 			lock (this)
 			{
-				if (this.data == null)
-				{
-					this.data = new int[this.getWidth() * this.getHeight()];
-				}
-				BitmapGraphics2D.ReadPixels(this.bitmap, this.data, 0, this.getWidth(), 0, 0, this.getWidth(), this.getHeight());
-				return this.data;
+				int[] data = new int[this.getWidth() * this.getHeight()];
+				BitmapGraphics2D.ReadPixels(this.bitmap, data, 0, this.getWidth(), 0, 0, this.getWidth(), this.getHeight());
+				return data;
 			}
 		}
 
@@ -92,10 +87,6 @@ namespace emulator.graphics2D.awt
 		{
 			lock (this)
 			{
-				if (this.data != null)
-				{
-					BitmapGraphics2D.WritePixels(this.bitmap, this.data, 0, this.getWidth(), 0, 0, this.getWidth(), this.getHeight(), true);
-				}
 				gc.handle.DrawImage(this.bitmap, new System.Drawing.Rectangle(x, y, this.bitmap.Width, this.bitmap.Height), 0, 0, this.bitmap.Width, this.bitmap.Height, GraphicsUnit.Pixel);
 			}
 		}

@@ -9,8 +9,6 @@ namespace emulator.graphics2D.swt
 	{
 		private org.eclipse.swt.graphics.Image img;
 
-		private int[] data;
-
 		public SwtRenderer(java.io.InputStream input)
 		{
 			this.img = new org.eclipse.swt.graphics.Image(null, input);
@@ -45,17 +43,14 @@ namespace emulator.graphics2D.swt
 			return this.img.handle;
 		}
 
-		// The pixels as Java ints; Paint shows what the caller writes into the returned array.
+		// A copy of the pixels as Java ints (setRGB writes pixels back).
 		public int[] getData()
 		{
 			lock (this)
 			{
-				if (this.data == null)
-				{
-					this.data = new int[this.getWidth() * this.getHeight()];
-				}
-				BitmapGraphics2D.ReadPixels(this.img.handle, this.data, 0, this.getWidth(), 0, 0, this.getWidth(), this.getHeight());
-				return this.data;
+				int[] data = new int[this.getWidth() * this.getHeight()];
+				BitmapGraphics2D.ReadPixels(this.img.handle, data, 0, this.getWidth(), 0, 0, this.getWidth(), this.getHeight());
+				return data;
 			}
 		}
 
@@ -79,10 +74,6 @@ namespace emulator.graphics2D.swt
 		{
 			lock (this)
 			{
-				if (this.data != null)
-				{
-					BitmapGraphics2D.WritePixels(this.img.handle, this.data, 0, this.getWidth(), 0, 0, this.getWidth(), this.getHeight(), true);
-				}
 				gc.drawImage(this.img, x, y);
 			}
 		}
