@@ -9,6 +9,8 @@ using Xunit;
 using static Tests.TestEmulator;
 using SwtCanvas = org.eclipse.swt.widgets.Canvas;
 using SwtEvent = org.eclipse.swt.widgets.Event;
+using Button = org.eclipse.swt.widgets.Button;
+using Shell = org.eclipse.swt.widgets.Shell;
 
 namespace Tests
 {
@@ -115,6 +117,25 @@ namespace Tests
 			Assert.StartsWith("Pos(12,34)\nColr(0xff)", On(() => info.getText()));
 			Menu("Tool", "Info");
 			Until(() => On(() => info.isDisposed()));
+		}
+
+		[Fact]
+		public void KeysReachTheScreenWithoutAClickWhenTheWindowOpensAndAfterADialogCloses()
+		{
+			if (Running)
+			{
+				Exit();
+			}
+			Start();
+			KeyCanvas canvas = Show();
+			Windows.Xdotool("mousemove 600 450 key 2"); // the pointer off the windows: the key goes where the focus is
+			Until(() => canvas.keys == "+50-50");
+			Menu("Tool", "Options...");
+			Shell options = Windows.WaitFor("Options & Properties");
+			On(() => Windows.Click(Windows.Find<Button>(options, b => b.getText() == "Cancel")));
+			Until(() => On(() => options.isDisposed()));
+			Windows.Xdotool("key 2");
+			Until(() => canvas.keys == "+50-50+50-50");
 		}
 
 		[Fact]

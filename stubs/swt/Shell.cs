@@ -15,6 +15,19 @@ namespace org.eclipse.swt.widgets
 
 		private WF.ToolTip toolTip;
 
+		// Under X (Mono), Form.Activate asks a window manager for the keyboard focus; with none (as under Xvfb) the keys
+		// go to the window under the pointer. SWT on GTK then sets the X input focus itself, as setActive does with this display.
+		private static readonly System.IntPtr xDisplay = System.Environment.OSVersion.Platform == System.PlatformID.Unix ? XOpenDisplay(System.IntPtr.Zero) : System.IntPtr.Zero;
+
+		[System.Runtime.InteropServices.DllImport("libX11")]
+		private static extern System.IntPtr XOpenDisplay(System.IntPtr name);
+
+		[System.Runtime.InteropServices.DllImport("libX11")]
+		private static extern int XSetInputFocus(System.IntPtr display, System.IntPtr window, int revertTo, System.IntPtr time);
+
+		[System.Runtime.InteropServices.DllImport("libX11")]
+		private static extern int XFlush(System.IntPtr display);
+
 		public Shell()
 			: this((Display)null, null, SWT.SHELL_TRIM)
 		{
@@ -128,7 +141,7 @@ namespace org.eclipse.swt.widgets
 		{
 			layout(true);
 			handle.Show();
-			((WF.Form)handle).Activate();
+			setActive();
 		}
 
 		public void close()
@@ -141,12 +154,22 @@ namespace org.eclipse.swt.widgets
 
 		public void setActive()
 		{
-			((WF.Form)handle).Activate();
+			WF.Form form = (WF.Form)handle;
+			form.Activate();
+			if (xDisplay != System.IntPtr.Zero)
+			{
+				XSetInputFocus(xDisplay, handle.Handle, 2, System.IntPtr.Zero);
+				XFlush(xDisplay);
+			}
+			if (form.ActiveControl != null)
+			{
+				form.ActiveControl.Focus(); // as SWT: the shell's focus control has the keys again
+			}
 		}
 
 		public void forceActive()
 		{
-			((WF.Form)handle).Activate();
+			setActive();
 		}
 
 		public override void setVisible(bool visible)
@@ -187,6 +210,10 @@ namespace org.eclipse.swt.widgets
 			foreach (Shell shell in getShells())
 			{
 				shell.dispose();
+			}
+			if (parentShell != null && WF.Form.ActiveForm == handle)
+			{
+				parentShell.setActive(); // as SWT: the active shell gone, its parent takes the focus back
 			}
 			display.shells.Remove(this);
 			base.Release();

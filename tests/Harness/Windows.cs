@@ -64,6 +64,15 @@ namespace Tests
 			w.notifyListeners(SWT.Selection, new Event());
 		}
 
+		// Keys and pointer through the X server (xdotool), as the user's keyboard and mouse give them.
+		public static void Xdotool(string args)
+		{
+			using (var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
+			{
+				p.WaitForExit();
+			}
+		}
+
 		public static void Press(Widget w, int keyCode)
 		{
 			w.notifyListeners(SWT.KeyDown, new Event { keyCode = keyCode });
