@@ -10,7 +10,9 @@ using static Tests.TestEmulator;
 using SwtCanvas = org.eclipse.swt.widgets.Canvas;
 using SwtEvent = org.eclipse.swt.widgets.Event;
 using Button = org.eclipse.swt.widgets.Button;
+using Point = org.eclipse.swt.graphics.Point;
 using Shell = org.eclipse.swt.widgets.Shell;
+using Text = org.eclipse.swt.widgets.Text;
 
 namespace Tests
 {
@@ -136,6 +138,25 @@ namespace Tests
 			Until(() => On(() => options.isDisposed()));
 			Windows.Xdotool("key 2");
 			Until(() => canvas.keys == "+50-50+50-50");
+		}
+
+		[Fact]
+		public void AnExceptionOutOfAListenerEndsTheProgramWithIt()
+		{
+			Start();
+			Menu("Tool", "M3G View");
+			Shell view = Windows.WaitFor("M3G View");
+			Post(() => Windows.Click(view.getMenuBar().getItems()[1].getMenu().getItems().Single(i => i.getText() == "Field of View...")));
+			Shell dialog = Windows.WaitFor("Field of View");
+			Point ok = On(() =>
+			{
+				Windows.Find<Text>(dialog, t => true).setText("abc");
+				Button b = Windows.Find<Button>(dialog, c => c.getText() == "OK");
+				return b.toDisplay(b.getSize().x / 2, b.getSize().y / 2);
+			});
+			Windows.Xdotool("mousemove " + ok.x + " " + ok.y + " click 1");
+			Until(() => !Running);
+			Assert.IsType<java.lang.NumberFormatException>(Thrown);
 		}
 
 		[Fact]

@@ -156,6 +156,10 @@ namespace org.eclipse.swt.widgets
 
 		private static readonly object defaultLock = new object();
 
+		// What a listener (or a runnable) threw while Windows Forms dispatched events, which it catches; readAndDispatch throws it on, as SWT's does.
+		[System.ThreadStatic]
+		private static System.Exception thrown;
+
 		private readonly Thread thread;
 
 		private readonly WF.Control invoker;
@@ -179,6 +183,11 @@ namespace org.eclipse.swt.widgets
 			internal ManualResetEvent done;
 
 			internal System.Exception error;
+		}
+
+		static Display()
+		{
+			WF.Application.ThreadException += delegate(object s, ThreadExceptionEventArgs a) { thrown = a.Exception; };
 		}
 
 		public Display()
@@ -256,7 +265,7 @@ namespace org.eclipse.swt.widgets
 					}
 					else
 					{
-						System.Console.Error.WriteLine(ex);
+						thrown = ex;
 					}
 				}
 				finally
@@ -299,6 +308,12 @@ namespace org.eclipse.swt.widgets
 		{
 			bool ran = RunQueue(true);
 			WF.Application.DoEvents();
+			if (thrown != null)
+			{
+				System.Exception e = thrown;
+				thrown = null;
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e).Throw();
+			}
 			return RunQueue(true) || ran;
 		}
 

@@ -17,6 +17,9 @@ namespace Tests
 
 		private static string started;
 
+		// What ended the program's loop by an exception (Emulator.Main ends the process with it).
+		public static Exception Thrown;
+
 		public static string GameJad
 		{
 			get { return System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GoFarm", "GoFarm.jad"); }
@@ -45,7 +48,18 @@ namespace Tests
 			}
 			started = string.Join(" ", args);
 			object previous = Emulator.getEmulator();
-			ui = new Thread(() => Emulator.run(args));
+			ui = new Thread(() =>
+			{
+				try
+				{
+					Emulator.run(args);
+				}
+				catch (Exception e)
+				{
+					Thrown = e;
+					org.eclipse.swt.widgets.Display.getCurrent().dispose(); // its windows go with the process
+				}
+			});
 			ui.SetApartmentState(ApartmentState.STA);
 			ui.IsBackground = true;
 			ui.Start();
