@@ -20,7 +20,7 @@ namespace Tests
 	public class MainWindowTests
 	{
 		// A MIDlet's canvas: paints its colour (red), remembers its keys.
-		private sealed class KeyCanvas : Canvas
+		internal sealed class KeyCanvas : Canvas
 		{
 			public string keys = "";
 
@@ -41,9 +41,14 @@ namespace Tests
 			{
 				keys += "-" + keyCode;
 			}
+
+			protected override void keyRepeated(int keyCode)
+			{
+				keys += "*" + keyCode;
+			}
 		}
 
-		private static KeyCanvas Show()
+		internal static KeyCanvas Show()
 		{
 			KeyCanvas canvas = new KeyCanvas();
 			Emulator.getCurrentDisplay().setCurrent(canvas);

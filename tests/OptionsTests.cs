@@ -4,6 +4,7 @@ using System.Linq;
 using emulator;
 using emulator.ui.swt;
 using javax.microedition.rms;
+using org.eclipse.swt;
 using org.eclipse.swt.custom;
 using org.eclipse.swt.widgets;
 using Xunit;
@@ -104,6 +105,53 @@ namespace Tests
 				File.WriteAllText(PropertyFile, saved);
 				Directory.Delete(Path.Combine(Emulator.getAbsolutePath(), "rms_test"), true);
 				Start();
+			}
+		}
+
+		// Ticks (or unticks) a check box of the Options dialog and OK.
+		private static void Tick(string check, bool on)
+		{
+			Options(shell => Windows.Find<Button>(shell, b => b.getText() == check).setSelection(on));
+		}
+
+		[Fact]
+		public void WithKeyRepeatedTickedAKeyHeldDownRepeats()
+		{
+			Start();
+			MainWindowTests.KeyCanvas canvas = MainWindowTests.Show();
+			Tick("Enable Canvas.keyRepeated(int).", true);
+			try
+			{
+				On(() =>
+				{
+					Canvas screen = Windows.Find<Canvas>(Windows.Main, c => true);
+					screen.notifyListeners(SWT.KeyDown, new Event { keyCode = '2' });
+					screen.notifyListeners(SWT.KeyDown, new Event { keyCode = '2' }); // the key held: the window system repeats it
+					screen.notifyListeners(SWT.KeyUp, new Event { keyCode = '2' });
+				});
+				Until(() => canvas.keys == "+50*50-50");
+			}
+			finally
+			{
+				Tick("Enable Canvas.keyRepeated(int).", false);
+			}
+		}
+
+		[Fact]
+		public void WithSetFullScreenModeIgnoredTheCanvasKeepsItsSize()
+		{
+			Start();
+			MainWindowTests.KeyCanvas canvas = MainWindowTests.Show();
+			int height = canvas.getHeight();
+			Tick("Ignore Canvas.setFullScreenMode(boolean).", true);
+			try
+			{
+				canvas.setFullScreenMode(true);
+				Assert.Equal(height, canvas.getHeight());
+			}
+			finally
+			{
+				Tick("Ignore Canvas.setFullScreenMode(boolean).", false);
 			}
 		}
 

@@ -493,7 +493,7 @@ namespace emulator.ui.swt
 		public void keyPressed(KeyEvent e)
 		{
 			int index = KeyCodeTable.c(e.keyCode & -16777217);
-			if (index < 0 || !this.keyEnabled || this.keysHeld[index])
+			if (index < 0 || !this.keyEnabled || this.keysHeld[index] && !EmulatorState.edr)
 			{
 				return;
 			}

@@ -104,7 +104,7 @@ namespace javax.microedition.lcdui
 
 		public virtual void setFullScreenMode(bool mode)
 		{
-			if (this.fullScreen == mode)
+			if (this.fullScreen == mode || EmulatorState.c)
 			{
 				return;
 			}
