@@ -156,6 +156,31 @@ namespace Tests
 		}
 
 		[Fact]
+		public void FileEncodingIsTheMidletsConversionBetweenBytesAndText()
+		{
+			Start();
+			string saved = File.ReadAllText(PropertyFile);
+			try
+			{
+				Options(shell =>
+				{
+					Combo encoding = Windows.After<Combo>(shell, "Default Encoding:");
+					encoding.select(Array.IndexOf(encoding.getItems(), "UTF-16BE"));
+				});
+				Exit();
+				Start(GameJad);
+				Until(() => java.lang.System.getProperty("microedition.encoding") == "UTF-16BE");
+				Assert.Equal(new byte[] { 0, 0x41 }, java.lang.String.instancehelper_getBytes("A"));
+			}
+			finally
+			{
+				Exit();
+				File.WriteAllText(PropertyFile, saved);
+				Start(GameJad);
+			}
+		}
+
+		[Fact]
 		public void AnEmptyOrNonNumericScreenSizeFallsBackTo240x320AtTheNextStart()
 		{
 			Start();

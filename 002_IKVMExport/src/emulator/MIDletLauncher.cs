@@ -50,6 +50,9 @@ namespace emulator
 				Emulator.getEmulator().getLogStream().println(new java.lang.StringBuilder().append("MIDlet class not found: ").append(className).toString());
 				return;
 			}
+			// the MIDlet's conversions between bytes and text: the File Encoding setting
+			java.lang.System.setProperty("microedition.encoding", EmulatorState.edw);
+			java.lang.System.setProperty("file.encoding", EmulatorState.edw);
 			Emulator.getEventQueue().callSerially(new StartRunnable(type));
 		}
 

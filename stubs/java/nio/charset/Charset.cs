@@ -1,4 +1,4 @@
-// Replaces java.nio.charset.Charset (Java class library as IKVM exposes it): availableCharsets and Java charset names mapped to .NET encodings (default UTF-8).
+// Replaces java.nio.charset.Charset (Java class library as IKVM exposes it): availableCharsets and Java charset names mapped to .NET encodings (the default: file.encoding).
 using System.Collections.Generic;
 using System.Text;
 
@@ -6,7 +6,13 @@ namespace java.nio.charset
 {
 	public class Charset : java.lang.Object
 	{
-		internal static readonly Encoding DefaultEncoding = new UTF8Encoding(false);
+		private static readonly Encoding Utf8 = new UTF8Encoding(false);
+
+		// The default charset: file.encoding, as for Java.
+		internal static Encoding DefaultEncoding
+		{
+			get { return EncodingFor(java.lang.System.getProperty("file.encoding")); }
+		}
 
 		private readonly string name;
 
@@ -27,7 +33,7 @@ namespace java.nio.charset
 			{
 				case "UTF-8":
 				case "UTF8":
-					return DefaultEncoding;
+					return Utf8;
 				case "ISO-8859-1":
 				case "ISO8859-1":
 				case "ISO-LATIN-1":
