@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using emulator;
 using emulator.ui.swt;
+using javax.microedition.io;
 using javax.microedition.rms;
 using org.eclipse.swt;
 using org.eclipse.swt.custom;
@@ -177,6 +178,31 @@ namespace Tests
 				Exit();
 				File.WriteAllText(PropertyFile, saved);
 				Start(GameJad);
+			}
+		}
+
+		[Fact]
+		public void TheMidletsHttpConnectionsGoThroughTheHttpProxy()
+		{
+			Start();
+			GameServer.Server proxy = new GameServer.Server(); // answers any GET with the server list
+			proxy.Start(0, 0);
+			try
+			{
+				Options(shell =>
+				{
+					OptionsDialog.GetProxyTypeCombo(Dialog).select(1);
+					OptionsDialog.GetProxyHostText(Dialog).setText("127.0.0.1");
+					OptionsDialog.GetProxyPortText(Dialog).setText(proxy.HttpPort.ToString());
+				});
+				HttpConnection http = (HttpConnection)Connector.open("http://serverlist.example/serverlist.txt"); // only the proxy knows it (loopback addresses bypass a proxy, as in Java)
+				Assert.Equal(200, http.getResponseCode());
+				http.close();
+			}
+			finally
+			{
+				Options(shell => OptionsDialog.GetProxyTypeCombo(Dialog).select(0));
+				proxy.Stop();
 			}
 		}
 

@@ -11,7 +11,7 @@ namespace java.net
 		}
 
 		// The authenticator installed with setDefault, or null.
-		internal static Authenticator Default
+		public static Authenticator Default
 		{
 			get { return theAuthenticator; }
 		}

@@ -26,6 +26,15 @@ namespace javax.microedition.io
 			}
 			this.request.Method = HttpConnection.__Fields.GET;
 			this.request.AllowAutoRedirect = true;
+			// the HTTP proxy the emulator's Network options set, as Java's http layer takes it
+			string proxyHost = java.lang.System.getProperty("http.proxyHost");
+			if (proxyHost != null)
+			{
+				System.Net.WebProxy proxy = new System.Net.WebProxy(proxyHost, java.lang.Integer.parseInt(java.lang.System.getProperty("http.proxyPort")));
+				java.net.PasswordAuthentication login = java.net.Authenticator.Default.getPasswordAuthentication();
+				proxy.Credentials = new System.Net.NetworkCredential(login.getUserName(), new string(login.getPassword()), java.lang.System.getProperty("http.auth.ntlm.domain"));
+				this.request.Proxy = proxy;
+			}
 		}
 
 		public string getURL()
