@@ -219,10 +219,10 @@ namespace App.Buddy.Screens
             }
             else if (command == codeCommand)
             {
-                SelectionPanel panel;
-                SendTopUp(selectedEntry, (panel = (SelectionPanel)ActivePopup).Input.GetText(), "data not use");
+                SelectionPanel panel = (SelectionPanel)ActivePopup;
                 panel.Dismiss();
                 AlertBox.ShowSimple(GameMessageHub.GetText(164));
+                SendTopUp(selectedEntry, panel.Input.GetText(), "data not use");
             }
             else if (command.Code == 0)
             {
