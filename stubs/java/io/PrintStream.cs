@@ -27,7 +27,7 @@ namespace java.io
 			{
 				s += global::System.Environment.NewLine;
 			}
-			byte[] bytes = java.nio.charset.Charset.DefaultEncoding.GetBytes(s);
+			byte[] bytes = java.nio.charset.Charset.Utf8.GetBytes(s);
 			lock (this)
 			{
 				try

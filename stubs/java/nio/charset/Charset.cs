@@ -6,7 +6,7 @@ namespace java.nio.charset
 {
 	public class Charset : java.lang.Object
 	{
-		private static readonly Encoding Utf8 = new UTF8Encoding(false);
+		internal static readonly Encoding Utf8 = new UTF8Encoding(false);
 
 		// The default charset: file.encoding, as for Java.
 		internal static Encoding DefaultEncoding
