@@ -54,7 +54,7 @@ namespace Tests
 				{
 					Emulator.run(args);
 				}
-				catch (Exception e)
+				catch (Exception e) when (!(e is ThreadAbortException)) // not the end of the test run
 				{
 					Thrown = e;
 					org.eclipse.swt.widgets.Display.getCurrent().dispose(); // its windows go with the process
