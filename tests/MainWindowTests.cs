@@ -9,20 +9,26 @@ using Xunit;
 using static Tests.TestEmulator;
 using SwtCanvas = org.eclipse.swt.widgets.Canvas;
 using SwtEvent = org.eclipse.swt.widgets.Event;
+using Button = org.eclipse.swt.widgets.Button;
+using Point = org.eclipse.swt.graphics.Point;
+using Shell = org.eclipse.swt.widgets.Shell;
+using Text = org.eclipse.swt.widgets.Text;
 
 namespace Tests
 {
 	[Collection("Emulator")]
 	public class MainWindowTests
 	{
-		// A MIDlet's canvas: paints red, remembers its keys.
-		private sealed class KeyCanvas : Canvas
+		// A MIDlet's canvas: paints its colour (red), remembers its keys.
+		internal sealed class KeyCanvas : Canvas
 		{
 			public string keys = "";
 
+			public int color = 0xFF0000;
+
 			protected override void paint(Graphics g)
 			{
-				g.setColor(0xFF0000);
+				g.setColor(color);
 				g.fillRect(0, 0, getWidth(), getHeight());
 			}
 
@@ -35,9 +41,14 @@ namespace Tests
 			{
 				keys += "-" + keyCode;
 			}
+
+			protected override void keyRepeated(int keyCode)
+			{
+				keys += "*" + keyCode;
+			}
 		}
 
-		private static KeyCanvas Show()
+		internal static KeyCanvas Show()
 		{
 			KeyCanvas canvas = new KeyCanvas();
 			Emulator.getCurrentDisplay().setCurrent(canvas);
@@ -95,17 +106,63 @@ namespace Tests
 		}
 
 		[Fact]
-		public void InfoWindowFollowsTheMouseWithPositionAndColour()
+		public void InfoWindowFollowsTheMouseWithPositionAndColourAndTheScreenGoesOnDrawing()
 		{
 			Start();
-			Show();
+			KeyCanvas canvas = Show();
 			Menu("Tool", "Info");
 			CLabel info = null;
 			Until(() => (info = On(() => Windows.Main.getDisplay().getShells().Select(s => Windows.Find<CLabel>(s, l => l.getText().StartsWith("Pos("))).FirstOrDefault(l => l != null))) != null);
-			On(() => Windows.Find<SwtCanvas>(Windows.Main, c => true).notifyListeners(SWT.MouseMove, new SwtEvent { x = 12, y = 34 }));
+			SwtCanvas screen = On(() => Windows.Find<SwtCanvas>(Windows.Main, c => true));
+			On(() => screen.notifyListeners(SWT.MouseMove, new SwtEvent { x = 12, y = 34 }));
 			Assert.StartsWith("Pos(12,34)\nColr(0xff0000)", On(() => info.getText()));
+			// the MIDlet draws blue; the window shows it (it paints), and the next move reads it
+			canvas.color = 0x0000FF;
+			canvas.repaint();
+			Until(() => GameDriver.Pixel(12, 34) == 0x0000FF);
+			On(() => { screen.redraw(); screen.handle.Update(); screen.notifyListeners(SWT.MouseMove, new SwtEvent { x = 12, y = 34 }); });
+			Assert.StartsWith("Pos(12,34)\nColr(0xff)", On(() => info.getText()));
 			Menu("Tool", "Info");
 			Until(() => On(() => info.isDisposed()));
+		}
+
+		[Fact]
+		public void KeysReachTheScreenWithoutAClickWhenTheWindowOpensAndAfterADialogCloses()
+		{
+			if (Running)
+			{
+				Exit();
+			}
+			Start();
+			KeyCanvas canvas = Show();
+			Windows.Xdotool("mousemove 600 450 key 2"); // the pointer off the windows: the key goes where the focus is
+			Until(() => canvas.keys == "+50-50");
+			Menu("Tool", "Options...");
+			Shell options = Windows.WaitFor("Options & Properties");
+			On(() => Windows.Click(Windows.Find<Button>(options, b => b.getText() == "Cancel")));
+			Until(() => On(() => options.isDisposed()));
+			Windows.Xdotool("key 2");
+			Until(() => canvas.keys == "+50-50+50-50");
+		}
+
+		[Fact]
+		public void AnExceptionOutOfAListenerEndsTheProgramWithIt()
+		{
+			Start();
+			Menu("Tool", "M3G View");
+			Shell view = Windows.WaitFor("M3G View");
+			Post(() => Windows.Click(view.getMenuBar().getItems()[1].getMenu().getItems().Single(i => i.getText() == "Field of View...")));
+			Shell dialog = Windows.WaitFor("Field of View");
+			Point ok = On(() =>
+			{
+				Windows.Find<Text>(dialog, t => true).setText("abc");
+				Button b = Windows.Find<Button>(dialog, c => c.getText() == "OK");
+				System.Drawing.Point p = b.handle.PointToScreen(new System.Drawing.Point(b.getSize().x / 2, b.getSize().y / 2));
+				return new Point(p.X, p.Y);
+			});
+			Windows.Xdotool("mousemove " + ok.x + " " + ok.y + " click 1");
+			Until(() => !Running);
+			Assert.IsType<java.lang.NumberFormatException>(Thrown);
 		}
 
 		[Fact]

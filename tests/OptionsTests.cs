@@ -3,7 +3,9 @@ using System.IO;
 using System.Linq;
 using emulator;
 using emulator.ui.swt;
+using javax.microedition.io;
 using javax.microedition.rms;
+using org.eclipse.swt;
 using org.eclipse.swt.custom;
 using org.eclipse.swt.widgets;
 using Xunit;
@@ -104,6 +106,103 @@ namespace Tests
 				File.WriteAllText(PropertyFile, saved);
 				Directory.Delete(Path.Combine(Emulator.getAbsolutePath(), "rms_test"), true);
 				Start();
+			}
+		}
+
+		// Ticks (or unticks) a check box of the Options dialog and OK.
+		private static void Tick(string check, bool on)
+		{
+			Options(shell => Windows.Find<Button>(shell, b => b.getText() == check).setSelection(on));
+		}
+
+		[Fact]
+		public void WithKeyRepeatedTickedAKeyHeldDownRepeats()
+		{
+			Start();
+			MainWindowTests.KeyCanvas canvas = MainWindowTests.Show();
+			Tick("Enable Canvas.keyRepeated(int).", true);
+			try
+			{
+				On(() =>
+				{
+					Canvas screen = Windows.Find<Canvas>(Windows.Main, c => true);
+					screen.notifyListeners(SWT.KeyDown, new Event { keyCode = '2' });
+					screen.notifyListeners(SWT.KeyDown, new Event { keyCode = '2' }); // the key held: the window system repeats it
+					screen.notifyListeners(SWT.KeyUp, new Event { keyCode = '2' });
+				});
+				Until(() => canvas.keys == "+50*50-50");
+			}
+			finally
+			{
+				Tick("Enable Canvas.keyRepeated(int).", false);
+			}
+		}
+
+		[Fact]
+		public void WithSetFullScreenModeIgnoredTheCanvasKeepsItsSize()
+		{
+			Start();
+			MainWindowTests.KeyCanvas canvas = MainWindowTests.Show();
+			int height = canvas.getHeight();
+			Tick("Ignore Canvas.setFullScreenMode(boolean).", true);
+			try
+			{
+				canvas.setFullScreenMode(true);
+				Assert.Equal(height, canvas.getHeight());
+			}
+			finally
+			{
+				Tick("Ignore Canvas.setFullScreenMode(boolean).", false);
+			}
+		}
+
+		[Fact]
+		public void FileEncodingIsTheMidletsConversionBetweenBytesAndText()
+		{
+			Start();
+			string saved = File.ReadAllText(PropertyFile);
+			try
+			{
+				Options(shell =>
+				{
+					Combo encoding = Windows.After<Combo>(shell, "Default Encoding:");
+					encoding.select(Array.IndexOf(encoding.getItems(), "UTF-16BE"));
+				});
+				Exit();
+				Start(GameJad);
+				Until(() => java.lang.System.getProperty("microedition.encoding") == "UTF-16BE");
+				Assert.Equal(new byte[] { 0, 0x41 }, java.lang.String.instancehelper_getBytes("A"));
+			}
+			finally
+			{
+				Exit();
+				File.WriteAllText(PropertyFile, saved);
+				Start(GameJad);
+			}
+		}
+
+		[Fact]
+		public void TheMidletsHttpConnectionsGoThroughTheHttpProxy()
+		{
+			Start();
+			GameServer.Server proxy = new GameServer.Server(); // answers any GET with the server list
+			proxy.Start(0, 0);
+			try
+			{
+				Options(shell =>
+				{
+					OptionsDialog.GetProxyTypeCombo(Dialog).select(1);
+					OptionsDialog.GetProxyHostText(Dialog).setText("127.0.0.1");
+					OptionsDialog.GetProxyPortText(Dialog).setText(proxy.HttpPort.ToString());
+				});
+				HttpConnection http = (HttpConnection)Connector.open("http://serverlist.example/serverlist.txt"); // only the proxy knows it (loopback addresses bypass a proxy, as in Java)
+				Assert.Equal(200, http.getResponseCode());
+				http.close();
+			}
+			finally
+			{
+				Options(shell => OptionsDialog.GetProxyTypeCombo(Dialog).select(0));
+				proxy.Stop();
 			}
 		}
 
