@@ -1065,25 +1065,10 @@ namespace org.eclipse.swt.widgets
 		}
 	}
 
-	// A blinking bar drawn as a small child control over its canvas.
-	public class Caret : Widget
+	// The caret: a bar, a small Windows Forms control, that ad moves and shows.
+	public class Caret
 	{
 		private readonly WF.Control bar = new WF.Control();
-
-		private readonly WF.Timer blink = new WF.Timer();
-
-		private bool visible;
-
-		public Caret(Canvas parent, int style)
-			: base(parent, style)
-		{
-			bar.BackColor = SD.Color.Black;
-			bar.Visible = false;
-			bar.Enabled = false;
-			parent.handle.Controls.Add(bar);
-			blink.Interval = 500;
-			blink.Tick += delegate { bar.Visible = visible && !bar.Visible; };
-		}
 
 		public void setLocation(int x, int y)
 		{
@@ -1097,16 +1082,8 @@ namespace org.eclipse.swt.widgets
 
 		public void setVisible(bool visible)
 		{
-			this.visible = visible;
 			bar.Visible = visible;
 			bar.BringToFront();
-			blink.Enabled = visible;
-		}
-
-		internal override void Release()
-		{
-			blink.Dispose();
-			bar.Dispose();
 		}
 	}
 
