@@ -111,7 +111,7 @@ namespace Tests
 			TestEmulator.Until(() => Plot(4).Kind == 1);
 			Assert.Equal("Cà rốt", Plot(4).DisplayName);
 			Assert.True((sbyte)Plot(4).Stage < 5);
-			GameSession.Server.AdvanceClock(System.TimeSpan.FromMinutes(11));
+			GameSession.AdvanceClock(System.TimeSpan.FromMinutes(11));
 			LeaveFarm();
 			EnterFarm();
 			Assert.Equal(5, (sbyte)Plot(4).Stage);
@@ -159,7 +159,7 @@ namespace Tests
 		public void VisitNeighbourAndGoHome()
 		{
 			GameSession.LogIn(fresh: true);
-			GameSession.Server.AdvanceClock(System.TimeSpan.FromMinutes(20));
+			GameSession.AdvanceClock(System.TimeSpan.FromMinutes(20));
 			EnterFarm();
 			Tool(5);
 			TestEmulator.Until(() => App.Me.Screens.GameScreen.ActivePopup != null);

@@ -28,7 +28,7 @@ namespace Tests
 		public void BarnBoxEggsAndTeaseAFriendsAnimal()
 		{
 			LogIn(fresh: true);
-			Server.AdvanceClock(TimeSpan.FromHours(3));
+			AdvanceClock(TimeSpan.FromHours(3));
 			Area(2);
 			Choose(Wait(() => OnGame(() => FarmScene.SceneId == 34 ? All(FarmScene.Entities).OfType<ShopItem>().FirstOrDefault(e => e.ShopId == 9002) : null)));
 			Slot(GetText(304));

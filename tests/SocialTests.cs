@@ -22,7 +22,7 @@ namespace Tests
 		public void BarnTonicFeedAndSell()
 		{
 			LogIn(fresh: true);
-			Server.AdvanceClock(TimeSpan.FromHours(12));
+			AdvanceClock(TimeSpan.FromHours(12));
 			Area(2);
 			Until(() => FarmScene.SceneId == 34 && FarmScene.ActorList != null && FarmScene.ActorList.size() >= 2);
 			Animal cow = OnGame(() => All(FarmScene.ActorList).Cast<Animal>().First(a => a.GetKind() == 3));
@@ -269,7 +269,7 @@ namespace Tests
 		public void BarnProductsListAndSell()
 		{
 			LogIn(fresh: true);
-			Server.AdvanceClock(TimeSpan.FromHours(3));
+			AdvanceClock(TimeSpan.FromHours(3));
 			Area(2);
 			Until(() => FarmScene.SceneId == 34 && FarmScene.ActorList != null && FarmScene.ActorList.size() >= 2);
 			UseBoard(9002);

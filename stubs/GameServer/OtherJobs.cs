@@ -15,7 +15,6 @@ namespace GameServer
 		private Scene scene;
 		private int team;
 		private string clientVersion = "";
-		private int guidePage;
 
 		// Group 8 beyond the outfit list (8/5): player info.
 		private void Items(int sub, JavaReader r)
@@ -547,7 +546,6 @@ namespace GameServer
 		private void Guide(int page)
 		{
 			page = Math.Max(1, Math.Min(GuidePages.Length, page));
-			guidePage = page;
 			int target = page < GuidePages.Length ? page + 1 : page - 1;
 			Send(new Message(122, new JavaWriter().Byte(2).Byte(3).Int(page).Byte(0).Int(target).Utf("Hướng dẫn " + page + "/" + GuidePages.Length + ": " + GuidePages[page - 1][0])
 				.Utf("").Int(1).Utf(GuidePages[page - 1][1]).ToArray()));

@@ -51,22 +51,6 @@ namespace GameServer
 			}
 		}
 
-		// The only way an account becomes paid for top-up: a test's (or operator's) own call. By default top-up is unpaid and refused.
-		public void SetPaid(string userName, bool paid)
-		{
-			lock (World.Lock)
-			{
-				Player p = World.Find(userName);
-				if (p != null) p.Paid = paid;
-			}
-		}
-
-		// Moves the stand-in's clock forward (crops grow, water dries up) without waiting.
-		public void AdvanceClock(TimeSpan by)
-		{
-			lock (World.Lock) World.ClockOffsetMs += (long)by.TotalMilliseconds;
-		}
-
 		// Shows a server-driven dialog to every session of a logged-in player: "notice", "ticker", "scroll", "page", "accept",
 		// "question", "form", "vote" or "events" (cmd 45 / 122 messages built from the stand-in's own content).
 		public void Show(string userName, string what)

@@ -148,6 +148,12 @@ namespace Tests
 			return Private<TextField>(BaseCanvas.l, name);
 		}
 
+		// Moves the stand-in's clock forward (crops grow, water dries up) without waiting.
+		public static void AdvanceClock(TimeSpan by)
+		{
+			lock (Server.World.Lock) Server.World.ClockOffsetMs += (long)by.TotalMilliseconds;
+		}
+
 		public static T Private<T>(object o, string name)
 		{
 			return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
