@@ -19,14 +19,14 @@ namespace Tests
 			Shell about = Windows.WaitFor("About & Help");
 			On(() =>
 			{
-				Assert.Equal(Emulator.getInfoString(), Windows.Find<CLabel>(about, l => true).getText());
+				Assert.Equal(Emulator.getInfoString(), Windows.Text(Windows.Find<CLabel>(about, l => true)));
 				// the help file's lines, '$' headings without their mark
 				string[] help = File.ReadAllLines(Path.Combine(Emulator.getAbsolutePath(), "res", "help"));
-				Assert.Equal(string.Join("\n", help.Select(l => l.TrimStart('$'))) + "\n", Windows.Find<StyledText>(about, t => true).getText());
+				Assert.Equal(string.Join("\n", help.Select(l => l.TrimStart('$'))) + "\n", Windows.Text(Windows.Find<StyledText>(about, t => true)));
 				Canvas logo = Windows.Find<Canvas>(about, c => !(c is StyledText));
 				Assert.True(logo.getSize().x >= 156 && logo.getSize().y >= 146);
 			});
-			On(() => Windows.Click(Windows.Find<Button>(about, b => b.getText() == "OK")));
+			On(() => Windows.Click(Windows.Find<Button>(about, b => Windows.Text(b) == "OK")));
 			Until(() => On(() => about.isDisposed()));
 		}
 	}

@@ -103,7 +103,7 @@ namespace Tests
 			Assert.Equal("45.0", fov);
 			Assert.Equal("45.0", FieldOfView(view, "90"));
 			Assert.Equal("90.0", FieldOfView(view, null));
-			On(() => Windows.Click(view.getMenuBar().getItems()[1].getMenu().getItems().Single(i => i.getText() == "Parallel")));
+			On(() => Windows.MenuItems(view, "Camera").Single(i => i.Text == "Parallel").PerformClick());
 			FieldOfView(view, "200");
 			Assert.Equal("200.0", FieldOfView(view, null));
 			On(() => view.close());
@@ -117,7 +117,7 @@ namespace Tests
 			bool done = false;
 			Post(() =>
 			{
-				Windows.Click(view.getMenuBar().getItems()[1].getMenu().getItems().Single(i => i.getText() == "Field of View..."));
+				Windows.MenuItems(view, "Camera").Single(i => i.Text == "Field of View...").PerformClick();
 				done = true;
 			});
 			Shell dialog = Windows.WaitFor("Field of View");
@@ -129,7 +129,7 @@ namespace Tests
 				{
 					text.setText(value);
 				}
-				Windows.Click(Windows.Find<Button>(dialog, b => b.getText() == (value != null ? "OK" : "Cancel")));
+				Windows.Click(Windows.Find<Button>(dialog, b => Windows.Text(b) == (value != null ? "OK" : "Cancel")));
 				return old;
 			});
 			Until(() => done);

@@ -19,7 +19,7 @@ namespace Tests
 		public void TheJadStartsTheGameOnItsLoginScreen()
 		{
 			StartGame();
-			Assert.Equal("KEmulator - GoFarm", On(() => emulator.ui.swt.EmulatorScreen.ivw(TestEmulator.Screen).getText()));
+			Assert.Equal("KEmulator - GoFarm", On(() => Windows.Text(Windows.Main)));
 			Assert.IsType<LoginScreen>(Showing);
 			TextField user = Assert.IsType<TextField>(Focused);
 			Assert.Equal(0xFBC45A, Pixel(user.GetAbsoluteX() + user.Width / 2, user.GetAbsoluteY() + user.Height / 2));

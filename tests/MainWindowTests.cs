@@ -64,7 +64,7 @@ namespace Tests
 		public void MainWindowOpensWithItsMenuAtTheDeviceSize()
 		{
 			Start();
-			string[] items = On(() => Windows.Main.getMenuBar().getItems().SelectMany(m => m.getMenu().getItems()).Select(i => i.getText()).ToArray());
+			string[] items = On(() => Windows.MenuItems(Windows.Main).Select(i => i.Text).ToArray());
 			Assert.Superset(new[] { "Exit", "Options...", "Keypad", "Log", "Info", "M3G View", "Watcher", "About" }.ToHashSet(), items.ToHashSet());
 			// the device screen at its size, at the window's top left corner
 			Assert.Equal(new[] { 0, 0, 240, 320 }, On(() => { var b = Windows.Find<SwtCanvas>(Windows.Main, c => true).getBounds(); return new[] { b.x, b.y, b.width, b.height }; }));
@@ -81,7 +81,7 @@ namespace Tests
 			{
 				Assert.Equal(Windows.Main.getLocation().x + Windows.Main.getSize().x, keypad.getLocation().x);
 				Assert.Equal(Windows.Main.getLocation().y, keypad.getLocation().y);
-				var down = Windows.Find<org.eclipse.swt.widgets.Button>(keypad, b => (b.getStyle() & (SWT.ARROW | SWT.DOWN)) == (SWT.ARROW | SWT.DOWN));
+				var down = Windows.Find<org.eclipse.swt.widgets.Button>(keypad, b => (GameSession.Private<int>(b, "style") & (SWT.ARROW | SWT.DOWN)) == (SWT.ARROW | SWT.DOWN));
 				down.notifyListeners(SWT.MouseDown, new SwtEvent { button = 1 });
 				down.notifyListeners(SWT.MouseUp, new SwtEvent { button = 1 });
 			});
@@ -99,7 +99,7 @@ namespace Tests
 			java.lang.System.@out.println("hello log");
 			var text = LogConsole.GetLogText((LogConsole)Emulator.getEmulator().getLogStream());
 			Until(() => On(() => text.getText()).Contains(">>hello log"));
-			On(() => Windows.Click(Windows.Find<org.eclipse.swt.widgets.Button>(log, b => b.getText() == "Clear")));
+			On(() => Windows.Click(Windows.Find<org.eclipse.swt.widgets.Button>(log, b => Windows.Text(b) == "Clear")));
 			Assert.Equal("", On(() => text.getText()));
 			Menu("Tool", "Log");
 			Until(() => On(() => Windows.Find("Log") == null));
@@ -112,16 +112,16 @@ namespace Tests
 			KeyCanvas canvas = Show();
 			Menu("Tool", "Info");
 			CLabel info = null;
-			Until(() => (info = On(() => Windows.Main.getDisplay().getShells().Select(s => Windows.Find<CLabel>(s, l => l.getText().StartsWith("Pos("))).FirstOrDefault(l => l != null))) != null);
+			Until(() => (info = On(() => Windows.Shells().Select(s => Windows.Find<CLabel>(s, l => Windows.Text(l).StartsWith("Pos("))).FirstOrDefault(l => l != null))) != null);
 			SwtCanvas screen = On(() => Windows.Find<SwtCanvas>(Windows.Main, c => true));
 			On(() => screen.notifyListeners(SWT.MouseMove, new SwtEvent { x = 12, y = 34 }));
-			Assert.StartsWith("Pos(12,34)\nColr(0xff0000)", On(() => info.getText()));
+			Assert.StartsWith("Pos(12,34)\nColr(0xff0000)", On(() => Windows.Text(info)));
 			// the MIDlet draws blue; the window shows it (it paints), and the next move reads it
 			canvas.color = 0x0000FF;
 			canvas.repaint();
 			Until(() => GameDriver.Pixel(12, 34) == 0x0000FF);
 			On(() => { screen.redraw(); screen.handle.Update(); screen.notifyListeners(SWT.MouseMove, new SwtEvent { x = 12, y = 34 }); });
-			Assert.StartsWith("Pos(12,34)\nColr(0xff)", On(() => info.getText()));
+			Assert.StartsWith("Pos(12,34)\nColr(0xff)", On(() => Windows.Text(info)));
 			Menu("Tool", "Info");
 			Until(() => On(() => info.isDisposed()));
 		}
@@ -139,7 +139,7 @@ namespace Tests
 			Until(() => canvas.keys == "+50-50");
 			Menu("Tool", "Options...");
 			Shell options = Windows.WaitFor("Options & Properties");
-			On(() => Windows.Click(Windows.Find<Button>(options, b => b.getText() == "Cancel")));
+			On(() => Windows.Click(Windows.Find<Button>(options, b => Windows.Text(b) == "Cancel")));
 			Until(() => On(() => options.isDisposed()));
 			Windows.Xdotool("key 2");
 			Until(() => canvas.keys == "+50-50+50-50");
@@ -151,12 +151,12 @@ namespace Tests
 			Start();
 			Menu("Tool", "M3G View");
 			Shell view = Windows.WaitFor("M3G View");
-			Post(() => Windows.Click(view.getMenuBar().getItems()[1].getMenu().getItems().Single(i => i.getText() == "Field of View...")));
+			Post(() => Windows.MenuItems(view, "Camera").Single(i => i.Text == "Field of View...").PerformClick());
 			Shell dialog = Windows.WaitFor("Field of View");
 			Point ok = On(() =>
 			{
 				Windows.Find<Text>(dialog, t => true).setText("abc");
-				Button b = Windows.Find<Button>(dialog, c => c.getText() == "OK");
+				Button b = Windows.Find<Button>(dialog, c => Windows.Text(c) == "OK");
 				System.Drawing.Point p = b.handle.PointToScreen(new System.Drawing.Point(b.getSize().x / 2, b.getSize().y / 2));
 				return new Point(p.X, p.Y);
 			});

@@ -44,7 +44,7 @@ namespace Tests
 				}
 				finally
 				{
-					Windows.Click(Windows.Find<Button>(shell, b => b.getText() == button));
+					Windows.Click(Windows.Find<Button>(shell, b => Windows.Text(b) == button));
 				}
 			});
 			Until(() => On(() => shell.isDisposed()));
@@ -69,11 +69,11 @@ namespace Tests
 			{
 				Options(shell =>
 				{
-					Assert.Equal(new[] { "Custom", "KeyMap", "SysFont", "System", "CoreAPI", "Records", "Network" }, Windows.Find<CTabFolder>(shell, f => true).getItems().Select(i => i.getText()));
+					Assert.Equal(new[] { "Custom", "KeyMap", "SysFont", "System", "CoreAPI", "Records", "Network" }, Windows.Items(Windows.Find<CTabFolder>(shell, f => true)));
 					Windows.After<Text>(shell, "Screen Width:").setText("200");
 					Windows.After<Text>(shell, "Screen Height:").setText("300");
 					Combo encoding = Windows.After<Combo>(shell, "Default Encoding:");
-					encoding.select(Array.IndexOf(encoding.getItems(), "UTF-8"));
+					encoding.select(Array.IndexOf(Windows.Items(encoding), "UTF-8"));
 					Windows.Press(OptionsDialog.GetKeyMapLskText(Dialog), 'q');
 					Assert.Equal("Q", OptionsDialog.GetKeyMapLskText(Dialog).getText());
 					Windows.After<Spinner>(shell, "Large Size:").setSelection(10);
@@ -112,7 +112,7 @@ namespace Tests
 		// Ticks (or unticks) a check box of the Options dialog and OK.
 		private static void Tick(string check, bool on)
 		{
-			Options(shell => Windows.Find<Button>(shell, b => b.getText() == check).setSelection(on));
+			Options(shell => Windows.Find<Button>(shell, b => Windows.Text(b) == check).setSelection(on));
 		}
 
 		[Fact]
@@ -166,7 +166,7 @@ namespace Tests
 				Options(shell =>
 				{
 					Combo encoding = Windows.After<Combo>(shell, "Default Encoding:");
-					encoding.select(Array.IndexOf(encoding.getItems(), "UTF-16BE"));
+					encoding.select(Array.IndexOf(Windows.Items(encoding), "UTF-16BE"));
 				});
 				Exit();
 				Start(GameJad);
@@ -283,11 +283,10 @@ namespace Tests
 				Options(shell =>
 				{
 					Table table = OptionsDialog.GetRecordsTable(Dialog);
-					TableItem item = table.getItems().Single(i => i.getText(0) == "optionsTest");
-					Assert.DoesNotContain(table.getItems(), i => i.getText(0).Contains("tray"));
-					item.setChecked(true);
-					Windows.Click(Windows.Find<Button>(shell, b => b.getText() == "Clear Selected Records"));
-					Assert.DoesNotContain(table.getItems(), i => i.getText(0) == "optionsTest");
+					Assert.DoesNotContain(Windows.Items(table), s => s.Contains("tray"));
+					table.getItem(Array.IndexOf(Windows.Items(table), "optionsTest")).setChecked(true);
+					Windows.Click(Windows.Find<Button>(shell, b => Windows.Text(b) == "Clear Selected Records"));
+					Assert.DoesNotContain("optionsTest", Windows.Items(table));
 				}, "Cancel");
 				Assert.False(File.Exists(file));
 				Assert.DoesNotContain("optionsTest", RecordStore.listRecordStores() ?? new string[0]);

@@ -35,7 +35,7 @@ namespace Tests
 				edit("1000000");
 				Assert.True(BaseCanvas.wb >= 1000000);
 				Until(() => BaseCanvas.wb > 1000000);
-				On(() => Windows.Click(Windows.Find<Button>(watcher, b => b.getText() == "Refresh")));
+				On(() => Windows.Click(Windows.Find<Button>(watcher, b => Windows.Text(b) == "Refresh")));
 				Until(() => int.Parse(On(() => field().getText(1))) > 1000000);
 				// a text that is no value of the field's type leaves the field as it is and says so in the log
 				edit("many");

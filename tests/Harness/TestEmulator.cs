@@ -1,9 +1,8 @@
 using System;
+using System.Linq;
 using System.Threading;
 using emulator;
 using emulator.ui.swt;
-using org.eclipse.swt;
-using org.eclipse.swt.widgets;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -132,26 +131,12 @@ namespace Tests
 		{
 			RunnableDispatcher.b(new Run(() =>
 			{
-				foreach (MenuItem top in EmulatorScreen.ivw(Screen).getMenuBar().getItems())
+				var sub = Windows.MenuItems(Windows.Main, menu).FirstOrDefault(i => i.Text == item);
+				if (sub == null)
 				{
-					if (top.getText() != menu)
-					{
-						continue;
-					}
-					foreach (MenuItem sub in top.getMenu().getItems())
-					{
-						if (sub.getText() == item)
-						{
-							if ((sub.getStyle() & SWT.CHECK) != 0)
-							{
-								sub.setSelection(!sub.getSelection()); // a click ticks a check item first
-							}
-							sub.notifyListeners(SWT.Selection, new Event());
-							return;
-						}
-					}
+					throw new InvalidOperationException(menu + " > " + item + " is not in the menu");
 				}
-				throw new InvalidOperationException(menu + " > " + item + " is not in the menu");
+				sub.PerformClick();
 			}));
 		}
 

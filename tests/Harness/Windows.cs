@@ -1,13 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using emulator.ui.swt;
 using org.eclipse.swt;
 using org.eclipse.swt.widgets;
 using static Tests.TestEmulator;
+using WF = System.Windows.Forms;
 
 namespace Tests
 {
 	// Finds the program's windows and their widgets as a user sees them (by title and label text). Call on the UI thread.
+	// What the widgets show is read from their Windows Forms controls (handle), or from the display's own list of windows.
 	public static class Windows
 	{
 		public static Shell Main
@@ -18,7 +21,12 @@ namespace Tests
 		// The open window with this title, or null.
 		public static Shell Find(string title)
 		{
-			return Main.getDisplay().getShells().FirstOrDefault(s => !s.isDisposed() && s.isVisible() && s.getText() == title);
+			return Shells().FirstOrDefault(s => !s.isDisposed() && s.isVisible() && Text(s) == title);
+		}
+
+		public static Shell[] Shells()
+		{
+			return GameSession.Private<List<Shell>>(Main.getDisplay(), "shells").ToArray();
 		}
 
 		// Waits (off the UI thread) until the window with this title is open.
@@ -49,14 +57,33 @@ namespace Tests
 		public static T After<T>(Composite root, string label) where T : Control
 		{
 			Control l = Find<Control>(root, c => Text(c) == label);
-			Control[] siblings = l.getParent().getChildren();
+			Control[] siblings = GameSession.Private<Composite>(l, "parent").getChildren();
 			return (T)siblings.Skip(Array.IndexOf(siblings, l) + 1).First(c => c is T);
 		}
 
 		public static string Text(Control c)
 		{
-			var m = c.GetType().GetMethod("getText", Type.EmptyTypes);
-			return m == null ? null : m.Invoke(c, null) as string;
+			return c.handle.Text;
+		}
+
+		// A combo's choices, a table's first column, a tab folder's tab titles.
+		public static string[] Items(Control c)
+		{
+			if (c.handle is WF.ComboBox)
+			{
+				return ((WF.ComboBox)c.handle).Items.Cast<string>().ToArray();
+			}
+			if (c.handle is WF.ListView)
+			{
+				return ((WF.ListView)c.handle).Items.Cast<WF.ListViewItem>().Select(i => i.Text).ToArray();
+			}
+			return ((WF.TabControl)c.handle).TabPages.Cast<WF.TabPage>().Select(p => p.Text).ToArray();
+		}
+
+		// The items of the window's menus (of the one with this title if given); PerformClick() is a click.
+		public static WF.MenuItem[] MenuItems(Shell shell, string menu = null)
+		{
+			return ((WF.Form)shell.handle).Menu.MenuItems.Cast<WF.MenuItem>().Where(m => menu == null || m.Text == menu).SelectMany(m => m.MenuItems.Cast<WF.MenuItem>()).ToArray();
 		}
 
 		public static void Click(Widget w)
