@@ -97,11 +97,6 @@ namespace org.eclipse.swt.widgets
 			handle.Text = text;
 		}
 
-		public string getText()
-		{
-			return handle.Text;
-		}
-
 		public void setSelection(bool selected)
 		{
 			WF.CheckBox check = handle as WF.CheckBox;
@@ -304,13 +299,6 @@ namespace org.eclipse.swt.widgets
 			programmatic = true;
 			Box.Items.Clear();
 			programmatic = false;
-		}
-
-		public string[] getItems()
-		{
-			string[] items = new string[Box.Items.Count];
-			Box.Items.CopyTo(items, 0);
-			return items;
 		}
 
 		public void select(int index)
@@ -630,11 +618,6 @@ namespace org.eclipse.swt.widgets
 		public int getItemCount()
 		{
 			return items.Count;
-		}
-
-		public TableItem[] getItems()
-		{
-			return items.ToArray();
 		}
 
 		public void remove(int index)

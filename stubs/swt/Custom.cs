@@ -25,11 +25,6 @@ namespace org.eclipse.swt.custom
 			handle.Text = text;
 		}
 
-		public string getText()
-		{
-			return handle.Text;
-		}
-
 		public override Point computeSize(int wHint, int hHint, bool changed)
 		{
 			SD.Size text = Measure(handle.Text, handle.Font);
@@ -80,11 +75,6 @@ namespace org.eclipse.swt.custom
 		private WF.RichTextBox Box
 		{
 			get { return (WF.RichTextBox)handle; }
-		}
-
-		public string getText()
-		{
-			return Box.Text;
 		}
 
 		public void append(string text)
@@ -179,11 +169,6 @@ namespace org.eclipse.swt.custom
 
 		public void setSelectionBackground(Color color)
 		{
-		}
-
-		public CTabItem[] getItems()
-		{
-			return items.ToArray();
 		}
 
 		public override Point computeSize(int wHint, int hHint, bool changed)

@@ -217,11 +217,6 @@ namespace org.eclipse.swt.widgets
 			get { return cascade != null ? cascade.handle.MenuItems : holder.MenuItems; }
 		}
 
-		public MenuItem[] getItems()
-		{
-			return items.ToArray();
-		}
-
 		internal override void Release()
 		{
 			foreach (MenuItem item in items.ToArray())
@@ -237,8 +232,6 @@ namespace org.eclipse.swt.widgets
 		internal WF.MenuItem handle;
 
 		internal Menu parent;
-
-		private Menu menu;
 
 		public MenuItem(Menu parent, int style)
 			: base(parent, style)
@@ -283,7 +276,6 @@ namespace org.eclipse.swt.widgets
 
 		public void setMenu(Menu menu)
 		{
-			this.menu = menu;
 			if (menu == null)
 			{
 				return;
@@ -294,11 +286,6 @@ namespace org.eclipse.swt.widgets
 				menu.holder.MenuItems.Remove(item.handle);
 				handle.MenuItems.Add(item.handle);
 			}
-		}
-
-		public Menu getMenu()
-		{
-			return menu;
 		}
 
 		public void setSelection(bool selected)

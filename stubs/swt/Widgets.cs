@@ -205,11 +205,6 @@ namespace org.eclipse.swt.widgets
 			return current;
 		}
 
-		public Shell[] getShells()
-		{
-			return shells.ToArray();
-		}
-
 		private bool RunQueue(bool rethrow)
 		{
 			bool ran = false;
@@ -429,11 +424,6 @@ namespace org.eclipse.swt.widgets
 		public Display getDisplay()
 		{
 			return display;
-		}
-
-		public int getStyle()
-		{
-			return style;
 		}
 
 		public bool isDisposed()
@@ -718,11 +708,6 @@ namespace org.eclipse.swt.widgets
 				parent.children.Remove(this);
 			}
 			handle.Dispose();
-		}
-
-		public Composite getParent()
-		{
-			return parent;
 		}
 
 		public void addControlListener(ControlListener listener)
@@ -1089,8 +1074,6 @@ namespace org.eclipse.swt.widgets
 
 	public class Decorations : Canvas
 	{
-		internal Menu menuBar;
-
 		internal Decorations(int style, WF.Form form)
 			: base(null, style, form)
 		{
@@ -1101,11 +1084,6 @@ namespace org.eclipse.swt.widgets
 			handle.Text = text;
 		}
 
-		public string getText()
-		{
-			return handle.Text;
-		}
-
 		public void setImage(Image image)
 		{
 			((WF.Form)handle).Icon = image == null ? null : SD.Icon.FromHandle(image.handle.GetHicon());
@@ -1113,13 +1091,7 @@ namespace org.eclipse.swt.widgets
 
 		public void setMenuBar(Menu menu)
 		{
-			menuBar = menu;
 			((WF.Form)handle).Menu = menu == null ? null : (WF.MainMenu)menu.holder;
-		}
-
-		public Menu getMenuBar()
-		{
-			return menuBar;
 		}
 	}
 }
