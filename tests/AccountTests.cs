@@ -68,6 +68,7 @@ namespace Tests
 			Assert.Equal(19123, ((LabelEntry)ClientNetwork.ServerList.elementAt(0)).Count);
 			GameSession.Key(-6);
 			Until(() => ClientNetwork.ServerList.size() == 1 && ((LabelEntry)ClientNetwork.ServerList.elementAt(0)).Count == Server.GamePort);
+			Assert.Equal("May chu 1", ((LabelEntry)ClientNetwork.ServerList.elementAt(0)).Title);
 			Assert.NotNull(OnGame(() => GameClient.ReadRecord("server_list")));
 			Shot("server-list");
 			GameSession.Key(-5);

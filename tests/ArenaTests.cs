@@ -80,16 +80,16 @@ namespace Tests
 			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
 			{
 				// Bình opens the first arena room and stakes 700.
-				binh.Send108(9, 1, new GameServer.JavaWriter().Int(-90001));
-				binh.Send108(19, 2, new GameServer.JavaWriter().Int(-90001).Int(700));
+				binh.Send108(9, 1, new GameServer.JavaWriter().Int(-90000));
+				binh.Send108(19, 2, new GameServer.JavaWriter().Int(-90000).Int(700));
 				OpenRoomList();
 				Assert.Equal("700", Rows<App.Game.Views.OptionSelector>()[0].GetSelectionText());
 				GameSession.Shot("arena-list");
 				Key(-5);
-				TestEmulator.Until(() => GameState.SelectedId == -90001 && TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(12)) != null);
+				TestEmulator.Until(() => GameState.SelectedId == -90000 && TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(12)) != null);
 				// Ready (fire); Bình's new stake takes it back.
 				Press(-5, () => App.Game.Sprites.Actor.y.E);
-				binh.Send108(19, 2, new GameServer.JavaWriter().Int(-90001).Int(300));
+				binh.Send108(19, 2, new GameServer.JavaWriter().Int(-90000).Int(300));
 				TestEmulator.Until(() => App.Battle.BattleController.PendingCount == 300 && !App.Game.Sprites.Actor.y.E);
 			}
 		}

@@ -82,6 +82,8 @@ namespace Tests
 			Visit(buddies);
 			Until(() => vn.me.core.BaseCanvas.l is HomeScreen && App.Dialogs.GameState.SelectedId == Server.World.Find("ban19").Id);
 			Shot("friend-home");
+			// The visitor's pieces have no art (the image socket's answer is a stand-in picture): he is drawn as a plain figure.
+			Until(() => OnGame(() => GameDriver.Pixel(Actor.y.L + FarmScene.CameraX, Actor.y.M - 30 + FarmScene.CameraY)) == 0x3A6FD8);
 		}
 	}
 }

@@ -67,6 +67,8 @@ namespace Tests
 			Price("100");
 			Key(-2);
 			Price("9999999");
+			Key(-2);
+			Price("100");
 			Option(2);
 			TestEmulator.Until(() => Message() != null && Message().Contains("Đã cập nhật giá bán"));
 			Key(-5);
@@ -74,6 +76,17 @@ namespace Tests
 			Wait(() => GameScreen.ActivePopup as SelectionPanel);
 			TypeKeys("SapAn");
 			Key(-5);
+			// Tèo buys the third piece while An is there: An's money in the title goes up by its price.
+			long before = Money;
+			using (OtherPlayer teo = new OtherPlayer(Server.GamePort, "bahoteo"))
+			{
+				teo.Send108(9, 1, new GameServer.JavaWriter().Int(GameState.SelectedId));
+				lock (Server.World.Lock)
+				{
+					teo.Send108(9, 27, new GameServer.JavaWriter().Int(0).Utf(Server.World.Find("nongdan_an").Items.Last(i => i.Price == 100).Key));
+				}
+				TestEmulator.Until(() => Money == before + 100);
+			}
 
 			LogIn("nongdan_binh");
 			stall = EnterMarket();
@@ -280,6 +293,7 @@ namespace Tests
 			TestEmulator.OnGame(() => App.Client.GameClient.DeleteRecord("event_list"));
 			Server.Show("nongdan_an", "events");
 			TestEmulator.Until(() => TestEmulator.OnGame(() => App.Client.GameClient.ReadRecord("event_list")) != null);
+			TestEmulator.Until(() => GameScreen.StatusLabel != null && GameScreen.StatusLabel.Text.Contains("Lễ hội thu hoạch"), 40000);
 			TestEmulator.OnGame(() => App.Client.GameClient.DeleteRecord("event_list"));
 		}
 

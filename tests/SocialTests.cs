@@ -72,6 +72,11 @@ namespace Tests
 			var wardrobe = (App.Buddy.Screens.TradeScreen)App.Me.Screens.GameScreen.ActivePopup;
 			ShopItem worn = OnGame(() => (ShopItem)wardrobe.GetFocusedWidget(true).SelectCommand.Data);
 			Assert.True(worn.ShowOverlay);
+			Pick("Hủy bỏ");
+			Until(() => Popup() == "Bạn muốn hủy");
+			Key(-5);
+			Until(() => Message() != null && Message().Contains("Không thể hủy đồ đang sử dụng"));
+			Press(-5, () => Message() == null);
 			Key(-5);
 			Assert.False(worn.ShowOverlay);
 			OnGame(() => wardrobe.RightCommand.Dispatch(new object[] { wardrobe.RightCommand, wardrobe }));
@@ -372,7 +377,7 @@ namespace Tests
 				{
 					Key(-5);
 					Pick(App.Game.Farm.Messages.GameMessageHub.GetText(27));
-					Until(() => (Popup() ?? "").EndsWith("muốn kết bạn với bạn."));
+					Until(() => Popup() == (answer.StartsWith("Đã") ? "Bá hộ Tèo" : "Nông dân Bình") + " muốn kết bạn với bạn.");
 					Shot("friend-request");
 					Key(answer.StartsWith("Đã") ? -7 : -6);
 					Until(() => Popup() == answer);

@@ -1,4 +1,4 @@
-// Stand-in for the GoFarm game server: the arena (Lôi đài, group 19): rooms -90001…-90005, stakes, ready, turns, attacks, items, result.
+// Stand-in for the GoFarm game server: the arena (Lôi đài, group 19): rooms -90000…-90004 (P.1…P.5), stakes, ready, turns, attacks, items, result.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -45,7 +45,7 @@ namespace GameServer
 				JavaWriter w = new JavaWriter().Int(ArenaRooms);
 				for (int n = 1; n <= ArenaRooms; n++)
 				{
-					int room = -90000 - n;
+					int room = -90000 - n + 1;
 					Scene s = Room(room);
 					Fight f = FightOf(room);
 					List<Player> ps = s == null ? new List<Player>() : s.Members.Select(world.Find).ToList();

@@ -402,7 +402,7 @@ namespace GameServer
 				else
 				{
 					// Someone who does not list the player gets a friend request (mail kind 1) to accept or decline.
-					if (!p.Mailbox.Any(x => x.Kind == 1 && x.FromId == me.Id)) Deliver(p, world.AddMail(p, 1, me.Id, me.DisplayName, me.DisplayName + " muốn kết bạn với bạn."));
+					if (!p.Mailbox.Any(x => x.Kind == 1 && x.FromId == me.Id)) Deliver(p, world.AddMail(p, 1, me.Id, me.DisplayName, "muốn kết bạn với bạn."));
 					ok = true;
 					text = "Đã gửi lời mời kết bạn tới " + p.DisplayName + ".";
 				}

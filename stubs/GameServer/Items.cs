@@ -311,6 +311,7 @@ namespace GameServer
 				Deliver(owner, world.AddMail(owner, 4, me.Id, me.DisplayName, me.DisplayName + " đã mua " + it.Goods.Name + " ở sạp của bạn với giá " + it.Price + "."));
 				Notice("Bạn đã mua " + it.Goods.Name + ".");
 				SendStats(me);
+				foreach (Session s in server.Sessions().Where(s => s.Player == owner)) s.SendStats(owner);
 				break;
 			}
 			case 31:

@@ -573,7 +573,7 @@ namespace GameServer
 			case "events":
 			{
 				long now = world.Now;
-				Send(new Message(45, new JavaWriter().Byte(10).Int(1).Int(1).Utf("").Int(0).Long(now + 3600000L).Long(7200L).Utf("Lễ hội thu hoạch")
+				Send(new Message(45, new JavaWriter().Byte(10).Int(1).Int(1).Utf("").Int(0).Long(now + 300000L).Long(7200000L).Utf("Lễ hội thu hoạch")
 					.Utf("").Utf("").Int(0).Int(0).ToArray()));
 				break;
 			}

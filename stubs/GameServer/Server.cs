@@ -62,8 +62,9 @@ namespace GameServer
 			}
 		}
 
-		// Text of the server list as the client parses it (ClientNetwork.ParseServerList): name|host:port;…
-		public string ServerListText { get { return "Máy chủ 1|127.0.0.1:" + GamePort; } }
+		// Text of the server list as the client parses it (ClientNetwork.ParseServerList): name|host:port;… The client decodes it
+		// with the MIDlet's default encoding (ISO-8859-1 unless set otherwise), so the name is ASCII.
+		public string ServerListText { get { return "May chu 1|127.0.0.1:" + GamePort; } }
 
 		internal void Trace(string line)
 		{

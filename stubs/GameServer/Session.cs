@@ -240,13 +240,14 @@ namespace GameServer
 			Reply(m, 100, new JavaWriter().Utf(text));
 		}
 
-		// Image socket: cmd 110 `i32 userOrOwnerId, i8 2, utf key` → cmd 110 `i8 2, utf key, i32 len, PNG` (ServerConnection reads type first).
+		// Image socket: cmd 110 `i32 userOrOwnerId, i8 2, utf key` → cmd 110 `i8 2, utf key, i32 len, PNG` (ServerConnection reads type first);
+		// a key with no art gets a 1x1 PNG, which the client takes for a missing picture (no wider than Assets.os).
 		private void Image(JavaReader r)
 		{
 			r.Int();
 			int type = r.Byte();
 			string key = r.Utf();
-			byte[] png = key.Contains(",bg,") ? BlankPng.Make(40, 40, 30, 0xD2B450) : BlankPng.Make(24, 24);
+			byte[] png = key.Contains(",bg,") ? BlankPng.Make(40, 40, 30, 0xD2B450) : BlankPng.Make(1, 1);
 			Send(new Message(110, new JavaWriter().Byte(type == 4 ? 4 : 2).Utf(key).Int(png.Length).Bytes(png).ToArray()));
 		}
 

@@ -249,7 +249,7 @@ namespace GameServer
 			{
 				p.Neighbours.Add(s.Id);
 				if (s != seeded.Last()) p.Friends.Add(s.Id);
-				else AddMail(p, 1, s.Id, s.DisplayName, s.DisplayName + " muốn kết bạn với bạn.");
+				else AddMail(p, 1, s.Id, s.DisplayName, "muốn kết bạn với bạn.");
 			}
 			return p;
 		}

@@ -427,7 +427,8 @@ namespace App.Dispatch {
 			object[] pair = (object[])data;
 			string key = (string)pair[0];
 			byte[] bytes = (byte[])pair[1];
-			keyed.put(key, DriverManager.imageFactory.createImage(bytes, 0, bytes.Length));
+			IImage image = DriverManager.imageFactory.createImage(bytes, 0, bytes.Length);
+			keyed.put(key, image.getWidth() <= os ? ot : image);
 			requested.remove(key);
 		}
 

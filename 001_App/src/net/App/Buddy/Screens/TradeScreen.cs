@@ -683,7 +683,7 @@ namespace App.Buddy.Screens
 						}
 						else
 						{
-							AlertBox.ShowCommand("", true);
+							AlertBox.ShowCommand("Không thể hủy đồ đang sử dụng", true);
 						}
 					}
 					return;
