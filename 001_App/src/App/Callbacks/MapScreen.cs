@@ -784,6 +784,7 @@ namespace App.Callbacks {
         public static void SpawnActor(Actor actor) {
             actor.X = 120 + Util.NextIndex(720);
             actor.Y = 150 + Util.NextIndex(130);
+            actor.a();
 
             if (actor.lb) {
                 cursors[0] = new BoardCursor(cursorImage);

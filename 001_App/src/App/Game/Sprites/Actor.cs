@@ -274,9 +274,14 @@ namespace App.Game.Sprites {
 			}
 		}
 
-		// One step towards the target; moving tells whether the walk animation runs.
+		// The boat's tick (BoardCursor): the boat moves the actor (L, M), which walks only a path sent (9/5);
+		// moving tells whether the walk animation runs.
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void c(bool moving) {
+			if (t == null) {
+				targetX = L;
+				targetY = M;
+			}
 			walking = moving;
 			d();
 		}
