@@ -119,12 +119,6 @@ namespace Tests
 			TestEmulator.Until(() => App.Dispatch.FarmScene.HoveredEntity == thing);
 		}
 
-		// Whether the screen shows text in the box this many pixels above the actor's feet (GameSession.TextAbove), the box being on the screen.
-		private static bool Shows(App.Game.Sprites.Actor a, int above)
-		{
-			return TestEmulator.OnGame(() => a.L - 30 + App.Dispatch.FarmScene.CameraX >= 0 && a.L + 30 + App.Dispatch.FarmScene.CameraX <= vn.me.core.BaseCanvas.wc && a.M - above + App.Dispatch.FarmScene.CameraY >= 0 && a.M - above + 18 + App.Dispatch.FarmScene.CameraY <= vn.me.core.BaseCanvas.e) && TextAbove(a, above);
-		}
-
 		private static void Price(string amount)
 		{
 			Press(-5, () => GameScreen.ActivePopup is SelectionPanel);
@@ -215,13 +209,13 @@ namespace Tests
 			TestEmulator.Until(() => App.Dispatch.FarmScene.SceneId == 32 && GameState.SelectedId / 10000 == -4 && GameScreen.ActivePopup == null);
 			GameSession.Shot("fishing-place");
 			// The player is drawn where he stands, his name above him (saying nothing yet); the arrow keys move him, still in view.
-			TestEmulator.Until(() => Shows(App.Game.Sprites.Actor.y, 78) && !Shows(App.Game.Sprites.Actor.y, 96));
+			TestEmulator.Until(() => TextAbove(App.Game.Sprites.Actor.y, 78) && !TextAbove(App.Game.Sprites.Actor.y, 96));
 			int left = TestEmulator.OnGame(() => App.Game.Sprites.Actor.y.L);
 			for (int i = 0; i < 20 && TestEmulator.OnGame(() => App.Game.Sprites.Actor.y.L) < left + 8; i++)
 			{
 				Key(-4);
 			}
-			TestEmulator.Until(() => TestEmulator.OnGame(() => App.Game.Sprites.Actor.y.L) >= left + 8 && Shows(App.Game.Sprites.Actor.y, 78));
+			TestEmulator.Until(() => TestEmulator.OnGame(() => App.Game.Sprites.Actor.y.L) >= left + 8 && TextAbove(App.Game.Sprites.Actor.y, 78));
 			Key(-5);
 			string others = App.Game.Farm.Messages.GameMessageHub.GetText(310);
 			Slot(others.Substring(0, others.Length - 2));
@@ -235,7 +229,7 @@ namespace Tests
 				GameSession.Shot("fishing" + i);
 				TestEmulator.Until(() => Current.MiddleCommand != null, 20000);
 				// The cast's result (the catch, or the fish got away) is said by the player, above his name.
-				TestEmulator.Until(() => Shows(App.Game.Sprites.Actor.y, 96));
+				TestEmulator.Until(() => TextAbove(App.Game.Sprites.Actor.y, 96));
 				GameSession.Shot("fishing-result" + i);
 			}
 			Key(-6);

@@ -377,16 +377,23 @@ namespace Tests
 			});
 		}
 
-		// Whether the screen shows text in the 60 x 18 box whose top is this many pixels above the actor's feet (78: his name).
+		// Whether the screen shows text in the 60 x 18 box whose top is this many pixels above the actor's feet (78: his name);
+		// a box not wholly on the screen shows none.
 		public static bool TextAbove(Actor a, int above)
 		{
 			int[] rgb = new int[60 * 18];
-			TestEmulator.OnGame(() =>
+			bool onScreen = TestEmulator.OnGame(() =>
 			{
+				int x = a.L - 30 + FarmScene.CameraX, y = a.M - above + FarmScene.CameraY;
+				if (x < 0 || y < 0 || x + 60 > BaseCanvas.wc || y + 18 > BaseCanvas.e)
+				{
+					return false;
+				}
 				emulator.graphics2D.IImage img = TestEmulator.Screen.getScreenImg();
-				lock (img) img.getRGB(rgb, 0, 60, a.L - 30 + FarmScene.CameraX, a.M - above + FarmScene.CameraY, 60, 18);
+				lock (img) img.getRGB(rgb, 0, 60, x, y, 60, 18);
+				return true;
 			});
-			return rgb.Count(p => (p & 0xFF) < 0x60 && ((p >> 8) & 0xFF) < 0x60 && ((p >> 16) & 0xFF) < 0x60) > 5;
+			return onScreen && rgb.Count(p => (p & 0xFF) < 0x60 && ((p >> 8) & 0xFF) < 0x60 && ((p >> 16) & 0xFF) < 0x60) > 5;
 		}
 
 		// Types text on the keypad of a phone with a keyboard (a key code is the character).
