@@ -30,7 +30,8 @@ namespace Tests
 			LogIn(fresh: true);
 			AdvanceClock(TimeSpan.FromHours(3));
 			Area(2);
-			Choose(Wait(() => OnGame(() => FarmScene.SceneId == 34 ? All(FarmScene.Entities).OfType<ShopItem>().FirstOrDefault(e => e.ShopId == 9002) : null)));
+			Entered(34);
+			Choose(Wait(() => OnGame(() => All(FarmScene.Entities).OfType<ShopItem>().FirstOrDefault(e => e.ShopId == 9002))));
 			Slot(GetText(304));
 			ShopItem eggs = Wait(() => Rows<ShopItem>().FirstOrDefault());
 			int count = eggs.Quantity;

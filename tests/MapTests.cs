@@ -19,7 +19,7 @@ namespace Tests
 		{
 			LogIn(fresh: true);
 			Area(4);
-			Until(() => FarmScene.SceneId == 30 && Actor.y != null);
+			Entered(30);
 			room = GameState.SelectedId;
 			OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh");
 			binh.Send108(9, 1, new GameServer.JavaWriter().Int(room));

@@ -171,13 +171,16 @@ namespace Tests
 		{
 			LogIn("nongdan_an", fresh: true);
 			Area(4);
-			TestEmulator.Until(() => App.Dispatch.FarmScene.SceneId == 30 && App.Game.Sprites.Actor.y != null);
+			Entered(30);
 			int room = GameState.SelectedId;
 			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
 			{
 				binh.Send108(9, 1, new GameServer.JavaWriter().Int(room));
 				App.Game.Sprites.Actor other = Wait(() => TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(12)));
-				// The player stands 70 px left of Bình, where the bow aims first.
+				// Bình walks right of where the village head stands (Actor.kr), and the player stands 70 px left of him, where the
+				// bow aims first: no one else is at the player's spot, whose command the fire key takes.
+				binh.Send108(9, 5, new GameServer.JavaWriter().Int(room).Int(12).Byte(1).Int(1).Short(500).Short(150));
+				TestEmulator.Until(() => other.L == 500 && other.M == 150);
 				TestEmulator.OnGame(() => { var me = App.Game.Sprites.Actor.y; me.X = other.X - 70; me.Y = other.Y; me.kz = 1; me.a(); });
 				OpenProfileMenu();
 				string others = App.Game.Farm.Messages.GameMessageHub.GetText(310);
@@ -201,7 +204,7 @@ namespace Tests
 			LogIn("nongdan_an", fresh: true);
 			Area(4);
 
-			TestEmulator.Until(() => App.Dispatch.FarmScene.SceneId == 30 && App.Game.Sprites.Actor.y != null);
+			Entered(30);
 			App.Callbacks.SpeechBubble2 sign = Wait(() => TestEmulator.OnGame(() => Enumerable.Range(0, App.Dispatch.FarmScene.Entities.size()).Select(App.Dispatch.FarmScene.Entities.elementAt).OfType<App.Callbacks.SpeechBubble2>().FirstOrDefault()));
 			WalkOnto(sign);
 			GameSession.Shot("pond-sign");
@@ -313,7 +316,7 @@ namespace Tests
 		{
 			LogIn("nongdan_an", fresh: true);
 			Area(2);
-			TestEmulator.Until(() => App.Dispatch.FarmScene.SceneId == 34);
+			Entered(34);
 			Pick("Đóng cửa chuồng");
 			TestEmulator.Until(() => { lock (Server.World.Lock) return !Server.World.Find("nongdan_an").ChatOn; });
 			GameSession.Shot("barn-hidden");
@@ -366,7 +369,8 @@ namespace Tests
 			Area(3);
 			Wait(() => GameScreen.ActivePopup as ItemListDialog);
 			Key(-5);
-			App.Game.Sprites.Actor keeper = Wait(() => App.Dispatch.FarmScene.SceneId == 31 && App.Game.Sprites.Actor.y != null ? TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(-10003)) : null);
+			Entered(31);
+			App.Game.Sprites.Actor keeper = Wait(() => TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(-10003)));
 			WalkTo(keeper);
 			Key(-5);
 			TestEmulator.Until(() => App.Game.Sprites.GameMenu.IsMenuOpen);
@@ -377,14 +381,14 @@ namespace Tests
 			Wait(() => Current.Title == "BET_GAME_SCREEN" ? Current : null);
 			Stake("1000");
 			Key(-5);
-			TestEmulator.Until(() => App.Dialogs.GameState.CurrentPlayer.Position != before || Spun(), 15000);
+			TestEmulator.Until(() => App.Dialogs.GameState.CurrentPlayer.Position != before || Spun());
 			long money;
 			lock (Server.World.Lock)
 			{
 				money = Server.World.Find("nongdan_an").Money;
 			}
 			Assert.Contains(money - before, new long[] { -1000, 0, 1000 });
-			TestEmulator.Until(() => Spun() && App.Dialogs.GameState.CurrentPlayer.Position == money, 15000);
+			TestEmulator.Until(() => Spun() && App.Dialogs.GameState.CurrentPlayer.Position == money);
 			Stake("99999999");
 			Key(-5);
 			TestEmulator.Until(() => Message() != null && Message().Contains("không đủ tiền"));

@@ -24,7 +24,8 @@ namespace Tests
 			LogIn(fresh: true);
 			AdvanceClock(TimeSpan.FromHours(12));
 			Area(2);
-			Until(() => FarmScene.SceneId == 34 && FarmScene.ActorList != null && FarmScene.ActorList.size() >= 2);
+			Entered(34);
+			Until(() => FarmScene.ActorList != null && FarmScene.ActorList.size() >= 2);
 			Animal cow = OnGame(() => All(FarmScene.ActorList).Cast<Animal>().First(a => a.GetKind() == 3));
 			string cowName = cow.Record.Text;
 			Assert.True(cow.Record.PageSize < 1000, "a hungry night costs health");
@@ -90,7 +91,7 @@ namespace Tests
 		{
 			LogIn(fresh: true);
 			Area(4);
-			Until(() => FarmScene.SceneId == 30 && Actor.y != null);
+			Entered(30);
 			int room = App.Dialogs.GameState.SelectedId;
 			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
 			{
@@ -136,7 +137,7 @@ namespace Tests
 		{
 			LogIn(fresh: true);
 			Area(4);
-			Until(() => FarmScene.SceneId == 30 && Actor.y != null);
+			Entered(30);
 			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
 			{
 				// Kênh > Kênh chat c.cộng: the chat box, the keys typing in its field.
@@ -253,7 +254,8 @@ namespace Tests
 		{
 			LogIn(fresh: true);
 			Area(2);
-			Until(() => FarmScene.SceneId == 34 && FarmScene.ActorList != null && FarmScene.ActorList.size() >= 2);
+			Entered(34);
+			Until(() => FarmScene.ActorList != null && FarmScene.ActorList.size() >= 2);
 			Func<int> chicks = () => FarmScene.Actors?.items == null ? 0 : FarmScene.Actors.items.size();
 			int before = chicks();
 			long money = Money;
@@ -276,7 +278,8 @@ namespace Tests
 			LogIn(fresh: true);
 			AdvanceClock(TimeSpan.FromHours(3));
 			Area(2);
-			Until(() => FarmScene.SceneId == 34 && FarmScene.ActorList != null && FarmScene.ActorList.size() >= 2);
+			Entered(34);
+			Until(() => FarmScene.ActorList != null && FarmScene.ActorList.size() >= 2);
 			UseBoard(9002);
 			ShopItem eggs = Wait(() => Rows<ShopItem>().FirstOrDefault());
 			int count = eggs.Quantity;
@@ -301,7 +304,8 @@ namespace Tests
 		{
 			LogIn(fresh: true);
 			Area(2);
-			Until(() => FarmScene.SceneId == 34 && FarmScene.ActorList != null && FarmScene.ActorList.size() >= 2);
+			Entered(34);
+			Until(() => FarmScene.ActorList != null && FarmScene.ActorList.size() >= 2);
 			UseBoard(9002);
 			Press(-7, () => Current.StatusText == App.Game.Farm.Messages.GameMessageHub.GetText(542));
 			Press(-5, () => App.Me.Screens.GameScreen.ActivePopup is App.Dialogs.ItemListDialog);
@@ -424,7 +428,7 @@ namespace Tests
 		{
 			LogIn(fresh: true);
 			Area(4);
-			Until(() => FarmScene.SceneId == 30 && Actor.y != null);
+			Entered(30);
 			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
 			{
 				binh.Send108(9, 1, new GameServer.JavaWriter().Int(App.Dialogs.GameState.SelectedId));

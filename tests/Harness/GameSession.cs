@@ -249,7 +249,18 @@ namespace Tests
 				PutAwayNotice();
 				Key(-2);
 			}
+			figureLeft = Actor.y;
 			Key(-5);
+		}
+
+		// The player's figure in the scene left last, which the next scene entered (Area) replaces with its own.
+		private static Actor figureLeft;
+
+		// Waits for the scene entered from the hub (Area): loaded, with the player's figure made for it, not the one an earlier
+		// scene left (the game keeps the scene's number and the figure between scenes and logins).
+		public static void Entered(int scene)
+		{
+			TestEmulator.Until(() => TestEmulator.OnGame(() => FarmScene.SceneId == scene && Actor.y != null && Actor.y != figureLeft));
 		}
 
 		// The friend list as a user opens it in a scene (from the hub: the riverside, whence "Thăm bạn" visits homes):
