@@ -169,8 +169,9 @@ namespace Tests
 			TestEmulator.Until(() => Farm.OptionsMenu != null);
 			GameDriver.Key(-5);
 			TestEmulator.Until(() => !MonsterRoster.GetInstance().IsDirty && GameState.PreviousPlayer.Id == 13 && Farm.ActiveMode == 101);
-			java.util.Vector scenery = (java.util.Vector)typeof(App.Dispatch.FarmScene).GetField("decorations", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-			TestEmulator.Until(() => scenery.size() == 4 && ((App.Game.Views.OffsetSprite)scenery.elementAt(3)).Image != null);
+			// The neighbour's scenery, read each time: its message (89, FarmScene.EnterScene) comes after the farm's (96), which the wait above looks at.
+			FieldInfo decorations = typeof(App.Dispatch.FarmScene).GetField("decorations", BindingFlags.NonPublic | BindingFlags.Static);
+			TestEmulator.Until(() => decorations.GetValue(null) is java.util.Vector scenery && scenery.size() == 4 && ((App.Game.Views.OffsetSprite)scenery.elementAt(3)).Image != null);
 			System.Threading.Thread.Sleep(1000);
 			Tool(4);
 			Use(0);
