@@ -18,23 +18,9 @@ namespace Tests
 				Server.World.NewItem(Server.World.Find("nongdan_an"), GameServer.Goods.Get(401));
 				Server.World.NewItem(Server.World.Find("nongdan_an"), GameServer.Goods.Get(401));
 			}
-			OpenRoomList();
-			Key(-5);
-			TestEmulator.Until(() => GameState.SelectedId / 10000 == -9 && App.Battle.BattleController.EffectsEnabled && App.Battle.BattleController.IsLocalTurn);
-			int room = GameState.SelectedId;
 			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
 			{
-				binh.Send108(9, 1, new GameServer.JavaWriter().Int(room));
-				TestEmulator.Until(() => TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(12)) != null);
-				Pick("Đặt cược");
-				Wait(() => GameScreen.ActivePopup as SelectionPanel);
-				TypeKeys("1000");
-				Key(-5);
-				TestEmulator.Until(() => App.Battle.BattleController.PendingCount == 1000);
-				binh.Send108(19, 1, new GameServer.JavaWriter().Int(room).Byte(1));
-				TestEmulator.Until(() => TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(12)).E);
-				GameSession.Shot("arena-ready");
-				Press(-5, () => App.Battle.BattleController.IsSelectingUnit && App.Battle.BattleController.IsPlayerTurn);
+				int room = StartFight(binh, 1000);
 				// The bag: the health potion used on the player's turn.
 				Press(-5, () => App.Game.Sprites.GameMenu.IsMenuOpen);
 				Slot("Túi đồ");
@@ -92,6 +78,42 @@ namespace Tests
 				binh.Send108(19, 2, new GameServer.JavaWriter().Int(-90000).Int(300));
 				TestEmulator.Until(() => App.Battle.BattleController.PendingCount == 300 && !App.Game.Sprites.Actor.y.E);
 			}
+		}
+
+		// Leaving mid-fight (Kênh > Thoát) loses the stake to the one left, and the leaver's money shows it at once.
+		[Fact]
+		public void ArenaLeftMidFightLosesTheStake()
+		{
+			LogIn("nongdan_an", fresh: true);
+			long money = Money;
+			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
+			{
+				StartFight(binh, 300);
+				LeaveArena();
+				TestEmulator.Until(() => Money == money - 300);
+			}
+		}
+
+		// The player hosts the arena's first free room, Bình joins it, the player stakes this much, Bình is ready and the player
+		// starts the fight (fire); the room's id.
+		private static int StartFight(OtherPlayer binh, int stake)
+		{
+			OpenRoomList();
+			Key(-5);
+			TestEmulator.Until(() => GameState.SelectedId / 10000 == -9 && App.Battle.BattleController.EffectsEnabled && App.Battle.BattleController.IsLocalTurn);
+			int room = GameState.SelectedId;
+			binh.Send108(9, 1, new GameServer.JavaWriter().Int(room));
+			TestEmulator.Until(() => TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(12)) != null);
+			Pick("Đặt cược");
+			Wait(() => GameScreen.ActivePopup as SelectionPanel);
+			TypeKeys(stake.ToString());
+			Key(-5);
+			TestEmulator.Until(() => App.Battle.BattleController.PendingCount == stake);
+			binh.Send108(19, 1, new GameServer.JavaWriter().Int(room).Byte(1));
+			TestEmulator.Until(() => TestEmulator.OnGame(() => App.Dispatch.FarmScene.FindFarmEntityById(12)).E);
+			GameSession.Shot("arena-ready");
+			Press(-5, () => App.Battle.BattleController.IsSelectingUnit && App.Battle.BattleController.IsPlayerTurn);
+			return room;
 		}
 
 		// The arena's room list, opened from the hub's village list (its third row, Lôi đài).

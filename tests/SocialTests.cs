@@ -393,6 +393,49 @@ namespace Tests
 			}
 		}
 
+		// Menu > "Bạn bè tôi": a category the game does not hold yet opens on the server's first page under its title
+		// (an empty one on "Không có tin nhắn"), and the chosen row shows its preview once.
+		[Fact]
+		public void FriendsMenuCategoryOpensOnItsFirstPage()
+		{
+			LogIn(fresh: true);
+			lock (Server.World.Lock)
+			{
+				Server.World.AddMail(Server.World.Find("nongdan_an"), 1, 13, "Bá hộ Tèo", "muốn kết bạn với bạn.");
+			}
+			FriendsMenu();
+			Key(-5);
+			Until(() => OnGame(() => Current.StatusText == App.Game.Farm.Messages.GameMessageHub.GetText(279)
+				&& Current.MainContainer.Children.OfType<App.Me.Screens.ScrollingLabel>().Any(l => l.Text == App.Game.Farm.Messages.GameMessageHub.GetText(202))));
+			Shot("mail-empty");
+			Key(-7);
+			Until(() => Current.StatusText == App.Game.Farm.Messages.GameMessageHub.GetText(23));
+			Key(-2);
+			Key(-5);
+			Until(() => Current.StatusText == App.Game.Farm.Messages.GameMessageHub.GetText(275) && Rows<App.Contacts.Items.ChatListItem>().Count == 1);
+			Shot("mail-request");
+			GameDriver.Settle();
+			Assert.Equal(2, TextLines(GameDriver.Focused));
+		}
+
+		// How many lines of text a list row draws beside its icon: runs of 5 or more pixel rows with pixels not of its background
+		// (a line's accents can stand apart above it).
+		private static int TextLines(App.Me.Screens.Widget row)
+		{
+			int x = 0, y = 0, w = 0, h = 0;
+			OnGame(() => { x = row.GetAbsoluteX() + 45; y = row.GetAbsoluteY() + 2; w = row.Width - 50; h = row.Height - 4; });
+			int[] rgb = new int[w * h];
+			emulator.graphics2D.IImage img = Screen.getScreenImg();
+			lock (img) img.getRGB(rgb, 0, w, x, y, w, h);
+			int lines = 0, run = 0;
+			for (int r = 0; r < h; r++)
+			{
+				run = Enumerable.Range(0, w).Any(c => rgb[r * w + c] != rgb[r * w]) ? run + 1 : 0;
+				lines += run == 5 ? 1 : 0;
+			}
+			return lines;
+		}
+
 		[Fact]
 		public void NeighbourRemovedAndAddedBack()
 		{

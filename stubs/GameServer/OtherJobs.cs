@@ -197,6 +197,7 @@ namespace GameServer
 					winner.Player.Money += stake;
 					ToRoom(old, 5, new JavaWriter().Int(winner.Player.Id).Utf(winner.Player.DisplayName + " thắng " + stake + " tiền!"));
 					winner.SendStats(winner.Player);
+					SendStats(Player);
 				}
 			}
 		}

@@ -263,9 +263,8 @@ namespace Tests
 			TestEmulator.Until(() => TestEmulator.OnGame(() => FarmScene.SceneId == scene && Actor.y != null && Actor.y != figureLeft));
 		}
 
-		// The friend list as a user opens it in a scene (from the hub: the riverside, whence "Thăm bạn" visits homes):
-		// Menu > "Bạn bè tôi", the mailbox's friends row.
-		public static BuddyScreen Friends()
+		// Menu > "Bạn bè tôi" in a scene (from the hub: the riverside): the mailbox's menu of gifts, friend requests, notices and friends.
+		public static void FriendsMenu()
 		{
 			if (BaseCanvas.l is AreaSelectScreen)
 			{
@@ -274,6 +273,12 @@ namespace Tests
 			}
 			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(23));
 			Wait(() => BaseCanvas.l as App.Contacts.Items.MessageScreen);
+		}
+
+		// The friend list as a user opens it in a scene (whence "Thăm bạn" visits homes): the friends row of FriendsMenu.
+		public static BuddyScreen Friends()
+		{
+			FriendsMenu();
 			for (int i = 0; i < 3; i++)
 			{
 				Key(-2);

@@ -61,7 +61,7 @@ namespace App.Contacts.Items {
 		}
 
 		public string GetTooltip() {
-			return Preview;
+			return null;
 		}
 	}
 }

@@ -22,6 +22,7 @@ namespace App.Contacts.Items {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Receive(object obj) {
 			MessageScreen.ClearCategory(screen);
+			screen.IsBusy = true;
 			screen.ShowEntries((Vector)obj, title);
 		}
 	}
