@@ -356,7 +356,7 @@ namespace App.Barn
 			{
 				for (int outer = list.size(); --outer > 0;)
 				{
-					for (int inner = outer - 1; --inner >= 0;)
+					for (int inner = outer; --inner >= 0;)
 					{
 						GameClient first = (GameClient)list.elementAt(outer);
 						GameClient second = (GameClient)list.elementAt(inner);
