@@ -437,7 +437,16 @@ namespace App.Battle
 			}
 			case 1:
 			{
-				int amount = java.lang.Integer.parseInt(((SelectionPanel)GameScreen.ActivePopup).GetOptionText(0));
+				int amount;
+				try
+				{
+					amount = java.lang.Integer.parseInt(((SelectionPanel)GameScreen.ActivePopup).GetOptionText(0));
+				}
+				catch (java.lang.NumberFormatException)
+				{
+					AlertBox.ShowCommandDefault("Số tiền cược không hợp lệ");
+					break;
+				}
 				if (amount < 0)
 				{
 					AlertBox.ShowCommandDefault("Số tiền cược không được âm");
