@@ -138,7 +138,7 @@ namespace App.Client
             this.toolBar = new ItemListPanel(this.menuCommand, null, this.leaveCommand);
             if (BaseCanvas.wc > 224)
             {
-                if (this.activeToolIcons.Length == this.hostToolIcons.Length)
+                if (this.activeToolIcons == this.hostToolIcons)
                 {
                     this.toolBar.SetBounds(BaseCanvas.wc - 224 >> 1, BaseCanvas.e, 224, 40);
                 }
