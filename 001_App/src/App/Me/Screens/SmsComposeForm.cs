@@ -68,6 +68,8 @@ namespace App.Me.Screens
                     display.setCurrent(alert);
                     return;
                 }
+                new System.Threading.Thread(() =>
+                {
                 MessageConnection messageConnection = null;
                 try
                 {
@@ -96,6 +98,7 @@ namespace App.Me.Screens
                     alert.setString(ImageItem.GetLocalizedText(13));
                     display.setCurrent(alert);
                 }
+                }).Start();
             }
         }
 
