@@ -355,6 +355,22 @@ namespace Tests
 			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(312));
 			Until(() => Rows<App.Contacts.Items.ChatListItem>().Select(m => m.Preview).SequenceEqual(new[] { "thư 2", "thư 1" }));
 			Shot("mail-deleted");
+			// The news (category 0) pages too: ten more, and its next page holds the welcome letter.
+			lock (Server.World.Lock)
+			{
+				for (int i = 1; i <= 10; i++)
+				{
+					Server.World.AddMail(Server.World.Find("nongdan_an"), 0, 0, "GoFarm", "tin " + i);
+				}
+			}
+			Mailbox(0);
+			Until(() => Rows<App.Contacts.Items.ChatListItem>().Count == 10);
+			for (int i = 0; i < 10; i++)
+			{
+				Key(-2);
+			}
+			Key(-5);
+			Until(() => Rows<App.Contacts.Items.ChatListItem>().Select(m => m.Preview).SequenceEqual(new[] { "Chào mừng bạn đến với nông trại!" }));
 		}
 
 		[Fact]

@@ -905,7 +905,7 @@ namespace App.Contacts.Items {
                 }
                 case 52:
                     category = this.CurrentCategory();
-                    if (category <= 0 || MessageScreen.PageCounts[category] <= 0) {
+                    if (category < 0 || MessageScreen.PageCounts[category] <= 0) {
                         return;
                     }
                     App.Me.Screens.AlertBox.ShowNotice();
@@ -917,7 +917,7 @@ namespace App.Contacts.Items {
                     global::Game.Services.MessageDispatcher.SharedListener = new UnreadIncrementHandler(this);
                     App.Me.Screens.AlertBox.ShowNotice();
                     category = this.CurrentCategory();
-                    if (category <= 0) {
+                    if (category < 0) {
                         return;
                     }
                     GameMessageHub.SendByteAndInt((byte)category, (MessageScreen.PageCounts[category] + 1) * 10);
