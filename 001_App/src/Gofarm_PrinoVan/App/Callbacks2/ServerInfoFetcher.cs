@@ -39,7 +39,12 @@ namespace App.Callbacks2
 					if ((length = (int)((ContentConnection)val).getLength()) != -1)
 					{
 						byte[] buffer = new byte[length];
-						inputStream.read(buffer);
+						int offset = 0;
+						int count;
+						while (offset < length && (count = inputStream.read(buffer, offset, length - offset)) != -1)
+						{
+							offset += count;
+						}
 						text = String.newhelper(buffer);
 					}
 					ClientNetwork.ParseServerList(text);
