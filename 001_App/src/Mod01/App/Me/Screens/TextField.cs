@@ -81,6 +81,7 @@ namespace App.Me.Screens
 		public void SetInputMode(int mode)
 		{
 			this.InputMode = mode;
+			this.UpdateMaskedText();
 			switch (mode)
 			{
 				case 0: 
@@ -505,7 +506,7 @@ namespace App.Me.Screens
 				{
 					if (keyCode == this.lastKey && this.multiTapTimer < multiTapDelays[0] && this.InputMode != 1)
 					{
-						this.Text = this.Text.Substring(0, this.caretPosition != 0?this.caretPosition - 1:0) + '_';
+						this.Text = this.Text.Substring(0, this.caretPosition != 0?this.caretPosition - 1:0) + '_' + this.Text.Substring(this.caretPosition);
 						this.displayText = this.Text;
 						this.UpdateMaskedText();
 						this.UpdateLayout();
