@@ -172,12 +172,12 @@ namespace App.Me.Screens
 				int index = group.Children.Length;
 				while (--index >= 0)
 				{
-					if (this != (object)group.Children[index])
+					if (this != (object)group.Children[index] && (object)group.Children[index] is BoardCell)
 					{
-						continue;
+						((BoardCell)(object)group.Children[index]).toggled = false;
 					}
-					throw new global::java.lang.NullPointerException();
 				}
+				this.toggled = true;
 			}
 		}
 
