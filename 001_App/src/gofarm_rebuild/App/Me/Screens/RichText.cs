@@ -111,7 +111,7 @@ namespace App.Me.Screens
 				int num5;
 				for (num5 = -1; num4 < num2; num4++)
 				{
-					if (MeasureWidth(java.lang.String.instancehelper_substring(str, num, num4 + 1)) > i)
+					if (num4 > num && MeasureWidth(java.lang.String.instancehelper_substring(str, num, num4 + 1)) > i)
 					{
 						if (num5 != -1)
 						{
