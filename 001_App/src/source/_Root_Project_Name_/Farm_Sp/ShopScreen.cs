@@ -208,7 +208,7 @@ namespace App.Buddy.Screens
         {
             MainContainer.ClearChildren();
             list = BuildList(new Region(BaseCanvas.h, Theme.TitleBarHeight, BaseCanvas.wc, BaseCanvas.e - Theme.FooterHeight - Theme.TitleBarHeight), v, null, new MenuCommand(1, GameMessageHub.GetText(247), this), null, Theme.ItemHeight);
-            int count = list.GetChildCount();
+            int count = v != null && !v.isEmpty() ? list.GetChildCount() : 0;
             for (int index = 0; index < count; index++)
             {
                 GrainPanel row = (GrainPanel)list.GetChild(index);
@@ -1068,7 +1068,7 @@ namespace App.Buddy.Screens
                     int tab = MapFilterToList(selectedIndex);
                     if (tab > 0 && itemLists != null && itemLists[tab - 1] != null && !itemLists[tab - 1].isEmpty())
                     {
-                        SelectTab(tab);
+                        SelectTab(tab - 1);
                         return;
                     }
 
