@@ -82,6 +82,7 @@ namespace javax.microedition.m3g
 		public virtual void setDuration(int duration)
 		{
 			this.duration = duration;
+			valid = false;
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -518,6 +519,8 @@ namespace javax.microedition.m3g
 			@object.keyframes = new float[keyframeCount][];
 			if (interpolation == SQUAD)
 			{
+				@object.squadA = new emulator.graphics3D.Quaternion[squadA.Length];
+				@object.squadB = new emulator.graphics3D.Quaternion[squadB.Length];
 				for (int i = 0; i < squadA.Length; i++)
 				{
 					@object.squadA[i] = new emulator.graphics3D.Quaternion(squadA[i]);
