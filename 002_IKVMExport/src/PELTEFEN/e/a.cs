@@ -33,7 +33,7 @@ public sealed class BufferConverter : java.lang.Object {
         byteBuffer.position(byteBuffer.capacity() - data.Length);
         int index = 0;
         while (index < data.Length) {
-            byteBuffer.put((byte)((int)data[index] / 257));
+            byteBuffer.put((byte)(((int)data[index] & 65535) / 257));
             ++index;
         }
         byteBuffer.position(byteBuffer.capacity() - data.Length);
