@@ -30,8 +30,11 @@ namespace javax.microedition.lcdui
             this.choiceGroup.listMode = true;
             this.choiceGroup.isLocked = true;
             this.choiceGroup.focus();
-            this.choiceGroup.preferSelectCommand = SELECT_COMMAND;
-            addCommand(SELECT_COMMAND);
+            if (listType == 3)
+            {
+                this.choiceGroup.preferSelectCommand = SELECT_COMMAND;
+                addCommand(SELECT_COMMAND);
+            }
         }
 
         protected internal virtual void layout()
