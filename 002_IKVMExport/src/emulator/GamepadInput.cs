@@ -321,7 +321,7 @@ namespace emulator
 				net.java.games.input.Controller controller;
 				(controller = GamepadInput.GetController(i)).poll();
 				net.java.games.input.Event @event = new net.java.games.input.Event();
-				if (controller.getEventQueue().getNextEvent(@event))
+				while (controller.getEventQueue().getNextEvent(@event))
 				{
 					net.java.games.input.Component.Identifier identifier;
 					string name = (identifier = @event.getComponent().getIdentifier()).getName();
