@@ -65,8 +65,25 @@ namespace javax.microedition.io
 				break;
 			case "content-length":
 				break;
+			case "referer":
+				this.request.Referer = value;
+				break;
+			case "if-modified-since":
+				System.DateTime since;
+				if (System.DateTime.TryParse(value, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeUniversal, out since))
+				{
+					this.request.IfModifiedSince = since;
+				}
+				break;
 			default:
-				this.request.Headers[key] = value;
+				try
+				{
+					this.request.Headers[key] = value;
+				}
+				catch (System.ArgumentException ex)
+				{
+					throw new IOException(ex.Message);
+				}
 				break;
 			}
 		}
