@@ -137,7 +137,7 @@ namespace App.Dialogs
 			Focus();
 			Region area = new Region(5, 5 + titleLabel.Height, Width - 15, Height - 15 - titleLabel.Height);
 			Container.EnsureInitialized2();
-			Container content = new Container(area.Width, area.Height, area.Offset.X, area.Offset.Y);
+			Container content = new Container(area.X, area.Y, area.Size.X, area.Size.Y);
 			Container result;
 			if (items != null && !items.isEmpty())
 			{

@@ -786,7 +786,7 @@ namespace App.Buddy.Screens
 
         public static Container BuildList(Region area, Vector v, MenuCommand leftCommand, MenuCommand selectCommand, MenuCommand rightCommand, int itemHeight)
         {
-            Container container = new Container(area.Width, area.Height, area.Offset.X, area.Offset.Y);
+            Container container = new Container(area.X, area.Y, area.Size.X, area.Size.Y);
             if (v != null && !v.isEmpty())
             {
                 int count = v.size();

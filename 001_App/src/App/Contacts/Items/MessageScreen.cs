@@ -429,7 +429,7 @@ namespace App.Contacts.Items {
         
         private static Container CreateList(Region region, java.util.Vector entries, MenuCommand leftCommand, MenuCommand selectCommand, MenuCommand rightCommand) {
             Container.EnsureInitialized2();
-            Container result = new Container(region.Width, region.Height, region.Offset.X, region.Offset.Y);
+            Container result = new Container(region.X, region.Y, region.Size.X, region.Size.Y);
             if (((entries != null) 
                         && (entries.isEmpty() == false))) {
                 int count = entries.size();

@@ -6,14 +6,14 @@ using IKVM.Runtime;
 namespace vn.me.Geometry {
     [SourceFile(null)]
     public sealed class Region : java.lang.Object {
-        public int Width;
-        public int Height;
-        public Point Offset;
+        public int X;
+        public int Y;
+        public Point Size;
 
-        public Region(int width, int height, int offsetX, int offsetY) {
-            Width = width;
-            Height = height;
-            Offset = new Point(offsetX, offsetY);
+        public Region(int x, int y, int width, int height) {
+            X = x;
+            Y = y;
+            Size = new Point(width, height);
         }
     }
 }
