@@ -16,7 +16,7 @@ using static Tests.TestEmulator;
 
 namespace Tests
 {
-	// The account jobs of the login screen and the hub against the stand-in server (issue 7).
+	// The account jobs of the login screen and the hub against the stand-in server.
 	public class AccountTests
 	{
 		private static int accounts;

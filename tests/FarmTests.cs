@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-	// Issue 8: the farm jobs through the game's own screens against the stand-in server, keys as a user presses them.
+	// The farm jobs through the game's own screens against the stand-in server, keys as a user presses them.
 	public class FarmTests
 	{
 		private static FarmScreen Farm { get { return FarmScreen.GetInstance(); } }

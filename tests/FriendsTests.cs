@@ -12,7 +12,7 @@ using static Tests.TestEmulator;
 
 namespace Tests
 {
-	// Issue 9: the barn's products boxed and a friend's animal teased (job 16); the friend list's pages and a friend visited (job 22).
+	// The barn's products boxed and a friend's animal teased; the friend list's pages and a friend visited.
 	public class FriendsTests
 	{
 		// Fire on the focused friend, "Thăm bạn" in its menu.

@@ -11,7 +11,7 @@ using TextField = App.Me.Screens.TextField;
 
 namespace Tests
 {
-	// Issue 6: the program started with GoFarm's .jad, worked on its login screen as a user does.
+	// The program started with GoFarm's .jad, worked on its login screen as a user does.
 	[Collection("Emulator")]
 	public class GameStartTests
 	{

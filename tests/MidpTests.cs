@@ -11,7 +11,7 @@ using static Tests.TestEmulator;
 
 namespace Tests
 {
-	// Issue 5: KEmulator's MIDP implementation, as the game joins it and directly where the game reaches it only over the network.
+	// KEmulator's MIDP implementation, as the game joins it and directly where the game reaches it only over the network.
 	[Collection("Emulator")]
 	public class MidpTests
 	{

@@ -7,7 +7,7 @@ using static Tests.TestEmulator;
 
 namespace Tests
 {
-	// Issue 11: the game's keys recorded and played back.
+	// The game's keys recorded and played back.
 	[Collection("Emulator")]
 	public class RecordingTests
 	{
