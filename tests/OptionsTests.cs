@@ -94,7 +94,7 @@ namespace Tests
 				Exit();
 				Start();
 				Assert.Equal(new[] { 200, 300 }, CanvasSize());
-				Assert.Equal("UTF-8", EmulatorState.edw);
+				Assert.Equal("UTF-8", EmulatorState.fileEncoding);
 				Assert.Equal(30, Dialog.getFontLargeSize());
 				Assert.EndsWith("rms_test/SonyEricssonK800_200x300/", Dialog.getRmsFolderPath().Replace('\\', '/'));
 				// the captured key now drives the left soft key

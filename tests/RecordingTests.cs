@@ -18,14 +18,14 @@ namespace Tests
 			int before = Directory.Exists(records) ? Directory.GetFiles(records, "*.rec").Length : 0;
 			StartGame();
 			Menu("Midlet", "Record Keys");
-			Until(() => EmulatorState.r);
+			Until(() => EmulatorState.recordKeys);
 			StartGame();
 			object user = Focused;
 			Key(Down, Down);
 			object remember = Focused;
 			Assert.NotSame(user, remember);
 			Menu("Midlet", "Record Keys");
-			Until(() => !EmulatorState.r);
+			Until(() => !EmulatorState.recordKeys);
 			Exit();
 			string file = Directory.GetFiles(records, "*.rec").OrderBy(f => f).Last();
 			Assert.Equal(before + 1, Directory.GetFiles(records, "*.rec").Length);

@@ -2,61 +2,61 @@ namespace emulator
 {
 	public sealed class EmulatorState : java.lang.Object
 	{
-		public static int a;
+		public static int graphics2DEngine;
 
-		public static bool c;
+		public static bool ignoreFullScreenMode;
 
-		public static bool d;
+		public static bool alwaysOnTop;
 
-		public static bool e;
+		public static bool enableKeyCache;
 
-		public static bool f;
+		public static bool associateWithJar;
 
-		public static bool g;
+		public static bool rightClickMenu;
 
-		public static bool h;
+		public static bool infoColorHex;
 
-		public static bool i;
+		public static bool recordReleasedImg;
 
-		public static bool k;
+		public static bool xRayOverlapScreen;
 
-		public static bool m;
+		public static bool autoGenJad;
 
-		public static bool n;
+		public static bool enableMethodTrack;
 
-		public static bool o;
+		public static bool enableNewTrack;
 
-		public static bool p;
+		public static bool enableTrack;
 
-		public static bool r;
+		public static bool recordKeys;
 
-		public static int edp;
+		public static int graphics3DEngine;
 
-		public static bool edq;
+		public static bool enableVibration;
 
-		public static bool edr;
+		public static bool enableKeyRepeat;
 
-		public static int eds = 100;
+		public static int canvasScale = 100;
 
-		public static int edt = 30;
+		public static int frameRate = 30;
 
-		public static string edw = "ISO-8859-1";
+		public static string fileEncoding = "ISO-8859-1";
 
-		public static string[] edx = new string[5];
+		public static string[] mruList = new string[5];
 
-		public static bool edy;
+		public static bool xRayShowClipBorder;
 
-		public static int eee;
+		public static int proxyType;
 
-		public static string eef = "";
+		public static string proxyHost = "";
 
-		public static string eeg = "";
+		public static string proxyPort = "";
 
-		public static string eeh = "";
+		public static string proxyDomain = "";
 
-		public static string eei = "";
+		public static string proxyUsername = "";
 
-		public static string eej = "";
+		public static string proxyPassword = "";
 
 		public static bool isPlayBack;
 

@@ -102,7 +102,7 @@ namespace emulator
 		{
 			this.recordStart = java.lang.System.currentTimeMillis();
 			this.playedTick = 0L;
-			EmulatorState.isRecording = EmulatorState.r && !EmulatorState.isPlayBack;
+			EmulatorState.isRecording = EmulatorState.recordKeys && !EmulatorState.isPlayBack;
 			if (EmulatorState.isRecording)
 			{
 				EmulatorState.startTime = this.recordStart;

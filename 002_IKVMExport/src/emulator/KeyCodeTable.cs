@@ -115,7 +115,7 @@ namespace emulator
 					break;
 				}
 			}
-			if (EmulatorState.e)
+			if (EmulatorState.enableKeyCache)
 			{
 				KeyCodeTable.eda.put(code, new java.lang.Integer(index));
 			}

@@ -51,8 +51,8 @@ namespace emulator
 				return;
 			}
 			// the MIDlet's conversions between bytes and text: the File Encoding setting
-			java.lang.System.setProperty("microedition.encoding", EmulatorState.edw);
-			java.lang.System.setProperty("file.encoding", EmulatorState.edw);
+			java.lang.System.setProperty("microedition.encoding", EmulatorState.fileEncoding);
+			java.lang.System.setProperty("file.encoding", EmulatorState.fileEncoding);
 			Emulator.getEventQueue().callSerially(new StartRunnable(type));
 		}
 

@@ -253,7 +253,7 @@ namespace emulator.ui.swt
 
 		public void startVibra(long duration)
 		{
-			if (!EmulatorState.edq)
+			if (!EmulatorState.enableVibration)
 			{
 				return;
 			}
@@ -342,7 +342,7 @@ namespace emulator.ui.swt
 			new MenuItem(midletMenu, 2);
 			this.recordKeysItem = new MenuItem(midletMenu, 32);
 			this.recordKeysItem.setText(Localization.GetLocalizedString("MENU_MIDLET_RECORD_KEYS", "Record Keys"));
-			this.recordKeysItem.setSelection(EmulatorState.r);
+			this.recordKeysItem.setSelection(EmulatorState.recordKeys);
 			this.recordKeysItem.addSelectionListener(this);
 			this.playRecordItem = this.CreateItem(midletMenu, Localization.GetLocalizedString("MENU_MIDLET_PLAY_RECORD", "Play Record..."));
 			new MenuItem(midletMenu, 2);
@@ -403,7 +403,7 @@ namespace emulator.ui.swt
 			}
 			else if (widget == this.recordKeysItem)
 			{
-				EmulatorState.r = this.recordKeysItem.getSelection();
+				EmulatorState.recordKeys = this.recordKeysItem.getSelection();
 			}
 			else if (widget == this.playRecordItem)
 			{
@@ -490,7 +490,7 @@ namespace emulator.ui.swt
 		public void keyPressed(KeyEvent e)
 		{
 			int index = KeyCodeTable.c(e.keyCode & -16777217);
-			if (index < 0 || !this.keyEnabled || this.keysHeld[index] && !EmulatorState.edr)
+			if (index < 0 || !this.keyEnabled || this.keysHeld[index] && !EmulatorState.enableKeyRepeat)
 			{
 				return;
 			}
@@ -562,7 +562,7 @@ namespace emulator.ui.swt
 			int rectY = this.mouseHeld ? java.lang.Math.min(this.mouseDownY, y) : 0;
 			int rectW = this.mouseHeld ? java.lang.Math.abs(x - this.mouseDownX) : 0;
 			int rectH = this.mouseHeld ? java.lang.Math.abs(y - this.mouseDownY) : 0;
-			this.infoWindow.SetInfo(new java.lang.StringBuffer().append("Pos(").append(x).append(",").append(y).append(")\nColr(").append(EmulatorState.h ? new java.lang.StringBuffer().append(color >> 16).append(",").append(color >> 8 & 0xFF).append(",").append(color & 0xFF).toString() : new java.lang.StringBuffer().append("0x").append(java.lang.Integer.toHexString(color)).toString()).append(")\nRect(").append(rectX).append(",").append(rectY).append(",").append(rectW).append(",").append(rectH).append(")").toString());
+			this.infoWindow.SetInfo(new java.lang.StringBuffer().append("Pos(").append(x).append(",").append(y).append(")\nColr(").append(EmulatorState.infoColorHex ? new java.lang.StringBuffer().append(color >> 16).append(",").append(color >> 8 & 0xFF).append(",").append(color & 0xFF).toString() : new java.lang.StringBuffer().append("0x").append(java.lang.Integer.toHexString(color)).toString()).append(")\nRect(").append(rectX).append(",").append(rectY).append(",").append(rectW).append(",").append(rectH).append(")").toString());
 		}
 
 		public void paintControl(PaintEvent e)
@@ -575,7 +575,7 @@ namespace emulator.ui.swt
 			}
 			try
 			{
-				if (EmulatorState.a == 1)
+				if (EmulatorState.graphics2DEngine == 1)
 				{
 					((emulator.graphics2D.awt.AwtRenderer)this.screenImg).Paint(e.gc, 0, 0);
 				}

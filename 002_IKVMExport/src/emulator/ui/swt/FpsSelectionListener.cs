@@ -17,8 +17,8 @@ namespace emulator.ui.swt
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public sealed override void widgetSelected(SelectionEvent e)
 		{
-			EmulatorState.edt = OptionsDialog.GetFpsScale(dialog).getSelection();
-			OptionsDialog.GetFpsLabel(dialog).setText(new StringBuffer().append(Localization.GetLocalizedString("OPTION_CUSTOM_MAX_FPS", "Max FPS:")).append(" ").append((EmulatorState.edt <= 50) ? String.valueOf(EmulatorState.edt) : "∞").toString());
+			EmulatorState.frameRate = OptionsDialog.GetFpsScale(dialog).getSelection();
+			OptionsDialog.GetFpsLabel(dialog).setText(new StringBuffer().append(Localization.GetLocalizedString("OPTION_CUSTOM_MAX_FPS", "Max FPS:")).append(" ").append((EmulatorState.frameRate <= 50) ? String.valueOf(EmulatorState.frameRate) : "∞").toString());
 		}
 	}
 }

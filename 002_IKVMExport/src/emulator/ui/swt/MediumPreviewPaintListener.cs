@@ -22,12 +22,12 @@ namespace emulator.ui.swt
 			{
 				OptionsDialog.InvokeUpdatePreviews(dialog, 2);
 			}
-			if (EmulatorState.a == 0)
+			if (EmulatorState.graphics2DEngine == 0)
 			{
 				((SwtRenderer)OptionsDialog.GetMediumPreviewImage(dialog)).Paint(e.gc, 0, 0);
 				return;
 			}
-			if (EmulatorState.a == 1)
+			if (EmulatorState.graphics2DEngine == 1)
 			{
 				((AwtRenderer)OptionsDialog.GetMediumPreviewImage(dialog)).Paint(e.gc, 0, 0);
 			}

@@ -421,11 +421,11 @@ namespace emulator.ui.swt
 				properties.setProperty("KEY_DOWN", this.keyDown);
 				properties.setProperty("KEY_LEFT", this.keyLeft);
 				properties.setProperty("KEY_RIGHT", this.keyRight);
-				properties.setProperty("2D_Graphics_Enginge", EmulatorState.a != 0 ? "AWT" : "SWT");
-				properties.setProperty("AlwaysOnTop", String.valueOf(EmulatorState.d));
-				properties.setProperty("CanvasScale", String.valueOf(EmulatorState.eds));
-				properties.setProperty("FrameRate", String.valueOf(EmulatorState.edt));
-				properties.setProperty("3D_Graphics_Enginge", EmulatorState.edp != 0 ? "LWJ" : "WGL");
+				properties.setProperty("2D_Graphics_Enginge", EmulatorState.graphics2DEngine != 0 ? "AWT" : "SWT");
+				properties.setProperty("AlwaysOnTop", String.valueOf(EmulatorState.alwaysOnTop));
+				properties.setProperty("CanvasScale", String.valueOf(EmulatorState.canvasScale));
+				properties.setProperty("FrameRate", String.valueOf(EmulatorState.frameRate));
+				properties.setProperty("3D_Graphics_Enginge", EmulatorState.graphics3DEngine != 0 ? "LWJ" : "WGL");
 				properties.setProperty("MAP_KEY_NUM_0", KeyCodeTable.iuz(0));
 				properties.setProperty("MAP_KEY_NUM_1", KeyCodeTable.iuz(1));
 				properties.setProperty("MAP_KEY_NUM_2", KeyCodeTable.iuz(2));
@@ -445,33 +445,33 @@ namespace emulator.ui.swt
 				properties.setProperty("MAP_KEY_MIDDLE", KeyCodeTable.iuz(16));
 				properties.setProperty("MAP_KEY_LSOFT", KeyCodeTable.iuz(17));
 				properties.setProperty("MAP_KEY_RSOFT", KeyCodeTable.iuz(18));
-				properties.setProperty("EnableKeyCache", String.valueOf(EmulatorState.e));
-				properties.setProperty("EnableVibration", String.valueOf(EmulatorState.edq));
-				properties.setProperty("EnableKeyRepeat", String.valueOf(EmulatorState.edr));
-				properties.setProperty("IgnoreFullScreenMode", String.valueOf(EmulatorState.c));
-				properties.setProperty("AssociateWithJar", String.valueOf(EmulatorState.f));
-				properties.setProperty("RightClickMenu", String.valueOf(EmulatorState.g));
-				properties.setProperty("XRayOverLapScreen", String.valueOf(EmulatorState.k));
-				properties.setProperty("XRayShowClipBorder", String.valueOf(EmulatorState.edy));
-				properties.setProperty("InfoColorHex", String.valueOf(EmulatorState.h));
-				properties.setProperty("RecordReleasedImg", String.valueOf(EmulatorState.i));
-				properties.setProperty("AutoGenJad", String.valueOf(EmulatorState.m));
-				properties.setProperty("EnableNewTrack", String.valueOf(EmulatorState.o));
-				properties.setProperty("EnableMethodTrack", String.valueOf(EmulatorState.n));
+				properties.setProperty("EnableKeyCache", String.valueOf(EmulatorState.enableKeyCache));
+				properties.setProperty("EnableVibration", String.valueOf(EmulatorState.enableVibration));
+				properties.setProperty("EnableKeyRepeat", String.valueOf(EmulatorState.enableKeyRepeat));
+				properties.setProperty("IgnoreFullScreenMode", String.valueOf(EmulatorState.ignoreFullScreenMode));
+				properties.setProperty("AssociateWithJar", String.valueOf(EmulatorState.associateWithJar));
+				properties.setProperty("RightClickMenu", String.valueOf(EmulatorState.rightClickMenu));
+				properties.setProperty("XRayOverLapScreen", String.valueOf(EmulatorState.xRayOverlapScreen));
+				properties.setProperty("XRayShowClipBorder", String.valueOf(EmulatorState.xRayShowClipBorder));
+				properties.setProperty("InfoColorHex", String.valueOf(EmulatorState.infoColorHex));
+				properties.setProperty("RecordReleasedImg", String.valueOf(EmulatorState.recordReleasedImg));
+				properties.setProperty("AutoGenJad", String.valueOf(EmulatorState.autoGenJad));
+				properties.setProperty("EnableNewTrack", String.valueOf(EmulatorState.enableNewTrack));
+				properties.setProperty("EnableMethodTrack", String.valueOf(EmulatorState.enableMethodTrack));
 				properties.setProperty("LocationX", String.valueOf(EmulatorScreen.ejj));
 				properties.setProperty("LocationY", String.valueOf(EmulatorScreen.ejk));
-				properties.setProperty("FileEncoding", EmulatorState.edw);
-				properties.setProperty("RecordKeys", String.valueOf(EmulatorState.r));
+				properties.setProperty("FileEncoding", EmulatorState.fileEncoding);
+				properties.setProperty("RecordKeys", String.valueOf(EmulatorState.recordKeys));
 				for (int index = 0; index < 5; index++)
 				{
-					properties.setProperty(new StringBuffer().append("MRUList").append(index).toString(), EmulatorState.edx[index]);
+					properties.setProperty(new StringBuffer().append("MRUList").append(index).toString(), EmulatorState.mruList[index]);
 				}
-				properties.setProperty("ProxyType", String.valueOf(EmulatorState.eee));
-				properties.setProperty("ProxyHost", EmulatorState.eef);
-				properties.setProperty("ProxyPort", EmulatorState.eeg);
-				properties.setProperty("ProxyUsername", EmulatorState.eei);
-				properties.setProperty("ProxyPassword", EmulatorState.eej);
-				properties.setProperty("ProxyDomain", EmulatorState.eeh);
+				properties.setProperty("ProxyType", String.valueOf(EmulatorState.proxyType));
+				properties.setProperty("ProxyHost", EmulatorState.proxyHost);
+				properties.setProperty("ProxyPort", EmulatorState.proxyPort);
+				properties.setProperty("ProxyUsername", EmulatorState.proxyUsername);
+				properties.setProperty("ProxyPassword", EmulatorState.proxyPassword);
+				properties.setProperty("ProxyDomain", EmulatorState.proxyDomain);
 				properties.store(fileOutputStream, "KEmulator properties");
 				fileOutputStream.close();
 			}
@@ -820,26 +820,26 @@ namespace emulator.ui.swt
 		private void ApplyProxySettings()
 		{
 			OptionsDialog.ClearProxyProperties();
-			int proxyType = EmulatorState.eee;
+			int proxyType = EmulatorState.proxyType;
 			if (proxyType == 0)
 			{
 				return;
 			}
 			if (proxyType == 1)
 			{
-				java.lang.System.setProperty("http.proxyHost", EmulatorState.eef);
-				java.lang.System.setProperty("http.proxyPort", EmulatorState.eeg);
-				if (EmulatorState.eeh.Length > 0)
+				java.lang.System.setProperty("http.proxyHost", EmulatorState.proxyHost);
+				java.lang.System.setProperty("http.proxyPort", EmulatorState.proxyPort);
+				if (EmulatorState.proxyDomain.Length > 0)
 				{
-					java.lang.System.setProperty("http.auth.ntlm.domain", EmulatorState.eeh);
+					java.lang.System.setProperty("http.auth.ntlm.domain", EmulatorState.proxyDomain);
 				}
 			}
 			else if (proxyType == 2)
 			{
-				java.lang.System.setProperty("socksProxyHost", EmulatorState.eef);
-				java.lang.System.setProperty("socksProxyPort", EmulatorState.eeg);
+				java.lang.System.setProperty("socksProxyHost", EmulatorState.proxyHost);
+				java.lang.System.setProperty("socksProxyPort", EmulatorState.proxyPort);
 			}
-			Authenticator.setDefault(new ProxyAuthenticator(this, EmulatorState.eei, EmulatorState.eej));
+			Authenticator.setDefault(new ProxyAuthenticator(this, EmulatorState.proxyUsername, EmulatorState.proxyPassword));
 		}
 
 		private void UpdatePreviews(int flags)
@@ -851,11 +851,11 @@ namespace emulator.ui.swt
 			object font = null;
 			if ((flags & 1) != 0)
 			{
-				if (EmulatorState.a == 0)
+				if (EmulatorState.graphics2DEngine == 0)
 				{
 					font = new SwtTextImage(this.fontCombo.getText(), this.largeSizeSpinner.getSelection(), 0);
 				}
-				else if (EmulatorState.a == 1)
+				else if (EmulatorState.graphics2DEngine == 1)
 				{
 					font = new AwtTextImage(this.fontCombo.getText(), this.largeSizeSpinner.getSelection(), 0);
 				}
@@ -870,11 +870,11 @@ namespace emulator.ui.swt
 			}
 			if ((flags & 2) != 0)
 			{
-				if (EmulatorState.a == 0)
+				if (EmulatorState.graphics2DEngine == 0)
 				{
 					font = new SwtTextImage(this.fontCombo.getText(), this.mediumSizeSpinner.getSelection(), 0);
 				}
-				else if (EmulatorState.a == 1)
+				else if (EmulatorState.graphics2DEngine == 1)
 				{
 					font = new AwtTextImage(this.fontCombo.getText(), this.mediumSizeSpinner.getSelection(), 0);
 				}
@@ -889,11 +889,11 @@ namespace emulator.ui.swt
 			}
 			if ((flags & 4) != 0)
 			{
-				if (EmulatorState.a == 0)
+				if (EmulatorState.graphics2DEngine == 0)
 				{
 					font = new SwtTextImage(this.fontCombo.getText(), this.smallSizeSpinner.getSelection(), 0);
 				}
-				else if (EmulatorState.a == 1)
+				else if (EmulatorState.graphics2DEngine == 1)
 				{
 					font = new AwtTextImage(this.fontCombo.getText(), this.smallSizeSpinner.getSelection(), 0);
 				}
@@ -916,7 +916,7 @@ namespace emulator.ui.swt
 			DeviceProfiles.dui = DeviceProfiles.isp(Emulator.deviceName);
 			this.defaultFontName = this.fontCombo.getText().Trim();
 			this.rmsFolder = this.rmsFolderText.getText().Trim();
-			EmulatorState.edw = this.encodingCombo.getText().Trim();
+			EmulatorState.fileEncoding = this.encodingCombo.getText().Trim();
 			this.fontSmallSize = this.smallSizeSpinner.getSelection();
 			this.fontMediumSize = this.mediumSizeSpinner.getSelection();
 			this.fontLargeSize = this.largeSizeSpinner.getSelection();
@@ -957,44 +957,44 @@ namespace emulator.ui.swt
 			DeviceProfiles.a("KEY_RIGHT", this.keyRight);
 			DeviceProfiles.a();
 			KeyCodeTable.a();
-			if (EmulatorState.e != this.keyCacheCheck.getSelection())
+			if (EmulatorState.enableKeyCache != this.keyCacheCheck.getSelection())
 			{
 				KeyCodeTable.eda.clear();
-				EmulatorState.e = this.keyCacheCheck.getSelection();
+				EmulatorState.enableKeyCache = this.keyCacheCheck.getSelection();
 			}
-			if (EmulatorState.edq != this.vibrationCheck.getSelection())
+			if (EmulatorState.enableVibration != this.vibrationCheck.getSelection())
 			{
-				EmulatorState.edq = this.vibrationCheck.getSelection();
-				if (!EmulatorState.edq)
+				EmulatorState.enableVibration = this.vibrationCheck.getSelection();
+				if (!EmulatorState.enableVibration)
 				{
 					Emulator.getEmulator().getScreen().stopVibra();
 				}
 			}
-			if (EmulatorState.f != this.associateJarCheck.getSelection())
+			if (EmulatorState.associateWithJar != this.associateJarCheck.getSelection())
 			{
-				EmulatorState.f = this.associateJarCheck.getSelection();
-				OptionsDialog.SetJarAssociation(EmulatorState.f);
+				EmulatorState.associateWithJar = this.associateJarCheck.getSelection();
+				OptionsDialog.SetJarAssociation(EmulatorState.associateWithJar);
 			}
-			if (EmulatorState.g != this.rightClickMenuCheck.getSelection())
+			if (EmulatorState.rightClickMenu != this.rightClickMenuCheck.getSelection())
 			{
-				EmulatorState.g = this.rightClickMenuCheck.getSelection();
-				OptionsDialog.SetRightClickMenu(EmulatorState.g);
+				EmulatorState.rightClickMenu = this.rightClickMenuCheck.getSelection();
+				OptionsDialog.SetRightClickMenu(EmulatorState.rightClickMenu);
 			}
-			EmulatorState.edr = this.keyRepeatCheck.getSelection();
-			EmulatorState.c = this.ignoreFullScreenCheck.getSelection();
-			EmulatorState.k = this.xrayOverlapCheck.getSelection();
-			EmulatorState.edy = this.xrayClipCheck.getSelection();
-			EmulatorState.h = this.infoColorHexCheck.getSelection();
-			EmulatorState.i = this.releasedImgCheck.getSelection();
-			EmulatorState.m = this.autoGenJadCheck.getSelection();
-			EmulatorState.o = this.trackNewCheck.getSelection();
-			EmulatorState.n = this.trackMethodCheck.getSelection();
-			EmulatorState.eee = this.proxyTypeCombo.getSelectionIndex();
-			EmulatorState.eef = this.proxyHostText.getText().Trim();
-			EmulatorState.eeg = this.proxyPortText.getText().Trim();
-			EmulatorState.eei = this.proxyUserText.getText().Trim();
-			EmulatorState.eej = this.proxyPassText.getText();
-			EmulatorState.eeh = this.proxyDomainText.getText().Trim();
+			EmulatorState.enableKeyRepeat = this.keyRepeatCheck.getSelection();
+			EmulatorState.ignoreFullScreenMode = this.ignoreFullScreenCheck.getSelection();
+			EmulatorState.xRayOverlapScreen = this.xrayOverlapCheck.getSelection();
+			EmulatorState.xRayShowClipBorder = this.xrayClipCheck.getSelection();
+			EmulatorState.infoColorHex = this.infoColorHexCheck.getSelection();
+			EmulatorState.recordReleasedImg = this.releasedImgCheck.getSelection();
+			EmulatorState.autoGenJad = this.autoGenJadCheck.getSelection();
+			EmulatorState.enableNewTrack = this.trackNewCheck.getSelection();
+			EmulatorState.enableMethodTrack = this.trackMethodCheck.getSelection();
+			EmulatorState.proxyType = this.proxyTypeCombo.getSelectionIndex();
+			EmulatorState.proxyHost = this.proxyHostText.getText().Trim();
+			EmulatorState.proxyPort = this.proxyPortText.getText().Trim();
+			EmulatorState.proxyUsername = this.proxyUserText.getText().Trim();
+			EmulatorState.proxyPassword = this.proxyPassText.getText();
+			EmulatorState.proxyDomain = this.proxyDomainText.getText().Trim();
 			this.ApplyProxySettings();
 		}
 
@@ -1135,12 +1135,12 @@ namespace emulator.ui.swt
 			for (int i = 0; i < arrayList.size(); i++)
 			{
 				this.encodingCombo.add((string)arrayList.get(i));
-				if (string.Equals(EmulatorState.edw, (string)arrayList.get(i), StringComparison.OrdinalIgnoreCase))
+				if (string.Equals(EmulatorState.fileEncoding, (string)arrayList.get(i), StringComparison.OrdinalIgnoreCase))
 				{
 					selected = (string)arrayList.get(i);
 				}
 			}
-			EmulatorState.edw = selected;
+			EmulatorState.fileEncoding = selected;
 			this.encodingCombo.setText(selected);
 		}
 
@@ -1356,13 +1356,13 @@ namespace emulator.ui.swt
 			this.CreateEncodingCombo();
 			this.CreateCustomPropertiesGroup();
 			this.fpsLabel = new CLabel(this.customTab, 0);
-			this.fpsLabel.setText(new StringBuffer().append(Localization.GetLocalizedString("OPTION_CUSTOM_MAX_FPS", "Max FPS:")).append(" ").append((EmulatorState.edt <= 50) ? String.valueOf(EmulatorState.edt) : "∞").toString());
+			this.fpsLabel.setText(new StringBuffer().append(Localization.GetLocalizedString("OPTION_CUSTOM_MAX_FPS", "Max FPS:")).append(" ").append((EmulatorState.frameRate <= 50) ? String.valueOf(EmulatorState.frameRate) : "∞").toString());
 			this.fpsLabel.setLayoutData(gridData);
 			this.fpsScale = new Scale(this.customTab, 256);
 			this.fpsScale.setIncrement(1);
 			this.fpsScale.setMaximum(51);
 			this.fpsScale.setPageIncrement(5);
-			this.fpsScale.setSelection(EmulatorState.edt);
+			this.fpsScale.setSelection(EmulatorState.frameRate);
 			this.fpsScale.setMinimum(1);
 			this.fpsScale.setLayoutData(gridData2);
 			this.fpsScale.addSelectionListener(new FpsSelectionListener(this));
@@ -1674,7 +1674,7 @@ namespace emulator.ui.swt
 			this.keyCacheCheck = new Button(this.keyMapTab, 32);
 			this.keyCacheCheck.setText(Localization.GetLocalizedString("OPTION_KEYMAP_KEY_CACHE", "Enable Key Cache"));
 			this.keyCacheCheck.setLayoutData(gridData28);
-			this.keyCacheCheck.setSelection(EmulatorState.e);
+			this.keyCacheCheck.setSelection(EmulatorState.enableKeyCache);
 			this.StoreKeyBindings();
 		}
 
@@ -1757,15 +1757,15 @@ namespace emulator.ui.swt
 				this.keyDown = properties.getProperty("KEY_DOWN", "-2");
 				this.keyLeft = properties.getProperty("KEY_LEFT", "-3");
 				this.keyRight = properties.getProperty("KEY_RIGHT", "-4");
-				EmulatorState.edp = string.Equals(properties.getProperty("3D_Graphics_Enginge", "LWJ"), "WGL", StringComparison.OrdinalIgnoreCase) ? 0 : 1;
-				EmulatorState.a = string.Equals(properties.getProperty("2D_Graphics_Enginge", "AWT"), "SWT", StringComparison.OrdinalIgnoreCase) ? 0 : 1;
-				EmulatorState.d = Boolean.valueOf(properties.getProperty("AlwaysOnTop", "false")).booleanValue();
-				EmulatorState.eds = Integer.parseInt(properties.getProperty("CanvasScale", String.valueOf(100)));
-				if (EmulatorState.eds < 100 || EmulatorState.eds % 50 != 0)
+				EmulatorState.graphics3DEngine = string.Equals(properties.getProperty("3D_Graphics_Enginge", "LWJ"), "WGL", StringComparison.OrdinalIgnoreCase) ? 0 : 1;
+				EmulatorState.graphics2DEngine = string.Equals(properties.getProperty("2D_Graphics_Enginge", "AWT"), "SWT", StringComparison.OrdinalIgnoreCase) ? 0 : 1;
+				EmulatorState.alwaysOnTop = Boolean.valueOf(properties.getProperty("AlwaysOnTop", "false")).booleanValue();
+				EmulatorState.canvasScale = Integer.parseInt(properties.getProperty("CanvasScale", String.valueOf(100)));
+				if (EmulatorState.canvasScale < 100 || EmulatorState.canvasScale % 50 != 0)
 				{
-					EmulatorState.eds = 100;
+					EmulatorState.canvasScale = 100;
 				}
-				EmulatorState.edt = Integer.parseInt(properties.getProperty("FrameRate", String.valueOf(30)));
+				EmulatorState.frameRate = Integer.parseInt(properties.getProperty("FrameRate", String.valueOf(30)));
 				string keyName;
 				keyName = KeyCodeTable.b(properties.getProperty("MAP_KEY_NUM_0"));
 				KeyCodeTable.a(0, keyName);
@@ -1805,38 +1805,38 @@ namespace emulator.ui.swt
 				KeyCodeTable.a(17, keyName);
 				keyName = KeyCodeTable.b(properties.getProperty("MAP_KEY_RSOFT"));
 				KeyCodeTable.a(18, keyName);
-				EmulatorState.e = Boolean.valueOf(properties.getProperty("EnableKeyCache", "false")).booleanValue();
-				EmulatorState.edq = Boolean.valueOf(properties.getProperty("EnableVibration", "false")).booleanValue();
-				EmulatorState.edr = Boolean.valueOf(properties.getProperty("EnableKeyRepeat", "false")).booleanValue();
-				EmulatorState.c = Boolean.valueOf(properties.getProperty("IgnoreFullScreenMode", "false")).booleanValue();
-				EmulatorState.f = Boolean.valueOf(properties.getProperty("AssociateWithJar", "false")).booleanValue();
-				EmulatorState.g = Boolean.valueOf(properties.getProperty("RightClickMenu", "false")).booleanValue();
-				EmulatorState.k = Boolean.valueOf(properties.getProperty("XRayOverLapScreen", "false")).booleanValue();
-				EmulatorState.edy = Boolean.valueOf(properties.getProperty("XRayShowClipBorder", "false")).booleanValue();
-				EmulatorState.h = Boolean.valueOf(properties.getProperty("InfoColorHex", "false")).booleanValue();
-				EmulatorState.i = Boolean.valueOf(properties.getProperty("RecordReleasedImg", "false")).booleanValue();
-				EmulatorState.m = Boolean.valueOf(properties.getProperty("AutoGenJad", "false")).booleanValue();
-				EmulatorState.o = Boolean.valueOf(properties.getProperty("EnableNewTrack", "false")).booleanValue();
-				EmulatorState.n = Boolean.valueOf(properties.getProperty("EnableMethodTrack", "false")).booleanValue();
-				EmulatorState.p = EmulatorState.o || EmulatorState.n;
+				EmulatorState.enableKeyCache = Boolean.valueOf(properties.getProperty("EnableKeyCache", "false")).booleanValue();
+				EmulatorState.enableVibration = Boolean.valueOf(properties.getProperty("EnableVibration", "false")).booleanValue();
+				EmulatorState.enableKeyRepeat = Boolean.valueOf(properties.getProperty("EnableKeyRepeat", "false")).booleanValue();
+				EmulatorState.ignoreFullScreenMode = Boolean.valueOf(properties.getProperty("IgnoreFullScreenMode", "false")).booleanValue();
+				EmulatorState.associateWithJar = Boolean.valueOf(properties.getProperty("AssociateWithJar", "false")).booleanValue();
+				EmulatorState.rightClickMenu = Boolean.valueOf(properties.getProperty("RightClickMenu", "false")).booleanValue();
+				EmulatorState.xRayOverlapScreen = Boolean.valueOf(properties.getProperty("XRayOverLapScreen", "false")).booleanValue();
+				EmulatorState.xRayShowClipBorder = Boolean.valueOf(properties.getProperty("XRayShowClipBorder", "false")).booleanValue();
+				EmulatorState.infoColorHex = Boolean.valueOf(properties.getProperty("InfoColorHex", "false")).booleanValue();
+				EmulatorState.recordReleasedImg = Boolean.valueOf(properties.getProperty("RecordReleasedImg", "false")).booleanValue();
+				EmulatorState.autoGenJad = Boolean.valueOf(properties.getProperty("AutoGenJad", "false")).booleanValue();
+				EmulatorState.enableNewTrack = Boolean.valueOf(properties.getProperty("EnableNewTrack", "false")).booleanValue();
+				EmulatorState.enableMethodTrack = Boolean.valueOf(properties.getProperty("EnableMethodTrack", "false")).booleanValue();
+				EmulatorState.enableTrack = EmulatorState.enableNewTrack || EmulatorState.enableMethodTrack;
 				EmulatorScreen.ejj = Integer.parseInt(properties.getProperty("LocationX", "-1"));
 				EmulatorScreen.ejk = Integer.parseInt(properties.getProperty("LocationY", "-1"));
-				EmulatorState.edw = properties.getProperty("FileEncoding", "ISO-8859-1");
-				EmulatorState.r = Boolean.valueOf(properties.getProperty("RecordKeys", "false")).booleanValue();
+				EmulatorState.fileEncoding = properties.getProperty("FileEncoding", "ISO-8859-1");
+				EmulatorState.recordKeys = Boolean.valueOf(properties.getProperty("RecordKeys", "false")).booleanValue();
 				for (int index = 0; index < 5; index++)
 				{
-					EmulatorState.edx[index] = properties.getProperty(new StringBuffer().append("MRUList").append(index).toString(), "");
+					EmulatorState.mruList[index] = properties.getProperty(new StringBuffer().append("MRUList").append(index).toString(), "");
 				}
-				EmulatorState.eee = Integer.parseInt(properties.getProperty("ProxyType", "0"));
-				if (EmulatorState.eee < 0 || EmulatorState.eee > 2)
+				EmulatorState.proxyType = Integer.parseInt(properties.getProperty("ProxyType", "0"));
+				if (EmulatorState.proxyType < 0 || EmulatorState.proxyType > 2)
 				{
-					EmulatorState.eee = 0;
+					EmulatorState.proxyType = 0;
 				}
-				EmulatorState.eef = properties.getProperty("ProxyHost", "");
-				EmulatorState.eeg = properties.getProperty("ProxyPort", "");
-				EmulatorState.eei = properties.getProperty("ProxyUsername", "");
-				EmulatorState.eej = properties.getProperty("ProxyPassword", "");
-				EmulatorState.eeh = properties.getProperty("ProxyDomain", "");
+				EmulatorState.proxyHost = properties.getProperty("ProxyHost", "");
+				EmulatorState.proxyPort = properties.getProperty("ProxyPort", "");
+				EmulatorState.proxyUsername = properties.getProperty("ProxyUsername", "");
+				EmulatorState.proxyPassword = properties.getProperty("ProxyPassword", "");
+				EmulatorState.proxyDomain = properties.getProperty("ProxyDomain", "");
 				fileInputStream.close();
 			}
 			catch (global::System.Exception ex) when (!(ex is Error))
@@ -1855,23 +1855,23 @@ namespace emulator.ui.swt
 				this.keyRight = "-4";
 				EmulatorScreen.ejj = -1;
 				EmulatorScreen.ejk = -1;
-				EmulatorState.edw = "ISO-8859-1";
-				EmulatorState.m = false;
-				EmulatorState.o = false;
-				EmulatorState.n = false;
+				EmulatorState.fileEncoding = "ISO-8859-1";
+				EmulatorState.autoGenJad = false;
+				EmulatorState.enableNewTrack = false;
+				EmulatorState.enableMethodTrack = false;
 				this.fontSmallSize = 12;
 				this.fontMediumSize = 14;
 				this.fontLargeSize = 16;
 				for (int index = 0; index < 5; index++)
 				{
-					EmulatorState.edx[index] = "";
+					EmulatorState.mruList[index] = "";
 				}
-				EmulatorState.eee = 0;
-				EmulatorState.eef = "";
-				EmulatorState.eeg = "";
-				EmulatorState.eei = "";
-				EmulatorState.eej = "";
-				EmulatorState.eeh = "";
+				EmulatorState.proxyType = 0;
+				EmulatorState.proxyHost = "";
+				EmulatorState.proxyPort = "";
+				EmulatorState.proxyUsername = "";
+				EmulatorState.proxyPassword = "";
+				EmulatorState.proxyDomain = "";
 			}
 		}
 
@@ -1958,15 +1958,15 @@ namespace emulator.ui.swt
 			this.vibrationCheck = new Button(this.coreApiGroup, 32);
 			this.vibrationCheck.setText(Localization.GetLocalizedString("OPTION_COREAPI_VIBRATION", "Enable Vibration APIs."));
 			this.vibrationCheck.setLayoutData(gridData);
-			this.vibrationCheck.setSelection(EmulatorState.edq);
+			this.vibrationCheck.setSelection(EmulatorState.enableVibration);
 			this.keyRepeatCheck = new Button(this.coreApiGroup, 32);
 			this.keyRepeatCheck.setText(Localization.GetLocalizedString("OPTION_COREAPI_KEY_REPEAT", "Enable Canvas.keyRepeated(int)."));
 			this.keyRepeatCheck.setLayoutData(gridData);
-			this.keyRepeatCheck.setSelection(EmulatorState.edr);
+			this.keyRepeatCheck.setSelection(EmulatorState.enableKeyRepeat);
 			this.ignoreFullScreenCheck = new Button(this.coreApiGroup, 32);
 			this.ignoreFullScreenCheck.setText(Localization.GetLocalizedString("OPTION_COREAPI_FULLSCREEN", "Ignore Canvas.setFullScreenMode(boolean)."));
 			this.ignoreFullScreenCheck.setLayoutData(gridData);
-			this.ignoreFullScreenCheck.setSelection(EmulatorState.c);
+			this.ignoreFullScreenCheck.setSelection(EmulatorState.ignoreFullScreenMode);
 		}
 
 		private void CreateSystemGroup()
@@ -1981,31 +1981,31 @@ namespace emulator.ui.swt
 			this.systemGroup.setLayoutData(gridData);
 			this.associateJarCheck = new Button(this.systemGroup, 32);
 			this.associateJarCheck.setText(Localization.GetLocalizedString("OPTION_SYSTEM_ASSOCIATE", "Associate with *.jar files."));
-			this.associateJarCheck.setSelection(EmulatorState.f);
+			this.associateJarCheck.setSelection(EmulatorState.associateWithJar);
 			this.rightClickMenuCheck = new Button(this.systemGroup, 32);
 			this.rightClickMenuCheck.setText(Localization.GetLocalizedString("OPTION_SYSTEM_SHORTCUT", "Add shortcut to right-click menu."));
-			this.rightClickMenuCheck.setSelection(EmulatorState.g);
+			this.rightClickMenuCheck.setSelection(EmulatorState.rightClickMenu);
 			this.xrayOverlapCheck = new Button(this.systemGroup, 32);
 			this.xrayOverlapCheck.setText(Localization.GetLocalizedString("OPTION_SYSTEM_XRAY_BG", "X-Ray View: OverLap images."));
-			this.xrayOverlapCheck.setSelection(EmulatorState.k);
+			this.xrayOverlapCheck.setSelection(EmulatorState.xRayOverlapScreen);
 			this.xrayClipCheck = new Button(this.systemGroup, 32);
 			this.xrayClipCheck.setText(Localization.GetLocalizedString("OPTION_SYSTEM_XRAY_CLIP", "X-Ray View: Show image clipping region."));
-			this.xrayClipCheck.setSelection(EmulatorState.edy);
+			this.xrayClipCheck.setSelection(EmulatorState.xRayShowClipBorder);
 			this.infoColorHexCheck = new Button(this.systemGroup, 32);
 			this.infoColorHexCheck.setText(Localization.GetLocalizedString("OPTION_SYSTEM_INFO_COLOR", "Info View: Show color in (R,G,B)."));
-			this.infoColorHexCheck.setSelection(EmulatorState.h);
+			this.infoColorHexCheck.setSelection(EmulatorState.infoColorHex);
 			this.releasedImgCheck = new Button(this.systemGroup, 32);
 			this.releasedImgCheck.setText(Localization.GetLocalizedString("OPTION_SYSTEM_RELEASED_IMG", "Memory View: Record released images."));
-			this.releasedImgCheck.setSelection(EmulatorState.i);
+			this.releasedImgCheck.setSelection(EmulatorState.recordReleasedImg);
 			this.autoGenJadCheck = new Button(this.systemGroup, 32);
 			this.autoGenJadCheck.setText(Localization.GetLocalizedString("OPTION_SYSTEM_AUTOGEN_JAD", "Auto Generate Jad file with \"KEmu-Platform\"."));
-			this.autoGenJadCheck.setSelection(EmulatorState.m);
+			this.autoGenJadCheck.setSelection(EmulatorState.autoGenJad);
 			this.trackNewCheck = new Button(this.systemGroup, 32);
 			this.trackNewCheck.setText(Localization.GetLocalizedString("OPTION_SYSTEM_TRACK_NEW", "Track \"new/new[]...\" operations."));
-			this.trackNewCheck.setSelection(EmulatorState.o);
+			this.trackNewCheck.setSelection(EmulatorState.enableNewTrack);
 			this.trackMethodCheck = new Button(this.systemGroup, 32);
 			this.trackMethodCheck.setText(Localization.GetLocalizedString("OPTION_SYSTEM_TRACK_METHOD", "Track method calls."));
-			this.trackMethodCheck.setSelection(EmulatorState.n);
+			this.trackMethodCheck.setSelection(EmulatorState.enableMethodTrack);
 		}
 
 		private void CreateSysFontTab()
@@ -2284,35 +2284,35 @@ namespace emulator.ui.swt
 			this.proxyHostLabel.setLayoutData(gridData6);
 			this.proxyHostText = new Text(this.proxyGroup, 2048);
 			this.proxyHostText.setLayoutData(gridData8);
-			this.proxyHostText.setText(EmulatorState.eef);
+			this.proxyHostText.setText(EmulatorState.proxyHost);
 			this.proxyPortLabel = new CLabel(this.proxyGroup, 0);
 			this.proxyPortLabel.setText(Localization.GetLocalizedString("OPTION_NETWORK_PORT", "Port:"));
 			this.proxyPortText = new Text(this.proxyGroup, 2048);
-			this.proxyPortText.setText(EmulatorState.eeg);
+			this.proxyPortText.setText(EmulatorState.proxyPort);
 			this.proxyPortText.setLayoutData(gridData7);
 			this.proxyUserLabel = new CLabel(this.proxyGroup, 0);
 			this.proxyUserLabel.setText(Localization.GetLocalizedString("OPTION_NETWORK_USERNAME", "Username:"));
 			this.proxyUserLabel.setLayoutData(gridData5);
 			this.proxyUserText = new Text(this.proxyGroup, 2048);
 			this.proxyUserText.setLayoutData(gridData4);
-			this.proxyUserText.setText(EmulatorState.eei);
+			this.proxyUserText.setText(EmulatorState.proxyUsername);
 			this.proxyPassLabel = new CLabel(this.proxyGroup, 0);
 			this.proxyPassLabel.setText(Localization.GetLocalizedString("OPTION_NETWORK_PASSWORD", "Password:"));
 			this.proxyPassText = new Text(this.proxyGroup, 4196352);
-			this.proxyPassText.setText(EmulatorState.eej);
+			this.proxyPassText.setText(EmulatorState.proxyPassword);
 			this.proxyPassText.setLayoutData(gridData7);
 			this.proxyDomainLabel = new CLabel(this.proxyGroup, 0);
 			this.proxyDomainLabel.setText(Localization.GetLocalizedString("OPTION_NETWORK_DOMAIN", "Domain:"));
 			this.proxyDomainLabel.setLayoutData(gridData3);
 			this.proxyDomainText = new Text(this.proxyGroup, 2048);
 			this.proxyDomainText.setLayoutData(gridData2);
-			this.proxyDomainText.setText(EmulatorState.eeh);
+			this.proxyDomainText.setText(EmulatorState.proxyDomain);
 			this.connectButton = new Button(this.proxyGroup, 8388608);
 			this.connectButton.setText(Localization.GetLocalizedString("OPTION_NETWORK_CONNECT", "Connect"));
 			this.connectButton.setLayoutData(gridData);
 			this.connectButton.addSelectionListener(new ConnectListener(this));
 			this.proxyTypeCombo.addModifyListener(new ProxyTypeModifyListener(this));
-			this.proxyTypeCombo.select(EmulatorState.eee);
+			this.proxyTypeCombo.select(EmulatorState.proxyType);
 		}
 
 		public void resetDeviceName()

@@ -25,12 +25,12 @@ namespace emulator.ui.swt
 			{
 				OptionsDialog.InvokeUpdatePreviews(dialog, 4);
 			}
-			if (EmulatorState.a == 0)
+			if (EmulatorState.graphics2DEngine == 0)
 			{
 				((SwtRenderer)OptionsDialog.GetSmallPreviewImage(dialog)).Paint(e.gc, 0, 0);
 				return;
 			}
-			if (EmulatorState.a == 1)
+			if (EmulatorState.graphics2DEngine == 1)
 			{
 				((AwtRenderer)OptionsDialog.GetSmallPreviewImage(dialog)).Paint(e.gc, 0, 0);
 			}

@@ -68,7 +68,7 @@ namespace emulator.ui.swt
 
 		public IImage newImage(int width, int height, bool transparent, int color)
 		{
-			if (EmulatorState.a == 1)
+			if (EmulatorState.graphics2DEngine == 1)
 			{
 				return new emulator.graphics2D.awt.AwtRenderer(width, height, transparent, color);
 			}

@@ -87,7 +87,7 @@ namespace javax.microedition.lcdui
 
 		public virtual void setFullScreenMode(bool mode)
 		{
-			if (this.fullScreen == mode || EmulatorState.c)
+			if (this.fullScreen == mode || EmulatorState.ignoreFullScreenMode)
 			{
 				return;
 			}

@@ -31,7 +31,7 @@ namespace javax.microedition.lcdui
 		{
 			IProperty options = Emulator.getEmulator().getProperty();
 			int pixels = (size == SIZE_SMALL) ? options.getFontSmallSize() : ((size == SIZE_LARGE) ? options.getFontLargeSize() : options.getFontMediumSize());
-			if (EmulatorState.a == 1)
+			if (EmulatorState.graphics2DEngine == 1)
 			{
 				this.impl = new AwtTextImage(options.getDefaultFontName(), pixels, style & 3);
 			}

@@ -42,7 +42,7 @@ namespace javax.microedition.lcdui
 			}
 			try
 			{
-				if (EmulatorState.a == 1)
+				if (EmulatorState.graphics2DEngine == 1)
 				{
 					return new Image(new AwtRenderer(stream), false);
 				}
