@@ -172,9 +172,9 @@ namespace App.Me.Screens
 				int index = group.Children.Length;
 				while (--index >= 0)
 				{
-					if (this != (object)group.Children[index] && (object)group.Children[index] is BoardCell)
+					if (this != group.Children[index] && group.Children[index] is BoardCell)
 					{
-						((BoardCell)(object)group.Children[index]).toggled = false;
+						((BoardCell)group.Children[index]).toggled = false;
 					}
 				}
 				this.toggled = true;

@@ -20,7 +20,7 @@ namespace javax.microedition.lcdui
         public List(string title, int listType, string[] stringElements, Image[] imageElements)
             : base(title)
         {
-            if (listType != 2 && listType != 1 && listType != 3)
+            if (listType != Choice.__Fields.MULTIPLE && listType != Choice.__Fields.EXCLUSIVE && listType != Choice.__Fields.IMPLICIT)
             {
                 throw new IllegalArgumentException();
             }
@@ -30,7 +30,7 @@ namespace javax.microedition.lcdui
             this.choiceGroup.listMode = true;
             this.choiceGroup.isLocked = true;
             this.choiceGroup.focus();
-            if (listType == 3)
+            if (listType == Choice.__Fields.IMPLICIT)
             {
                 this.choiceGroup.preferSelectCommand = SELECT_COMMAND;
                 addCommand(SELECT_COMMAND);
@@ -49,7 +49,7 @@ namespace javax.microedition.lcdui
 
         public virtual void setSelectCommand(Command selectCommand)
         {
-            if (this.choiceGroup.choiceType != 3)
+            if (this.choiceGroup.choiceType != Choice.__Fields.IMPLICIT)
             {
                 return;
             }
