@@ -171,7 +171,7 @@ namespace Tests
 			Start();
 			Exit();
 			Start();
-			Assert.True(On(() => EmulatorScreen.ivw(Screen).isVisible()));
+			Assert.True(On(() => EmulatorScreen.GetShell(Screen).isVisible()));
 			Exit();
 		}
 	}

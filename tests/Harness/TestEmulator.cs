@@ -62,7 +62,7 @@ namespace Tests
 			ui.SetApartmentState(ApartmentState.STA);
 			ui.IsBackground = true;
 			ui.Start();
-			Until(() => Emulator.getEmulator() != null && Emulator.getEmulator() != previous && On(() => EmulatorScreen.ivw(Screen).isVisible()), 20000);
+			Until(() => Emulator.getEmulator() != null && Emulator.getEmulator() != previous && On(() => EmulatorScreen.GetShell(Screen).isVisible()), 20000);
 		}
 
 		// Midlet > Exit, and waits for the program's loop to end.

@@ -15,7 +15,7 @@ namespace Tests
 	{
 		public static Shell Main
 		{
-			get { return EmulatorScreen.ivw(Screen); }
+			get { return EmulatorScreen.GetShell(Screen); }
 		}
 
 		// The open window with this title, or null.

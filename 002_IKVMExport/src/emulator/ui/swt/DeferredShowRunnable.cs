@@ -13,7 +13,7 @@ namespace emulator.ui.swt
 			this.owner.a(global::emulator.ui.swt.ad.a(this.owner), global::emulator.ui.swt.ad.b(this.owner));
 			global::emulator.ui.swt.ad.ivp(this.owner).setVisible(true);
 			this.owner.a(global::emulator.ui.swt.ad.ivq(this.owner));
-			((global::emulator.ui.swt.EmulatorScreen)(object)global::emulator.Emulator.getEmulator().getScreen()).b(false);
+			((global::emulator.ui.swt.EmulatorScreen)(object)global::emulator.Emulator.getEmulator().getScreen()).SetKeyEnabled(false);
 		}
 	}
 }

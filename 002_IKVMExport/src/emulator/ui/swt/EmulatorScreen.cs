@@ -9,9 +9,9 @@ namespace emulator.ui.swt
 {
 	public sealed class EmulatorScreen : java.lang.Object, IScreen, java.lang.Runnable, SelectionListener, KeyListener, MouseListener, MouseMoveListener, PaintListener, ControlListener, DisposeListener
 	{
-		public static int ejj = -1;
+		public static int locationX = -1;
 
-		public static int ejk = -1;
+		public static int locationY = -1;
 
 		private static bool suspended;
 
@@ -100,17 +100,17 @@ namespace emulator.ui.swt
 			this.CreateContents();
 		}
 
-		internal static int a(EmulatorScreen screen)
+		internal static int GetScreenMode(EmulatorScreen screen)
 		{
 			return screen.screenMode;
 		}
 
-		internal static Shell ivw(EmulatorScreen screen)
+		internal static Shell GetShell(EmulatorScreen screen)
 		{
 			return screen.shell;
 		}
 
-		internal static bool[] ivu(EmulatorScreen screen)
+		internal static bool[] GetKeysHeld(EmulatorScreen screen)
 		{
 			return screen.keysHeld;
 		}
@@ -125,43 +125,43 @@ namespace emulator.ui.swt
 			return screen.statusText;
 		}
 
-		internal static long ivv(EmulatorScreen screen)
+		internal static long GetVibraStart(EmulatorScreen screen)
 		{
 			return screen.vibraStart;
 		}
 
-		internal static long ivy(EmulatorScreen screen)
+		internal static long GetVibraDuration(EmulatorScreen screen)
 		{
 			return screen.vibraDuration;
 		}
 
-		internal static void a(EmulatorScreen screen, long time)
+		internal static void SetVibraStart(EmulatorScreen screen, long time)
 		{
 			screen.vibraStart = time;
 		}
 
-		internal static void a(EmulatorScreen screen, RandomJitterRunnable jitter)
+		internal static void SetJitter(EmulatorScreen screen, RandomJitterRunnable jitter)
 		{
 			screen.jitter = jitter;
 		}
 
-		public static void a()
+		public static void Suspend()
 		{
 			EmulatorScreen.suspended = true;
 		}
 
-		public void b()
+		public void Resume()
 		{
 			EmulatorScreen.suspended = false;
 			this.canvas.redraw();
 		}
 
-		public void b(bool enabled)
+		public void SetKeyEnabled(bool enabled)
 		{
 			this.keyEnabled = enabled;
 		}
 
-		public void b(int index)
+		public void ReleaseKey(int index)
 		{
 			this.keysHeld[index] = false;
 			this.KeyReleased(java.lang.Integer.parseInt(KeyCodeTable.KeyMap[index]));
@@ -188,9 +188,9 @@ namespace emulator.ui.swt
 		public void Run()
 		{
 			this.shell.pack();
-			if (EmulatorScreen.ejj != -1 && EmulatorScreen.ejk != -1)
+			if (EmulatorScreen.locationX != -1 && EmulatorScreen.locationY != -1)
 			{
-				this.shell.setLocation(EmulatorScreen.ejj, EmulatorScreen.ejk);
+				this.shell.setLocation(EmulatorScreen.locationX, EmulatorScreen.locationY);
 			}
 			this.shell.open();
 			this.canvas.setFocus();
@@ -505,7 +505,7 @@ namespace emulator.ui.swt
 			{
 				return;
 			}
-			this.b(index);
+			this.ReleaseKey(index);
 		}
 
 		public void mouseDown(MouseEvent e)
@@ -592,8 +592,8 @@ namespace emulator.ui.swt
 
 		public void controlMoved(ControlEvent e)
 		{
-			EmulatorScreen.ejj = this.shell.getLocation().x;
-			EmulatorScreen.ejk = this.shell.getLocation().y;
+			EmulatorScreen.locationX = this.shell.getLocation().x;
+			EmulatorScreen.locationY = this.shell.getLocation().y;
 		}
 
 		public void controlResized(ControlEvent e)

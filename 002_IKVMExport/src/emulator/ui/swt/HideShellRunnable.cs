@@ -16,7 +16,7 @@ namespace emulator.ui.swt
 		public void run()
 		{
 			ad.ivp(owner).setVisible(false);
-			((EmulatorScreen)Emulator.getEmulator().getScreen()).b(true);
+			((EmulatorScreen)Emulator.getEmulator().getScreen()).SetKeyEnabled(true);
 		}
 	}
 }

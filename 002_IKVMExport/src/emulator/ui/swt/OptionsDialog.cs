@@ -458,8 +458,8 @@ namespace emulator.ui.swt
 				properties.setProperty("AutoGenJad", String.valueOf(EmulatorState.autoGenJad));
 				properties.setProperty("EnableNewTrack", String.valueOf(EmulatorState.enableNewTrack));
 				properties.setProperty("EnableMethodTrack", String.valueOf(EmulatorState.enableMethodTrack));
-				properties.setProperty("LocationX", String.valueOf(EmulatorScreen.ejj));
-				properties.setProperty("LocationY", String.valueOf(EmulatorScreen.ejk));
+				properties.setProperty("LocationX", String.valueOf(EmulatorScreen.locationX));
+				properties.setProperty("LocationY", String.valueOf(EmulatorScreen.locationY));
 				properties.setProperty("FileEncoding", EmulatorState.fileEncoding);
 				properties.setProperty("RecordKeys", String.valueOf(EmulatorState.recordKeys));
 				for (int index = 0; index < 5; index++)
@@ -800,7 +800,7 @@ namespace emulator.ui.swt
 		private void TestProxy()
 		{
 			Emulator.getEmulator().getScreen();
-			EmulatorScreen.a();
+			EmulatorScreen.Suspend();
 			MessageBox messageBox;
 			if (this.proxyHostText.getText().Trim().Length < 1)
 			{
@@ -814,7 +814,7 @@ namespace emulator.ui.swt
 				messageBox.setMessage(Localization.GetLocalizedString("OPTION_NETWORK_PROXY_UNIMP", "Proxy test is underimplemented!"));
 				messageBox.open();
 			}
-			((EmulatorScreen)Emulator.getEmulator().getScreen()).b();
+			((EmulatorScreen)Emulator.getEmulator().getScreen()).Resume();
 		}
 
 		private void ApplyProxySettings()
@@ -1819,8 +1819,8 @@ namespace emulator.ui.swt
 				EmulatorState.enableNewTrack = Boolean.valueOf(properties.getProperty("EnableNewTrack", "false")).booleanValue();
 				EmulatorState.enableMethodTrack = Boolean.valueOf(properties.getProperty("EnableMethodTrack", "false")).booleanValue();
 				EmulatorState.enableTrack = EmulatorState.enableNewTrack || EmulatorState.enableMethodTrack;
-				EmulatorScreen.ejj = Integer.parseInt(properties.getProperty("LocationX", "-1"));
-				EmulatorScreen.ejk = Integer.parseInt(properties.getProperty("LocationY", "-1"));
+				EmulatorScreen.locationX = Integer.parseInt(properties.getProperty("LocationX", "-1"));
+				EmulatorScreen.locationY = Integer.parseInt(properties.getProperty("LocationY", "-1"));
 				EmulatorState.fileEncoding = properties.getProperty("FileEncoding", "ISO-8859-1");
 				EmulatorState.recordKeys = Boolean.valueOf(properties.getProperty("RecordKeys", "false")).booleanValue();
 				for (int index = 0; index < 5; index++)
@@ -1853,8 +1853,8 @@ namespace emulator.ui.swt
 				this.keyDown = "-2";
 				this.keyLeft = "-3";
 				this.keyRight = "-4";
-				EmulatorScreen.ejj = -1;
-				EmulatorScreen.ejk = -1;
+				EmulatorScreen.locationX = -1;
+				EmulatorScreen.locationY = -1;
 				EmulatorState.fileEncoding = "ISO-8859-1";
 				EmulatorState.autoGenJad = false;
 				EmulatorState.enableNewTrack = false;

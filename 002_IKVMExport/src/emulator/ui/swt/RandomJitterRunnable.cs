@@ -12,7 +12,7 @@ namespace emulator.ui.swt
 		internal RandomJitterRunnable(global::emulator.ui.swt.EmulatorScreen screen)
 		{
 			this.screen = screen;
-			global::emulator.ui.swt.EmulatorScreen.a(screen, global::java.lang.System.currentTimeMillis());
+			global::emulator.ui.swt.EmulatorScreen.SetVibraStart(screen, global::java.lang.System.currentTimeMillis());
 			this.stopRequested = false;
 			this.random = new global::java.util.Random();
 		}
@@ -20,9 +20,9 @@ namespace emulator.ui.swt
 		{
 			this.stepCounter = 10;
 			global::emulator.ui.swt.WindowLocationRunnable location = new global::emulator.ui.swt.WindowLocationRunnable(this.screen, 0, 0, true);
-			while (global::java.lang.System.currentTimeMillis() - global::emulator.ui.swt.EmulatorScreen.ivv(this.screen) < global::emulator.ui.swt.EmulatorScreen.ivy(this.screen) && !this.stopRequested)
+			while (global::java.lang.System.currentTimeMillis() - global::emulator.ui.swt.EmulatorScreen.GetVibraStart(this.screen) < global::emulator.ui.swt.EmulatorScreen.GetVibraDuration(this.screen) && !this.stopRequested)
 			{
-				if (global::emulator.ui.swt.EmulatorScreen.a(this.screen) != 2)
+				if (global::emulator.ui.swt.EmulatorScreen.GetScreenMode(this.screen) != 2)
 				{
 					global::emulator.ui.swt.RunnableDispatcher.a(location);
 					this.targetX = location.x;
@@ -43,7 +43,7 @@ namespace emulator.ui.swt
 				{
 				}
 			}
-			global::emulator.ui.swt.EmulatorScreen.a(this.screen, (global::emulator.ui.swt.RandomJitterRunnable)null);
+			global::emulator.ui.swt.EmulatorScreen.SetJitter(this.screen, null);
 		}
 	}
 }

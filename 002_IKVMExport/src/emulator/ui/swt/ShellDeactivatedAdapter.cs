@@ -10,11 +10,11 @@ namespace emulator.ui.swt
 		public sealed override void shellDeactivated(global::org.eclipse.swt.events.ShellEvent e)
 		{
 			int index;
-			for (index = global::emulator.ui.swt.EmulatorScreen.ivu(this.screen).Length - 1; index >= 0; index--)
+			for (index = global::emulator.ui.swt.EmulatorScreen.GetKeysHeld(this.screen).Length - 1; index >= 0; index--)
 			{
-				if (global::emulator.ui.swt.EmulatorScreen.ivu(this.screen)[index])
+				if (global::emulator.ui.swt.EmulatorScreen.GetKeysHeld(this.screen)[index])
 				{
-					this.screen.b(index);
+					this.screen.ReleaseKey(index);
 				}
 			}
 		}

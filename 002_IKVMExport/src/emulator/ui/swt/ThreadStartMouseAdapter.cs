@@ -11,7 +11,7 @@ namespace emulator.ui.swt
 
         public sealed override void mouseDown(org.eclipse.swt.events.MouseEvent mouseEvent)
         {
-            if (EmulatorScreen.a(this.ThisMouse) == 0 || (object) Emulator.getCurrentDisplay().getCurrent() == null)
+            if (EmulatorScreen.GetScreenMode(this.ThisMouse) == 0 || (object) Emulator.getCurrentDisplay().getCurrent() == null)
             {
                 return;
             }

@@ -17,7 +17,7 @@ namespace emulator.ui.swt
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public sealed override void mouseDown(MouseEvent e)
 		{
-			if (EmulatorScreen.a(screen) == 0)
+			if (EmulatorScreen.GetScreenMode(screen) == 0)
 			{
 				return;
 			}

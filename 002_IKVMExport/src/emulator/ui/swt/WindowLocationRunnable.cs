@@ -18,12 +18,12 @@ namespace emulator.ui.swt
 		{
 			if (this.readFromWindow)
 			{
-				this.x = global::emulator.ui.swt.EmulatorScreen.ivw(this.screen).getLocation().x;
-				this.y = global::emulator.ui.swt.EmulatorScreen.ivw(this.screen).getLocation().y;
+				this.x = global::emulator.ui.swt.EmulatorScreen.GetShell(this.screen).getLocation().x;
+				this.y = global::emulator.ui.swt.EmulatorScreen.GetShell(this.screen).getLocation().y;
 			}
 			else
 			{
-				global::emulator.ui.swt.EmulatorScreen.ivw(this.screen).setLocation(this.x, this.y);
+				global::emulator.ui.swt.EmulatorScreen.GetShell(this.screen).setLocation(this.x, this.y);
 			}
 		}
 	}

@@ -54,7 +54,7 @@ namespace javax.microedition.midlet
 		{
 			public void run()
 			{
-				emulator.ui.swt.EmulatorScreen.ivw(((emulator.ui.swt.RunnableDispatcher)Emulator.getEmulator()).GetScreen()).close();
+				emulator.ui.swt.EmulatorScreen.GetShell(((emulator.ui.swt.RunnableDispatcher)Emulator.getEmulator()).GetScreen()).close();
 			}
 		}
 	}
