@@ -38,7 +38,7 @@ namespace Tests
 		{
 			Open();
 			LogOut();
-			if (Private<byte>(BaseCanvas.l, "mode") == 0)
+			if (Private<byte>(BaseCanvas.CurrentScreen, "mode") == 0)
 			{
 				Option(0);
 			}
@@ -72,7 +72,7 @@ namespace Tests
 			Assert.NotNull(OnGame(() => GameClient.ReadRecord("server_list")));
 			Shot("server-list");
 			GameSession.Key(-5);
-			Until(() => BaseCanvas.l is App.Buddy.Screens.AreaSelectScreen);
+			Until(() => BaseCanvas.CurrentScreen is App.Buddy.Screens.AreaSelectScreen);
 			Assert.Equal("nongdan_an", GameState.CurrentPlayer.Title);
 		}
 
@@ -106,10 +106,10 @@ namespace Tests
 			LogOut();
 			Type("nongdan_binh", "654321");
 			Until(() => Popup() == "Sai tên đăng nhập hoặc mật khẩu.");
-			Assert.IsType<LoginScreen>(BaseCanvas.l);
+			Assert.IsType<LoginScreen>(BaseCanvas.CurrentScreen);
 			Shot("wrong-password");
 			Type("nongdan_binh", "123456");
-			Until(() => BaseCanvas.l is App.Buddy.Screens.AreaSelectScreen);
+			Until(() => BaseCanvas.CurrentScreen is App.Buddy.Screens.AreaSelectScreen);
 			Assert.Equal(12, GameState.CurrentPlayer.Id);
 			Shot("hub");
 		}
@@ -120,11 +120,11 @@ namespace Tests
 			Open();
 			LogOut();
 			Type("bahoteo", "123456", true);
-			Until(() => BaseCanvas.l is App.Buddy.Screens.AreaSelectScreen);
+			Until(() => BaseCanvas.CurrentScreen is App.Buddy.Screens.AreaSelectScreen);
 			Restart(GameJad);
 			Assert.Equal("bahoteo", OnGame(() => Field("userNameField").GetText()));
 			Assert.Equal("123456", OnGame(() => Field("passwordField").GetText()));
-			Assert.True(Private<BoardCell>(BaseCanvas.l, "optionToggle").toggled);
+			Assert.True(Private<BoardCell>(BaseCanvas.CurrentScreen, "optionToggle").toggled);
 			OnGame(() => GameClient.SaveRecord("Hotline", new byte[] { 49 })); // a store the game keeps: the hotline it dialled
 			Option(2);
 			GameSession.Key(-2);
@@ -211,7 +211,7 @@ namespace Tests
 			Until(() => Popup() == "Bạn muốn thoát?");
 			Shot("logout");
 			GameSession.Key(-5);
-			Until(() => BaseCanvas.l is LoginScreen);
+			Until(() => BaseCanvas.CurrentScreen is LoginScreen);
 			Assert.False(ClientNetwork.IsConnectedToServer());
 			Assert.Null(GameState.CurrentPlayer);
 		}
@@ -231,7 +231,7 @@ namespace Tests
 				Server.Start(0, 0);
 				LogIn("nongdan_an");
 				Server.Stop();
-				Until(() => Popup() == "Mất kết nối" && BaseCanvas.l is LoginScreen);
+				Until(() => Popup() == "Mất kết nối" && BaseCanvas.CurrentScreen is LoginScreen);
 				Shot("lost");
 			}
 			finally
@@ -254,7 +254,7 @@ namespace Tests
 			Type("nongdan_an", "123456");
 			Until(() => Popup() == GameClient.LookupText(82));
 			Shot("unreachable");
-			Assert.IsType<LoginScreen>(BaseCanvas.l);
+			Assert.IsType<LoginScreen>(BaseCanvas.CurrentScreen);
 		}
 
 		// Checks the login and register forms make before asking the server.
@@ -304,7 +304,7 @@ namespace Tests
 			Shot("password-changed");
 			LogOut();
 			Type("nongdan_binh", "matkhau2");
-			Until(() => BaseCanvas.l is App.Buddy.Screens.AreaSelectScreen);
+			Until(() => BaseCanvas.CurrentScreen is App.Buddy.Screens.AreaSelectScreen);
 		}
 
 		// Farm > Menu > mailbox, its last row: the text typed goes to the server.

@@ -46,7 +46,7 @@ namespace Tests
 			});
 			Until(() => eggs.Quantity == count - 1);
 			Shot("eggs-boxed");
-			Press(-7, () => vn.me.core.BaseCanvas.l is App.Callbacks.MapScreen);
+			Press(-7, () => vn.me.core.BaseCanvas.CurrentScreen is App.Callbacks.MapScreen);
 
 			Visit(Friends());
 			Animal animal = Wait(() => OnGame(() => App.Dialogs.GameState.SelectedId == 12 ? All(FarmScene.ActorList).Cast<Animal>().FirstOrDefault(a => (a.Record.Flags & 8) != 0) : null));
@@ -81,7 +81,7 @@ namespace Tests
 			Shot("friends-page2");
 			Key(-2);
 			Visit(buddies);
-			Until(() => vn.me.core.BaseCanvas.l is HomeScreen && App.Dialogs.GameState.SelectedId == Server.World.Find("ban19").Id);
+			Until(() => vn.me.core.BaseCanvas.CurrentScreen is HomeScreen && App.Dialogs.GameState.SelectedId == Server.World.Find("ban19").Id);
 			Shot("friend-home");
 			// The visitor's pieces have no art (the image socket's answer is a stand-in picture): he is drawn as a plain figure.
 			Until(() => OnGame(() => GameDriver.Pixel(Actor.y.L + FarmScene.CameraX, Actor.y.M - 30 + FarmScene.CameraY)) == 0x3A6FD8);

@@ -48,7 +48,7 @@ namespace Tests
 			Assert.NotNull(Showing.OptionsMenu);
 			Key(RightSoft);
 			Assert.Null(Showing.OptionsMenu);
-			Tap(4, BaseCanvas.e - 4);
+			Tap(4, BaseCanvas.ScreenHeight - 4);
 			Assert.NotNull(Showing.OptionsMenu);
 			Key(RightSoft);
 		}

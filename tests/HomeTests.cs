@@ -24,7 +24,7 @@ namespace Tests
 		{
 			LogIn(fresh: true);
 			Area(0);
-			Until(() => vn.me.core.BaseCanvas.l is HomeScreen && Actor.y != null && Item(i => i.ShopId == GameServer.Session.DecoBoard) != null);
+			Until(() => vn.me.core.BaseCanvas.CurrentScreen is HomeScreen && Actor.y != null && Item(i => i.ShopId == GameServer.Session.DecoBoard) != null);
 		}
 
 		// The OK of the question on top.
@@ -60,7 +60,7 @@ namespace Tests
 			Pick("Thoát");
 			Until(() => Popup() == "Bạn muốn thoát?");
 			Key(-5);
-			Until(() => vn.me.core.BaseCanvas.l is AreaSelectScreen && Current.OptionsMenu == null);
+			Until(() => vn.me.core.BaseCanvas.CurrentScreen is AreaSelectScreen && Current.OptionsMenu == null);
 			lock (Server.World.Lock)
 			{
 				Assert.DoesNotContain(11, Server.World.Scenes["home:11"].Members);

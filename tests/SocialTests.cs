@@ -52,7 +52,7 @@ namespace Tests
 		{
 			LogIn(fresh: true);
 			Area(0);
-			Until(() => vn.me.core.BaseCanvas.l is HomeScreen && All(FarmScene.Entities).Any(e => e is ShopItem));
+			Until(() => vn.me.core.BaseCanvas.CurrentScreen is HomeScreen && All(FarmScene.Entities).Any(e => e is ShopItem));
 			ShopItem palm = OnGame(() => All(FarmScene.Entities).OfType<ShopItem>().First());
 			Choose(palm);
 			Slot("Xóa");
@@ -64,7 +64,7 @@ namespace Tests
 		{
 			LogIn(fresh: true);
 			Area(0);
-			Until(() => vn.me.core.BaseCanvas.l is HomeScreen && Actor.y != null && Actor.y.r.size() > 0);
+			Until(() => vn.me.core.BaseCanvas.CurrentScreen is HomeScreen && Actor.y != null && Actor.y.r.size() > 0);
 			OnGame(() => { Actor.y.X = 250; Actor.y.Y = 215; Actor.y.a(); });
 			OpenProfileMenu();
 			Slot("Nhà kho");
@@ -162,19 +162,19 @@ namespace Tests
 		{
 			LogIn(fresh: true);
 			Area(0);
-			Until(() => vn.me.core.BaseCanvas.l is HomeScreen);
+			Until(() => vn.me.core.BaseCanvas.CurrentScreen is HomeScreen);
 			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
 			{
 				binh.Send108(5, 5, new GameServer.JavaWriter().Utf("nongdan_an").Utf("mai đi chợ không?"));
 				Until(() => binh.Got(5, 5).Count == 1);
 				OnGame(() => new App.Contacts.Items.MessageScreen().PushScreen(1, true));
-				Until(() => vn.me.core.BaseCanvas.l is App.Contacts.Items.MessageScreen);
+				Until(() => vn.me.core.BaseCanvas.CurrentScreen is App.Contacts.Items.MessageScreen);
 				Key(-2);
 				Key(-5);
-				Until(() => App.Me.Screens.GameScreen.ActivePopup == null && ((App.Me.Screens.GameScreen)vn.me.core.BaseCanvas.l).Title == "MESSAGE_SCREEN" && vn.me.core.BaseCanvas.l.ToString() != null && App.Contacts.Items.MessageScreen.PageCounts != null);
+				Until(() => App.Me.Screens.GameScreen.ActivePopup == null && ((App.Me.Screens.GameScreen)vn.me.core.BaseCanvas.CurrentScreen).Title == "MESSAGE_SCREEN" && vn.me.core.BaseCanvas.CurrentScreen.ToString() != null && App.Contacts.Items.MessageScreen.PageCounts != null);
 				System.Threading.Thread.Sleep(500);
 				Key(-5);
-				Until(() => ((App.Me.Screens.GameScreen)vn.me.core.BaseCanvas.l).OptionsMenu != null);
+				Until(() => ((App.Me.Screens.GameScreen)vn.me.core.BaseCanvas.CurrentScreen).OptionsMenu != null);
 				Key(-5);
 				Until(() => Popup() == "mai đi chợ không?");
 				OnGame(() => { vn.me.Ui.MenuCommand reply = App.Me.Screens.GameScreen.ActivePopup.LeftCommand; reply.Dispatch(new object[] { reply, null }); });
@@ -226,7 +226,7 @@ namespace Tests
 		{
 			LogIn(fresh: true);
 			Area(0);
-			Until(() => vn.me.core.BaseCanvas.l is HomeScreen && Actor.y != null);
+			Until(() => vn.me.core.BaseCanvas.CurrentScreen is HomeScreen && Actor.y != null);
 			using (OtherPlayer binh = new OtherPlayer(Server.GamePort, "nongdan_binh"))
 			{
 				binh.Send108(9, 29, new GameServer.JavaWriter().Int(0));
@@ -246,7 +246,7 @@ namespace Tests
 			Until(() => All(FarmScene.Entities).OfType<ShopItem>().Any(e => e.ShopId == id));
 			Choose(OnGame(() => All(FarmScene.Entities).OfType<ShopItem>().First(e => e.ShopId == id)));
 			Slot(App.Game.Farm.Messages.GameMessageHub.GetText(304));
-			return (App.Buddy.Screens.ShopScreen)Wait(() => vn.me.core.BaseCanvas.l as App.Buddy.Screens.ShopScreen);
+			return (App.Buddy.Screens.ShopScreen)Wait(() => vn.me.core.BaseCanvas.CurrentScreen as App.Buddy.Screens.ShopScreen);
 		}
 
 		[Fact]
@@ -268,7 +268,7 @@ namespace Tests
 			Key(-5);
 			Until(() => Money == money - 300);
 			Key(-7);
-			Until(() => vn.me.core.BaseCanvas.l is App.Callbacks.MapScreen && chicks() == before + 1);
+			Until(() => vn.me.core.BaseCanvas.CurrentScreen is App.Callbacks.MapScreen && chicks() == before + 1);
 			Shot("animal-bought");
 		}
 
@@ -317,7 +317,7 @@ namespace Tests
 		private static App.Contacts.Items.MessageScreen Mailbox(int row)
 		{
 			OnGame(() => new App.Contacts.Items.MessageScreen().PushScreen(1, true));
-			var mail = (App.Contacts.Items.MessageScreen)Wait(() => vn.me.core.BaseCanvas.l as App.Contacts.Items.MessageScreen);
+			var mail = (App.Contacts.Items.MessageScreen)Wait(() => vn.me.core.BaseCanvas.CurrentScreen as App.Contacts.Items.MessageScreen);
 			for (int i = 0; i < row; i++)
 			{
 				Key(-2);
@@ -457,7 +457,7 @@ namespace Tests
 		{
 			LogIn(fresh: true);
 			Area(1);
-			var farm = (App.Client.FarmScreen)Wait(() => App.Me.Screens.GameScreen.ActivePopup == null ? vn.me.core.BaseCanvas.l as App.Client.FarmScreen : null);
+			var farm = (App.Client.FarmScreen)Wait(() => App.Me.Screens.GameScreen.ActivePopup == null ? vn.me.core.BaseCanvas.CurrentScreen as App.Client.FarmScreen : null);
 			var tools = Private<App.Me.Screens.Container>(farm, "toolBar");
 			while (farm.MainContainer.FindFocusedIndex() < 0 || tools.FindFocusedIndex() < 5)
 			{

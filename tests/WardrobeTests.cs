@@ -17,7 +17,7 @@ namespace Tests
 		{
 			LogIn(fresh: true);
 			Area(0);
-			Until(() => vn.me.core.BaseCanvas.l is HomeScreen && Actor.y != null && Actor.y.r.size() > 0);
+			Until(() => vn.me.core.BaseCanvas.CurrentScreen is HomeScreen && Actor.y != null && Actor.y.r.size() > 0);
 			OnGame(() => { Actor.y.X = 250; Actor.y.Y = 215; Actor.y.a(); });
 			OpenProfileMenu();
 			Slot("Nhà kho");

@@ -12,10 +12,10 @@ namespace Tests
 	{
 		public const int Up = -1, Down = -2, Left = -3, Right = -4, Fire = -5, LeftSoft = -6, RightSoft = -7;
 
-		// The game's current screen (BaseCanvas.l).
+		// The game's current screen (BaseCanvas.CurrentScreen).
 		public static GameScreen Showing
 		{
-			get { return BaseCanvas.l as GameScreen; }
+			get { return BaseCanvas.CurrentScreen as GameScreen; }
 		}
 
 		public static Displayable Current
@@ -82,8 +82,8 @@ namespace Tests
 		public static void Settle()
 		{
 			OnGame(() => 0);
-			int frame = BaseCanvas.wb;
-			for (int i = 0; i < 100 && BaseCanvas.wb < frame + 4; i++)
+			int frame = BaseCanvas.FrameCount;
+			for (int i = 0; i < 100 && BaseCanvas.FrameCount < frame + 4; i++)
 			{
 				System.Threading.Thread.Sleep(20);
 			}

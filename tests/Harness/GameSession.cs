@@ -44,11 +44,11 @@ namespace Tests
 		// the restart in this process: its socket is closed first, as the end of the program's process closes it.
 		public static void Restart(string jad)
 		{
-			object old = BaseCanvas.l;
+			object old = BaseCanvas.CurrentScreen;
 			TestEmulator.OnGame(() => ClientNetwork.Disconnect());
 			TestEmulator.Exit();
 			TestEmulator.Start(jad);
-			TestEmulator.Until(() => BaseCanvas.l is LoginScreen && BaseCanvas.l != old, 20000);
+			TestEmulator.Until(() => BaseCanvas.CurrentScreen is LoginScreen && BaseCanvas.CurrentScreen != old, 20000);
 		}
 
 		// Logged in as user (in the hub unless the account has no character yet); does nothing if already so.
@@ -64,13 +64,13 @@ namespace Tests
 				Server = null;
 				Open();
 			}
-			else if (BaseCanvas.l is LoginScreen == false && GameState.CurrentPlayer != null && GameState.CurrentPlayer.Title == user && ClientNetwork.IsConnectedToServer())
+			else if (BaseCanvas.CurrentScreen is LoginScreen == false && GameState.CurrentPlayer != null && GameState.CurrentPlayer.Title == user && ClientNetwork.IsConnectedToServer())
 			{
 				return;
 			}
 			LogOut();
 			Type(user, password, remember);
-			TestEmulator.Until(() => BaseCanvas.l is AreaSelectScreen, 20000);
+			TestEmulator.Until(() => BaseCanvas.CurrentScreen is AreaSelectScreen, 20000);
 			System.Threading.Thread.Sleep(500);
 			PutAwayNotice();
 		}
@@ -82,7 +82,7 @@ namespace Tests
 			{
 				if (GameScreen.ActivePopup is MessageBox)
 				{
-					((GameScreen)BaseCanvas.l).ClearPopups();
+					((GameScreen)BaseCanvas.CurrentScreen).ClearPopups();
 				}
 			});
 		}
@@ -98,7 +98,7 @@ namespace Tests
 		public static void Fill(string user, string password, bool remember = false)
 		{
 			TestEmulator.OnGame(() => GameScreen.ActivePopup = null);
-			if (Private<byte>(BaseCanvas.l, "mode") != 0)
+			if (Private<byte>(BaseCanvas.CurrentScreen, "mode") != 0)
 			{
 				Key(-6);
 				Key(-5);
@@ -107,16 +107,16 @@ namespace Tests
 			{
 				Field("userNameField").SetText(user);
 				Field("passwordField").SetText(password);
-				Private<BoardCell>(BaseCanvas.l, "optionToggle").toggled = remember;
+				Private<BoardCell>(BaseCanvas.CurrentScreen, "optionToggle").toggled = remember;
 			});
 			Key(-5);
-			TestEmulator.Until(() => GameScreen.ActivePopup != null && GameScreen.ActivePopup == Private<AlertBox>(BaseCanvas.l, "serverDialog"));
+			TestEmulator.Until(() => GameScreen.ActivePopup != null && GameScreen.ActivePopup == Private<AlertBox>(BaseCanvas.CurrentScreen, "serverDialog"));
 		}
 
 		// Back on the login screen, as the hub's "Thoát" does from any screen (or after the connection is gone).
 		public static void LogOut()
 		{
-			if (BaseCanvas.l is LoginScreen)
+			if (BaseCanvas.CurrentScreen is LoginScreen)
 			{
 				// A socket left logged in by an earlier start of the program in this process is not the login screen's.
 				TestEmulator.OnGame(() =>
@@ -140,12 +140,12 @@ namespace Tests
 				ClientNetwork.Disconnect();
 				new LoginScreen().Navigate(0);
 			});
-			TestEmulator.Until(() => BaseCanvas.l is LoginScreen);
+			TestEmulator.Until(() => BaseCanvas.CurrentScreen is LoginScreen);
 		}
 
 		public static TextField Field(string name)
 		{
-			return Private<TextField>(BaseCanvas.l, name);
+			return Private<TextField>(BaseCanvas.CurrentScreen, name);
 		}
 
 		// Moves the stand-in's clock forward (crops grow, water dries up) without waiting.
@@ -161,7 +161,7 @@ namespace Tests
 
 		public static string Title
 		{
-			get { return BaseCanvas.l == null ? null : ((GameScreen)(object)BaseCanvas.l).Title; }
+			get { return BaseCanvas.CurrentScreen == null ? null : ((GameScreen)(object)BaseCanvas.CurrentScreen).Title; }
 		}
 
 		// A key pressed and released on the device.
@@ -221,7 +221,7 @@ namespace Tests
 		// Back in the hub from a scene, as leaving it does (9/3 leave, the hub shown).
 		public static void Hub()
 		{
-			if (BaseCanvas.l is AreaSelectScreen)
+			if (BaseCanvas.CurrentScreen is AreaSelectScreen)
 			{
 				return;
 			}
@@ -235,7 +235,7 @@ namespace Tests
 				GameScreen.ActivePopup = null;
 				new AreaSelectScreen().Navigate(0);
 			});
-			TestEmulator.Until(() => BaseCanvas.l is AreaSelectScreen && Current.OptionsMenu == null);
+			TestEmulator.Until(() => BaseCanvas.CurrentScreen is AreaSelectScreen && Current.OptionsMenu == null);
 		}
 
 		// Area n of the hub chosen with the arrow keys and entered (0 home, 1 farm, 2 barn, 3 villages, 4 riverside, 5 rankings, 6 top-up).
@@ -266,13 +266,13 @@ namespace Tests
 		// Menu > "Bạn bè tôi" in a scene (from the hub: the riverside): the mailbox's menu of gifts, friend requests, notices and friends.
 		public static void FriendsMenu()
 		{
-			if (BaseCanvas.l is AreaSelectScreen)
+			if (BaseCanvas.CurrentScreen is AreaSelectScreen)
 			{
 				Area(4);
-				Wait(() => GameScreen.ActivePopup == null ? BaseCanvas.l as App.Callbacks.MapScreen : null);
+				Wait(() => GameScreen.ActivePopup == null ? BaseCanvas.CurrentScreen as App.Callbacks.MapScreen : null);
 			}
 			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(23));
-			Wait(() => BaseCanvas.l as App.Contacts.Items.MessageScreen);
+			Wait(() => BaseCanvas.CurrentScreen as App.Contacts.Items.MessageScreen);
 		}
 
 		// The friend list as a user opens it in a scene (whence "Thăm bạn" visits homes): the friends row of FriendsMenu.
@@ -284,12 +284,12 @@ namespace Tests
 				Key(-2);
 			}
 			Key(-5);
-			return (BuddyScreen)Wait(() => GameScreen.ActivePopup == null ? BaseCanvas.l as BuddyScreen : null);
+			return (BuddyScreen)Wait(() => GameScreen.ActivePopup == null ? BaseCanvas.CurrentScreen as BuddyScreen : null);
 		}
 
 		public static GameScreen Current
 		{
-			get { return (GameScreen)BaseCanvas.l; }
+			get { return (GameScreen)BaseCanvas.CurrentScreen; }
 		}
 
 		// The local player walks onto the thing (again while an animal wanders off), the scene marks it under him, fire opens its command slots.
@@ -401,7 +401,7 @@ namespace Tests
 			bool onScreen = TestEmulator.OnGame(() =>
 			{
 				int x = a.L - 30 + FarmScene.CameraX, y = a.M - above + FarmScene.CameraY;
-				if (x < 0 || y < 0 || x + 60 > BaseCanvas.wc || y + 18 > BaseCanvas.e)
+				if (x < 0 || y < 0 || x + 60 > BaseCanvas.ScreenWidth || y + 18 > BaseCanvas.ScreenHeight)
 				{
 					return false;
 				}

@@ -1102,17 +1102,17 @@ namespace App.Barn
 
 		public sealed override void DrawImage()
 		{
-			BaseCanvas.o.translate(X, Y);
+			BaseCanvas.Graphics.translate(X, Y);
 			if ((sbyte)Record.Status != 0)
 			{
 				int kind = this.GetKind();
 				if ((kind == 3 || kind == 2) && (sbyte)Record.Status == 2)
 				{
-					BaseCanvas.o.drawImage(largeShadow, 0, (largeShadow.getHeight() >> 1) - 5, 33);
+					BaseCanvas.Graphics.drawImage(largeShadow, 0, (largeShadow.getHeight() >> 1) - 5, 33);
 				}
 				else
 				{
-					BaseCanvas.o.drawImage(shadow, 0, shadow.getHeight() >> 1, 33);
+					BaseCanvas.Graphics.drawImage(shadow, 0, shadow.getHeight() >> 1, 33);
 				}
 			}
 			for (int index = this.layers.size(); --index >= 0;)
@@ -1121,12 +1121,12 @@ namespace App.Barn
 			}
 			if ((sbyte)effect != 0)
 			{
-				int frame = (BaseCanvas.wb >> 2) % 2;
+				int frame = (BaseCanvas.FrameCount >> 2) % 2;
 				switch ((sbyte)effect)
 				{
 				case 1:
 				{
-					BaseCanvas.o.drawRegion(ActionSheet, frame * 28, 0, 28, 27, 0, effectX, effectY, 0);
+					BaseCanvas.Graphics.drawRegion(ActionSheet, frame * 28, 0, 28, 27, 0, effectX, effectY, 0);
 					break;
 				}
 				case 2:
@@ -1134,11 +1134,11 @@ namespace App.Barn
 					bubble = null;
 					if (Facing != 0)
 					{
-						BaseCanvas.o.drawRegion(FlagSheet, frame * 18, 0, 18, 18, 0, effectX, effectY, 0);
+						BaseCanvas.Graphics.drawRegion(FlagSheet, frame * 18, 0, 18, 18, 0, effectX, effectY, 0);
 					}
 					else
 					{
-						BaseCanvas.o.drawRegion(FlagSheet, frame * 18, 0, 18, 18, 0, -effectX - 7, effectY, 0);
+						BaseCanvas.Graphics.drawRegion(FlagSheet, frame * 18, 0, 18, 18, 0, -effectX - 7, effectY, 0);
 					}
 					break;
 				}
@@ -1163,7 +1163,7 @@ namespace App.Barn
 				}
 				bubble.DrawAt(0, offsetY, true);
 			}
-			BaseCanvas.o.translate(-X, -Y);
+			BaseCanvas.Graphics.translate(-X, -Y);
 		}
 
 		public void ShowMessage(string text)
@@ -1238,10 +1238,10 @@ namespace App.Barn
 						animal.MoveTo(224 + Util.NextIndex(50) * ((Util.NextIndex(10) % 2 != 0) ? -1 : 1), 286 - Util.NextIndex(40) - 10, (byte)2);
 					}
 				}
-				if (global::java.lang.String.instancehelper_equals(((GameScreen)BaseCanvas.l).Title, (object)MapScreen.PublicMapName))
+				if (global::java.lang.String.instancehelper_equals(((GameScreen)BaseCanvas.CurrentScreen).Title, (object)MapScreen.PublicMapName))
 				{
-					((MapScreen)BaseCanvas.l).hasPendingTimeout = true;
-					((MapScreen)BaseCanvas.l).pendingTimeoutStart = global::java.lang.System.currentTimeMillis();
+					((MapScreen)BaseCanvas.CurrentScreen).hasPendingTimeout = true;
+					((MapScreen)BaseCanvas.CurrentScreen).pendingTimeoutStart = global::java.lang.System.currentTimeMillis();
 				}
 				if (mode != 0)
 				{
@@ -1337,18 +1337,18 @@ namespace App.Barn
 				bubble = null;
 				int width = Assets.MetricsProvider.MeasureWidth(Record.Hint) + (Theme.IconPadding << 1);
 				int labelY = Y + 10;
-				int clipX = BaseCanvas.o.getClipX();
-				int clipY = BaseCanvas.o.getClipY();
-				int clipWidth = BaseCanvas.o.getClipWidth();
-				int clipHeight = BaseCanvas.o.getClipHeight();
-				BaseCanvas.o.clipRect(X - (width >> 1), labelY - 10, width, 20);
-				BorderPainter.DrawRepeatedStrip(X - (width >> 1) + 2, labelY - 10 + 2, width - 2, 20, BaseCanvas.o);
-				BaseCanvas.o.setColor(0);
-				BorderPainter.DrawFrameBorder(X - (width >> 1), labelY - 10, width, 20, BaseCanvas.o);
-				BaseCanvas.o.setColor(16777215);
-				BorderPainter.DrawFrameBorder(X - (width >> 1) + 1, labelY - 9, width - 2, 18, BaseCanvas.o);
-				Assets.MetricsProvider.Draw(BaseCanvas.o, Record.Hint, X, labelY - (Assets.MetricsProvider.GetHeight() >> 1), 17);
-				BaseCanvas.o.setClip(clipX, clipY, clipWidth, clipHeight);
+				int clipX = BaseCanvas.Graphics.getClipX();
+				int clipY = BaseCanvas.Graphics.getClipY();
+				int clipWidth = BaseCanvas.Graphics.getClipWidth();
+				int clipHeight = BaseCanvas.Graphics.getClipHeight();
+				BaseCanvas.Graphics.clipRect(X - (width >> 1), labelY - 10, width, 20);
+				BorderPainter.DrawRepeatedStrip(X - (width >> 1) + 2, labelY - 10 + 2, width - 2, 20, BaseCanvas.Graphics);
+				BaseCanvas.Graphics.setColor(0);
+				BorderPainter.DrawFrameBorder(X - (width >> 1), labelY - 10, width, 20, BaseCanvas.Graphics);
+				BaseCanvas.Graphics.setColor(16777215);
+				BorderPainter.DrawFrameBorder(X - (width >> 1) + 1, labelY - 9, width - 2, 18, BaseCanvas.Graphics);
+				Assets.MetricsProvider.Draw(BaseCanvas.Graphics, Record.Hint, X, labelY - (Assets.MetricsProvider.GetHeight() >> 1), 17);
+				BaseCanvas.Graphics.setClip(clipX, clipY, clipWidth, clipHeight);
 			}
 		}
 

@@ -163,8 +163,8 @@ namespace App.Barn
 
 		public sealed override void DrawImage()
 		{
-			BaseCanvas.o.translate(X, Y);
-			BaseCanvas.o.drawImage(images[0], backX, backY, 0);
+			BaseCanvas.Graphics.translate(X, Y);
+			BaseCanvas.Graphics.drawImage(images[0], backX, backY, 0);
 			if (items != null)
 			{
 				for (int index = items.size() - 1; index >= 0; index--)
@@ -172,8 +172,8 @@ namespace App.Barn
 					((Animal)items.elementAt(index)).DrawImage();
 				}
 			}
-			BaseCanvas.o.drawImage(images[1], frontX, frontY, 0);
-			BaseCanvas.o.translate(-X, -Y);
+			BaseCanvas.Graphics.drawImage(images[1], frontX, frontY, 0);
+			BaseCanvas.Graphics.translate(-X, -Y);
 		}
 	}
 }

@@ -155,7 +155,7 @@ namespace App.Battle
 			{
 				MenuCommand.StaticInit();
 				GameMenu.DefaultLeftCommand = new MenuCommand(5, "Menu", BattleController.instance);
-				((GameScreen)BaseCanvas.l).LeftCommand = GameMenu.DefaultLeftCommand;
+				((GameScreen)BaseCanvas.CurrentScreen).LeftCommand = GameMenu.DefaultLeftCommand;
 				BattleController.ActiveMenu = null;
 				if (BattleController.IsLocalTurn)
 				{
@@ -228,7 +228,7 @@ namespace App.Battle
 			{
 				BattleController.ActiveMenu = null;
 				GameMenu.DefaultLeftCommand = null;
-				((GameScreen)BaseCanvas.l).LeftCommand = null;
+				((GameScreen)BaseCanvas.CurrentScreen).LeftCommand = null;
 				MenuCommand.StaticInit();
 				BattleController.ActiveMenu = new MenuCommand(4, "Chọn", BattleController.instance);
 			}
@@ -297,7 +297,7 @@ namespace App.Battle
 		{
 			long now = java.lang.System.currentTimeMillis();
 			int elapsed = (int)(now - BattleController.attackStartTime);
-			BaseCanvas.o.translate(FarmScene.CameraX, FarmScene.CameraY);
+			BaseCanvas.Graphics.translate(FarmScene.CameraX, FarmScene.CameraY);
 			if (BattleController.attackPlaying)
 			{
 				if (elapsed < 2500)
@@ -309,36 +309,36 @@ namespace App.Battle
 						{
 							if (BattleController.attackCount >= 3)
 							{
-								BaseCanvas.o.translate(0, -24);
-								BaseCanvas.o.drawImage(BattleController.trailFrames[BaseCanvas.wb / 3 % 2][(BattleController.chargeDirection <= 0) ? 1 : 0], x - 56 * BattleController.chargeDirection, 145, 3);
-								BaseCanvas.o.drawImage(BattleController.unitImages[1][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 145, 3);
-								BaseCanvas.o.translate(0, 24);
-								BaseCanvas.o.drawImage(BattleController.trailFrames[BaseCanvas.wb / 3 % 2][(BattleController.chargeDirection <= 0) ? 1 : 0], x - 56 * BattleController.chargeDirection, 145, 3);
-								BaseCanvas.o.drawImage(BattleController.unitImages[1][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 145, 3);
-								BaseCanvas.o.translate(0, 24);
-								BaseCanvas.o.drawImage(BattleController.trailFrames[BaseCanvas.wb / 3 % 2][(BattleController.chargeDirection <= 0) ? 1 : 0], x - 56 * BattleController.chargeDirection, 145, 3);
-								BaseCanvas.o.drawImage(BattleController.unitImages[1][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 145, 3);
-								BaseCanvas.o.translate(0, -24);
+								BaseCanvas.Graphics.translate(0, -24);
+								BaseCanvas.Graphics.drawImage(BattleController.trailFrames[BaseCanvas.FrameCount / 3 % 2][(BattleController.chargeDirection <= 0) ? 1 : 0], x - 56 * BattleController.chargeDirection, 145, 3);
+								BaseCanvas.Graphics.drawImage(BattleController.unitImages[1][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 145, 3);
+								BaseCanvas.Graphics.translate(0, 24);
+								BaseCanvas.Graphics.drawImage(BattleController.trailFrames[BaseCanvas.FrameCount / 3 % 2][(BattleController.chargeDirection <= 0) ? 1 : 0], x - 56 * BattleController.chargeDirection, 145, 3);
+								BaseCanvas.Graphics.drawImage(BattleController.unitImages[1][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 145, 3);
+								BaseCanvas.Graphics.translate(0, 24);
+								BaseCanvas.Graphics.drawImage(BattleController.trailFrames[BaseCanvas.FrameCount / 3 % 2][(BattleController.chargeDirection <= 0) ? 1 : 0], x - 56 * BattleController.chargeDirection, 145, 3);
+								BaseCanvas.Graphics.drawImage(BattleController.unitImages[1][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 145, 3);
+								BaseCanvas.Graphics.translate(0, -24);
 							}
 							else if (BattleController.attackCount == 2)
 							{
-								BaseCanvas.o.translate(0, -12);
-								BaseCanvas.o.drawImage(BattleController.trailFrames[BaseCanvas.wb / 3 % 2][(BattleController.chargeDirection <= 0) ? 1 : 0], x - 56 * BattleController.chargeDirection, 145, 3);
-								BaseCanvas.o.drawImage(BattleController.unitImages[1][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 145, 3);
-								BaseCanvas.o.translate(0, 24);
-								BaseCanvas.o.drawImage(BattleController.trailFrames[BaseCanvas.wb / 3 % 2][(BattleController.chargeDirection <= 0) ? 1 : 0], x - 56 * BattleController.chargeDirection, 145, 3);
-								BaseCanvas.o.drawImage(BattleController.unitImages[1][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 145, 3);
-								BaseCanvas.o.translate(0, -12);
+								BaseCanvas.Graphics.translate(0, -12);
+								BaseCanvas.Graphics.drawImage(BattleController.trailFrames[BaseCanvas.FrameCount / 3 % 2][(BattleController.chargeDirection <= 0) ? 1 : 0], x - 56 * BattleController.chargeDirection, 145, 3);
+								BaseCanvas.Graphics.drawImage(BattleController.unitImages[1][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 145, 3);
+								BaseCanvas.Graphics.translate(0, 24);
+								BaseCanvas.Graphics.drawImage(BattleController.trailFrames[BaseCanvas.FrameCount / 3 % 2][(BattleController.chargeDirection <= 0) ? 1 : 0], x - 56 * BattleController.chargeDirection, 145, 3);
+								BaseCanvas.Graphics.drawImage(BattleController.unitImages[1][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 145, 3);
+								BaseCanvas.Graphics.translate(0, -12);
 							}
 							else
 							{
-								BaseCanvas.o.drawImage(BattleController.trailFrames[BaseCanvas.wb / 3 % 2][(BattleController.chargeDirection <= 0) ? 1 : 0], x - 56 * BattleController.chargeDirection, 145, 3);
-								BaseCanvas.o.drawImage(BattleController.unitImages[1][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 145, 3);
+								BaseCanvas.Graphics.drawImage(BattleController.trailFrames[BaseCanvas.FrameCount / 3 % 2][(BattleController.chargeDirection <= 0) ? 1 : 0], x - 56 * BattleController.chargeDirection, 145, 3);
+								BaseCanvas.Graphics.drawImage(BattleController.unitImages[1][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 145, 3);
 							}
 						}
 						if (elapsed > 400)
 						{
-							if (BaseCanvas.wb % 3 == 0 && BattleController.particles.BurstCount < 2)
+							if (BaseCanvas.FrameCount % 3 == 0 && BattleController.particles.BurstCount < 2)
 							{
 								BattleController.particles.Emit(x + BattleController.chargeDirection * 30, 145);
 							}
@@ -354,30 +354,30 @@ namespace App.Battle
 						{
 							if (BattleController.attackCount == 3)
 							{
-								BaseCanvas.o.translate(0, -24);
-								BaseCanvas.o.drawImage(BattleController.unitImages[0][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 150, 3);
-								BaseCanvas.o.translate(0, 24);
-								BaseCanvas.o.drawImage(BattleController.unitImages[0][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 150, 3);
-								BaseCanvas.o.translate(0, 24);
-								BaseCanvas.o.drawImage(BattleController.unitImages[0][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 150, 3);
-								BaseCanvas.o.translate(0, -24);
+								BaseCanvas.Graphics.translate(0, -24);
+								BaseCanvas.Graphics.drawImage(BattleController.unitImages[0][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 150, 3);
+								BaseCanvas.Graphics.translate(0, 24);
+								BaseCanvas.Graphics.drawImage(BattleController.unitImages[0][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 150, 3);
+								BaseCanvas.Graphics.translate(0, 24);
+								BaseCanvas.Graphics.drawImage(BattleController.unitImages[0][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 150, 3);
+								BaseCanvas.Graphics.translate(0, -24);
 							}
 							else if (BattleController.attackCount == 2)
 							{
-								BaseCanvas.o.translate(0, -12);
-								BaseCanvas.o.drawImage(BattleController.unitImages[0][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 150, 3);
-								BaseCanvas.o.translate(0, 24);
-								BaseCanvas.o.drawImage(BattleController.unitImages[0][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 150, 3);
-								BaseCanvas.o.translate(0, -12);
+								BaseCanvas.Graphics.translate(0, -12);
+								BaseCanvas.Graphics.drawImage(BattleController.unitImages[0][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 150, 3);
+								BaseCanvas.Graphics.translate(0, 24);
+								BaseCanvas.Graphics.drawImage(BattleController.unitImages[0][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 150, 3);
+								BaseCanvas.Graphics.translate(0, -12);
 							}
 							else
 							{
-								BaseCanvas.o.drawImage(BattleController.unitImages[0][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 150, 3);
+								BaseCanvas.Graphics.drawImage(BattleController.unitImages[0][(BattleController.chargeDirection <= 0) ? 1 : 0], x, 150, 3);
 							}
 						}
 						if (elapsed > 400)
 						{
-							if (BaseCanvas.wb % 3 == 0 && BattleController.particles.BurstCount < 2)
+							if (BaseCanvas.FrameCount % 3 == 0 && BattleController.particles.BurstCount < 2)
 							{
 								BattleController.particles.Emit(x + BattleController.chargeDirection * 30, 150);
 							}
@@ -388,7 +388,7 @@ namespace App.Battle
 					}
 					else if (elapsed < 800)
 					{
-						BaseCanvas.o.drawImage(BattleController.hitFrames[(BaseCanvas.wb >> 2) % 2], BattleController.defender.X, BattleController.defender.Y - 20, 3);
+						BaseCanvas.Graphics.drawImage(BattleController.hitFrames[(BaseCanvas.FrameCount >> 2) % 2], BattleController.defender.X, BattleController.defender.Y - 20, 3);
 						BattleController.defender.X = BattleController.defenderHomeX + Util.NextIndex(3) - 1;
 						BattleController.cameraFocus.X = BattleController.defender.X;
 					}
@@ -407,16 +407,16 @@ namespace App.Battle
 			{
 				if ((elapsed = (int)(now - BattleController.effectStartTime)) < 800)
 				{
-					BaseCanvas.o.setColor(16711680);
+					BaseCanvas.Graphics.setColor(16711680);
 					int[] point = BattleController.effectPath.GetScaledPoint(elapsed / 10);
-					BaseCanvas.o.drawImage(BattleController.effectImage, point[0], point[1], 3);
+					BaseCanvas.Graphics.drawImage(BattleController.effectImage, point[0], point[1], 3);
 				}
 				else
 				{
-					BaseCanvas.o.drawImage(BattleController.effectImage, BattleController.effectPath.EndX, BattleController.effectPath.EndY, 3);
+					BaseCanvas.Graphics.drawImage(BattleController.effectImage, BattleController.effectPath.EndX, BattleController.effectPath.EndY, 3);
 				}
 			}
-			BaseCanvas.o.translate(-FarmScene.CameraX, -FarmScene.CameraY);
+			BaseCanvas.Graphics.translate(-FarmScene.CameraX, -FarmScene.CameraY);
 		}
 
 		void IDataCallback.Receive(object data)
@@ -538,7 +538,7 @@ namespace App.Battle
 				options.addElement(new MenuCommand(8, "Cửa hàng", BattleController.instance));
 				MenuCommand.StaticInit();
 				options.addElement(new MenuCommand(0, "Cộng đồng", MenuHandler.Instance));
-				((GameScreen)BaseCanvas.l).ShowOptions(options, 0);
+				((GameScreen)BaseCanvas.CurrentScreen).ShowOptions(options, 0);
 				break;
 			}
 			case 6:
@@ -566,7 +566,7 @@ namespace App.Battle
 			}
 			case 7:
 			{
-				bool dismissed = ((GameScreen)BaseCanvas.l).Title.Equals(MapScreen.PublicMapName) && ((MapScreen)BaseCanvas.l).TryDismissDialog();
+				bool dismissed = ((GameScreen)BaseCanvas.CurrentScreen).Title.Equals(MapScreen.PublicMapName) && ((MapScreen)BaseCanvas.CurrentScreen).TryDismissDialog();
 				if (!dismissed)
 				{
 					GameClient.SendClaimRequest();

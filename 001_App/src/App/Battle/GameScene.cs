@@ -245,8 +245,8 @@ namespace App.Battle
 
 		public void Draw()
 		{
-			BaseCanvas.o.translate(originX, originY);
-			BaseCanvas.o.drawImage(rodImages[rodFrame][mirror], ((facing != 1) ? (rodOffsets[rodFrame][0] * facing - rodWidths[rodFrame]) : rodOffsets[rodFrame][0]), rodOffsets[rodFrame][1], 0);
+			BaseCanvas.Graphics.translate(originX, originY);
+			BaseCanvas.Graphics.drawImage(rodImages[rodFrame][mirror], ((facing != 1) ? (rodOffsets[rodFrame][0] * facing - rodWidths[rodFrame]) : rodOffsets[rodFrame][0]), rodOffsets[rodFrame][1], 0);
 			for (int index = 0; index < splashPositions.Length; index++)
 			{
 				if ((sbyte)splashAges[index] > 0)
@@ -254,7 +254,7 @@ namespace App.Battle
 					int frame = (sbyte)splashAges[index] / 3;
 					if (frame > 0 && frame < 9)
 					{
-						BaseCanvas.o.drawImage(dotImages[frame - 1], splashPositions[index][0], splashPositions[index][1], 3);
+						BaseCanvas.Graphics.drawImage(dotImages[frame - 1], splashPositions[index][0], splashPositions[index][1], 3);
 					}
 					splashAges[index] = (byte)((sbyte)splashAges[index] + 1);
 					if ((sbyte)splashAges[index] > 30)
@@ -263,7 +263,7 @@ namespace App.Battle
 					}
 				}
 			}
-			BaseCanvas.o.setColor(16777215);
+			BaseCanvas.Graphics.setColor(16777215);
 			if (phase >= 3 && phase < 6)
 			{
 				ArcPath line = linePath;
@@ -274,24 +274,24 @@ namespace App.Battle
 					int rest = 10 - step;
 					int pointX = (rest * rest * line.StartX + rest * 20 * step * line.ControlX / 10 + step * step * line.EndX) / 100;
 					int pointY = (rest * rest * line.StartY + rest * 20 * step * line.ControlY / 10 + step * step * line.EndY) / 100;
-					BaseCanvas.o.drawLine(lastX, lastY, pointX, pointY);
+					BaseCanvas.Graphics.drawLine(lastX, lastY, pointX, pointY);
 					lastX = pointX;
 					lastY = pointY;
 				}
-				BaseCanvas.o.drawImage(hookImage, hookX, hookY, 3);
+				BaseCanvas.Graphics.drawImage(hookImage, hookX, hookY, 3);
 			}
 			if (phase == 6)
 			{
-				BaseCanvas.o.drawLine(lineEndX, lineEndY, rodTipX, rodTipY);
-				BaseCanvas.o.drawImage(hookImage, hookX, hookY, 3);
+				BaseCanvas.Graphics.drawLine(lineEndX, lineEndY, rodTipX, rodTipY);
+				BaseCanvas.Graphics.drawImage(hookImage, hookX, hookY, 3);
 				if (outcome != 0 && catchVisible)
 				{
 					int frame = (tickCount >> 1) % 2;
-					BaseCanvas.o.drawImage(floatImages[frame][mirror], ((facing != 1) ? (catchX - 12) : (catchX - 2)), catchY - 2, 0);
+					BaseCanvas.Graphics.drawImage(floatImages[frame][mirror], ((facing != 1) ? (catchX - 12) : (catchX - 2)), catchY - 2, 0);
 				}
 			}
 			UpdateRodTip();
-			BaseCanvas.o.translate(-originX, -originY);
+			BaseCanvas.Graphics.translate(-originX, -originY);
 		}
 
 		public void SubmitResult()

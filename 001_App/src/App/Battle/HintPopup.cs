@@ -144,13 +144,13 @@ namespace App.Battle
 		{
 			if (mode == 1)
 			{
-				vn.me.core.BaseCanvas.o.setColor(16777215);
+				vn.me.core.BaseCanvas.Graphics.setColor(16777215);
 				for (int dot = 0; dot < 10; dot++)
 				{
 					int[] point = aimPath.GetScaledPoint((dot << 3) + (tick >> 1) % 8);
-					vn.me.core.BaseCanvas.o.fillRect(point[0] - 1, point[1] - 1, 2, 2);
+					vn.me.core.BaseCanvas.Graphics.fillRect(point[0] - 1, point[1] - 1, 2, 2);
 				}
-				vn.me.core.BaseCanvas.o.fillRect(aimPath.EndX - 1, aimPath.EndY - 1, 3, 3);
+				vn.me.core.BaseCanvas.Graphics.fillRect(aimPath.EndX - 1, aimPath.EndY - 1, 3, 3);
 				return;
 			}
 			int progress = tick * 3 % 50;
@@ -159,20 +159,20 @@ namespace App.Battle
 				int[] point = aimPath.GetPoint(progress);
 				if (style == 1)
 				{
-					vn.me.core.BaseCanvas.o.drawImage(images[0], point[0], point[1], 3);
+					vn.me.core.BaseCanvas.Graphics.drawImage(images[0], point[0], point[1], 3);
 					return;
 				}
-				vn.me.core.BaseCanvas.o.drawImage(images[Util.Clamp(progress / 10, 0, 2)], point[0], point[1], 3);
+				vn.me.core.BaseCanvas.Graphics.drawImage(images[Util.Clamp(progress / 10, 0, 2)], point[0], point[1], 3);
 				return;
 			}
 			else
 			{
 				if (style == 1)
 				{
-					vn.me.core.BaseCanvas.o.drawImage(images[0], aimPath.EndX, aimPath.EndY, 3);
+					vn.me.core.BaseCanvas.Graphics.drawImage(images[0], aimPath.EndX, aimPath.EndY, 3);
 					return;
 				}
-				vn.me.core.BaseCanvas.o.drawImage(images[3], aimPath.EndX, aimPath.EndY, 3);
+				vn.me.core.BaseCanvas.Graphics.drawImage(images[3], aimPath.EndX, aimPath.EndY, 3);
 				return;
 			}
 		}

@@ -47,7 +47,7 @@ namespace App.Battle
 			{
 				if (this.Ages[index] > 0)
 				{
-					vn.me.core.BaseCanvas.o.drawImage(this.Sprite, this.positions[index][0] >> 4, this.positions[index][1] >> 4, 3);
+					vn.me.core.BaseCanvas.Graphics.drawImage(this.Sprite, this.positions[index][0] >> 4, this.positions[index][1] >> 4, 3);
 					this.positions[index][0] += this.velocities[index][0];
 					this.positions[index][1] += this.velocities[index][1];
 					this.Ages[index] += 1;

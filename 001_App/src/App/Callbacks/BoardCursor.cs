@@ -77,7 +77,7 @@ namespace App.Callbacks
 
             this.X = this.Board.L + 15;
             this.Y = this.Board.M + 15;
-            BaseCanvas.o.drawImage(this.Image, this.X + 18, this.Y, 33);
+            BaseCanvas.Graphics.drawImage(this.Image, this.X + 18, this.Y, 33);
             this.Board.c();
             if (this.Board.C != null)
             {
@@ -96,7 +96,7 @@ namespace App.Callbacks
 
             if (this.lastX != this.X || this.lastY != this.Y)
             {
-                if (BaseCanvas.wb % 6 == 0)
+                if (BaseCanvas.FrameCount % 6 == 0)
                 {
                     int direction = this.X <= this.lastX ? 1 : -1;
                     MapScreen.RegisterSpawnPoint((short) (this.X + direction * 31), (short) (this.Y - 7));

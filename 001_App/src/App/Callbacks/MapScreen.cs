@@ -258,8 +258,8 @@ namespace App.Callbacks {
                             0,
                             0
                         };
-                        if (((GameScreen) BaseCanvas.l).Title.Equals(PublicMapName)) {
-                            offsets = ((MapScreen) BaseCanvas.l).GetScrollOffsets();
+                        if (((GameScreen) BaseCanvas.CurrentScreen).Title.Equals(PublicMapName)) {
+                            offsets = ((MapScreen) BaseCanvas.CurrentScreen).GetScrollOffsets();
                         }
 
                         IImage background = BattleController.BattleBackground;
@@ -284,7 +284,7 @@ namespace App.Callbacks {
             RemoveWidget(itemPanel);
             MenuCommand eventCancel = new MenuCommand(9, "Đóng", this);
             itemPanel = new ItemListPanel(null, null, eventCancel);
-            itemPanel.SetBounds(Theme.IconPadding, BaseCanvas.e - 80, BaseCanvas.wc - Theme.IconPadding * 2, 40);
+            itemPanel.SetBounds(Theme.IconPadding, BaseCanvas.ScreenHeight - 80, BaseCanvas.ScreenWidth - Theme.IconPadding * 2, 40);
             itemPanel.Populate(2, items, null, null, new MenuCommand(10, "Sử dụng", this), eventCancel);
             AddWidget(itemPanel);
         }
@@ -369,13 +369,13 @@ namespace App.Callbacks {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void DrawTrail(int step) {
-            bool advance = step == 0 || BaseCanvas.wb % step == 0;
+            bool advance = step == 0 || BaseCanvas.FrameCount % step == 0;
             int i = 0;
             while (i < trailPoints.Length) {
                 if (trailAges[i] > 0) {
                     int frame = trailAges[i] / 3;
                     if (frame > 0 && frame < 9) {
-                        BaseCanvas.o.drawImage(GameScene.dotImages[frame - 1], trailPoints[i][0], trailPoints[i][1], 3);
+                        BaseCanvas.Graphics.drawImage(GameScene.dotImages[frame - 1], trailPoints[i][0], trailPoints[i][1], 3);
                     }
 
                     if (advance) {
@@ -531,7 +531,7 @@ namespace App.Callbacks {
                     GameClient.SendItemRequest(GameState.CurrentPlayer.Id);
                     return;
                 case 12:
-                    ((GameScreen) BaseCanvas.l).RemovePopup(ActivePopup);
+                    ((GameScreen) BaseCanvas.CurrentScreen).RemovePopup(ActivePopup);
                     return;
                 case 13:
                     Vector items3 = new Vector();
@@ -627,7 +627,7 @@ namespace App.Callbacks {
                 FarmScene.ClearBackdrop();
                 FarmScene.SetCameraOffset(-scrollX.Position, -scrollY.Position);
                 FarmScene.DrawTiledBackground();
-                BaseCanvas.o.translate(FarmScene.CameraX, FarmScene.CameraY);
+                BaseCanvas.Graphics.translate(FarmScene.CameraX, FarmScene.CameraY);
                 DrawTrail(lowPowerMode ? 0 : 2);
                 int num = 0;
 
@@ -637,7 +637,7 @@ namespace App.Callbacks {
                     }
 
                     if (clouds[num][0] != -1) {
-                        BaseCanvas.o.drawImage(cloudImages[clouds[num][0]], clouds[num][1],
+                        BaseCanvas.Graphics.drawImage(cloudImages[clouds[num][0]], clouds[num][1],
                             clouds[num][2] + ((clouds[num][1] + clouds[num][2]) >> 4) % 2, 33);
                     }
 
@@ -645,14 +645,14 @@ namespace App.Callbacks {
                 }
 
                 if (showDecorations) {
-                    BaseCanvas.o.drawImage(propImages[1], 394, 308, 33);
-                    BaseCanvas.o.drawImage(propImages[1], 394, 336, 33);
-                    BaseCanvas.o.drawImage(propImages[0], 475, 312, 33);
-                    BaseCanvas.o.drawImage(propImages[0], 468, 331, 33);
+                    BaseCanvas.Graphics.drawImage(propImages[1], 394, 308, 33);
+                    BaseCanvas.Graphics.drawImage(propImages[1], 394, 336, 33);
+                    BaseCanvas.Graphics.drawImage(propImages[0], 475, 312, 33);
+                    BaseCanvas.Graphics.drawImage(propImages[0], 468, 331, 33);
                 }
 
                 if (showMovingProp) {
-                    if (BaseCanvas.wb % 2 == 0) {
+                    if (BaseCanvas.FrameCount % 2 == 0) {
                         movingPropX--;
                         if (movingPropX < -40) {
                             movingPropX = 800 + Util.NextIndex(300);
@@ -661,14 +661,14 @@ namespace App.Callbacks {
                     }
 
                     if (movingPropX < 810) {
-                        BaseCanvas.o.drawImage(propImages[0], movingPropX, movingPropY + (BaseCanvas.wb >> 5) % 2, 40);
-                        if (BaseCanvas.wb % 14 == 0) {
+                        BaseCanvas.Graphics.drawImage(propImages[0], movingPropX, movingPropY + (BaseCanvas.FrameCount >> 5) % 2, 40);
+                        if (BaseCanvas.FrameCount % 14 == 0) {
                             RegisterSpawnPoint((short) (movingPropX - 29), (short) (movingPropY - 7));
                         }
                     }
                 }
 
-                if (BaseCanvas.wb % 4 == 0) {
+                if (BaseCanvas.FrameCount % 4 == 0) {
                     num = 0;
                     while (true) {
                         if (num >= 6) {
@@ -703,7 +703,7 @@ namespace App.Callbacks {
                     }
                 }
 
-                BaseCanvas.o.translate(-FarmScene.CameraX, -FarmScene.CameraY);
+                BaseCanvas.Graphics.translate(-FarmScene.CameraX, -FarmScene.CameraY);
                 BattleController.UpdateFloatingTexts();
                 FarmScene.DrawEntities();
                 GameMenu.DrawCommandSlots();
@@ -712,15 +712,15 @@ namespace App.Callbacks {
                     int number = -(GameState.SelectedId % 10000) + 1;
                     string msg = builder.append(number).ToString();
                     int width = Assets.TextPainter.MeasureWidth(msg) + (Theme.IconPadding * 2);
-                    SpeechBubble.DrawBox(255, BaseCanvas.wc - width, 19, width, Assets.TextPainter.GetHeight() + 2);
-                    Assets.TextPainter.Draw(BaseCanvas.o, msg, BaseCanvas.wc - Theme.IconPadding, 19, 24);
+                    SpeechBubble.DrawBox(255, BaseCanvas.ScreenWidth - width, 19, width, Assets.TextPainter.GetHeight() + 2);
+                    Assets.TextPainter.Draw(BaseCanvas.Graphics, msg, BaseCanvas.ScreenWidth - Theme.IconPadding, 19, 24);
                     if (BattleController.PendingCount >= 0 && !BattleController.IsSelectingUnit) {
                         msg = new java.lang.StringBuilder("C: ").append(BattleController.PendingCount).append("$").ToString();
                         width = Assets.TextPainter.MeasureWidth(msg) + (Theme.IconPadding * 2);
-                        int top = BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.GetHeight() - 4;
+                        int top = BaseCanvas.ScreenHeight - Theme.FooterHeight - Assets.TextPainter.GetHeight() - 4;
 
-                        SpeechBubble.DrawBox(255, BaseCanvas.f - (width >> 1), top, width, Assets.TextPainter.GetHeight() + 2);
-                        Assets.TextPainter.Draw(BaseCanvas.o, msg, BaseCanvas.f, top, 17);
+                        SpeechBubble.DrawBox(255, BaseCanvas.CenterX - (width >> 1), top, width, Assets.TextPainter.GetHeight() + 2);
+                        Assets.TextPainter.Draw(BaseCanvas.Graphics, msg, BaseCanvas.CenterX, top, 17);
                     }
 
                     BattleController.Draw();
@@ -746,8 +746,8 @@ namespace App.Callbacks {
             Actor.y.la = false;
             GameMenu.ProcessDirectionKeys();
 
-            scrollX.Target = Util.Clamp(focusedActor.X - BaseCanvas.f, 0, FarmScene.ScrollWidth - BaseCanvas.wc);
-            scrollY.Target = Util.Clamp(focusedActor.Y - BaseCanvas.g - 45, 0, FarmScene.SceneWidth - BaseCanvas.e);
+            scrollX.Target = Util.Clamp(focusedActor.X - BaseCanvas.CenterX, 0, FarmScene.ScrollWidth - BaseCanvas.ScreenWidth);
+            scrollY.Target = Util.Clamp(focusedActor.Y - BaseCanvas.CenterY - 45, 0, FarmScene.SceneWidth - BaseCanvas.ScreenHeight);
             scrollX.Advance();
             scrollY.Advance();
             FarmScene.UpdateEntities();

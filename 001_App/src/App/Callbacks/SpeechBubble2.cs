@@ -24,7 +24,7 @@ namespace App.Callbacks {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void DrawImage() {
-			IGraphics g = BaseCanvas.o;
+			IGraphics g = BaseCanvas.Graphics;
 			if (Image != null) {
 				g.drawImage(Image, X, Y, 33);
 			}

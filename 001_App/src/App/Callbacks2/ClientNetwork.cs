@@ -88,8 +88,8 @@ namespace App.Callbacks2
 		public static void Connect()
 		{
 			ClientNetwork.Disconnect();
-			BaseCanvas.n.p = new NetworkClient();
-			ClientNetwork.ActiveClient = BaseCanvas.n.p;
+			BaseCanvas.Application.p = new NetworkClient();
+			ClientNetwork.ActiveClient = BaseCanvas.Application.p;
 			ClientNetwork.ActiveClient.wk = LoginListener.GetInstance();
 			ClientNetwork.ActiveClient.a(new global::App.Me.Messaging.MessageReceiver(ClientNetwork.ActiveClient));
 			ClientNetwork.ActiveClient.a(new MessageSender(ClientNetwork.ActiveClient));
@@ -120,8 +120,8 @@ namespace App.Callbacks2
 			obj.b(ClientNetwork.ProviderId);
 			obj.a(HotlineManager.GetAppVersion());
 			obj.a(new StringBuilder().append(java.lang.System.getProperty("microedition.platform")).append(";").append(java.lang.System.getProperty("microedition.configuration")).append(";").append(java.lang.System.getProperty("microedition.profiles")).append(";").append(java.lang.System.getProperty("microedition.hostname")).toString());
-			obj.b(BaseCanvas.wc);
-			obj.b(BaseCanvas.e);
+			obj.b(BaseCanvas.ScreenWidth);
+			obj.b(BaseCanvas.ScreenHeight);
 			obj.a("vi");
 			obj.a(" ");
 			obj.a("0");

@@ -35,7 +35,7 @@ namespace App.Client
         public static void ShowMessage(byte b, string str)
         {
             int num = (sbyte)b;
-            int num2 = BaseCanvas.wc / 2 - 4;
+            int num2 = BaseCanvas.ScreenWidth / 2 - 4;
             RichText font;
             if ((font = Assets.ol).MeasureWidth(str) > num2)
             {
@@ -61,7 +61,7 @@ namespace App.Client
                 ItemListPanel.InitializeStatics();
                 this.MainMenu = new ItemListPanel(null, null, null);
             }
-            this.MainMenu.SetBounds(Theme.IconPadding, BaseCanvas.e - Theme.RowHeight - 40 - Theme.IconPadding, BaseCanvas.wc - (Theme.IconPadding << 1), 40);
+            this.MainMenu.SetBounds(Theme.IconPadding, BaseCanvas.ScreenHeight - Theme.RowHeight - 40 - Theme.IconPadding, BaseCanvas.ScreenWidth - (Theme.IconPadding << 1), 40);
             if (vector != null && vector2 != null)
             {
                 this.MainMenu.Populate(0, vector, vector2, null, new MenuCommand(1, GameMessageHub.GetText(10), this.MainMenu), null);
@@ -88,8 +88,8 @@ namespace App.Client
         public void EnterFarm()
         {
             this.selectedTool = 0;
-            this.showAvatar = (MonsterRoster.GetInstance().IsDirty && BaseCanvas.wc > 180);
-            this.compactInfo = (MonsterRoster.GetInstance().IsDirty && BaseCanvas.wc <= 180);
+            this.showAvatar = (MonsterRoster.GetInstance().IsDirty && BaseCanvas.ScreenWidth > 180);
+            this.compactInfo = (MonsterRoster.GetInstance().IsDirty && BaseCanvas.ScreenWidth <= 180);
             ShapeMatcher.ComputeCells();
             this.RemoveWidget(this.toolBar);
             this.toolBarDetached = true;
@@ -136,20 +136,20 @@ namespace App.Client
             }
             ItemListPanel.InitializeStatics();
             this.toolBar = new ItemListPanel(this.menuCommand, null, this.leaveCommand);
-            if (BaseCanvas.wc > 224)
+            if (BaseCanvas.ScreenWidth > 224)
             {
                 if (this.activeToolIcons == this.hostToolIcons)
                 {
-                    this.toolBar.SetBounds(BaseCanvas.wc - 224 >> 1, BaseCanvas.e, 224, 40);
+                    this.toolBar.SetBounds(BaseCanvas.ScreenWidth - 224 >> 1, BaseCanvas.ScreenHeight, 224, 40);
                 }
                 else
                 {
-                    this.toolBar.SetBounds(BaseCanvas.wc - 195 >> 1, BaseCanvas.e, 195, 40);
+                    this.toolBar.SetBounds(BaseCanvas.ScreenWidth - 195 >> 1, BaseCanvas.ScreenHeight, 195, 40);
                 }
             }
             else
             {
-                this.toolBar.SetBounds(Theme.IconPadding, BaseCanvas.e, BaseCanvas.wc - (Theme.IconPadding << 1), 40);
+                this.toolBar.SetBounds(Theme.IconPadding, BaseCanvas.ScreenHeight, BaseCanvas.ScreenWidth - (Theme.IconPadding << 1), 40);
             }
             this.toolBar.Populate(1, vector, new java.util.Vector(), MonsterRoster.GetInstance().IsDirty ? this.menuCommand : this.guestMenuCommand, new MenuCommand(5, "", this), MonsterRoster.GetInstance().IsDirty ? this.leaveCommand : this.homeCommand);
             this.RefreshMenuSelection();
@@ -167,8 +167,8 @@ namespace App.Client
         private FarmScreen()
             : base(true)
         {
-            this.offsetX = BaseCanvas.f - 160;
-            this.offsetY = BaseCanvas.g - 160;
+            this.offsetX = BaseCanvas.CenterX - 160;
+            this.offsetY = BaseCanvas.CenterY - 160;
             this.pendingActions = new java.util.Vector();
             this.plotBusy = new bool[64];
             this.plotBusySince = new long[64];
@@ -196,8 +196,8 @@ namespace App.Client
                 this.clouds[i].MaxX = 320;
                 this.clouds[i].MaxY = 320;
             }
-            this.menuTop = BaseCanvas.e - Theme.RowHeight;
-            if (this.farmHeight > BaseCanvas.e)
+            this.menuTop = BaseCanvas.ScreenHeight - Theme.RowHeight;
+            if (this.farmHeight > BaseCanvas.ScreenHeight)
             {
                 int num2 = (this.menuTop - 37 - 4 * this.plotImage.getHeight()) / 2 + 37;
                 this.offsetY = num2 - 109;
@@ -445,8 +445,8 @@ namespace App.Client
             this.RemoveWidget(this.MainMenu);
             if (this.toolBarDetached)
             {
-                this.toolBar.Y2 = BaseCanvas.e;
-                this.toolBar.TargetY = BaseCanvas.e - Theme.RowHeight - 40 - Theme.IconPadding;
+                this.toolBar.Y2 = BaseCanvas.ScreenHeight;
+                this.toolBar.TargetY = BaseCanvas.ScreenHeight - Theme.RowHeight - 40 - Theme.IconPadding;
                 base.AddWidget(this.toolBar);
             }
             this.toolBarDetached = false;
@@ -638,7 +638,7 @@ namespace App.Client
                     vectorInternal.addElement(MenuHandler.SharedCommand);
                     vectorInternal.addElement(new MenuCommand(38, GameMessageHub.GetText(310), MenuHandler.Instance));
                     vectorInternal.addElement(this.leaveCommand);
-                    ((GameScreen)BaseCanvas.l).ShowOptions(vectorInternal, 0);
+                    ((GameScreen)BaseCanvas.CurrentScreen).ShowOptions(vectorInternal, 0);
                     break;
                 case 3:
                     MenuCommand ewChild = new MenuCommand(8, GameMessageHub.GetText(59), this);
@@ -693,12 +693,12 @@ namespace App.Client
                     if (MonsterRoster.GetInstance().IsDirty)
                     {
                         this.activeToolIcons = this.hostToolIcons;
-                        this.cursorX.Position = (BaseCanvas.wc - 216 >> 1) + tool * 36;
+                        this.cursorX.Position = (BaseCanvas.ScreenWidth - 216 >> 1) + tool * 36;
                     }
                     else
                     {
                         this.activeToolIcons = this.guestToolIcons;
-                        this.cursorX.Position = (BaseCanvas.wc - 180 >> 1) + tool * 36;
+                        this.cursorX.Position = (BaseCanvas.ScreenWidth - 180 >> 1) + tool * 36;
                     }
                     this.UpdateCursorTarget();
                     return;
@@ -908,7 +908,7 @@ namespace App.Client
                 int y = top + i / 4 * height;
                 if (!MonsterRoster.GetInstance().SeenFlags[i])
                 {
-                    BaseCanvas.o.drawImage(this.emptyPlotImage, x, y, 0);
+                    BaseCanvas.Graphics.drawImage(this.emptyPlotImage, x, y, 0);
                 }
                 else
                 {
@@ -918,20 +918,20 @@ namespace App.Client
                     {
                         if (shaped && this.shapePlotImages != null)
                         {
-                            BaseCanvas.o.drawImage(this.shapePlotImages[ShapeMatcher.ActiveGrid[i >> 2][i % 4] - 1], x, y, 0);
+                            BaseCanvas.Graphics.drawImage(this.shapePlotImages[ShapeMatcher.ActiveGrid[i >> 2][i % 4] - 1], x, y, 0);
                         }
                         else
                         {
-                            BaseCanvas.o.drawImage(this.plotImage, x, y, 0);
+                            BaseCanvas.Graphics.drawImage(this.plotImage, x, y, 0);
                         }
                     }
                     else
                     {
-                        BaseCanvas.o.drawImage(this.readyPlotImage, x, y, 0);
+                        BaseCanvas.Graphics.drawImage(this.readyPlotImage, x, y, 0);
                     }
                     if ((sbyte)plot.Attack != 0)
                     {
-                        BaseCanvas.o.drawImage(this.attackOverlayImage, x, y, 0);
+                        BaseCanvas.Graphics.drawImage(this.attackOverlayImage, x, y, 0);
                     }
                     if (plot.Kind != 0)
                     {
@@ -940,31 +940,31 @@ namespace App.Client
                         {
                             if (!shaped || icon != FarmScreen.GetInstance().SellIcon)
                             {
-                                BaseCanvas.o.drawImage(icon, x + (width >> 1), y + height - 3, 33);
+                                BaseCanvas.Graphics.drawImage(icon, x + (width >> 1), y + height - 3, 33);
                             }
                             RichText font = Assets.op;
                             if ((sbyte)plot.Luck > 0)
                             {
-                                BaseCanvas.o.drawImage(this.luckBadgeImage, x, y + height, 36);
-                                font.Draw(BaseCanvas.o, java.lang.Integer.toString((int)(sbyte)plot.Luck), x + this.luckBadgeImage.getWidth(), y + height - font.GetHeight(), 20);
+                                BaseCanvas.Graphics.drawImage(this.luckBadgeImage, x, y + height, 36);
+                                font.Draw(BaseCanvas.Graphics, java.lang.Integer.toString((int)(sbyte)plot.Luck), x + this.luckBadgeImage.getWidth(), y + height - font.GetHeight(), 20);
                             }
                             if ((sbyte)plot.Stamina > 0)
                             {
-                                BaseCanvas.o.drawImage(this.staminaBadgeImage, x + width - 6 - this.staminaBadgeImage.getWidth(), y + height, 36);
-                                font.Draw(BaseCanvas.o, java.lang.Integer.toString((int)(sbyte)plot.Stamina), x + width - 6, y + height - font.GetHeight(), 20);
+                                BaseCanvas.Graphics.drawImage(this.staminaBadgeImage, x + width - 6 - this.staminaBadgeImage.getWidth(), y + height, 36);
+                                font.Draw(BaseCanvas.Graphics, java.lang.Integer.toString((int)(sbyte)plot.Stamina), x + width - 6, y + height - font.GetHeight(), 20);
                             }
                         }
                         else
                         {
-                            BaseCanvas.o.setColor(128, 128, 128);
-                            BaseCanvas.o.fillRect(x, y, 10, 10);
+                            BaseCanvas.Graphics.setColor(128, 128, 128);
+                            BaseCanvas.Graphics.fillRect(x, y, 10, 10);
                             plot.RefreshIcon();
                         }
                     }
                     if (this.plotBusy[i])
                     {
                         int frameHeight = Fonts.FontStyle.FrameHeight;
-                        Fonts.FontStyle.Draw(BaseCanvas.o, this.busyFrame, x + (width >> 1), y - (frameHeight >> 1), 17);
+                        Fonts.FontStyle.Draw(BaseCanvas.Graphics, this.busyFrame, x + (width >> 1), y - (frameHeight >> 1), 17);
                     }
                 }
             }
@@ -972,19 +972,19 @@ namespace App.Client
             {
                 int x = left + i % 4 * width;
                 int y = top + i / 4 * height;
-                BaseCanvas.o.drawImage(this.emptyPlotImage, x, y, 0);
+                BaseCanvas.Graphics.drawImage(this.emptyPlotImage, x, y, 0);
                 if (i == (sbyte)MonsterRoster.GetInstance().Count && MonsterRoster.GetInstance().IsDirty)
                 {
-                    BaseCanvas.o.drawImage(this.expandPlotImage, x, y, 0);
+                    BaseCanvas.Graphics.drawImage(this.expandPlotImage, x, y, 0);
                 }
             }
             FarmScene.DrawOverlays();
             if (this.showAvatar)
             {
-                BaseCanvas.o.translate(FarmScene.CameraX, FarmScene.CameraY);
+                BaseCanvas.Graphics.translate(FarmScene.CameraX, FarmScene.CameraY);
                 BorderPainter.DrawProgressBar(3398399, Actor.y.L - 15, Actor.y.M - 91 + 10, 30, 4, GameState.CurrentPlayer.Width, GameState.CurrentPlayer.Scale);
                 Actor.y.c();
-                BaseCanvas.o.translate(-FarmScene.CameraX, -FarmScene.CameraY);
+                BaseCanvas.Graphics.translate(-FarmScene.CameraX, -FarmScene.CameraY);
             }
             this.displayedPlayer = (!MonsterRoster.GetInstance().IsDirty ? GameState.PreviousPlayer : GameState.CurrentPlayer);
             if (this.displayedPlayer != null)
@@ -993,7 +993,7 @@ namespace App.Client
             }
             if (this.ActiveMode > 0 && this.ActiveMode <= 9 && this.ActiveMode != 3)
             {
-                game.platform.IGraphics g = BaseCanvas.o;
+                game.platform.IGraphics g = BaseCanvas.Graphics;
                 int shown = (sbyte)MonsterRoster.GetInstance().Count;
                 for (int k = 0; k < shown; k++)
                 {
@@ -1027,17 +1027,17 @@ namespace App.Client
                                     {
                                         boxX = 0;
                                     }
-                                    if (boxX + boxWidth > BaseCanvas.wc)
+                                    if (boxX + boxWidth > BaseCanvas.ScreenWidth)
                                     {
-                                        boxX = BaseCanvas.wc - boxWidth;
+                                        boxX = BaseCanvas.ScreenWidth - boxWidth;
                                     }
                                     if (boxY < 0)
                                     {
                                         boxY = 0;
                                     }
-                                    if (boxY + boxHeight > BaseCanvas.e)
+                                    if (boxY + boxHeight > BaseCanvas.ScreenHeight)
                                     {
-                                        boxY = BaseCanvas.e - boxHeight;
+                                        boxY = BaseCanvas.ScreenHeight - boxHeight;
                                     }
                                     g.setColor(16777215);
                                     BorderPainter.DrawPanel(boxX, boxY, boxWidth, boxHeight, g);
@@ -1074,7 +1074,7 @@ namespace App.Client
                             {
                                 CharacterData info = MonsterRoster.GetInstance().GetItem(k);
                                 string stageText = new java.lang.StringBuilder().append(GameMessageHub.GetText(289)).append(" ").append((int)(sbyte)info.Stage).toString();
-                                if (BaseCanvas.wc < 180)
+                                if (BaseCanvas.ScreenWidth < 180)
                                 {
                                     switch ((sbyte)info.Stage)
                                     {
@@ -1115,17 +1115,17 @@ namespace App.Client
                                 {
                                     boxX = 0;
                                 }
-                                if (boxX + boxWidth > BaseCanvas.wc)
+                                if (boxX + boxWidth > BaseCanvas.ScreenWidth)
                                 {
-                                    boxX = BaseCanvas.wc - boxWidth;
+                                    boxX = BaseCanvas.ScreenWidth - boxWidth;
                                 }
                                 if (boxY < 0)
                                 {
                                     boxY = 0;
                                 }
-                                if (boxY + boxHeight > BaseCanvas.e)
+                                if (boxY + boxHeight > BaseCanvas.ScreenHeight)
                                 {
-                                    boxY = BaseCanvas.e - boxHeight;
+                                    boxY = BaseCanvas.ScreenHeight - boxHeight;
                                 }
                                 g.setColor(16777215);
                                 BorderPainter.DrawPanel(boxX, boxY, boxWidth, boxHeight, g);
@@ -1156,7 +1156,7 @@ namespace App.Client
                     }
                 }
             }
-            game.platform.IGraphics graphics = BaseCanvas.o;
+            game.platform.IGraphics graphics = BaseCanvas.Graphics;
             for (i = 0; i < (sbyte)MonsterRoster.GetInstance().Count; i++)
             {
                 if (FarmScreen.messageTimes[i] != -1L)
@@ -1200,7 +1200,7 @@ namespace App.Client
                 }
                 if (cursorImage != null)
                 {
-                    BaseCanvas.o.drawImage(cursorImage, this.cursorX.Position, this.cursorY.Position, 3);
+                    BaseCanvas.Graphics.drawImage(cursorImage, this.cursorX.Position, this.cursorY.Position, 3);
                 }
             }
             for (i = this.clouds.Length - 1; i >= 0; i--)

@@ -550,9 +550,9 @@ namespace App.Client
 			switch (b)
 			{
 			case 2:
-				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)BetScreen.ScreenId))
+				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)BetScreen.ScreenId))
 				{
-					((BetScreen)(object)vn.me.core.BaseCanvas.l).LoadProfile();
+					((BetScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).LoadProfile();
 				}
 				break;
 			case 3:
@@ -570,9 +570,9 @@ namespace App.Client
 				{
 					array2[j] = message.b().readInt();
 				}
-				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)BetScreen.ScreenId))
+				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)BetScreen.ScreenId))
 				{
-					((BetScreen)(object)vn.me.core.BaseCanvas.l).Configure(num, num2, array, array2);
+					((BetScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Configure(num, num2, array, array2);
 				}
 				break;
 			}
@@ -585,7 +585,7 @@ namespace App.Client
 			sbyte b = (sbyte)message.b().readByte();
 			if (b == 91)
 			{
-				((GameScreen)(object)vn.me.core.BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+				((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 				AlertBox.Show(message.b().readUTF());
 				return;
 			}
@@ -637,9 +637,9 @@ namespace App.Client
 		{
 			int num = (((sbyte)GameState.State != 27) ? 0 : 1);
 			ShopScreen screen = null;
-			if (num == 0 && global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"SHOP_SCREEN"))
+			if (num == 0 && global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"SHOP_SCREEN"))
 			{
-				if ((sbyte)(screen = (ShopScreen)(object)vn.me.core.BaseCanvas.l).shopType == 4)
+				if ((sbyte)(screen = (ShopScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).shopType == 4)
 				{
 					num = 1;
 				}
@@ -670,7 +670,7 @@ namespace App.Client
 					.toString();
 				ShopScreen.itemLists[0].addElement((object)thumbnail);
 			}
-			((GameScreen)(object)vn.me.core.BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+			((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 			screen.RefreshView();
 			((GameScreen)screen).Navigate(0);
 		}
@@ -715,17 +715,17 @@ namespace App.Client
 					vector.addElement((object)item);
 				}
 				AlertBox.CloseIfPending();
-				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"SHOP_SCREEN"))
+				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"SHOP_SCREEN"))
 				{
 					if (num != 4 && num <= ShopScreen.itemLists.Length)
 					{
 						ShopScreen.itemLists[num - 1] = vector;
-						((ShopScreen)(object)vn.me.core.BaseCanvas.l).SelectTab(num - 1);
+						((ShopScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).SelectTab(num - 1);
 					}
 					else
 					{
 						ShopScreen.itemLists[0] = vector;
-						((ShopScreen)(object)vn.me.core.BaseCanvas.l).SelectTab(0);
+						((ShopScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).SelectTab(0);
 					}
 					break;
 				}
@@ -763,11 +763,11 @@ namespace App.Client
 				obj2.ImageUrl = message.b().readUTF();
 				obj2.IconKey = message.b().readUTF();
 				obj2.BuildStatusText();
-				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"SHOP_SCREEN"))
+				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"SHOP_SCREEN"))
 				{
-					((ShopScreen)(object)vn.me.core.BaseCanvas.l).AddPendingItem(obj2);
+					((ShopScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).AddPendingItem(obj2);
 				}
-				else if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"PROFILE_SCREEN"))
+				else if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"PROFILE_SCREEN"))
 				{
 					Actor.y.a(obj2);
 				}
@@ -888,7 +888,7 @@ namespace App.Client
 					item.BuildStatusText();
 					vector.addElement((object)item);
 				}
-				((GameScreen)(object)vn.me.core.BaseCanvas.l).ClearPopups();
+				((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).ClearPopups();
 				if (GameState.SelectedId > 0 && GameState.IsNotSingleMode())
 				{
 					TradeScreen obj6;
@@ -1083,7 +1083,7 @@ namespace App.Client
 					{
 					case -9:
 						BattleController.Initialize();
-						if (!global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)MapScreen.PublicMapName))
+						if (!global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)MapScreen.PublicMapName))
 						{
 							FarmScene.LoadScene((byte)35);
 							new MapScreen().Navigate(1);
@@ -1092,10 +1092,10 @@ namespace App.Client
 						{
 							FarmScene.LoadScene((byte)35);
 						}
-						((MapScreen)(object)vn.me.core.BaseCanvas.l).InitSpawnTable();
+						((MapScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).InitSpawnTable();
 						break;
 					case -5:
-						if (!global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)MapScreen.PublicMapName))
+						if (!global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)MapScreen.PublicMapName))
 						{
 							FarmScene.LoadScene((byte)33);
 							new MapScreen().Navigate(1);
@@ -1104,7 +1104,7 @@ namespace App.Client
 						{
 							FarmScene.LoadScene((byte)33);
 						}
-						((MapScreen)(object)vn.me.core.BaseCanvas.l).InitSpawnTable();
+						((MapScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).InitSpawnTable();
 						for (int i = 0; i < MapScreen.portals.Length; i++)
 						{
 							App.Callbacks.MenuItem obj2;
@@ -1121,7 +1121,7 @@ namespace App.Client
 						}
 						break;
 					case -4:
-						if (!global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)MapScreen.PublicMapName))
+						if (!global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)MapScreen.PublicMapName))
 						{
 							MapScreen.lowPowerMode = true;
 							FarmScene.LoadScene((byte)32);
@@ -1132,11 +1132,11 @@ namespace App.Client
 							MapScreen.lowPowerMode = true;
 							FarmScene.LoadScene((byte)32);
 						}
-						((MapScreen)(object)vn.me.core.BaseCanvas.l).InitSpawnTable();
+						((MapScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).InitSpawnTable();
 						GameScene.pendingMessages.removeAllElements();
 						break;
 					case -3:
-						if (!global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)MapScreen.PublicMapName))
+						if (!global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)MapScreen.PublicMapName))
 						{
 							FarmScene.LoadScene((byte)31);
 							new MapScreen().Navigate(1);
@@ -1145,10 +1145,10 @@ namespace App.Client
 						{
 							FarmScene.LoadScene((byte)31);
 						}
-						((MapScreen)(object)vn.me.core.BaseCanvas.l).InitSpawnTable();
+						((MapScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).InitSpawnTable();
 						break;
 					case -2:
-						if (!global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)MapScreen.PublicMapName))
+						if (!global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)MapScreen.PublicMapName))
 						{
 							FarmScene.LoadScene((byte)30);
 							new MapScreen().Navigate(1);
@@ -1157,7 +1157,7 @@ namespace App.Client
 						{
 							FarmScene.LoadScene((byte)30);
 						}
-						((MapScreen)(object)vn.me.core.BaseCanvas.l).InitSpawnTable();
+						((MapScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).InitSpawnTable();
 						// The pond's fishing sign: its command (ResetSettingsHandler) takes the player to the fishing place (-4).
 						App.Callbacks.SpeechBubble2 sign = new App.Callbacks.SpeechBubble2(736, 300, -50, -36, 103, 51, ImageLoader.a("/bg.dat", 46));
 						sign.SetText("Câu cá");
@@ -1169,7 +1169,7 @@ namespace App.Client
 				}
 				else if (GameState.IsNotSingleMode())
 				{
-					if (!global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"PROFILE_SCREEN"))
+					if (!global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"PROFILE_SCREEN"))
 					{
 						GameState.State = 29;
 						HomeScreen home;
@@ -1190,7 +1190,7 @@ namespace App.Client
 					FarmScene.CreateActorGroup();
 					new MapScreen().Navigate(1);
 					FarmScene.AddFarmEntity(self, false);
-					((MapScreen)(object)vn.me.core.BaseCanvas.l).InitSpawnTable();
+					((MapScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).InitSpawnTable();
 					SendEnterRequest(GameState.SelectedId);
 				}
 				if (MapScreen.lowPowerMode)
@@ -1219,9 +1219,9 @@ namespace App.Client
 						GameMessageHub.SendCropAction(num3);
 					}
 				}
-				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"PROFILE_SCREEN"))
+				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"PROFILE_SCREEN"))
 				{
-					((HomeScreen)(object)vn.me.core.BaseCanvas.l).UpdateLockCommand();
+					((HomeScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).UpdateLockCommand();
 				}
 				StripeBackdrop obj4;
 				(obj4 = new StripeBackdrop()).Stop();
@@ -1253,10 +1253,10 @@ namespace App.Client
 						SendPortalRequest();
 					}
 				}
-				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"PROFILE_SCREEN"))
+				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"PROFILE_SCREEN"))
 				{
 					GameMenu.SetMenuOpen(false);
-					((HomeScreen)(object)vn.me.core.BaseCanvas.l).UpdateLockCommand();
+					((HomeScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).UpdateLockCommand();
 				}
 				break;
 			}
@@ -1479,9 +1479,9 @@ namespace App.Client
 			{
 				int num4 = message.b().readInt();
 				string str = message.b().readUTF();
-				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"SHOP_SCREEN"))
+				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"SHOP_SCREEN"))
 				{
-					((ShopScreen)(object)vn.me.core.BaseCanvas.l).RemoveItemByName(num4, str);
+					((ShopScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).RemoveItemByName(num4, str);
 				}
 				Actor obj12 = ((GameState.CurrentPlayer.Id != num4) ? FarmScene.FindFarmEntityById(num4) : Actor.y);
 				if ((object)obj12 != null)
@@ -1574,7 +1574,7 @@ namespace App.Client
 				{
 					string url = message.b().readUTF();
 					((GameScreen)(object)vn.me.core.BaseCanvas.a()).RemovePopup(GameScreen.ActivePopup);
-					vn.me.core.BaseCanvas.n.m.platformRequest(url);
+					vn.me.core.BaseCanvas.Application.m.platformRequest(url);
 				}
 				catch (global::javax.microedition.io.ConnectionNotFoundException)
 				{
@@ -1718,9 +1718,9 @@ namespace App.Client
 					Actor.y.a(5, true);
 				}
 				int[] offsets = new int[2] { 0, 0 };
-				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)MapScreen.PublicMapName))
+				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)MapScreen.PublicMapName))
 				{
-					offsets = ((MapScreen)(object)vn.me.core.BaseCanvas.l).GetScrollOffsets();
+					offsets = ((MapScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).GetScrollOffsets();
 				}
 				Tooltip obj2;
 				(obj2 = new Tooltip(Actor.y.L - (icon.getWidth() >> 1) - offsets[0], Actor.y.M - 75 - icon.getHeight() - offsets[1], icon)).IsAnimated = false;
@@ -1900,9 +1900,9 @@ namespace App.Client
 					GroupItem(vector, item);
 				}
 				AlertBox.CloseIfPending();
-				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)MapScreen.PublicMapName) && BattleController.EffectsEnabled)
+				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)MapScreen.PublicMapName) && BattleController.EffectsEnabled)
 				{
-					((MapScreen)(object)vn.me.core.BaseCanvas.l).ShowUseDialog(vector);
+					((MapScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).ShowUseDialog(vector);
 				}
 				break;
 			}
@@ -1919,9 +1919,9 @@ namespace App.Client
 					target.b(num22);
 					target.c(num23);
 				}
-				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)MapScreen.PublicMapName))
+				if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)MapScreen.PublicMapName))
 				{
-					((MapScreen)(object)vn.me.core.BaseCanvas.l).HandlePointer(num3, str, num4);
+					((MapScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).HandlePointer(num3, str, num4);
 				}
 				break;
 			}
@@ -1992,17 +1992,17 @@ namespace App.Client
 						Tooltip tip;
 						if (oldPosition != 0L && positionDelta != 0L)
 						{
-							(tip = new Tooltip(vn.me.core.BaseCanvas.f, vn.me.core.BaseCanvas.g, (positionDelta <= 0L) ? global::java.lang.Long.toString(positionDelta) : new global::java.lang.StringBuffer().append(GameMessageHub.GetText(80)).append(positionDelta).toString(), Assets.Images.pa, (SpriteStrip)null)).Stop();
+							(tip = new Tooltip(vn.me.core.BaseCanvas.CenterX, vn.me.core.BaseCanvas.CenterY, (positionDelta <= 0L) ? global::java.lang.Long.toString(positionDelta) : new global::java.lang.StringBuffer().append(GameMessageHub.GetText(80)).append(positionDelta).toString(), Assets.Images.pa, (SpriteStrip)null)).Stop();
 							GameScreen.Animations.addElement((object)tip);
 						}
 						if (oldLength != 0L && lengthDelta != 0L)
 						{
-							(tip = new Tooltip(vn.me.core.BaseCanvas.f, vn.me.core.BaseCanvas.g - 10, (lengthDelta <= 0L) ? global::java.lang.Long.toString(lengthDelta) : new global::java.lang.StringBuffer().append(GameMessageHub.GetText(80)).append(lengthDelta).toString(), (global::game.platform.IImage)null, new SpriteStrip(Assets.Images.pc))).Stop();
+							(tip = new Tooltip(vn.me.core.BaseCanvas.CenterX, vn.me.core.BaseCanvas.CenterY - 10, (lengthDelta <= 0L) ? global::java.lang.Long.toString(lengthDelta) : new global::java.lang.StringBuffer().append(GameMessageHub.GetText(80)).append(lengthDelta).toString(), (global::game.platform.IImage)null, new SpriteStrip(Assets.Images.pc))).Stop();
 							GameScreen.Animations.addElement((object)tip);
 						}
 						if (bonus != 0)
 						{
-							(tip = new Tooltip(vn.me.core.BaseCanvas.f, vn.me.core.BaseCanvas.g + 10, (bonus <= 0) ? global::java.lang.Long.toString((long)bonus) : new global::java.lang.StringBuffer().append(GameMessageHub.GetText(80)).append(bonus).toString(), (global::game.platform.IImage)null, new SpriteStrip(Assets.Images.pd))).Stop();
+							(tip = new Tooltip(vn.me.core.BaseCanvas.CenterX, vn.me.core.BaseCanvas.CenterY + 10, (bonus <= 0) ? global::java.lang.Long.toString((long)bonus) : new global::java.lang.StringBuffer().append(GameMessageHub.GetText(80)).append(bonus).toString(), (global::game.platform.IImage)null, new SpriteStrip(Assets.Images.pd))).Stop();
 							GameScreen.Animations.addElement((object)tip);
 						}
 						if (oldIndex != -1 && player.Index > oldIndex)
@@ -2043,7 +2043,7 @@ namespace App.Client
 							}
 							break;
 						}
-						if ((sbyte)GameState.State == 27 && !global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"FARM_SCREEN"))
+						if ((sbyte)GameState.State == 27 && !global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"FARM_SCREEN"))
 						{
 							FarmScreen.GetInstance().EnterFarm();
 						}
@@ -2101,7 +2101,7 @@ namespace App.Client
 								FarmScreen.GetInstance().ClearPlotBusy();
 								MonsterRoster.GetInstance().SeenFlags[slot] = true;
 							}
-							((GameScreen)(object)vn.me.core.BaseCanvas.l).CloseActivePopup();
+							((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).CloseActivePopup();
 							break;
 						}
 						AlertBox.Show(GameMessageHub.GetText(50));
@@ -2122,7 +2122,7 @@ namespace App.Client
 								FarmScreen.GetInstance().ClearPlotBusy();
 								MonsterRoster.GetInstance().SeenFlags[slot] = true;
 							}
-							((GameScreen)(object)vn.me.core.BaseCanvas.l).CloseActivePopup();
+							((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).CloseActivePopup();
 							break;
 						}
 						AlertBox.Show(GameMessageHub.GetText(50));
@@ -2230,7 +2230,7 @@ namespace App.Client
 							roster.SeenFlags[slot] = true;
 						}
 						FarmScreen.MarkSaveTime();
-						if (!global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"FARM_SCREEN") || (wasDirty != 0 && ownerId != currentId) || (wasDirty == 0 && ownerId != previousId))
+						if (!global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"FARM_SCREEN") || (wasDirty != 0 && ownerId != currentId) || (wasDirty == 0 && ownerId != previousId))
 						{
 							FarmScene.LoadScene((byte)27);
 							MessageWriter request;
@@ -2325,7 +2325,7 @@ namespace App.Client
 					{
 					case 94:
 					{
-						((GameScreen)(object)vn.me.core.BaseCanvas.l).CloseActivePopup();
+						((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).CloseActivePopup();
 						if (!message.b().readBoolean())
 						{
 							AlertBox.ShowCommandDefault(message.b().readUTF());
@@ -2405,11 +2405,11 @@ namespace App.Client
 							page.SetRightPage(message.b().readInt());
 							pages.addElement((object)page);
 						}
-						((GameScreen)(object)vn.me.core.BaseCanvas.l).CloseActivePopup();
+						((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).CloseActivePopup();
 						ShopScreen shop;
-						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"SHOP_SCREEN"))
+						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"SHOP_SCREEN"))
 						{
-							shop = (ShopScreen)(object)vn.me.core.BaseCanvas.l;
+							shop = (ShopScreen)(object)vn.me.core.BaseCanvas.CurrentScreen;
 						}
 						else
 						{
@@ -2442,11 +2442,11 @@ namespace App.Client
 							page.SetRightPage(message.b().readInt());
 							pages.addElement((object)page);
 						}
-						((GameScreen)(object)vn.me.core.BaseCanvas.l).CloseActivePopup();
+						((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).CloseActivePopup();
 						ShopScreen shop;
-						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"SHOP_SCREEN"))
+						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"SHOP_SCREEN"))
 						{
-							shop = (ShopScreen)(object)vn.me.core.BaseCanvas.l;
+							shop = (ShopScreen)(object)vn.me.core.BaseCanvas.CurrentScreen;
 						}
 						else
 						{
@@ -2475,11 +2475,11 @@ namespace App.Client
 							page.Info = message.b().readUTF();
 							pages.addElement((object)page);
 						}
-						((GameScreen)(object)vn.me.core.BaseCanvas.l).CloseActivePopup();
+						((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).CloseActivePopup();
 						ShopScreen shop;
-						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"SHOP_SCREEN"))
+						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"SHOP_SCREEN"))
 						{
-							shop = (ShopScreen)(object)vn.me.core.BaseCanvas.l;
+							shop = (ShopScreen)(object)vn.me.core.BaseCanvas.CurrentScreen;
 						}
 						else
 						{
@@ -2513,7 +2513,7 @@ namespace App.Client
 							item.ImageKey = message.b().readUTF();
 							items.addElement((object)item);
 						}
-						((GameScreen)(object)vn.me.core.BaseCanvas.l).CloseActivePopup();
+						((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).CloseActivePopup();
 						if (GameState.SelectedId == GameState.CurrentPlayer.Id && !GameState.IsNotSingleMode() && (sbyte)FarmScene.SceneId == 34)
 						{
 							ShopScreen.itemLists[0] = items;
@@ -2525,7 +2525,7 @@ namespace App.Client
 					}
 					case 2:
 					{
-						((GameScreen)(object)vn.me.core.BaseCanvas.l).CloseActivePopup();
+						((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).CloseActivePopup();
 						ImageItem item;
 						(item = new ImageItem()).Priority = message.b().readInt();
 						item.Sequence = message.b().readInt();
@@ -2703,7 +2703,7 @@ namespace App.Client
 					}
 					case 11:
 					{
-						((GameScreen)(object)vn.me.core.BaseCanvas.l).CloseActivePopup();
+						((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).CloseActivePopup();
 						int count = message.b().readInt();
 						Vector items = new Vector();
 						for (int i = 0; i < count; i++)
@@ -2726,9 +2726,9 @@ namespace App.Client
 						}
 						ShopScreen.itemLists[0] = items;
 						ShopScreen shop;
-						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"SHOP_SCREEN"))
+						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"SHOP_SCREEN"))
 						{
-							if ((sbyte)(shop = (ShopScreen)(object)vn.me.core.BaseCanvas.l).shopType != 4)
+							if ((sbyte)(shop = (ShopScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).shopType != 4)
 							{
 								shop.shopType = 3;
 							}
@@ -2743,9 +2743,9 @@ namespace App.Client
 					{
 						int itemId = message.b().readInt();
 						int itemCount = message.b().readInt();
-						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"SHOP_SCREEN"))
+						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"SHOP_SCREEN"))
 						{
-							((ShopScreen)(object)vn.me.core.BaseCanvas.l).UpdateItemCount(itemId, itemCount);
+							((ShopScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).UpdateItemCount(itemId, itemCount);
 						}
 						break;
 					}
@@ -2753,9 +2753,9 @@ namespace App.Client
 					{
 						int itemId = message.b().readInt();
 						int itemCount = message.b().readInt();
-						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"SHOP_SCREEN"))
+						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"SHOP_SCREEN"))
 						{
-							((ShopScreen)(object)vn.me.core.BaseCanvas.l).UpdateItemCount(itemId, itemCount);
+							((ShopScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).UpdateItemCount(itemId, itemCount);
 						}
 						break;
 					}
@@ -2781,7 +2781,7 @@ namespace App.Client
 							entry.Kind = (byte)kind;
 							entries.addElement((object)entry);
 						}
-						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"MESSAGE_SCREEN"))
+						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"MESSAGE_SCREEN"))
 						{
 							if (MessageDispatcher.SharedListener != null)
 							{
@@ -2789,7 +2789,7 @@ namespace App.Client
 								MessageDispatcher.SharedListener = null;
 								break;
 							}
-							MessageScreen screen = (MessageScreen)(object)vn.me.core.BaseCanvas.l;
+							MessageScreen screen = (MessageScreen)(object)vn.me.core.BaseCanvas.CurrentScreen;
 							screen.ShowEntries(entries, screen.StatusText);
 							break;
 						}
@@ -2842,7 +2842,7 @@ namespace App.Client
 					case 12:
 						message.b().readInt();
 						message.b().readBoolean();
-						((GameScreen)(object)vn.me.core.BaseCanvas.l).CloseActivePopup();
+						((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).CloseActivePopup();
 						break;
 					case 7:
 					{
@@ -2856,9 +2856,9 @@ namespace App.Client
 							return;
 						}
 						AlertBox.Show(GameMessageHub.GetText(293));
-						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"BUDDY_SCREEN"))
+						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"BUDDY_SCREEN"))
 						{
-							((BuddyScreen)(object)vn.me.core.BaseCanvas.l).RemoveRecord(buddyId);
+							((BuddyScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).RemoveRecord(buddyId);
 						}
 						return;
 					}
@@ -2969,9 +2969,9 @@ namespace App.Client
 					if (sub == 92)
 					{
 						int shopId = message.b().readInt();
-						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"SHOP_SCREEN"))
+						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"SHOP_SCREEN"))
 						{
-							((ShopScreen)(object)vn.me.core.BaseCanvas.l).ResetInventory(shopId);
+							((ShopScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).ResetInventory(shopId);
 						}
 					}
 					else if (sub == 93)
@@ -2979,9 +2979,9 @@ namespace App.Client
 						int first = message.b().readInt();
 						int second = message.b().readInt();
 						int third = message.b().readInt();
-						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.l).Title, (object)"SHOP_SCREEN"))
+						if (global::java.lang.String.instancehelper_equals(((GameScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).Title, (object)"SHOP_SCREEN"))
 						{
-							((ShopScreen)(object)vn.me.core.BaseCanvas.l).ReduceStock(first, second, third);
+							((ShopScreen)(object)vn.me.core.BaseCanvas.CurrentScreen).ReduceStock(first, second, third);
 						}
 					}
 					else if (sub == 120)

@@ -40,7 +40,7 @@ namespace App.Client
 
         public void Draw()
         {
-            game.platform.IGraphics oBase = vn.me.core.BaseCanvas.o;
+            game.platform.IGraphics oBase = vn.me.core.BaseCanvas.Graphics;
             game.platform.IImage[] oArray = sprites;
             int num;
             if (facingRight)

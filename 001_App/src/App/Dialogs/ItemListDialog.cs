@@ -45,7 +45,7 @@ namespace App.Dialogs
 			OwnerId = ownerId;
 			if (fullScreen)
 			{
-				SetBounds(Theme.IconPadding, BaseCanvas.e, BaseCanvas.wc - (Theme.IconPadding << 1), BaseCanvas.e - (Theme.IconPadding << 1));
+				SetBounds(Theme.IconPadding, BaseCanvas.ScreenHeight, BaseCanvas.ScreenWidth - (Theme.IconPadding << 1), BaseCanvas.ScreenHeight - (Theme.IconPadding << 1));
 				TargetY = Theme.IconPadding;
 			}
 			else
@@ -68,18 +68,18 @@ namespace App.Dialogs
 					}
 				}
 				int width = textWidth + (Theme.IconPadding << 2) + 50;
-				if (width > BaseCanvas.wc)
+				if (width > BaseCanvas.ScreenWidth)
 				{
-					width = BaseCanvas.wc - (Theme.IconPadding << 1) + 50;
+					width = BaseCanvas.ScreenWidth - (Theme.IconPadding << 1) + 50;
 				}
 				if (items != null)
 				{
 					height = 70 + (Theme.IconPadding << 1) + (items.size() + 1) * (Assets.MetricsProvider.GetHeight() + Theme.IconPadding);
 				}
-				height = height <= BaseCanvas.j ? height : BaseCanvas.j;
-				width = width <= BaseCanvas.wc ? width : BaseCanvas.wc - (Theme.IconPadding << 1);
-				SetBounds(BaseCanvas.f - (width >> 1), BaseCanvas.e, width, height);
-				TargetY = (BaseCanvas.e - height) >> 1;
+				height = height <= BaseCanvas.DialogMaxHeight ? height : BaseCanvas.DialogMaxHeight;
+				width = width <= BaseCanvas.ScreenWidth ? width : BaseCanvas.ScreenWidth - (Theme.IconPadding << 1);
+				SetBounds(BaseCanvas.CenterX - (width >> 1), BaseCanvas.ScreenHeight, width, height);
+				TargetY = (BaseCanvas.ScreenHeight - height) >> 1;
 			}
 			if (rightCommand != null)
 			{
@@ -205,7 +205,7 @@ namespace App.Dialogs
 
 		public sealed override void PaintBackground()
 		{
-			BorderPainter.DrawRepeatedStrip(2, 2, Width, Height, BaseCanvas.o);
+			BorderPainter.DrawRepeatedStrip(2, 2, Width, Height, BaseCanvas.Graphics);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -262,18 +262,18 @@ namespace App.Dialogs
 				case 0:
 					GameState.State = 31;
 					GameClient.SendItemRequest(-3);
-					((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+					((GameScreen)BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 					AlertBox.ShowDefaultNotice();
 					return;
 				case 1:
 					GameState.State = 33;
 					GameClient.SendItemRequest(-5);
-					((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+					((GameScreen)BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 					AlertBox.ShowDefaultNotice();
 					return;
 				case 2:
 					GameClient.SendPingRequest();
-					((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+					((GameScreen)BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 					AlertBox.ShowDefaultNotice();
 					return;
 				}

@@ -64,7 +64,7 @@ namespace App.Dialogs
 			{
 				SelectCommand = select;
 			}
-			int width = BaseCanvas.wc - (Theme.IconPadding << 2);
+			int width = BaseCanvas.ScreenWidth - (Theme.IconPadding << 2);
 			Margin = 2;
 			Padding = 2;
 			Spacing = 0;
@@ -80,7 +80,7 @@ namespace App.Dialogs
 			{
 				fieldCount = prompts.Length;
 				height = ((prompts.Length << 1) + 2) * Theme.FooterHeight;
-				SetBounds(BaseCanvas.f - (width >> 1), BaseCanvas.g - (height >> 1), width, height);
+				SetBounds(BaseCanvas.CenterX - (width >> 1), BaseCanvas.CenterY - (height >> 1), width, height);
 				for (int i = 0; i < prompts.Length; i++)
 				{
 					string[] wrapped = Assets.MetricsProvider.WrapText(prompts[i], width - (Theme.IconPadding << 1));
@@ -118,10 +118,10 @@ namespace App.Dialogs
 					SelectCommand.Data = field;
 				}
 			}
-			SetBounds(BaseCanvas.f - (width >> 1), BaseCanvas.g - (height >> 1), width, height);
+			SetBounds(BaseCanvas.CenterX - (width >> 1), BaseCanvas.CenterY - (height >> 1), width, height);
 			SetLayoutMode(1);
-			decorator.Width = BaseCanvas.i;
-			int center = BaseCanvas.h >> 1;
+			decorator.Width = BaseCanvas.TwoThirdsWidth;
+			int center = BaseCanvas.ThirdWidth >> 1;
 			decorator.X2 = center;
 			decorator.TargetX = center;
 			Height += extraLines * Theme.FooterHeight;
@@ -131,7 +131,7 @@ namespace App.Dialogs
 
 		public sealed override void PaintBackground()
 		{
-			BorderPainter.DrawRepeatedStrip(2, 2, Width, Height, BaseCanvas.o);
+			BorderPainter.DrawRepeatedStrip(2, 2, Width, Height, BaseCanvas.Graphics);
 		}
 
 		internal static void SendMessageLines(MessageDialog dialog)
@@ -307,7 +307,7 @@ namespace App.Dialogs
 		{
 			this.owner = owner;
 			animationPhase = false;
-			int minWidth = BaseCanvas.i;
+			int minWidth = BaseCanvas.TwoThirdsWidth;
 			int widest;
 			if (text != null && text.Length != 0)
 			{
@@ -336,9 +336,9 @@ namespace App.Dialogs
 			{
 				width = minWidth;
 			}
-			if (width > BaseCanvas.wc)
+			if (width > BaseCanvas.ScreenWidth)
 			{
-				width = BaseCanvas.wc - (Theme.IconPadding << 1);
+				width = BaseCanvas.ScreenWidth - (Theme.IconPadding << 1);
 			}
 			RichText wrapFont = Assets.MetricsProvider;
 			int wrapWidth = width - (Theme.IconPadding << 2);
@@ -363,9 +363,9 @@ namespace App.Dialogs
 			headerHeight += Theme.IconPadding << 1;
 			panelHeight = headerHeight + (wrapped.Length + 1) * (Assets.MetricsProvider.GetHeight() + Theme.IconPadding) + Theme.FooterHeight;
 			contentHeight = panelHeight;
-			int maxHeight = BaseCanvas.e > 210 ? BaseCanvas.j : BaseCanvas.e - (Theme.IconPadding << 1);
+			int maxHeight = BaseCanvas.ScreenHeight > 210 ? BaseCanvas.DialogMaxHeight : BaseCanvas.ScreenHeight - (Theme.IconPadding << 1);
 			panelHeight = panelHeight <= maxHeight ? panelHeight : maxHeight;
-			SetBounds(BaseCanvas.f - (width >> 1), BaseCanvas.g - (panelHeight >> 1), width, panelHeight + 40);
+			SetBounds(BaseCanvas.CenterX - (width >> 1), BaseCanvas.CenterY - (panelHeight >> 1), width, panelHeight + 40);
 			scrollKeys = new bool[2];
 			RightCommand = MenuCommand.CancelInstance;
 			lines = new string[wrapped.Length + 1];
@@ -447,16 +447,16 @@ namespace App.Dialogs
 
 		public sealed override void PaintBackground()
 		{
-			int clipX = BaseCanvas.o.getClipX();
-			int clipY = BaseCanvas.o.getClipY();
-			int clipWidth = BaseCanvas.o.getClipWidth();
-			int clipHeight = BaseCanvas.o.getClipHeight();
+			int clipX = BaseCanvas.Graphics.getClipX();
+			int clipY = BaseCanvas.Graphics.getClipY();
+			int clipWidth = BaseCanvas.Graphics.getClipWidth();
+			int clipHeight = BaseCanvas.Graphics.getClipHeight();
 			int inputHeight = input == null ? 0 : Theme.FooterHeight + (Theme.IconPadding << 1);
-			BaseCanvas.o.clipRect(2, 2, Width - 4, panelHeight + inputHeight - 4);
-			BorderPainter.DrawRepeatedStrip(2, 2, Width, panelHeight + inputHeight, BaseCanvas.o);
+			BaseCanvas.Graphics.clipRect(2, 2, Width - 4, panelHeight + inputHeight - 4);
+			BorderPainter.DrawRepeatedStrip(2, 2, Width, panelHeight + inputHeight, BaseCanvas.Graphics);
 			if (inputHeight != 0)
 			{
-				BaseCanvas.o.clipRect(2, 2, Width - 4, panelHeight - 4);
+				BaseCanvas.Graphics.clipRect(2, 2, Width - 4, panelHeight - 4);
 			}
 			int textY = Theme.IconPadding - scroller.Position;
 			int top = Theme.IconPadding;
@@ -474,19 +474,19 @@ namespace App.Dialogs
 			int innerClipHeight;
 			if (icon != null)
 			{
-				BaseCanvas.o.drawImage(icon, Width - icon.getWidth() >> 1, top, 0);
+				BaseCanvas.Graphics.drawImage(icon, Width - icon.getWidth() >> 1, top, 0);
 				top += icon.getHeight() + Theme.IconPadding;
 				textY += icon.getHeight() + Theme.IconPadding;
 			}
 			else if (entries != null)
 			{
-				if (BaseCanvas.e <= 210)
+				if (BaseCanvas.ScreenHeight <= 210)
 				{
-					innerClipX = BaseCanvas.o.getClipX();
-					innerClipY = BaseCanvas.o.getClipY();
-					innerClipWidth = BaseCanvas.o.getClipWidth();
-					innerClipHeight = BaseCanvas.o.getClipHeight();
-					BaseCanvas.o.clipRect(0, top, BaseCanvas.wc, 40);
+					innerClipX = BaseCanvas.Graphics.getClipX();
+					innerClipY = BaseCanvas.Graphics.getClipY();
+					innerClipWidth = BaseCanvas.Graphics.getClipWidth();
+					innerClipHeight = BaseCanvas.Graphics.getClipHeight();
+					BaseCanvas.Graphics.clipRect(0, top, BaseCanvas.ScreenWidth, 40);
 					if (!animationPhase)
 					{
 						animationPhase = !Actor.a(entries, style, Width >> 1, top + 70, 1, false, 0, 0, (Actor)null);
@@ -495,7 +495,7 @@ namespace App.Dialogs
 					{
 						animationPhase = Actor.a(entries, Width >> 1, top + 70, 1, false, 0, (Actor)null);
 					}
-					BaseCanvas.o.setClip(innerClipX, innerClipY, innerClipWidth, innerClipHeight);
+					BaseCanvas.Graphics.setClip(innerClipX, innerClipY, innerClipWidth, innerClipHeight);
 					textY += 40 + Theme.IconPadding;
 					top += 40 + Theme.IconPadding;
 				}
@@ -515,33 +515,33 @@ namespace App.Dialogs
 			}
 			if (lines != null && lines.Length > 0)
 			{
-				Assets.MetricsProvider.Draw(BaseCanvas.o, lines[0], Width >> 1, top + (Theme.IconPadding << 1), 17);
+				Assets.MetricsProvider.Draw(BaseCanvas.Graphics, lines[0], Width >> 1, top + (Theme.IconPadding << 1), 17);
 				dividerY = top + (Theme.IconPadding << 1) + lineHeight;
-				CachedDrawing.DrawCachedShape(BaseCanvas.o, 104906, 6815742, (Width >> 1) - 50, dividerY, 50, 1, true);
-				CachedDrawing.DrawCachedShape(BaseCanvas.o, 6815742, 104906, Width >> 1, dividerY, 50, 1, true);
-				innerClipX = BaseCanvas.o.getClipX();
-				innerClipY = BaseCanvas.o.getClipY();
-				innerClipWidth = BaseCanvas.o.getClipWidth();
-				innerClipHeight = BaseCanvas.o.getClipHeight();
-				BaseCanvas.o.clipRect(0, top + (Theme.IconPadding << 2) + lineHeight, Width, Height);
+				CachedDrawing.DrawCachedShape(BaseCanvas.Graphics, 104906, 6815742, (Width >> 1) - 50, dividerY, 50, 1, true);
+				CachedDrawing.DrawCachedShape(BaseCanvas.Graphics, 6815742, 104906, Width >> 1, dividerY, 50, 1, true);
+				innerClipX = BaseCanvas.Graphics.getClipX();
+				innerClipY = BaseCanvas.Graphics.getClipY();
+				innerClipWidth = BaseCanvas.Graphics.getClipWidth();
+				innerClipHeight = BaseCanvas.Graphics.getClipHeight();
+				BaseCanvas.Graphics.clipRect(0, top + (Theme.IconPadding << 2) + lineHeight, Width, Height);
 				textY += lineHeight + (Theme.IconPadding << 2);
 				for (int i = 1; i < lines.Length; i++)
 				{
 					if (!java.lang.String.instancehelper_endsWith(lines[i], "     "))
 					{
-						BaseCanvas.o.drawImage(Assets.Images.J, bulletX, textY + bulletHeight, 0);
+						BaseCanvas.Graphics.drawImage(Assets.Images.J, bulletX, textY + bulletHeight, 0);
 					}
-					font.Draw(BaseCanvas.o, lines[i], bulletX + bulletWidth, textY, 0);
+					font.Draw(BaseCanvas.Graphics, lines[i], bulletX + bulletWidth, textY, 0);
 					textY += lineHeight;
 				}
-				BaseCanvas.o.setClip(innerClipX, innerClipY, innerClipWidth, innerClipHeight);
+				BaseCanvas.Graphics.setClip(innerClipX, innerClipY, innerClipWidth, innerClipHeight);
 			}
-			BaseCanvas.o.setClip(clipX, clipY, clipWidth, clipHeight);
+			BaseCanvas.Graphics.setClip(clipX, clipY, clipWidth, clipHeight);
 			if (contentHeight != panelHeight)
 			{
-				if ((BaseCanvas.wb >> 1) % 20 > 5)
+				if ((BaseCanvas.FrameCount >> 1) % 20 > 5)
 				{
-					BaseCanvas.o.drawImage(Assets.Images.K, Width - Assets.Images.K.getWidth() >> 1, panelHeight + 1 + inputHeight, 0);
+					BaseCanvas.Graphics.drawImage(Assets.Images.K, Width - Assets.Images.K.getWidth() >> 1, panelHeight + 1 + inputHeight, 0);
 				}
 			}
 		}

@@ -64,7 +64,7 @@ namespace App.Dialogs
 
 		public static void ShowItemsScreen(Vector v)
 		{
-			((GameScreen)BaseCanvas.l).ClearPopups();
+			((GameScreen)BaseCanvas.CurrentScreen).ClearPopups();
 			TradeScreen screen = new TradeScreen(0);
 			screen.SetItems(v);
 			((AlertBox)screen).Activate(true);
@@ -151,7 +151,7 @@ namespace App.Dialogs
 							break;
 						}
 						SelectionPanel g = (SelectionPanel)GameScreen.ActivePopup;
-						((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+						((GameScreen)BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 						if (String.instancehelper_length(g.GetOptionText(0)) != 0)
 						{
 							GameMessageHub.SendIdAndName(((Integer)ew.Data).intValue(), g.GetOptionText(0));
@@ -296,7 +296,7 @@ namespace App.Dialogs
 							AlertBox.Show(GameMessageHub.GetText(233));
 							break;
 						}
-						((GameScreen)BaseCanvas.l).ClearPopups();
+						((GameScreen)BaseCanvas.CurrentScreen).ClearPopups();
 						int playerId = GameState.CurrentPlayer.Id;
 						MessageWriter em3 = new MessageWriter(100);
 						try
@@ -315,7 +315,7 @@ namespace App.Dialogs
 				case 19:
 					{
 						GameState.AutoSave = !GameState.AutoSave;
-						((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+						((GameScreen)BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 						break;
 					}
 				case 22:
@@ -374,7 +374,7 @@ namespace App.Dialogs
 						try
 						{
 							((GameScreen)BaseCanvas.a()).RemovePopup(GameScreen.ActivePopup);
-							BaseCanvas.n.m.platformRequest(Instance.pageUrl);
+							BaseCanvas.Application.m.platformRequest(Instance.pageUrl);
 						}
 						catch (Exception)
 						{
@@ -532,7 +532,7 @@ namespace App.Dialogs
 					}
 				case 37:
 					{
-						((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+						((GameScreen)BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 						if (ew.Data == null)
 						{
 							break;
@@ -555,7 +555,7 @@ namespace App.Dialogs
 						vector.addElement(new MenuCommand(23, GameMessageHub.GetText(294), Instance));
 						MenuCommand.StaticInit();
 						vector.addElement(new MenuCommand(40, GameMessageHub.GetText(555), Instance));
-						((GameScreen)BaseCanvas.l).ShowOptions(vector, 0);
+						((GameScreen)BaseCanvas.CurrentScreen).ShowOptions(vector, 0);
 						break;
 					}
 				case 39:
@@ -654,9 +654,9 @@ namespace App.Dialogs
 		public static void ShowArenaList(Vector v)
 		{
 			ShopScreen eg;
-			if (String.instancehelper_equals(((GameScreen)BaseCanvas.l).Title, "SHOP_SCREEN"))
+			if (String.instancehelper_equals(((GameScreen)BaseCanvas.CurrentScreen).Title, "SHOP_SCREEN"))
 			{
-				eg = (ShopScreen)BaseCanvas.l;
+				eg = (ShopScreen)BaseCanvas.CurrentScreen;
 			}
 			else
 			{

@@ -64,9 +64,9 @@ namespace App.Dispatch
 
 		public static void UpdateLayoutOffsets()
 		{
-			MenuHandler.IsBusy = ((BaseCanvas.wc <= 320 && BaseCanvas.e <= 320) ? 0 : 1) != 0;
-			OffsetX = ((BaseCanvas.wc >= 320) ? 0 : (320 - BaseCanvas.wc));
-			OffsetY = ((BaseCanvas.e >= 320) ? 0 : (320 - BaseCanvas.e));
+			MenuHandler.IsBusy = ((BaseCanvas.ScreenWidth <= 320 && BaseCanvas.ScreenHeight <= 320) ? 0 : 1) != 0;
+			OffsetX = ((BaseCanvas.ScreenWidth >= 320) ? 0 : (320 - BaseCanvas.ScreenWidth));
+			OffsetY = ((BaseCanvas.ScreenHeight >= 320) ? 0 : (320 - BaseCanvas.ScreenHeight));
 		}
 
 		public static void ShowHintOverlay()
@@ -657,40 +657,40 @@ namespace App.Dispatch
 		{
 			if (TilesLoaded)
 			{
-				BaseCanvas.o.translate(CameraX, CameraY);
+				BaseCanvas.Graphics.translate(CameraX, CameraY);
 				for (int row = 0; row < 3; row++)
 				{
 					for (int col = 0; col < 3; col++)
 					{
 						int index = row * 3 + col;
-						BaseCanvas.o.drawImage(backgroundTiles[index], tileOffsets[index][0], tileOffsets[index][1], 0);
+						BaseCanvas.Graphics.drawImage(backgroundTiles[index], tileOffsets[index][0], tileOffsets[index][1], 0);
 					}
 				}
 				DrawHighlights();
-				BaseCanvas.o.translate(-CameraX, -CameraY);
+				BaseCanvas.Graphics.translate(-CameraX, -CameraY);
 			}
 		}
 
 		public static void DrawOverlays()
 		{
-			BaseCanvas.o.translate(CameraX, CameraY);
+			BaseCanvas.Graphics.translate(CameraX, CameraY);
 			for (int i = decorations.size() - 1; i >= 0; i--)
 			{
 				OffsetSprite sprite;
 				if ((sprite = (OffsetSprite)decorations.elementAt(i)).Image != null)
 				{
-					BaseCanvas.o.drawImage(sprite.Image, sprite.X, sprite.Y, 33);
+					BaseCanvas.Graphics.drawImage(sprite.Image, sprite.X, sprite.Y, 33);
 				}
 			}
-			BaseCanvas.o.translate(-CameraX, -CameraY);
+			BaseCanvas.Graphics.translate(-CameraX, -CameraY);
 		}
 
 		public static void ClearBackdrop()
 		{
 			if (MenuHandler.IsBusy)
 			{
-				BaseCanvas.o.setColor(0);
-				BaseCanvas.o.fillRect(0, 0, BaseCanvas.wc, BaseCanvas.e);
+				BaseCanvas.Graphics.setColor(0);
+				BaseCanvas.Graphics.fillRect(0, 0, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight);
 			}
 		}
 
@@ -802,12 +802,12 @@ namespace App.Dispatch
 				}
 				if (!GameMenu.IsMenuOpen && !GameMenu.IsMinigameActive)
 				{
-					((GameScreen)(object)BaseCanvas.l).MiddleCommand = command;
+					((GameScreen)(object)BaseCanvas.CurrentScreen).MiddleCommand = command;
 				}
 			}
 			else if (!GameMenu.IsMenuOpen)
 			{
-				((GameScreen)(object)BaseCanvas.l).MiddleCommand = BattleController.ActiveMenu;
+				((GameScreen)(object)BaseCanvas.CurrentScreen).MiddleCommand = BattleController.ActiveMenu;
 			}
 			for (int i = interactions.size() - 1; i >= 0; i--)
 			{
@@ -860,17 +860,17 @@ namespace App.Dispatch
 		{
 			if (GameState.SelectedId == GameState.CurrentPlayer.Id && MenuHandler.Instance.IsHidden)
 			{
-				int phase = (BaseCanvas.wb >> 1) % 15;
+				int phase = (BaseCanvas.FrameCount >> 1) % 15;
 				if (phase > 5)
 				{
-					BaseCanvas.o.drawImage(Assets.Images.pb, BaseCanvas.wc - Assets.Images.pb.getWidth() - Theme.IconPadding, 35, 0);
+					BaseCanvas.Graphics.drawImage(Assets.Images.pb, BaseCanvas.ScreenWidth - Assets.Images.pb.getWidth() - Theme.IconPadding, 35, 0);
 				}
 			}
 		}
 
 		public static void DrawEntities()
 		{
-			BaseCanvas.o.translate(CameraX, CameraY);
+			BaseCanvas.Graphics.translate(CameraX, CameraY);
 			if (ActorList == null)
 			{
 				SortByDepth(Entities);
@@ -934,11 +934,11 @@ namespace App.Dispatch
 				MenuState entry;
 				if ((entry = (MenuState)interactions.elementAt(i)).ScrollOffset == 1)
 				{
-					int frame = (BaseCanvas.wb >> 2) % 2;
-					BaseCanvas.o.drawImage(Actor.g[0][frame], entry.Height, entry.Gap, 33);
+					int frame = (BaseCanvas.FrameCount >> 2) % 2;
+					BaseCanvas.Graphics.drawImage(Actor.g[0][frame], entry.Height, entry.Gap, 33);
 				}
 			}
-			BaseCanvas.o.translate(-CameraX, -CameraY);
+			BaseCanvas.Graphics.translate(-CameraX, -CameraY);
 		}
 
 		public static void ResetSelections()
@@ -955,9 +955,9 @@ namespace App.Dispatch
 		{
 			if (BackgroundReady)
 			{
-				BaseCanvas.o.translate(CameraX % 64, CameraY);
+				BaseCanvas.Graphics.translate(CameraX % 64, CameraY);
 				int firstColumn = -CameraX >> 6;
-				int columns = (BaseCanvas.wc >> 6) + 2;
+				int columns = (BaseCanvas.ScreenWidth >> 6) + 2;
 				if (firstColumn + columns > tileColumns)
 				{
 					columns = tileColumns - firstColumn;
@@ -966,20 +966,20 @@ namespace App.Dispatch
 				{
 					for (int col = 0; col < columns; col++)
 					{
-						BaseCanvas.o.drawImage(tileImages[(sbyte)tileMap[row][col + firstColumn]], col << 6, row << 6, 0);
+						BaseCanvas.Graphics.drawImage(tileImages[(sbyte)tileMap[row][col + firstColumn]], col << 6, row << 6, 0);
 					}
 				}
-				BaseCanvas.o.translate(-CameraX % 64, -CameraY);
-				BaseCanvas.o.translate(CameraX, CameraY);
+				BaseCanvas.Graphics.translate(-CameraX % 64, -CameraY);
+				BaseCanvas.Graphics.translate(CameraX, CameraY);
 				DrawHighlights();
 				if (ShowHint)
 				{
-					BaseCanvas.o.setColor(16711680);
-					BaseCanvas.o.drawImage(Animal.AlertSheet, hintX, hintY, 17);
-					BaseCanvas.o.drawImage(Animal.AlertSheet, hintX + 20, hintY, 17);
-					BaseCanvas.o.drawImage(Animal.AlertSheet, hintX + 7, hintY - 20, 17);
+					BaseCanvas.Graphics.setColor(16711680);
+					BaseCanvas.Graphics.drawImage(Animal.AlertSheet, hintX, hintY, 17);
+					BaseCanvas.Graphics.drawImage(Animal.AlertSheet, hintX + 20, hintY, 17);
+					BaseCanvas.Graphics.drawImage(Animal.AlertSheet, hintX + 7, hintY - 20, 17);
 				}
-				BaseCanvas.o.translate(-CameraX, -CameraY);
+				BaseCanvas.Graphics.translate(-CameraX, -CameraY);
 			}
 		}
 

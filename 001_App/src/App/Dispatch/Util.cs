@@ -111,7 +111,7 @@ namespace App.Dispatch
             {
                 var vector = pending;
                 var bottleFindingTime = (EventEntry)vector.elementAt(Util.NextIndex(vector.size()));
-                _ = (global::App.Me.Screens.GameScreen)global::vn.me.core.BaseCanvas.l;
+                _ = (global::App.Me.Screens.GameScreen)global::vn.me.core.BaseCanvas.CurrentScreen;
                 global::App.Me.Screens.GameScreen.ShowAlert(bottleFindingTime.title);
                 bottleFindingTime.lastShown = num2;
             }

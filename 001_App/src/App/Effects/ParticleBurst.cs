@@ -32,8 +32,8 @@ public sealed class ParticleBurst : global::App.Widgets.Animation.AnimationTimer
 		targetX = new int[10];
 		targetY = new int[10];
 		java.util.Random random = new java.util.Random();
-		originX = random.nextInt() % (vn.me.core.BaseCanvas.f - 20) + vn.me.core.BaseCanvas.f;
-		originY = random.nextInt() % (vn.me.core.BaseCanvas.g - 20) + vn.me.core.BaseCanvas.g;
+		originX = random.nextInt() % (vn.me.core.BaseCanvas.CenterX - 20) + vn.me.core.BaseCanvas.CenterX;
+		originY = random.nextInt() % (vn.me.core.BaseCanvas.CenterY - 20) + vn.me.core.BaseCanvas.CenterY;
 		for (int i = 0; i < 10; i++)
 		{
 			targetX[i] = random.nextInt() % 50 + originX;
@@ -48,7 +48,7 @@ public sealed class ParticleBurst : global::App.Widgets.Animation.AnimationTimer
 		{
 			int num = originX + (targetX[i] - originX) * step / 10;
 			int num2 = originY + (targetY[i] - originY) * step / 10;
-			global::App.Screens.BorderPainter.DrawAnimatedIcon(vn.me.core.BaseCanvas.o, num, num2);
+			global::App.Screens.BorderPainter.DrawAnimatedIcon(vn.me.core.BaseCanvas.Graphics, num, num2);
 		}
 	}
 

@@ -21,30 +21,30 @@ namespace App.Effects
 		public override void Stop()
 		{
 			Stopped = true;
-			offset = BaseCanvas.wc;
+			offset = BaseCanvas.ScreenWidth;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Start()
 		{
-			int num = BaseCanvas.o.getClipX();
-			int num2 = BaseCanvas.o.getClipY();
-			int num3 = BaseCanvas.o.getClipWidth();
-			int num4 = BaseCanvas.o.getClipHeight();
-			BaseCanvas.o.setClip(0, 0, BaseCanvas.wc, BaseCanvas.e);
-			BaseCanvas.o.setColor(0);
-			for (int i = 0; i < BaseCanvas.e / 30 + 1; i++)
+			int num = BaseCanvas.Graphics.getClipX();
+			int num2 = BaseCanvas.Graphics.getClipY();
+			int num3 = BaseCanvas.Graphics.getClipWidth();
+			int num4 = BaseCanvas.Graphics.getClipHeight();
+			BaseCanvas.Graphics.setClip(0, 0, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight);
+			BaseCanvas.Graphics.setColor(0);
+			for (int i = 0; i < BaseCanvas.ScreenHeight / 30 + 1; i++)
 			{
-				BaseCanvas.o.fillRect(offset + 30 * (i % 2), i * 30, BaseCanvas.wc * 3 / 2, 30);
+				BaseCanvas.Graphics.fillRect(offset + 30 * (i % 2), i * 30, BaseCanvas.ScreenWidth * 3 / 2, 30);
 			}
-			BaseCanvas.o.setClip(num, num2, num3, num4);
+			BaseCanvas.Graphics.setClip(num, num2, num3, num4);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void Tick(long l)
 		{
-			offset -= BaseCanvas.wc >> 2;
-			if (offset <= -(BaseCanvas.wc * 3 / 2))
+			offset -= BaseCanvas.ScreenWidth >> 2;
+			if (offset <= -(BaseCanvas.ScreenWidth * 3 / 2))
 			{
 				Stopped = false;
 			}

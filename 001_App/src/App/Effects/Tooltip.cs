@@ -107,18 +107,18 @@ public sealed class Tooltip : global::App.Widgets.Animation.AnimationTimer
 		switch (mode)
 		{
 		case 0:
-			global::App.Dispatch.Assets.TextPainter.Draw(vn.me.core.BaseCanvas.o, text, x + (width >> 1), y, 17);
+			global::App.Dispatch.Assets.TextPainter.Draw(vn.me.core.BaseCanvas.Graphics, text, x + (width >> 1), y, 17);
 			break;
 		case 1:
-			global::App.Dispatch.Assets.TextPainter.Draw(vn.me.core.BaseCanvas.o, text, x, y, 20);
-			vn.me.core.BaseCanvas.o.drawImage(icon, x + width, y - (icon.getHeight() - global::App.Dispatch.Assets.TextPainter.GetHeight() >> 1), 24);
+			global::App.Dispatch.Assets.TextPainter.Draw(vn.me.core.BaseCanvas.Graphics, text, x, y, 20);
+			vn.me.core.BaseCanvas.Graphics.drawImage(icon, x + width, y - (icon.getHeight() - global::App.Dispatch.Assets.TextPainter.GetHeight() >> 1), 24);
 			break;
 		case 2:
-			vn.me.core.BaseCanvas.o.drawImage(icon, x, y, 0);
+			vn.me.core.BaseCanvas.Graphics.drawImage(icon, x, y, 0);
 			break;
 		case 3:
-			global::App.Dispatch.Assets.TextPainter.Draw(vn.me.core.BaseCanvas.o, text, x, y, 20);
-			strip.Draw(vn.me.core.BaseCanvas.o, frame, x + width, y - (strip.FrameHeight - global::App.Dispatch.Assets.TextPainter.GetHeight() >> 1), 24);
+			global::App.Dispatch.Assets.TextPainter.Draw(vn.me.core.BaseCanvas.Graphics, text, x, y, 20);
+			strip.Draw(vn.me.core.BaseCanvas.Graphics, frame, x + width, y - (strip.FrameHeight - global::App.Dispatch.Assets.TextPainter.GetHeight() >> 1), 24);
 			break;
 		}
 	}

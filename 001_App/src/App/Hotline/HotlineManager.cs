@@ -59,7 +59,7 @@ namespace App.Hotline
 			{
 				if (number != null)
 				{
-					BaseCanvas.n.m.platformRequest("tel:" + number);
+					BaseCanvas.Application.m.platformRequest("tel:" + number);
 					try
 					{
 						GameClient.SaveRecord("Hotline", java.lang.String.instancehelper_getBytes(number));
@@ -71,7 +71,7 @@ namespace App.Hotline
 				}
 				else
 				{
-					BaseCanvas.n.m.platformRequest("tel:" + LoadHotline());
+					BaseCanvas.Application.m.platformRequest("tel:" + LoadHotline());
 				}
 			}
 			catch (ConnectionNotFoundException)
@@ -95,18 +95,18 @@ namespace App.Hotline
 		public static void Shutdown()
 		{
 			EventEntry.IsRunning = false;
-			BaseCanvas.vz = false;
+			BaseCanvas.Running = false;
 			Instance = null;
 			if (ClientNetwork.ActiveClient != null)
 			{
 				ClientNetwork.ActiveClient.a();
 			}
 
-			if (BaseCanvas.n != null)
+			if (BaseCanvas.Application != null)
 			{
-				BaseCanvas.n.m.notifyDestroyed();
+				BaseCanvas.Application.m.notifyDestroyed();
 			}
-			BaseCanvas.n = null;
+			BaseCanvas.Application = null;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -228,7 +228,7 @@ namespace App.Hotline
 										{
 											try
 											{
-												BaseCanvas.n.m.platformRequest(ClientNetwork.LegalPageUrl);
+												BaseCanvas.Application.m.platformRequest(ClientNetwork.LegalPageUrl);
 											}
 											catch (ConnectionNotFoundException)
 											{
@@ -250,7 +250,7 @@ namespace App.Hotline
 							{
 								MenuCommand.StaticInit();
 								string continueLabel = GameClient.LookupText(87);
-								if (BaseCanvas.wc <= 128)
+								if (BaseCanvas.ScreenWidth <= 128)
 								{
 									continueLabel = java.lang.String.instancehelper_trim(continueLabel);
 									if (continueLabel == "Tiếp tục")
@@ -291,8 +291,8 @@ namespace App.Hotline
 			}
 			else
 			{
-				BaseCanvas.wa = false;
-				BaseCanvas.n.b();
+				BaseCanvas.Paused = false;
+				BaseCanvas.Application.b();
 			}
 		}
 

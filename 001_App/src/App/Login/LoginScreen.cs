@@ -100,7 +100,7 @@ namespace App.Login
         cell.SetBounds(0, index * Theme.FooterHeight + 2, this.serverDialog.Width, Theme.FooterHeight);
         serverList.AddChild(cell);
       }
-      this.serverDialog.SetBounds(BaseCanvas.wc - this.serverDialog.Width >> 1, -(BaseCanvas.e - this.serverDialog.Height >> 1), this.serverDialog.Width, this.serverDialog.Height);
+      this.serverDialog.SetBounds(BaseCanvas.ScreenWidth - this.serverDialog.Width >> 1, -(BaseCanvas.ScreenHeight - this.serverDialog.Height >> 1), this.serverDialog.Width, this.serverDialog.Height);
       this.serverDialog.Height = this.panelHeight;
       this.serverDialog.TargetY = this.userNameField.Y2 - Theme.IconPadding;
       this.serverDialog.AddChild(header);
@@ -128,18 +128,18 @@ namespace App.Login
       this.Title = "LOGIN_SCREEN";
       this.horizontalPadding = Theme.Padding;
       TextField.InitStatics();
-      this.userNameField = new TextField(this.fieldX, BaseCanvas.g - Theme.FooterHeight - Theme.IconPadding, this.fieldWidth, Theme.FooterHeight);
+      this.userNameField = new TextField(this.fieldX, BaseCanvas.CenterY - Theme.FooterHeight - Theme.IconPadding, this.fieldWidth, Theme.FooterHeight);
       TextField.InitStatics();
-      this.passwordField = new TextField(this.fieldX, BaseCanvas.g, this.fieldWidth, Theme.FooterHeight);
+      this.passwordField = new TextField(this.fieldX, BaseCanvas.CenterY, this.fieldWidth, Theme.FooterHeight);
       TextField.InitStatics();
-      this.confirmPasswordField = new TextField(this.fieldX, BaseCanvas.g + Theme.FooterHeight + Theme.IconPadding, this.fieldWidth, Theme.FooterHeight);
+      this.confirmPasswordField = new TextField(this.fieldX, BaseCanvas.CenterY + Theme.FooterHeight + Theme.IconPadding, this.fieldWidth, Theme.FooterHeight);
       this.optionToggle = new BoardCell(1);
       ScrollingLabel.InitializeStatics();
       this.serverLabel = new ScrollingLabel(GameClient.LookupText(331), Fonts.TextRenderer);
       this.banner = ImageLoader.a("/banner.dat", 0);
       this.BuildLayout(0);
       FarmScene.LoadScene(1);
-      FarmScene.SetCameraOffset(BaseCanvas.f - 160, BaseCanvas.g - 160);
+      FarmScene.SetCameraOffset(BaseCanvas.CenterX - 160, BaseCanvas.CenterY - 160);
       MenuHandler.PendingCallback = new LogoutCallback(this);
       this.userNameField.SetFocused(true);
     }
@@ -195,7 +195,7 @@ namespace App.Login
     private void BuildLayout(int layoutMode)
     {
       string prefix;
-      if (BaseCanvas.wc > 240)
+      if (BaseCanvas.ScreenWidth > 240)
         prefix = GameClient.LookupText(331);
       else
         prefix = new StringBuilder().append(GameClient.LookupText(330)).append(" ").append(GameClient.LookupText(362)).toString();
@@ -205,26 +205,26 @@ namespace App.Login
       {
         int measured = probe.NormalFont.MeasureWidth(new StringBuilder().append(prefix).append(probe.Text).toString()) + (Theme.IconPadding << 1);
         width = measured;
-        if (measured >= BaseCanvas.wc)
+        if (measured >= BaseCanvas.ScreenWidth)
         {
-          width = BaseCanvas.wc - (Theme.IconPadding << 1);
+          width = BaseCanvas.ScreenWidth - (Theme.IconPadding << 1);
           break;
         }
         probe.Text = probe.Text.Substring(0, probe.Text.Length - 1);
       }
-      while (width > BaseCanvas.wc - (Theme.IconPadding << 1) && probe.Text.Length > 0);
+      while (width > BaseCanvas.ScreenWidth - (Theme.IconPadding << 1) && probe.Text.Length > 0);
       this.fieldWidth = width - (this.horizontalPadding << 1);
-      this.fieldX = (BaseCanvas.wc - width >> 1) + this.horizontalPadding;
+      this.fieldX = (BaseCanvas.ScreenWidth - width >> 1) + this.horizontalPadding;
       if (layoutMode == 0)
         this.panelHeight = (Theme.IconPadding << 2) + (Theme.FooterHeight << 1) + this.serverLabel.Height + this.optionToggle.Height;
       else if (layoutMode == 1)
         this.panelHeight = Theme.IconPadding * 6 + Theme.FooterHeight * 3;
-      if (BaseCanvas.e >= 176)
+      if (BaseCanvas.ScreenHeight >= 176)
         this.bannerTargetY = Theme.FooterHeight + (Theme.Padding << 1);
       else
         this.bannerTargetY = Theme.FooterHeight + Theme.IconPadding;
-      int top = BaseCanvas.e - Theme.FooterHeight - this.panelHeight;
-      if (BaseCanvas.wc > 240 && BaseCanvas.e > 240)
+      int top = BaseCanvas.ScreenHeight - Theme.FooterHeight - this.panelHeight;
+      if (BaseCanvas.ScreenWidth > 240 && BaseCanvas.ScreenHeight > 240)
       {
         if (top - Theme.FooterHeight - Theme.IconPadding > this.banner.getHeight() + this.bannerTargetY)
           top -= top - Theme.FooterHeight - Theme.IconPadding - this.banner.getHeight() - this.bannerTargetY >> 1;
@@ -244,10 +244,10 @@ namespace App.Login
       BoardCell toggle = this.optionToggle;
       RichText font = Fonts.TextRenderer;
       toggle.SetFonts(font, font);
-      this.optionToggle.SetBounds((BaseCanvas.wc >> 1) - (this.optionToggle.Width >> 1) - Theme.IconPadding, top + Theme.FooterHeight + Theme.IconPadding, this.optionToggle.Width + Fonts.d.getWidth() + Theme.Padding, this.optionToggle.Height);
+      this.optionToggle.SetBounds((BaseCanvas.ScreenWidth >> 1) - (this.optionToggle.Width >> 1) - Theme.IconPadding, top + Theme.FooterHeight + Theme.IconPadding, this.optionToggle.Width + Fonts.d.getWidth() + Theme.Padding, this.optionToggle.Height);
       this.optionToggle.SetImageOnly(Fonts.d, new Point(Fonts.d.getWidth(), Fonts.d.getWidth()));
       int labelWidth;
-      if (BaseCanvas.wc >= 240)
+      if (BaseCanvas.ScreenWidth >= 240)
       {
         this.serverLabel.SetText(GameClient.LookupText(331));
         this.userNameField.SetLabel(GameClient.LookupText(298));
@@ -266,7 +266,7 @@ namespace App.Login
       this.userNameField.SetLabelWidth(labelWidth);
       this.passwordField.SetLabelWidth(labelWidth);
       this.confirmPasswordField.SetLabelWidth(labelWidth);
-      this.serverLabel.SetBounds(0, this.optionToggle.Y2 + this.optionToggle.Height, BaseCanvas.wc, this.serverLabel.Height);
+      this.serverLabel.SetBounds(0, this.optionToggle.Y2 + this.optionToggle.Height, BaseCanvas.ScreenWidth, this.serverLabel.Height);
       this.serverLabel.Anchor = 17;
       this.MainContainer.AddChild(this.serverLabel);
       MenuCommand.StaticInit();
@@ -291,7 +291,7 @@ namespace App.Login
       MenuCommand.StaticInit();
       this.hotlineCommand = new MenuCommand(11, GameClient.LookupText(205), this);
       Container.EnsureInitialized2();
-      this.MainContainer = new Container(0, 0, BaseCanvas.wc, BaseCanvas.e);
+      this.MainContainer = new Container(0, 0, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight);
       this.ResetAnimation();
       this.MainContainer.Navigating = true;
       this.userNameField.SetText(GameClient.LoadStringRecord("nick"));
@@ -306,7 +306,7 @@ namespace App.Login
       this.AddWidget(this.optionToggle);
       this.AddWidget(this.serverLabel);
       App.Me.Screens.AlertBox.ResetDefaults();
-      this.serverDialog = new AlertBox(BaseCanvas.wc - width >> 1, 0, width, 120);
+      this.serverDialog = new AlertBox(BaseCanvas.ScreenWidth - width >> 1, 0, width, 120);
       AlertBox dialog1 = this.serverDialog;
       MenuCommand.StaticInit();
       dialog1.LeftCommand = new MenuCommand(152, GameClient.LookupText(548), this);
@@ -318,7 +318,7 @@ namespace App.Login
 
     private static string ShortenLabel(string label)
     {
-      if (BaseCanvas.wc <= 128)
+      if (BaseCanvas.ScreenWidth <= 128)
       {
         if ((label = label.Trim()).Equals(GameClient.LookupText(266)))
           return "Đ.nhập";
@@ -359,22 +359,22 @@ namespace App.Login
     {
       if (!this.showPanel)
         return;
-      BaseCanvas.o.setColor(4945818);
-      IGraphics graphics = BaseCanvas.o;
-      int x = BaseCanvas.wc - this.fieldWidth - (this.horizontalPadding << 1) >> 1;
+      BaseCanvas.Graphics.setColor(4945818);
+      IGraphics graphics = BaseCanvas.Graphics;
+      int x = BaseCanvas.ScreenWidth - this.fieldWidth - (this.horizontalPadding << 1) >> 1;
       int y = this.userNameField.Y2 - 5;
       int width = this.fieldWidth + (this.horizontalPadding << 1);
       int height = this.panelHeight;
       int radius = Theme.CornerRadius;
       graphics.fillRoundRect(x, y, width, height, radius, radius);
-      Theme.DrawRoundedFrame((BaseCanvas.wc - this.fieldWidth - (this.horizontalPadding << 1) >> 1) - 2, this.userNameField.Y2 - 5, this.fieldWidth + (this.horizontalPadding << 1) + 4, this.panelHeight);
-      Assets.TextPainter.Draw(BaseCanvas.o, this.hotlineText, BaseCanvas.wc - 2, 1, 24);
+      Theme.DrawRoundedFrame((BaseCanvas.ScreenWidth - this.fieldWidth - (this.horizontalPadding << 1) >> 1) - 2, this.userNameField.Y2 - 5, this.fieldWidth + (this.horizontalPadding << 1) + 4, this.panelHeight);
+      Assets.TextPainter.Draw(BaseCanvas.Graphics, this.hotlineText, BaseCanvas.ScreenWidth - 2, 1, 24);
     }
 
     private void ResetAnimation()
     {
       this.userNameField.X2 = -this.fieldX;
-      this.passwordField.X2 = BaseCanvas.wc + this.fieldX;
+      this.passwordField.X2 = BaseCanvas.ScreenWidth + this.fieldX;
       this.confirmPasswordField.X2 = -this.fieldX;
       this.optionToggle.X2 = -this.fieldX;
       this.bannerY = -this.banner.getHeight();
@@ -444,29 +444,29 @@ namespace App.Login
 
     public override void Update2()
     {
-      if (BaseCanvas.wc >= 240)
+      if (BaseCanvas.ScreenWidth >= 240)
       {
-        if (BaseCanvas.e > 240)
-          this.DrawBanner(BaseCanvas.o, BaseCanvas.f, this.bannerY);
+        if (BaseCanvas.ScreenHeight > 240)
+          this.DrawBanner(BaseCanvas.Graphics, BaseCanvas.CenterX, this.bannerY);
         else
-          this.DrawBanner(BaseCanvas.o, BaseCanvas.f, this.bannerY - 20);
+          this.DrawBanner(BaseCanvas.Graphics, BaseCanvas.CenterX, this.bannerY - 20);
       }
       else
-        this.DrawBanner(BaseCanvas.o, BaseCanvas.f, this.bannerY - 20);
+        this.DrawBanner(BaseCanvas.Graphics, BaseCanvas.CenterX, this.bannerY - 20);
       if (this.versionText != null)
       {
-        int y = BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.GetHeight() - 1;
-        if (BaseCanvas.e >= 240)
+        int y = BaseCanvas.ScreenHeight - Theme.FooterHeight - Assets.TextPainter.GetHeight() - 1;
+        if (BaseCanvas.ScreenHeight >= 240)
         {
-          Assets.TextPainter.Draw(BaseCanvas.o, this.creditPrefix, 1, BaseCanvas.e - Theme.FooterHeight - 2 * Assets.TextPainter.GetHeight() - 1, 20);
-          Assets.TextPainter.Draw(BaseCanvas.o, this.creditName, 1, BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.GetHeight() - 1, 20);
+          Assets.TextPainter.Draw(BaseCanvas.Graphics, this.creditPrefix, 1, BaseCanvas.ScreenHeight - Theme.FooterHeight - 2 * Assets.TextPainter.GetHeight() - 1, 20);
+          Assets.TextPainter.Draw(BaseCanvas.Graphics, this.creditName, 1, BaseCanvas.ScreenHeight - Theme.FooterHeight - Assets.TextPainter.GetHeight() - 1, 20);
         }
         else
         {
-          Assets.TextPainter.Draw(BaseCanvas.o, this.creditPrefix, 1, BaseCanvas.e - Theme.FooterHeight - 2 * Assets.TextPainter.GetHeight() + 5, 20);
-          Assets.TextPainter.Draw(BaseCanvas.o, this.creditName, 1, BaseCanvas.e - Theme.FooterHeight - Assets.TextPainter.GetHeight() + 1, 20);
+          Assets.TextPainter.Draw(BaseCanvas.Graphics, this.creditPrefix, 1, BaseCanvas.ScreenHeight - Theme.FooterHeight - 2 * Assets.TextPainter.GetHeight() + 5, 20);
+          Assets.TextPainter.Draw(BaseCanvas.Graphics, this.creditName, 1, BaseCanvas.ScreenHeight - Theme.FooterHeight - Assets.TextPainter.GetHeight() + 1, 20);
         }
-        Assets.TextPainter.Draw(BaseCanvas.o, this.versionText, BaseCanvas.wc - 1, y, 24);
+        Assets.TextPainter.Draw(BaseCanvas.Graphics, this.versionText, BaseCanvas.ScreenWidth - 1, y, 24);
       }
       base.Update2();
     }

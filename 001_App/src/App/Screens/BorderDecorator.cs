@@ -28,8 +28,8 @@ namespace App.Screens
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public sealed override void PaintContent()
 		{
-			CachedDrawing.DrawCachedShape(vn.me.core.BaseCanvas.o, 4945818, -1, 2, 0, Width - 4 >> 1, 1, true);
-			CachedDrawing.DrawCachedShape(vn.me.core.BaseCanvas.o, -1, 4945818, 2 + (Width - 4 >> 1), 0, Width - 4 >> 1, 1, true);
+			CachedDrawing.DrawCachedShape(vn.me.core.BaseCanvas.Graphics, 4945818, -1, 2, 0, Width - 4 >> 1, 1, true);
+			CachedDrawing.DrawCachedShape(vn.me.core.BaseCanvas.Graphics, -1, 4945818, 2 + (Width - 4 >> 1), 0, Width - 4 >> 1, 1, true);
 		}
 
 		[IKVM.Attributes.HideFromJava]

@@ -39,14 +39,14 @@ public sealed class BorderPainter : Object
 
 	public static void DrawRepeatedStrip(int x, int y, int width, int height, IGraphics g)
 	{
-		BaseCanvas.o.setColor(14473688);
+		BaseCanvas.Graphics.setColor(14473688);
 		DrawInsetBox(x, y, width - 4, height - 4, g);
 		int tileWidth = Assets.Images.StripImage.getWidth();
 		int count = ((tileWidth != -1) ? (width / tileWidth) : (-width)) + 1;
 		int i = 0;
 		while (i < count)
 		{
-			BaseCanvas.o.drawImage(Assets.Images.StripImage, x + tileWidth * i, y, 0);
+			BaseCanvas.Graphics.drawImage(Assets.Images.StripImage, x + tileWidth * i, y, 0);
 			i++;
 		}
 	}
@@ -55,12 +55,12 @@ public sealed class BorderPainter : Object
 	{
 		int product = value * width;
 		int filled = ((max != -1) ? (product / max) : (-product));
-		BaseCanvas.o.setColor(16777215);
-		BaseCanvas.o.fillRect(x + 1, y + 1, width + 2, height - 1);
-		BaseCanvas.o.setColor(800330);
-		BaseCanvas.o.drawRect(x, y, width + 3, height);
-		BaseCanvas.o.setColor(color);
-		BaseCanvas.o.fillRect(x + 2, y + 2, filled, height - 2);
+		BaseCanvas.Graphics.setColor(16777215);
+		BaseCanvas.Graphics.fillRect(x + 1, y + 1, width + 2, height - 1);
+		BaseCanvas.Graphics.setColor(800330);
+		BaseCanvas.Graphics.drawRect(x, y, width + 3, height);
+		BaseCanvas.Graphics.setColor(color);
+		BaseCanvas.Graphics.fillRect(x + 2, y + 2, filled, height - 2);
 	}
 
 	public static void DrawPanel(int x, int y, int width, int height, IGraphics g)
@@ -78,18 +78,18 @@ public sealed class BorderPainter : Object
 		if (BattleController.EffectsEnabled)
 		{
 			int barWidth = 70;
-			if (BaseCanvas.wc <= 180)
+			if (BaseCanvas.ScreenWidth <= 180)
 			{
 				barWidth = 35;
 			}
 			DrawProgressBar(16744192, 3, 3, barWidth, 6, Actor.y.Hp, Actor.y.MaxHp);
 			DrawProgressBar(3398399, 3, 13, barWidth, 6, Actor.y.Mp, Actor.y.MaxMp);
-			Assets.TextPainter.Draw(BaseCanvas.o, new StringBuilder().append(Actor.y.Hp).append("/").append(Actor.y.MaxHp).toString(), barWidth + 3 + 5, -1, 0);
-			Assets.TextPainter.Draw(BaseCanvas.o, new StringBuilder().append(Actor.y.Mp).append("/").append(Actor.y.MaxMp).toString(), barWidth + 3 + 5, 11, 0);
-			Assets.TextPainter.Draw(BaseCanvas.o, Actor.y.o, 3, 21, 0);
+			Assets.TextPainter.Draw(BaseCanvas.Graphics, new StringBuilder().append(Actor.y.Hp).append("/").append(Actor.y.MaxHp).toString(), barWidth + 3 + 5, -1, 0);
+			Assets.TextPainter.Draw(BaseCanvas.Graphics, new StringBuilder().append(Actor.y.Mp).append("/").append(Actor.y.MaxMp).toString(), barWidth + 3 + 5, 11, 0);
+			Assets.TextPainter.Draw(BaseCanvas.Graphics, Actor.y.o, 3, 21, 0);
 			if (Actor.y != null && Actor.y.E && !BattleController.IsSelectingUnit)
 			{
-				BaseCanvas.o.drawImage(Actor.MarkImage, 3 + Assets.TextPainter.MeasureWidth(Actor.y.o) + 2, 21, 0);
+				BaseCanvas.Graphics.drawImage(Actor.MarkImage, 3 + Assets.TextPainter.MeasureWidth(Actor.y.o) + 2, 21, 0);
 			}
 			long money;
 			if (animating)
@@ -105,8 +105,8 @@ public sealed class BorderPainter : Object
 			{
 				string text = Util.FormatGrouped(money);
 				int textWidth = Assets.TextPainter.MeasureWidth(text);
-				BaseCanvas.o.drawImage(Assets.Images.CoinIcon, BaseCanvas.wc - textWidth - 13, 4, 17);
-				Assets.TextPainter.Draw(BaseCanvas.o, text, BaseCanvas.wc - textWidth - 3, 4);
+				BaseCanvas.Graphics.drawImage(Assets.Images.CoinIcon, BaseCanvas.ScreenWidth - textWidth - 13, 4, 17);
+				Assets.TextPainter.Draw(BaseCanvas.Graphics, text, BaseCanvas.ScreenWidth - textWidth - 3, 4);
 			}
 		}
 		else
@@ -117,11 +117,11 @@ public sealed class BorderPainter : Object
 				.toString());
 			label = new StringBuilder(" Lv.").append(player.Index).append(label)
 				.toString();
-			if (BaseCanvas.wc > 180 || isOther)
+			if (BaseCanvas.ScreenWidth > 180 || isOther)
 			{
 				label = new StringBuilder().append(player.Key).append(label).toString();
 			}
-			Assets.TextPainter.Draw(BaseCanvas.o, label, 3, 1, 0);
+			Assets.TextPainter.Draw(BaseCanvas.Graphics, label, 3, 1, 0);
 			if (!isOther)
 			{
 				if (showBar)
@@ -142,18 +142,18 @@ public sealed class BorderPainter : Object
 				{
 					string moneyText = Util.FormatGrouped(money);
 					int textWidth = Assets.TextPainter.MeasureWidth(moneyText);
-					BaseCanvas.o.drawImage(Assets.Images.CoinIcon, BaseCanvas.wc - textWidth - 13, 1, 17);
-					Assets.TextPainter.Draw(BaseCanvas.o, moneyText, BaseCanvas.wc - textWidth - 3, 1);
+					BaseCanvas.Graphics.drawImage(Assets.Images.CoinIcon, BaseCanvas.ScreenWidth - textWidth - 13, 1, 17);
+					Assets.TextPainter.Draw(BaseCanvas.Graphics, moneyText, BaseCanvas.ScreenWidth - textWidth - 3, 1);
 				}
 				if (player.Length >= 0)
 				{
 					string gemText = Util.FormatGrouped(player.Length);
 					int textWidth = Assets.TextPainter.MeasureWidth(gemText);
-					IGraphics graphics = BaseCanvas.o;
-					int iconX = BaseCanvas.wc - textWidth - 13;
+					IGraphics graphics = BaseCanvas.Graphics;
+					int iconX = BaseCanvas.ScreenWidth - textWidth - 13;
 					IImage frames = Assets.Images.GemFrames;
-					graphics.drawRegion(frames, 14 * ((BaseCanvas.wb % 10) >> 1), 0, 14, 14, 0, iconX, 18, 17);
-					Assets.TextPainter.Draw(BaseCanvas.o, gemText, BaseCanvas.wc - textWidth - 3, 18);
+					graphics.drawRegion(frames, 14 * ((BaseCanvas.FrameCount % 10) >> 1), 0, 14, 14, 0, iconX, 18, 17);
+					Assets.TextPainter.Draw(BaseCanvas.Graphics, gemText, BaseCanvas.ScreenWidth - textWidth - 3, 18);
 				}
 			}
 		}
@@ -167,9 +167,9 @@ public sealed class BorderPainter : Object
 		{
 			left = 0;
 		}
-		if (left > BaseCanvas.wc - 1)
+		if (left > BaseCanvas.ScreenWidth - 1)
 		{
-			left = BaseCanvas.wc - 1;
+			left = BaseCanvas.ScreenWidth - 1;
 		}
 		if (top < 0)
 		{
@@ -208,12 +208,12 @@ public sealed class BorderPainter : Object
 
 	public static void DrawHighlightBox(int x, int y, int width, int height)
 	{
-		BaseCanvas.o.setColor(255);
-		DrawInsetBox(x, y, width, height, BaseCanvas.o);
-		BaseCanvas.o.setColor(12829635);
-		DrawFrameBorder(x + 1, y - 1, width - 2, height + 2, BaseCanvas.o);
-		BaseCanvas.o.setColor(16777215);
-		DrawFrameBorder(x, y - 2, width, height + 4, BaseCanvas.o);
+		BaseCanvas.Graphics.setColor(255);
+		DrawInsetBox(x, y, width, height, BaseCanvas.Graphics);
+		BaseCanvas.Graphics.setColor(12829635);
+		DrawFrameBorder(x + 1, y - 1, width - 2, height + 2, BaseCanvas.Graphics);
+		BaseCanvas.Graphics.setColor(16777215);
+		DrawFrameBorder(x, y - 2, width, height + 4, BaseCanvas.Graphics);
 	}
 
 	private static void AdvanceAnimation()

@@ -26,7 +26,7 @@ public sealed class ChatEntry : Object
         {
             text = new StringBuilder().append(this.sender).append(":_").toString();
         }
-        wrappedLines = Fonts.TextRenderer2.WrapText(text, BaseCanvas.wc - 40 - Theme.IconPadding);
+        wrappedLines = Fonts.TextRenderer2.WrapText(text, BaseCanvas.ScreenWidth - 40 - Theme.IconPadding);
         if (wrappedLines[0].Length > this.sender.Length)
         {
             wrappedLines[0] = wrappedLines[0].Substring(this.sender.Length);

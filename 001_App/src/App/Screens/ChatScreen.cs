@@ -50,8 +50,8 @@ public sealed class ChatScreen : Container, IDataCallback
         minVisibleY = -Assets.MetricsProvider.GetHeight();
         selectedIndex = 0;
         scroll = new ShiftCounter();
-        int panelHeight = ((BaseCanvas.e <= 180) ? (BaseCanvas.e - Theme.TitleBarHeight) : BaseCanvas.j);
-        SetBounds(1, BaseCanvas.e - panelHeight - Theme.FooterHeight, BaseCanvas.wc - 2, panelHeight);
+        int panelHeight = ((BaseCanvas.ScreenHeight <= 180) ? (BaseCanvas.ScreenHeight - Theme.TitleBarHeight) : BaseCanvas.DialogMaxHeight);
+        SetBounds(1, BaseCanvas.ScreenHeight - panelHeight - Theme.FooterHeight, BaseCanvas.ScreenWidth - 2, panelHeight);
         input = new TextField(Theme.IconPadding << 2, Height - Theme.FooterHeight - Theme.IconPadding - 1, Width - (Theme.IconPadding << 3), Theme.FooterHeight);
         AddChild(input);
         selectionMarker = ImageLoader.a("/common.dat", 19);
@@ -79,7 +79,7 @@ public sealed class ChatScreen : Container, IDataCallback
 
     public void Detach()
     {
-        ((GameScreen)BaseCanvas.l).AddWidget(this);
+        ((GameScreen)BaseCanvas.CurrentScreen).AddWidget(this);
         input.Focus();
     }
 
@@ -184,28 +184,28 @@ public sealed class ChatScreen : Container, IDataCallback
 
     public override sealed void PaintBackground()
     {
-        int clipX = BaseCanvas.o.getClipX();
-        int clipY = BaseCanvas.o.getClipY();
-        int clipWidth = BaseCanvas.o.getClipWidth();
-        int clipHeight = BaseCanvas.o.getClipHeight();
-        BaseCanvas.o.clipRect(1, 1, Width - 2, Height - 2);
+        int clipX = BaseCanvas.Graphics.getClipX();
+        int clipY = BaseCanvas.Graphics.getClipY();
+        int clipWidth = BaseCanvas.Graphics.getClipWidth();
+        int clipHeight = BaseCanvas.Graphics.getClipHeight();
+        BaseCanvas.Graphics.clipRect(1, 1, Width - 2, Height - 2);
         int column = Width / 30;
         while (column >= 0)
         {
             int row = Height / 30;
             while (row >= 0)
             {
-                BaseCanvas.o.drawImage(backgroundTile, column * 30, row * 30, 0);
+                BaseCanvas.Graphics.drawImage(backgroundTile, column * 30, row * 30, 0);
                 row--;
             }
             column--;
         }
-        BaseCanvas.o.setClip(clipX, clipY, clipWidth, clipHeight);
-        BaseCanvas.o.setColor(11315353);
-        BorderPainter.DrawFrameBorder(0, 0, Width, Height, BaseCanvas.o);
-        BaseCanvas.o.setColor(16777215);
-        BorderPainter.DrawFrameBorder(1, 1, Width - 2, Height - 2, BaseCanvas.o);
-        BaseCanvas.o.clipRect(Theme.IconPadding << 1, Theme.IconPadding, BaseCanvas.wc - (Theme.IconPadding << 2), Height - (Theme.IconPadding << 1));
+        BaseCanvas.Graphics.setClip(clipX, clipY, clipWidth, clipHeight);
+        BaseCanvas.Graphics.setColor(11315353);
+        BorderPainter.DrawFrameBorder(0, 0, Width, Height, BaseCanvas.Graphics);
+        BaseCanvas.Graphics.setColor(16777215);
+        BorderPainter.DrawFrameBorder(1, 1, Width - 2, Height - 2, BaseCanvas.Graphics);
+        BaseCanvas.Graphics.clipRect(Theme.IconPadding << 1, Theme.IconPadding, BaseCanvas.ScreenWidth - (Theme.IconPadding << 2), Height - (Theme.IconPadding << 1));
         int entryY = scroll.Position;
         int count = entries.size();
         int index = 0;
@@ -217,28 +217,28 @@ public sealed class ChatScreen : Container, IDataCallback
                 bool selected = selectedIndex == entry.index;
                 int offsetX = Theme.IconPadding;
                 int offsetY = entryY;
-                BaseCanvas.o.translate(offsetX, offsetY);
-                Assets.TextPainter.Draw(BaseCanvas.o, entry.sender, 20, Theme.IconPadding, 20);
+                BaseCanvas.Graphics.translate(offsetX, offsetY);
+                Assets.TextPainter.Draw(BaseCanvas.Graphics, entry.sender, 20, Theme.IconPadding, 20);
                 int textX = Assets.TextPainter.MeasureWidth(entry.sender) + Theme.IconPadding;
-                Fonts.TextRenderer2.Draw(BaseCanvas.o, entry.wrappedLines[0], textX + 20, Theme.IconPadding, 20);
+                Fonts.TextRenderer2.Draw(BaseCanvas.Graphics, entry.wrappedLines[0], textX + 20, Theme.IconPadding, 20);
                 int lineY = Fonts.TextRenderer2.GetHeight() + 1;
                 int line = 1;
                 while (line < entry.wrappedLines.Length)
                 {
-                    Fonts.TextRenderer2.Draw(BaseCanvas.o, entry.wrappedLines[line], 20, lineY, 20);
+                    Fonts.TextRenderer2.Draw(BaseCanvas.Graphics, entry.wrappedLines[line], 20, lineY, 20);
                     lineY += Fonts.TextRenderer2.GetHeight() + 1;
                     line++;
                 }
                 if (selected)
                 {
-                    BaseCanvas.o.drawImage(selectionMarker, Theme.IconPadding << 1, 5, 0);
+                    BaseCanvas.Graphics.drawImage(selectionMarker, Theme.IconPadding << 1, 5, 0);
                 }
-                BaseCanvas.o.translate(-offsetX, -offsetY);
+                BaseCanvas.Graphics.translate(-offsetX, -offsetY);
             }
             entryY += entry.height;
             index++;
         }
-        BaseCanvas.o.setClip(clipX, clipY, clipWidth, clipHeight);
+        BaseCanvas.Graphics.setClip(clipX, clipY, clipWidth, clipHeight);
     }
 
     public override sealed void PaintContent()
@@ -248,7 +248,7 @@ public sealed class ChatScreen : Container, IDataCallback
         {
             long now = java.lang.System.currentTimeMillis();
             int secondsLeft = (int)(5 - (now - lastSendTime) / 1000L);
-            Assets.OverlayTextPainter.Draw(BaseCanvas.o, "Xin chờ..." + secondsLeft, BaseCanvas.f,
+            Assets.OverlayTextPainter.Draw(BaseCanvas.Graphics, "Xin chờ..." + secondsLeft, BaseCanvas.CenterX,
                 input.Y2 + Theme.IconPadding, 17);
         }
     }
@@ -282,7 +282,7 @@ public sealed class ChatScreen : Container, IDataCallback
             case 0:
                 lock (SyncRoot)
                 {
-                    ((GameScreen)BaseCanvas.l).RemoveWidget(this);
+                    ((GameScreen)BaseCanvas.CurrentScreen).RemoveWidget(this);
                     entries.removeAllElements();
                     java.lang.Object.instancehelper_notifyAll(SyncRoot);
                 }
@@ -325,7 +325,7 @@ public sealed class ChatScreen : Container, IDataCallback
                     string text;
                     if ((text = ((TextField)command.Data).GetText()).Length > 0)
                     {
-                        ((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+                        ((GameScreen)BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
                         string recipient;
                         if (!(recipient = GetRecipient(replyTarget.sender)).Equals(GameState.CurrentPlayer.Key))
                         {
@@ -343,7 +343,7 @@ public sealed class ChatScreen : Container, IDataCallback
             case 4:
                 if (command.Code == 4)
                 {
-                    ((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+                    ((GameScreen)BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
                     SelectCommand = sendCommand;
                 }
                 if (isWaiting)

@@ -56,25 +56,25 @@ namespace App.Screens
 			string text = aa.GetTitle();
 			if (text != null)
 			{
-				int num = BaseCanvas.o.getClipX();
-				int num2 = BaseCanvas.o.getClipY();
-				int num3 = BaseCanvas.o.getClipWidth();
-				int num4 = BaseCanvas.o.getClipHeight();
-				BaseCanvas.o.clipRect(Theme.IconPadding + ((ab == null) ? 0 : ac), this.Height - WideBodyRenderer.GetHeight() - Margin - 10, Width - 20 - Theme.IconPadding - ac, this.Height);
+				int num = BaseCanvas.Graphics.getClipX();
+				int num2 = BaseCanvas.Graphics.getClipY();
+				int num3 = BaseCanvas.Graphics.getClipWidth();
+				int num4 = BaseCanvas.Graphics.getClipHeight();
+				BaseCanvas.Graphics.clipRect(Theme.IconPadding + ((ab == null) ? 0 : ac), this.Height - WideBodyRenderer.GetHeight() - Margin - 10, Width - 20 - Theme.IconPadding - ac, this.Height);
 				if (this.Focused && this.ArrowSheet != null)
 				{
-					WideBodyRenderer.Draw(BaseCanvas.o, text, Theme.IconPadding + ac, this.Height - WideBodyRenderer.GetHeight() - Margin - 10, 20);
+					WideBodyRenderer.Draw(BaseCanvas.Graphics, text, Theme.IconPadding + ac, this.Height - WideBodyRenderer.GetHeight() - Margin - 10, 20);
 				}
 				else if (!this.Focused)
 				{
-					BodyRenderer.Draw(BaseCanvas.o, text, Theme.IconPadding + ac, this.Height - WideBodyRenderer.GetHeight() - Margin - 10, 20);
+					BodyRenderer.Draw(BaseCanvas.Graphics, text, Theme.IconPadding + ac, this.Height - WideBodyRenderer.GetHeight() - Margin - 10, 20);
 				}
 				if (this.ArrowSheet != null)
 				{
-					BaseCanvas.o.drawRegion(this.ArrowSheet, 0, 0, 20, 20, 0, Theme.IconPadding + ac + BodyRenderer.MeasureWidth(text) - 56, this.Height - WideBodyRenderer.GetHeight() - Margin - 3, 6);
-					BaseCanvas.o.drawRegion(this.ArrowSheet, 20, 0, 20, 20, 0, Theme.IconPadding + ac + BodyRenderer.MeasureWidth(text) - 24, this.Height - WideBodyRenderer.GetHeight() - Margin - 3, 6);
+					BaseCanvas.Graphics.drawRegion(this.ArrowSheet, 0, 0, 20, 20, 0, Theme.IconPadding + ac + BodyRenderer.MeasureWidth(text) - 56, this.Height - WideBodyRenderer.GetHeight() - Margin - 3, 6);
+					BaseCanvas.Graphics.drawRegion(this.ArrowSheet, 20, 0, 20, 20, 0, Theme.IconPadding + ac + BodyRenderer.MeasureWidth(text) - 24, this.Height - WideBodyRenderer.GetHeight() - Margin - 3, 6);
 				}
-				BaseCanvas.o.setClip(num, num2, num3, num4);
+				BaseCanvas.Graphics.setClip(num, num2, num3, num4);
 			}
 		}
 
@@ -89,18 +89,18 @@ namespace App.Screens
 		{
 			if (this.Focused)
 			{
-				BaseCanvas.o.setColor(-13538619);
-				BaseCanvas.o.fillRect(0, 0, Width, this.Height);
+				BaseCanvas.Graphics.setColor(-13538619);
+				BaseCanvas.Graphics.fillRect(0, 0, Width, this.Height);
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal override void PaintOverlay()
 		{
-			BaseCanvas.o.setColor(13684415);
-			BaseCanvas.o.drawLine(0, 0, Width, 0);
-			BaseCanvas.o.setColor(14934224);
-			BaseCanvas.o.drawLine(0, 1, Width, 1);
+			BaseCanvas.Graphics.setColor(13684415);
+			BaseCanvas.Graphics.drawLine(0, 0, Width, 0);
+			BaseCanvas.Graphics.setColor(14934224);
+			BaseCanvas.Graphics.drawLine(0, 1, Width, 1);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -117,7 +117,7 @@ namespace App.Screens
 				if (State == 5)
 				{
 					int num2 = WideBodyRenderer.MeasureWidth(text);
-					num = ((BaseCanvas.wc <= num2) ? 0 : ((BaseCanvas.wc - num2) >> 1));
+					num = ((BaseCanvas.ScreenWidth <= num2) ? 0 : ((BaseCanvas.ScreenWidth - num2) >> 1));
 				}
 				titleLabel.SetBounds(num, this.Height - WideBodyRenderer.GetHeight() - Margin - 8, Width - (Theme.IconPadding << 1) - iconColumnWidth, WideBodyRenderer.GetHeight() + (Theme.IconPadding << 1));
 				AddChild(titleLabel);
@@ -146,18 +146,18 @@ namespace App.Screens
 
 				if (leftImage != null)
 				{
-					BaseCanvas.o.drawImage(leftImage, Theme.IconPadding, Theme.IconPadding, 0);
+					BaseCanvas.Graphics.drawImage(leftImage, Theme.IconPadding, Theme.IconPadding, 0);
 					if (selector.IsOptionReady(true))
 					{
-						BaseCanvas.o.drawImage(Actor.MarkIcons[0], Theme.IconPadding + leftImage.getWidth(), Theme.IconPadding, 0);
+						BaseCanvas.Graphics.drawImage(Actor.MarkIcons[0], Theme.IconPadding + leftImage.getWidth(), Theme.IconPadding, 0);
 					}
 				}
 				if (rightImage != null)
 				{
-					BaseCanvas.o.drawImage(rightImage, Width - Theme.IconPadding - rightImage.getWidth(), this.Height - Theme.IconPadding - rightImage.getHeight(), 0);
+					BaseCanvas.Graphics.drawImage(rightImage, Width - Theme.IconPadding - rightImage.getWidth(), this.Height - Theme.IconPadding - rightImage.getHeight(), 0);
 					if (selector.IsOptionReady(false))
 					{
-						BaseCanvas.o.drawImage(Actor.MarkIcons[0], Width - Theme.IconPadding - rightImage.getWidth() - Actor.MarkIcons[0].getWidth(), this.Height - Theme.IconPadding - rightImage.getHeight(), 0);
+						BaseCanvas.Graphics.drawImage(Actor.MarkIcons[0], Width - Theme.IconPadding - rightImage.getWidth() - Actor.MarkIcons[0].getWidth(), this.Height - Theme.IconPadding - rightImage.getHeight(), 0);
 					}
 				}
 				var font = Assets.MetricsProvider;
@@ -170,36 +170,36 @@ namespace App.Screens
 
 				if (leftImage != null)
 				{
-					overflow = (leftImage.getWidth() + textWidth > BaseCanvas.wc - (Theme.IconPadding << 1) ? 1 : 0);
+					overflow = (leftImage.getWidth() + textWidth > BaseCanvas.ScreenWidth - (Theme.IconPadding << 1) ? 1 : 0);
 				}
 
 				var num2 = (this.Height >> 1) - 2 - font.GetHeight() - (Theme.IconPadding << 1);
 				var str2 = $"P.{selector.Offset + 1}";
 				var pageX = font.MeasureWidth(str2) + Actor.PageIcon.getWidth();
 
-				pageX = BaseCanvas.f - (pageX >> 1);
+				pageX = BaseCanvas.CenterX - (pageX >> 1);
 				if (overflow != 0)
 				{
 					BorderPainter.DrawHighlightBox(pageX - 3, num2 - 2, pageX + Actor.PageIcon.getWidth() + 3,
 						Actor.PageIcon.getHeight());
 				}
-				BaseCanvas.o.drawImage(Actor.PageIcon, pageX - 2, num2 - 2, 0);
-				font.Draw(BaseCanvas.o, str2, pageX + Actor.PageIcon.getWidth(), num2, 0);
+				BaseCanvas.Graphics.drawImage(Actor.PageIcon, pageX - 2, num2 - 2, 0);
+				font.Draw(BaseCanvas.Graphics, str2, pageX + Actor.PageIcon.getWidth(), num2, 0);
 				num2 += font.GetHeight() + 4;
 				if (overflow != 0)
 				{
-					BorderPainter.DrawHighlightBox(BaseCanvas.f - (textWidth >> 1), num2, textWidth + 2,
+					BorderPainter.DrawHighlightBox(BaseCanvas.CenterX - (textWidth >> 1), num2, textWidth + 2,
 						font.GetHeight() + 2);
 				}
-				font.Draw(BaseCanvas.o, str, BaseCanvas.f, num2, 17);
+				font.Draw(BaseCanvas.Graphics, str, BaseCanvas.CenterX, num2, 17);
 				string str3;
 				if ((str3 = ((selector.Options != null && selector.Options[0] != null) ? selector.Options[0].Name : null)) != null)
 				{
-					font.Draw(BaseCanvas.o, str3, Theme.IconPadding, this.Height - font.GetHeight() - Theme.IconPadding, 0);
+					font.Draw(BaseCanvas.Graphics, str3, Theme.IconPadding, this.Height - font.GetHeight() - Theme.IconPadding, 0);
 				}
 				if ((str3 = ((selector.Options != null && selector.Options[1] != null) ? selector.Options[1].Name : null)) != null)
 				{
-					font.Draw(BaseCanvas.o, str3, BaseCanvas.wc - Theme.IconPadding, Theme.IconPadding, 24);
+					font.Draw(BaseCanvas.Graphics, str3, BaseCanvas.ScreenWidth - Theme.IconPadding, Theme.IconPadding, 24);
 				}
 				return;
 			}
@@ -222,41 +222,41 @@ namespace App.Screens
 			}
 			if (this.Focused || Armed)
 			{
-				int clipX = BaseCanvas.o.getClipX();
-				int clipY = BaseCanvas.o.getClipY();
-				int clipW = BaseCanvas.o.getClipWidth();
-				int clipH = BaseCanvas.o.getClipHeight();
+				int clipX = BaseCanvas.Graphics.getClipX();
+				int clipY = BaseCanvas.Graphics.getClipY();
+				int clipW = BaseCanvas.Graphics.getClipWidth();
+				int clipH = BaseCanvas.Graphics.getClipHeight();
 				int extra = Assets.FocusedFont.GetHeight();
-				BaseCanvas.o.clipRect(num3, extra, Width - num3, this.Height - extra);
+				BaseCanvas.Graphics.clipRect(num3, extra, Width - num3, this.Height - extra);
 				base.PaintContent();
-				BaseCanvas.o.setClip(clipX, clipY, clipW, clipH);
+				BaseCanvas.Graphics.setClip(clipX, clipY, clipW, clipH);
 			}
 			if (frameCount > 0)
 			{
-				animation.Draw(frame, 0, 0, BaseCanvas.o);
+				animation.Draw(frame, 0, 0, BaseCanvas.Graphics);
 			}
 			if (image != null)
 			{
-				BaseCanvas.o.drawImage(image, num3 >> 1, this.Height >> 1, 3);
+				BaseCanvas.Graphics.drawImage(image, num3 >> 1, this.Height >> 1, 3);
 				if (badge != null)
 				{
-					BaseCanvas.o.drawImage(badge, Theme.IconPadding >> 1, Theme.IconPadding >> 1, 0);
+					BaseCanvas.Graphics.drawImage(badge, Theme.IconPadding >> 1, Theme.IconPadding >> 1, 0);
 				}
 			}
 			if (this.Focused)
 			{
-				int clipX2 = BaseCanvas.o.getClipX();
-				int clipY2 = BaseCanvas.o.getClipY();
-				int clipWidth = BaseCanvas.o.getClipWidth();
-				int clipHeight = BaseCanvas.o.getClipHeight();
-				BaseCanvas.o.clipRect(Theme.IconPadding + num3, 0, Width - num3, this.Height);
-				WideTitleRenderer.Draw(BaseCanvas.o, item.GetSubtitle(), Theme.IconPadding + num3, num, 20);
-				BaseCanvas.o.setClip(clipX2, clipY2, clipWidth, clipHeight);
+				int clipX2 = BaseCanvas.Graphics.getClipX();
+				int clipY2 = BaseCanvas.Graphics.getClipY();
+				int clipWidth = BaseCanvas.Graphics.getClipWidth();
+				int clipHeight = BaseCanvas.Graphics.getClipHeight();
+				BaseCanvas.Graphics.clipRect(Theme.IconPadding + num3, 0, Width - num3, this.Height);
+				WideTitleRenderer.Draw(BaseCanvas.Graphics, item.GetSubtitle(), Theme.IconPadding + num3, num, 20);
+				BaseCanvas.Graphics.setClip(clipX2, clipY2, clipWidth, clipHeight);
 				WideTitleRenderer.GetHeight();
 			}
 			else
 			{
-				TitleRenderer.Draw(BaseCanvas.o, item.GetSubtitle(), Theme.IconPadding + num3, num, 20);
+				TitleRenderer.Draw(BaseCanvas.Graphics, item.GetSubtitle(), Theme.IconPadding + num3, num, 20);
 				TitleRenderer.GetHeight();
 			}
 			switch (State)
@@ -266,7 +266,7 @@ namespace App.Screens
 				string b;
 				if ((b = item.GetDescription()) != null)
 				{
-					FooterRenderer.Draw(BaseCanvas.o, b, X2 + Width - Theme.IconPadding, 1, 24);
+					FooterRenderer.Draw(BaseCanvas.Graphics, b, X2 + Width - Theme.IconPadding, 1, 24);
 				}
 				break;
 			case 1:
@@ -275,16 +275,16 @@ namespace App.Screens
 				{
 					int num5 = Theme.IconPadding + num3;
 					int num6 = (this.Height >> 1) + Theme.IconPadding;
-					BaseCanvas.o.setColor(14803425);
-					BorderPainter.DrawInsetBox(num5, num6, 64, 6, BaseCanvas.o);
+					BaseCanvas.Graphics.setColor(14803425);
+					BorderPainter.DrawInsetBox(num5, num6, 64, 6, BaseCanvas.Graphics);
 					if (menuItem.Value > 0)
 					{
-						BaseCanvas.o.setColor(16744192);
+						BaseCanvas.Graphics.setColor(16744192);
 						int num10 = menuItem.Value * (Width - (Theme.IconPadding << 2) - 40) / menuItem.Kind;
-						BorderPainter.DrawInsetBox(num5, num6, num10, 6, BaseCanvas.o);
+						BorderPainter.DrawInsetBox(num5, num6, num10, 6, BaseCanvas.Graphics);
 					}
-					BaseCanvas.o.setColor(12829635);
-					BorderPainter.DrawFrameBorder(num5, num6, Width - 40 - (Theme.IconPadding << 2), 6, BaseCanvas.o);
+					BaseCanvas.Graphics.setColor(12829635);
+					BorderPainter.DrawFrameBorder(num5, num6, Width - 40 - (Theme.IconPadding << 2), 6, BaseCanvas.Graphics);
 				}
 				break;
 			case 2:
@@ -305,34 +305,34 @@ namespace App.Screens
 					}
 					backdrop = DriverManager.imageFactory.createRGBImage(array, num3 - 1, this.Height - 1, true);
 				}
-				BaseCanvas.o.drawImage(backdrop, 0, 2, 0);
+				BaseCanvas.Graphics.drawImage(backdrop, 0, 2, 0);
 				ListEntry entry = (ListEntry)(object)item;
-				BaseCanvas.o.setColor(14803425);
+				BaseCanvas.Graphics.setColor(14803425);
 				int barX;
-				BorderPainter.DrawInsetBox(barX = num3 - 4 - Theme.IconPadding, Theme.IconPadding, 4, this.Height - (Theme.IconPadding << 1), BaseCanvas.o);
+				BorderPainter.DrawInsetBox(barX = num3 - 4 - Theme.IconPadding, Theme.IconPadding, 4, this.Height - (Theme.IconPadding << 1), BaseCanvas.Graphics);
 				if (entry.Order > 0)
 				{
 					int num13 = -1;
-					if ((BaseCanvas.wb >> 1) % 8 > 4)
+					if ((BaseCanvas.FrameCount >> 1) % 8 > 4)
 					{
 						num13 = -2;
 					}
-					BaseCanvas.o.setColor(16744192);
+					BaseCanvas.Graphics.setColor(16744192);
 					int num17 = entry.Order * (this.Height - (Theme.IconPadding << 1)) / 100 + num13;
-					BorderPainter.DrawInsetBox(barX, this.Height - Theme.IconPadding - num17, 4, num17, BaseCanvas.o);
+					BorderPainter.DrawInsetBox(barX, this.Height - Theme.IconPadding - num17, 4, num17, BaseCanvas.Graphics);
 					if (num17 < this.Height - (Theme.IconPadding << 1) - Theme.IconPadding)
 					{
-						BaseCanvas.o.fillRect(barX, this.Height - Theme.IconPadding - num17, 4, num17 >> 1);
+						BaseCanvas.Graphics.fillRect(barX, this.Height - Theme.IconPadding - num17, 4, num17 >> 1);
 					}
 				}
-				BaseCanvas.o.setColor(12829635);
-				BorderPainter.DrawFrameBorder(barX, Theme.IconPadding, 4, this.Height - (Theme.IconPadding << 1), BaseCanvas.o);
+				BaseCanvas.Graphics.setColor(12829635);
+				BorderPainter.DrawFrameBorder(barX, Theme.IconPadding, 4, this.Height - (Theme.IconPadding << 1), BaseCanvas.Graphics);
 				break;
 			}
 			case 3:
 				DrawCaption(item, image, num3);
-				Fonts.FontStyle.Draw(BaseCanvas.o, (BaseCanvas.wb >> 1) % 6, num3 >> 1, this.Height >> 1, 3);
-				Assets.TextPainter.Draw(BaseCanvas.o, "" + (3L - (java.lang.System.currentTimeMillis() - countdownStart) / 1000L), num3 >> 1, this.Height - Assets.TextPainter.GetHeight() >> 1, 17);
+				Fonts.FontStyle.Draw(BaseCanvas.Graphics, (BaseCanvas.FrameCount >> 1) % 6, num3 >> 1, this.Height >> 1, 3);
+				Assets.TextPainter.Draw(BaseCanvas.Graphics, "" + (3L - (java.lang.System.currentTimeMillis() - countdownStart) / 1000L), num3 >> 1, this.Height - Assets.TextPainter.GetHeight() >> 1, 17);
 				break;
 			case 4:
 			{
@@ -340,20 +340,20 @@ namespace App.Screens
 				ListEntry counted = (ListEntry)(object)content;
 				string t = "" + counted.Value;
 				num = Assets.TextPainter.MeasureWidth(t) + (Theme.IconPadding << 1);
-				BaseCanvas.o.setColor(-13538619);
-				BorderPainter.DrawInsetBox(Width - num - (Theme.IconPadding << 1), Theme.IconPadding, num, Assets.TextPainter.GetHeight(), BaseCanvas.o);
-				BaseCanvas.o.setColor(16777215);
-				BorderPainter.DrawFrameBorder(Width - num - (Theme.IconPadding << 1) + 1, Theme.IconPadding + 1, num - 2, Assets.TextPainter.GetHeight() - 2, BaseCanvas.o);
-				BaseCanvas.o.setColor(12829635);
-				BorderPainter.DrawFrameBorder(Width - num - (Theme.IconPadding << 1), Theme.IconPadding, num, Assets.TextPainter.GetHeight(), BaseCanvas.o);
-				Assets.TextPainter.Draw(BaseCanvas.o, t, Width - Theme.IconPadding - num, Theme.IconPadding, 0);
+				BaseCanvas.Graphics.setColor(-13538619);
+				BorderPainter.DrawInsetBox(Width - num - (Theme.IconPadding << 1), Theme.IconPadding, num, Assets.TextPainter.GetHeight(), BaseCanvas.Graphics);
+				BaseCanvas.Graphics.setColor(16777215);
+				BorderPainter.DrawFrameBorder(Width - num - (Theme.IconPadding << 1) + 1, Theme.IconPadding + 1, num - 2, Assets.TextPainter.GetHeight() - 2, BaseCanvas.Graphics);
+				BaseCanvas.Graphics.setColor(12829635);
+				BorderPainter.DrawFrameBorder(Width - num - (Theme.IconPadding << 1), Theme.IconPadding, num, Assets.TextPainter.GetHeight(), BaseCanvas.Graphics);
+				Assets.TextPainter.Draw(BaseCanvas.Graphics, t, Width - Theme.IconPadding - num, Theme.IconPadding, 0);
 				break;
 			}
 			}
 			IImage thumbnail;
 			if ((thumbnail = item.GetThumbnail()) != null)
 			{
-				BaseCanvas.o.drawImage(thumbnail, X2 + Width - Theme.IconPadding, this.Height - Theme.IconPadding, 40);
+				BaseCanvas.Graphics.drawImage(thumbnail, X2 + Width - Theme.IconPadding, this.Height - Theme.IconPadding, 40);
 			}
 		}
 
@@ -392,7 +392,7 @@ namespace App.Screens
 					(parent = (Container)(object)this.Parent).RemoveChild(this);
 					parent.SetLayoutMode(1);
 					Tooltip tooltip;
-					(tooltip = new Tooltip(BaseCanvas.f, BaseCanvas.g, "+1 " + ((ListEntry)(object)content).Caption, null, null)).Stop();
+					(tooltip = new Tooltip(BaseCanvas.CenterX, BaseCanvas.CenterY, "+1 " + ((ListEntry)(object)content).Caption, null, null)).Stop();
 					GameScreen.Animations.addElement(tooltip);
 				}
 				break;

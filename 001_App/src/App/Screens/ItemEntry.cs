@@ -100,21 +100,21 @@ namespace App.Screens
 						ImagePanel panel = (ImagePanel)Payload;
 						if (panel.Image != null)
 						{
-							vn.me.core.BaseCanvas.o.drawImage(panel.Image, Width - panel.Image.getWidth() >> 1, (Height - panel.Image.getHeight() >> 1) + bounceOffset, 0);
+							vn.me.core.BaseCanvas.Graphics.drawImage(panel.Image, Width - panel.Image.getWidth() >> 1, (Height - panel.Image.getHeight() >> 1) + bounceOffset, 0);
 						}
 						else
 						{
 							panel.RefreshImage();
-							vn.me.core.BaseCanvas.o.drawImage(ItemListPanel.FillImage, Width - ItemListPanel.FillImage.getWidth() >> 1, Height - ItemListPanel.FillImage.getHeight() >> 1, 0);
+							vn.me.core.BaseCanvas.Graphics.drawImage(ItemListPanel.FillImage, Width - ItemListPanel.FillImage.getWidth() >> 1, Height - ItemListPanel.FillImage.getHeight() >> 1, 0);
 						}
-						font.Draw(vn.me.core.BaseCanvas.o, countText, Width - 2, Height - font.GetHeight() - 2, 24);
+						font.Draw(vn.me.core.BaseCanvas.Graphics, countText, Width - 2, Height - font.GetHeight() - 2, 24);
 						break;
 					}
 					case 1:
 					{
 						game.platform.IImage image = (game.platform.IImage)Payload;
 						int num = (!Focused) ? 0 : bounceOffset;
-						vn.me.core.BaseCanvas.o.drawRegion(image, (!Focused) ? 0 : 36, 0, 36, 32, 0, Width - 36 >> 1, (Height - 32 >> 1) + num, 0);
+						vn.me.core.BaseCanvas.Graphics.drawRegion(image, (!Focused) ? 0 : 36, 0, 36, 32, 0, Width - 36 >> 1, (Height - 32 >> 1) + num, 0);
 						break;
 					}
 					case 2:
@@ -122,8 +122,8 @@ namespace App.Screens
 						game.platform.IImage image = (game.platform.IImage)((object[])Payload)[1];
 						int num = (!Focused) ? 0 : bounceOffset;
 						int num2 = image.getHeight() + 4;
-						vn.me.core.BaseCanvas.o.drawImage(image, Width - image.getWidth() >> 1, (Height - num2 >> 1) + num, 0);
-						Assets.op.Draw(vn.me.core.BaseCanvas.o, new java.lang.StringBuilder().append(Count).toString(), Width >> 1, Height - Assets.op.GetHeight() >> 1, 17);
+						vn.me.core.BaseCanvas.Graphics.drawImage(image, Width - image.getWidth() >> 1, (Height - num2 >> 1) + num, 0);
+						Assets.op.Draw(vn.me.core.BaseCanvas.Graphics, new java.lang.StringBuilder().append(Count).toString(), Width >> 1, Height - Assets.op.GetHeight() >> 1, 17);
 						break;
 					}
 				}

@@ -138,7 +138,7 @@ namespace App.Screens
 		public void SetListener(FarmScreen screen)
 		{
 			parentScreen = screen;
-			TargetY = vn.me.core.BaseCanvas.e + Theme.IconPadding;
+			TargetY = vn.me.core.BaseCanvas.ScreenHeight + Theme.IconPadding;
 		}
 
 		public static void ClearFillImage()
@@ -292,37 +292,37 @@ namespace App.Screens
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal sealed override void PaintOverlay()
 		{
-			vn.me.core.BaseCanvas.o.setColor(11315353);
-			BorderPainter.DrawFrameBorder(1, 1, Width - 1, Height - 2, vn.me.core.BaseCanvas.o);
-			vn.me.core.BaseCanvas.o.setColor(16251389);
-			BorderPainter.DrawFrameBorder(2, 2, Width - 3, Height - 4, vn.me.core.BaseCanvas.o);
+			vn.me.core.BaseCanvas.Graphics.setColor(11315353);
+			BorderPainter.DrawFrameBorder(1, 1, Width - 1, Height - 2, vn.me.core.BaseCanvas.Graphics);
+			vn.me.core.BaseCanvas.Graphics.setColor(16251389);
+			BorderPainter.DrawFrameBorder(2, 2, Width - 3, Height - 4, vn.me.core.BaseCanvas.Graphics);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public sealed override void PaintBackground()
 		{
-			int num = vn.me.core.BaseCanvas.o.getClipX();
-			int num2 = vn.me.core.BaseCanvas.o.getClipY();
-			int num3 = vn.me.core.BaseCanvas.o.getClipWidth();
-			int num4 = vn.me.core.BaseCanvas.o.getClipHeight();
-			vn.me.core.BaseCanvas.o.clipRect(2, 2, Width - 4, Height - 4);
+			int num = vn.me.core.BaseCanvas.Graphics.getClipX();
+			int num2 = vn.me.core.BaseCanvas.Graphics.getClipY();
+			int num3 = vn.me.core.BaseCanvas.Graphics.getClipWidth();
+			int num4 = vn.me.core.BaseCanvas.Graphics.getClipHeight();
+			vn.me.core.BaseCanvas.Graphics.clipRect(2, 2, Width - 4, Height - 4);
 			switch (this.Mode)
 			{
 				case 0:
 				case 1:
 				case 2:
-					vn.me.core.BaseCanvas.o.drawImage(Assets.Images.pf, 0, 2, 0);
-					vn.me.core.BaseCanvas.o.drawImage(Assets.Images.pf, Assets.Images.pf.getWidth(), 2, 0);
+					vn.me.core.BaseCanvas.Graphics.drawImage(Assets.Images.pf, 0, 2, 0);
+					vn.me.core.BaseCanvas.Graphics.drawImage(Assets.Images.pf, Assets.Images.pf.getWidth(), 2, 0);
 					break;
 			}
-			vn.me.core.BaseCanvas.o.setClip(num, num2, num3, num4);
+			vn.me.core.BaseCanvas.Graphics.setClip(num, num2, num3, num4);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public sealed override void Animate()
 		{
 			base.Animate();
-			if (Y2 > vn.me.core.BaseCanvas.e && parentScreen != null)
+			if (Y2 > vn.me.core.BaseCanvas.ScreenHeight && parentScreen != null)
 			{
 				parentScreen.RemoveWidget(this);
 			}
@@ -346,7 +346,7 @@ namespace App.Screens
 				case 0:
 					if (BattleController.EffectsEnabled)
 					{
-						((GameScreen)vn.me.core.BaseCanvas.l).RemoveWidget(this);
+						((GameScreen)vn.me.core.BaseCanvas.CurrentScreen).RemoveWidget(this);
 						break;
 					}
 					FarmScreen.GetInstance().RefreshMenuSelection();
@@ -367,7 +367,7 @@ namespace App.Screens
 					{
 						GameMessageHub.SendSmallAction((byte)6);
 						AlertBox.ShowDefaultNotice();
-						((GameScreen)vn.me.core.BaseCanvas.l).RemoveWidget(this);
+						((GameScreen)vn.me.core.BaseCanvas.CurrentScreen).RemoveWidget(this);
 					}
 					else
 					{

@@ -33,7 +33,7 @@ namespace App.Screens
 		{
 			MenuCommand.StaticInit();
 			this.confirmCommand = new MenuCommand(2, GameMessageHub.GetText(59), this);
-			SetBounds(BaseCanvas.wc - 160 >> 1, BaseCanvas.e - 130 >> 1, 160, 130);
+			SetBounds(BaseCanvas.ScreenWidth - 160 >> 1, BaseCanvas.ScreenHeight - 130 >> 1, 160, 130);
 			RightCommand = null;
 			LeftCommand = null;
 			SetBounds(0, 0, Width, this.Height);
@@ -69,7 +69,7 @@ namespace App.Screens
 			AddChild(divider);
 			AddChild(this.genderCells[0]);
 			AddChild(this.genderCells[1]);
-			SetBounds(BaseCanvas.wc - 160 >> 1, BaseCanvas.e - 130 >> 1, 160, 130);
+			SetBounds(BaseCanvas.ScreenWidth - 160 >> 1, BaseCanvas.ScreenHeight - 130 >> 1, 160, 130);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

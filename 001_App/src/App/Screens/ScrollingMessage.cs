@@ -32,7 +32,7 @@ public sealed class ScrollingMessage : AnimationTimer
 
     private ScrollingMessage(string text)
     {
-        lines = Fonts.TextRenderer2.WrapText(text, BaseCanvas.wc >> 1);
+        lines = Fonts.TextRenderer2.WrapText(text, BaseCanvas.ScreenWidth >> 1);
         if (lines.Length > 0)
         {
             width = Fonts.TextRenderer2.MeasureWidth(lines[0]) + 10;
@@ -46,7 +46,7 @@ public sealed class ScrollingMessage : AnimationTimer
                 }
                 n++;
             }
-            x = BaseCanvas.wc - width - 1;
+            x = BaseCanvas.ScreenWidth - width - 1;
             height = Fonts.TextRenderer2.GetHeight() * lines.Length + 7;
         }
     }
@@ -55,21 +55,21 @@ public sealed class ScrollingMessage : AnimationTimer
     {
         Stopped = true;
         phase = 0;
-        y = BaseCanvas.e - Theme.FooterHeight;
-        targetY = BaseCanvas.e - Theme.FooterHeight - height;
+        y = BaseCanvas.ScreenHeight - Theme.FooterHeight;
+        targetY = BaseCanvas.ScreenHeight - Theme.FooterHeight - height;
         _ = (GameScreen)BaseCanvas.a();
     }
 
     public override sealed void Start()
     {
-        BaseCanvas.o.setColor(14473688);
-        BorderPainter.DrawInsetBox(x, y, width, height, BaseCanvas.o);
-        BaseCanvas.o.setColor(0);
-        BorderPainter.DrawFrameBorder(x, y, width, height, BaseCanvas.o);
+        BaseCanvas.Graphics.setColor(14473688);
+        BorderPainter.DrawInsetBox(x, y, width, height, BaseCanvas.Graphics);
+        BaseCanvas.Graphics.setColor(0);
+        BorderPainter.DrawFrameBorder(x, y, width, height, BaseCanvas.Graphics);
         int line = 0;
         while (line < lines.Length)
         {
-            Fonts.TextRenderer2.Draw(BaseCanvas.o, lines[line], x + 3, y + 2 + line * Fonts.TextRenderer2.GetHeight(), 0);
+            Fonts.TextRenderer2.Draw(BaseCanvas.Graphics, lines[line], x + 3, y + 2 + line * Fonts.TextRenderer2.GetHeight(), 0);
             line++;
         }
     }
@@ -96,7 +96,7 @@ public sealed class ScrollingMessage : AnimationTimer
                 }
                 break;
             case 2:
-                if (Util.Abs(BaseCanvas.e - Theme.FooterHeight - y) >= 3)
+                if (Util.Abs(BaseCanvas.ScreenHeight - Theme.FooterHeight - y) >= 3)
                 {
                     y += 3;
                     return;

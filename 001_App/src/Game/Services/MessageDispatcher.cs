@@ -170,9 +170,9 @@ namespace Game.Services
 							entry.Summary = e.b().readUTF();
 							entries.addElement(entry);
 						}
-						MessageListScreen screen = "MONEY".Equals(((GameScreen)vn.me.core.BaseCanvas.l).Title) ? (MessageListScreen)vn.me.core.BaseCanvas.l : new MessageListScreen();
+						MessageListScreen screen = "MONEY".Equals(((GameScreen)vn.me.core.BaseCanvas.CurrentScreen).Title) ? (MessageListScreen)vn.me.core.BaseCanvas.CurrentScreen : new MessageListScreen();
 						screen.LoadItems(entries);
-						if (screen != vn.me.core.BaseCanvas.l)
+						if (screen != vn.me.core.BaseCanvas.CurrentScreen)
 						{
 							screen.PushScreen(1, true);
 						}

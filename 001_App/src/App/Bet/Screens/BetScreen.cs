@@ -130,7 +130,7 @@ namespace App.Bet.Screens
                 this.symbolSprites = new vn.me.Ui.SpriteStrip(App.Widgets.Animation.ImageLoader.a("/common.dat", 24), 6);
             }
             this.portrait = App.Dispatch.Util.MirrorImage(App.Widgets.Animation.ImageLoader.a("/profile.dat", 82));
-            this.compactLayout = vn.me.core.BaseCanvas.wc < 240;
+            this.compactLayout = vn.me.core.BaseCanvas.ScreenWidth < 240;
             this.maxSpeed = 15;
         }
 
@@ -238,13 +238,13 @@ namespace App.Bet.Screens
         {
             if (this.resultMessage != null)
             {
-                if ((vn.me.core.BaseCanvas.wb >> 2) % 8 > 2)
+                if ((vn.me.core.BaseCanvas.FrameCount >> 2) % 8 > 2)
                 {
-                    vn.me.core.BaseCanvas.o.setColor(16744192);
-                    vn.me.core.BaseCanvas.o.fillRect(vn.me.core.BaseCanvas.f - 48, y - 13, 96, 26);
-                    vn.me.core.BaseCanvas.o.setColor(10792103);
-                    App.Screens.BorderPainter.DrawFrameBorder(vn.me.core.BaseCanvas.f - 50, y - 15, 100, 30, vn.me.core.BaseCanvas.o);
-                    App.Dispatch.Assets.TextPainter.Draw(vn.me.core.BaseCanvas.o, this.resultMessage, vn.me.core.BaseCanvas.f, y - (App.Dispatch.Assets.MetricsProvider.GetHeight() >> 1), 17);
+                    vn.me.core.BaseCanvas.Graphics.setColor(16744192);
+                    vn.me.core.BaseCanvas.Graphics.fillRect(vn.me.core.BaseCanvas.CenterX - 48, y - 13, 96, 26);
+                    vn.me.core.BaseCanvas.Graphics.setColor(10792103);
+                    App.Screens.BorderPainter.DrawFrameBorder(vn.me.core.BaseCanvas.CenterX - 50, y - 15, 100, 30, vn.me.core.BaseCanvas.Graphics);
+                    App.Dispatch.Assets.TextPainter.Draw(vn.me.core.BaseCanvas.Graphics, this.resultMessage, vn.me.core.BaseCanvas.CenterX, y - (App.Dispatch.Assets.MetricsProvider.GetHeight() >> 1), 17);
                 }
             }
         }
@@ -369,7 +369,7 @@ namespace App.Bet.Screens
         private void DrawReels(int y, int gap)
         {
             y -= gap;
-            int startX = (vn.me.core.BaseCanvas.wc - this.cellWidth * 3 - (App.Widgets.Animation.Theme.IconPadding << 1)) / 2;
+            int startX = (vn.me.core.BaseCanvas.ScreenWidth - this.cellWidth * 3 - (App.Widgets.Animation.Theme.IconPadding << 1)) / 2;
             if (startX <= 0)
             {
                 startX = 0;
@@ -379,19 +379,19 @@ namespace App.Bet.Screens
             {
                 for (int column = 0; column < this.speeds[row].Length; column++)
                 {
-                    vn.me.core.BaseCanvas.o.setColor(10792103);
-                    vn.me.core.BaseCanvas.o.fillRect(x + 2, y + 2, this.cellWidth - 4, this.cellHeight - 4);
+                    vn.me.core.BaseCanvas.Graphics.setColor(10792103);
+                    vn.me.core.BaseCanvas.Graphics.fillRect(x + 2, y + 2, this.cellWidth - 4, this.cellHeight - 4);
                     if (row == 0)
                     {
-                        vn.me.core.BaseCanvas.o.setColor(27353);
+                        vn.me.core.BaseCanvas.Graphics.setColor(27353);
                     }
                     else
                     {
-                        vn.me.core.BaseCanvas.o.setColor(1293672);
+                        vn.me.core.BaseCanvas.Graphics.setColor(1293672);
                     }
-                    vn.me.core.BaseCanvas.o.fillRect(x + 3, y + 3, this.cellWidth - 6, this.cellHeight - 6);
-                    vn.me.core.BaseCanvas.o.setColor(11510412);
-                    App.Screens.BorderPainter.DrawFrameBorder(x, y, this.cellWidth, this.cellHeight, vn.me.core.BaseCanvas.o);
+                    vn.me.core.BaseCanvas.Graphics.fillRect(x + 3, y + 3, this.cellWidth - 6, this.cellHeight - 6);
+                    vn.me.core.BaseCanvas.Graphics.setColor(11510412);
+                    App.Screens.BorderPainter.DrawFrameBorder(x, y, this.cellWidth, this.cellHeight, vn.me.core.BaseCanvas.Graphics);
                     x += this.cellWidth + App.Widgets.Animation.Theme.IconPadding;
                 }
                 y += (gap << 1) + App.Dispatch.Assets.Images.oy.getHeight() + 10;
@@ -400,10 +400,10 @@ namespace App.Bet.Screens
             if (this.reels != null)
             {
                 x = startX;
-                int clipX = vn.me.core.BaseCanvas.o.getClipX();
-                int clipY = vn.me.core.BaseCanvas.o.getClipY();
-                int clipWidth = vn.me.core.BaseCanvas.o.getClipWidth();
-                int clipHeight = vn.me.core.BaseCanvas.o.getClipHeight();
+                int clipX = vn.me.core.BaseCanvas.Graphics.getClipX();
+                int clipY = vn.me.core.BaseCanvas.Graphics.getClipY();
+                int clipWidth = vn.me.core.BaseCanvas.Graphics.getClipWidth();
+                int clipHeight = vn.me.core.BaseCanvas.Graphics.getClipHeight();
                 int symbolWidth = 0;
                 int baseOffset = 0;
                 if (this.mode == 0)
@@ -418,20 +418,20 @@ namespace App.Bet.Screens
                 }
                 for (int row = 0; row < this.reels.Length; row++)
                 {
-                    vn.me.core.BaseCanvas.o.clipRect(0, y + 3, vn.me.core.BaseCanvas.wc, this.cellWidth - 6);
+                    vn.me.core.BaseCanvas.Graphics.clipRect(0, y + 3, vn.me.core.BaseCanvas.ScreenWidth, this.cellWidth - 6);
                     for (int column = this.reels[row].Length - 1; column >= 0; column--)
                     {
                         for (int slot = this.reels[row][column].Length - 1; slot >= 0; slot--)
                         {
-                            this.symbolSprites.Draw(this.reels[row][column][slot] - 1, x + ((this.cellWidth - symbolWidth) >> 1), y - baseOffset + this.offsets[row][column] + this.cellHeight * slot, vn.me.core.BaseCanvas.o);
+                            this.symbolSprites.Draw(this.reels[row][column][slot] - 1, x + ((this.cellWidth - symbolWidth) >> 1), y - baseOffset + this.offsets[row][column] + this.cellHeight * slot, vn.me.core.BaseCanvas.Graphics);
                         }
                         x += this.cellWidth + App.Widgets.Animation.Theme.IconPadding;
                     }
                     y += (gap << 1) + App.Dispatch.Assets.Images.oy.getHeight() + 10;
                     x = startX;
-                    vn.me.core.BaseCanvas.o.setClip(clipX, clipY, clipWidth, clipHeight);
+                    vn.me.core.BaseCanvas.Graphics.setClip(clipX, clipY, clipWidth, clipHeight);
                 }
-                vn.me.core.BaseCanvas.o.setClip(clipX, clipY, clipWidth, clipHeight);
+                vn.me.core.BaseCanvas.Graphics.setClip(clipX, clipY, clipWidth, clipHeight);
             }
         }
 
@@ -554,61 +554,61 @@ namespace App.Bet.Screens
 
         public sealed override void PaintBackground()
         {
-            vn.me.core.BaseCanvas.o.setColor(16515070);
-            vn.me.core.BaseCanvas.o.fillRect(0, 0, vn.me.core.BaseCanvas.wc, vn.me.core.BaseCanvas.e);
+            vn.me.core.BaseCanvas.Graphics.setColor(16515070);
+            vn.me.core.BaseCanvas.Graphics.fillRect(0, 0, vn.me.core.BaseCanvas.ScreenWidth, vn.me.core.BaseCanvas.ScreenHeight);
             if (this.mode == 0)
             {
-                int top = vn.me.core.BaseCanvas.g - (this.cellHeight >> 1);
-                App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Game.Farm.Messages.GameMessageHub.GetText(526), vn.me.core.BaseCanvas.f, top - App.Dispatch.Assets.MetricsProvider.GetHeight() - (App.Widgets.Animation.Theme.IconPadding << 1), 17);
+                int top = vn.me.core.BaseCanvas.CenterY - (this.cellHeight >> 1);
+                App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.Graphics, App.Game.Farm.Messages.GameMessageHub.GetText(526), vn.me.core.BaseCanvas.CenterX, top - App.Dispatch.Assets.MetricsProvider.GetHeight() - (App.Widgets.Animation.Theme.IconPadding << 1), 17);
                 if (this.bet > 0)
                 {
-                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, new java.lang.StringBuilder().append(App.Game.Farm.Messages.GameMessageHub.GetText(524)).append(": ").append(this.bet).append(" ").append(App.Game.Farm.Messages.GameMessageHub.GetText(84)).toString(), vn.me.core.BaseCanvas.f, top + this.cellHeight + (App.Widgets.Animation.Theme.IconPadding << 1), 17);
+                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.Graphics, new java.lang.StringBuilder().append(App.Game.Farm.Messages.GameMessageHub.GetText(524)).append(": ").append(this.bet).append(" ").append(App.Game.Farm.Messages.GameMessageHub.GetText(84)).toString(), vn.me.core.BaseCanvas.CenterX, top + this.cellHeight + (App.Widgets.Animation.Theme.IconPadding << 1), 17);
                 }
                 else
                 {
-                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Game.Farm.Messages.GameMessageHub.GetText(527), vn.me.core.BaseCanvas.f, top + this.cellHeight + (App.Widgets.Animation.Theme.IconPadding << 1), 17);
+                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.Graphics, App.Game.Farm.Messages.GameMessageHub.GetText(527), vn.me.core.BaseCanvas.CenterX, top + this.cellHeight + (App.Widgets.Animation.Theme.IconPadding << 1), 17);
                 }
                 this.DrawReels(top, 0);
                 App.Screens.BorderPainter.DrawPlayerInfo(App.Dialogs.GameState.CurrentPlayer, true);
-                this.DrawResultMessage(vn.me.core.BaseCanvas.g + this.cellHeight + App.Dispatch.Assets.MetricsProvider.GetHeight());
+                this.DrawResultMessage(vn.me.core.BaseCanvas.CenterY + this.cellHeight + App.Dispatch.Assets.MetricsProvider.GetHeight());
             }
             else if (this.mode == 1)
             {
                 int top = (!this.compactLayout ? App.Widgets.Animation.Theme.TitleBarHeight + (App.Widgets.Animation.Theme.IconPadding << 2) : App.Widgets.Animation.Theme.IconPadding + App.Dispatch.Assets.TextPainter.GetHeight()) + App.Widgets.Animation.Theme.IconPadding;
                 if (this.bet > 0)
                 {
-                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, new java.lang.StringBuilder().append(App.Game.Farm.Messages.GameMessageHub.GetText(524)).append(": ").append(this.bet).append(" ").append(App.Game.Farm.Messages.GameMessageHub.GetText(84)).toString(), vn.me.core.BaseCanvas.wc - App.Widgets.Animation.Theme.IconPadding, top, 24);
+                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.Graphics, new java.lang.StringBuilder().append(App.Game.Farm.Messages.GameMessageHub.GetText(524)).append(": ").append(this.bet).append(" ").append(App.Game.Farm.Messages.GameMessageHub.GetText(84)).toString(), vn.me.core.BaseCanvas.ScreenWidth - App.Widgets.Animation.Theme.IconPadding, top, 24);
                 }
                 else
                 {
-                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Game.Farm.Messages.GameMessageHub.GetText(527), vn.me.core.BaseCanvas.wc - App.Widgets.Animation.Theme.IconPadding, top, 24);
+                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.Graphics, App.Game.Farm.Messages.GameMessageHub.GetText(527), vn.me.core.BaseCanvas.ScreenWidth - App.Widgets.Animation.Theme.IconPadding, top, 24);
                 }
                 game.platform.IImage image = App.Dialogs.GameState.CurrentPlayer.GetImage();
                 if (this.compactLayout)
                 {
-                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Dialogs.GameState.CurrentPlayer.Key, App.Widgets.Animation.Theme.IconPadding, top, 20);
+                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.Graphics, App.Dialogs.GameState.CurrentPlayer.Key, App.Widgets.Animation.Theme.IconPadding, top, 20);
                 }
                 else
                 {
-                    vn.me.core.BaseCanvas.o.drawImage(image, App.Widgets.Animation.Theme.IconPadding, top, 0);
-                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Dialogs.GameState.CurrentPlayer.Key, App.Widgets.Animation.Theme.IconPadding + image.getWidth(), top, 20);
+                    vn.me.core.BaseCanvas.Graphics.drawImage(image, App.Widgets.Animation.Theme.IconPadding, top, 0);
+                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.Graphics, App.Dialogs.GameState.CurrentPlayer.Key, App.Widgets.Animation.Theme.IconPadding + image.getWidth(), top, 20);
                 }
                 if (this.compactLayout)
                 {
-                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Game.Farm.Messages.GameMessageHub.GetText(532), vn.me.core.BaseCanvas.wc - App.Widgets.Animation.Theme.IconPadding, vn.me.core.BaseCanvas.e - App.Widgets.Animation.Theme.FooterHeight - App.Widgets.Animation.Theme.IconPadding - App.Dispatch.Assets.MetricsProvider.GetHeight(), 24);
+                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.Graphics, App.Game.Farm.Messages.GameMessageHub.GetText(532), vn.me.core.BaseCanvas.ScreenWidth - App.Widgets.Animation.Theme.IconPadding, vn.me.core.BaseCanvas.ScreenHeight - App.Widgets.Animation.Theme.FooterHeight - App.Widgets.Animation.Theme.IconPadding - App.Dispatch.Assets.MetricsProvider.GetHeight(), 24);
                     string str = App.Dispatch.Util.FormatGrouped(App.Dialogs.GameState.CurrentPlayer.Position);
                     int width = App.Dispatch.Assets.TextPainter.MeasureWidth(str);
-                    vn.me.core.BaseCanvas.o.drawImage(App.Dispatch.Assets.Images.pa, vn.me.core.BaseCanvas.wc - width - 13, App.Widgets.Animation.Theme.IconPadding, 17);
-                    App.Dispatch.Assets.TextPainter.Draw(vn.me.core.BaseCanvas.o, str, vn.me.core.BaseCanvas.wc - width - 3, App.Widgets.Animation.Theme.IconPadding);
+                    vn.me.core.BaseCanvas.Graphics.drawImage(App.Dispatch.Assets.Images.pa, vn.me.core.BaseCanvas.ScreenWidth - width - 13, App.Widgets.Animation.Theme.IconPadding, 17);
+                    App.Dispatch.Assets.TextPainter.Draw(vn.me.core.BaseCanvas.Graphics, str, vn.me.core.BaseCanvas.ScreenWidth - width - 3, App.Widgets.Animation.Theme.IconPadding);
                 }
                 else
                 {
-                    vn.me.core.BaseCanvas.o.drawImage(this.portrait, vn.me.core.BaseCanvas.wc - App.Widgets.Animation.Theme.IconPadding, vn.me.core.BaseCanvas.e - App.Widgets.Animation.Theme.FooterHeight - App.Widgets.Animation.Theme.IconPadding - this.portrait.getHeight(), 24);
-                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.o, App.Game.Farm.Messages.GameMessageHub.GetText(532), vn.me.core.BaseCanvas.wc - App.Widgets.Animation.Theme.IconPadding - this.portrait.getWidth(), vn.me.core.BaseCanvas.e - App.Widgets.Animation.Theme.FooterHeight - App.Widgets.Animation.Theme.IconPadding - App.Dispatch.Assets.MetricsProvider.GetHeight(), 24);
+                    vn.me.core.BaseCanvas.Graphics.drawImage(this.portrait, vn.me.core.BaseCanvas.ScreenWidth - App.Widgets.Animation.Theme.IconPadding, vn.me.core.BaseCanvas.ScreenHeight - App.Widgets.Animation.Theme.FooterHeight - App.Widgets.Animation.Theme.IconPadding - this.portrait.getHeight(), 24);
+                    App.Dispatch.Assets.MetricsProvider.Draw(vn.me.core.BaseCanvas.Graphics, App.Game.Farm.Messages.GameMessageHub.GetText(532), vn.me.core.BaseCanvas.ScreenWidth - App.Widgets.Animation.Theme.IconPadding - this.portrait.getWidth(), vn.me.core.BaseCanvas.ScreenHeight - App.Widgets.Animation.Theme.FooterHeight - App.Widgets.Animation.Theme.IconPadding - App.Dispatch.Assets.MetricsProvider.GetHeight(), 24);
                     App.Screens.BorderPainter.DrawPlayerInfo(App.Dialogs.GameState.CurrentPlayer, true);
                 }
-                this.DrawReels(vn.me.core.BaseCanvas.g - this.cellHeight, App.Widgets.Animation.Theme.IconPadding << 1);
-                this.DrawResultMessage(vn.me.core.BaseCanvas.g);
+                this.DrawReels(vn.me.core.BaseCanvas.CenterY - this.cellHeight, App.Widgets.Animation.Theme.IconPadding << 1);
+                this.DrawResultMessage(vn.me.core.BaseCanvas.CenterY);
             }
         }
 
@@ -697,7 +697,7 @@ namespace App.Bet.Screens
                             (burst = new App.Effects.ParticleBurst((string)null)).Stop();
                             App.Me.Screens.GameScreen.Animations.addElement(burst);
                             App.Effects.Tooltip tooltip;
-                            (tooltip = new App.Effects.Tooltip(vn.me.core.BaseCanvas.f, vn.me.core.BaseCanvas.g, (this.reward <= 0) ? java.lang.Long.toString((long)this.reward) : new java.lang.StringBuilder().append(App.Game.Farm.Messages.GameMessageHub.GetText(80)).append(this.reward).toString(), App.Dispatch.Assets.Images.pa, (vn.me.Ui.SpriteStrip)null)).Stop();
+                            (tooltip = new App.Effects.Tooltip(vn.me.core.BaseCanvas.CenterX, vn.me.core.BaseCanvas.CenterY, (this.reward <= 0) ? java.lang.Long.toString((long)this.reward) : new java.lang.StringBuilder().append(App.Game.Farm.Messages.GameMessageHub.GetText(80)).append(this.reward).toString(), App.Dispatch.Assets.Images.pa, (vn.me.Ui.SpriteStrip)null)).Stop();
                             App.Me.Screens.GameScreen.Animations.addElement(tooltip);
                             App.Dialogs.GameState.CurrentPlayer.Position += this.reward;
                         }
@@ -706,7 +706,7 @@ namespace App.Bet.Screens
             }
             if (!this.spinning[0] && !this.spinning[1] && this.bet > 0)
             {
-                if ((vn.me.core.BaseCanvas.wb >> 1) % 10 > 5)
+                if ((vn.me.core.BaseCanvas.FrameCount >> 1) % 10 > 5)
                 {
                     this.spinCommand.Label = this.spinLabel;
                 }

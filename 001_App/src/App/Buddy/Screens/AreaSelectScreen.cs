@@ -271,27 +271,27 @@ namespace App.Buddy.Screens
 			FarmScene.ClearBackdrop();
 			FarmScene.SetCameraOffset(-this.scrollX.Position, -this.scrollY.Position);
 			FarmScene.DrawBackground();
-			BaseCanvas.o.translate(-this.scrollX.Position, -this.scrollY.Position);
+			BaseCanvas.Graphics.translate(-this.scrollX.Position, -this.scrollY.Position);
 			for (int i = 0; i < 7; i++)
 			{
 				if (i == AreaSelectScreen.selectedIndex)
 				{
 					int num = Assets.MetricsProvider.MeasureWidth(this.areaNames[i]) + 24;
 					SpeechBubble.DrawBox(16777215, this.areaPositions[i][0] - (num >> 1), this.areaPositions[i][1] - 4 - 28, num, 22);
-					Assets.MetricsProvider.Draw(BaseCanvas.o, this.areaNames[i], this.areaPositions[i][0], this.areaPositions[i][1] - 28, 17);
-					BaseCanvas.o.drawImage(Assets.Images.K, this.areaPositions[i][0], this.areaPositions[i][1] + (BaseCanvas.wb >> 2) % 2, 33);
+					Assets.MetricsProvider.Draw(BaseCanvas.Graphics, this.areaNames[i], this.areaPositions[i][0], this.areaPositions[i][1] - 28, 17);
+					BaseCanvas.Graphics.drawImage(Assets.Images.K, this.areaPositions[i][0], this.areaPositions[i][1] + (BaseCanvas.FrameCount >> 2) % 2, 33);
 				}
 			}
-			BaseCanvas.o.translate(this.scrollX.Position, this.scrollY.Position);
+			BaseCanvas.Graphics.translate(this.scrollX.Position, this.scrollY.Position);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public sealed override void Update()
 		{
 			base.Update();
-			this.scrollX.Target = Util.Clamp(this.areaPositions[AreaSelectScreen.selectedIndex][0] - BaseCanvas.f, 0, FarmScene.OffsetX);
+			this.scrollX.Target = Util.Clamp(this.areaPositions[AreaSelectScreen.selectedIndex][0] - BaseCanvas.CenterX, 0, FarmScene.OffsetX);
 			this.scrollX.Advance();
-			this.scrollY.Target = Util.Clamp(this.areaPositions[AreaSelectScreen.selectedIndex][1] - BaseCanvas.g, 0, FarmScene.OffsetY);
+			this.scrollY.Target = Util.Clamp(this.areaPositions[AreaSelectScreen.selectedIndex][1] - BaseCanvas.CenterY, 0, FarmScene.OffsetY);
 			this.scrollY.Advance();
 		}
 
@@ -327,7 +327,7 @@ namespace App.Buddy.Screens
 		public sealed override void PointerPressed(int x, int y)
 		{
 			base.PointerPressed(x, y);
-			if (y <= BaseCanvas.e - Theme.RowHeight)
+			if (y <= BaseCanvas.ScreenHeight - Theme.RowHeight)
 			{
 				x += this.scrollX.Position;
 				y += this.scrollY.Position;

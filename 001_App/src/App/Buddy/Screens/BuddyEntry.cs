@@ -35,7 +35,7 @@ namespace App.Buddy.Screens
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public game.platform.IImage GetImage()
 		{
-			if (BaseCanvas.wc <= 128)
+			if (BaseCanvas.ScreenWidth <= 128)
 			{
 				return null;
 			}
@@ -61,7 +61,7 @@ namespace App.Buddy.Screens
 				{
                     case 0:
                         StringBuffer stringBuffer = new StringBuffer(GameMessageHub.GetText(187));
-                        stringBuffer.append(Provider).append(BaseCanvas.n.m.getAppProperty("ProviderId")).append(GameMessageHub.GetText(188)).append(Region);
+                        stringBuffer.append(Provider).append(BaseCanvas.Application.m.getAppProperty("ProviderId")).append(GameMessageHub.GetText(188)).append(Region);
                         cachedTitle = stringBuffer.toString();
                         break;
                     case 1:

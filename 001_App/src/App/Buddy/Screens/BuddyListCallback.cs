@@ -17,12 +17,12 @@ namespace App.Buddy.Screens
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Receive(object result)
 		{
-			((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+			((GameScreen)BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 			Vector buddies = (Vector)result;
 			BuddyScreen screen;
-			if (java.lang.String.instancehelper_equals(((GameScreen)BaseCanvas.l).Title, "BUDDY_SCREEN"))
+			if (java.lang.String.instancehelper_equals(((GameScreen)BaseCanvas.CurrentScreen).Title, "BUDDY_SCREEN"))
 			{
-				screen = (BuddyScreen)BaseCanvas.l;
+				screen = (BuddyScreen)BaseCanvas.CurrentScreen;
 			}
 			else
 			{

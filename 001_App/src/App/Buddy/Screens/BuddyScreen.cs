@@ -74,7 +74,7 @@ namespace App.Buddy.Screens
             int shownCount = count;
             RemoveWidget(list);
             Container.EnsureInitialized2();
-            list = new Container(0, BaseCanvas.e, BaseCanvas.wc, BaseCanvas.e - Theme.TitleBarHeight - Theme.FooterHeight);
+            list = new Container(0, BaseCanvas.ScreenHeight, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - Theme.TitleBarHeight - Theme.FooterHeight);
             list.TargetY = Theme.TitleBarHeight;
             entries = vector;
             if (originalCount == 21)
@@ -102,7 +102,7 @@ namespace App.Buddy.Screens
             {
                 BoardCell nextButton = new BoardCell(">>>");
                 nextButton.Anchor = 17;
-                nextButton.SetBounds(BaseCanvas.wc - 70 - Theme.IconPadding, 0, 70, 25);
+                nextButton.SetBounds(BaseCanvas.ScreenWidth - 70 - Theme.IconPadding, 0, 70, 25);
                 nextButton.SelectCommand = new MenuCommand(20, "", this);
                 nextButton.focusColor = -13538619;
                 BoardCell prevButton = new BoardCell("<<<");
@@ -112,7 +112,7 @@ namespace App.Buddy.Screens
                 prevButton.focusColor = -13538619;
                 ScrollingLabel.InitializeStatics();
                 ScrollingLabel pageLabel = new ScrollingLabel(new StringBuilder().append(GameMessageHub.GetText(271)).append("-").append((Mode != 1) ? 1 : (pageIndex + 1)).toString());
-                pageLabel.SetBounds(0, 0, BaseCanvas.wc, 25);
+                pageLabel.SetBounds(0, 0, BaseCanvas.ScreenWidth, 25);
                 pageLabel.Anchor = 17;
                 pageLabel.NormalFont = Assets.MetricsProvider;
                 Container navBar = new Container(0, 0, 70, 25);
@@ -459,8 +459,8 @@ namespace App.Buddy.Screens
         [MethodImpl(MethodImplOptions.NoInlining)]
         public sealed override void PaintBackground()
         {
-            BaseCanvas.o.setColor(16777215);
-            BaseCanvas.o.fillRect(0, 0, BaseCanvas.wc, BaseCanvas.e);
+            BaseCanvas.Graphics.setColor(16777215);
+            BaseCanvas.Graphics.fillRect(0, 0, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight);
         }
     }
 }

@@ -66,15 +66,15 @@ namespace App.Buddy.Screens
             ShopItem item;
             if ((item = (ShopItem)SelectCommand.Data).ShowOverlay)
             {
-                BaseCanvas.o.drawImage(Assets.Images.ox, Width - badgeWidth - (Theme.IconPadding << 1), Theme.IconPadding << 1, 0);
+                BaseCanvas.Graphics.drawImage(Assets.Images.ox, Width - badgeWidth - (Theme.IconPadding << 1), Theme.IconPadding << 1, 0);
             }
             else if ((sbyte)item.Restriction != (sbyte)GameState.CurrentPlayer.Flags && (sbyte)item.Restriction != -1)
             {
-                BaseCanvas.o.drawImage(Assets.Images.pb, Width - markerWidth - (Theme.IconPadding << 1), Theme.IconPadding << 1, 0);
+                BaseCanvas.Graphics.drawImage(Assets.Images.pb, Width - markerWidth - (Theme.IconPadding << 1), Theme.IconPadding << 1, 0);
             }
             if (unreadCount > 1)
             {
-                Assets.oh.Draw(BaseCanvas.o, unreadText, Width >> 1, Height - Assets.oh.GetHeight() - Theme.IconPadding, 17);
+                Assets.oh.Draw(BaseCanvas.Graphics, unreadText, Width >> 1, Height - Assets.oh.GetHeight() - Theme.IconPadding, 17);
             }
         }
 

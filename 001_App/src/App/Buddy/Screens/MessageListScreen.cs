@@ -62,7 +62,7 @@ namespace App.Buddy.Screens
             {
                 writer.a(optionalRefCode);
             }
-            writer.a(BaseCanvas.n.m.getAppProperty("RefCode"));
+            writer.a(BaseCanvas.Application.m.getAppProperty("RefCode"));
             GameClient.Outbox.a(writer);
         }
 
@@ -95,7 +95,7 @@ namespace App.Buddy.Screens
         {
             RemoveWidget(listContainer);
             Container.EnsureInitialized2();
-            listContainer = new Container(0, Theme.TitleBarHeight, BaseCanvas.wc, BaseCanvas.e - (Theme.TitleBarHeight << 1));
+            listContainer = new Container(0, Theme.TitleBarHeight, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - (Theme.TitleBarHeight << 1));
             if (GameState.CurrentPlayer != null)
             {
                 MenuCommand.StaticInit();
@@ -107,7 +107,7 @@ namespace App.Buddy.Screens
                 BuddyEntry entry = (BuddyEntry)list.elementAt(i);
                 GrainPanel.InitializeStatics();
                 GrainPanel panel;
-                (panel = new GrainPanel(entry, BaseCanvas.wc, Theme.ItemHeight)).TitleRenderer = Assets.oj;
+                (panel = new GrainPanel(entry, BaseCanvas.ScreenWidth, Theme.ItemHeight)).TitleRenderer = Assets.oj;
                 panel.BodyRenderer = Assets.oo;
                 panel.WideTitleRenderer = Assets.oh;
                 panel.WideBodyRenderer = Assets.om;
@@ -201,7 +201,7 @@ namespace App.Buddy.Screens
             {
                 try
                 {
-                    BaseCanvas.n.m.platformRequest(new StringBuilder().append("tel:").append(selectedEntry.Region).toString());
+                    BaseCanvas.Application.m.platformRequest(new StringBuilder().append("tel:").append(selectedEntry.Region).toString());
                 }
                 catch (ConnectionNotFoundException)
                 {
@@ -275,8 +275,8 @@ namespace App.Buddy.Screens
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void PaintBackground()
         {
-            BaseCanvas.o.setColor(16777215);
-            BaseCanvas.o.fillRect(0, 0, BaseCanvas.wc, BaseCanvas.e);
+            BaseCanvas.Graphics.setColor(16777215);
+            BaseCanvas.Graphics.fillRect(0, 0, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight);
         }
 
         [HideFromJava]

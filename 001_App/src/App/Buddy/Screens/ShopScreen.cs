@@ -174,7 +174,7 @@ namespace App.Buddy.Screens
             MainContainer.ClearChildren();
             if (v != null && !v.isEmpty())
             {
-                list = BuildList(new Region(BaseCanvas.h, Theme.TitleBarHeight, BaseCanvas.wc, BaseCanvas.e - Theme.FooterHeight - Theme.TitleBarHeight), v, null, new MenuCommand(1, GameMessageHub.GetText(247), this), null, Theme.ItemHeight);
+                list = BuildList(new Region(BaseCanvas.ThirdWidth, Theme.TitleBarHeight, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - Theme.FooterHeight - Theme.TitleBarHeight), v, null, new MenuCommand(1, GameMessageHub.GetText(247), this), null, Theme.ItemHeight);
                 int count = list.GetChildCount();
                 for (int index = 0; index < count; index++)
                 {
@@ -197,7 +197,7 @@ namespace App.Buddy.Screens
             {
                 ScrollingLabel label = new ScrollingLabel(GameMessageHub.GetText(513), Assets.oj);
                 label.Anchor = 17;
-                label.SetBounds(0, Theme.FooterHeight << 2, BaseCanvas.wc, Theme.FooterHeight);
+                label.SetBounds(0, Theme.FooterHeight << 2, BaseCanvas.ScreenWidth, Theme.FooterHeight);
                 AddWidget(label);
             }
 
@@ -207,7 +207,7 @@ namespace App.Buddy.Screens
         public void ShowSellList(Vector v)
         {
             MainContainer.ClearChildren();
-            list = BuildList(new Region(BaseCanvas.h, Theme.TitleBarHeight, BaseCanvas.wc, BaseCanvas.e - Theme.FooterHeight - Theme.TitleBarHeight), v, null, new MenuCommand(1, GameMessageHub.GetText(247), this), null, Theme.ItemHeight);
+            list = BuildList(new Region(BaseCanvas.ThirdWidth, Theme.TitleBarHeight, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - Theme.FooterHeight - Theme.TitleBarHeight), v, null, new MenuCommand(1, GameMessageHub.GetText(247), this), null, Theme.ItemHeight);
             int count = v != null && !v.isEmpty() ? list.GetChildCount() : 0;
             for (int index = 0; index < count; index++)
             {
@@ -240,16 +240,16 @@ namespace App.Buddy.Screens
                 switch (currentTab)
                 {
                     case 0:
-                        list = BuildList(new Region(0, Theme.TitleBarHeight, BaseCanvas.wc, BaseCanvas.e - Theme.FooterHeight - Theme.TitleBarHeight), itemLists[0], new MenuCommand(8, GameMessageHub.GetText(33), this), viewCommand, returnCommand, Theme.ItemHeight);
+                        list = BuildList(new Region(0, Theme.TitleBarHeight, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - Theme.FooterHeight - Theme.TitleBarHeight), itemLists[0], new MenuCommand(8, GameMessageHub.GetText(33), this), viewCommand, returnCommand, Theme.ItemHeight);
                         break;
                     case 1:
-                        list = BuildList(new Region(0, Theme.TitleBarHeight, BaseCanvas.wc, BaseCanvas.e - Theme.FooterHeight - Theme.TitleBarHeight), itemLists[0], new MenuCommand(8, GameMessageHub.GetText(37), this), new MenuCommand(61, GameMessageHub.GetText(247), this), returnCommand, Theme.ItemHeight);
+                        list = BuildList(new Region(0, Theme.TitleBarHeight, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - Theme.FooterHeight - Theme.TitleBarHeight), itemLists[0], new MenuCommand(8, GameMessageHub.GetText(37), this), new MenuCommand(61, GameMessageHub.GetText(247), this), returnCommand, Theme.ItemHeight);
                         break;
                     case 2:
-                        list = BuildList(new Region(0, Theme.TitleBarHeight, BaseCanvas.wc, BaseCanvas.e - Theme.FooterHeight - Theme.TitleBarHeight), itemLists[0], new MenuCommand(0, "Menu", this), new MenuCommand(1, GameMessageHub.GetText(10), this), returnCommand, Theme.ItemHeight);
+                        list = BuildList(new Region(0, Theme.TitleBarHeight, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - Theme.FooterHeight - Theme.TitleBarHeight), itemLists[0], new MenuCommand(0, "Menu", this), new MenuCommand(1, GameMessageHub.GetText(10), this), returnCommand, Theme.ItemHeight);
                         break;
                     case 3:
-                        list = BuildList(new Region(0, Theme.TitleBarHeight, BaseCanvas.wc, BaseCanvas.e - Theme.FooterHeight - Theme.TitleBarHeight), itemLists[0], new MenuCommand(0, "Menu", this), new MenuCommand(1, GameMessageHub.GetText(255), this), returnCommand, Theme.ItemHeight);
+                        list = BuildList(new Region(0, Theme.TitleBarHeight, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - Theme.FooterHeight - Theme.TitleBarHeight), itemLists[0], new MenuCommand(0, "Menu", this), new MenuCommand(1, GameMessageHub.GetText(255), this), returnCommand, Theme.ItemHeight);
                         break;
                 }
             }
@@ -257,13 +257,13 @@ namespace App.Buddy.Screens
             {
                 LeftCommand = new MenuCommand(8, GameMessageHub.GetText(37), this);
                 RightCommand = returnCommand;
-                list = BuildList(new Region(0, Theme.FooterHeight + Theme.TitleBarHeight + 2, BaseCanvas.wc, BaseCanvas.e - 42 - Theme.TitleBarHeight), itemLists[0], null, new MenuCommand(61, GameMessageHub.GetText(247), this), returnCommand, Theme.ItemHeight);
+                list = BuildList(new Region(0, Theme.FooterHeight + Theme.TitleBarHeight + 2, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - 42 - Theme.TitleBarHeight), itemLists[0], null, new MenuCommand(61, GameMessageHub.GetText(247), this), returnCommand, Theme.ItemHeight);
             }
             else
             {
                 LeftCommand = new MenuCommand(8, GameMessageHub.GetText(33), this);
                 RightCommand = new MenuCommand(1, GameMessageHub.GetText(11), this);
-                list = BuildList(new Region(0, Theme.FooterHeight + Theme.TitleBarHeight + 2, BaseCanvas.wc, BaseCanvas.e - 42 - Theme.TitleBarHeight), itemLists[0], null, viewCommand, exitCommand, Theme.ItemHeight);
+                list = BuildList(new Region(0, Theme.FooterHeight + Theme.TitleBarHeight + 2, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - 42 - Theme.TitleBarHeight), itemLists[0], null, viewCommand, exitCommand, Theme.ItemHeight);
             }
 
             AddWidget(list);
@@ -282,7 +282,7 @@ namespace App.Buddy.Screens
             {
                 case 0:
                     items = itemLists[i];
-                    list = BuildList(new Region(BaseCanvas.h, Theme.TitleBarHeight, BaseCanvas.wc, BaseCanvas.e - Theme.FooterHeight - Theme.TitleBarHeight), items, viewCommand, new MenuCommand(2, GameMessageHub.GetText(28), this), null, Theme.ItemHeight);
+                    list = BuildList(new Region(BaseCanvas.ThirdWidth, Theme.TitleBarHeight, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - Theme.FooterHeight - Theme.TitleBarHeight), items, viewCommand, new MenuCommand(2, GameMessageHub.GetText(28), this), null, Theme.ItemHeight);
                     break;
                 case 1:
                     Vector filtered = new Vector();
@@ -379,11 +379,11 @@ namespace App.Buddy.Screens
                     items = filtered;
                     if (selectedIndex != 1 && selectedIndex != 2)
                     {
-                        list = BuildList(new Region(BaseCanvas.h, Theme.TitleBarHeight, BaseCanvas.wc, BaseCanvas.e - Theme.FooterHeight - Theme.TitleBarHeight), items, viewCommand, buyCommand, null, Theme.ItemHeight);
+                        list = BuildList(new Region(BaseCanvas.ThirdWidth, Theme.TitleBarHeight, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - Theme.FooterHeight - Theme.TitleBarHeight), items, viewCommand, buyCommand, null, Theme.ItemHeight);
                     }
                     else
                     {
-                        list = BuildList(new Region(BaseCanvas.h, Theme.TitleBarHeight, BaseCanvas.wc, BaseCanvas.e - Theme.FooterHeight - Theme.TitleBarHeight), items, viewCommand, buyCommand, null, Theme.ItemHeight + 10);
+                        list = BuildList(new Region(BaseCanvas.ThirdWidth, Theme.TitleBarHeight, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - Theme.FooterHeight - Theme.TitleBarHeight), items, viewCommand, buyCommand, null, Theme.ItemHeight + 10);
                     }
 
                     break;
@@ -391,38 +391,38 @@ namespace App.Buddy.Screens
                     StatusText = GameMessageHub.GetText(264);
                     items = itemLists[i];
                     RightCommand = exitCommand;
-                    list = BuildList(new Region(BaseCanvas.h, Theme.TitleBarHeight, BaseCanvas.wc, BaseCanvas.e - Theme.FooterHeight - Theme.TitleBarHeight), items, viewCommand, new MenuCommand(60, GameMessageHub.GetText(28), this), null, Theme.ItemHeight);
+                    list = BuildList(new Region(BaseCanvas.ThirdWidth, Theme.TitleBarHeight, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - Theme.FooterHeight - Theme.TitleBarHeight), items, viewCommand, new MenuCommand(60, GameMessageHub.GetText(28), this), null, Theme.ItemHeight);
                     break;
                 case 3:
                     StatusText = GameMessageHub.GetText(540) + shopName;
                     items = itemLists[i];
                     RightCommand = exitCommand;
-                    list = BuildList(new Region(BaseCanvas.h, Theme.TitleBarHeight, BaseCanvas.wc, BaseCanvas.e - Theme.FooterHeight - Theme.TitleBarHeight), items, new MenuCommand(0, GameMessageHub.GetText(37), this), new MenuCommand(65, "Định giá", this), null, Theme.ItemHeight);
+                    list = BuildList(new Region(BaseCanvas.ThirdWidth, Theme.TitleBarHeight, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - Theme.FooterHeight - Theme.TitleBarHeight), items, new MenuCommand(0, GameMessageHub.GetText(37), this), new MenuCommand(65, "Định giá", this), null, Theme.ItemHeight);
                     break;
                 case 4:
                     StatusText = GameMessageHub.GetText(540) + shopName;
                     items = itemLists[i];
                     RightCommand = exitCommand;
-                    list = BuildList(new Region(BaseCanvas.h, Theme.TitleBarHeight, BaseCanvas.wc, BaseCanvas.e - Theme.FooterHeight - Theme.TitleBarHeight), items, new MenuCommand(2, GameMessageHub.GetText(37), this), new MenuCommand(60, GameMessageHub.GetText(28), this), null, Theme.ItemHeight);
+                    list = BuildList(new Region(BaseCanvas.ThirdWidth, Theme.TitleBarHeight, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - Theme.FooterHeight - Theme.TitleBarHeight), items, new MenuCommand(2, GameMessageHub.GetText(37), this), new MenuCommand(60, GameMessageHub.GetText(28), this), null, Theme.ItemHeight);
                     break;
                 case 5:
                     StatusText = GameMessageHub.GetText(566);
                     items = itemLists[i];
                     RightCommand = exitCommand;
-                    list = BuildList(new Region(BaseCanvas.h, Theme.TitleBarHeight, BaseCanvas.wc, BaseCanvas.e - Theme.FooterHeight - Theme.TitleBarHeight), items, viewCommand, new MenuCommand(60, GameMessageHub.GetText(28), this), null, Theme.ItemHeight);
+                    list = BuildList(new Region(BaseCanvas.ThirdWidth, Theme.TitleBarHeight, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - Theme.FooterHeight - Theme.TitleBarHeight), items, viewCommand, new MenuCommand(60, GameMessageHub.GetText(28), this), null, Theme.ItemHeight);
                     break;
                 case 6:
                     StatusText = GameMessageHub.GetText(549);
                     items = itemLists[i];
                     RightCommand = exitCommand;
                     LeftCommand = new MenuCommand(0, GameMessageHub.GetText(27), this);
-                    list = BuildList(new Region(BaseCanvas.h, Theme.TitleBarHeight, BaseCanvas.wc, BaseCanvas.e - Theme.FooterHeight - Theme.TitleBarHeight), items, null, new MenuCommand(60, GameMessageHub.GetText(28), this), null, Theme.ItemHeight);
+                    list = BuildList(new Region(BaseCanvas.ThirdWidth, Theme.TitleBarHeight, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - Theme.FooterHeight - Theme.TitleBarHeight), items, null, new MenuCommand(60, GameMessageHub.GetText(28), this), null, Theme.ItemHeight);
                     break;
                 case 7:
                     StatusText = "Shop GoKu";
                     items = itemLists[i];
                     RightCommand = exitCommand;
-                    list = BuildList(new Region(BaseCanvas.h, Theme.TitleBarHeight, BaseCanvas.wc, BaseCanvas.e - Theme.FooterHeight - Theme.TitleBarHeight), items, viewCommand, new MenuCommand(60, GameMessageHub.GetText(28), this), null, Theme.ItemHeight);
+                    list = BuildList(new Region(BaseCanvas.ThirdWidth, Theme.TitleBarHeight, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - Theme.FooterHeight - Theme.TitleBarHeight), items, viewCommand, new MenuCommand(60, GameMessageHub.GetText(28), this), null, Theme.ItemHeight);
                     break;
             }
 
@@ -804,7 +804,7 @@ namespace App.Buddy.Screens
             }
 
             ScrollingLabel label = new ScrollingLabel(GameMessageHub.GetText(541), Assets.oj);
-            label.SetBounds(0, BaseCanvas.g - (Theme.FooterHeight << 1), BaseCanvas.wc, Theme.FooterHeight);
+            label.SetBounds(0, BaseCanvas.CenterY - (Theme.FooterHeight << 1), BaseCanvas.ScreenWidth, Theme.FooterHeight);
             label.Anchor = 17;
             container.AddChild(label);
             return container;
@@ -873,7 +873,7 @@ namespace App.Buddy.Screens
 
                 if (hasAmount)
                 {
-                    AlertBox box = new AlertBox(0, 0, 150 >= BaseCanvas.wc ? BaseCanvas.wc - (Theme.IconPadding << 1) : 150, 80);
+                    AlertBox box = new AlertBox(0, 0, 150 >= BaseCanvas.ScreenWidth ? BaseCanvas.ScreenWidth - (Theme.IconPadding << 1) : 150, 80);
                     box.Margin = Theme.IconPadding;
                     ScrollingLabel caption = new ScrollingLabel(GameMessageHub.GetText(351));
                     caption.Anchor = 17;
@@ -912,8 +912,8 @@ namespace App.Buddy.Screens
 
                     box.RightCommand = MenuCommand.CancelInstance;
                     box.GetChild(1).Focus();
-                    box.SetBounds(BaseCanvas.wc - box.Width >> 1, BaseCanvas.e, box.Width, box.Height);
-                    box.TargetY = BaseCanvas.e - box.Height >> 1;
+                    box.SetBounds(BaseCanvas.ScreenWidth - box.Width >> 1, BaseCanvas.ScreenHeight, box.Width, box.Height);
+                    box.TargetY = BaseCanvas.ScreenHeight - box.Height >> 1;
                     box.SetLayoutMode(1);
                     box.VerticallyScrollable = true;
                     box.Activate(true);
@@ -1317,7 +1317,7 @@ namespace App.Buddy.Screens
                 entries.addElement(third);
             }
 
-            list = BuildList(new Region(-BaseCanvas.h, Theme.TitleBarHeight, BaseCanvas.wc, BaseCanvas.e - Theme.FooterHeight - Theme.TitleBarHeight), entries, null, openCommand, null, Theme.ItemHeight);
+            list = BuildList(new Region(-BaseCanvas.ThirdWidth, Theme.TitleBarHeight, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - Theme.FooterHeight - Theme.TitleBarHeight), entries, null, openCommand, null, Theme.ItemHeight);
             list.TargetX = 0;
             AddWidget(list);
             if (selectedIndex >= 0 && selectedIndex < count)
@@ -2017,18 +2017,18 @@ namespace App.Buddy.Screens
 
         public sealed override void PaintBackground()
         {
-            BaseCanvas.o.setColor(16777215);
-            BaseCanvas.o.fillRect(0, 0, BaseCanvas.wc, BaseCanvas.e);
+            BaseCanvas.Graphics.setColor(16777215);
+            BaseCanvas.Graphics.fillRect(0, 0, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight);
             if (screenMode == 1 && (shopType == 0 || shopType == 3))
             {
                 int y = Theme.TitleBarHeight + Theme.IconPadding;
                 int x = Theme.IconPadding;
                 string label = GameMessageHub.GetText(31) + ": ";
-                Assets.oj.Draw(BaseCanvas.o, label, x, y, 0);
+                Assets.oj.Draw(BaseCanvas.Graphics, label, x, y, 0);
                 x += Assets.oj.MeasureWidth(label);
-                BaseCanvas.o.drawImage(Assets.Images.pa, x, y, 0);
+                BaseCanvas.Graphics.drawImage(Assets.Images.pa, x, y, 0);
                 x += Assets.Images.pa.getWidth();
-                Assets.oj.Draw(BaseCanvas.o, totalText, x, y, 0);
+                Assets.oj.Draw(BaseCanvas.Graphics, totalText, x, y, 0);
             }
         }
 
@@ -2203,7 +2203,7 @@ namespace App.Buddy.Screens
                                             selectedItem.Gold = number;
                                             selectedItem.Status = GameMessageHub.GetText(538) + ": " + Util.FormatGrouped(number) + " " + GameMessageHub.GetText(84);
                                             selectedItem.ShowOverlay = true;
-                                            ((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+                                            ((GameScreen)BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
                                         }
                                     }
                                     catch (NumberFormatException)
@@ -2560,7 +2560,7 @@ namespace App.Buddy.Screens
                                     Alerts.ShowWithActions("Bạn muốn hủy ", new MenuCommand(3, "Ok", this), MenuCommand.CancelInstance);
                                     return;
                                 case 3:
-                                    ((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+                                    ((GameScreen)BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
                                     if (selectedItem == null)
                                     {
                                         return;
@@ -2609,7 +2609,7 @@ namespace App.Buddy.Screens
                             options.addElement(new MenuCommand(2, GameMessageHub.GetText(327), this));
                             options.addElement(new MenuCommand(5, GameMessageHub.GetText(79), this));
                             options.addElement(new MenuCommand(6, GameMessageHub.GetText(54), this));
-                            ((GameScreen)BaseCanvas.l).ShowOptions(options, 2);
+                            ((GameScreen)BaseCanvas.CurrentScreen).ShowOptions(options, 2);
                             return;
                         case 2:
                             if (selectedFriend != null)

@@ -45,7 +45,7 @@ namespace App.Buddy.Screens
                 connection = (MessageConnection)Connector.open(address);
                 TextMessage textMessage;
                 (textMessage = (TextMessage)connection.newMessage("text")).setAddress(address);
-                textMessage.setPayloadText(new StringBuilder().append(text).append(" ").append(BaseCanvas.n.m.getAppProperty("ProviderId")).append(" ").append(BaseCanvas.n.m.getAppProperty("RefCode"))
+                textMessage.setPayloadText(new StringBuilder().append(text).append(" ").append(BaseCanvas.Application.m.getAppProperty("ProviderId")).append(" ").append(BaseCanvas.Application.m.getAppProperty("RefCode"))
                     .toString());
                 connection.send(textMessage);
                 successListener.Receive(new object[2] { null, "smsOK" });

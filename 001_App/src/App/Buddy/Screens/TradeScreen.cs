@@ -90,14 +90,14 @@ namespace App.Buddy.Screens
 					panelWidth = 70;
 					break;
 				case 4:
-					if (BaseCanvas.wc > 130)
+					if (BaseCanvas.ScreenWidth > 130)
 						panelWidth = 130;
 					else
-						panelWidth = BaseCanvas.wc - (Theme.IconPadding << 1);
+						panelWidth = BaseCanvas.ScreenWidth - (Theme.IconPadding << 1);
 					break;
 			}
-			this.SetBounds(BaseCanvas.wc, 1, panelWidth, BaseCanvas.e - Theme.FooterHeight - 2);
-			this.TargetX = BaseCanvas.wc - panelWidth;
+			this.SetBounds(BaseCanvas.ScreenWidth, 1, panelWidth, BaseCanvas.ScreenHeight - Theme.FooterHeight - 2);
+			this.TargetX = BaseCanvas.ScreenWidth - panelWidth;
 			this.selectedIndex = GameState.Coins;
 			if (this.selectedIndex > this.items.size() - 1)
 			{
@@ -255,7 +255,7 @@ namespace App.Buddy.Screens
 			this.list.SetScrollMetrics(this.Width, (count + 2) * 60);
 			if ((sbyte) this.Mode == 4)
 			{
-				if (((GameScreen) BaseCanvas.l).StatusText != null)
+				if (((GameScreen) BaseCanvas.CurrentScreen).StatusText != null)
 				{
 					this.TargetY += Theme.FooterHeight;
 					this.Y2 = this.TargetY;
@@ -299,7 +299,7 @@ namespace App.Buddy.Screens
 					options.addElement(new MenuCommand(6, GameMessageHub.GetText(54), this));
 					break;
 			}
-			((GameScreen) BaseCanvas.l).ShowOptions(options, 2);
+			((GameScreen) BaseCanvas.CurrentScreen).ShowOptions(options, 2);
 		}
 
 		private BoardCell CreateItemCell(int width, string text, MenuCommand leftCommand, MenuCommand selectCommand, IListItem data, int unreadCount)
@@ -373,7 +373,7 @@ namespace App.Buddy.Screens
 		private void Close()
 		{
 			this.closing = true;
-			this.TargetX = BaseCanvas.wc + 1;
+			this.TargetX = BaseCanvas.ScreenWidth + 1;
 			if ((sbyte) GameState.State == 27)
 			{
 				FarmScreen.GetInstance().RefreshMenuSelection();
@@ -382,7 +382,7 @@ namespace App.Buddy.Screens
 
 		public sealed override void Activate(bool b)
 		{
-			((GameScreen) BaseCanvas.l).ClearPopups();
+			((GameScreen) BaseCanvas.CurrentScreen).ClearPopups();
 			base.Activate(b);
 			if ((sbyte) GameState.State == 27)
 			{
@@ -421,19 +421,19 @@ namespace App.Buddy.Screens
 						break;
 				}
 			}
-			if (this.X2 > BaseCanvas.wc && base.equals(GameScreen.ActivePopup))
+			if (this.X2 > BaseCanvas.ScreenWidth && base.equals(GameScreen.ActivePopup))
 			{
-				((GameScreen) BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+				((GameScreen) BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 			}
 		}
 
 		public sealed override void PaintBackground()
 		{
-			int clipX = BaseCanvas.o.getClipX();
-			int clipY = BaseCanvas.o.getClipY();
-			int clipWidth = BaseCanvas.o.getClipWidth();
-			int clipHeight = BaseCanvas.o.getClipHeight();
-			BaseCanvas.o.clipRect(2, 2, this.Width - 4, this.Height - 4);
+			int clipX = BaseCanvas.Graphics.getClipX();
+			int clipY = BaseCanvas.Graphics.getClipY();
+			int clipWidth = BaseCanvas.Graphics.getClipWidth();
+			int clipHeight = BaseCanvas.Graphics.getClipHeight();
+			BaseCanvas.Graphics.clipRect(2, 2, this.Width - 4, this.Height - 4);
 			int width = this.Width;
 			int tile = this.tileWidth;
 			int tiles;
@@ -448,9 +448,9 @@ namespace App.Buddy.Screens
 			int tileCount = tiles + 1;
 			for (int index = 0; index < tileCount; index++)
 			{
-				BaseCanvas.o.drawImage(Assets.Images.pr, this.tileWidth * index, 0, 0);
+				BaseCanvas.Graphics.drawImage(Assets.Images.pr, this.tileWidth * index, 0, 0);
 			}
-			BaseCanvas.o.setClip(clipX, clipY, clipWidth, clipHeight);
+			BaseCanvas.Graphics.setClip(clipX, clipY, clipWidth, clipHeight);
 		}
 
 		public void Receive(object obj)
@@ -531,7 +531,7 @@ namespace App.Buddy.Screens
 				}
 				case 6:
 				{
-					((GameScreen) BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+					((GameScreen) BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 					int count = this.selectedItems.size();
 					LazyImage[] removed = new LazyImage[count];
 					for (int index = 0; index < count; index++)
@@ -545,13 +545,13 @@ namespace App.Buddy.Screens
 				}
 				case 7:
 					this.selectedItems.removeAllElements();
-					((GameScreen) BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+					((GameScreen) BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 					this.Close();
 					return;
 				case 10:
 					if (!this.items.isEmpty())
 					{
-						((GameScreen) BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+						((GameScreen) BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 						MenuHandler.ProcessEvent((LazyImage) this.items.elementAt(this.selectedIndex));
 					}
 					return;
@@ -634,7 +634,7 @@ namespace App.Buddy.Screens
 						}
 					}
 					this.Close();
-					((GameScreen) BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+					((GameScreen) BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 					return;
 				}
 				case 3:
@@ -646,7 +646,7 @@ namespace App.Buddy.Screens
 					}
 					Actor.a(this.selectedItems, (sbyte) GameState.CurrentPlayer.Flags);
 					this.Close();
-					((GameScreen) BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+					((GameScreen) BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 					return;
 				}
 				case 4:
@@ -662,7 +662,7 @@ namespace App.Buddy.Screens
 						Vector options = new Vector();
 						options.addElement(new MenuCommand(4, GameMessageHub.GetText(79), this));
 						options.addElement(new MenuCommand(6, "Hủy bỏ", this));
-						((GameScreen) BaseCanvas.l).ShowOptions(options, 0);
+						((GameScreen) BaseCanvas.CurrentScreen).ShowOptions(options, 0);
 					}
 					return;
 				case 6:
@@ -672,7 +672,7 @@ namespace App.Buddy.Screens
 					}
 					return;
 				case 7:
-					((GameScreen) BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+					((GameScreen) BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 					if (this.pendingItem != null && this.pendingItem is ShopItem)
 					{
 						string key = ((ShopItem) this.pendingItem).Key;
@@ -712,8 +712,8 @@ namespace App.Buddy.Screens
 						buyCommand.Data = selected.SelectCommand.Data;
 						options.addElement(placeCommand);
 						options.addElement(buyCommand);
-						((GameScreen) BaseCanvas.l).ShowOptions(options, 2);
-						ListMenu optionsMenu = ((GameScreen) BaseCanvas.l).OptionsMenu;
+						((GameScreen) BaseCanvas.CurrentScreen).ShowOptions(options, 2);
+						ListMenu optionsMenu = ((GameScreen) BaseCanvas.CurrentScreen).OptionsMenu;
 						if (optionsMenu != null)
 						{
 							optionsMenu.RightCommand = new MenuCommand(6, GameMessageHub.GetText(46), this);
@@ -759,7 +759,7 @@ namespace App.Buddy.Screens
 				}
 				case 5:
 				{
-					((GameScreen) BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+					((GameScreen) BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 					this.Focus();
 					if (this.selectedIndex >= 0 && this.selectedIndex < this.list.GetChildCount())
 					{
@@ -792,7 +792,7 @@ namespace App.Buddy.Screens
 					return;
 				}
 				case 6:
-					if (((GameScreen) BaseCanvas.l).OptionsMenu != null)
+					if (((GameScreen) BaseCanvas.CurrentScreen).OptionsMenu != null)
 					{
 						ListMenu.RefreshCanvas();
 					}
@@ -810,7 +810,7 @@ namespace App.Buddy.Screens
 					return;
 				}
 				case 8:
-					((GameScreen) BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+					((GameScreen) BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 					command.Code = 3;
 					command.Dispatch(new object[]
 					{
@@ -818,7 +818,7 @@ namespace App.Buddy.Screens
 					});
 					return;
 				case 9:
-					((GameScreen) BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+					((GameScreen) BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 					command.Code = 4;
 					command.Dispatch(new object[]
 					{
@@ -838,7 +838,7 @@ namespace App.Buddy.Screens
 				case 1:
 					if (this.selectedObject != null)
 					{
-						((GameScreen) BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+						((GameScreen) BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 						MessageItem cell = (MessageItem) this.selectedObject;
 						HomeScreen.SkipRefresh = true;
 						GameState.State = 29;
@@ -885,7 +885,7 @@ namespace App.Buddy.Screens
 					{
 						return;
 					}
-					((GameScreen) BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+					((GameScreen) BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 					MenuItem menuItem = (MenuItem) ((GrainPanel) selected).content;
 					GameClient.SendTradeRequest(GameState.SelectedId, GameState.CurrentPlayer.Id);
 					GameClient.SendItemRequest(menuItem.Index);
@@ -910,7 +910,7 @@ namespace App.Buddy.Screens
 							int value = Integer.parseInt(text);
 							if (value >= 0)
 							{
-								((GameScreen) BaseCanvas.l).ClearPopups();
+								((GameScreen) BaseCanvas.CurrentScreen).ClearPopups();
 								int group = ((Integer) this.amountField.SelectCommand.Data).intValue();
 								GameClient.SendTradeRequest(GameState.SelectedId, GameState.CurrentPlayer.Id);
 								GameClient.SendItemRequest(group * 10000 - value);
@@ -928,7 +928,7 @@ namespace App.Buddy.Screens
 					Vector options = new Vector();
 					options.addElement(new MenuCommand(2, GameMessageHub.GetText(508), this));
 					options.addElement(new MenuCommand(7, GameMessageHub.GetText(167), this));
-					((GameScreen) BaseCanvas.l).ShowOptions(options, 0);
+					((GameScreen) BaseCanvas.CurrentScreen).ShowOptions(options, 0);
 					return;
 				}
 				case 7:
@@ -976,7 +976,7 @@ namespace App.Buddy.Screens
 					Vector options = new Vector();
 					options.addElement(new MenuCommand(2, GameMessageHub.GetText(79), this));
 					options.addElement(new MenuCommand(4, "Hủy bỏ", this));
-					((GameScreen) BaseCanvas.l).ShowOptions(options, 0);
+					((GameScreen) BaseCanvas.CurrentScreen).ShowOptions(options, 0);
 					return;
 				}
 				case 4:
@@ -987,7 +987,7 @@ namespace App.Buddy.Screens
 					AlertBox.ShowWithActions("Bạn muốn hủy ", new MenuCommand(5, "Ok", this), MenuCommand.CancelInstance);
 					return;
 				case 5:
-					((GameScreen) BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+					((GameScreen) BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 					if (this.pendingItem != null && this.pendingItem is ShopItem)
 					{
 						GameMessageHub.SendLookupByName(((ShopItem) this.pendingItem).Key);

@@ -183,7 +183,7 @@ namespace App.Contacts.Items {
             rows.addElement(kindFourRow);
             rows.addElement(buddyRow);
             this.RemoveWidget(this.list);
-            this.list = MessageScreen.CreateList(new Region(0, Theme.TitleBarHeight, vn.me.core.BaseCanvas.wc, vn.me.core.BaseCanvas.e - Theme.TitleBarHeight - Theme.FooterHeight), rows, null, new MenuCommand(50, "Vào", this), null);
+            this.list = MessageScreen.CreateList(new Region(0, Theme.TitleBarHeight, vn.me.core.BaseCanvas.ScreenWidth, vn.me.core.BaseCanvas.ScreenHeight - Theme.TitleBarHeight - Theme.FooterHeight), rows, null, new MenuCommand(50, "Vào", this), null);
             this.AddWidget(this.list);
             if (((this.selectedIndex > 0) 
                         && (this.selectedIndex < this.list.GetChildCount()))) {
@@ -300,17 +300,17 @@ namespace App.Contacts.Items {
         
         public static void DrawBorder() {
             if (MessageScreen.hasUnread) {
-                int phase = (vn.me.core.BaseCanvas.wb % 50);
+                int phase = (vn.me.core.BaseCanvas.FrameCount % 50);
                 if ((phase > 10)) {
                     int offset = 0;
-                    if ((vn.me.core.BaseCanvas.wc < 180)) {
+                    if ((vn.me.core.BaseCanvas.ScreenWidth < 180)) {
                         offset = 10;
                     }
                     if ((App.Dialogs.GameState.State == 27)) {
-                        vn.me.core.BaseCanvas.o.drawImage(MessageScreen.chatIcon, 1, (offset + 10), 0);
+                        vn.me.core.BaseCanvas.Graphics.drawImage(MessageScreen.chatIcon, 1, (offset + 10), 0);
                         return;
                     }
-                    vn.me.core.BaseCanvas.o.drawImage(MessageScreen.chatIcon, 1, (offset + 20), 0);
+                    vn.me.core.BaseCanvas.Graphics.drawImage(MessageScreen.chatIcon, 1, (offset + 20), 0);
                 }
             }
         }
@@ -356,9 +356,9 @@ namespace App.Contacts.Items {
                 this.MainContainer.ClearChildren();
                 int count = entries.size();
                 if ((count > 0)) {
-                    this.list = MessageScreen.CreateList(new Region(0, Theme.TitleBarHeight, vn.me.core.BaseCanvas.wc, vn.me.core.BaseCanvas.e - Theme.TitleBarHeight - Theme.FooterHeight - Theme.IconPadding), entries, null, new MenuCommand(107, "Chọn", this), null);
+                    this.list = MessageScreen.CreateList(new Region(0, Theme.TitleBarHeight, vn.me.core.BaseCanvas.ScreenWidth, vn.me.core.BaseCanvas.ScreenHeight - Theme.TitleBarHeight - Theme.FooterHeight - Theme.IconPadding), entries, null, new MenuCommand(107, "Chọn", this), null);
                     Container.EnsureInitialized2();
-                    Container pager = new Container(0, 0, vn.me.core.BaseCanvas.wc, Theme.FooterHeight);
+                    Container pager = new Container(0, 0, vn.me.core.BaseCanvas.ScreenWidth, Theme.FooterHeight);
                     bool hasPager = false;
                     BoardCell button;
                     if ((MessageScreen.PageCounts[category] > 0)) {
@@ -376,7 +376,7 @@ namespace App.Contacts.Items {
                         this.onLastPage = false;
                         button = new BoardCell(">>>");
                         button.Anchor = 17;
-                        button.SetBounds(vn.me.core.BaseCanvas.wc - 30 - Theme.IconPadding, Theme.IconPadding, 30, Theme.FooterHeight);
+                        button.SetBounds(vn.me.core.BaseCanvas.ScreenWidth - 30 - Theme.IconPadding, Theme.IconPadding, 30, Theme.FooterHeight);
                         MenuCommand.StaticInit();
                         button.SelectCommand = new MenuCommand(53, GameMessageHub.GetText(241), this);
                         pager.AddChild(button);
@@ -387,7 +387,7 @@ namespace App.Contacts.Items {
                         ScrollingLabel pageLabel = new ScrollingLabel(new java.lang.StringBuilder().append(GameMessageHub.GetText(271)).append("-").append((MessageScreen.PageCounts[category] + 1)).toString());
                         pageLabel.NormalFont = App.Dispatch.Assets.oj;
                         pageLabel.Anchor = 17;
-                        pageLabel.SetBounds(0, Theme.IconPadding, vn.me.core.BaseCanvas.wc, Theme.FooterHeight);
+                        pageLabel.SetBounds(0, Theme.IconPadding, vn.me.core.BaseCanvas.ScreenWidth, Theme.FooterHeight);
                         pager.AddChild(pageLabel);
                     }
                     if ((pager.GetChildCount() > 0)) {
@@ -404,7 +404,7 @@ namespace App.Contacts.Items {
                     ScrollingLabel.InitializeStatics();
                     ScrollingLabel emptyLabel = new ScrollingLabel(GameMessageHub.GetText(202));
                     emptyLabel.NormalFont = App.Dispatch.Assets.oj;
-                    emptyLabel.SetBounds(0, (Theme.FooterHeight + Theme.TitleBarHeight), vn.me.core.BaseCanvas.wc, Theme.FooterHeight);
+                    emptyLabel.SetBounds(0, (Theme.FooterHeight + Theme.TitleBarHeight), vn.me.core.BaseCanvas.ScreenWidth, Theme.FooterHeight);
                     emptyLabel.Anchor = 17;
                     this.AddWidget(emptyLabel);
                 }
@@ -579,7 +579,7 @@ namespace App.Contacts.Items {
             rows.addElement(playerRow);
             rows.addElement(backRow);
             this.RemoveWidget(this.list);
-            this.list = MessageScreen.CreateList(new Region(0, Theme.TitleBarHeight, vn.me.core.BaseCanvas.wc, vn.me.core.BaseCanvas.e - Theme.TitleBarHeight - Theme.FooterHeight), rows, null, new MenuCommand(50, "Vào", this), null);
+            this.list = MessageScreen.CreateList(new Region(0, Theme.TitleBarHeight, vn.me.core.BaseCanvas.ScreenWidth, vn.me.core.BaseCanvas.ScreenHeight - Theme.TitleBarHeight - Theme.FooterHeight), rows, null, new MenuCommand(50, "Vào", this), null);
             this.AddWidget(this.list);
             if (((this.selectedIndex > 0) 
                         && (this.selectedIndex < this.list.GetChildCount()))) {
@@ -719,8 +719,8 @@ namespace App.Contacts.Items {
         }
         
         public sealed override void PaintBackground() {
-            vn.me.core.BaseCanvas.o.setColor(16777215);
-            vn.me.core.BaseCanvas.o.fillRect(0, 0, vn.me.core.BaseCanvas.wc, vn.me.core.BaseCanvas.e);
+            vn.me.core.BaseCanvas.Graphics.setColor(16777215);
+            vn.me.core.BaseCanvas.Graphics.fillRect(0, 0, vn.me.core.BaseCanvas.ScreenWidth, vn.me.core.BaseCanvas.ScreenHeight);
         }
         
         public sealed override void Receive(object obj) {

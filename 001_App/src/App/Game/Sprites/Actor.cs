@@ -340,8 +340,8 @@ namespace App.Game.Sprites {
 		// Draws the actor at (L, M): its items, its name and what it says.
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void c() {
-			IGraphics gr = BaseCanvas.o;
-			int bob = (walking && (BaseCanvas.wb & 2) != 0) ? 1 : 0;
+			IGraphics gr = BaseCanvas.Graphics;
+			int bob = (walking && (BaseCanvas.FrameCount & 2) != 0) ? 1 : 0;
 			if (r == null || r.size() == 0 || !a(r, p, L, M - bob, 1, kz < 0, action, 0, this)) {
 				gr.setColor((p & 1) != 0 ? 0x3A6FD8 : 0xE05A8A);
 				gr.fillRoundRect(L - 8, M - 40 - bob, 16, 26, 6, 6);
@@ -360,7 +360,7 @@ namespace App.Game.Sprites {
 				bubble.DrawAt(L, top, true);
 			}
 			if (actionTicks > 0 && g != null && g.Length > 0 && g[0] != null && g[0].Length > 0) {
-				gr.drawImage(g[0][(BaseCanvas.wb >> 1) % g[0].Length], L, top - 2, 33);
+				gr.drawImage(g[0][(BaseCanvas.FrameCount >> 1) % g[0].Length], L, top - 2, 33);
 			}
 			if (D != null) {
 				D.Draw();
@@ -413,7 +413,7 @@ namespace App.Game.Sprites {
 				if (image == null || image == Assets.ot) {
 					complete = false;
 				} else {
-					BaseCanvas.o.drawRegion(image, 0, 0, image.getWidth(), image.getHeight(), mirror ? 2 : 0, x, y, 33);
+					BaseCanvas.Graphics.drawRegion(image, 0, 0, image.getWidth(), image.getHeight(), mirror ? 2 : 0, x, y, 33);
 				}
 			}
 			return complete;

@@ -65,7 +65,7 @@ namespace App.Game.Sprites
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public sealed override void PaintBackground()
 		{
-			BaseCanvas.o.translate(-OffsetX, -OffsetY);
+			BaseCanvas.Graphics.translate(-OffsetX, -OffsetY);
 			int count = this.Entries.size();
 			int y = 0;
 			int totalLines = 0;
@@ -73,7 +73,7 @@ namespace App.Game.Sprites
 			{
 				totalLines += ((ChatMessage)this.Entries.elementAt(k)).Lines.Length;
 			}
-			int visibleLines = BaseCanvas.e / (Assets.MetricsProvider.GetHeight() + this.itemSpacing);
+			int visibleLines = BaseCanvas.ScreenHeight / (Assets.MetricsProvider.GetHeight() + this.itemSpacing);
 			if (totalLines >= visibleLines - 2)
 			{
 				y = -4;
@@ -83,22 +83,22 @@ namespace App.Game.Sprites
 				ChatMessage message = (ChatMessage)this.Entries.elementAt(k);
 				if (java.lang.String.instancehelper_equals(GameState.CurrentPlayer.Key, message.Sender))
 				{
-					Assets.ok.Draw(BaseCanvas.o, string.Concat(message.Sender, ": "), 0, y, 20);
+					Assets.ok.Draw(BaseCanvas.Graphics, string.Concat(message.Sender, ": "), 0, y, 20);
 				}
 				else
 				{
-					Assets.MetricsProvider.Draw(BaseCanvas.o, string.Concat(message.Sender, ": "), 0, y, 20);
+					Assets.MetricsProvider.Draw(BaseCanvas.Graphics, string.Concat(message.Sender, ": "), 0, y, 20);
 				}
 				y += Assets.ol.GetHeight();
 				RichText textFont = Assets.ol;
 				for (int line = 0; line < message.Lines.Length; line++)
 				{
-					textFont.Draw(BaseCanvas.o, message.Lines[line], 0, y, 20);
+					textFont.Draw(BaseCanvas.Graphics, message.Lines[line], 0, y, 20);
 					y += textFont.GetHeight();
 				}
 				y += this.itemSpacing;
 			}
-			BaseCanvas.o.translate(OffsetX, OffsetY);
+			BaseCanvas.Graphics.translate(OffsetX, OffsetY);
 		}
 		static ChatList()
 		{

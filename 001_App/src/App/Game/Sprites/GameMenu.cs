@@ -166,7 +166,7 @@ namespace App.Game.Sprites
 			{
 				actor.a(text);
 				GameMenu.AddMessage(actor.o, text);
-				GameScreen screen = (GameScreen)BaseCanvas.l;
+				GameScreen screen = (GameScreen)BaseCanvas.CurrentScreen;
 				if (screen.Title == "CLASSIC_VIEW")
 				{
 					((MainScreen)screen).RefreshList();
@@ -353,7 +353,7 @@ namespace App.Game.Sprites
 			}
 			else
 			{
-				message = new ChatMessage(title, Assets.om.WrapText(text, BaseCanvas.wc));
+				message = new ChatMessage(title, Assets.om.WrapText(text, BaseCanvas.ScreenWidth));
 				GameMenu.MessageHistory.addElement(message);
 			}
 		}
@@ -488,21 +488,21 @@ namespace App.Game.Sprites
 						int num6 = 0;
 						if (sprite.isSelected)
 						{
-							int num14 = BaseCanvas.wb % 6;
+							int num14 = BaseCanvas.FrameCount % 6;
 							num6 = ((num14 >= 3) ? (6 - num14) : num14);
 						}
-						BaseCanvas.o.translate(num9, num10);
+						BaseCanvas.Graphics.translate(num9, num10);
 						if (sprite.kind == 0)
 						{
-							BaseCanvas.o.drawImage(sprite.image, 0, num6, 3);
+							BaseCanvas.Graphics.drawImage(sprite.image, 0, num6, 3);
 						}
 						else
 						{
 							num5 = Assets.ok.MeasureWidth(sprite.label) + 18;
 							SpeechBubble.DrawBox(16777215, sprite.drawX - (num5 >> 1), sprite.drawY - 2 - 10 + num6, num5, 18);
-							((!sprite.isSelected) ? Assets.ok : Assets.oj).Draw(BaseCanvas.o, sprite.label, sprite.drawX, sprite.drawY - 10 + num6, 17);
+							((!sprite.isSelected) ? Assets.ok : Assets.oj).Draw(BaseCanvas.Graphics, sprite.label, sprite.drawX, sprite.drawY - 10 + num6, 17);
 						}
-						BaseCanvas.o.translate(-num9, -num10);
+						BaseCanvas.Graphics.translate(-num9, -num10);
 					}
 					num3++;
 				}
@@ -586,7 +586,7 @@ namespace App.Game.Sprites
 				GameMenu.SetMenuOpen(false);
 				return;
 			case 10:
-				if (((GameScreen)BaseCanvas.l).Title == "PROFILE_SCREEN")
+				if (((GameScreen)BaseCanvas.CurrentScreen).Title == "PROFILE_SCREEN")
 				{
 					GameMenu.ProfileOpen = true;
 					HomeScreen.RefreshSavedItems();
@@ -1148,7 +1148,7 @@ namespace App.Game.Sprites
 				return;
 			case 57:
 			{
-				((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+				((GameScreen)BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 				if (FarmScene.HoveredEntity != null && FarmScene.HoveredEntity.Kind == 4)
 				{
 					string name = ((Animal)FarmScene.HoveredEntity).Record.Text;
@@ -1287,7 +1287,7 @@ namespace App.Game.Sprites
 				return;
 			case 80:
 				GameMenu.SetMenuOpen(false);
-				if (((GameScreen)BaseCanvas.l).Title == MapScreen.PublicMapName && ((MapScreen)BaseCanvas.l).TryDismissDialog())
+				if (((GameScreen)BaseCanvas.CurrentScreen).Title == MapScreen.PublicMapName && ((MapScreen)BaseCanvas.CurrentScreen).TryDismissDialog())
 				{
 					return;
 				}
@@ -1360,7 +1360,7 @@ namespace App.Game.Sprites
 				GameClient.Outbox.a(message);
 				message.d();
 				GameMenu.SetMenuOpen(false);
-				((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+				((GameScreen)BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 				return;
 			}
 			}
@@ -1401,7 +1401,7 @@ namespace App.Game.Sprites
 			GameClient.Outbox.a(message);
 			message.d();
 			GameMenu.AddMessage(Actor.y.o, text);
-			GameScreen screen = (GameScreen)BaseCanvas.l;
+			GameScreen screen = (GameScreen)BaseCanvas.CurrentScreen;
 			if (screen.Title == "CLASSIC_VIEW")
 			{
 				((MainScreen)screen).RefreshList();

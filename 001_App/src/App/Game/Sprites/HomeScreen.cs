@@ -40,7 +40,7 @@ namespace App.Game.Sprites {
 			Title = "PROFILE_SCREEN";
 			FarmScene.ConfigureDisplay(this);
 			FarmScene.LoadScene((byte)29);
-			FarmScene.SetCameraOffset(BaseCanvas.f - 160, BaseCanvas.g - 160);
+			FarmScene.SetCameraOffset(BaseCanvas.CenterX - 160, BaseCanvas.CenterY - 160);
 			MenuCommand.StaticInit();
 			LeftCommand = menuCommand = new MenuCommand(0, GameMessageHub.GetText(37), this);
 			UpdateLockCommand();
@@ -214,9 +214,9 @@ namespace App.Game.Sprites {
 		// 108/8/4, put back on cancel); in its items mode for Vật phẩm (an item used with 108/8/4); an item can be thrown away (108/8/9).
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void OpenPanel(Vector items) {
-			if (BaseCanvas.l is App.Buddy.Screens.ShopScreen) {
+			if (BaseCanvas.CurrentScreen is App.Buddy.Screens.ShopScreen) {
 				App.Buddy.Screens.ShopScreen.itemLists[0] = items;
-				((App.Buddy.Screens.ShopScreen)BaseCanvas.l).RefreshView();
+				((App.Buddy.Screens.ShopScreen)BaseCanvas.CurrentScreen).RefreshView();
 				return;
 			}
 			App.Buddy.Screens.TradeScreen wardrobe = new App.Buddy.Screens.TradeScreen(GameMenu.ProfileOpen ? (byte)1 : (byte)5);

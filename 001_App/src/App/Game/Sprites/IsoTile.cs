@@ -70,7 +70,7 @@ namespace App.Game.Sprites {
 		// The diamond of the hit box: white when highlighted (the tile under the cursor), dark otherwise.
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void DrawOutline(bool highlighted) {
-			IGraphics g = BaseCanvas.o;
+			IGraphics g = BaseCanvas.Graphics;
 			int left = X + OffsetX;
 			int top = Y + OffsetY;
 			g.setColor(highlighted ? 0xFFFFFF : 0x404040);

@@ -42,7 +42,7 @@ namespace App.Game.Sprites
 				StatusText = "Ao làng";
 			}
 			CreateInputBox();
-			if (BaseCanvas.e >= 320)
+			if (BaseCanvas.ScreenHeight >= 320)
 			{
 				this.maxVisible = 25;
 			}
@@ -55,7 +55,7 @@ namespace App.Game.Sprites
 			MenuCommand.StaticInit();
 			this.RightCommand = new MenuCommand(1, GameMessageHub.GetText(11), this);
 			this.chatList = new ChatList(this);
-			this.chatList.SetBounds(5, Theme.TitleBarHeight, BaseCanvas.wc - 10, BaseCanvas.e - Theme.TitleBarHeight - Theme.RowHeight);
+			this.chatList.SetBounds(5, Theme.TitleBarHeight, BaseCanvas.ScreenWidth - 10, BaseCanvas.ScreenHeight - Theme.TitleBarHeight - Theme.RowHeight);
 			this.chatList.Focusable = true;
 			this.chatList.Entries = new java.util.Vector();
 			this.chatList.Margin = Theme.IconPadding;
@@ -114,14 +114,14 @@ namespace App.Game.Sprites
 		public sealed override void Render()
 		{
 			base.Render();
-			BaseCanvas.o.drawImage(profileIcon, 5, 4, 0);
+			BaseCanvas.Graphics.drawImage(profileIcon, 5, 4, 0);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public sealed override void PaintBackground()
 		{
-			BaseCanvas.o.setColor(16777215);
-			BaseCanvas.o.fillRect(0, 0, BaseCanvas.wc, BaseCanvas.e);
+			BaseCanvas.Graphics.setColor(16777215);
+			BaseCanvas.Graphics.fillRect(0, 0, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight);
 		}
 
 		static MainScreen()

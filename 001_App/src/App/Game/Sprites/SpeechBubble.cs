@@ -27,12 +27,12 @@ namespace App.Game.Sprites
 			{
 				x -= this.Width >> 1;
 				y = y - this.Height - 6;
-				BaseCanvas.o.translate(x, y);
-				BaseCanvas.o.setColor(15987183);
-				BaseCanvas.o.fillRect(2, 2, this.Width - 4, this.Height - 4);
+				BaseCanvas.Graphics.translate(x, y);
+				BaseCanvas.Graphics.setColor(15987183);
+				BaseCanvas.Graphics.fillRect(2, 2, this.Width - 4, this.Height - 4);
 				for (int line = 0; line < this.lines.Length; line++)
 				{
-					Assets.ol.Draw(BaseCanvas.o, this.lines[line], this.Width >> 1, 2 + line * this.lineHeight, 17);
+					Assets.ol.Draw(BaseCanvas.Graphics, this.lines[line], this.Width >> 1, 2 + line * this.lineHeight, 17);
 				}
 				if (showTail)
 				{
@@ -42,7 +42,7 @@ namespace App.Game.Sprites
 				{
 					DrawBorder(this.Width, this.Height, -1);
 				}
-				BaseCanvas.o.translate(-x, -y);
+				BaseCanvas.Graphics.translate(-x, -y);
 			}
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -86,32 +86,32 @@ namespace App.Game.Sprites
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void DrawBox(int color, int x, int y, int width, int height)
 		{
-			BaseCanvas.o.translate(x, y);
-			BaseCanvas.o.setColor(color);
-			BaseCanvas.o.fillRect(2, 2, width - 4, height - 4);
+			BaseCanvas.Graphics.translate(x, y);
+			BaseCanvas.Graphics.setColor(color);
+			BaseCanvas.Graphics.fillRect(2, 2, width - 4, height - 4);
 			DrawBorder(width, height, -1);
-			BaseCanvas.o.translate(-x, -y);
+			BaseCanvas.Graphics.translate(-x, -y);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void DrawBorder(int width, int height, int tailX)
 		{
-			BaseCanvas.o.setColor(0);
-			BaseCanvas.o.drawLine(3, 0, width - 4, 0);
-			BaseCanvas.o.fillRect(0, 3, 1, height - 6);
-			BaseCanvas.o.fillRect(3, height - 1, width - 6, 1);
-			BaseCanvas.o.fillRect(width - 1, 3, 1, height - 6);
-			BaseCanvas.o.setColor(16777215);
-			BaseCanvas.o.drawLine(3, 1, width - 4, 1);
-			BaseCanvas.o.fillRect(1, 3, 1, height - 6);
-			BaseCanvas.o.fillRect(3, height - 2, width - 6, 1);
-			BaseCanvas.o.fillRect(width - 2, 3, 1, height - 6);
-			BaseCanvas.o.drawRegion(Assets.Images.Q, 0, 0, 2, 2, 0, 1, 1, 0);
-			BaseCanvas.o.drawRegion(Assets.Images.Q, 2, 0, 2, 2, 0, width - 3, 1, 0);
-			BaseCanvas.o.drawRegion(Assets.Images.Q, 0, 2, 2, 2, 0, 1, height - 3, 0);
-			BaseCanvas.o.drawRegion(Assets.Images.Q, 2, 2, 2, 2, 0, width - 3, height - 3, 0);
+			BaseCanvas.Graphics.setColor(0);
+			BaseCanvas.Graphics.drawLine(3, 0, width - 4, 0);
+			BaseCanvas.Graphics.fillRect(0, 3, 1, height - 6);
+			BaseCanvas.Graphics.fillRect(3, height - 1, width - 6, 1);
+			BaseCanvas.Graphics.fillRect(width - 1, 3, 1, height - 6);
+			BaseCanvas.Graphics.setColor(16777215);
+			BaseCanvas.Graphics.drawLine(3, 1, width - 4, 1);
+			BaseCanvas.Graphics.fillRect(1, 3, 1, height - 6);
+			BaseCanvas.Graphics.fillRect(3, height - 2, width - 6, 1);
+			BaseCanvas.Graphics.fillRect(width - 2, 3, 1, height - 6);
+			BaseCanvas.Graphics.drawRegion(Assets.Images.Q, 0, 0, 2, 2, 0, 1, 1, 0);
+			BaseCanvas.Graphics.drawRegion(Assets.Images.Q, 2, 0, 2, 2, 0, width - 3, 1, 0);
+			BaseCanvas.Graphics.drawRegion(Assets.Images.Q, 0, 2, 2, 2, 0, 1, height - 3, 0);
+			BaseCanvas.Graphics.drawRegion(Assets.Images.Q, 2, 2, 2, 2, 0, width - 3, height - 3, 0);
 			if (tailX > 0)
 			{
-				BaseCanvas.o.drawRegion(Assets.Images.Q, 0, 4, 5, 7, 0, tailX, height - 2, 17);
+				BaseCanvas.Graphics.drawRegion(Assets.Images.Q, 0, 4, 5, 7, 0, tailX, height - 2, 17);
 			}
 		}
 	}

@@ -21,10 +21,10 @@ public sealed class OffsetSprite : global::App.Game.Sprites.IsoTile
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public sealed override void DrawImage()
 	{
-		vn.me.core.BaseCanvas.o.translate(X, Y);
-		vn.me.core.BaseCanvas.o.drawImage(Image, 0, 0, 33);
-		vn.me.core.BaseCanvas.o.setColor(16777215);
+		vn.me.core.BaseCanvas.Graphics.translate(X, Y);
+		vn.me.core.BaseCanvas.Graphics.drawImage(Image, 0, 0, 33);
+		vn.me.core.BaseCanvas.Graphics.setColor(16777215);
 		base.DrawImage();
-		vn.me.core.BaseCanvas.o.translate(-X, -Y);
+		vn.me.core.BaseCanvas.Graphics.translate(-X, -Y);
 	}
 }

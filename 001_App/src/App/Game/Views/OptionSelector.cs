@@ -56,11 +56,11 @@ public sealed class OptionSelector : object, vn.me.Callbacks.IListItem
 		}
 		if (Options[0] != null)
 		{
-			Options[0].Name = global::App.Dispatch.Assets.MetricsProvider.WrapText(Options[0].Name, vn.me.core.BaseCanvas.f)[0];
+			Options[0].Name = global::App.Dispatch.Assets.MetricsProvider.WrapText(Options[0].Name, vn.me.core.BaseCanvas.CenterX)[0];
 		}
 		if (Options[1] != null)
 		{
-			Options[1].Name = global::App.Dispatch.Assets.MetricsProvider.WrapText(Options[1].Name, vn.me.core.BaseCanvas.f)[0];
+			Options[1].Name = global::App.Dispatch.Assets.MetricsProvider.WrapText(Options[1].Name, vn.me.core.BaseCanvas.CenterX)[0];
 		}
 	}
 

@@ -26,11 +26,11 @@ internal sealed class ShopImageLoader : object, vn.me.Callbacks.IDataCallback
 			return;
 		}
 		item.Image = game.platform.DriverManager.imageFactory.createImage(array, 0, array.Length);
-		if (!java.lang.String.instancehelper_equals(((global::App.Me.Screens.GameScreen)vn.me.core.BaseCanvas.l).Title, "SHOP_SCREEN"))
+		if (!java.lang.String.instancehelper_equals(((global::App.Me.Screens.GameScreen)vn.me.core.BaseCanvas.CurrentScreen).Title, "SHOP_SCREEN"))
 		{
 			return;
 		}
-		global::App.Buddy.Screens.ShopScreen screen = (global::App.Buddy.Screens.ShopScreen)vn.me.core.BaseCanvas.l;
+		global::App.Buddy.Screens.ShopScreen screen = (global::App.Buddy.Screens.ShopScreen)vn.me.core.BaseCanvas.CurrentScreen;
 		game.platform.IImage image = item.Image;
 		int shopId = item.ShopId;
 		switch (screen.shopType)

@@ -207,12 +207,12 @@ public sealed class ShopItem : global::App.Game.Sprites.IsoTile, vn.me.Callbacks
 		Image = global::App.Dispatch.Assets.a(IconKey, false);
 		if (Image != global::App.Dispatch.Assets.ot)
 		{
-			vn.me.core.BaseCanvas.o.drawImage(Image, X, Y, 33);
+			vn.me.core.BaseCanvas.Graphics.drawImage(Image, X, Y, 33);
 		}
 		else
 		{
 			base.DrawOutline(false);
-			global::App.Widgets.Animation.Fonts.FontStyle.Draw(vn.me.core.BaseCanvas.o, (vn.me.core.BaseCanvas.wb >> 1) % 6, X, Bottom, 3);
+			global::App.Widgets.Animation.Fonts.FontStyle.Draw(vn.me.core.BaseCanvas.Graphics, (vn.me.core.BaseCanvas.FrameCount >> 1) % 6, X, Bottom, 3);
 		}
 	}
 

@@ -46,7 +46,7 @@ namespace App.Me.Messaging {
 							client.wk.Refresh();
 						}
 					} else if (client.wk != null) {
-						javax.microedition.lcdui.Display.getDisplay(vn.me.core.BaseCanvas.n.m).callSerially(new Delivery(client, message));
+						javax.microedition.lcdui.Display.getDisplay(vn.me.core.BaseCanvas.Application.m).callSerially(new Delivery(client, message));
 					}
 				}
 			} catch (System.Exception) {

@@ -84,9 +84,9 @@ namespace App.Me.Screens
 		{
 			if (replace && GameScreen.ActivePopup != null && !GameScreen.ActivePopup.Modal)
 			{
-				((GameScreen)BaseCanvas.l).RemovePopup(GameScreen.ActivePopup);
+				((GameScreen)BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
 			}
-			((GameScreen)BaseCanvas.l).ShowPopup(this);
+			((GameScreen)BaseCanvas.CurrentScreen).ShowPopup(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -105,7 +105,7 @@ namespace App.Me.Screens
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Dismiss()
 		{
-			((GameScreen)BaseCanvas.l).RemovePopup(this);
+			((GameScreen)BaseCanvas.CurrentScreen).RemovePopup(this);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

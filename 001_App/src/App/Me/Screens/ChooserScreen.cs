@@ -55,8 +55,8 @@ namespace App.Me.Screens
 		[MethodImplAttribute(MethodImplOptions.NoInlining)]
 		public sealed override void PaintBackground()
 		{
-			BaseCanvas.o.setColor(Theme.PanelColor);
-			BaseCanvas.o.fillRect(2, 2, Width - 4, this.Height - 4);
+			BaseCanvas.Graphics.setColor(Theme.PanelColor);
+			BaseCanvas.Graphics.fillRect(2, 2, Width - 4, this.Height - 4);
 		}
 		[MethodImplAttribute(MethodImplOptions.NoInlining)]
 		public void OnItemMessage(object message)

@@ -358,7 +358,7 @@ namespace App.Me.Screens
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void PaintContent()
 		{
-			vn.me.core.BaseCanvas.o.translate(-this.OffsetX, -this.OffsetY);
+			vn.me.core.BaseCanvas.Graphics.translate(-this.OffsetX, -this.OffsetY);
 			if (this.Children != null)
 			{
 				Widget focused = this.GetFocusedWidget(false);
@@ -374,7 +374,7 @@ namespace App.Me.Screens
 					focused.Paint();
 				}
 			}
-			vn.me.core.BaseCanvas.o.translate(this.OffsetX, this.OffsetY);
+			vn.me.core.BaseCanvas.Graphics.translate(this.OffsetX, this.OffsetY);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -207,15 +207,15 @@ namespace App.Me.Screens
 			if (b)
 			{
 				Container.EnsureInitialized2();
-				this.MainContainer = new Container(0, 0, BaseCanvas.wc, BaseCanvas.e);
+				this.MainContainer = new Container(0, 0, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight);
 				this.hasSoftKeys = true;
 				GameScreen.CreateBarImage();
 				this.leftKey = new Widget();
-				this.leftKey.SetBounds(0, BaseCanvas.e - Theme.FooterHeight, BaseCanvas.wc / 3, Theme.FooterHeight);
+				this.leftKey.SetBounds(0, BaseCanvas.ScreenHeight - Theme.FooterHeight, BaseCanvas.ScreenWidth / 3, Theme.FooterHeight);
 				this.middleKey = new Widget();
-				this.middleKey.SetBounds(BaseCanvas.wc / 3, BaseCanvas.e - Theme.FooterHeight, BaseCanvas.wc / 3, Theme.FooterHeight);
+				this.middleKey.SetBounds(BaseCanvas.ScreenWidth / 3, BaseCanvas.ScreenHeight - Theme.FooterHeight, BaseCanvas.ScreenWidth / 3, Theme.FooterHeight);
 				this.rightKey = new Widget();
-				this.rightKey.SetBounds((BaseCanvas.wc << 1) / 3, BaseCanvas.e - Theme.FooterHeight, BaseCanvas.wc / 3, Theme.FooterHeight);
+				this.rightKey.SetBounds((BaseCanvas.ScreenWidth << 1) / 3, BaseCanvas.ScreenHeight - Theme.FooterHeight, BaseCanvas.ScreenWidth / 3, Theme.FooterHeight);
 				this.leftKey.SelectCommand = new MenuCommand(0, "", this);
 				this.middleKey.SelectCommand = new MenuCommand(1, "", this);
 				this.rightKey.SelectCommand = new MenuCommand(2, "", this);
@@ -338,15 +338,15 @@ namespace App.Me.Screens
 		{
 			if (BarImage == null)
 			{
-				(BarImage = DriverManager.imageFactory.createImage(BaseCanvas.wc, Theme.RowHeight)).beginGraphics();
+				(BarImage = DriverManager.imageFactory.createImage(BaseCanvas.ScreenWidth, Theme.RowHeight)).beginGraphics();
 				IGraphics graphics = BarImage.getGraphics2();
 				CachedDrawing.FillCacheEnabled = false;
-				CachedDrawing.FillBackground(graphics, Theme.DisabledColor, Theme.DarkColor, BaseCanvas.wc, Theme.RowHeight, BaseCanvas.wc, 10 + Theme.RowHeight);
+				CachedDrawing.FillBackground(graphics, Theme.DisabledColor, Theme.DarkColor, BaseCanvas.ScreenWidth, Theme.RowHeight, BaseCanvas.ScreenWidth, 10 + Theme.RowHeight);
 				CachedDrawing.FillCacheEnabled = true;
 				graphics.setColor(0);
-				graphics.drawLine(0, 0, BaseCanvas.wc, 0);
+				graphics.drawLine(0, 0, BaseCanvas.ScreenWidth, 0);
 				graphics.setColor(Theme.DividerColor);
-				graphics.drawLine(0, 1, BaseCanvas.wc, 1);
+				graphics.drawLine(0, 1, BaseCanvas.ScreenWidth, 1);
 				BarImage.endGraphics();
 			}
 		}
@@ -411,7 +411,7 @@ namespace App.Me.Screens
 		{
 			if (this.MainContainer != null)
 			{
-				this.MainContainer.X2 = -BaseCanvas.wc;
+				this.MainContainer.X2 = -BaseCanvas.ScreenWidth;
 			}
 		}
 
@@ -464,13 +464,13 @@ namespace App.Me.Screens
 
 		private void OffsetRight()
 		{
-			this.MainContainer.X2 = BaseCanvas.wc;
+			this.MainContainer.X2 = BaseCanvas.ScreenWidth;
 		}
 
 		public virtual void PaintBackground()
 		{
-			BaseCanvas.o.setColor(Theme.PanelColor);
-			BaseCanvas.o.fillRect(0, 0, BaseCanvas.wc, BaseCanvas.e);
+			BaseCanvas.Graphics.setColor(Theme.PanelColor);
+			BaseCanvas.Graphics.fillRect(0, 0, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight);
 		}
 
 		public void CloseOptions()
@@ -509,15 +509,15 @@ namespace App.Me.Screens
 		{
 			if (this.MainContainer != null)
 			{
-				this.MainContainer.Width = BaseCanvas.wc;
-				this.MainContainer.Height = BaseCanvas.e;
+				this.MainContainer.Width = BaseCanvas.ScreenWidth;
+				this.MainContainer.Height = BaseCanvas.ScreenHeight;
 				if (this.hasSoftKeys)
 				{
-					this.leftKey.Width = (this.middleKey.Width = (this.rightKey.Width = BaseCanvas.h));
-					this.leftKey.Height = (this.middleKey.Height = (this.rightKey.Height = BaseCanvas.h));
-					this.middleKey.X2 = BaseCanvas.h;
-					this.rightKey.X2 = BaseCanvas.i;
-					this.leftKey.Y2 = (this.middleKey.Y2 = (this.rightKey.Y2 = BaseCanvas.e - Theme.FooterHeight));
+					this.leftKey.Width = (this.middleKey.Width = (this.rightKey.Width = BaseCanvas.ThirdWidth));
+					this.leftKey.Height = (this.middleKey.Height = (this.rightKey.Height = BaseCanvas.ThirdWidth));
+					this.middleKey.X2 = BaseCanvas.ThirdWidth;
+					this.rightKey.X2 = BaseCanvas.TwoThirdsWidth;
+					this.leftKey.Y2 = (this.middleKey.Y2 = (this.rightKey.Y2 = BaseCanvas.ScreenHeight - Theme.FooterHeight));
 				}
 			}
 			BarImage = null;
@@ -528,9 +528,9 @@ namespace App.Me.Screens
 		{
 			try
 			{
-				IGraphics graphics = BaseCanvas.o;
-				graphics.translate(-graphics.getTranslateX(), -BaseCanvas.o.getTranslateY());
-				BaseCanvas.o.setClip(0, 0, BaseCanvas.wc, BaseCanvas.e);
+				IGraphics graphics = BaseCanvas.Graphics;
+				graphics.translate(-graphics.getTranslateX(), -BaseCanvas.Graphics.getTranslateY());
+				BaseCanvas.Graphics.setClip(0, 0, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight);
 				this.PaintBackground();
 				this.Update2();
 				if (this.StatusText != null)
@@ -550,11 +550,11 @@ namespace App.Me.Screens
 					AnimationTimer timer = (AnimationTimer)Animations.elementAt(j);
 					if (timer != null && timer.Stopped)
 					{
-						BaseCanvas.o.setClip(0, 0, BaseCanvas.wc, BaseCanvas.e - Theme.FooterHeight);
+						BaseCanvas.Graphics.setClip(0, 0, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight - Theme.FooterHeight);
 						timer.Start();
 					}
 				}
-				BaseCanvas.o.setClip(0, 0, BaseCanvas.wc, BaseCanvas.e);
+				BaseCanvas.Graphics.setClip(0, 0, BaseCanvas.ScreenWidth, BaseCanvas.ScreenHeight);
 			}
 			catch (System.Exception ex)
 			{
@@ -737,7 +737,7 @@ namespace App.Me.Screens
 			StatusLabel.Margin = Theme.IconPadding;
 			StatusLabel.BackgroundStyle = 1;
 			StatusLabel.ScrollShift = 1;
-			StatusLabel.SetBounds(0, 0, BaseCanvas.wc, Theme.TitleBarHeight);
+			StatusLabel.SetBounds(0, 0, BaseCanvas.ScreenWidth, Theme.TitleBarHeight);
 			StatusLabel.Y2 = -StatusLabel.Height;
 			StatusLabel.UpdateTextLength();
 		}
@@ -745,7 +745,7 @@ namespace App.Me.Screens
 		public void CreateInputBox()
 		{
 			TextField.InitStatics();
-			this.InputBox = new TextField(0, BaseCanvas.e - 2 * Theme.FooterHeight, BaseCanvas.wc, Theme.FooterHeight);
+			this.InputBox = new TextField(0, BaseCanvas.ScreenHeight - 2 * Theme.FooterHeight, BaseCanvas.ScreenWidth, Theme.FooterHeight);
 			MenuCommand.StaticInit();
 			this.InputBox.SelectCommand = new MenuCommand(-2, ImageItem.GetLocalizedText(1), this);
 			MenuCommand.StaticInit();

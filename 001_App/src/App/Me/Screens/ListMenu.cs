@@ -56,7 +56,7 @@ namespace App.Me.Screens
             int num = v.size();
             itemHeight = Math.Max(labelRenderer.GetHeight(), altRenderer.GetHeight()) + 2 * Theme.IconPadding;
             Metrics.Y = num * itemHeight;
-            Height = ((((Padding + Margin) << 1) + Metrics.Y > BaseCanvas.k) ? BaseCanvas.k : (((Padding + Margin) << 1) + Metrics.Y));
+            Height = ((((Padding + Margin) << 1) + Metrics.Y > BaseCanvas.ListMaxHeight) ? BaseCanvas.ListMaxHeight : (((Padding + Margin) << 1) + Metrics.Y));
             for (;;)
             {
                 num--;
@@ -67,13 +67,13 @@ namespace App.Me.Screens
                 int labelWidth = labelRenderer.MeasureWidth(((MenuCommand)v.elementAt(num)).Label);
                 Metrics.X = (Metrics.X > labelWidth) ? Metrics.X : labelWidth;
             }
-            if (Metrics.X < BaseCanvas.f)
+            if (Metrics.X < BaseCanvas.CenterX)
             {
-                Metrics.X = BaseCanvas.f;
+                Metrics.X = BaseCanvas.CenterX;
             }
             Width = Metrics.X + 2 * (Margin + Padding);
-            TargetY = BaseCanvas.e - Theme.RowHeight - Height - 1;
-            Y2 = BaseCanvas.e - Theme.RowHeight;
+            TargetY = BaseCanvas.ScreenHeight - Theme.RowHeight - Height - 1;
+            Y2 = BaseCanvas.ScreenHeight - Theme.RowHeight;
             switch (i)
             {
                 case 0:
@@ -81,11 +81,11 @@ namespace App.Me.Screens
                     TargetX = 1;
                     break;
                 case 1:
-                    X2 = BaseCanvas.wc - Width;
+                    X2 = BaseCanvas.ScreenWidth - Width;
                     TargetX = X2;
                     break;
                 default:
-                    X2 = BaseCanvas.f - (Width >> 1);
+                    X2 = BaseCanvas.CenterX - (Width >> 1);
                     TargetX = X2;
                     break;
             }
@@ -138,7 +138,7 @@ namespace App.Me.Screens
 
         public override void PaintContent()
         {
-            BaseCanvas.o.translate(-OffsetX, -OffsetY);
+            BaseCanvas.Graphics.translate(-OffsetX, -OffsetY);
             if (items != null && !items.isEmpty())
             {
                 int num = items.size();
@@ -146,22 +146,22 @@ namespace App.Me.Screens
                 {
                     if (selectedIndex == i)
                     {
-                        CachedDrawing.DrawCachedShape(BaseCanvas.o, (!Armed) ? Theme.AltPanelColor : Theme.AccentDarkColor, (!Armed) ? Theme.PanelColor : Theme.AccentColor, 0, i * itemHeight, Width - ((Margin + Padding) << 1) - 1, itemHeight - 1, false);
+                        CachedDrawing.DrawCachedShape(BaseCanvas.Graphics, (!Armed) ? Theme.AltPanelColor : Theme.AccentDarkColor, (!Armed) ? Theme.PanelColor : Theme.AccentColor, 0, i * itemHeight, Width - ((Margin + Padding) << 1) - 1, itemHeight - 1, false);
                     }
-                    labelRenderer.Draw(BaseCanvas.o, ((MenuCommand)items.elementAt(i)).Label, Theme.IconPadding, i * itemHeight + Theme.IconPadding, 20);
+                    labelRenderer.Draw(BaseCanvas.Graphics, ((MenuCommand)items.elementAt(i)).Label, Theme.IconPadding, i * itemHeight + Theme.IconPadding, 20);
                     if (selectedIndex == i)
                     {
-                        BaseCanvas.o.setColor(Theme.SelectionColor);
-                        BaseCanvas.o.drawRect(0, i * itemHeight, Width - ((Margin + Padding) << 1) - 1, itemHeight - 1);
+                        BaseCanvas.Graphics.setColor(Theme.SelectionColor);
+                        BaseCanvas.Graphics.drawRect(0, i * itemHeight, Width - ((Margin + Padding) << 1) - 1, itemHeight - 1);
                     }
                     if (((MenuCommand)items.elementAt(i)).Icon != null)
                     {
                         int iconX = Width - ((Margin + Padding) << 1) - 1;
-                        BaseCanvas.o.drawImage(((MenuCommand)items.elementAt(i)).Icon, iconX, i * itemHeight + Theme.IconPadding, 24);
+                        BaseCanvas.Graphics.drawImage(((MenuCommand)items.elementAt(i)).Icon, iconX, i * itemHeight + Theme.IconPadding, 24);
                     }
                 }
             }
-            BaseCanvas.o.translate(OffsetX, OffsetY);
+            BaseCanvas.Graphics.translate(OffsetX, OffsetY);
         }
 
         public override bool HandlePointerPressed(int i1, int i2)

@@ -41,7 +41,7 @@ namespace App.Me.Screens
 					}
 					if (num - this.OffsetY + this.font.GetHeight() >= 0)
 					{
-						this.font.Draw(BaseCanvas.o, this.lines[i], num2 - this.OffsetX, num - this.OffsetY, this.alignment);
+						this.font.Draw(BaseCanvas.Graphics, this.lines[i], num2 - this.OffsetX, num - this.OffsetY, this.alignment);
 					}
 					num += this.font.GetHeight() + this.itemSpacing;
 					if (num - this.OffsetY > this.Height)

@@ -40,7 +40,7 @@ namespace App.Me.Screens
             {
                 showing = true;
             }
-            Width = BaseCanvas.wc - (Theme.IconPadding << 1);
+            Width = BaseCanvas.ScreenWidth - (Theme.IconPadding << 1);
             Metrics.X = Width - 2 * Margin;
             lines = Fonts.TextRenderer.WrapText(str, Width - ((i != 2) ? (2 * (Margin + Padding)) : (iconWidth + Margin + Padding)));
             Height = Fonts.TextRenderer.GetHeight() * lines.Length + ((Margin + Padding) << 1);
@@ -48,7 +48,7 @@ namespace App.Me.Screens
             {
                 Height = 60;
             }
-            SetBounds(Theme.IconPadding, BaseCanvas.e - Theme.FooterHeight - Height - Margin, Width, Height);
+            SetBounds(Theme.IconPadding, BaseCanvas.ScreenHeight - Theme.FooterHeight - Height - Margin, Width, Height);
             textTop = (Height >> 1) - lines.Length * Fonts.TextRenderer.GetHeight() / 2 - Margin - Padding;
         }
 
@@ -56,8 +56,8 @@ namespace App.Me.Screens
         {
             if (Mode == 1)
             {
-                BaseCanvas.o.setColor(Theme.ErrorColor);
-                BaseCanvas.o.fillRect(2, 2, Width - 4, Height - 4);
+                BaseCanvas.Graphics.setColor(Theme.ErrorColor);
+                BaseCanvas.Graphics.fillRect(2, 2, Width - 4, Height - 4);
             }
             else
             {
@@ -70,13 +70,13 @@ namespace App.Me.Screens
             base.PaintContent();
             if (Mode == 2)
             {
-                Fonts.FontStyle.Draw(BaseCanvas.o, frame, Margin, (Height >> 1) - (iconHeight >> 1) - Margin, 0);
+                Fonts.FontStyle.Draw(BaseCanvas.Graphics, frame, Margin, (Height >> 1) - (iconHeight >> 1) - Margin, 0);
             }
             int num = 0;
             int y = textTop;
             while (num < lines.Length)
             {
-                Fonts.TextRenderer.Draw(BaseCanvas.o, lines[num], ((Width + ((Mode != 2) ? 0 : (iconWidth + Margin))) >> 1) - (Margin << 1), y, 17);
+                Fonts.TextRenderer.Draw(BaseCanvas.Graphics, lines[num], ((Width + ((Mode != 2) ? 0 : (iconWidth + Margin))) >> 1) - (Margin << 1), y, 17);
                 num++;
                 y += Fonts.TextRenderer.GetHeight();
             }
@@ -87,7 +87,7 @@ namespace App.Me.Screens
             base.Animate();
             if (Mode == 2)
             {
-                int tick = BaseCanvas.wb;
+                int tick = BaseCanvas.FrameCount;
                 if (tick % 2 == 0)
                 {
                     frame = (byte)(frame + 1);

@@ -81,22 +81,22 @@ namespace App.Me.Screens
             int y = Margin;
             if (icon != null)
             {
-                BaseCanvas.o.drawImage(icon, Theme.IconPadding + (iconColumnWidth >> 1), Height >> 1, 3);
+                BaseCanvas.Graphics.drawImage(icon, Theme.IconPadding + (iconColumnWidth >> 1), Height >> 1, 3);
             }
             if (Focused)
             {
-                int clipX = BaseCanvas.o.getClipX();
-                int clipY = BaseCanvas.o.getClipY();
-                int clipWidth = BaseCanvas.o.getClipWidth();
-                int clipHeight = BaseCanvas.o.getClipHeight();
-                BaseCanvas.o.clipRect(Theme.IconPadding + ((icon == null) ? 0 : iconColumnWidth), 0, Width - iconColumnWidth, Height);
-                WideTitleRenderer.Draw(BaseCanvas.o, item.GetSubtitle(), Theme.IconPadding + ((icon == null) ? 0 : iconColumnWidth), y, 20);
-                BaseCanvas.o.setClip(clipX, clipY, clipWidth, clipHeight);
+                int clipX = BaseCanvas.Graphics.getClipX();
+                int clipY = BaseCanvas.Graphics.getClipY();
+                int clipWidth = BaseCanvas.Graphics.getClipWidth();
+                int clipHeight = BaseCanvas.Graphics.getClipHeight();
+                BaseCanvas.Graphics.clipRect(Theme.IconPadding + ((icon == null) ? 0 : iconColumnWidth), 0, Width - iconColumnWidth, Height);
+                WideTitleRenderer.Draw(BaseCanvas.Graphics, item.GetSubtitle(), Theme.IconPadding + ((icon == null) ? 0 : iconColumnWidth), y, 20);
+                BaseCanvas.Graphics.setClip(clipX, clipY, clipWidth, clipHeight);
                 y += WideTitleRenderer.GetHeight();
             }
             else
             {
-                TitleRenderer.Draw(BaseCanvas.o, item.GetSubtitle(), Theme.IconPadding + ((icon == null) ? 0 : iconColumnWidth), y, 20);
+                TitleRenderer.Draw(BaseCanvas.Graphics, item.GetSubtitle(), Theme.IconPadding + ((icon == null) ? 0 : iconColumnWidth), y, 20);
                 y += TitleRenderer.GetHeight();
             }
             if (bodyLines != null)
@@ -106,7 +106,7 @@ namespace App.Me.Screens
                     int line = 0;
                     while (line < bodyLines.Length)
                     {
-                        WideBodyRenderer.Draw(BaseCanvas.o, bodyLines[line], Theme.IconPadding + ((icon == null) ? 0 : iconColumnWidth), y, 20);
+                        WideBodyRenderer.Draw(BaseCanvas.Graphics, bodyLines[line], Theme.IconPadding + ((icon == null) ? 0 : iconColumnWidth), y, 20);
                         y += WideBodyRenderer.GetHeight() + 2;
                         line++;
                     }
@@ -116,7 +116,7 @@ namespace App.Me.Screens
                     int line = 0;
                     while (line < bodyLines.Length)
                     {
-                        BodyRenderer.Draw(BaseCanvas.o, bodyLines[line], Theme.IconPadding + ((icon == null) ? 0 : iconColumnWidth), y, 20);
+                        BodyRenderer.Draw(BaseCanvas.Graphics, bodyLines[line], Theme.IconPadding + ((icon == null) ? 0 : iconColumnWidth), y, 20);
                         y += BodyRenderer.GetHeight() + 2;
                         line++;
                     }
@@ -125,33 +125,33 @@ namespace App.Me.Screens
             string caption;
             if ((caption = item.GetTitle()) != null)
             {
-                int clipX2 = BaseCanvas.o.getClipX();
-                int clipY2 = BaseCanvas.o.getClipY();
-                int clipWidth2 = BaseCanvas.o.getClipWidth();
-                int clipHeight2 = BaseCanvas.o.getClipHeight();
-                BaseCanvas.o.clipRect(Theme.IconPadding + ((icon == null) ? 0 : iconColumnWidth), Height - WideBodyRenderer.GetHeight() - Margin - 10, Width - 20 - Theme.IconPadding - iconColumnWidth, Height);
+                int clipX2 = BaseCanvas.Graphics.getClipX();
+                int clipY2 = BaseCanvas.Graphics.getClipY();
+                int clipWidth2 = BaseCanvas.Graphics.getClipWidth();
+                int clipHeight2 = BaseCanvas.Graphics.getClipHeight();
+                BaseCanvas.Graphics.clipRect(Theme.IconPadding + ((icon == null) ? 0 : iconColumnWidth), Height - WideBodyRenderer.GetHeight() - Margin - 10, Width - 20 - Theme.IconPadding - iconColumnWidth, Height);
                 if (Focused && ArrowSheet != null)
                 {
-                    WideBodyRenderer.Draw(BaseCanvas.o, caption, Theme.IconPadding + ((icon == null) ? 0 : iconColumnWidth), Height - WideBodyRenderer.GetHeight() - Margin - 10, 20);
+                    WideBodyRenderer.Draw(BaseCanvas.Graphics, caption, Theme.IconPadding + ((icon == null) ? 0 : iconColumnWidth), Height - WideBodyRenderer.GetHeight() - Margin - 10, 20);
                 }
                 else if (!Focused)
                 {
-                    BodyRenderer.Draw(BaseCanvas.o, caption, Theme.IconPadding + ((icon == null) ? 0 : iconColumnWidth), Height - WideBodyRenderer.GetHeight() - Margin - 10, 20);
+                    BodyRenderer.Draw(BaseCanvas.Graphics, caption, Theme.IconPadding + ((icon == null) ? 0 : iconColumnWidth), Height - WideBodyRenderer.GetHeight() - Margin - 10, 20);
                 }
                 if (ArrowSheet != null)
                 {
-                    BaseCanvas.o.drawRegion(ArrowSheet, 0, 0, 20, 20, 0, Theme.IconPadding + iconColumnWidth + BodyRenderer.MeasureWidth(caption) - 56, Height - WideBodyRenderer.GetHeight() - Margin - 3, 6);
-                    BaseCanvas.o.drawRegion(ArrowSheet, 20, 0, 20, 20, 0, Theme.IconPadding + iconColumnWidth + BodyRenderer.MeasureWidth(caption) - 24, Height - WideBodyRenderer.GetHeight() - Margin - 3, 6);
+                    BaseCanvas.Graphics.drawRegion(ArrowSheet, 0, 0, 20, 20, 0, Theme.IconPadding + iconColumnWidth + BodyRenderer.MeasureWidth(caption) - 56, Height - WideBodyRenderer.GetHeight() - Margin - 3, 6);
+                    BaseCanvas.Graphics.drawRegion(ArrowSheet, 20, 0, 20, 20, 0, Theme.IconPadding + iconColumnWidth + BodyRenderer.MeasureWidth(caption) - 24, Height - WideBodyRenderer.GetHeight() - Margin - 3, 6);
                 }
-                BaseCanvas.o.setClip(clipX2, clipY2, clipWidth2, clipHeight2);
+                BaseCanvas.Graphics.setClip(clipX2, clipY2, clipWidth2, clipHeight2);
             }
             if ((caption = item.GetDescription()) != null)
             {
-                FooterRenderer.Draw(BaseCanvas.o, caption, X2 + Width - Theme.IconPadding, 1, 24);
+                FooterRenderer.Draw(BaseCanvas.Graphics, caption, X2 + Width - Theme.IconPadding, 1, 24);
             }
             if ((icon = item.GetThumbnail()) != null)
             {
-                BaseCanvas.o.drawImage(icon, X2 + Width - Theme.IconPadding, Height - Theme.IconPadding, 40);
+                BaseCanvas.Graphics.drawImage(icon, X2 + Width - Theme.IconPadding, Height - Theme.IconPadding, 40);
             }
             if (Focused || Armed)
             {

@@ -217,40 +217,40 @@ namespace App.Me.Screens
 			{
 				if (Text == null || java.lang.String.instancehelper_length(Text) == 0)
 				{
-					(Focused ? SelectedFont : NormalFont).Draw(BaseCanvas.o, "", (Anchor == 17) ? ((Width >> 1) - Margin) : scrollOffset, 0, Anchor);
+					(Focused ? SelectedFont : NormalFont).Draw(BaseCanvas.Graphics, "", (Anchor == 17) ? ((Width >> 1) - Margin) : scrollOffset, 0, Anchor);
 					return;
 				}
 			}
-			int clipX = BaseCanvas.o.getClipX();
-			int clipY = BaseCanvas.o.getClipY();
-			int clipWidth = BaseCanvas.o.getClipWidth();
-			int clipHeight = BaseCanvas.o.getClipHeight();
+			int clipX = BaseCanvas.Graphics.getClipX();
+			int clipY = BaseCanvas.Graphics.getClipY();
+			int clipWidth = BaseCanvas.Graphics.getClipWidth();
+			int clipHeight = BaseCanvas.Graphics.getClipHeight();
 			if (Image != null)
 			{
-				int bounce = (Animated && (ImageMode == 2 || ImageMode == 4) && BaseCanvas.wb % 12 == 0) ? 2 : 0;
+				int bounce = (Animated && (ImageMode == 2 || ImageMode == 4) && BaseCanvas.FrameCount % 12 == 0) ? 2 : 0;
 				if (Text == null || java.lang.String.instancehelper_equals("", Text))
 				{
 					int y = (Height >> 1) - Margin - Padding + bounce;
-					Image.Draw(BaseCanvas.o, ImageFrame, (Width >> 1) - Margin - Padding, y, 3);
+					Image.Draw(BaseCanvas.Graphics, ImageFrame, (Width >> 1) - Margin - Padding, y, 3);
 					return;
 				}
 				if (LayoutMode == 32)
 				{
 					int fontHeight = java.lang.Math.max(NormalFont.GetHeight(), SelectedFont.GetHeight());
 					int y2 = (Height - (Margin + Padding << 1) - fontHeight >> 1) + bounce;
-					Image.Draw(BaseCanvas.o, ImageFrame, (Width >> 1) - Margin - Padding, y2, 3);
+					Image.Draw(BaseCanvas.Graphics, ImageFrame, (Width >> 1) - Margin - Padding, y2, 3);
 				}
 				else
 				{
 					int x = (LayoutMode != 4) ? 1 : (Width - (Margin + Padding << 1));
-					Image.Draw(BaseCanvas.o, ImageFrame, x, bounce, (LayoutMode != 8) ? 24 : 20);
+					Image.Draw(BaseCanvas.Graphics, ImageFrame, x, bounce, (LayoutMode != 8) ? 24 : 20);
 					if (LayoutMode == 8)
 					{
-						BaseCanvas.o.clipRect(Image.FrameWidth, 0, Width - Image.FrameWidth - (Margin << 1) - imageGap, Height);
+						BaseCanvas.Graphics.clipRect(Image.FrameWidth, 0, Width - Image.FrameWidth - (Margin << 1) - imageGap, Height);
 					}
 					else if (LayoutMode == 4)
 					{
-						BaseCanvas.o.clipRect(0, 0, Width - Image.FrameWidth - (Margin << 1) - imageGap, Height);
+						BaseCanvas.Graphics.clipRect(0, 0, Width - Image.FrameWidth - (Margin << 1) - imageGap, Height);
 					}
 				}
 			}
@@ -258,11 +258,11 @@ namespace App.Me.Screens
 			{
 				if (Image == null)
 				{
-					(Focused ? SelectedFont : NormalFont).Draw(BaseCanvas.o, Text, Width - (Margin << 1), (Height >> 1) - (Focusable ? (SelectedFont.GetHeight() >> 1) : (NormalFont.GetHeight() >> 1)) - Theme.IconPadding, Anchor);
+					(Focused ? SelectedFont : NormalFont).Draw(BaseCanvas.Graphics, Text, Width - (Margin << 1), (Height >> 1) - (Focusable ? (SelectedFont.GetHeight() >> 1) : (NormalFont.GetHeight() >> 1)) - Theme.IconPadding, Anchor);
 				}
 				else
 				{
-					(Focused ? SelectedFont : NormalFont).Draw(BaseCanvas.o, Text, (LayoutMode != 8) ? (Width - (Margin << 1) - Image.FrameWidth + imageGap) : (Width - (Margin << 1)), (Height >> 1) - (Focusable ? (SelectedFont.GetHeight() >> 1) : (NormalFont.GetHeight() >> 1)) - Theme.IconPadding, Anchor);
+					(Focused ? SelectedFont : NormalFont).Draw(BaseCanvas.Graphics, Text, (LayoutMode != 8) ? (Width - (Margin << 1) - Image.FrameWidth + imageGap) : (Width - (Margin << 1)), (Height >> 1) - (Focusable ? (SelectedFont.GetHeight() >> 1) : (NormalFont.GetHeight() >> 1)) - Theme.IconPadding, Anchor);
 				}
 			}
 			else
@@ -270,9 +270,9 @@ namespace App.Me.Screens
 				int num14 = (Anchor == 17) ? ((Width >> 1) - Margin - Padding) : ((LayoutMode == 8) ? (scrollOffset + ((Image != null) ? (Image.FrameWidth + imageGap) : 0)) : ((Width >> 1) - (Focused ? SelectedFont : NormalFont).MeasureWidth(Text) - Theme.IconPadding));
 				int num15 = java.lang.Math.max(NormalFont.GetHeight(), SelectedFont.GetHeight());
 				int num16 = (LayoutMode == 32) ? (Height - (Padding + Margin << 1) - num15) : ((Height >> 1) - ((Focused ? SelectedFont : NormalFont).GetHeight() >> 1) - Theme.IconPadding);
-				(Focused ? SelectedFont : NormalFont).Draw(BaseCanvas.o, Text, num14, num16, Anchor);
+				(Focused ? SelectedFont : NormalFont).Draw(BaseCanvas.Graphics, Text, num14, num16, Anchor);
 			}
-			BaseCanvas.o.setClip(clipX, clipY, clipWidth, clipHeight);
+			BaseCanvas.Graphics.setClip(clipX, clipY, clipWidth, clipHeight);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -286,13 +286,13 @@ namespace App.Me.Screens
 			{
 				if (Theme.StyleVariant == 0)
 				{
-					BaseCanvas.o.setColor(Theme.ErrorColor);
+					BaseCanvas.Graphics.setColor(Theme.ErrorColor);
 				}
 				else
 				{
-					BaseCanvas.o.setColor(802440);
+					BaseCanvas.Graphics.setColor(802440);
 				}
-				BaseCanvas.o.fillRect(0, 0, Width, Height);
+				BaseCanvas.Graphics.fillRect(0, 0, Width, Height);
 			}
 		}
 
@@ -330,7 +330,7 @@ namespace App.Me.Screens
 			{
 				GameScreen.StatusLabel = null;
 			}
-			if (BaseCanvas.wb % 3 == 0 && Image != null && Animated && ImageMode != 1 && ImageMode != 4)
+			if (BaseCanvas.FrameCount % 3 == 0 && Image != null && Animated && ImageMode != 1 && ImageMode != 4)
 			{
 				ImageFrame++;
 				if (ImageFrame >= Image.FrameCount)

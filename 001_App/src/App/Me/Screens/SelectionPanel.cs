@@ -39,7 +39,7 @@ namespace App.Me.Screens
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public SelectionPanel(string str, MenuCommand aa, MenuCommand ab, int i)
-			: base(8, BaseCanvas.e - Theme.FooterHeight - 69 - Theme.IconPadding, BaseCanvas.wc - 16, 69)
+			: base(8, BaseCanvas.ScreenHeight - Theme.FooterHeight - 69 - Theme.IconPadding, BaseCanvas.ScreenWidth - 16, 69)
 		{
 			Margin = Theme.IconPadding;
 			singleInput = true;
@@ -67,7 +67,7 @@ namespace App.Me.Screens
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private SelectionPanel(string aa, string[] ab, int[] ac, int[] ad, MenuCommand ae, MenuCommand af)
-			: base(BaseCanvas.wc / 10, 100, 4 * BaseCanvas.wc / 5, 2 * Theme.FooterHeight * ab.Length + Theme.IconPadding + Theme.TitleBarHeight)
+			: base(BaseCanvas.ScreenWidth / 10, 100, 4 * BaseCanvas.ScreenWidth / 5, 2 * Theme.FooterHeight * ab.Length + Theme.IconPadding + Theme.TitleBarHeight)
 		{
 			Margin = Theme.IconPadding;
 			optionCount = ac.Length;
@@ -102,7 +102,7 @@ namespace App.Me.Screens
 			LeftCommand = af;
 			SetLayoutMode(1);
 			FirstFocusable = Options[0];
-			if (Metrics.Y < BaseCanvas.e - Theme.TitleBarHeight - Theme.RowHeight)
+			if (Metrics.Y < BaseCanvas.ScreenHeight - Theme.TitleBarHeight - Theme.RowHeight)
 			{
 				Height = Metrics.Y + (Padding + Margin << 1);
 			}
@@ -112,9 +112,9 @@ namespace App.Me.Screens
 				{
 					titleLabel.Focusable = true;
 				}
-				Height = BaseCanvas.e - Theme.TitleBarHeight - Theme.RowHeight - 10;
+				Height = BaseCanvas.ScreenHeight - Theme.TitleBarHeight - Theme.RowHeight - 10;
 			}
-			TargetY = (BaseCanvas.e - Height) / 2;
+			TargetY = (BaseCanvas.ScreenHeight - Height) / 2;
 			if (Metrics.Y > Height)
 			{
 				VerticallyScrollable = true;
@@ -135,13 +135,13 @@ namespace App.Me.Screens
 			{
 				if (Theme.StyleVariant == 0)
 				{
-					CachedDrawing.DrawCachedShape(BaseCanvas.o, Theme.PanelColor, -1, Margin, -OffsetY + Theme.FooterHeight - 6, (Width >> 1) - Margin, 1, true);
-					CachedDrawing.DrawCachedShape(BaseCanvas.o, -1, Theme.PanelColor, (Width >> 1) - Margin, -OffsetY + Theme.FooterHeight - 6, (Width >> 1) - Margin, 1, true);
+					CachedDrawing.DrawCachedShape(BaseCanvas.Graphics, Theme.PanelColor, -1, Margin, -OffsetY + Theme.FooterHeight - 6, (Width >> 1) - Margin, 1, true);
+					CachedDrawing.DrawCachedShape(BaseCanvas.Graphics, -1, Theme.PanelColor, (Width >> 1) - Margin, -OffsetY + Theme.FooterHeight - 6, (Width >> 1) - Margin, 1, true);
 				}
 				else
 				{
-					CachedDrawing.DrawCachedShape(BaseCanvas.o, 4945818, -1, Margin, -OffsetY + Theme.FooterHeight - 6, (Width >> 1) - Margin, 1, true);
-					CachedDrawing.DrawCachedShape(BaseCanvas.o, -1, 4945818, (Width >> 1) - Margin, -OffsetY + Theme.FooterHeight - 6, (Width >> 1) - Margin, 1, true);
+					CachedDrawing.DrawCachedShape(BaseCanvas.Graphics, 4945818, -1, Margin, -OffsetY + Theme.FooterHeight - 6, (Width >> 1) - Margin, 1, true);
+					CachedDrawing.DrawCachedShape(BaseCanvas.Graphics, -1, 4945818, (Width >> 1) - Margin, -OffsetY + Theme.FooterHeight - 6, (Width >> 1) - Margin, 1, true);
 				}
 			}
 			else
@@ -149,7 +149,7 @@ namespace App.Me.Screens
 				int num = (Input.Y2 >> 1) - (messageLines.Length * Fonts.TextRenderer.GetHeight() >> 1);
 				for (int i = 0; i < messageLines.Length; i++)
 				{
-					Fonts.TextRenderer.Draw(BaseCanvas.o, messageLines[i], (Width >> 1) - Margin - Padding, num, 17);
+					Fonts.TextRenderer.Draw(BaseCanvas.Graphics, messageLines[i], (Width >> 1) - Margin - Padding, num, 17);
 					num += Fonts.TextRenderer.GetHeight();
 				}
 			}

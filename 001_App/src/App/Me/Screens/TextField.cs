@@ -323,17 +323,17 @@ namespace App.Me.Screens
 			}
 			if (this.Focused)
 			{
-				BaseCanvas.o.setColor(1655180);
+				BaseCanvas.Graphics.setColor(1655180);
 			}
 			else
 			{
-				BaseCanvas.o.setColor(3033945);
+				BaseCanvas.Graphics.setColor(3033945);
 			}
-			BaseCanvas.o.drawRect(this.boxX, this.boxY, this.boxWidth, this.boxHeight);
+			BaseCanvas.Graphics.drawRect(this.boxX, this.boxY, this.boxWidth, this.boxHeight);
 			if (this.Focused)
 			{
-				BaseCanvas.o.setColor(Theme.SelectionColor);
-				BaseCanvas.o.drawRect(this.boxX + 1, 1, this.boxWidth - 2, this.boxHeight - 2);
+				BaseCanvas.Graphics.setColor(Theme.SelectionColor);
+				BaseCanvas.Graphics.drawRect(this.boxX + 1, 1, this.boxWidth - 2, this.boxHeight - 2);
 			}
 		}
 		[MethodImplAttribute(MethodImplOptions.NoInlining)]
@@ -343,36 +343,36 @@ namespace App.Me.Screens
 			{
 				if (this.Focused)
 				{
-					BaseCanvas.o.setColor(Theme.BlackColor);
+					BaseCanvas.Graphics.setColor(Theme.BlackColor);
 					if (this.LabelWidth == 0)
 					{
-						BaseCanvas.o.fillRoundRect(0, 0, Width - 1, Height - 1, Theme.CornerRadius, Theme.CornerRadius);
+						BaseCanvas.Graphics.fillRoundRect(0, 0, Width - 1, Height - 1, Theme.CornerRadius, Theme.CornerRadius);
 					}
 					else
 					{
-						BaseCanvas.o.fillRoundRect(0 + this.LabelWidth, 0, Width - 1 - this.LabelWidth, Height - 1, Theme.CornerRadius, Theme.CornerRadius);
+						BaseCanvas.Graphics.fillRoundRect(0 + this.LabelWidth, 0, Width - 1 - this.LabelWidth, Height - 1, Theme.CornerRadius, Theme.CornerRadius);
 					}
 				}
 				if (!qwertyKeyboard && this.showModeIndicator)
 				{
-					BaseCanvas.o.setColor(Theme.MutedColor);
-					BaseCanvas.o.fillRect(Width - this.modeIndicatorWidth - 3, 3, this.modeIndicatorWidth, this.boxHeight - 4);
-					BaseCanvas.o.fillRect(Width - 3, 4, 1, this.boxHeight - 6);
-					this.indicatorFont.Draw(BaseCanvas.o, caseModeNames[this.caseMode], Width - 4, this.boxHeight - this.indicatorFont.GetHeight() >> 1, 24);
+					BaseCanvas.Graphics.setColor(Theme.MutedColor);
+					BaseCanvas.Graphics.fillRect(Width - this.modeIndicatorWidth - 3, 3, this.modeIndicatorWidth, this.boxHeight - 4);
+					BaseCanvas.Graphics.fillRect(Width - 3, 4, 1, this.boxHeight - 6);
+					this.indicatorFont.Draw(BaseCanvas.Graphics, caseModeNames[this.caseMode], Width - 4, this.boxHeight - this.indicatorFont.GetHeight() >> 1, 24);
 				}
 			}
 			else
 			{
 				if (this.Focused || this.Padding > 0)
 				{
-					BaseCanvas.o.setColor(16777215);
-					BaseCanvas.o.fillRect(this.boxX + 1, 1, this.boxWidth - 1, Height - 2);
+					BaseCanvas.Graphics.setColor(16777215);
+					BaseCanvas.Graphics.fillRect(this.boxX + 1, 1, this.boxWidth - 1, Height - 2);
 				}
 				if (!qwertyKeyboard && this.InputMode != 1)
 				{
-					BaseCanvas.o.setColor(8955067);
-					BaseCanvas.o.fillRect(Width - this.modeIndicatorWidth - 3, 3, this.modeIndicatorWidth, this.boxHeight - 5);
-					this.indicatorFont.Draw(BaseCanvas.o, caseModeNames[this.caseMode], Width - 3, this.boxHeight - this.indicatorFont.GetHeight() >> 1, 24);
+					BaseCanvas.Graphics.setColor(8955067);
+					BaseCanvas.Graphics.fillRect(Width - this.modeIndicatorWidth - 3, 3, this.modeIndicatorWidth, this.boxHeight - 5);
+					this.indicatorFont.Draw(BaseCanvas.Graphics, caseModeNames[this.caseMode], Width - 3, this.boxHeight - this.indicatorFont.GetHeight() >> 1, 24);
 				}
 			}
 		}
@@ -397,32 +397,32 @@ namespace App.Me.Screens
 			}
 			if (this.LabelWidth == 0)
 			{
-				font.Draw(BaseCanvas.o, this.displayText, textX, fieldHeight - fontHeight - this.Margin - this.Padding >> 1, 20);
+				font.Draw(BaseCanvas.Graphics, this.displayText, textX, fieldHeight - fontHeight - this.Margin - this.Padding >> 1, 20);
 			}
 			else
 			{
-				BaseCanvas.o.clipRect(0, this.boxY, this.boxX + this.boxWidth - this.modeIndicatorWidth - 6, this.boxHeight);
+				BaseCanvas.Graphics.clipRect(0, this.boxY, this.boxX + this.boxWidth - this.modeIndicatorWidth - 6, this.boxHeight);
 				if (this.Focused)
 				{
-					Fonts.TextRenderer.Draw(BaseCanvas.o, this.label, - this.labelScroll, Height - this.textFont.GetHeight() >> 1, 20);
+					Fonts.TextRenderer.Draw(BaseCanvas.Graphics, this.label, - this.labelScroll, Height - this.textFont.GetHeight() >> 1, 20);
 				}
 				else
 				{
-					Fonts.TextRenderer.Draw(BaseCanvas.o, this.label, 0, Height - this.textFont.GetHeight() >> 1, 20);
+					Fonts.TextRenderer.Draw(BaseCanvas.Graphics, this.label, 0, Height - this.textFont.GetHeight() >> 1, 20);
 				}
-				BaseCanvas.o.setClip(this.boxX + 3, this.boxY, this.boxWidth - this.modeIndicatorWidth - 6, this.boxHeight);
-				this.textFont.Draw(BaseCanvas.o, this.displayText, Theme.IconPadding + this.scrollOffset + this.LabelWidth, this.boxHeight - this.textFont.GetHeight() >> 1, 20);
+				BaseCanvas.Graphics.setClip(this.boxX + 3, this.boxY, this.boxWidth - this.modeIndicatorWidth - 6, this.boxHeight);
+				this.textFont.Draw(BaseCanvas.Graphics, this.displayText, Theme.IconPadding + this.scrollOffset + this.LabelWidth, this.boxHeight - this.textFont.GetHeight() >> 1, 20);
 			}
 			if (this.Focused && this.multiTapTimer == 0 && (this.caretHoldTicks > 0 || this.tickCount / 5 % 2 == 0))
 			{
-				BaseCanvas.o.setColor(Theme.WhiteColor);
+				BaseCanvas.Graphics.setColor(Theme.WhiteColor);
 				if (this.LabelWidth == 0)
 				{
-					BaseCanvas.o.fillRect(Theme.IconPadding + this.scrollOffset + this.textFont.MeasureWidth(this.displayText.Substring(0, this.caretPosition)) + 1, (Height - caretHeight >> 1) + 1, 1, caretHeight);
+					BaseCanvas.Graphics.fillRect(Theme.IconPadding + this.scrollOffset + this.textFont.MeasureWidth(this.displayText.Substring(0, this.caretPosition)) + 1, (Height - caretHeight >> 1) + 1, 1, caretHeight);
 				}
 				else
 				{
-					BaseCanvas.o.fillRect(Theme.IconPadding + this.scrollOffset + this.LabelWidth + this.textFont.MeasureWidth(this.displayText.Substring(0, this.caretPosition)) + 1, (Height - caretHeight >> 1) + 1, 1, caretHeight);
+					BaseCanvas.Graphics.fillRect(Theme.IconPadding + this.scrollOffset + this.LabelWidth + this.textFont.MeasureWidth(this.displayText.Substring(0, this.caretPosition)) + 1, (Height - caretHeight >> 1) + 1, 1, caretHeight);
 				}
 			}
 		}

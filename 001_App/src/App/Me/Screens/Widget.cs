@@ -286,31 +286,31 @@ namespace App.Me.Screens
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Paint()
 		{
-			int clipWidth = vn.me.core.BaseCanvas.o.getClipWidth();
-			int clipHeight = vn.me.core.BaseCanvas.o.getClipHeight();
-			int clipX = vn.me.core.BaseCanvas.o.getClipX();
-			int clipY = vn.me.core.BaseCanvas.o.getClipY();
+			int clipWidth = vn.me.core.BaseCanvas.Graphics.getClipWidth();
+			int clipHeight = vn.me.core.BaseCanvas.Graphics.getClipHeight();
+			int clipX = vn.me.core.BaseCanvas.Graphics.getClipX();
+			int clipY = vn.me.core.BaseCanvas.Graphics.getClipY();
 			if (this.Width <= 0 || this.Height <= 0 || (clipX + clipWidth >= this.X2 && clipX <= this.X2 + this.Width && clipY + clipHeight >= this.Y2 && clipY <= this.Y2 + this.Height))
 			{
-				vn.me.core.BaseCanvas.o.translate(this.X2, this.Y2);
+				vn.me.core.BaseCanvas.Graphics.translate(this.X2, this.Y2);
 				if (this.Width > 0 && this.Height > 0)
 				{
-					vn.me.core.BaseCanvas.o.clipRect(0, 0, this.Width, this.Height);
+					vn.me.core.BaseCanvas.Graphics.clipRect(0, 0, this.Width, this.Height);
 				}
 				this.PaintBackground();
-				int clipWidth2 = vn.me.core.BaseCanvas.o.getClipWidth();
-				int clipHeight2 = vn.me.core.BaseCanvas.o.getClipHeight();
-				int clipX2 = vn.me.core.BaseCanvas.o.getClipX();
-				int clipY2 = vn.me.core.BaseCanvas.o.getClipY();
+				int clipWidth2 = vn.me.core.BaseCanvas.Graphics.getClipWidth();
+				int clipHeight2 = vn.me.core.BaseCanvas.Graphics.getClipHeight();
+				int clipX2 = vn.me.core.BaseCanvas.Graphics.getClipX();
+				int clipY2 = vn.me.core.BaseCanvas.Graphics.getClipY();
 				int num = this.Margin + this.Padding;
-				vn.me.core.BaseCanvas.o.clipRect(num, num, this.Width - (num << 1), this.Height - (num << 1));
-				vn.me.core.BaseCanvas.o.translate(num, num);
+				vn.me.core.BaseCanvas.Graphics.clipRect(num, num, this.Width - (num << 1), this.Height - (num << 1));
+				vn.me.core.BaseCanvas.Graphics.translate(num, num);
 				this.PaintContent();
-				vn.me.core.BaseCanvas.o.translate(-num, -num);
-				vn.me.core.BaseCanvas.o.setClip(clipX2, clipY2, clipWidth2, clipHeight2);
+				vn.me.core.BaseCanvas.Graphics.translate(-num, -num);
+				vn.me.core.BaseCanvas.Graphics.setClip(clipX2, clipY2, clipWidth2, clipHeight2);
 				this.PaintOverlay();
-				vn.me.core.BaseCanvas.o.translate(-this.X2, -this.Y2);
-				vn.me.core.BaseCanvas.o.setClip(clipX, clipY, clipWidth, clipHeight);
+				vn.me.core.BaseCanvas.Graphics.translate(-this.X2, -this.Y2);
+				vn.me.core.BaseCanvas.Graphics.setClip(clipX, clipY, clipWidth, clipHeight);
 			}
 		}
 
@@ -440,7 +440,7 @@ namespace App.Me.Screens
 			{
 				this.Armed = false;
 				this.Pressed = false;
-				bool horizontal = this.IsHorizontallyScrollable() && (!this.IsVerticallyScrollable() || java.lang.Math.abs(vn.me.core.BaseCanvas.n.q - i1) > java.lang.Math.abs(vn.me.core.BaseCanvas.n.r - i2));
+				bool horizontal = this.IsHorizontallyScrollable() && (!this.IsVerticallyScrollable() || java.lang.Math.abs(vn.me.core.BaseCanvas.Application.q - i1) > java.lang.Math.abs(vn.me.core.BaseCanvas.Application.r - i2));
 				if (!horizontal)
 				{
 					int distance = (int)(i2 - this.dragStartY);

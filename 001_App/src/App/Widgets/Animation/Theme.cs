@@ -56,25 +56,25 @@ namespace App.Widgets.Animation {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void DrawTitleBar(string text) {
-			IGraphics g = BaseCanvas.o;
+			IGraphics g = BaseCanvas.Graphics;
 			g.setColor(AccentDarkColor);
-			g.fillRect(0, 0, BaseCanvas.wc, TitleBarHeight);
+			g.fillRect(0, 0, BaseCanvas.ScreenWidth, TitleBarHeight);
 			g.setColor(DividerColor);
-			g.drawLine(0, TitleBarHeight - 1, BaseCanvas.wc, TitleBarHeight - 1);
+			g.drawLine(0, TitleBarHeight - 1, BaseCanvas.ScreenWidth, TitleBarHeight - 1);
 			RichText font = Assets.OverlayTextPainter;
-			font.Draw(g, text, BaseCanvas.f, (TitleBarHeight - font.GetHeight()) >> 1, 17);
+			font.Draw(g, text, BaseCanvas.CenterX, (TitleBarHeight - font.GetHeight()) >> 1, 17);
 		}
 
 		// The soft-key bar: the labels of the commands the keys would run (focused widget, then container, then screen).
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void DrawMenuBar(GameScreen screen) {
-			IGraphics g = BaseCanvas.o;
-			int y = BaseCanvas.e - FooterHeight;
+			IGraphics g = BaseCanvas.Graphics;
+			int y = BaseCanvas.ScreenHeight - FooterHeight;
 			if (GameScreen.BarImage != null) {
 				g.drawImage(GameScreen.BarImage, 0, y, 20);
 			} else {
 				g.setColor(DarkColor);
-				g.fillRect(0, y, BaseCanvas.wc, FooterHeight);
+				g.fillRect(0, y, BaseCanvas.ScreenWidth, FooterHeight);
 			}
 			Container container = screen.GetActiveContainer();
 			Widget focused = (container != null) ? container.GetFocusedWidget(true) : null;
@@ -88,10 +88,10 @@ namespace App.Widgets.Animation {
 				font.Draw(g, left.Label, IconPadding << 1, textY, 20);
 			}
 			if (middle != null && middle.Label != null) {
-				font.Draw(g, middle.Label, BaseCanvas.f, textY, 17);
+				font.Draw(g, middle.Label, BaseCanvas.CenterX, textY, 17);
 			}
 			if (right != null && right.Label != null) {
-				font.Draw(g, right.Label, BaseCanvas.wc - (IconPadding << 1), textY, 24);
+				font.Draw(g, right.Label, BaseCanvas.ScreenWidth - (IconPadding << 1), textY, 24);
 			}
 		}
 
@@ -108,7 +108,7 @@ namespace App.Widgets.Animation {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void DrawRoundedFrame(int x, int y, int width, int height) {
-			IGraphics g = BaseCanvas.o;
+			IGraphics g = BaseCanvas.Graphics;
 			g.setColor(AccentDarkColor);
 			g.drawRoundRect(x, y, width - 1, height - 1, CornerRadius, CornerRadius);
 			g.setColor(DividerColor);
@@ -117,21 +117,21 @@ namespace App.Widgets.Animation {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void DrawPanelBackground(AlertBox box) {
-			IGraphics g = BaseCanvas.o;
+			IGraphics g = BaseCanvas.Graphics;
 			g.setColor(PanelColor);
 			g.fillRoundRect(0, 0, box.Width, box.Height, CornerRadius, CornerRadius);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void FillFrame(ListMenu menu) {
-			IGraphics g = BaseCanvas.o;
+			IGraphics g = BaseCanvas.Graphics;
 			g.setColor(AltPanelColor);
 			g.fillRoundRect(0, 0, menu.Width, menu.Height, CornerRadius, CornerRadius);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void DrawFrameBorder(ListMenu menu) {
-			IGraphics g = BaseCanvas.o;
+			IGraphics g = BaseCanvas.Graphics;
 			g.setColor(AccentColor);
 			g.drawRoundRect(0, 0, menu.Width - 1, menu.Height - 1, CornerRadius, CornerRadius);
 		}
@@ -140,7 +140,7 @@ namespace App.Widgets.Animation {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void DrawScrollBar(App.Me.Screens.MessageItem item) {
 			if (item.Focused || item.Armed) {
-				IGraphics g = BaseCanvas.o;
+				IGraphics g = BaseCanvas.Graphics;
 				g.setColor(SelectionColor);
 				g.fillRoundRect(0, 0, item.Width, item.Height, CornerRadius, CornerRadius);
 			}
@@ -149,7 +149,7 @@ namespace App.Widgets.Animation {
 		// The divider under a list row.
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void DrawScrollTrack(App.Me.Screens.MessageItem item) {
-			IGraphics g = BaseCanvas.o;
+			IGraphics g = BaseCanvas.Graphics;
 			g.setColor(DividerColor);
 			g.drawLine(item.Padding, item.Height - 1, item.Width - item.Padding, item.Height - 1);
 		}
@@ -157,7 +157,7 @@ namespace App.Widgets.Animation {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void DrawScrollThumb(Widget widget) {
 			if (widget.VerticallyScrollable && widget.ThumbHeight > 0 && widget.ThumbHeight < widget.Height) {
-				IGraphics g = BaseCanvas.o;
+				IGraphics g = BaseCanvas.Graphics;
 				g.setColor(AccentDarkColor);
 				g.fillRect(widget.Width - 3, widget.ThumbY, 2, widget.ThumbHeight);
 			}
@@ -166,7 +166,7 @@ namespace App.Widgets.Animation {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		// TextField paints it over its text (PaintOverlay): the frame only; its PaintBackground fills the focused box with BlackColor.
 		public static void DrawTabBackground(TextField field) {
-			IGraphics g = BaseCanvas.o;
+			IGraphics g = BaseCanvas.Graphics;
 			g.setColor(field.Focused ? AccentDarkColor : MutedColor);
 			g.drawRoundRect(0, 0, field.Width - 1, field.Height - 1, CornerRadius, CornerRadius);
 		}
@@ -174,7 +174,7 @@ namespace App.Widgets.Animation {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void DrawButtonBackground(BoardCell cell) {
 			if (cell.Kind == 0) {
-				IGraphics g = BaseCanvas.o;
+				IGraphics g = BaseCanvas.Graphics;
 				g.setColor((cell.Focused || cell.Armed) ? SelectionColor : AccentColor);
 				g.fillRoundRect(0, 0, cell.Width, cell.Height, CornerRadius, CornerRadius);
 			}
@@ -184,7 +184,7 @@ namespace App.Widgets.Animation {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void DrawButtonContent(BoardCell cell) {
 			if (cell.Kind == 1 || cell.Kind == 2) {
-				IGraphics g = BaseCanvas.o;
+				IGraphics g = BaseCanvas.Graphics;
 				int size = cell.Height - (cell.Margin + cell.Padding << 1) - 2;
 				if (size > 12) {
 					size = 12;
@@ -204,7 +204,7 @@ namespace App.Widgets.Animation {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void DrawButtonBorder(BoardCell cell) {
 			if (cell.Kind == 0) {
-				IGraphics g = BaseCanvas.o;
+				IGraphics g = BaseCanvas.Graphics;
 				g.setColor(cell.Focused ? AccentDarkColor : DividerColor);
 				g.drawRoundRect(0, 0, cell.Width - 1, cell.Height - 1, CornerRadius, CornerRadius);
 			}

@@ -14,38 +14,38 @@ namespace vn.me.core {
 		public static BaseCanvas Instance;
 
 		// The application object (MIDlet m, socket client p).
-		public static GameApp n;
+		public static GameApp Application;
 
 		// The IGraphics being painted.
-		public static IGraphics o;
+		public static IGraphics Graphics;
 
 		// Screen width and height, centre, soft-key geometry (a third and two thirds of the width), max dialog and option-list heights.
-		public static int wc;
+		public static int ScreenWidth;
 
-		public static int e;
+		public static int ScreenHeight;
 
-		public static int f;
+		public static int CenterX;
 
-		public static int g;
+		public static int CenterY;
 
-		public static int h;
+		public static int ThirdWidth;
 
-		public static int i;
+		public static int TwoThirdsWidth;
 
-		public static int j;
+		public static int DialogMaxHeight;
 
-		public static int k;
+		public static int ListMaxHeight;
 
 		// The current screen.
-		public static IGameScreen l;
+		public static IGameScreen CurrentScreen;
 
 		// Frame counter.
-		public static int wb;
+		public static int FrameCount;
 
-		// The loop runs while vz; wa is set while the MIDlet is paused (a native screen is shown).
-		public static bool vz;
+		// The loop runs while Running; Paused is set while the MIDlet is paused (a native screen is shown).
+		public static bool Running;
 
-		public static bool wa;
+		public static bool Paused;
 
 		private const long FrameTime = 50L;
 
@@ -55,27 +55,27 @@ namespace vn.me.core {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public BaseCanvas(GameApp app) {
 			Instance = this;
-			n = app;
+			Application = app;
 			setFullScreenMode(true);
-			wc = getWidth();
-			e = getHeight();
-			f = wc >> 1;
-			g = e >> 1;
-			h = wc / 3;
-			i = (wc << 1) / 3;
-			j = e * 3 / 4;
-			k = e - (e >> 2);
+			ScreenWidth = getWidth();
+			ScreenHeight = getHeight();
+			CenterX = ScreenWidth >> 1;
+			CenterY = ScreenHeight >> 1;
+			ThirdWidth = ScreenWidth / 3;
+			TwoThirdsWidth = (ScreenWidth << 1) / 3;
+			DialogMaxHeight = ScreenHeight * 3 / 4;
+			ListMaxHeight = ScreenHeight - (ScreenHeight >> 2);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static IGameScreen a() {
-			return l;
+			return CurrentScreen;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void a(IGameScreen screen) {
-			bool changed = l != screen;
-			l = screen;
+			bool changed = CurrentScreen != screen;
+			CurrentScreen = screen;
 			if (screen != null) {
 				screen.Show();
 				// The screens' Hide is what they do on becoming current (LoginScreen starts its animation, MapScreen takes the game menu).
@@ -87,31 +87,31 @@ namespace vn.me.core {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ShowCanvas() {
-			wa = false;
+			Paused = false;
 			DriverManager.currentDisplay.setCurrent(this);
 			repaint();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void start() {
-			if (!vz) {
-				vz = true;
+			if (!Running) {
+				Running = true;
 				new java.lang.Thread(this).start();
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void run() {
-			while (vz) {
+			while (Running) {
 				long frameStart = java.lang.System.currentTimeMillis();
 				try {
-					IGameScreen screen = l;
-					if (!wa && screen != null) {
+					IGameScreen screen = CurrentScreen;
+					if (!Paused && screen != null) {
 						screen.Update();
 						repaint();
 						serviceRepaints();
 					}
-					wb++;
+					FrameCount++;
 				} catch (System.Exception ex) {
 					if (ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.Unused) == null) {
 						throw;
@@ -128,11 +128,11 @@ namespace vn.me.core {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void paint(IGraphics graphics) {
-			o = graphics;
-			IGameScreen screen = l;
+			Graphics = graphics;
+			IGameScreen screen = CurrentScreen;
 			if (screen == null) {
 				graphics.setColor(0);
-				graphics.fillRect(0, 0, wc, e);
+				graphics.fillRect(0, 0, ScreenWidth, ScreenHeight);
 				return;
 			}
 			try {
@@ -173,7 +173,7 @@ namespace vn.me.core {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void keyPressed(int keyCode) {
-			IGameScreen screen = l;
+			IGameScreen screen = CurrentScreen;
 			typedKey = (screen != null && screen.IsKeyPressed(keyCode)) ? keyCode : 0;
 			if (screen != null && typedKey == 0) {
 				screen.HandleKey(0, GameKey(keyCode));
@@ -182,7 +182,7 @@ namespace vn.me.core {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void keyReleased(int keyCode) {
-			IGameScreen screen = l;
+			IGameScreen screen = CurrentScreen;
 			if (screen != null && keyCode != typedKey) {
 				screen.HandleKey(1, GameKey(keyCode));
 			}
@@ -190,11 +190,11 @@ namespace vn.me.core {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void pointerPressed(int x, int y) {
-			if (n != null) {
-				n.q = x;
-				n.r = y;
+			if (Application != null) {
+				Application.q = x;
+				Application.r = y;
 			}
-			IGameScreen screen = l;
+			IGameScreen screen = CurrentScreen;
 			if (screen != null) {
 				screen.PointerPressed(x, y);
 			}
@@ -202,7 +202,7 @@ namespace vn.me.core {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void pointerDragged(int x, int y) {
-			IGameScreen screen = l;
+			IGameScreen screen = CurrentScreen;
 			if (screen != null) {
 				screen.PointerDragged(x, y);
 			}
@@ -210,7 +210,7 @@ namespace vn.me.core {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void pointerReleased(int x, int y) {
-			IGameScreen screen = l;
+			IGameScreen screen = CurrentScreen;
 			if (screen != null) {
 				screen.PointerReleased(x, y);
 			}

@@ -4,7 +4,7 @@ using IKVM.Attributes;
 #pragma warning disable CS0109
 
 namespace vn.me.core {
-	// The application object behind BaseCanvas.n: the MIDlet (m), the game socket client (p)
+	// The application object behind BaseCanvas.Application: the MIDlet (m), the game socket client (p)
 	// and where the last pointer press was (q, r: drag direction tests).
 	[SourceFile(null)]
 	public sealed class GameApp : java.lang.Object {

@@ -23,7 +23,7 @@ namespace vn.me.core {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void startApp() {
 			if (app != null) {
-				BaseCanvas.wa = false;
+				BaseCanvas.Paused = false;
 				app.b();
 				return;
 			}
@@ -64,12 +64,12 @@ namespace vn.me.core {
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void pauseApp() {
-			BaseCanvas.wa = true;
+			BaseCanvas.Paused = true;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void destroyApp(bool unconditional) {
-			BaseCanvas.vz = false;
+			BaseCanvas.Running = false;
 		}
 	}
 }

@@ -1354,10 +1354,10 @@ namespace App.Game.Farm.Messages
 		{
 			if (direction == 0)
 			{
-				vn.me.core.BaseCanvas.o.drawImage(mirroredImage, -offsetX - mirroredImage.getWidth(), offsetY, 20);
+				vn.me.core.BaseCanvas.Graphics.drawImage(mirroredImage, -offsetX - mirroredImage.getWidth(), offsetY, 20);
 				return;
 			}
-			vn.me.core.BaseCanvas.o.drawImage(image, offsetX, offsetY, 20);
+			vn.me.core.BaseCanvas.Graphics.drawImage(image, offsetX, offsetY, 20);
 		}
 
 		public static void SendIntRequest(int value)

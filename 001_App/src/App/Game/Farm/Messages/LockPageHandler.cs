@@ -18,7 +18,7 @@ namespace App.Game.Farm.Messages
 		public void Receive(object d)
 		{
 			global::App.Client.GameClient.SendFlagRequest(this.pageId, true);
-			((global::App.Me.Screens.GameScreen)global::vn.me.core.BaseCanvas.l).RemovePopup(global::App.Me.Screens.GameScreen.ActivePopup);
+			((global::App.Me.Screens.GameScreen)global::vn.me.core.BaseCanvas.CurrentScreen).RemovePopup(global::App.Me.Screens.GameScreen.ActivePopup);
 		}
 	}
 
@@ -38,7 +38,7 @@ namespace App.Game.Farm.Messages
 		public void Receive(object d)
 		{
 			global::App.Client.GameClient.SendFlagRequest(this.pageId, false);
-			((global::App.Me.Screens.GameScreen)global::vn.me.core.BaseCanvas.l).RemovePopup(global::App.Me.Screens.GameScreen.ActivePopup);
+			((global::App.Me.Screens.GameScreen)global::vn.me.core.BaseCanvas.CurrentScreen).RemovePopup(global::App.Me.Screens.GameScreen.ActivePopup);
 		}
 	}
 }
