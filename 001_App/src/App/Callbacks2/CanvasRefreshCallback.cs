@@ -13,7 +13,7 @@ namespace App.Callbacks2
         public void Receive(object data)
         {
             vn.me.Input.IGameScreen screen;
-            if ((screen = vn.me.core.BaseCanvas.a()) is App.Login.LoginScreen)
+            if ((screen = vn.me.core.BaseCanvas.GetScreen()) is App.Login.LoginScreen)
             {
                 ((App.Login.LoginScreen)screen).BuildServerList();
             }

@@ -1573,7 +1573,7 @@ namespace App.Client
 				try
 				{
 					string url = message.b().readUTF();
-					((GameScreen)(object)vn.me.core.BaseCanvas.a()).RemovePopup(GameScreen.ActivePopup);
+					((GameScreen)(object)vn.me.core.BaseCanvas.GetScreen()).RemovePopup(GameScreen.ActivePopup);
 					vn.me.core.BaseCanvas.Application.m.platformRequest(url);
 				}
 				catch (global::javax.microedition.io.ConnectionNotFoundException)

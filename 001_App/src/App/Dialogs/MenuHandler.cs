@@ -373,7 +373,7 @@ namespace App.Dialogs
 					{
 						try
 						{
-							((GameScreen)BaseCanvas.a()).RemovePopup(GameScreen.ActivePopup);
+							((GameScreen)BaseCanvas.GetScreen()).RemovePopup(GameScreen.ActivePopup);
 							BaseCanvas.Application.m.platformRequest(Instance.pageUrl);
 						}
 						catch (Exception)
@@ -527,7 +527,7 @@ namespace App.Dialogs
 							string text2 = g7.GetOptionText(1);
 							GameMessageHub.SendStringPair(text, text2);
 						}
-						((GameScreen)BaseCanvas.a()).RemovePopup(GameScreen.ActivePopup);
+						((GameScreen)BaseCanvas.GetScreen()).RemovePopup(GameScreen.ActivePopup);
 						break;
 					}
 				case 37:

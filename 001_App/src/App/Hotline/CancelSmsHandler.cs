@@ -20,7 +20,7 @@ namespace App.Hotline
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Receive(object data)
         {
-            ((GameScreen)BaseCanvas.a()).RemovePopup(GameScreen.ActivePopup);
+            ((GameScreen)BaseCanvas.GetScreen()).RemovePopup(GameScreen.ActivePopup);
             AlertBox.Show(GameClient.LookupText(46));
         }
 	}

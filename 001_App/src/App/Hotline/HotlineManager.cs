@@ -171,7 +171,7 @@ namespace App.Hotline
 															{
 																if (code == 402)
 																{
-																	((GameScreen)BaseCanvas.a()).RemovePopup(GameScreen.ActivePopup);
+																	((GameScreen)BaseCanvas.GetScreen()).RemovePopup(GameScreen.ActivePopup);
 																}
 															}
 															else
@@ -286,7 +286,7 @@ namespace App.Hotline
 				}
 				else
 				{
-					((GameScreen)BaseCanvas.a()).RemovePopup(GameScreen.ActivePopup);
+					((GameScreen)BaseCanvas.GetScreen()).RemovePopup(GameScreen.ActivePopup);
 				}
 			}
 			else

@@ -57,7 +57,7 @@ public sealed class ScrollingMessage : AnimationTimer
         phase = 0;
         y = BaseCanvas.ScreenHeight - Theme.FooterHeight;
         targetY = BaseCanvas.ScreenHeight - Theme.FooterHeight - height;
-        _ = (GameScreen)BaseCanvas.a();
+        _ = (GameScreen)BaseCanvas.GetScreen();
     }
 
     public override sealed void Start()

@@ -111,7 +111,7 @@ namespace Game.Services
 							{
 								try
 								{
-									if ((GameScreen)vn.me.core.BaseCanvas.a() != null)
+									if ((GameScreen)vn.me.core.BaseCanvas.GetScreen() != null)
 									{
 										ScrollingMessage.ShowMessage(e.b().readUTF());
 									}

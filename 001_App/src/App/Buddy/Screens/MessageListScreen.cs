@@ -132,7 +132,7 @@ namespace App.Buddy.Screens
             MessageWriter writer;
             if ((command = (MenuCommand)((object[])args)[0]) == null)
             {
-                ((GameScreen)BaseCanvas.a()).RemovePopup(ActivePopup);
+                ((GameScreen)BaseCanvas.GetScreen()).RemovePopup(ActivePopup);
                 result = (string)((object[])args)[1];
                 if ("smsOK".Equals(result))
                 {
@@ -209,7 +209,7 @@ namespace App.Buddy.Screens
             }
             else if (command == cardCommand)
             {
-                ((GameScreen)BaseCanvas.a()).RemovePopup(ActivePopup);
+                ((GameScreen)BaseCanvas.GetScreen()).RemovePopup(ActivePopup);
                 if (choicePanel == null)
                 {
                     return;
@@ -228,7 +228,7 @@ namespace App.Buddy.Screens
             {
                 background = null;
                 Renderer.v();
-                BaseCanvas.a();
+                BaseCanvas.GetScreen();
                 PopScreen(null);
                 System.gc();
             }
@@ -260,7 +260,7 @@ namespace App.Buddy.Screens
             }
             else if (command.Code == 1)
             {
-                ((GameScreen)BaseCanvas.a()).RemovePopup(ActivePopup);
+                ((GameScreen)BaseCanvas.GetScreen()).RemovePopup(ActivePopup);
             }
             else if (command.Code == -100 && command.Data != null)
             {

@@ -976,7 +976,7 @@ namespace App.Contacts.Items {
                     text = panel.GetOptionText(0);
                     string second = panel.GetOptionText(1);
                     GameMessageHub.SendStringPair(text, second);
-                    ((GameScreen)vn.me.core.BaseCanvas.a()).RemovePopup(GameScreen.ActivePopup);
+                    ((GameScreen)vn.me.core.BaseCanvas.GetScreen()).RemovePopup(GameScreen.ActivePopup);
                     return;
                 }
                 case 103:
@@ -994,7 +994,7 @@ namespace App.Contacts.Items {
                 case 105:
                     MessageScreen.hasUnread = false;
                     this.FlushReadEntries();
-                    vn.me.core.BaseCanvas.a();
+                    vn.me.core.BaseCanvas.GetScreen();
                     GameScreen.PopScreen(null);
                     return;
                 case 106:

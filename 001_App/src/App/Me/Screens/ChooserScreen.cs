@@ -46,8 +46,8 @@ namespace App.Me.Screens
 			this.SetLayoutMode(2);
 			this.X2 = 1;
 			this.TargetX = 1;
-			this.TargetY = ((GameScreen) BaseCanvas.a()).MainContainer.Height - this.Height - Theme.FooterHeight;
-			this.Y2 = ((GameScreen) BaseCanvas.a()).MainContainer.Height - Theme.FooterHeight;
+			this.TargetY = ((GameScreen) BaseCanvas.GetScreen()).MainContainer.Height - this.Height - Theme.FooterHeight;
+			this.Y2 = ((GameScreen) BaseCanvas.GetScreen()).MainContainer.Height - Theme.FooterHeight;
 			this.VerticallyScrollable = true;
 			this.Navigating = true;
 			this.GetChild(0).Focus();
@@ -72,18 +72,18 @@ namespace App.Me.Screens
 					}
 					if (targetField == null)
 					{
-						if (((GameScreen) BaseCanvas.a()).InputBox != null)
+						if (((GameScreen) BaseCanvas.GetScreen()).InputBox != null)
 						{
-							((GameScreen) BaseCanvas.a()).InputBox.Visible = true;
+							((GameScreen) BaseCanvas.GetScreen()).InputBox.Visible = true;
 						}
-						targetField = ((GameScreen) BaseCanvas.a()).InputBox;
+						targetField = ((GameScreen) BaseCanvas.GetScreen()).InputBox;
 					}
 					targetField.SetText(targetField.GetText() + ((BoardCell) FirstFocusable).Text);
 					targetField.Focus();
 					if (!targetField.Visible)
 					{
 						targetField.Visible = true;
-						((GameScreen) BaseCanvas.a()).AddWidget(targetField);
+						((GameScreen) BaseCanvas.GetScreen()).AddWidget(targetField);
 					}
 					break;
 				}

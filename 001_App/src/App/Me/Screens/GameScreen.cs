@@ -69,7 +69,7 @@ namespace App.Me.Screens
 
 		public void PushScreen(int i, bool b)
 		{
-			if (BaseCanvas.a() != (object)this)
+			if (BaseCanvas.GetScreen() != (object)this)
 			{
 				if (i == -1)
 				{
@@ -81,7 +81,7 @@ namespace App.Me.Screens
 				}
 				if (b)
 				{
-					GameScreen current = (GameScreen)BaseCanvas.a();
+					GameScreen current = (GameScreen)BaseCanvas.GetScreen();
 					if (screenStack.empty() || screenStack.peek() != (object)current || java.lang.String.instancehelper_equals(((GameScreen)screenStack.peek()).Title, current.Title))
 					{
 						if (current.OptionsMenu != null)
@@ -93,7 +93,7 @@ namespace App.Me.Screens
 				}
 			}
 			CachedDrawing.ClearCaches();
-			BaseCanvas.a(this);
+			BaseCanvas.SetScreen(this);
 			if (popups != null && !popups.isEmpty())
 			{
 				for (i = popups.size() - 1; i >= 0; i--)

@@ -93,7 +93,7 @@ namespace App.Me.Screens
 
         public static void RefreshCanvas()
         {
-            ((GameScreen)BaseCanvas.a()).CloseOptions();
+            ((GameScreen)BaseCanvas.GetScreen()).CloseOptions();
         }
 
         private int FindItemAt(int aa, int ab)
@@ -123,7 +123,7 @@ namespace App.Me.Screens
             {
                 if (!selectionChanged)
                 {
-                    ((GameScreen)BaseCanvas.a()).CloseOptions();
+                    ((GameScreen)BaseCanvas.GetScreen()).CloseOptions();
                 }
                 else
                 {
@@ -269,7 +269,7 @@ namespace App.Me.Screens
                 default:
                     return;
                 case 0:
-                    ((GameScreen)BaseCanvas.a()).CloseOptions();
+                    ((GameScreen)BaseCanvas.GetScreen()).CloseOptions();
                     return;
                 case 2:
                     ActivateSelected();

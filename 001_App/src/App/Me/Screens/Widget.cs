@@ -130,7 +130,7 @@ namespace App.Me.Screens
 					this.lastPointerY = i2;
 					this.lastPointerX = i1;
 					this.Pressed = true;
-					((GameScreen)vn.me.core.BaseCanvas.a()).CapturedWidget = this;
+					((GameScreen)vn.me.core.BaseCanvas.GetScreen()).CapturedWidget = this;
 					result = true;
 				}
 				else
@@ -219,7 +219,7 @@ namespace App.Me.Screens
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Focus()
 		{
-			((GameScreen)vn.me.core.BaseCanvas.a()).SetFocus(this);
+			((GameScreen)vn.me.core.BaseCanvas.GetScreen()).SetFocus(this);
 		}
 
 		public void SetFocused(bool focused)

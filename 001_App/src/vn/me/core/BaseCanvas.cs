@@ -68,12 +68,12 @@ namespace vn.me.core {
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static IGameScreen a() {
+		public static IGameScreen GetScreen() {
 			return CurrentScreen;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static void a(IGameScreen screen) {
+		public static void SetScreen(IGameScreen screen) {
 			bool changed = CurrentScreen != screen;
 			CurrentScreen = screen;
 			if (screen != null) {
