@@ -70,34 +70,34 @@ namespace App.Me.Screens
                 }
                 new System.Threading.Thread(() =>
                 {
-                MessageConnection messageConnection = null;
-                try
-                {
-                    messageConnection = (MessageConnection)Connector.open("sms://" + number);
-                }
-                catch (java.lang.Exception)
-                {
-                    Alert alert;
-                    (alert = new Alert("Alert")).setString(ImageItem.GetLocalizedText(11));
-                    alert.setTimeout(2000);
-                    display.setCurrent(alert);
-                    return;
-                }
-                try
-                {
-                    TextMessage textMessage;
-                    textMessage = (TextMessage)messageConnection.newMessage("text");
-                    textMessage.setAddress("sms://" + number);
-                    textMessage.setPayloadText(text);
-                    messageConnection.send(textMessage);
-                }
-                catch (java.lang.Exception)
-                {
-                    Alert alert;
-                    (alert = new Alert(ImageItem.GetLocalizedText(12), "", null, AlertType.ERROR)).setTimeout(-2);
-                    alert.setString(ImageItem.GetLocalizedText(13));
-                    display.setCurrent(alert);
-                }
+                    MessageConnection messageConnection = null;
+                    try
+                    {
+                        messageConnection = (MessageConnection)Connector.open("sms://" + number);
+                    }
+                    catch (java.lang.Exception)
+                    {
+                        Alert alert;
+                        (alert = new Alert("Alert")).setString(ImageItem.GetLocalizedText(11));
+                        alert.setTimeout(2000);
+                        display.setCurrent(alert);
+                        return;
+                    }
+                    try
+                    {
+                        TextMessage textMessage;
+                        textMessage = (TextMessage)messageConnection.newMessage("text");
+                        textMessage.setAddress("sms://" + number);
+                        textMessage.setPayloadText(text);
+                        messageConnection.send(textMessage);
+                    }
+                    catch (java.lang.Exception)
+                    {
+                        Alert alert;
+                        (alert = new Alert(ImageItem.GetLocalizedText(12), "", null, AlertType.ERROR)).setTimeout(-2);
+                        alert.setString(ImageItem.GetLocalizedText(13));
+                        display.setCurrent(alert);
+                    }
                 }).Start();
             }
         }
