@@ -111,5 +111,33 @@ namespace Tests
 			Until(() => Money == money - 550 && tv().Note != left);
 			Shot("renewed");
 		}
+
+		[Fact]
+		public void UseOneItemThenDiscardTheLast()
+		{
+			AtHome();
+			lock (Server.World.Lock)
+			{
+				Server.World.NewItem(Server.World.Find("nongdan_an"), GameServer.Goods.Get(301));
+			}
+			OnGame(() => { Actor.y.X = 250; Actor.y.Y = 215; Actor.y.a(); });
+			OpenProfileMenu();
+			Slot("Nhà kho");
+			Slot(App.Game.Farm.Messages.GameMessageHub.GetText(264));
+			TradeScreen items = Wait(() => GameScreen.ActivePopup as TradeScreen);
+			Container list = Private<Container>(items, "list");
+			Assert.Equal(2, OnGame(() => list.GetChildCount()));
+			Key(-5);
+			Until(() => OnGame(() => list.GetChildCount()) == 1);
+			Press(-2, () => OnGame(() => list.FindFocusedIndex()) == 0);
+			int logged = Log.Length;
+			Pick("Hủy bỏ");
+			Until(() => Popup() == "Bạn muốn hủy");
+			Key(-5);
+			Until(() => { lock (Server.World.Lock) return !Server.World.Find("nongdan_an").Items.Any(i => i.Goods.Id == 301); });
+			Until(() => OnGame(() => list.GetChildCount()) == 0 && GameScreen.ActivePopup == items);
+			Assert.DoesNotContain("Exception", Log.Substring(logged));
+			Press(-7, () => GameScreen.ActivePopup == null);
+		}
 	}
 }

@@ -469,6 +469,11 @@ namespace Tests
 			Key(-5);
 			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(258));
 			Shot("neighbour-removed");
+			// The row that moved up into the removed one's place is the one viewed.
+			Key(-5);
+			Pick(App.Game.Farm.Messages.GameMessageHub.GetText(79));
+			Until(() => Popup()?.StartsWith("Bá hộ Tèo") == true);
+			Press(-7, () => App.Me.Screens.GameScreen.ActivePopup is App.Buddy.Screens.TradeScreen);
 			Press(-7, () => Popup() == App.Game.Farm.Messages.GameMessageHub.GetText(257));
 			Press(-5, () => App.Me.Screens.GameScreen.ActivePopup == null);
 

@@ -339,6 +339,10 @@ namespace App.Buddy.Screens
 						this.list.RemoveChild(this.list.GetChild(index));
 						this.list.SetLayoutMode(1);
 						int count = this.list.GetChildCount();
+						if (count == 0)
+						{
+							return;
+						}
 						if (index >= count)
 						{
 							this.list.GetChild(count - 1).Focus();
@@ -498,7 +502,7 @@ namespace App.Buddy.Screens
 				case 3:
 					if (!this.items.isEmpty())
 					{
-						GameMessageHub.SendTargetId(((LazyImage) this.items.elementAt(this.selectedIndex)).Id);
+						GameMessageHub.SendTargetId(((LazyImage) ((MessageItem) this.list.GetChild(this.selectedIndex)).SelectCommand.Data).Id);
 						AlertBox.ShowDefaultNotice();
 					}
 					return;
@@ -552,7 +556,7 @@ namespace App.Buddy.Screens
 					if (!this.items.isEmpty())
 					{
 						((GameScreen) BaseCanvas.CurrentScreen).RemovePopup(GameScreen.ActivePopup);
-						MenuHandler.ProcessEvent((LazyImage) this.items.elementAt(this.selectedIndex));
+						MenuHandler.ProcessEvent((LazyImage) ((MessageItem) this.list.GetChild(this.selectedIndex)).SelectCommand.Data);
 					}
 					return;
 			}
@@ -955,6 +959,7 @@ namespace App.Buddy.Screens
 							{
 								((ShopItem) command.Data).Key
 							});
+							this.items.removeElementAt(index);
 							this.list.RemoveChild(this.list.GetChild(index));
 							this.list.SetLayoutMode(1);
 						}
