@@ -14,7 +14,7 @@ namespace App.Screens
 
 		internal int Count = 0;
 
-		private string countText;
+		internal string countText;
 
 		private long lastBounceTime;
 

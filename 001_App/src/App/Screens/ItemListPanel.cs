@@ -152,6 +152,7 @@ namespace App.Screens
 			if (this.selectedEntry != null)
 			{
 				this.selectedEntry.Count--;
+				this.selectedEntry.countText = java.lang.Integer.toString(this.selectedEntry.Count);
 				if (this.selectedEntry.Count <= 0)
 				{
 					this.RemoveSelected();
