@@ -46,6 +46,7 @@ namespace Tests
 				Exit();
 			}
 			started = string.Join(" ", args);
+			Emulator.midletJar = null; // a process runs the program once: a start with no .jad must not start the last one's MIDlet
 			object previous = Emulator.getEmulator();
 			ui = new Thread(() =>
 			{
